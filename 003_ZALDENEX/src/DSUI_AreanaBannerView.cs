@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// No behaviour of its own; everything comes from IDSUI_BannerView.
+/// </summary>
+public sealed class DSUI_AreanaBannerView : IDSUI_BannerView
+{
+	// Use this for initialization
+	void Start()
+	{
+
+	}
+
+	// Update is called once per frame
+	void Update()
+	{
+
+	}
+}

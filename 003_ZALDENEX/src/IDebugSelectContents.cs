@@ -1,0 +1,5 @@
+using UnityEngine;
+
+// デバッグセレクトウィンドウのコンテンツ
+public class IDebugSelectContents : MonoBehaviour
+{}

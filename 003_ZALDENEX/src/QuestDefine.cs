@@ -1,0 +1,88 @@
+using UnityEngine;
+
+public class QuestDefine {
+    public enum EType {
+        eHunt,
+        eMission,
+
+        eMax,
+    };
+
+    public enum EQuestCategory
+    {
+        eNormal,
+        eSub,
+        eLimited,
+        eDaily,
+
+        eNum,
+    };
+
+    public enum EState {
+        eOccur,
+        eCheck,
+        eExec,
+        eSuspend,
+        eClear,
+        eComplete,
+        eFailed,
+        eTimerOver,
+
+        eMax,
+    };
+
+	public enum EArrowMode{
+		eNone,
+		eInactive,
+		eActive,
+		eChampaign,
+	}
+
+	public enum EBuilding {
+		eTower,
+		eBank,
+		eTerminal,
+		eHunt,
+	};
+
+	public enum EBuildingState {
+		eNoApp,
+		eNoActive,
+		eActive,
+	};
+
+	public enum EReward {
+        eNone,
+        eCard,
+        eItem,
+        eMoney,
+        eHuntTicket,
+        eSpecialHuntTicket,
+        eColosseumTicket,
+        eIcon,
+        eCoin,
+        eLimitbreakHP,
+	    /// <summary>
+	    /// Values between eLimitbreakHP and 12 are skipped, so eMax equals 13.
+	    /// </summary>
+	    eEquip = 12,
+
+        eMax,
+	};
+
+	public enum EMissionClearCond {
+		eWounded,			// 撤退、被弾
+		eItem,				// アイテム取得
+		eNPC,				// NPCを守る
+		eEnemy,				// 敵を倒す
+	}
+
+	public enum EQuestClearType {
+		eComplete,			// 1匹討伐すれば、クリア
+		eSum,				// 複数回討伐することで、クリア
+	}
+    public const int QUEST_HUNT_INVALID_MISS_SHOT_DATA = -1;
+
+    public static string HOME_MAP_DATA_FILE_PATH = "HomeMap/00000";
+
+};

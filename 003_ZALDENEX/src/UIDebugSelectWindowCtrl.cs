@@ -1,0 +1,5 @@
+using UnityEngine;
+
+// ウィンドウ本体であり、コンテンツが作られる。
+public class UIDebugSelectWindowCtrl : MonoBehaviour
+{}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+// ウィンドウビュークラス
+public class UIDebugSelectWindowView : MonoBehaviour
+{}

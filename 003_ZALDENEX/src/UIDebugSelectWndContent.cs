@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// ウィンドウコンテンツクラス継承クラス
+public class UIDebugSelectWndContent : IDebugSelectContents
+{
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using ItemDataTable;
+using RuleDataTable;
+
+/// <summary>
+/// No members; the item and rule table namespaces are imported but unused here.
+/// </summary>
+public class UIDebugSelector : MonoBehaviour
+{}

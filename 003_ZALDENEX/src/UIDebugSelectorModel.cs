@@ -1,0 +1,5 @@
+using UnityEngine;
+
+// デバッグセレクトモデル
+public class UIDebugSelectorModel : MonoBehaviour
+{}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+// デバッグセレクトビュー
+public class UIDebugSelectorView : MonoBehaviour
+{}

@@ -1,0 +1,37 @@
+namespace ZALDENEX.Net
+{
+	public class ReqApiComebackGainBonus : ReqApiBase
+	{
+		////////////////////////////////////////////////////////
+		/// <summary>
+		/// コンストラクタ
+		/// </summary>
+		////////////////////////////////////////////////////////
+		public ReqApiComebackGainBonus()
+		{
+		}
+
+		////////////////////////////////////////////////////////
+		/// <summary>
+		/// APIKeyを返す
+		/// </summary>
+		////////////////////////////////////////////////////////
+		override public string ApiName
+		{
+			// The server key for claiming the comeback bonus. This request sends only the base
+			// fields.
+			get { return "comeback_gain_bonus"; }
+		}
+
+		////////////////////////////////////////////////////////
+		/// <summary>
+		/// 同期/非同期区分を返す
+		/// </summary>
+		////////////////////////////////////////////////////////
+		override public bool IsSync
+		{
+			get { return false; }
+		}
+
+	}
+}
