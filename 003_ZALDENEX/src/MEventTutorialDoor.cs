@@ -102,7 +102,7 @@ public class MEventTutorialDoor : MEventBase
 				{
 					// A clear event that opens a shop ends the room event normally, as does a
 					// clear event that EventMng does not report as cleared.
-					if (Floor.Room_ClearEvent_Type == MD_ClearEvent.EClearEventType.eShopOpen)
+					if (Floor.Room_ClearEvent_Type == MissionFloorArea.ERoomClearEventType.eShopOpen)
 						break;
 					if (EventMng.IsClearRoomEvent(Floor))
 					{
