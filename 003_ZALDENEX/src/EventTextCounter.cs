@@ -47,6 +47,14 @@ public class EventTextCounter
 	}
 
 	/// <summary>
+	/// The whole text.
+	/// </summary>
+	public string GetTextAll()
+	{
+		return m_Text;
+	}
+
+	/// <summary>
 	/// The part of the text shown so far.
 	/// </summary>
 	public string GetText()

@@ -6,9 +6,9 @@ using UnityEngine;
 public class MUIEffectMng
 {
 	[SerializeField] MUIDirectionMng   m_Direction   = null;
-	[SerializeField] MUIDirection3D    m_Direction3D = null;
+	[SerializeField] M3DDirectionMng    m_Direction3D = null;
 	public MUIDirectionMng DirMng{ get{ return m_Direction; } }
-	public MUIDirection3D  Dir3DMng{ get{ return m_Direction3D; } }
+	public M3DDirectionMng  Dir3DMng{ get{ return m_Direction3D; } }
 
 	public MissionUIManager UIMng{ get; private set; }
 
