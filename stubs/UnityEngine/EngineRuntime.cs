@@ -842,7 +842,7 @@ namespace UnityEngine
 
 		private static bool IsSerialized(FieldInfo f)
 		{
-			return !f.IsStatic && !f.IsInitOnly && !f.IsNotSerialized
+			return !f.IsStatic && !f.IsInitOnly && (f.Attributes & FieldAttributes.NotSerialized) == 0
 				&& (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
 		}
 
@@ -897,7 +897,7 @@ namespace UnityEngine
 				}
 				return list;
 			}
-			if (type.IsSerializable && !typeof(Delegate).IsAssignableFrom(type))
+			if ((type.Attributes & TypeAttributes.Serializable) != 0 && !typeof(Delegate).IsAssignableFrom(type))
 			{
 				object copy = Activator.CreateInstance(type, true);
 				for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
