@@ -699,10 +699,13 @@ namespace UnityEngine
 			{
 				Forget(c);
 			}
-			foreach (Component t in go.GetComponentsInChildren(typeof(Transform), true))
+			foreach (Component c in all)
 			{
-				RemoveRef(s_Objects, t.gameObject);
-				t.gameObject.m_Destroyed = true;
+				if (c is Transform)
+				{
+					RemoveRef(s_Objects, c.m_GameObject);
+					c.m_GameObject.m_Destroyed = true;
+				}
 			}
 			if (go.transform.m_Parent != null)
 			{
