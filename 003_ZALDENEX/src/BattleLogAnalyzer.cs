@@ -106,7 +106,7 @@ public class BattleLogAnalyzer
 			// The do-while reads source[0] before any length check, so an empty array throws.
 			logData = source[sourceIdx++];
 			logInfo = null;
-			switch(logData.BattleEvent)
+			switch((ZALDENEX.Net.ServerDefine)logData.BattleEvent)
 			{
                 case ZALDENEX.Net.ServerDefine.ACCOUNT_STATUS_CONSTRAINT:
                     logInfo = new BattleLogInfoEntree(logData);

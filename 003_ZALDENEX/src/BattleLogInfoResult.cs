@@ -52,7 +52,7 @@ public class BattleLogInfoResult : IBattleLogInfo {
 		SetResult( log );
 
 		// タイプ決定
-		m_Result = ToEType(log.BattleEvent);
+		m_Result = ToEType((ZALDENEX.Net.ServerDefine)log.BattleEvent);
 	}
 
 	// 戦闘イベントの結果が必要になったら使う
@@ -66,7 +66,7 @@ public class BattleLogInfoResult : IBattleLogInfo {
 	void SetResult(IBattleLogData log) {
 		// The four stat-change events store a buff item built from the log; every other event goes
 		// through the base overload that takes the log itself.
-		switch(log.BattleEvent) {
+		switch((ZALDENEX.Net.ServerDefine)log.BattleEvent) {
 		case ZALDENEX.Net.ServerDefine.ITEM_TYPE_ABILITY_RESET: /*BATTLE_EVENT_RESULT_ABILITY_RESET*/
 		case ZALDENEX.Net.ServerDefine.ITEM_TYPE_EQUIP_LEVELUP_KIT: /*BATTLE_EVENT_RESULT_STATUS_RESET*/
 		case ZALDENEX.Net.ServerDefine.ITEM_TYPE_AMMUNITION_PACK: /*BATTLE_EVENT_RESULT_AMMUNITION_PACK*/

@@ -1438,7 +1438,7 @@ public class SceneCardBattle : SceneBase
 		else
 		{
 			// 回復系
-			var isHp = log.BattleEvent == ZALDENEX.Net.ServerDefine.BATTLE_EVENT_RESULT_REGENERATE;
+			var isHp = (ZALDENEX.Net.ServerDefine)log.BattleEvent == ZALDENEX.Net.ServerDefine.BATTLE_EVENT_RESULT_REGENERATE;
 			StartCoroutine(WaitRegenerateHeal(isHp));
 
 			// When the remaining count reaches zero, the matching HP or MP regeneration state is
