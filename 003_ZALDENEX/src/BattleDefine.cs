@@ -98,6 +98,67 @@ public class BattleDefine
         ePlayer2,
     }
 
+    /// When a battle log entry fires.
+    public enum EBattleEventTrriger
+    {
+        eCardIn,
+        eAttack,
+        ePassive,
+        eQuick,
+        eSupport,
+        eReaction,
+        eResult,
+    }
+
+    /// What an ability entry's result does.
+    public enum EBattleEventResultType
+    {
+        eNone,
+        eDamage,
+        eStatus,
+        eHealing,
+        eDrain,
+        eReraise,
+        eDeath,
+        eSave,
+        eAvoid,
+        eBlink,
+    }
+
+    /// Ability types (AbilityInfo.Type) that mix a direction with the effect.
+    public enum EBattleMixEffect
+    {
+        Ability_Skill_02 = 2,
+        Ability_Skill_03 = 3,
+        Ability_Skill_07 = 7,
+        Ability_Skill_20 = 20,
+        Ability_Skill_21 = 21,
+        Ability_Skill_32 = 32,
+        Ability_Skill_35 = 35,
+    }
+
+    /// Card reactions of an ability (BattleEffectDefine.EDefenceEffectID values).
+    public enum EAbilityReaction
+    {
+        None = (int)BattleEffectDefine.EDefenceEffectID.eNone,
+        Damage = (int)BattleEffectDefine.EDefenceEffectID.eDamage_01,
+    }
+
+    /// 3D effect of a plain attack.
+    public enum EBattleType
+    {
+        eNone,
+        eBash,
+        eSlash,
+    }
+
+    /// Attack kind of a card (BaseCardData.AtkEffect).
+    public enum EAttackType
+    {
+        ePhysic,
+        eMagic,
+    }
+
     /// カードの状態.
     public enum ECardStateFlag : uint
     {

@@ -122,6 +122,7 @@ public class CardDefine
 		eBeast,		//!< 野獣的な
 		eSlime,		//!< ボヨンボヨン
 		eHalfBody,	//!< 下半身のみ
+		eMan = eHuman,	//!< 人 (male human, same as eHuman)
 		
 		eMax		//!< タイプ数
 	}

@@ -57,6 +57,8 @@ public class Define
         eMultiPlay,
         eMultiPlayResult,
         eDebugMode_Asset,
+        /// <summary>Mission start after the title (tutorial mission): the mission scene.</summary>
+        eMissionIntro = eMission,
         eMax
     };
 

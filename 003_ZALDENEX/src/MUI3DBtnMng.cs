@@ -59,6 +59,17 @@ public class MUI3DBtnMng : MonoBehaviour
 		eStairD,
 		eStairL,
 		eStairR,
+
+		// Other names the events use for the same buttons.
+		eL = eDoorL,
+		eR = eDoorR,
+		eLeft = eDoorL,
+		eRight = eDoorR,
+		eIconLeft = eDoorL,
+		eIconRight = eDoorR,
+		eUp = eStairU,
+		eUpSaveArea = eStairU,
+		eDownSaveArea = eStairD,
 	}
 
 	// ボタンのオプション.

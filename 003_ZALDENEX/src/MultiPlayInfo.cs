@@ -396,6 +396,12 @@ public class MultiPlayInfo
         eDrop,
 
         eEnd,
+
+        // Names of the result window's groups (host basic, host success, all success, drop).
+        Prev = eLeaderMain,
+        Complete = eLeaderComplete,
+        Mutual = eAllComplete,
+        Drop = eDrop,
     }
 
     ////////////////////////////////////////////////////////////////////////////////////

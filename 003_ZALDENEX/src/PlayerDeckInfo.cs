@@ -20,6 +20,20 @@ public class PlayerDeckInfo
 		eNum
 	}
 
+	/// <summary>
+	/// The decks by their use: the field deck and the battle (arena) deck.
+	/// </summary>
+	public enum EDeck
+	{
+		eField = (int)EDeckType.eField,
+		eBattle = (int)EDeckType.eArena,
+	}
+
+	public DeckInfo GetDeck( EDeck deck )
+	{
+		return GetDeckByType( (EDeckType)deck );
+	}
+
 	public PlayerDeckInfo()
 	{
 	}

@@ -16,6 +16,22 @@ public class QuestDefine {
         eDaily,
 
         eNum,
+
+        /// <summary>Lowest and highest category of the quest table.</summary>
+        eMain = eNormal,
+        eEvent = eDaily,
+    };
+
+    /// <summary>
+    /// Category of a quest read as its rank: normal and hard quests, extreme quests, then event
+    /// story quests (same numbers as EQuestCategory).
+    /// </summary>
+    public enum ECategory
+    {
+        eNormal = (int)EQuestCategory.eNormal,
+        eHard = (int)EQuestCategory.eSub,
+        eExtreme = (int)EQuestCategory.eLimited,
+        eEvStory = (int)EQuestCategory.eDaily,
     };
 
     public enum EState {

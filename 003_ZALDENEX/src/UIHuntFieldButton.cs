@@ -168,7 +168,7 @@ public class UIHuntFieldButton : MonoBehaviour
 		bool isQuest = quest != null && quest.ClrCond_HuntTemplateID == info.HuntID;
 		// Categories from eEvStory upward count as event quests; campaign quests get the team icon
 		// instead of either quest icon.
-		bool isEvent = quest != null && !quest.IsCampaign && (quest.Category >= QuestDefine.ECategory.eEvStory);
+		bool isEvent = quest != null && !quest.IsCampaign && ((QuestDefine.ECategory)quest.Category >= QuestDefine.ECategory.eEvStory);
 	
 		// 受注がない場合は、全部非アクティブ
 		_icnQuest.alpha		= isQuest && !quest.IsCampaign && !isEvent ? 1f : 0f;

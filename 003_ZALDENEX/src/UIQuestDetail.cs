@@ -480,8 +480,8 @@ public class UIQuestDetail : MCView
 				return false;
 			}
 
-			if(clearedQuest.Category <= QuestDefine.ECategory.eHard
-			   && this.QstInfo.Category <= QuestDefine.ECategory.eHard)
+			if((QuestDefine.ECategory)clearedQuest.Category <= QuestDefine.ECategory.eHard
+			   && (QuestDefine.ECategory)this.QstInfo.Category <= QuestDefine.ECategory.eHard)
 			{
 				message = Localization.Localize("SYSTEMPOP_QUEST_01");
 				message = string.Format(message , formatKey);
@@ -495,7 +495,7 @@ public class UIQuestDetail : MCView
 			return true;
 		}
 
-		if(execQuest.Category >= QuestDefine.ECategory.eExtreme)
+		if((QuestDefine.ECategory)execQuest.Category >= QuestDefine.ECategory.eExtreme)
 		{
 			message = Localization.Localize("SYSTEMPOP_QUEST_01");
 			message = string.Format(message , formatKey);

@@ -255,6 +255,10 @@ namespace ZALDENEX.Net
         /// <summary>
         /// This is the last member and has the highest value; new codes belong after it.
         /// </summary>
-        ERR_MULTIPLAY_OPERATION_NOT_STARTED
+        ERR_MULTIPLAY_OPERATION_NOT_STARTED,
+        /// <summary>
+        /// No server code at all (the request failed before the server answered).
+        /// </summary>
+        NONE
     }
 }
