@@ -168,7 +168,7 @@ public class ParamManager : ParamManagerBase
 
         return ret;
     }
-    public Tm_item_list[] GetTmItemList(ServerDefine.ItemType itemType)
+    public Tm_item_list[] GetTmItemList(ServerDefine itemType)
     {
         // Compares the enum's numeric value to the type column, so the ServerDefine.ItemType
         // values must equal the values stored in the table.
@@ -1305,7 +1305,7 @@ public class ParamManager : ParamManagerBase
 
     #region Tm_define
     // インデックスからリストを返す
-    public Tm_define_list GetTmDefineList(ServerDefine.DefineIndex idx)
+    public Tm_define_list GetTmDefineList(ServerDefine idx)
     {
         // The enum is compared by its number against index, so ServerDefine.DefineIndex values
         // must match the table's index column.
