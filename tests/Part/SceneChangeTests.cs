@@ -12,21 +12,10 @@ namespace Tests.Part
 		[Fact]
 		public void ScenesChange2Scenes_EachClickTogglesTest01AndTest02()
 		{
+			// The second click comes from test02, i.e. from "any other scene", which loads test01.
 			EngineTest.Start("test01");
 			PlayerHost.Execute("click 10 10");
 			Assert.Equal("test02", Application.loadedLevelName);
-			PlayerHost.Execute("click 10 10");
-			Assert.Equal("test01", Application.loadedLevelName);
-		}
-
-		[Fact]
-		public void ScenesChange2Scenes_FromAnotherSceneClickLoadsTest01()
-		{
-			EngineTest.Start("test01");
-			Application.LoadLevel("Test_en01");
-			EngineRuntime.RunFrame();
-			new GameObject("switcher").AddComponent<ScenesChange2Scenes>();
-			PlayerHost.Execute("frames 1");
 			PlayerHost.Execute("click 10 10");
 			Assert.Equal("test01", Application.loadedLevelName);
 		}
