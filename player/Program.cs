@@ -32,6 +32,7 @@ namespace Player
 					break;
 				}
 			}
+			EngineRuntime.ApplicationQuit();
 			EngineRuntime.Output.Flush();
 			return 0;
 		}

@@ -169,6 +169,33 @@ namespace UnityEngine
 			return PressHandler != null && PressHandler(path);
 		}
 
+		/// <summary>The host is stopping: OnApplicationQuit to every awoken script.</summary>
+		public static void ApplicationQuit()
+		{
+			foreach (Behaviour b in s_Behaviours.ToArray())
+			{
+				MonoBehaviour mb = b as MonoBehaviour;
+				if (mb != null && mb.m_Awoken && !mb.m_Destroyed)
+				{
+					CallMessage(mb, "OnApplicationQuit");
+				}
+			}
+		}
+
+		/// <summary>
+		/// Makes <paramref name="root"/> a prefab asset (e.g. what Resources.Load returns): out of the scene, never active in the
+		/// hierarchy (no Awake, Update, Find), kept across scene loads; Instantiate copies it into the scene. Mark it before adding
+		/// scripts, or their Awake has already run.
+		/// </summary>
+		public static void MarkAsset(GameObject root)
+		{
+			root.m_IsAsset = true;
+			foreach (Component t in root.GetComponentsInChildren(typeof(Transform), true))
+			{
+				RemoveRef(s_Objects, t.gameObject);
+			}
+		}
+
 		internal static void RequestScene(string name, bool additive, AsyncOperation op)
 		{
 			SceneRequest r = new SceneRequest();

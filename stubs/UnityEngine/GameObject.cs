@@ -12,6 +12,7 @@ namespace UnityEngine
 		internal readonly List<Component> m_Components = new List<Component>();
 		internal bool m_ActiveSelf = true;
 		internal bool m_DontDestroyOnLoad;
+		internal bool m_IsAsset;
 		private Transform m_Transform;
 		private string m_Tag = "Untagged";
 
@@ -65,14 +66,14 @@ namespace UnityEngine
 			get { return m_ActiveSelf; }
 		}
 
-		/// <summary>True when this object and all its parents are active.</summary>
+		/// <summary>True when this object and all its parents are active (never for a prefab asset, see EngineRuntime.MarkAsset).</summary>
 		public bool activeInHierarchy
 		{
 			get
 			{
 				for (Transform t = m_Transform; t != null; t = t.parent)
 				{
-					if (!t.gameObject.m_ActiveSelf)
+					if (!t.gameObject.m_ActiveSelf || t.gameObject.m_IsAsset)
 					{
 						return false;
 					}
