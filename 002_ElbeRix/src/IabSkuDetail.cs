@@ -7,7 +7,7 @@ public class IabSkuDetail{
 	{
 		this.OriginalJson = json;
 		// A decode that is not an object leaves every property except OriginalJson null.
-		Hashtable results = (Hashtable)MiniJSON.JsonDecode(json);
+		Hashtable results = MiniJSON.JsonDecode(json) as Hashtable;
 		if (results != null) {
 			if (results ["productId"] != null)
 				this.ProductID = results ["productId"].ToString ();
@@ -61,7 +61,7 @@ public class IabSkuDetail{
 
 	private string GetCurrencySign( string srcStr )
 	{
-		Regex re = new Regex("^[0-9]+$",RegexOptions.Singleline);
+		Regex re = new Regex("[0-9]+",RegexOptions.Singleline);
 		return re.Replace(srcStr,string.Empty);
 	}
 

@@ -13,6 +13,8 @@ namespace SmartBeat
 			connectPost,
 			loadAssetbundles,
 			loadLevel,
+			assetmanager,
+			ExtraMessage,
 			Max,
 		}
 		private const string APP_KEY = "YOUR_SMARTBEAT_APP_KEY";
