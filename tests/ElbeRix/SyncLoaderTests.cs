@@ -1,0 +1,36 @@
+using System.IO;
+using Xunit;
+
+namespace Tests.ElbeRix
+{
+	public class SyncLoaderTests
+	{
+		[Fact]
+		public void BundleFileLoads()
+		{
+			using (var folder = new TempFolder())
+			{
+				File.WriteAllBytes(folder.File("000.mcres"), new byte[] { 1, 2 });
+
+				var loader = new SyncLoader(folder.File("000.mcres"));
+
+				Assert.True(loader.isDone);
+				Assert.Null(loader.error);
+				Assert.Equal("000", loader.assetBundle.name);
+			}
+		}
+
+		[Fact]
+		public void MissingFileGivesAnErrorWithoutThrowing()
+		{
+			using (var folder = new TempFolder())
+			{
+				var loader = new SyncLoader(folder.File("missing.mcres"));
+
+				Assert.False(loader.isDone);
+				Assert.Equal("[SyncLoader] Load Error !!", loader.error);
+				Assert.Null(loader.assetBundle);
+			}
+		}
+	}
+}
