@@ -13,7 +13,10 @@ public static class ImageEffects
 	public static void RenderDistortion(Material material, RenderTexture source, RenderTexture destination, float angle, Vector2 center, Vector2 radius)
 	{
 		material.SetFloat("_Angle", angle * Mathf.Deg2Rad);
-		material.SetVector("_CenterRadius", new Vector4(center.x, center.y, radius.x, radius.y));
+		material.SetFloat("_CenterX", center.x);
+		material.SetFloat("_CenterY", center.y);
+		material.SetFloat("_RadiusX", radius.x);
+		material.SetFloat("_RadiusY", radius.y);
 		Graphics.Blit(source, destination, material);
 	}
 }

@@ -16,10 +16,6 @@ namespace UnityEngine
 			this.depth = depth;
 		}
 
-		public int width { get; set; }
-
-		public int height { get; set; }
-
 		/// <summary>Depth buffer bits.</summary>
 		public int depth { get; set; }
 	}

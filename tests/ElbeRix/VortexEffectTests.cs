@@ -31,7 +31,8 @@ namespace Tests.ElbeRix
 			s_Render.Invoke(effect, new object[] { source, destination });
 			var material = (Material)s_Material.GetValue(effect);
 			Assert.Equal(50 * Mathf.Deg2Rad, material.GetFloat("_Angle"));
-			Assert.Equal(new Vector4(0.5f, 0.5f, 0.4f, 0.4f), material.GetVector("_CenterRadius"));
+			Assert.Equal(0.5f, material.GetFloat("_CenterX"));
+			Assert.Equal(0.4f, material.GetFloat("_RadiusY"));
 			Assert.Same(source, material.mainTexture);
 			Assert.Same(destination, RenderTexture.active);
 			Assert.Equal(HideFlags.HideAndDontSave, material.hideFlags);
