@@ -1,5 +1,6 @@
 using SmartBeat;
 using UnityEngine;
+using Tests.TestSupport;
 using Xunit;
 using Reporter = global::SmartBeat.SmartBeat;
 
@@ -11,7 +12,7 @@ namespace Tests.ElbeRix
 		[Fact]
 		public void InitSharesTheFirstInstanceWhichSendsTheNewestThreeExtraData()
 		{
-			EngineReset.Run();
+			EngineTest.Reset();
 			Reporter.Breadcrumbs.Clear();
 			Reporter.ExtraData.Clear();
 			var first = new GameObject("SmartBeat").AddComponent<SmartBeatBehaviour>();

@@ -1,8 +1,10 @@
 using System.IO;
+using Tests.TestSupport;
 using Xunit;
 
 namespace Tests.ElbeRix
 {
+	[Collection(EngineCollection.Name)]
 	public class SyncLoaderTests
 	{
 		[Fact]
@@ -23,6 +25,7 @@ namespace Tests.ElbeRix
 		[Fact]
 		public void MissingFileGivesAnErrorWithoutThrowing()
 		{
+			var log = EngineTest.Reset();
 			using (var folder = new TempFolder())
 			{
 				var loader = new SyncLoader(folder.File("missing.mcres"));
@@ -30,6 +33,7 @@ namespace Tests.ElbeRix
 				Assert.False(loader.isDone);
 				Assert.Equal("[SyncLoader] Load Error !!", loader.error);
 				Assert.Null(loader.assetBundle);
+				Assert.Contains("[Error] Unable to open archive file", log.ToString());
 			}
 		}
 	}

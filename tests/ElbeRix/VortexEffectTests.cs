@@ -1,5 +1,6 @@
 using System.Reflection;
 using UnityEngine;
+using Tests.TestSupport;
 using Xunit;
 
 namespace Tests.ElbeRix
@@ -21,7 +22,7 @@ namespace Tests.ElbeRix
 		[Fact]
 		public void RenderDistortsThroughOneMaterialUntilDisabled()
 		{
-			EngineReset.Run();
+			EngineTest.Reset();
 			SystemInfo.supportsImageEffects = true;
 			var effect = AddEffect(Shader.Find("Hidden/Twist Effect"));
 			Assert.True(effect.enabled);
@@ -47,7 +48,7 @@ namespace Tests.ElbeRix
 		[Fact]
 		public void StartDisablesTheEffectWithoutImageEffectsOrAUsableShader()
 		{
-			EngineReset.Run();
+			EngineTest.Reset();
 			SystemInfo.supportsImageEffects = false;
 			Assert.False(AddEffect(Shader.Find("Hidden/Twist Effect")).enabled);
 
