@@ -29,14 +29,6 @@ namespace UnityEngine
 		protected object m_Instance;
 
 		/// <summary>
-		/// Maps a Java class name to the C# type that stands in for it.
-		/// </summary>
-		public static void RegisterClass(string className, Type standIn)
-		{
-			s_Classes[className] = standIn;
-		}
-
-		/// <summary>
 		/// Creates the Java object: constructs the class's stand-in with args.
 		/// </summary>
 		public AndroidJavaObject(string className, params object[] args)

@@ -21,12 +21,7 @@ namespace UnityEngine
 			{
 				bytes = File.ReadAllBytes(path);
 			}
-			catch (IOException)
-			{
-				Debug.LogError("Unable to open archive file: " + path);
-				return null;
-			}
-			catch (System.UnauthorizedAccessException)
+			catch (System.Exception e) when (e is IOException || e is System.UnauthorizedAccessException)
 			{
 				Debug.LogError("Unable to open archive file: " + path);
 				return null;
