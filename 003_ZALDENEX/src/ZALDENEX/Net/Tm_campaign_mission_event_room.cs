@@ -1,0 +1,22 @@
+namespace ZALDENEX.Net
+{
+	/// <summary>
+	/// マスターデータ Tm_campaign_mission_event_room (ParamName.Tm_campaign_mission_event_room). The file unpacks to an array of rows, each one a
+	/// Tm_campaign_mission_event_room_list array.
+	/// </summary>
+	public class Tm_campaign_mission_event_room : IMsgPack
+	{
+		/// <summary>
+		/// 行データ.
+		/// </summary>
+		public Tm_campaign_mission_event_room_list[] items;
+
+		/// <summary>
+		/// Builds one row from each element of the array.
+		/// </summary>
+		public void Parse(object[] obj)
+		{
+			items = MsgPackHelper.ParseArrayList<Tm_campaign_mission_event_room_list>(obj);
+		}
+	}
+}

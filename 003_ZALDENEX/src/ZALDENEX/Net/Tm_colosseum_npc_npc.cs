@@ -1,0 +1,22 @@
+namespace ZALDENEX.Net
+{
+	/// <summary>
+	/// マスターデータ Tm_colosseum_npc_npc (ParamName.Tm_colosseum_npc_npc). The file unpacks to an array of rows, each one a
+	/// Tm_colosseum_npc_npc_list array.
+	/// </summary>
+	public class Tm_colosseum_npc_npc : IMsgPack
+	{
+		/// <summary>
+		/// 行データ.
+		/// </summary>
+		public Tm_colosseum_npc_npc_list[] items;
+
+		/// <summary>
+		/// Builds one row from each element of the array.
+		/// </summary>
+		public void Parse(object[] obj)
+		{
+			items = MsgPackHelper.ParseArrayList<Tm_colosseum_npc_npc_list>(obj);
+		}
+	}
+}

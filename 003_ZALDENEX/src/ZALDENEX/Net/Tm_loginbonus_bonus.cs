@@ -1,0 +1,22 @@
+namespace ZALDENEX.Net
+{
+	/// <summary>
+	/// マスターデータ Tm_loginbonus_bonus (ParamName.Tm_loginbonus_bonus). The file unpacks to an array of rows, each one a
+	/// Tm_loginbonus_bonus_list array.
+	/// </summary>
+	public class Tm_loginbonus_bonus : IMsgPack
+	{
+		/// <summary>
+		/// 行データ.
+		/// </summary>
+		public Tm_loginbonus_bonus_list[] items;
+
+		/// <summary>
+		/// Builds one row from each element of the array.
+		/// </summary>
+		public void Parse(object[] obj)
+		{
+			items = MsgPackHelper.ParseArrayList<Tm_loginbonus_bonus_list>(obj);
+		}
+	}
+}

@@ -1,0 +1,22 @@
+namespace ZALDENEX.Net
+{
+	/// <summary>
+	/// マスターデータ Tm_mission (ParamName.Tm_mission). The file unpacks to an array of rows, each one a
+	/// Tm_mission_list array.
+	/// </summary>
+	public class Tm_mission : IMsgPack
+	{
+		/// <summary>
+		/// 行データ.
+		/// </summary>
+		public Tm_mission_list[] items;
+
+		/// <summary>
+		/// Builds one row from each element of the array.
+		/// </summary>
+		public void Parse(object[] obj)
+		{
+			items = MsgPackHelper.ParseArrayList<Tm_mission_list>(obj);
+		}
+	}
+}

@@ -1,0 +1,22 @@
+namespace ZALDENEX.Net
+{
+	/// <summary>
+	/// マスターデータ Tm_mission_event_junction (ParamName.Tm_mission_event_junction). The file unpacks to an array of rows, each one a
+	/// Tm_mission_event_junction_list array.
+	/// </summary>
+	public class Tm_mission_event_junction : IMsgPack
+	{
+		/// <summary>
+		/// 行データ.
+		/// </summary>
+		public Tm_mission_event_junction_list[] items;
+
+		/// <summary>
+		/// Builds one row from each element of the array.
+		/// </summary>
+		public void Parse(object[] obj)
+		{
+			items = MsgPackHelper.ParseArrayList<Tm_mission_event_junction_list>(obj);
+		}
+	}
+}

@@ -1,0 +1,21 @@
+using System;
+
+namespace ZALDENEX.Net
+{
+	/// <summary>
+	/// マスターデータ Tm_multiplay_lot_reward の1行.
+	/// Columns of the row array, by index: 0 item_group_id (int).
+	/// </summary>
+	public class Tm_multiplay_lot_reward_list : IMsgPack
+	{
+		public int item_group_id;
+
+		/// <summary>
+		/// Fills the row from one MsgPack array, column by column in the order above.
+		/// </summary>
+		public void Parse(object[] obj)
+		{
+			item_group_id = Convert.ToInt32(obj[0]);
+		}
+	}
+}

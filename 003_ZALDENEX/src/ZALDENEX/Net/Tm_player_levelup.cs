@@ -1,0 +1,22 @@
+namespace ZALDENEX.Net
+{
+	/// <summary>
+	/// マスターデータ Tm_player_levelup (ParamName.Tm_player_levelup). The file unpacks to an array of rows, each one a
+	/// Tm_player_levelup_list array.
+	/// </summary>
+	public class Tm_player_levelup : IMsgPack
+	{
+		/// <summary>
+		/// 行データ.
+		/// </summary>
+		public Tm_player_levelup_list[] items;
+
+		/// <summary>
+		/// Builds one row from each element of the array.
+		/// </summary>
+		public void Parse(object[] obj)
+		{
+			items = MsgPackHelper.ParseArrayList<Tm_player_levelup_list>(obj);
+		}
+	}
+}

@@ -1,0 +1,22 @@
+namespace ZALDENEX.Net
+{
+	/// <summary>
+	/// マスターデータ Tm_quest (ParamName.Tm_quest). The file unpacks to an array of rows, each one a
+	/// Tm_quest_list array.
+	/// </summary>
+	public class Tm_quest : IMsgPack
+	{
+		/// <summary>
+		/// 行データ.
+		/// </summary>
+		public Tm_quest_list[] items;
+
+		/// <summary>
+		/// Builds one row from each element of the array.
+		/// </summary>
+		public void Parse(object[] obj)
+		{
+			items = MsgPackHelper.ParseArrayList<Tm_quest_list>(obj);
+		}
+	}
+}
