@@ -3,6 +3,7 @@ using System.IO;
 using Ionic.Zlib;
 using ElbeRix.Unity;
 using System.Linq;
+using ZALDENEX.Net;
 
 namespace ZALDENEX {
 	/// <summary>
