@@ -4,7 +4,10 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_ability の1行.
-	/// Columns of the row array, by index: 0 ability_effect (int), 1 ability_effect2 (int), 2 ability_template_id (int), 3 buf_atk (int), 4 buf_def (int), 5 buf_int (int), 6 buf_spd (int), 7 cardmove_atk (int), 8 cardmove_def (int), 9 debuf_atk (int), 10 debuf_def (int), 11 debuf_int (int), 12 debuf_spd (int), 13 trigger (int), 14 type (int), 15 use (int), 16 use_hp (int).
+	/// Columns of the row array, by index: 0 ability_effect (int), 1 ability_effect2 (int), 2
+	/// ability_template_id (int), 3 buf_atk (int), 4 buf_def (int), 5 buf_int (int), 6 buf_spd (int), 7
+	/// cardmove_atk (int), 8 cardmove_def (int), 9 debuf_atk (int), 10 debuf_def (int), 11 debuf_int
+	/// (int), 12 debuf_spd (int), 13 trigger (int), 14 type (int), 15 use (int), 16 use_hp (int).
 	/// </summary>
 	public class Tm_ability_list : IMsgPack
 	{

@@ -5,7 +5,8 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_android_shop_list の1行.
-	/// Columns of the row array, by index: 0 android_id (string), 1 coin_0 (int), 2 draw_flag (int), 3 view_priority (int).
+	/// Columns of the row array, by index: 0 android_id (string), 1 coin_0 (int), 2 draw_flag (int), 3
+	/// view_priority (int).
 	/// </summary>
 	public class Tm_android_shop_list_list : IMsgPack
 	{

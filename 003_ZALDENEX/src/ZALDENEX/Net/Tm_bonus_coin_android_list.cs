@@ -5,7 +5,8 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_bonus_coin_android の1行.
-	/// Columns of the row array, by index: 0 android_id (string), 1 bonus_coin_0 (int), 2 bonus_coin_1 (int), 3 bonus_coin_event_template_id (int).
+	/// Columns of the row array, by index: 0 android_id (string), 1 bonus_coin_0 (int), 2 bonus_coin_1
+	/// (int), 3 bonus_coin_event_template_id (int).
 	/// </summary>
 	public class Tm_bonus_coin_android_list : IMsgPack
 	{

@@ -4,7 +4,8 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_bonus_item の1行.
-	/// Columns of the row array, by index: 0 bonus_index (int), 1 bonus_item_event_template_id (int), 2 present_template_id (int), 3 present_type (int), 4 present_value (int).
+	/// Columns of the row array, by index: 0 bonus_index (int), 1 bonus_item_event_template_id (int), 2
+	/// present_template_id (int), 3 present_type (int), 4 present_value (int).
 	/// </summary>
 	public class Tm_bonus_item_list : IMsgPack
 	{

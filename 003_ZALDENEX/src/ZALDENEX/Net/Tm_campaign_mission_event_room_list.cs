@@ -4,7 +4,8 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_campaign_mission_event_room の1行.
-	/// Columns of the row array, by index: 0 after_event_id (int), 1 campaign_mission_id (int), 2 enemy_id (int), 3 event_id (int), 4 floor (int), 5 position (int), 6 room_index (int).
+	/// Columns of the row array, by index: 0 after_event_id (int), 1 campaign_mission_id (int), 2
+	/// enemy_id (int), 3 event_id (int), 4 floor (int), 5 position (int), 6 room_index (int).
 	/// </summary>
 	public class Tm_campaign_mission_event_room_list : IMsgPack
 	{

@@ -4,7 +4,8 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_campaign_mission_floor の1行.
-	/// Columns of the row array, by index: 0 campaign_mission_id (int), 1 event_battle_id (int), 2 floor_end (int), 3 floor_start (int).
+	/// Columns of the row array, by index: 0 campaign_mission_id (int), 1 event_battle_id (int), 2
+	/// floor_end (int), 3 floor_start (int).
 	/// </summary>
 	public class Tm_campaign_mission_floor_list : IMsgPack
 	{

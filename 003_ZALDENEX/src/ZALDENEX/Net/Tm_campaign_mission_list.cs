@@ -4,7 +4,10 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_campaign_mission の1行.
-	/// Columns of the row array, by index: 0 bg_id (int), 1 campaign_mission_id (int), 2 campaign_quest_id (int), 3 direction (int), 4 failed_event_id (int), 5 floor (int), 6 move_exp (int), 7 move_hp (int), 8 move_retry_exp (int), 9 move_retry_hp (int), 10 step (int), 11 type (int).
+	/// Columns of the row array, by index: 0 bg_id (int), 1 campaign_mission_id (int), 2
+	/// campaign_quest_id (int), 3 direction (int), 4 failed_event_id (int), 5 floor (int), 6 move_exp
+	/// (int), 7 move_hp (int), 8 move_retry_exp (int), 9 move_retry_hp (int), 10 step (int), 11 type
+	/// (int).
 	/// </summary>
 	public class Tm_campaign_mission_list : IMsgPack
 	{

@@ -4,7 +4,16 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_campaign_quest の1行.
-	/// Columns of the row array, by index: 0 campaign_quest_id (int), 1 campaign_template_id (int), 2 difficulty (int), 3 hunt_attribute_count (int), 4 hunt_card_attribute (int), 5 hunt_card_count (int), 6 hunt_card_rarity (int), 7 hunt_card_template_id (int), 8 hunt_gimmick_count (int), 9 hunt_rarity_count (int), 10 hunt_silhouette_0 (int), 11 hunt_silhouette_0_count (int), 12 hunt_silhouette_1 (int), 13 hunt_silhouette_1_count (int), 14 hunt_silhouette_2 (int), 15 hunt_silhouette_2_count (int), 16 hunt_template_id (int), 17 hunt_zombie_count (int), 18 mission_clear_enemy_count (int), 19 mission_clear_enemy_id (int), 20 mission_clear_event_count (int), 21 mission_clear_event_id (int), 22 reward_0_template_id (int), 23 reward_0_type (int), 24 reward_0_value (int), 25 reward_1_template_id (int), 26 reward_1_type (int), 27 reward_1_value (int), 28 type (int).
+	/// Columns of the row array, by index: 0 campaign_quest_id (int), 1 campaign_template_id (int), 2
+	/// difficulty (int), 3 hunt_attribute_count (int), 4 hunt_card_attribute (int), 5 hunt_card_count
+	/// (int), 6 hunt_card_rarity (int), 7 hunt_card_template_id (int), 8 hunt_gimmick_count (int), 9
+	/// hunt_rarity_count (int), 10 hunt_silhouette_0 (int), 11 hunt_silhouette_0_count (int), 12
+	/// hunt_silhouette_1 (int), 13 hunt_silhouette_1_count (int), 14 hunt_silhouette_2 (int), 15
+	/// hunt_silhouette_2_count (int), 16 hunt_template_id (int), 17 hunt_zombie_count (int), 18
+	/// mission_clear_enemy_count (int), 19 mission_clear_enemy_id (int), 20 mission_clear_event_count
+	/// (int), 21 mission_clear_event_id (int), 22 reward_0_template_id (int), 23 reward_0_type (int),
+	/// 24 reward_0_value (int), 25 reward_1_template_id (int), 26 reward_1_type (int), 27
+	/// reward_1_value (int), 28 type (int).
 	/// </summary>
 	public class Tm_campaign_quest_list : IMsgPack
 	{

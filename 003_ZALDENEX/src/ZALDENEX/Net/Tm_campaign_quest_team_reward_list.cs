@@ -4,7 +4,9 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_campaign_quest_team_reward の1行.
-	/// Columns of the row array, by index: 0 campaign_quest_id (int), 1 campaign_template_id (int), 2 contribution_end (int), 3 contribution_start (int), 4 rank (int), 5 template_id_0 (int), 6 template_id_1 (int), 7 type_0 (int), 8 type_1 (int), 9 value_0 (int), 10 value_1 (int).
+	/// Columns of the row array, by index: 0 campaign_quest_id (int), 1 campaign_template_id (int), 2
+	/// contribution_end (int), 3 contribution_start (int), 4 rank (int), 5 template_id_0 (int), 6
+	/// template_id_1 (int), 7 type_0 (int), 8 type_1 (int), 9 value_0 (int), 10 value_1 (int).
 	/// </summary>
 	public class Tm_campaign_quest_team_reward_list : IMsgPack
 	{

@@ -5,7 +5,10 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_campaign_quest_text の1行.
-	/// Columns of the row array, by index: 0 campaign_quest_id (int), 1 client_message_1 (string), 2 client_name_1 (string), 3 client_name_2 (string), 4 event_end (int), 5 event_start (int), 6 scene_dungeonicon_id (int), 7 scene_worldmap_id (int), 8 summary_1 (string), 9 summary_2 (string).
+	/// Columns of the row array, by index: 0 campaign_quest_id (int), 1 client_message_1 (string), 2
+	/// client_name_1 (string), 3 client_name_2 (string), 4 event_end (int), 5 event_start (int), 6
+	/// scene_dungeonicon_id (int), 7 scene_worldmap_id (int), 8 summary_1 (string), 9 summary_2
+	/// (string).
 	/// </summary>
 	public class Tm_campaign_quest_text_list : IMsgPack
 	{

@@ -4,7 +4,16 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_card の1行.
-	/// Columns of the row array, by index: 0 ability (int), 1 ability_0 (int), 2 ability_1 (int), 3 ability_2 (int), 4 ability_3 (int), 5 ability_4 (int), 6 add_exp (int), 7 atk_effect (int), 8 atk_max (int), 9 atk_min (int), 10 attribute (int), 11 card_template_id (int), 12 collection_index (int), 13 collection_page (int), 14 def_max (int), 15 def_min (int), 16 disable_fusion_base (int), 17 disable_fusion_sacrifice (int), 18 disable_reincarnate_base (int), 19 disable_reincarnate_sacrifice (int), 20 disable_sell (int), 21 disable_trade (int), 22 enable_hunt_present (int), 23 encount_area (int), 24 hp_max (int), 25 hp_min (int), 26 hunt_template_id (int), 27 int_max (int), 28 int_min (int), 29 mp_max (int), 30 mp_min (int), 31 rarity (int), 32 rarity_plus (int), 33 silhouette (int), 34 silhouette_collection_id (int), 35 silhouette_extend_id (int), 36 spd_max (int), 37 spd_min (int), 38 special (int).
+	/// Columns of the row array, by index: 0 ability (int), 1 ability_0 (int), 2 ability_1 (int), 3
+	/// ability_2 (int), 4 ability_3 (int), 5 ability_4 (int), 6 add_exp (int), 7 atk_effect (int), 8
+	/// atk_max (int), 9 atk_min (int), 10 attribute (int), 11 card_template_id (int), 12
+	/// collection_index (int), 13 collection_page (int), 14 def_max (int), 15 def_min (int), 16
+	/// disable_fusion_base (int), 17 disable_fusion_sacrifice (int), 18 disable_reincarnate_base (int),
+	/// 19 disable_reincarnate_sacrifice (int), 20 disable_sell (int), 21 disable_trade (int), 22
+	/// enable_hunt_present (int), 23 encount_area (int), 24 hp_max (int), 25 hp_min (int), 26
+	/// hunt_template_id (int), 27 int_max (int), 28 int_min (int), 29 mp_max (int), 30 mp_min (int), 31
+	/// rarity (int), 32 rarity_plus (int), 33 silhouette (int), 34 silhouette_collection_id (int), 35
+	/// silhouette_extend_id (int), 36 spd_max (int), 37 spd_min (int), 38 special (int).
 	/// </summary>
 	public class Tm_card_list : IMsgPack
 	{

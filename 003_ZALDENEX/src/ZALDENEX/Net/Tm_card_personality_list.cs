@@ -4,7 +4,8 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_card_personality の1行.
-	/// Columns of the row array, by index: 0 personality (int), 1 ratio_atk (int), 2 ratio_def (int), 3 ratio_hp (int), 4 ratio_int (int), 5 ratio_mp (int), 6 ratio_spd (int).
+	/// Columns of the row array, by index: 0 personality (int), 1 ratio_atk (int), 2 ratio_def (int), 3
+	/// ratio_hp (int), 4 ratio_int (int), 5 ratio_mp (int), 6 ratio_spd (int).
 	/// </summary>
 	public class Tm_card_personality_list : IMsgPack
 	{

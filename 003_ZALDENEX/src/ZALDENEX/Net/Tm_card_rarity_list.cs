@@ -4,7 +4,10 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_card_rarity の1行.
-	/// Columns of the row array, by index: 0 fusionexp_sameattr (int), 1 fusionexp_samecard (int), 2 fusionexp_someattr (int), 3 level_ability_0 (int), 4 level_ability_1 (int), 5 level_ability_2 (int), 6 level_ability_3 (int), 7 level_ability_4 (int), 8 level_max_after (int), 9 level_max_before (int), 10 rarity (int), 11 sell_value (int).
+	/// Columns of the row array, by index: 0 fusionexp_sameattr (int), 1 fusionexp_samecard (int), 2
+	/// fusionexp_someattr (int), 3 level_ability_0 (int), 4 level_ability_1 (int), 5 level_ability_2
+	/// (int), 6 level_ability_3 (int), 7 level_ability_4 (int), 8 level_max_after (int), 9
+	/// level_max_before (int), 10 rarity (int), 11 sell_value (int).
 	/// </summary>
 	public class Tm_card_rarity_list : IMsgPack
 	{

@@ -4,7 +4,8 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_carrier_supply の1行.
-	/// Columns of the row array, by index: 0 carrier_template_id (int), 1 effect_id (int), 2 lot_index (int), 3 type (int), 4 value0 (int), 5 value1 (int).
+	/// Columns of the row array, by index: 0 carrier_template_id (int), 1 effect_id (int), 2 lot_index
+	/// (int), 3 type (int), 4 value0 (int), 5 value1 (int).
 	/// </summary>
 	public class Tm_carrier_supply_list : IMsgPack
 	{

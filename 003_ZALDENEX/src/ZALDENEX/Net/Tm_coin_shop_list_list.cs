@@ -4,7 +4,8 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_coin_shop_list の1行.
-	/// Columns of the row array, by index: 0 coin (int), 1 draw_flag (int), 2 gain_template_id (int), 3 gain_type (int), 4 gain_value (int), 5 item_template_id (int).
+	/// Columns of the row array, by index: 0 coin (int), 1 draw_flag (int), 2 gain_template_id (int), 3
+	/// gain_type (int), 4 gain_value (int), 5 item_template_id (int).
 	/// </summary>
 	public class Tm_coin_shop_list_list : IMsgPack
 	{

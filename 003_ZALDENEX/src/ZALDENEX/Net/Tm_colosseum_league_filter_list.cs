@@ -4,7 +4,8 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_colosseum_league_filter の1行.
-	/// Columns of the row array, by index: 0 card_template_id (int), 1 colosseum_template_id (int), 2 league_index (int).
+	/// Columns of the row array, by index: 0 card_template_id (int), 1 colosseum_template_id (int), 2
+	/// league_index (int).
 	/// </summary>
 	public class Tm_colosseum_league_filter_list : IMsgPack
 	{

@@ -4,7 +4,12 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_colosseum_league の1行.
-	/// Columns of the row array, by index: 0 card_bit_special (int), 1 card_count_max (int), 2 card_count_min (int), 3 card_count_s0 (int), 4 card_count_s1 (int), 5 card_count_s2 (int), 6 card_count_special (int), 7 card_count_sr (int), 8 card_count_sur (int), 9 card_count_ur (int), 10 card_level_end (int), 11 card_level_start (int), 12 card_same (int), 13 colosseum_template_id (int), 14 league_index (int), 15 name_index (int), 16 player_level_end (int), 17 player_level_start (int), 18 sort_index (int).
+	/// Columns of the row array, by index: 0 card_bit_special (int), 1 card_count_max (int), 2
+	/// card_count_min (int), 3 card_count_s0 (int), 4 card_count_s1 (int), 5 card_count_s2 (int), 6
+	/// card_count_special (int), 7 card_count_sr (int), 8 card_count_sur (int), 9 card_count_ur (int),
+	/// 10 card_level_end (int), 11 card_level_start (int), 12 card_same (int), 13 colosseum_template_id
+	/// (int), 14 league_index (int), 15 name_index (int), 16 player_level_end (int), 17
+	/// player_level_start (int), 18 sort_index (int).
 	/// </summary>
 	public class Tm_colosseum_league_list : IMsgPack
 	{

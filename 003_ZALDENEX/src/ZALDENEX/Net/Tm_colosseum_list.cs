@@ -4,7 +4,8 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_colosseum の1行.
-	/// Columns of the row array, by index: 0 colosseum_template_id (int), 1 end_datetime (ulong), 2 interim_end_datetime (ulong), 3 second_end_datetime (ulong), 4 start_datetime (ulong).
+	/// Columns of the row array, by index: 0 colosseum_template_id (int), 1 end_datetime (ulong), 2
+	/// interim_end_datetime (ulong), 3 second_end_datetime (ulong), 4 start_datetime (ulong).
 	/// </summary>
 	public class Tm_colosseum_list : IMsgPack
 	{

@@ -4,7 +4,8 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_colosseum_npc_npc の1行.
-	/// Columns of the row array, by index: 0 colosseum_template_id (int), 1 npc_index (int), 2 npc_name (int).
+	/// Columns of the row array, by index: 0 colosseum_template_id (int), 1 npc_index (int), 2 npc_name
+	/// (int).
 	/// </summary>
 	public class Tm_colosseum_npc_npc_list : IMsgPack
 	{

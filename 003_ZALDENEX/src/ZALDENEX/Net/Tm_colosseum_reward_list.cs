@@ -4,7 +4,8 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_colosseum_reward の1行.
-	/// Columns of the row array, by index: 0 colosseum_template_id (int), 1 end_rank (int), 2 league_index (int), 3 start_rank (int), 4 tier_id (int).
+	/// Columns of the row array, by index: 0 colosseum_template_id (int), 1 end_rank (int), 2
+	/// league_index (int), 3 start_rank (int), 4 tier_id (int).
 	/// </summary>
 	public class Tm_colosseum_reward_list : IMsgPack
 	{

@@ -4,7 +4,9 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_colosseum_rival_card の1行.
-	/// Columns of the row array, by index: 0 ability_0 (int), 1 ability_1 (int), 2 ability_2 (int), 3 card_index (int), 4 card_template_id (int), 5 colosseum_template_id (int), 6 league_index (int), 7 level (int), 8 rival_index (int), 9 type (int).
+	/// Columns of the row array, by index: 0 ability_0 (int), 1 ability_1 (int), 2 ability_2 (int), 3
+	/// card_index (int), 4 card_template_id (int), 5 colosseum_template_id (int), 6 league_index (int),
+	/// 7 level (int), 8 rival_index (int), 9 type (int).
 	/// </summary>
 	public class Tm_colosseum_rival_card_list : IMsgPack
 	{

@@ -4,7 +4,8 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_colosseum_rival の1行.
-	/// Columns of the row array, by index: 0 colosseum_template_id (int), 1 league_index (int), 2 rival_icon (int), 3 rival_index (int).
+	/// Columns of the row array, by index: 0 colosseum_template_id (int), 1 league_index (int), 2
+	/// rival_icon (int), 3 rival_index (int).
 	/// </summary>
 	public class Tm_colosseum_rival_list : IMsgPack
 	{

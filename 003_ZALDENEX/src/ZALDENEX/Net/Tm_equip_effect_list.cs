@@ -4,7 +4,9 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_equip_effect の1行.
-	/// Columns of the row array, by index: 0 effect_0_diff (int), 1 effect_0_init (int), 2 effect_1_diff (int), 3 effect_1_init (int), 4 effect_2_diff (int), 5 effect_2_init (int), 6 equip_effect_template_id (int), 7 filter_type (int), 8 target (int), 9 type (int).
+	/// Columns of the row array, by index: 0 effect_0_diff (int), 1 effect_0_init (int), 2
+	/// effect_1_diff (int), 3 effect_1_init (int), 4 effect_2_diff (int), 5 effect_2_init (int), 6
+	/// equip_effect_template_id (int), 7 filter_type (int), 8 target (int), 9 type (int).
 	/// </summary>
 	public class Tm_equip_effect_list : IMsgPack
 	{

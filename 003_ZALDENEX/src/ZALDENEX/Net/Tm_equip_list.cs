@@ -4,7 +4,8 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_equip の1行.
-	/// Columns of the row array, by index: 0 equip_eff_0 (int), 1 equip_eff_1 (int), 2 equip_eff_2 (int), 3 equip_eff_3 (int), 4 equip_eff_4 (int), 5 equip_eff_5 (int), 6 equip_template_id (int).
+	/// Columns of the row array, by index: 0 equip_eff_0 (int), 1 equip_eff_1 (int), 2 equip_eff_2
+	/// (int), 3 equip_eff_3 (int), 4 equip_eff_4 (int), 5 equip_eff_5 (int), 6 equip_template_id (int).
 	/// </summary>
 	public class Tm_equip_list : IMsgPack
 	{

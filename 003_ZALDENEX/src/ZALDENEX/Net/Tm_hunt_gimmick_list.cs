@@ -4,7 +4,8 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_hunt_gimmick の1行.
-	/// Columns of the row array, by index: 0 hunt_gimmick_id (int), 1 type (int), 2 value0 (int), 3 value1 (int), 4 value2 (int), 5 value3 (int).
+	/// Columns of the row array, by index: 0 hunt_gimmick_id (int), 1 type (int), 2 value0 (int), 3
+	/// value1 (int), 4 value2 (int), 5 value3 (int).
 	/// </summary>
 	public class Tm_hunt_gimmick_list : IMsgPack
 	{

@@ -4,7 +4,10 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_hunt の1行.
-	/// Columns of the row array, by index: 0 attacker (int), 1 carrier_template_id (int), 2 casino_template_id (int), 3 has_extension (int), 4 hunt_gimmick_id (int), 5 hunt_template_id (int), 6 hunter (int), 7 invisible (int), 8 map_asset_id (int), 9 straight (int), 10 unlock_level (int), 11 walker (int), 12 zombie_count (int).
+	/// Columns of the row array, by index: 0 attacker (int), 1 carrier_template_id (int), 2
+	/// casino_template_id (int), 3 has_extension (int), 4 hunt_gimmick_id (int), 5 hunt_template_id
+	/// (int), 6 hunter (int), 7 invisible (int), 8 map_asset_id (int), 9 straight (int), 10
+	/// unlock_level (int), 11 walker (int), 12 zombie_count (int).
 	/// </summary>
 	public class Tm_hunt_list : IMsgPack
 	{

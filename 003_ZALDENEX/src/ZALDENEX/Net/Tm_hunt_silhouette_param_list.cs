@@ -4,7 +4,11 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_hunt_silhouette_param の1行.
-	/// Columns of the row array, by index: 0 AnimBlendTime (int), 1 AtkAnimSpd (int), 2 AtkRange (int), 3 AttackInterval (int), 4 AttackWalkSpd (int), 5 IdleTimeMax (int), 6 IdleTimeMin (int), 7 MoveRange (int), 8 RunAwayAnimSpd (int), 9 RunAwayRange (int), 10 RunAwaySpd (int), 11 Scale (int), 12 ShadowScale (int), 13 WalkAnimSpd (int), 14 WalkRange (int), 15 WalkSpdMax (int), 16 WalkSpdMin (int), 17 extend_silhouette (int), 18 hunt_template_id (int), 19 silhouette (int).
+	/// Columns of the row array, by index: 0 AnimBlendTime (int), 1 AtkAnimSpd (int), 2 AtkRange (int),
+	/// 3 AttackInterval (int), 4 AttackWalkSpd (int), 5 IdleTimeMax (int), 6 IdleTimeMin (int), 7
+	/// MoveRange (int), 8 RunAwayAnimSpd (int), 9 RunAwayRange (int), 10 RunAwaySpd (int), 11 Scale
+	/// (int), 12 ShadowScale (int), 13 WalkAnimSpd (int), 14 WalkRange (int), 15 WalkSpdMax (int), 16
+	/// WalkSpdMin (int), 17 extend_silhouette (int), 18 hunt_template_id (int), 19 silhouette (int).
 	/// </summary>
 	public class Tm_hunt_silhouette_param_list : IMsgPack
 	{

@@ -4,7 +4,8 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_hunt_silhouette_pattern の1行.
-	/// Columns of the row array, by index: 0 AtkDirRatio (int), 1 DamageAtkRatio (int), 2 RunAwayDirRatio (int), 3 WalkDirRatio (int), 4 hunt_template_id (int).
+	/// Columns of the row array, by index: 0 AtkDirRatio (int), 1 DamageAtkRatio (int), 2
+	/// RunAwayDirRatio (int), 3 WalkDirRatio (int), 4 hunt_template_id (int).
 	/// </summary>
 	public class Tm_hunt_silhouette_pattern_list : IMsgPack
 	{

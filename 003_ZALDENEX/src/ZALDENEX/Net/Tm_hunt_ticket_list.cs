@@ -4,7 +4,8 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_hunt_ticket の1行.
-	/// Columns of the row array, by index: 0 count (int), 1 hunt_template_id (int), 2 priority (int), 3 ticket_template_id (int), 4 use_type (int).
+	/// Columns of the row array, by index: 0 count (int), 1 hunt_template_id (int), 2 priority (int), 3
+	/// ticket_template_id (int), 4 use_type (int).
 	/// </summary>
 	public class Tm_hunt_ticket_list : IMsgPack
 	{

@@ -4,7 +4,8 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_item の1行.
-	/// Columns of the row array, by index: 0 attribute (int), 1 count_max (int), 2 disable_trade (int), 3 item_template_id (int), 4 type (int), 5 value (int).
+	/// Columns of the row array, by index: 0 attribute (int), 1 count_max (int), 2 disable_trade (int),
+	/// 3 item_template_id (int), 4 type (int), 5 value (int).
 	/// </summary>
 	public class Tm_item_list : IMsgPack
 	{

@@ -4,7 +4,8 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_logincampaign_bonus の1行.
-	/// Columns of the row array, by index: 0 logincampaign_template_id (int), 1 template_id_0 (int), 2 template_id_1 (int), 3 template_id_2 (int), 4 type_0 (int), 5 value_0 (int).
+	/// Columns of the row array, by index: 0 logincampaign_template_id (int), 1 template_id_0 (int), 2
+	/// template_id_1 (int), 3 template_id_2 (int), 4 type_0 (int), 5 value_0 (int).
 	/// </summary>
 	public class Tm_logincampaign_bonus_list : IMsgPack
 	{

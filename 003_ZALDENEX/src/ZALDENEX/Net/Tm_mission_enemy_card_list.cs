@@ -4,7 +4,9 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_mission_enemy_card の1行.
-	/// Columns of the row array, by index: 0 ability_0 (int), 1 ability_1 (int), 2 ability_2 (int), 3 card_index (int), 4 card_template_id (int), 5 ext_atk (int), 6 ext_def (int), 7 ext_hp (int), 8 ext_int (int), 9 ext_mp (int), 10 ext_spd (int), 11 level (int), 12 type (int).
+	/// Columns of the row array, by index: 0 ability_0 (int), 1 ability_1 (int), 2 ability_2 (int), 3
+	/// card_index (int), 4 card_template_id (int), 5 ext_atk (int), 6 ext_def (int), 7 ext_hp (int), 8
+	/// ext_int (int), 9 ext_mp (int), 10 ext_spd (int), 11 level (int), 12 type (int).
 	/// </summary>
 	public class Tm_mission_enemy_card_list : IMsgPack
 	{

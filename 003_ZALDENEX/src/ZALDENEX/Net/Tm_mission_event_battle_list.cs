@@ -4,7 +4,8 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_mission_event_battle の1行.
-	/// Columns of the row array, by index: 0 battle_index (int), 1 enemy_id (int), 2 mission_battle_id (int).
+	/// Columns of the row array, by index: 0 battle_index (int), 1 enemy_id (int), 2 mission_battle_id
+	/// (int).
 	/// </summary>
 	public class Tm_mission_event_battle_list : IMsgPack
 	{

@@ -4,7 +4,8 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_mission_event_room の1行.
-	/// Columns of the row array, by index: 0 after_event_id (int), 1 enemy_id (int), 2 event_id (int), 3 floor (int), 4 mission_scenario_id (int), 5 position (int), 6 room_index (int).
+	/// Columns of the row array, by index: 0 after_event_id (int), 1 enemy_id (int), 2 event_id (int),
+	/// 3 floor (int), 4 mission_scenario_id (int), 5 position (int), 6 room_index (int).
 	/// </summary>
 	public class Tm_mission_event_room_list : IMsgPack
 	{

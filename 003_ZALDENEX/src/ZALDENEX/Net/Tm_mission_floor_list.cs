@@ -4,7 +4,8 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_mission_floor の1行.
-	/// Columns of the row array, by index: 0 event_battle_id (int), 1 floor_end (int), 2 floor_start (int), 3 mission_scenario_id (int).
+	/// Columns of the row array, by index: 0 event_battle_id (int), 1 floor_end (int), 2 floor_start
+	/// (int), 3 mission_scenario_id (int).
 	/// </summary>
 	public class Tm_mission_floor_list : IMsgPack
 	{

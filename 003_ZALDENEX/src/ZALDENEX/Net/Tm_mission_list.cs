@@ -4,7 +4,21 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_mission の1行.
-	/// Columns of the row array, by index: 0 bg_id (int), 1 clear_enemy_count_0 (int), 2 clear_enemy_count_1 (int), 3 clear_enemy_count_2 (int), 4 clear_enemy_count_3 (int), 5 clear_enemy_count_4 (int), 6 clear_enemy_count_5 (int), 7 clear_enemy_count_6 (int), 8 clear_enemy_count_7 (int), 9 clear_enemy_id_0 (int), 10 clear_enemy_id_1 (int), 11 clear_enemy_id_2 (int), 12 clear_enemy_id_3 (int), 13 clear_enemy_id_4 (int), 14 clear_enemy_id_5 (int), 15 clear_enemy_id_6 (int), 16 clear_enemy_id_7 (int), 17 clear_event_count_0 (int), 18 clear_event_count_1 (int), 19 clear_event_count_2 (int), 20 clear_event_count_3 (int), 21 clear_event_count_4 (int), 22 clear_event_count_5 (int), 23 clear_event_count_6 (int), 24 clear_event_count_7 (int), 25 clear_event_id_0 (int), 26 clear_event_id_1 (int), 27 clear_event_id_2 (int), 28 clear_event_id_3 (int), 29 clear_event_id_4 (int), 30 clear_event_id_5 (int), 31 clear_event_id_6 (int), 32 clear_event_id_7 (int), 33 direction (int), 34 failed_event_id (int), 35 final_clear_count (int), 36 final_clear_type (int), 37 flag (int), 38 floor (int), 39 mission_scenario_id (int), 40 move_exp (int), 41 move_hp (int), 42 move_retry_exp (int), 43 move_retry_hp (int), 44 step (int), 45 success_event_id (int), 46 type (int).
+	/// Columns of the row array, by index: 0 bg_id (int), 1 clear_enemy_count_0 (int), 2
+	/// clear_enemy_count_1 (int), 3 clear_enemy_count_2 (int), 4 clear_enemy_count_3 (int), 5
+	/// clear_enemy_count_4 (int), 6 clear_enemy_count_5 (int), 7 clear_enemy_count_6 (int), 8
+	/// clear_enemy_count_7 (int), 9 clear_enemy_id_0 (int), 10 clear_enemy_id_1 (int), 11
+	/// clear_enemy_id_2 (int), 12 clear_enemy_id_3 (int), 13 clear_enemy_id_4 (int), 14
+	/// clear_enemy_id_5 (int), 15 clear_enemy_id_6 (int), 16 clear_enemy_id_7 (int), 17
+	/// clear_event_count_0 (int), 18 clear_event_count_1 (int), 19 clear_event_count_2 (int), 20
+	/// clear_event_count_3 (int), 21 clear_event_count_4 (int), 22 clear_event_count_5 (int), 23
+	/// clear_event_count_6 (int), 24 clear_event_count_7 (int), 25 clear_event_id_0 (int), 26
+	/// clear_event_id_1 (int), 27 clear_event_id_2 (int), 28 clear_event_id_3 (int), 29
+	/// clear_event_id_4 (int), 30 clear_event_id_5 (int), 31 clear_event_id_6 (int), 32
+	/// clear_event_id_7 (int), 33 direction (int), 34 failed_event_id (int), 35 final_clear_count
+	/// (int), 36 final_clear_type (int), 37 flag (int), 38 floor (int), 39 mission_scenario_id (int),
+	/// 40 move_exp (int), 41 move_hp (int), 42 move_retry_exp (int), 43 move_retry_hp (int), 44 step
+	/// (int), 45 success_event_id (int), 46 type (int).
 	/// </summary>
 	public class Tm_mission_list : IMsgPack
 	{

@@ -4,7 +4,8 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_multiplay_enemy_ai の1行.
-	/// Columns of the row array, by index: 0 ai_id (int), 1 before_reaction (int), 2 movement (int), 3 reaction (int), 4 target (int).
+	/// Columns of the row array, by index: 0 ai_id (int), 1 before_reaction (int), 2 movement (int), 3
+	/// reaction (int), 4 target (int).
 	/// </summary>
 	public class Tm_multiplay_enemy_ai_list : IMsgPack
 	{

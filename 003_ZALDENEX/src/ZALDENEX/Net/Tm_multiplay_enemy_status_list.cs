@@ -4,7 +4,9 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_multiplay_enemy_status の1行.
-	/// Columns of the row array, by index: 0 ai_id (int), 1 attack (int), 2 attack_interval (int), 3 attack_range (int), 4 enemy_id (int), 5 hp (int), 6 run_anim_speed (int), 7 run_speed (int), 8 scale (int), 9 silhouette (int), 10 walk_anim_speed (int), 11 walk_speed (int).
+	/// Columns of the row array, by index: 0 ai_id (int), 1 attack (int), 2 attack_interval (int), 3
+	/// attack_range (int), 4 enemy_id (int), 5 hp (int), 6 run_anim_speed (int), 7 run_speed (int), 8
+	/// scale (int), 9 silhouette (int), 10 walk_anim_speed (int), 11 walk_speed (int).
 	/// </summary>
 	public class Tm_multiplay_enemy_status_list : IMsgPack
 	{

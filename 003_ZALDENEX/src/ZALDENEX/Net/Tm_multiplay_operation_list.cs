@@ -4,7 +4,10 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_multiplay_operation の1行.
-	/// Columns of the row array, by index: 0 area_id (int), 1 clr_rwd_A (int), 2 clr_rwd_B (int), 3 clr_rwd_C (int), 4 cost (int), 5 event_flg (int), 6 first_rwd_A (int), 7 first_rwd_B (int), 8 first_rwd_C (int), 9 map_object_id (int), 10 operation_template_id (int), 11 ptl_base_rwd (int), 12 ptl_clr_rwd_A (int), 13 ptl_clr_rwd_B (int).
+	/// Columns of the row array, by index: 0 area_id (int), 1 clr_rwd_A (int), 2 clr_rwd_B (int), 3
+	/// clr_rwd_C (int), 4 cost (int), 5 event_flg (int), 6 first_rwd_A (int), 7 first_rwd_B (int), 8
+	/// first_rwd_C (int), 9 map_object_id (int), 10 operation_template_id (int), 11 ptl_base_rwd (int),
+	/// 12 ptl_clr_rwd_A (int), 13 ptl_clr_rwd_B (int).
 	/// </summary>
 	public class Tm_multiplay_operation_list : IMsgPack
 	{

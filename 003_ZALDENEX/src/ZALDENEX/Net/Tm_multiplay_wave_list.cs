@@ -4,7 +4,8 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_multiplay_wave の1行.
-	/// Columns of the row array, by index: 0 drop_reward_rarity_group_id (int), 1 operation_template_id (int), 2 wave_index (int), 3 wave_patern_id (int).
+	/// Columns of the row array, by index: 0 drop_reward_rarity_group_id (int), 1 operation_template_id
+	/// (int), 2 wave_index (int), 3 wave_patern_id (int).
 	/// </summary>
 	public class Tm_multiplay_wave_list : IMsgPack
 	{

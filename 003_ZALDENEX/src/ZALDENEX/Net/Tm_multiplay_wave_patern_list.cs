@@ -4,7 +4,9 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_multiplay_wave_patern の1行.
-	/// Columns of the row array, by index: 0 coincident_enemy_1 (int), 1 coincident_enemy_2 (int), 2 coincident_enemy_3 (int), 3 conversion_cnt_1 (int), 4 conversion_cnt_2 (int), 5 enemy_cnt (int), 6 message_id_1 (int), 7 message_id_2 (int), 8 wave_patern_id (int).
+	/// Columns of the row array, by index: 0 coincident_enemy_1 (int), 1 coincident_enemy_2 (int), 2
+	/// coincident_enemy_3 (int), 3 conversion_cnt_1 (int), 4 conversion_cnt_2 (int), 5 enemy_cnt (int),
+	/// 6 message_id_1 (int), 7 message_id_2 (int), 8 wave_patern_id (int).
 	/// </summary>
 	public class Tm_multiplay_wave_patern_list : IMsgPack
 	{

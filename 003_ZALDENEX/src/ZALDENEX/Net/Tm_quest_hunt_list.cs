@@ -4,7 +4,12 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_quest_hunt の1行.
-	/// Columns of the row array, by index: 0 card_attribute (int), 1 card_rarity (int), 2 card_template_id (int), 3 count_attribute (int), 4 count_card (int), 5 count_damage (int), 6 count_gimmick (int), 7 count_missshot (int), 8 count_rarity (int), 9 count_silhouette_0 (int), 10 count_silhouette_1 (int), 11 count_silhouette_2 (int), 12 count_zombie (int), 13 hunt_seanario_id (int), 14 hunt_template_id (int), 15 one_time (int), 16 silhouette_0 (int), 17 silhouette_1 (int), 18 silhouette_2 (int).
+	/// Columns of the row array, by index: 0 card_attribute (int), 1 card_rarity (int), 2
+	/// card_template_id (int), 3 count_attribute (int), 4 count_card (int), 5 count_damage (int), 6
+	/// count_gimmick (int), 7 count_missshot (int), 8 count_rarity (int), 9 count_silhouette_0 (int),
+	/// 10 count_silhouette_1 (int), 11 count_silhouette_2 (int), 12 count_zombie (int), 13
+	/// hunt_seanario_id (int), 14 hunt_template_id (int), 15 one_time (int), 16 silhouette_0 (int), 17
+	/// silhouette_1 (int), 18 silhouette_2 (int).
 	/// </summary>
 	public class Tm_quest_hunt_list : IMsgPack
 	{

@@ -4,7 +4,14 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_quest の1行.
-	/// Columns of the row array, by index: 0 can_giveup (int), 1 can_restart (int), 2 category (int), 3 difficulty (int), 4 number (int), 5 occur_char (int), 6 quest_reward_lot_0_template_id (int), 7 quest_reward_lot_1_template_id (int), 8 quest_template_id (int), 9 reward_0_0_template_id (int), 10 reward_0_0_type (int), 11 reward_0_0_value (int), 12 reward_0_1_template_id (int), 13 reward_0_1_type (int), 14 reward_0_1_value (int), 15 reward_1_0_template_id (int), 16 reward_1_0_type (int), 17 reward_1_0_value (int), 18 reward_1_1_template_id (int), 19 reward_1_1_type (int), 20 reward_1_1_value (int), 21 reward_exp_0 (int), 22 reward_exp_1 (int), 23 seanario_id (int), 24 time_limit_event_id (int), 25 type (int).
+	/// Columns of the row array, by index: 0 can_giveup (int), 1 can_restart (int), 2 category (int), 3
+	/// difficulty (int), 4 number (int), 5 occur_char (int), 6 quest_reward_lot_0_template_id (int), 7
+	/// quest_reward_lot_1_template_id (int), 8 quest_template_id (int), 9 reward_0_0_template_id (int),
+	/// 10 reward_0_0_type (int), 11 reward_0_0_value (int), 12 reward_0_1_template_id (int), 13
+	/// reward_0_1_type (int), 14 reward_0_1_value (int), 15 reward_1_0_template_id (int), 16
+	/// reward_1_0_type (int), 17 reward_1_0_value (int), 18 reward_1_1_template_id (int), 19
+	/// reward_1_1_type (int), 20 reward_1_1_value (int), 21 reward_exp_0 (int), 22 reward_exp_1 (int),
+	/// 23 seanario_id (int), 24 time_limit_event_id (int), 25 type (int).
 	/// </summary>
 	public class Tm_quest_list : IMsgPack
 	{

@@ -4,7 +4,10 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_quest_reward_lot の1行.
-	/// Columns of the row array, by index: 0 is_lucky (int), 1 quest_reward_lot_template_id (int), 2 reward_lot_index (int), 3 reward_lot_name_index (int), 4 template_id_0 (int), 5 template_id_1 (int), 6 template_id_2 (int), 7 type_0 (int), 8 type_1 (int), 9 type_2 (int), 10 value_0 (int), 11 value_1 (int), 12 value_2 (int).
+	/// Columns of the row array, by index: 0 is_lucky (int), 1 quest_reward_lot_template_id (int), 2
+	/// reward_lot_index (int), 3 reward_lot_name_index (int), 4 template_id_0 (int), 5 template_id_1
+	/// (int), 6 template_id_2 (int), 7 type_0 (int), 8 type_1 (int), 9 type_2 (int), 10 value_0 (int),
+	/// 11 value_1 (int), 12 value_2 (int).
 	/// </summary>
 	public class Tm_quest_reward_lot_list : IMsgPack
 	{

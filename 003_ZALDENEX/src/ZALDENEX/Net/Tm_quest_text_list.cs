@@ -5,7 +5,9 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_quest_text の1行.
-	/// Columns of the row array, by index: 0 client_name_1 (string), 1 client_name_2 (string), 2 event_end (int), 3 event_start (int), 4 quest_template_id (int), 5 scene_dungeonicon_id (int), 6 scene_worldmap_id (int).
+	/// Columns of the row array, by index: 0 client_name_1 (string), 1 client_name_2 (string), 2
+	/// event_end (int), 3 event_start (int), 4 quest_template_id (int), 5 scene_dungeonicon_id (int), 6
+	/// scene_worldmap_id (int).
 	/// </summary>
 	public class Tm_quest_text_list : IMsgPack
 	{

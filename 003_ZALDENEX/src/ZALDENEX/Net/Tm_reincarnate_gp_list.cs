@@ -4,7 +4,8 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_reincarnate_gp の1行.
-	/// Columns of the row array, by index: 0 base_rarity (int), 1 base_special (int), 2 gp (int), 3 sacrifice_rarity (int), 4 sacrifice_special (int).
+	/// Columns of the row array, by index: 0 base_rarity (int), 1 base_special (int), 2 gp (int), 3
+	/// sacrifice_rarity (int), 4 sacrifice_special (int).
 	/// </summary>
 	public class Tm_reincarnate_gp_list : IMsgPack
 	{

@@ -4,7 +4,11 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_scrap の1行.
-	/// Columns of the row array, by index: 0 card_template_id (int), 1 reward_reincarnate_0_count (int), 2 reward_reincarnate_0_template_id (int), 3 reward_reincarnate_0_type (int), 4 reward_reincarnate_0_value (int), 5 reward_reincarnate_1_count (int), 6 reward_reincarnate_1_template_id (int), 7 reward_reincarnate_1_type (int), 8 reward_reincarnate_1_value (int).
+	/// Columns of the row array, by index: 0 card_template_id (int), 1 reward_reincarnate_0_count
+	/// (int), 2 reward_reincarnate_0_template_id (int), 3 reward_reincarnate_0_type (int), 4
+	/// reward_reincarnate_0_value (int), 5 reward_reincarnate_1_count (int), 6
+	/// reward_reincarnate_1_template_id (int), 7 reward_reincarnate_1_type (int), 8
+	/// reward_reincarnate_1_value (int).
 	/// </summary>
 	public class Tm_scrap_list : IMsgPack
 	{

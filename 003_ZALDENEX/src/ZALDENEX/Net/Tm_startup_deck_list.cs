@@ -4,7 +4,8 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_startup_deck の1行.
-	/// Columns of the row array, by index: 0 card_template_id (int), 1 deck_0 (int), 2 deck_1 (int), 3 group (int).
+	/// Columns of the row array, by index: 0 card_template_id (int), 1 deck_0 (int), 2 deck_1 (int), 3
+	/// group (int).
 	/// </summary>
 	public class Tm_startup_deck_list : IMsgPack
 	{
