@@ -16,13 +16,7 @@ public class MUIEffectBurn : MonoBehaviour
 
 	public static MUIEffectBurn Open()
 	{
-		GameObject prefab = MCSceneAssets.Load( "Mission/Effect/EffectBurn" );
-		GameObject obj = ( prefab != null ) ? (GameObject)Instantiate( prefab ) : new GameObject( "EffectBurn" );
-		MUIEffectBurn result = obj.GetComponent<MUIEffectBurn>();
-		if( result == null )
-		{
-			result = obj.AddComponent<MUIEffectBurn>();
-		}
+		MUIEffectBurn result = PrefabView.Open<MUIEffectBurn>( "Mission/Effect/EffectBurn" );
 		return result;
 	}
 

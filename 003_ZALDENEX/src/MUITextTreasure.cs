@@ -14,13 +14,8 @@ public class MUITextTreasure : MonoBehaviour
 
 	public static MUITextTreasure Open()
 	{
-		GameObject prefab = MCSceneAssets.Load( "Mission/UITextTreasure" );
-		GameObject obj = ( prefab != null ) ? (GameObject)Instantiate( prefab ) : new GameObject( "UITextTreasure" );
-		MUITextTreasure result = obj.GetComponent<MUITextTreasure>();
-		if( result == null )
-		{
-			result = obj.AddComponent<MUITextTreasure>();
-		}
+		MUITextTreasure result = PrefabView.Open<MUITextTreasure>( "Mission/UITextTreasure" );
+		GameObject obj = result.gameObject;
 		result.m_Label = obj.GetComponentInChildren<UILabel>();
 		result.m_Counter = new EventTextCounter( ( result.m_Label != null ) ? result.m_Label.text : "", false );
 		return result;
