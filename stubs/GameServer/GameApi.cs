@@ -1,0 +1,256 @@
+// Game server stand-in: answers the /game/api/<api>.php calls of the boot, title and home jobs from the seed and the players' state.
+using System;
+using System.Collections.Generic;
+using System.Text.Json;
+
+namespace GameServer
+{
+	/// <summary>
+	/// The API calls. Every call must carry the client's secret_key signature. user_login finds
+	/// the account by account_id (a new account_id gets a new, not yet registered player) and
+	/// starts a session; every other call names its player by player_id and must send that
+	/// session. Records are built from the seed's record layouts with the player's values.
+	/// </summary>
+	public class GameApi
+	{
+		private const long JST_OFFSET_SECONDS = 9 * 3600;
+		private const long DAY_SECONDS = 24 * 3600;
+
+		private readonly Seed m_seed;
+		private readonly Dictionary<string, Player> m_accounts = new Dictionary<string, Player>();
+		private readonly Dictionary<int, Player> m_players = new Dictionary<int, Player>();
+		private readonly Random m_random = new Random();
+		private readonly object m_lock = new object();
+
+		public GameApi(Seed seed)
+		{
+			m_seed = seed;
+			Clock = () => DateTime.UtcNow;
+		}
+
+		/// <summary>
+		/// The server's clock (UTC).
+		/// </summary>
+		public Func<DateTime> Clock { get; set; }
+
+		/// <summary>
+		/// The reply to a call; null when the server has no such api.
+		/// </summary>
+		public ApiReply Handle(ApiRequest request)
+		{
+			lock (m_lock)
+			{
+				if (!request.IsSigned(m_seed.SecretKey))
+				{
+					return new ApiReply(ResultCode.ERROR_SECRET_KEY, 0, 0);
+				}
+				if (request.Api == "user_login")
+				{
+					return UserLogin(request);
+				}
+
+				Player player;
+				if (!m_players.TryGetValue((int)request.GetLong("player_id"), out player))
+				{
+					return new ApiReply(ResultCode.ERR_PLAYER_GET, 0, 0);
+				}
+				if (request.GetLong("session_id") != player.SessionId)
+				{
+					return new ApiReply(ResultCode.ERROR_MEM_SESSION_ID, player.PlayerId, player.SessionId);
+				}
+				Refresh(player);
+
+				switch (request.Api)
+				{
+					case "player_create":
+						return PlayerCreate(player, request);
+					case "user_register_birth_datetime":
+						player.Values["BirthDatetime"] = request.GetLong("birth_datetime");
+						return Reply(player, "RocLogin");
+					case "loginbonus_gain":
+						return LoginBonusGain(player);
+					case "logincampaign_gain":
+						return LoginCampaignGain(player);
+					case "hunt_retry_get":
+						return Reply(player, "RocHuntRetryGet");
+					case "player_get_async":
+						return request.GetLong("quest_get_list") == 1 ? Reply(player, "RocPlayerAsync", "RocQuestList") : Reply(player, "RocPlayerAsync");
+					case "player_get_sync":
+						return Reply(player, "RocPlayerSync");
+					case "player_get_status":
+						return PlayerGetStatus(player, request);
+					case "player_increment_tutorial":
+						return PlayerIncrementTutorial(player);
+					case "quest_get_list":
+						return Reply(player, "RocQuestList");
+					case "recent_get_list":
+						return Reply(player, "RocRecentList");
+					case "campaign_get_activity_list":
+					case "campaign_get_activity_log":
+						return Reply(player, "RocCampaignActivityList");
+				}
+				return null;
+			}
+		}
+
+		private ApiReply UserLogin(ApiRequest request)
+		{
+			string accountId = request["account_id"];
+			if (accountId.Length == 0)
+			{
+				return new ApiReply(ResultCode.ERR_PLAYER_BADREQUEST, 0, 0);
+			}
+
+			Player player;
+			if (!m_accounts.TryGetValue(accountId, out player))
+			{
+				player = new Player(m_players.Count + 1, accountId, m_seed.NewPlayer);
+				m_accounts[accountId] = player;
+				m_players[player.PlayerId] = player;
+			}
+			player.SessionId = m_random.Next(1, int.MaxValue);
+			Refresh(player);
+
+			if (!player.IsCreated)
+			{
+				return Reply(player, "RocLogin");
+			}
+			return Reply(player, "RocLogin", "RocPlayerSync", "RocPlayerAsync", "RocPlayerStatus");
+		}
+
+		private ApiReply PlayerCreate(Player player, ApiRequest request)
+		{
+			if (player.IsCreated)
+			{
+				return new ApiReply(ResultCode.ERR_PLAYER_CREATE, player.PlayerId, player.SessionId);
+			}
+			string name = request.GetBase64Text("player_name");
+			if (string.IsNullOrEmpty(name))
+			{
+				return new ApiReply(ResultCode.ERR_PLAYER_BADREQUEST, player.PlayerId, player.SessionId);
+			}
+			foreach (Player other in m_players.Values)
+			{
+				if (other.IsCreated && other.Name == name)
+				{
+					return new ApiReply(ResultCode.ERR_PLAYER_DUPLICATE_NAME, player.PlayerId, player.SessionId);
+				}
+			}
+
+			player.Values["PlayerName"] = name;
+			player.Values["IsCreatePlayer"] = 1;
+			Refresh(player);
+			return Reply(player, "RocLogin", "RocPlayerSync", "RocPlayerAsync", "RocPlayerStatus");
+		}
+
+		/// <summary>
+		/// The day's login bonus: once a game day, the seed's bonus days in turn.
+		/// </summary>
+		private ApiReply LoginBonusGain(Player player)
+		{
+			if (!IsLoginBonusDue(player))
+			{
+				return new ApiReply(ResultCode.ERR_LOGINBONUS_BADREQUEST, player.PlayerId, player.SessionId);
+			}
+			JsonElement present = m_seed.LoginBonus[player.LoginBonusCount % m_seed.LoginBonus.GetArrayLength()];
+			player.LoginBonusDay = GameDay();
+			player.LoginBonusCount++;
+			Refresh(player);
+
+			ApiReply reply = Reply(player, "RocPlayerAsync");
+			reply.Add("RocPresentInfo", BuildPresent(present, player.LoginBonusCount));
+			return reply;
+		}
+
+		/// <summary>
+		/// The login campaign's present, once a game day while the seed has campaign days; a
+		/// success without a present otherwise.
+		/// </summary>
+		private ApiReply LoginCampaignGain(Player player)
+		{
+			ApiReply reply = Reply(player);
+			int days = m_seed.LoginCampaign.GetArrayLength();
+			if (days > 0 && player.LoginCampaignDay != GameDay())
+			{
+				JsonElement present = m_seed.LoginCampaign[player.LoginCampaignCount % days];
+				player.LoginCampaignDay = GameDay();
+				player.LoginCampaignCount++;
+				reply.Add("RocPresentInfo", BuildPresent(present, player.LoginCampaignCount));
+			}
+			return reply;
+		}
+
+		private ApiReply PlayerGetStatus(Player player, ApiRequest request)
+		{
+			Player target;
+			if (!m_players.TryGetValue((int)request.GetLong("target_player_id"), out target) || !target.IsCreated)
+			{
+				return new ApiReply(ResultCode.ERR_PLAYER_GET, player.PlayerId, player.SessionId);
+			}
+			ApiReply reply = Reply(player);
+			reply.Add("RocPlayerStatus", m_seed.BuildRecord("RocPlayerStatus", target.Values));
+			return reply;
+		}
+
+		private ApiReply PlayerIncrementTutorial(Player player)
+		{
+			long count = Convert.ToInt64(player.Get("TutorialCount")) + 1;
+			player.Values["TutorialCount"] = count;
+			player.Values["IsTutorialEnd"] = count >= m_seed.TutorialEndCount ? 1 : 0;
+			return Reply(player, "RocPlayerTutorial");
+		}
+
+		/// <summary>
+		/// A success reply with the named records built from the player's values.
+		/// </summary>
+		private ApiReply Reply(Player player, params string[] records)
+		{
+			ApiReply reply = new ApiReply(ResultCode.SUCCESS, player.PlayerId, player.SessionId);
+			foreach (string name in records)
+			{
+				reply.Add(name, m_seed.BuildRecord(name, player.Values));
+			}
+			return reply;
+		}
+
+		private List<object> BuildPresent(JsonElement present, int index)
+		{
+			Dictionary<string, object> values = new Dictionary<string, object>();
+			foreach (JsonProperty value in present.EnumerateObject())
+			{
+				values[value.Name] = value.Value;
+			}
+			values["Index"] = index;
+			values["RegisterDate"] = UnixNow();
+			return m_seed.BuildRecord("RocPresentInfo", values);
+		}
+
+		/// <summary>
+		/// Puts the values that follow from the clock into the player's values.
+		/// </summary>
+		private void Refresh(Player player)
+		{
+			player.Values["ServerTime"] = UnixNow();
+			player.Values["IsLoginBonus"] = IsLoginBonusDue(player) ? 1 : 0;
+		}
+
+		private bool IsLoginBonusDue(Player player)
+		{
+			return player.IsCreated && m_seed.LoginBonus.GetArrayLength() > 0 && player.LoginBonusDay != GameDay();
+		}
+
+		private long UnixNow()
+		{
+			return new DateTimeOffset(DateTime.SpecifyKind(Clock(), DateTimeKind.Utc)).ToUnixTimeSeconds();
+		}
+
+		/// <summary>
+		/// The game day: days change at daily_reset_hour_jst, Japan time.
+		/// </summary>
+		private long GameDay()
+		{
+			long seconds = UnixNow() + JST_OFFSET_SECONDS - m_seed.DailyResetHourJst * 3600L;
+			return (long)Math.Floor(seconds / (double)DAY_SECONDS);
+		}
+	}
+}

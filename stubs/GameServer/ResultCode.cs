@@ -1,0 +1,19 @@
+// Game server stand-in: the wire result codes it answers with, as the client's ServerResultCodeHelper reads them.
+namespace GameServer
+{
+	/// <summary>
+	/// Wire result codes (ServerResultCodeHelper.HEX_CODE_TBL at the index of each ServerResultCode).
+	/// </summary>
+	public static class ResultCode
+	{
+		public const uint SUCCESS = 0x1000;
+		public const uint FAILURE = 0x8000;
+		public const uint ERROR_MEM_SESSION_ID = 0x8203;
+		public const uint ERROR_SECRET_KEY = 0x8205;
+		public const uint ERR_PLAYER_CREATE = 0x800a;
+		public const uint ERR_PLAYER_GET = 0x800b;
+		public const uint ERR_PLAYER_BADREQUEST = 0x8013;
+		public const uint ERR_PLAYER_DUPLICATE_NAME = 0x8014;
+		public const uint ERR_LOGINBONUS_BADREQUEST = 0x8035;
+	}
+}

@@ -1,0 +1,163 @@
+// Game server stand-in: the seed data file (seed.json) that every file and reply of the server is built from.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+
+namespace GameServer
+{
+	/// <summary>
+	/// The seed data (seed.json beside the program). Its sections:
+	///   secret_key            the placeholder key the client signs requests with (NetRequest)
+	///   daily_reset_hour_jst  hour (Japan time) at which daily things (login bonus) come round again
+	///   tutorial_end_count    tutorial count at which player_increment_tutorial ends the tutorial
+	///   version_list          version.dat: columns, and one row per client version
+	///   tables                each master-data table: columns (as the Tm_*_list class reads them) and rows
+	///   packs                 each pack kind's version list (0_v_v_0.dat): Int32 columns and rows
+	///   localize              per language directory ("ja", "en"): [key, text] pairs
+	///   records               each Roc record the server sends: its class code and its fields in wire
+	///                         order, each [name, default value]
+	///   new_player            the values a new player starts with (by record field name)
+	///   login_bonus           the present of each login bonus day (RocPresentInfo field values), in turn
+	///   login_campaign        the same for the login campaign; empty when no campaign runs
+	/// </summary>
+	public class Seed
+	{
+		private readonly JsonElement m_root;
+		private readonly Dictionary<string, RecordTemplate> m_records = new Dictionary<string, RecordTemplate>();
+
+		/// <summary>
+		/// One Roc record's wire layout.
+		/// </summary>
+		public class RecordTemplate
+		{
+			public int Code;
+			public List<KeyValuePair<string, JsonElement>> Fields = new List<KeyValuePair<string, JsonElement>>();
+		}
+
+		public Seed(string path)
+		{
+			m_root = JsonDocument.Parse(File.ReadAllText(path)).RootElement;
+			foreach (JsonProperty record in m_root.GetProperty("records").EnumerateObject())
+			{
+				RecordTemplate template = new RecordTemplate();
+				template.Code = record.Value.GetProperty("code").GetInt32();
+				foreach (JsonElement field in record.Value.GetProperty("fields").EnumerateArray())
+				{
+					template.Fields.Add(new KeyValuePair<string, JsonElement>(field[0].GetString(), field[1]));
+				}
+				m_records[record.Name] = template;
+			}
+			CheckColumns(m_root.GetProperty("version_list"), "version_list");
+			foreach (JsonProperty table in m_root.GetProperty("tables").EnumerateObject())
+			{
+				CheckColumns(table.Value, table.Name);
+			}
+			foreach (JsonProperty pack in m_root.GetProperty("packs").EnumerateObject())
+			{
+				CheckColumns(pack.Value, pack.Name);
+			}
+		}
+
+		public string SecretKey { get { return m_root.GetProperty("secret_key").GetString(); } }
+
+		public int DailyResetHourJst { get { return m_root.GetProperty("daily_reset_hour_jst").GetInt32(); } }
+
+		public int TutorialEndCount { get { return m_root.GetProperty("tutorial_end_count").GetInt32(); } }
+
+		public JsonElement NewPlayer { get { return m_root.GetProperty("new_player"); } }
+
+		public JsonElement LoginBonus { get { return m_root.GetProperty("login_bonus"); } }
+
+		public JsonElement LoginCampaign { get { return m_root.GetProperty("login_campaign"); } }
+
+		/// <summary>
+		/// The rows of version.dat.
+		/// </summary>
+		public JsonElement VersionRows { get { return m_root.GetProperty("version_list").GetProperty("rows"); } }
+
+		/// <summary>
+		/// The current version of a content type (a version_list column such as "param_game"),
+		/// taken from the first row; -1 when there is no such column.
+		/// </summary>
+		public long GetVersion(string type)
+		{
+			JsonElement list = m_root.GetProperty("version_list");
+			int column = 0;
+			foreach (JsonElement name in list.GetProperty("columns").EnumerateArray())
+			{
+				if (name.GetString() == type)
+				{
+					return list.GetProperty("rows")[0][column].GetInt64();
+				}
+				++column;
+			}
+			return -1;
+		}
+
+		/// <summary>
+		/// The rows of a master-data table; false when the seed has no such table.
+		/// </summary>
+		public bool TryGetTable(string name, out JsonElement rows)
+		{
+			return TryGetRows("tables", name, out rows);
+		}
+
+		/// <summary>
+		/// The rows of a pack kind's version list; false when the seed has no such kind.
+		/// </summary>
+		public bool TryGetPacks(string versionType, out JsonElement rows)
+		{
+			return TryGetRows("packs", versionType, out rows);
+		}
+
+		/// <summary>
+		/// The [key, text] pairs of a language directory; false when the seed has none.
+		/// </summary>
+		public bool TryGetLocalize(string language, out JsonElement pairs)
+		{
+			return m_root.GetProperty("localize").TryGetProperty(language, out pairs);
+		}
+
+		/// <summary>
+		/// The wire array of record name: its class code, then each field from values by name, or
+		/// the seed's default where values has none.
+		/// </summary>
+		public List<object> BuildRecord(string name, IDictionary<string, object> values)
+		{
+			RecordTemplate template = m_records[name];
+			List<object> record = new List<object>();
+			record.Add(template.Code);
+			foreach (KeyValuePair<string, JsonElement> field in template.Fields)
+			{
+				object value;
+				record.Add(values != null && values.TryGetValue(field.Key, out value) ? value : field.Value);
+			}
+			return record;
+		}
+
+		private bool TryGetRows(string section, string name, out JsonElement rows)
+		{
+			JsonElement table;
+			if (m_root.GetProperty(section).TryGetProperty(name, out table))
+			{
+				rows = table.GetProperty("rows");
+				return true;
+			}
+			rows = default(JsonElement);
+			return false;
+		}
+
+		private static void CheckColumns(JsonElement table, string name)
+		{
+			int columns = table.GetProperty("columns").GetArrayLength();
+			foreach (JsonElement row in table.GetProperty("rows").EnumerateArray())
+			{
+				if (row.GetArrayLength() != columns)
+				{
+					throw new InvalidDataException("seed: a row of " + name + " has " + row.GetArrayLength() + " values for " + columns + " columns");
+				}
+			}
+		}
+	}
+}
