@@ -9,7 +9,7 @@ namespace GameServer
 {
 	/// <summary>
 	/// The body the client posts (NetRequest.GetPostData): form text "debug=..&amp;player_id=..&amp;...",
-	/// then "&amp;secret_key=" and md5hex(url-unescaped(form text) + secret key). With debug=1 (the
+	/// then "&amp;secret_key=" and md5hex(url-unescaped(form text + secret key)). With debug=1 (the
 	/// client's dummy-response mode) the plain key is sent in place of the hash.
 	/// </summary>
 	public class ApiRequest
@@ -93,7 +93,7 @@ namespace GameServer
 			{
 				return Signature == key;
 			}
-			return Signature == ToMD5Hex(HttpUtility.UrlDecode(FormText) + key);
+			return Signature == ToMD5Hex(HttpUtility.UrlDecode(FormText + key));
 		}
 
 		private static string ToMD5Hex(string text)

@@ -124,7 +124,7 @@ namespace GameServer
 		{
 			if (player.IsCreated)
 			{
-				return new ApiReply(ResultCode.ERR_PLAYER_CREATE, player.PlayerId, player.SessionId);
+				return new ApiReply(ResultCode.ERR_PLAYER_00, player.PlayerId, player.SessionId);
 			}
 			string name = request.GetBase64Text("player_name");
 			if (string.IsNullOrEmpty(name))

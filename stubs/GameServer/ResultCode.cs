@@ -10,8 +10,9 @@ namespace GameServer
 		public const uint FAILURE = 0x8000;
 		public const uint ERROR_MEM_SESSION_ID = 0x8203;
 		public const uint ERROR_SECRET_KEY = 0x8205;
-		public const uint ERR_PLAYER_CREATE = 0x800a;
 		public const uint ERR_PLAYER_GET = 0x800b;
+		/// <summary>The player exists already, so it cannot be created.</summary>
+		public const uint ERR_PLAYER_00 = 0x800d;
 		public const uint ERR_PLAYER_BADREQUEST = 0x8013;
 		public const uint ERR_PLAYER_DUPLICATE_NAME = 0x8014;
 		public const uint ERR_LOGINBONUS_BADREQUEST = 0x8035;
