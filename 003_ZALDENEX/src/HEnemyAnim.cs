@@ -215,7 +215,38 @@ public abstract class HEnemyAnim
 	//==============================
 	//	死亡演出モーション再生
 	//==============================
-	public abstract void PlayDead( UnityEngine.Vector3 forward, UnityEngine.Vector3 hitVec );
+	public virtual void PlayDead( UnityEngine.Vector3 forward, UnityEngine.Vector3 hitVec )
+	{
+		PlayDead();
+	}
+
+	//==============================
+	//	死亡モーション再生 (方向なし)
+	public virtual void PlayDead()
+	{
+		PlayDead( ms_AnimStr[(int)EAnim.eDead01] );
+	}
+
+	//==============================
+	//	ダメージモーション再生 (当たったコリジョン名つき)
+	public virtual void PlayDamage( Vector3 forward, Vector3 hitVec, float moveSpd, string coliName )
+	{
+		PlayAnim( EAnim.eDamage01, false, false );
+		PlayAnim( GetIdle(), true, true );
+	}
+
+	//==============================
+	//	ダメージアニメ再生中？
+	public virtual bool IsPlayDamage()
+	{
+		for( EAnim anim = EAnim.eDamage01; anim <= EAnim.eDamage06; anim++ )
+		{
+			if( m_Anim.IsPlaying( ms_AnimStr[(int)anim] ) ){
+				return true;
+			}
+		}
+		return false;
+	}
 
 	//==============================
 	//	環境依存による死亡モーション再生
@@ -226,7 +257,7 @@ public abstract class HEnemyAnim
 
 	//==============================
 	//	攻撃アニメ再生中？
-	public bool IsPlayAttack()
+	public virtual bool IsPlayAttack()
 	{
 		// True only for the name set by SetAttackAnim; an empty name is not treated as playing.
 		if( m_Anim.IsPlaying(m_PlayAttackAnimName) == true ){
@@ -258,7 +289,7 @@ public abstract class HEnemyAnim
 
 	//==============================
 	//	死亡演出再生中？
-	public bool IsPlayDead()
+	public virtual bool IsPlayDead()
 	{
 		// Reflects any clip the unscaled controller plays, not only death clips.
 		if( m_AnimCtrl.IsPlaying() == true ){
