@@ -39,24 +39,6 @@ public class	HuntDefine
 		eEventSpCoin,
 	}
 	//-------------------------------------------
-	/// <summary>
-	/// The enemy models of the hunt, one per HEnemyXX class.
-	/// </summary>
-	public enum EEnemy
-	{
-		eHEnemy01,
-		eHEnemy02,
-		eHEnemy03,
-		eHEnemy04,
-		eHEnemy05,
-		eHEnemy06,
-		eHEnemy07,
-		eHEnemy08,
-		eHEnemy09,
-		eHEnemy10,
-		eHEnemy11,
-		eHEnemyBoss01,
-	};
 	public enum EEnemyType
 	{
 		eWalker			= 0,
