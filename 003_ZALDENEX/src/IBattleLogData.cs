@@ -37,6 +37,89 @@ public abstract class IBattleLogData : IBattleLogInfoItem
 	}
 
 	/// <summary>
+	/// The entry of a server log line, of the class its event code (BATTLE_EVENT_*) is read by.
+	/// </summary>
+	public static IBattleLogData Create( RocBattleLog log )
+	{
+		switch( (ServerDefine)log.Event )
+		{
+		case ServerDefine.BATTLE_EVENT_NONE:				return new BattleLogDataNone( log );
+		case ServerDefine.BATTLE_EVENT_SET_FIELD:			return new BattleLogDataSetField( log );
+		case ServerDefine.BATTLE_EVENT_ATTACK:				return new BattleLogDataAttack( log );
+		case ServerDefine.BATTLE_EVENT_ABILITY:				return new BattleLogDataAbility( log );
+		case ServerDefine.BATTLE_EVENT_RESULT_BUF:
+		case ServerDefine.BATTLE_EVENT_RESULT_DEBUF:
+		case ServerDefine.BATTLE_EVENT_RESULT_RESET_BUF:
+		case ServerDefine.BATTLE_EVENT_RESULT_RESET_DEBUF:	return new BattleLogDataResultBuf( log );
+		case ServerDefine.BATTLE_EVENT_RESULT_SLASH:
+		case ServerDefine.BATTLE_EVENT_RESULT_MAGICK:
+		case ServerDefine.BATTLE_EVENT_RESULT_CRITICAL:
+		case ServerDefine.BATTLE_EVENT_RESULT_MEGAMAGICK:
+		case ServerDefine.BATTLE_EVENT_RESULT_ATTACK:
+		case ServerDefine.BATTLE_EVENT_RESULT_M_SLASH:
+		case ServerDefine.BATTLE_EVENT_RESULT_M_MAGICK:
+		case ServerDefine.BATTLE_EVENT_RESULT_KILLERSTRIKE:
+		case ServerDefine.BATTLE_EVENT_RESULT_MAGICK_FIXED:
+		case ServerDefine.BATTLE_EVENT_RESULT_M_MEGAMAGICK:	return new BattleLogDataResultAttack( log );
+		case ServerDefine.BATTLE_EVENT_RESULT_HEAL:			return new BattleLogDataResultHeal( log );
+		case ServerDefine.BATTLE_EVENT_RESULT_DRAIN:
+		case ServerDefine.BATTLE_EVENT_RESULT_ASPIRATE:
+		case ServerDefine.BATTLE_EVENT_RESULT_MPSUCK:		return new BattleLogDataResultDrain( log );
+		case ServerDefine.BATTLE_EVENT_RESULT_DEATH:
+		case ServerDefine.BATTLE_EVENT_RESULT_MEATH:
+		case ServerDefine.BATTLE_EVENT_RESULT_DEATH_ATK:	return new BattleLogDataResultDeath( log );
+		case ServerDefine.BATTLE_EVENT_RESULT_RERAISE:		return new BattleLogDataReraise( log );
+		case ServerDefine.BATTLE_EVENT_RESULT_SAVE:
+		case ServerDefine.BATTLE_EVENT_RESULT_AVOID:
+		case ServerDefine.BATTLE_EVENT_RESULT_BLINK:		return new BattleLogDataSave( log );
+		case ServerDefine.BATTLE_EVENT_RESULT_TURNOVER:		return new BattleLogDataTurnOver( log );
+		}
+		return new BattleLogData( log );
+	}
+
+	/// <summary>
+	/// Every ability effect the entries of a log play (each once), for loading them before the
+	/// battle.
+	/// </summary>
+	public static int[] GetEffectIdArray( IBattleLogData[] logs )
+	{
+		System.Collections.Generic.List<int> ids = new System.Collections.Generic.List<int>();
+		if( logs == null )
+		{
+			return ids.ToArray();
+		}
+		foreach( IBattleLogData log in logs )
+		{
+			if( log is BattleLogDataAttack )
+			{
+				// A plain attack plays the bash or slash effect of the attacking card.
+				foreach( int id in new int[] { (int)BattleDefine.EBattleType.eBash, (int)BattleDefine.EBattleType.eSlash } )
+				{
+					if( !ids.Contains( id ) )
+					{
+						ids.Add( id );
+					}
+				}
+				continue;
+			}
+			BattleLogDataAbility ability = log as BattleLogDataAbility;
+			if( ability == null )
+			{
+				continue;
+			}
+			AbilityInfo info = new AbilityInfo( ability.AbilityId );
+			foreach( int id in new int[] { info.EffectId1, info.EffectId2 } )
+			{
+				if( id != 0 && !ids.Contains( id ) )
+				{
+					ids.Add( id );
+				}
+			}
+		}
+		return ids.ToArray();
+	}
+
+	/// <summary>
 	/// Only an entry of the same class (or a subclass) matches a lookup by type.
 	/// </summary>
 	public override bool IsMatch( IBattleLogInfoItem other )
