@@ -95,6 +95,7 @@ public class SceneHuntSelect : SceneHomeBase
 					}
 					return;
 				}
+				HRQuestCheck.Open();
 				GameMng.Inst.HuntInfo.SetCourse( courseType );
 				GameMng.Inst.HuntInfo.HuntStart( info.HuntID );
 				SaveAtlasLoader( PrefabRoot.UIHuntScoop, () =>
