@@ -34,7 +34,8 @@ public class UICardScroll : MonoBehaviour
 
 	/// <summary>
 	/// Opens the scroll focused on the card uniqueId (-1: the first), for the deck type, at the
-	/// key layer depth; noDispGear hides the gear marks.
+	/// key layer depth; the deck edit opens the status panel of the focused card with it;
+	/// noDispGear hides the gear marks.
 	/// </summary>
 	public static UICardScroll Open( int uniqueId, PlayerDeckInfo.EDeckType type, int depth = eUIDepth.Normal, bool isDeckEdit = false, bool noDispGear = false )
 	{
@@ -47,6 +48,10 @@ public class UICardScroll : MonoBehaviour
 		}
 		s_Inst.m_Scroll.Init( GameMng.Inst.PlayerInfo.Card.GetCardAry(), uniqueId, type, depth, noDispGear );
 		UICardScroll inst = s_Inst;
+		if( isDeckEdit )
+		{
+			inst.m_StatusL = MUIStatus.OpenL( false, true );
+		}
 		inst.m_Scroll.AJUICardScrollDidSelect = () =>
 		{
 			if( inst.DidSelect != null )
