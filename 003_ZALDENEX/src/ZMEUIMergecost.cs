@@ -1,0 +1,61 @@
+using UnityEngine;
+
+/// <summary>
+/// Cost panel of the merge screen: the money a merge (or rebirth) of the picked cards costs,
+/// with the select button (pick sacrifices) and the execute button.
+/// </summary>
+public class ZMEUIMergecost : MonoBehaviour
+{
+	private UILabel m_Cost;
+	private UIButton m_SelectBtn;
+	private UIButton m_ExecBtn;
+
+	public ZombieMergeDefine.EType Type { get; private set; }
+
+	public void Init()
+	{
+		Transform cost = transform.Find( "Label_Cost" );
+		Transform select = transform.Find( "Button_Select" );
+		Transform exec = transform.Find( "Button_Exec" );
+		m_Cost		= ( cost != null ) ? cost.GetComponent<UILabel>() : null;
+		m_SelectBtn	= ( select != null ) ? select.GetComponent<UIButton>() : null;
+		m_ExecBtn	= ( exec != null ) ? exec.GetComponent<UIButton>() : null;
+		Type		= ZombieMergeDefine.EType.eNone;
+	}
+
+	/// <summary>Shows the panel for a merge or a rebirth; isCost shows the cost of the picked cards.</summary>
+	public void SetDisplay( bool isDisp, ZombieMergeDefine.EType type, bool isCost )
+	{
+		gameObject.SetActive( isDisp );
+		Type = type;
+		if( m_Cost == null )
+		{
+			return;
+		}
+		m_Cost.gameObject.SetActive( isCost );
+		if( isCost && type != ZombieMergeDefine.EType.eNone )
+		{
+			m_Cost.text = GameMng.Inst.ThisScene<SceneZombieMergeEmpower>().GetMergeCardDeck().GetTotalCost().ToString();
+		}
+	}
+
+	public void SetDisplaySelectBtn( bool isDisp )
+	{
+		if( m_SelectBtn != null ) { m_SelectBtn.gameObject.SetActive( isDisp ); }
+	}
+
+	public void SetDisplayExecBtn( bool isDisp )
+	{
+		if( m_ExecBtn != null ) { m_ExecBtn.gameObject.SetActive( isDisp ); }
+	}
+
+	public void SetEnableSelectBtn( bool isEnable )
+	{
+		if( m_SelectBtn != null ) { UIButtonExtension.SetEnable( m_SelectBtn, isEnable ); }
+	}
+
+	public void SetEnableExecBtn( bool isEnable )
+	{
+		if( m_ExecBtn != null ) { UIButtonExtension.SetEnable( m_ExecBtn, isEnable ); }
+	}
+}
