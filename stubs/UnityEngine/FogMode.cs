@@ -1,0 +1,11 @@
+// Stand-in for UnityEngine.FogMode: how fog thickens with distance.
+namespace UnityEngine
+{
+	/// <summary>Fog falloff.</summary>
+	public enum FogMode
+	{
+		Linear = 1,
+		Exponential = 2,
+		ExponentialSquared = 3,
+	}
+}

@@ -1,0 +1,25 @@
+// Stand-in for UnityEngine.Plane: an infinite plane given by its normal and distance from the origin.
+namespace UnityEngine
+{
+	/// <summary>Plane through a point with a unit normal.</summary>
+	public partial struct Plane
+	{
+		Vector3 m_Normal;
+		float m_Distance;
+
+		public Plane(Vector3 inNormal, Vector3 inPoint)
+		{
+			m_Normal = inNormal.normalized;
+			m_Distance = -Vector3.Dot(m_Normal, inPoint);
+		}
+
+		public Vector3 normal { get { return m_Normal; } set { m_Normal = value; } }
+		public float distance { get { return m_Distance; } set { m_Distance = value; } }
+
+		/// <summary>Signed distance from the plane to the point (positive on the normal's side).</summary>
+		public float GetDistanceToPoint(Vector3 inPt)
+		{
+			return Vector3.Dot(m_Normal, inPt) + m_Distance;
+		}
+	}
+}

@@ -1,0 +1,13 @@
+// Stand-in for UnityEngine.SystemLanguage: the device's language.
+namespace UnityEngine
+{
+	/// <summary>Languages the device may report (the ones Unity numbers, in its order).</summary>
+	public enum SystemLanguage
+	{
+		Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese,
+		Finnish, French, German, Greek, Hebrew, Hugarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian,
+		Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish,
+		Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown,
+		Hungarian = Hugarian,
+	}
+}
