@@ -1,9 +1,10 @@
 // Replacement for NGUI 2.x UICamera: marks a camera that takes UI input and delivers events to UI objects.
+using System.Runtime.CompilerServices;
 using UnityEngine;
 
 /// <summary>
 /// Put on a camera that draws UI. <see cref="Press"/> delivers a press-and-release on an object the way a touch would:
-/// OnPress(true), OnPress(false), then OnClick.
+/// OnPress(true), OnPress(false), then OnClick. The player's "press PATH" command comes here.
 /// </summary>
 public class UICamera : MonoBehaviour
 {
@@ -16,6 +17,35 @@ public class UICamera : MonoBehaviour
 	/// The object the last event was delivered to.
 	/// </summary>
 	public static GameObject selectedObject;
+
+	/// <summary>
+	/// Hooks NGUI presses into the engine stand-in when this assembly is first used.
+	/// </summary>
+	[ModuleInitializer]
+	internal static void RegisterPressHandler()
+	{
+		EngineRuntime.PressHandler = PressPath;
+	}
+
+	/// <summary>
+	/// Presses the object at the hierarchy path; false when there is no active object there, or its collider is off
+	/// (a disabled button takes no touches).
+	/// </summary>
+	public static bool PressPath(string path)
+	{
+		GameObject go = GameObject.Find(path);
+		if (go == null)
+		{
+			return false;
+		}
+		Collider col = go.GetComponent<Collider>();
+		if (col != null && !col.enabled)
+		{
+			return false;
+		}
+		Press(go);
+		return true;
+	}
 
 	/// <summary>
 	/// Presses and releases the object: sends OnPress(true), OnPress(false) and OnClick to it, with

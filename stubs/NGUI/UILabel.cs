@@ -264,6 +264,29 @@ public class UILabel : UIWidget
 	}
 
 	/// <summary>
+	/// Gives the label the localization key: its UILocalize (added when missing) takes the key and shows its text.
+	/// An empty key clears the UILocalize's key, so that it no longer overwrites text set on the label.
+	/// </summary>
+	public void Localize(string key)
+	{
+		UILocalize loc = GetComponent<UILocalize>();
+		if (string.IsNullOrEmpty(key))
+		{
+			if (loc != null)
+			{
+				loc.key = string.Empty;
+			}
+			return;
+		}
+		if (loc == null)
+		{
+			loc = gameObject.AddComponent<UILocalize>();
+		}
+		loc.key = key;
+		loc.Localize();
+	}
+
+	/// <summary>
 	/// The number with its English ordinal suffix: 1st, 2nd, 3rd, 4th, 11th, 21st ...
 	/// </summary>
 	public static string numberToStringWithOrdinal(int number)

@@ -9,6 +9,7 @@ public class UISprite : UIWidget
 	[SerializeField] UIAtlas m_Atlas;
 	[SerializeField] string m_SpriteName = string.Empty;
 	[SerializeField] float m_FillAmount = 1.0f;
+	string m_FinalSpriteName = string.Empty;
 
 	/// <summary>
 	/// Atlas the sprite comes from.
@@ -29,11 +30,12 @@ public class UISprite : UIWidget
 	}
 
 	/// <summary>
-	/// Name of the sprite actually shown (the set name).
+	/// Name of the sprite last asked for by an asynchronous load; the load's callback checks it is still the newest request.
 	/// </summary>
 	public string finalSpriteName
 	{
-		get { return m_SpriteName; }
+		get { return m_FinalSpriteName; }
+		set { m_FinalSpriteName = value; }
 	}
 
 	/// <summary>

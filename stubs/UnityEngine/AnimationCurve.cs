@@ -25,6 +25,23 @@ namespace UnityEngine
 				m_Keys.Sort((a, b) => a.time.CompareTo(b.time));
 			}
 		}
+		/// <summary>
+		/// Sets the in and out slopes of the key at index to one slope: the average of the two by weight (0 = the
+		/// in slope, 1 = the out slope, 0.5 = their mean).
+		/// </summary>
+		public void SmoothTangents(int index, float weight)
+		{
+			if (index < 0 || index >= m_Keys.Count)
+			{
+				return;
+			}
+			Keyframe k = m_Keys[index];
+			float slope = Mathf.Lerp(k.inTangent, k.outTangent, weight);
+			k.inTangent = slope;
+			k.outTangent = slope;
+			m_Keys[index] = k;
+		}
+
 		/// <summary>Value of the curve at the time.</summary>
 		public float Evaluate(float time)
 		{

@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.Camera: a camera's settings and its projection between world, viewport and screen points.
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
 	/// <summary>
@@ -19,36 +17,19 @@ namespace UnityEngine
 		public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
 
-		/// <summary>The first enabled camera tagged "MainCamera", or null.</summary>
+		/// <summary>The first enabled camera on an active object tagged "MainCamera", or null.</summary>
 		public static Camera main
 		{
 			get
 			{
-				foreach (Camera cam in allCameras)
+				foreach (Camera cam in FindObjectsOfType<Camera>())
 				{
-					if (cam.CompareTag("MainCamera"))
+					if (cam.isActiveAndEnabled && cam.CompareTag("MainCamera"))
 					{
 						return cam;
 					}
 				}
 				return null;
-			}
-		}
-
-		/// <summary>Every enabled camera on an active object.</summary>
-		public static Camera[] allCameras
-		{
-			get
-			{
-				List<Camera> list = new List<Camera>();
-				foreach (Camera cam in FindObjectsOfType<Camera>())
-				{
-					if (cam.isActiveAndEnabled)
-					{
-						list.Add(cam);
-					}
-				}
-				return list.ToArray();
 			}
 		}
 

@@ -9,6 +9,7 @@ namespace UnityEngine
 		public float mass = 1f;
 		public bool useGravity = true;
 		public bool isKinematic = false;
+		public bool freezeRotation = false;
 
 		public void AddForce(Vector3 force)
 		{
