@@ -21,11 +21,15 @@ public class UIButton : MonoBehaviour
 	Color m_DefaultColor = Color.white;
 
 	/// <summary>
-	/// Whether the button takes presses; also switches its collider and colour.
+	/// Whether the button takes presses: its collider's switch when it has one; setting it also sets its colour.
 	/// </summary>
 	public bool isEnabled
 	{
-		get { return m_IsEnabled; }
+		get
+		{
+			Collider col = GetComponent<Collider>();
+			return (col != null) ? col.enabled : m_IsEnabled;
+		}
 		set
 		{
 			m_IsEnabled = value;

@@ -21,7 +21,9 @@ public class UICamera : MonoBehaviour
 	/// <summary>
 	/// Hooks NGUI presses into the engine stand-in when this assembly is first used.
 	/// </summary>
+#pragma warning disable CA2255 // a library hooking itself into the host is what the attribute is for here
 	[ModuleInitializer]
+#pragma warning restore CA2255
 	internal static void RegisterPressHandler()
 	{
 		EngineRuntime.PressHandler = PressPath;

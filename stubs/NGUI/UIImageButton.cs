@@ -15,11 +15,15 @@ public class UIImageButton : MonoBehaviour
 	bool m_IsEnabled = true;
 
 	/// <summary>
-	/// Whether the button takes presses; also switches its collider and sprite.
+	/// Whether the button takes presses: its collider's switch when it has one; setting it also sets its sprite.
 	/// </summary>
 	public bool isEnabled
 	{
-		get { return m_IsEnabled; }
+		get
+		{
+			Collider col = GetComponent<Collider>();
+			return (col != null) ? col.enabled : m_IsEnabled;
+		}
 		set
 		{
 			m_IsEnabled = value;

@@ -176,9 +176,18 @@ public class UILabel : UIWidget
 			bool keepOnLine = _isProhibision && LINE_START_PROHIBITED.IndexOf(ch) >= 0;
 			if (width + w > max && current.Length > 0 && !keepOnLine)
 			{
-				result.Add(current.ToString());
+				// Latin text breaks after its last space; text without spaces (Japanese) breaks at any character.
+				string line0 = current.ToString();
+				int space = (ch == ' ') ? -1 : line0.LastIndexOf(' ');
+				string carry = (space > 0) ? line0.Substring(space + 1) : string.Empty;
+				result.Add((space > 0) ? line0.Substring(0, space) : line0.TrimEnd(' '));
 				current.Clear();
-				width = 0f;
+				current.Append(carry);
+				width = UIFont.MeasureLine(carry, m_Encoding);
+				if (ch == ' ')
+				{
+					continue;
+				}
 			}
 			current.Append(ch);
 			width += w;
