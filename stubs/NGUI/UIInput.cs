@@ -2,7 +2,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Text input: selecting it opens the on-screen keyboard; <see cref="Submit"/> ends the entry, calls
+/// Text input: selecting it opens the on-screen keyboard where the device has one; <see cref="Submit"/> ends the entry, calls
 /// <see cref="onSubmit"/> and sends <see cref="functionName"/> to <see cref="eventReceiver"/>.
 /// </summary>
 public class UIInput : MonoBehaviour
@@ -70,7 +70,7 @@ public class UIInput : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Whether the field has the focus; taking it opens the keyboard and calls <see cref="didSelect"/>.
+	/// Whether the field has the focus; taking it opens the keyboard (where there is one) and calls <see cref="didSelect"/>.
 	/// </summary>
 	public bool selected
 	{
@@ -84,7 +84,7 @@ public class UIInput : MonoBehaviour
 			m_Selected = value;
 			if (value)
 			{
-				m_Keyboard = TouchScreenKeyboard.Open(m_Text, (TouchScreenKeyboardType)(int)type);
+				m_Keyboard = TouchScreenKeyboard.isSupported ? TouchScreenKeyboard.Open(m_Text, (TouchScreenKeyboardType)(int)type) : null;
 				if (didSelect != null)
 				{
 					didSelect();
