@@ -212,7 +212,8 @@ public abstract class UITweener : MonoBehaviour
 	protected abstract void OnUpdate(float factor, bool isFinished);
 
 	/// <summary>
-	/// Gets or adds the tween T on the object, restarted from 0 with the given duration.
+	/// Gets or adds the tween T on the object, restarted from 0 with the given duration, played once with the default curve
+	/// and no finish message.
 	/// </summary>
 	public static T Begin<T>(GameObject go, float duration) where T : UITweener
 	{
@@ -226,6 +227,7 @@ public abstract class UITweener : MonoBehaviour
 		comp.m_Factor = 0f;
 		comp.m_AmountPerDelta = Mathf.Abs(comp.m_AmountPerDelta);
 		comp.style = Style.Once;
+		comp.animationCurve = new AnimationCurve(new Keyframe(0f, 0f, 0f, 1f), new Keyframe(1f, 1f, 1f, 0f));
 		comp.eventReceiver = null;
 		comp.callWhenFinished = null;
 		comp.enabled = true;
