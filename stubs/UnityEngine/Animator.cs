@@ -122,12 +122,6 @@ namespace UnityEngine
 			m_Bools[StringToHash(name)] = value;
 		}
 
-		public bool GetBool(string name)
-		{
-			bool value;
-			return m_Bools.TryGetValue(StringToHash(name), out value) && value;
-		}
-
 		public void SetTrigger(string name)
 		{
 			m_Triggers.Add(StringToHash(name));

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.Texture2D: a 2D texture with a real pixel array.
 namespace UnityEngine
 {
-	/// <summary>2D texture; SetPixel/GetPixel work on its pixels; LoadImage reads the size of PNG and JPEG data.</summary>
+	/// <summary>2D texture; SetPixel writes its pixels; LoadImage reads the size of PNG and JPEG data.</summary>
 	public sealed partial class Texture2D : Texture
 	{
 		Color[] m_Pixels;
@@ -24,13 +24,6 @@ namespace UnityEngine
 			{
 				m_Pixels[y * width + x] = color;
 			}
-		}
-
-		public Color GetPixel(int x, int y)
-		{
-			x = Mathf.Clamp(x, 0, width - 1);
-			y = Mathf.Clamp(y, 0, height - 1);
-			return m_Pixels[y * width + x];
 		}
 
 		/// <summary>Uploads the pixels to the GPU; with no GPU the pixel array is already the texture.</summary>
