@@ -136,6 +136,7 @@ namespace UnityEngine
 					s.Rewind(false);
 				}
 			}
+			PlayQueued();
 		}
 
 		internal override void CopyEngineState(Component source)

@@ -162,7 +162,11 @@ namespace UnityEngine
 		/// <summary>Every active object of the type.</summary>
 		public static Object[] FindObjectsOfType(Type type)
 		{
-			return EngineRuntime.FindObjectsOfType(type, false).ToArray();
+			// The array has the requested element type, so callers may cast it (as UILocalize[]).
+			List<Object> found = EngineRuntime.FindObjectsOfType(type, false);
+			Object[] result = (Object[])Array.CreateInstance(type, found.Count);
+			found.CopyTo(result);
+			return result;
 		}
 
 		public static T[] FindObjectsOfType<T>() where T : Object
