@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using MsgPack;
 using ZALDENEX.Net;
-using ElbeRix.Unity.UI;
 
 /// <summary>
 /// Every public call is a no-op. Login always reports false, and IsAvailable stays false because

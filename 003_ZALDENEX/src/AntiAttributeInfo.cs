@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using JSON.SmartFoxJson.com.smartfoxserver.v2.util;
 using ZALDENEX.Net;
 
 /// <summary>

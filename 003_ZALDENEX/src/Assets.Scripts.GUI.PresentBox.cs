@@ -1,6 +1,4 @@
 using System;
-using ZALDENEX.Network;
-using ZALDENEX.Network.CS;
 using UnityEngine;
 
 public class PresentBox : MonoBehaviour

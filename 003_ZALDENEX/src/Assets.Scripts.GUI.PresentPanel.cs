@@ -1,5 +1,3 @@
-using ZALDENEX.Network;
-using ZALDENEX.Network.CS;
 using UnityEngine;
 
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using Object = UnityEngine.Object;
-using ZALDENEX.Network.CS;
 
 public class DeckEditBtnSlide : MonoBehaviour {
 

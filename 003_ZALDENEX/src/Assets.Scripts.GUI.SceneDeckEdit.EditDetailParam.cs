@@ -1,5 +1,4 @@
 using UnityEngine;
-using Gcp;
 
 public class EditDetailParam : MonoBehaviour
 {

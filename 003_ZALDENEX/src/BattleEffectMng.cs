@@ -1,4 +1,4 @@
-using BattleDefine;
+using static BattleDefine;
 
 using System;
 using UnityEngine;

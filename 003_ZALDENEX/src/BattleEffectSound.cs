@@ -1,5 +1,5 @@
 using System;
-using BattleDefine;
+using static BattleDefine;
 using UnityEngine;
 
 /// <summary>

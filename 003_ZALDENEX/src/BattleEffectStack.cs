@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-using BattleDefine;
+using static BattleDefine;
 
 /// <summary>
 /// Last in, first out: the entry pushed most recently is popped first.

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using BattleDefine;
+using static BattleDefine;
 
 public class BattleEffectStackInfo
 {

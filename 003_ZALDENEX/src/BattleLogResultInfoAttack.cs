@@ -1,5 +1,5 @@
 #region using
-using BattleDefine;
+using static BattleDefine;
 
 #endregion using
 

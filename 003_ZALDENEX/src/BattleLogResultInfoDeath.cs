@@ -1,4 +1,4 @@
-using BattleDefine;
+using static BattleDefine;
 
 /// <summary>
 /// ログリザルト死亡出力クラス

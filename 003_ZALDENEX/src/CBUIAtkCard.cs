@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using BattleDefine;
+using static BattleDefine;
 using ZALDENEX.Net;
 
 /// <summary>

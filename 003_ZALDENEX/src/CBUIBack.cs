@@ -1,5 +1,5 @@
 using UnityEngine;
-using BattleDefine;
+using static BattleDefine;
 
 /// <summary>
 /// Sets the battle background and both players' names and face icons when the scene starts.

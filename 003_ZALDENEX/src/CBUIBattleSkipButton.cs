@@ -1,5 +1,5 @@
 using UnityEngine;
-using BattleDefine;
+using static BattleDefine;
 
 /// <summary>
 /// Battle skip button: hidden outright when the mode, tutorial or level rules forbid skipping,

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Prejudice.Util;
 
 //n行分を一つずつスクロールさせる
 public class CBUILogAnim

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using ZALDENEX.Net.ServerDefine;
+using static ZALDENEX.Net.ServerDefine;
 
 /// <summary>
 /// Transformation reaction; it only acts for one event type and a successful log entry, otherwise

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using NCMB;
 
 /// <summary>
 /// Campaign start screen; each mode in SetMode sets the whole visible state, so every branch must

@@ -1,7 +1,5 @@
 using ElbeRix.Unity.IO;
-using ElbeRix.Unity.UI;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using ZALDENEX.Net;
 
 

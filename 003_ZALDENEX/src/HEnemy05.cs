@@ -1,4 +1,4 @@
-using HuntDefine;
+using static HuntDefine;
 using UnityEngine;
 
 /// <summary>

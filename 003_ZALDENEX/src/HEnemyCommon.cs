@@ -1,5 +1,5 @@
 using UnityEngine;
-using HuntDefine;
+using static HuntDefine;
 
 /// <summary>
 /// 狩猟の通常の敵。

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Parameters;
 
 /// <summary>
 /// Places enemy spawn points, loads enemy and stage-prop models, picks enemy types by weighted

@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using HuntDefine;
+using static HuntDefine;
 
 /// <summary>
 /// 敵パラシュート制御.

@@ -1,5 +1,5 @@
 using UnityEngine;
-using HuntDefine;
+using static HuntDefine;
 
 /// <summary>
 /// チュートリアル狩猟の敵。

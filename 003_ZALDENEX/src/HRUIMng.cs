@@ -1,5 +1,4 @@
 using System.Collections;
-using DeviceInput;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using SMVita;
 
 /// <summary>
 /// View holding the limited hunt event icon. didEnd is called once, whether or not the atlas

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using SMVita;
 
 /// <summary>
 /// Owns the home screen's UI pieces (cover, info bar, header, 3D map, tutorial) and the input lock

@@ -1,8 +1,4 @@
 using UnityEngine;
-using Parameters;
-using iExcel;
-using HuntEvent;
-using ServerPlay;
 
 
 interface IHunt

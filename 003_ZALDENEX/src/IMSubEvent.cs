@@ -1,5 +1,4 @@
 using UnityEngine;
-using Mission;
 
 /// <summary>
 /// Sub-event base class: Exec runs Init on the first call and SubExec on later calls, returning

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using ClassVariantLibrary;
-using mcEnum;
 
 public class IUIAcPresentGainedWnd : MCView
 {

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using ClassVariantLibrary;
-using mcEnum;
 
 // RとSの共通部分
 public abstract class IUIAcPresentWnd : IUIAcDeviceContents

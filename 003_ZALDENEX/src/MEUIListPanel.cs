@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Network;
 
 public class MEUIListPanel : MCView
 {

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using MissionFieldDefine;
+using static MissionFieldDefine;
 using System.Collections.Generic;
 
 /// <summary>

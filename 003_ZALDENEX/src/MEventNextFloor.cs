@@ -1,6 +1,4 @@
 using UnityEngine;
-using UIControll;
-using Mission;
 
 /// <summary>
 /// イベント　次のフロアへ行くイベント

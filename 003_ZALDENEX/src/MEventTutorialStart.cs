@@ -1,5 +1,4 @@
 using UnityEngine;
-using Mission;
 
 /// <summary>
 /// Tutorial dungeon event: plays the tutorial stage event, shows two system dialogs in turn, marks

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Start jingle; the callback to run after the intro must be set with EntryDidEnd, because Open

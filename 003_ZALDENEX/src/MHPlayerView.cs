@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections;
-using MCOption;
-using MCOption.Class;
 
 public class MHPlayerView : MonoBehaviour 
 {

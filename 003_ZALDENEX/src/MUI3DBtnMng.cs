@@ -1,5 +1,4 @@
 using UnityEngine;
-using Mission;
 
 /// <summary>
 /// Handles the 3D movement buttons: each logical button enables a pair of colliders, and the models

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Mission;
 
 /// <summary>
 /// Base class for mission UI that sits on one grid cell; IsExist matches on that cell.

@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using ZALDENEX.Net;
-using MultiHunt;
-using MultiHuntRoom;
 
 //=========================
 // 引き

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using ZALDENEX.Net;
-using SocialGame;
 
 //=========================
 // 報酬ｱｲﾃﾑ

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using ZALDENEX.Net;
-using ZALDENEX.Net.Define;
 
 
 public class MultiPlayHuntInfo

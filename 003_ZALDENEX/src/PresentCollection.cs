@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using ZALDENEX.Net;
-using DeckData;
 using System.Collections.Generic;
 
 /// <summary>

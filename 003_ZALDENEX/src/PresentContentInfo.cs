@@ -1,6 +1,5 @@
 using System;
 using ZALDENEX.Net;
-using DeckData;
 
 public class PresentContentInfo {
     public PresentContentInfo(RocPresentEntry rocPresentEntry) {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using ZALDENEX.Net;
-using DeckData;
 
 /// <summary>
 /// Simulates claiming gifts one by one against the player's current counts and limits. Init must be

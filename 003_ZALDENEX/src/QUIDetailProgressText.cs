@@ -1,7 +1,5 @@
 using UnityEngine;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
-using GameDefine;
+using static GameDefine;
 
 public class QUIDetailProgressText
 {

@@ -1,6 +1,4 @@
 using UnityEngine;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
 
 //---------------------------------------------------------
 // 名誉ランクレベルアップ演出

@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using ZALDENEX.Net;
-using TalneLix2;
-using MagicaProtocol;
 
 /// <summary>
 /// コロシアム結果画面

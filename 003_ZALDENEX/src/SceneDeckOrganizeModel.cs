@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using SimpleJSON;
 
 /// <summary>
 /// Working copy of the player's decks for this scene. A valid local deck file takes priority over

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using SMVita;
 
 /// <summary>
 /// Home screen scene: loads the town map, drives the tutorial and event flow through a step machine

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using MissionDefine;
+using static MissionDefine;
 
 //ミッションのシーン
 public class SceneMission : SceneHomeBase

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using ZALDENEX.Net;
-using ZALDENEX.Save;
 
 /// <summary>
 /// マルチ狩猟：ハンティングシーン：モデル

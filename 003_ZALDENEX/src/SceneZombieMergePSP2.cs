@@ -1,9 +1,5 @@
 using UnityEngine;
 using ZALDENEX;
-using ZALDENEX.Web;
-using gu3;
-using gu3.Util;
-using gu3.Device;
 
 // SceneZombieMergePSP2（もう使わないからやっつける）
 public class SceneZombieMergePSP2 : MonoBehaviour {

@@ -2,7 +2,6 @@ using UnityEngine;
 using ElbeRix.Unity;
 using ZALDENEX;
 using System.Collections.Generic;
-using ElbeRix.Unity.UGUI;
 
 /// <summary>
 /// Coin shop screen: pack list, coin balance, the coin bonus countdown and the bonus item event

@@ -3,8 +3,6 @@ using UnityEngine;
 using System.Collections;
 using ZALDENEX;
 using BlowFishCS;
-using ZALDENEX.Param;
-using ZALDENEX.API;
 using System.Text;
 using ZALDENEX.Net;
 using System.Collections.Generic;

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using ClassVariantLibrary;
-using mcEnum;
 
 public class UIAcPresentRecieve : IUIAcDeviceContents
 {

@@ -1,6 +1,4 @@
 using UnityEngine;
-using ClassVariantLibrary;
-using mcEnum;
 
 public class UIAcPresentSend : IUIAcDeviceContents
 {

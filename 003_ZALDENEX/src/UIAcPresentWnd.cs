@@ -1,8 +1,6 @@
 using System.Linq;
 using UnityEngine;
 using ZALDENEX;
-using ZALDENEX.Account;
-using ZALDENEX.Rank.DataMng.ColosseumManagement;
 using ZALDENEX.Net;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using HeroesGateCard;
 
 /// <summary>
 /// Window for a trade someone else proposed: the player can review it, accept it (picking cards

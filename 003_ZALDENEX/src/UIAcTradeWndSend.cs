@@ -1,5 +1,4 @@
 using UnityEngine;
-using HeroesGateCard;
 
 /// <summary>
 /// Window for a trade the player has already sent: it can only be reviewed or withdrawn.

@@ -1,6 +1,4 @@
 using UnityEngine;
-using ItemDataTable;
-using RuleDataTable;
 
 /// <summary>
 /// No members; the item and rule table namespaces are imported but unused here.

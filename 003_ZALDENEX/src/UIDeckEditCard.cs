@@ -1,10 +1,5 @@
 using System;
-using SMVC.GameLogic;
 using UnityEngine;
-using Deployment.Battle.BoardDefine;
-using Deployment.Battle.CommandRoutine;
-using Deployment.Battle.EntitySystem;
-using Deployment.Battle.BattleLoader;
 
 /// <summary>
 /// One slot of the deck being edited: slides the card scroll and status panel in or out and reports

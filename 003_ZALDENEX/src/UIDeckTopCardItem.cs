@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using SMVC.GameLogic;
-using Deployment.Battle.BattleLoader;
 
 /// <summary>
 /// One card slot on the deck top screen: the card image, slot number, equip badge, and tap,

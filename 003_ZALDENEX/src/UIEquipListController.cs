@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using EquipDefine;
+using static EquipDefine;
 
 public class UIEquipListController : MonoBehaviour
 {

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Galnovo;
-using Ghost.Localization;
 
 /// <summary>
 /// リストページ移動ボタン

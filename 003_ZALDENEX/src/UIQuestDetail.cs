@@ -1,8 +1,5 @@
 using System;
-using SmartLocalization;
-using ZALDENEXNetHelper;
 using ZALDENEX.Net;
-using Raltero;
 
 /// <summary>
 /// Detail popup for one quest: fills labels from a QuestInfo, shows buttons by quest state and

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 
-using Deployment.Battle.BoardDefine;
-using Deployment.Battle.BattleLoader;
 
 /// <summary>
 /// Dialog listing up to ten deck cards; picking one shows the attribute icons for that card.

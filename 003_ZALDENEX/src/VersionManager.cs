@@ -10,7 +10,6 @@ using ElbeRix.Unity.IO;
 using ElbeRix.Unity.Net;
 using Ionic.Zlib;
 
-using UPath = ZALDENEX.IO.Path;
 using UFile = ZALDENEX.IO.File;
 using ZALDENEX.Net;
 

@@ -3,7 +3,6 @@ using ZALDENEX.Net;
 using System;
 
 
-using Glossary;
 
 using UnityEngine;
 

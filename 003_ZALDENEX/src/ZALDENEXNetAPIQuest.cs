@@ -2,7 +2,6 @@ using ZALDENEX.Net;
 
 using System;
 
-using Glossary;
 
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using ZALDENEX;
-using gu3;
 
 /// <summary>
 /// Confirmation modal showing the cost and the three chosen abilities. OK runs the reset callback,

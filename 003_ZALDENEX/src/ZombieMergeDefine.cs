@@ -1,5 +1,4 @@
 using UnityEngine;
-using ZALDENEX.AMF;
 using ZALDENEX.Net;
 
 public class ZombieMergeDefine

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using MsgPack;
 using ElbeRix.Unity.IO;
-using ElbeRix.Unity.UI;
-using ElbeRix.Unity.PartsEditor;
 
 using ZALDENEX.IO;
 

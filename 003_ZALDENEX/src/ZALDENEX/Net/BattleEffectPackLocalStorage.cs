@@ -2,9 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using ElbeRix.Unity.Net;
-using ZALDENEX.Unity;
 using UnityEngine;
-using PathTools =  ZALDENEX.Unity.PathTools;
 using File = ZALDENEX.IO.File;
 using Directory = ZALDENEX.IO.Directory;
 

@@ -1,8 +1,6 @@
 using System;
 using ElbeRix.Unity.Net;
-using ZALDENEX.Unity;
 using UnityEngine;
-using PathTools =  ZALDENEX.Unity.PathTools;
 using File = ZALDENEX.IO.File;
 using Directory = ZALDENEX.IO.Directory;
 

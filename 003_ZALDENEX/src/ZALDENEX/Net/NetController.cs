@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Net.Sockets;
-using LitJson;
 
 namespace ZALDENEX.Net
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 
-using ZALDENEX.Common;
 
 namespace ZALDENEX.Net
 {

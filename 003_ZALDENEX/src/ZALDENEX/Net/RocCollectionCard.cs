@@ -1,6 +1,5 @@
 using System;
 
-using ZALDENEX.Common;
 
 namespace ZALDENEX.Net
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using MsgPack.Serialization;
 
 namespace ZALDENEX.Net
 {

@@ -2,7 +2,6 @@
 
 using System;
 using ExitGames.Client.Photon;
-using ZALDENEX.Utility;
 
 #endregion
 

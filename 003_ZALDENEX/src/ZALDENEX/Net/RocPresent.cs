@@ -3,7 +3,6 @@
 using System;
 using System.Text;
 using ExitGames.Client.Photon;
-using ZALDENEX.Utility;
 
 #endregion
 

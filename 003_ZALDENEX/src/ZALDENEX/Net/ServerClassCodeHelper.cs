@@ -1,5 +1,4 @@
 using UnityEngine;
-using State;
 
 namespace ZALDENEX.Net
 {
