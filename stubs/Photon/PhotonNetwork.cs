@@ -21,7 +21,24 @@ public static class PhotonNetwork
 
 	static PhotonNetwork()
 	{
+		Clear();
+		EngineRuntime.Resetting += Clear;
+	}
+
+	/// <summary>
+	/// Starts afresh, disconnected with no rooms, as at application start (also when the engine is reset).
+	/// </summary>
+	static void Clear()
+	{
+		s_Messages.Clear();
+		s_Handler = null;
+		s_InLobby = false;
+		PhotonLocalServer.Rooms.Clear();
 		player = new PhotonPlayer(true, -1);
+		room = null;
+		connected = false;
+		AuthValues = null;
+		offlineMode = false;
 		autoJoinLobby = true;
 		isMessageQueueRunning = true;
 	}
