@@ -2,6 +2,7 @@
 // Queries answer every product asked for; a purchase fails unless a test has set PurchaseSucceeds.
 using System.Collections.Generic;
 using System.Text.Json;
+using UnityEngine;
 
 /// <summary>
 /// Sends product queries and purchase requests to the store.
@@ -12,8 +13,23 @@ public static class IABPlugin
 
 	private static Dictionary<string, Dictionary<string, string>> s_Products = new Dictionary<string, Dictionary<string, string>>();
 
+	static IABPlugin()
+	{
+		EngineRuntime.Resetting += Clear;
+	}
+
 	/// <summary>Whether a purchase goes through; only a test sets it.</summary>
 	public static bool PurchaseSucceeds { get; set; }
+
+	/// <summary>
+	/// Back to an empty store that refuses purchases, on a device that allows payments (when the engine is reset).
+	/// </summary>
+	static void Clear()
+	{
+		PurchaseSucceeds = false;
+		s_Products.Clear();
+		IABEventListener.IsCanPayment = true;
+	}
 
 	/// <summary>
 	/// Puts a product in the store's list with its title and price as the store shows it (e.g. "¥120").
