@@ -52,7 +52,6 @@ namespace MsgPack
 				case ulong v: writer.Write(v); return;
 				case float v: writer.Write(v); return;
 				case double v: writer.Write(v); return;
-				case char v: writer.Write(v); return;
 				case string s: writer.Write(s); return;
 				case byte[] bytes: writer.Write(bytes); return;
 				case Enum e: writer.Write(Convert.ToInt64(e)); return;

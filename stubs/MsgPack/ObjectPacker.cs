@@ -28,15 +28,7 @@ namespace MsgPack
 		/// </summary>
 		public T Unpack<T>(byte[] buf)
 		{
-			return (T)Unpack(typeof(T), buf);
-		}
-
-		/// <summary>
-		/// Unpacks the bytes into an object of the given type.
-		/// </summary>
-		public object Unpack(Type type, byte[] buf)
-		{
-			return ToType(new BoxingPacker().Unpack(buf), type);
+			return (T)ToType(new BoxingPacker().Unpack(buf), typeof(T));
 		}
 
 		static object ToType(object value, Type type)
