@@ -14,5 +14,14 @@ namespace ElbeRix.Unity.Net
 		AssetBundle,
 		ImgFile,
 		JsonFile,
+		RAW,
+		Data,
+		INFO,
+		Info,
+		BINARY,
+		REQUEST,
+		ItemIconPack,
+		AttributeVersionList,
+		Other,
 	}
 }

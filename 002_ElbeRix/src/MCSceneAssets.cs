@@ -1,0 +1,46 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Assets of the running scenes loaded from Resources, each loaded once and kept until Clear
+/// (the reboot scene clears them).
+/// </summary>
+public static class MCSceneAssets
+{
+	private static readonly Dictionary<string, Object> s_assets = new Dictionary<string, Object>();
+
+	/// <summary>
+	/// The asset at the Resources path; null when there is none (a miss is not kept).
+	/// </summary>
+	public static Object Load(string path)
+	{
+		Object asset;
+		if (s_assets.TryGetValue(path, out asset) && asset != null)
+		{
+			return asset;
+		}
+
+		asset = Resources.Load(path);
+		if (asset != null)
+		{
+			s_assets[path] = asset;
+		}
+		return asset;
+	}
+
+	/// <summary>
+	/// The asset at the Resources path as T; null when there is none or it is no T.
+	/// </summary>
+	public static T Load<T>(string path) where T : Object
+	{
+		return Load(path) as T;
+	}
+
+	/// <summary>
+	/// Forgets every kept asset.
+	/// </summary>
+	public static void Clear()
+	{
+		s_assets.Clear();
+	}
+}
