@@ -1,6 +1,7 @@
 using ZALDENEX.Net;
 using System;
 using System.Collections.Generic;
+using ElbeRix.Unity.Net;
 
 /// <summary>
 /// API通信のリトライとキューイングを管理する基底クラスです

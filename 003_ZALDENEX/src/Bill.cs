@@ -200,7 +200,7 @@ public class Purchase_Android : PurchaseBase
 	string CreateDeveloperPayload()
 	{
 		int userKey = GameMng.Inst.PlayerInfo.PlayerID;
-		ulong serverTime = ZALDENEX.ZALDENEXNetManager.SharedInstance.ServerTime;
+		ulong serverTime = ZALDENEXNetManager.SharedInstance.ServerTime;
 		// Player ID and server time are joined with no separator: player 12 at time 345 hashes
 		// "12345".
 		string hashKey = ElbeRix.Unity.IO.MCEncryptHelper.ToHashKey (string.Format ("{0}{1}", userKey, serverTime));

@@ -7,6 +7,7 @@ using ZALDENEX.Net;
 using ZALDENEX.IO;
 
 using ZALDENEX;
+using ElbeRix.Unity.Net;
 
 /// <summary>
 /// Runs the startup sequence: version check, pack version lists, data downloads, auto login, then

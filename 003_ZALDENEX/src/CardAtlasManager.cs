@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using ElbeRix.Unity;
+using ElbeRix.Unity.Net;
 
 /// <summary>
 /// Serial loader for one atlas type: one load runs at a time from Update, and results go into an

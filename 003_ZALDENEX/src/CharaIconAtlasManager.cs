@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using ElbeRix.Unity;
+using ElbeRix.Unity.Net;
 
 /// <summary>
 /// Same serial queue as the card loader, but with no file tail, interrupt or per-sprite removal.

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 using ElbeRix.Unity;
+using ElbeRix.Unity.Net;
 
 public class CharaTextureManager : ResourceManagerBase
 {

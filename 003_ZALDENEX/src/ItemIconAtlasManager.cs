@@ -65,7 +65,7 @@ public class ItemIconAtlasManager: ResourceManagerBase
     /// </summary>
     public void StopLoad()
     {
-        ElbeRix.Unity.Net.MCNetManager.SharedInstance.StopForTag(NET_TAG);
+        ElbeRix.Unity.Net.MCNetManager.StopForTag(NET_TAG);
         
         m_loadQueue.Clear();
         // Reset the flag so requests queued after stopping are not blocked by the stopped load.

@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using ElbeRix.Unity.Net;
 
 /// <summary>
 /// Fetches one map file per DownloadData call. Call it again after each DidDownloadDelegate(true)

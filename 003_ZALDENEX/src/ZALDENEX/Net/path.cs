@@ -4,6 +4,7 @@ using System.Security.Cryptography;
 using System.Text;
 using UnityEngine;
 using ElbeRix.Unity;
+using ElbeRix.Unity.Net;
 
 namespace ZALDENEX.Net
 {
