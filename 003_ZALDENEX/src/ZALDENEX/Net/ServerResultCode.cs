@@ -255,6 +255,11 @@ namespace ZALDENEX.Net
         /// <summary>
         /// This is the last member and has the highest value; new codes belong after it.
         /// </summary>
-        ERR_MULTIPLAY_OPERATION_NOT_STARTED
+        ERR_MULTIPLAY_OPERATION_NOT_STARTED,
+        /// <summary>
+        /// What ServerResultCodeHelper.ToResult gives for a code the tables do not hold: the fatal
+        /// error, so its table entries are those of ERR_FATAL.
+        /// </summary>
+        RESULT_ERROR_HIGHT_PRIORITY = ERR_FATAL
     }
 }
