@@ -357,7 +357,7 @@ namespace ZALDENEX.Net {
 				IsEquipped0Index = System.Convert.ToInt32(obj[23]);
 				// If index 24 is not an object array, the as-cast hands null to ParseArrayList
 				// instead of throwing here.
-				CardDeckInfoList = ZALDENEX.Net.MsgPackHelper.ParseArrayList<RocCardDeckInfo>(obj[24] as object[]);
+				CardDeckInfoList = MsgPackHelper.ParseArrayList<RocCardDeckInfo>(obj[24] as object[]);
 			}
 
 			/// <summary>
@@ -416,7 +416,7 @@ namespace ZALDENEX.Net {
 			/// </summary>
 			public void Parse(object[] obj) {
 				ClassCode = System.Convert.ToInt32(obj[0]);
-				CardList = ZALDENEX.Net.MsgPackHelper.ParseArrayList<RocCard>(obj[1] as object[]);
+				CardList = MsgPackHelper.ParseArrayList<RocCard>(obj[1] as object[]);
 				DeckIndexFiled = System.Convert.ToInt32(obj[2]);
 				DeckIndexColosseum = System.Convert.ToInt32(obj[3]);
 			}
