@@ -35,7 +35,7 @@ public class ZALDENEXNetManager : MonoBehaviour
 	public string ACCESS_CDN_URL_HOST { get; private set; }
 
 	/// <summary>The server the app boots from.</summary>
-	public ZALDENEX.Net.ZALDENEXServer BootAccessServer
+	public ZALDENEXServer BootAccessServer
 	{
 		get
 		{
@@ -136,10 +136,10 @@ public class ZALDENEXNetManager : MonoBehaviour
 			return false;
 		}
 
-		List<ZALDENEX.Net.ZALDENEXServer> servers = ZALDENEXServerHelper.Servers;
+		List<ZALDENEXServer> servers = ZALDENEXServerHelper.Servers;
 		servers.Remove(BootAccessServer);
 		servers.Insert(0, BootAccessServer);
-		foreach (ZALDENEX.Net.ZALDENEXServer server in servers)
+		foreach (ZALDENEXServer server in servers)
 		{
 			if (ToServerID(ZALDENEXServerHelper.ClientVersions(server)) == ToServerID(data.app))
 			{
