@@ -37,10 +37,15 @@ public static class MCSceneAssets
 	}
 
 	/// <summary>
-	/// Forgets every kept asset.
+	/// Forgets every kept asset; with bUnloadUnusedAssets the engine also frees the assets nothing
+	/// refers to any more.
 	/// </summary>
-	public static void Clear()
+	public static void Clear(bool bUnloadUnusedAssets)
 	{
 		s_assets.Clear();
+		if (bUnloadUnusedAssets)
+		{
+			Resources.UnloadUnusedAssets();
+		}
 	}
 }
