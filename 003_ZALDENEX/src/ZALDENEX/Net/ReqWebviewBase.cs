@@ -29,11 +29,11 @@ namespace ZALDENEX.Net
 		public NetCommandWebview Command { get; private set; }
 
         // 文字列システム用チェック
-        protected bool IsValid_string(string str, bool bRequired)
+        protected bool IsValid_string(string str, bool isRequired)
         {
             // When the string is optional, null and empty both pass. When it is required, both
             // fail.
-            if (!bRequired)
+            if (!isRequired)
             {
                 // 必須でないならOK
                 return true;
@@ -104,7 +104,7 @@ namespace ZALDENEX.Net
         }
 
         // int用
-        protected bool IsValid_int(int value, bool bRequired, int min = int.MinValue, int max = int.MaxValue)
+        protected bool IsValid_int(int value, bool isRequired, int min = int.MinValue, int max = int.MaxValue)
         {
             if ((value < min) || (value > max))
             {
