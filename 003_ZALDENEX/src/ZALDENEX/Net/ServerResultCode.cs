@@ -259,6 +259,11 @@ namespace ZALDENEX.Net
         /// <summary>
         /// No server code at all (the request failed before the server answered).
         /// </summary>
-        NONE
+        NONE,
+        /// <summary>
+        /// What ServerResultCodeHelper.ToResult gives for a code the tables do not hold: the fatal
+        /// error, so its table entries are those of ERR_FATAL.
+        /// </summary>
+        RESULT_ERROR_HIGHT_PRIORITY = ERR_FATAL
     }
 }
