@@ -142,7 +142,7 @@ public class UIGimmickCasino : MonoBehaviour {
 		m_UIMng	= uimng;
 
 		// Positionの設定に合わせてリールの表示非表示設定
-		if(ZALDENEXApp.SharedInstance.LocalData.Config.Position == eKeyboardPosition.Left) {
+		if(ZALDENEXApp.SharedInstance.LocalData.Config.Position == GameDefine.EConfigPos.eLeft) {
 			m_UISlot	= m_LeftSlot;
 			m_RightSlot.gameObject.SetActive(false);
 		}else{
