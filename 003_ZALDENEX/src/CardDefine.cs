@@ -107,6 +107,9 @@ public class CardDefine
 		eRank5 = 4, //!< ★★★★★
 
 		eRankMax,
+
+		eNRank = eRank1,	//!< N (★)
+		eRRank = eRank2,	//!< R (★★)
 	}
 
 	/// <summary>
