@@ -96,6 +96,8 @@ public class BattleDefine
     {
         ePlayer1,
         ePlayer2,
+
+        PLAYER_1 = ePlayer1,
     }
 
     /// When a battle log entry fires.

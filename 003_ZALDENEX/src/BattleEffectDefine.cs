@@ -73,7 +73,9 @@ public class BattleEffectDefine
 		eDrain_01,						// 吸血.
 		eDrain_02,						
 		//Max
-		eMax							// 定義限界数.
+		eMax,							// 定義限界数.
+		eBloodWave = eBlood_01,			// 通常攻撃の血しぶき.
+		eAbiliyA = eBash_01,			// ゲージ無攻撃の殴打.
 	}
 
 	/// <summary>

@@ -108,6 +108,7 @@ public class CardDefine
 
 		eRankMax,
 
+		eRankNone = -1,		//!< ランクなし
 		eNRank = eRank1,	//!< N (★)
 		eRRank = eRank2,	//!< R (★★)
 	}

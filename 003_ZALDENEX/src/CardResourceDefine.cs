@@ -14,6 +14,8 @@ public class CardResourceDefine
 		eSmall,	//!< スモールキャラ
 		
 		eMax,	//!< 表示用画像タイプ総数
+
+		eBody = eCard,	//!< 全身 (カードの大きい画像)
 	}
 	
 	/// <summary>

@@ -57,6 +57,8 @@ public class Define
         eDebugMode_Asset,
         /// <summary>Mission start after the title (tutorial mission): the mission scene.</summary>
         eMissionIntro = eMission,
+        /// <summary>Before the first scene (the app's start).</summary>
+        eAbsoluteStart = eInterlude,
         eMax
     };
 

@@ -24,6 +24,8 @@ public class MUI3DBtnMng : MonoBehaviour
 		/// eMax is used as "no press" for PressBtn.
 		/// </summary>
 		eMax,		// NONE.
+
+		eMove = eWalk,	// 移動 (歩き).
 	}
 
 	// 衝突判定.

@@ -45,6 +45,9 @@ public class QuestDefine {
         eTimerOver,
 
         eMax,
+
+        eNew = eOccur,		// 出現したばかり.
+        eOrder = eCheck,	// 受注前の最後の状態.
     };
 
 	public enum EArrowMode{
@@ -84,6 +87,8 @@ public class QuestDefine {
 	    eEquip = 12,
 
         eMax,
+
+        eChara = eIcon,	// キャラ (アイコン)
 	};
 
 	public enum EMissionClearCond {
@@ -96,6 +101,8 @@ public class QuestDefine {
 	public enum EQuestClearType {
 		eComplete,			// 1匹討伐すれば、クリア
 		eSum,				// 複数回討伐することで、クリア
+
+		eIndependent = eComplete,	// 目標ごとに個別にクリア
 	}
     public const int QUEST_HUNT_INVALID_MISS_SHOT_DATA = -1;
 

@@ -17,6 +17,9 @@ public class ZALDENEXNetAPIMedal
         /// </summary>
         eSuccess,
 
+        /// <summary>成功 (eSuccess の別名).</summary>
+        eSucceeded = eSuccess,
+
         /// <summary>
         /// 期間外.
         /// </summary>
