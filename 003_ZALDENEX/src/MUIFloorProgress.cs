@@ -160,7 +160,7 @@ public class MUIFloorProgress : MCView
 		UIFProgressNorma[] norma	= transform.GetComponentsInChildren<UIFProgressNorma>();
 
 		// 情報NULLか表示なし
-		if(info == null || info.Type == QuestInfo.EType.none)
+		if(info == null || info.Type == QuestDefine.EType.none)
 		{
 			// 無効化
 			foreach(UIFProgressNorma text in norma)

@@ -6,6 +6,8 @@ public class QuestDefine {
         eMission,
 
         eMax,
+
+        none = -1,	// クエストなし
     };
 
     public enum EQuestCategory
