@@ -264,6 +264,7 @@ public class PlayerInfo
 	public void UpdateFrom(RocPresentGain o)
 	{
 		if (o == null) return;
+		Present.UpdateFrom(o, HPMax);
 		Card.UpdateFrom(o);
 		Value.UpdateFrom(o);
 		if (o.EquipList != null) Equip.UpdateFrom(o.EquipList);
