@@ -13,18 +13,25 @@ public class MultiPlayRoomPhotonInfo
 	/// </summary>
 	public class PhotonInfo
 	{
-		public PhotonInfo(int photonIndex, string photonUrl, int roomMax, bool isValidCustomAuth)
+		public PhotonInfo(int photonIndex, string photonUrl, int photonPort, int roomMax, bool isValidCustomAuth)
 		{
 			m_PhotonIndex = photonIndex;
 			m_PhotonUrl = photonUrl;
-			Parse(ref m_PhotonUrl, out m_PhotonPort);
+			m_PhotonPort = photonPort;
 			m_RoomMax = roomMax;
 			m_IsValidCustomAuth = isValidCustomAuth;
 		}
 
+		/// <summary>
+		/// From the server's record, whose address carries the port ("host:port").
+		/// </summary>
 		public PhotonInfo(RocMultiplayRoomPhoton roc)
-			: this(roc.PhotonIndex, roc.PhotonUrl, roc.RoomMax, roc.IsValidCustomAuth == 1)
 		{
+			m_PhotonIndex = roc.PhotonIndex;
+			m_PhotonUrl = roc.PhotonUrl;
+			Parse(ref m_PhotonUrl, out m_PhotonPort);
+			m_RoomMax = roc.RoomMax;
+			m_IsValidCustomAuth = (roc.IsValidCustomAuth == 1);
 		}
 
 		private int m_PhotonIndex;
