@@ -155,12 +155,14 @@ public class MultiPlayRoomInfo
 	}
 
 	/// <summary>
-	/// Chooses a room of the search list (before joining it).
+	/// Chooses a room of the search list (before joining it); a password is typed in afterwards.
 	/// </summary>
 	public void SetRoomIn(MultiPlaySearchRoomInfo info)
 	{
 		SetRoomFrom(info);
 		m_RoomIndex = Array.IndexOf(m_RoomList, info);
+		m_RoomPassword = string.Empty;
+		m_IsRoomPassword = info.NeedPassword;
 	}
 
 	/// <summary>
@@ -234,11 +236,6 @@ public class MultiPlayRoomInfo
 		m_RoomLeaderPlayerID = info.LeaderPlayerID;
 		m_RoomTargetID = info.Target;
 		m_RoomTrendID = info.Trend;
-		if (info.NeedPassword != m_IsRoomPassword)
-		{
-			m_RoomPassword = string.Empty;
-		}
-		m_IsRoomPassword = info.NeedPassword;
 	}
 
 	private void SetOperationByID(int operationID)
