@@ -156,7 +156,7 @@ public abstract class MHEnemyBase : MonoBehaviour
 	protected void SetTagetRotate(Vector3 direction)
 	{
 		direction.y = 0.0f;
-		gameObject.transform.forward = direction.normalized;
+		gameObject.transform.rotation = Quaternion.LookRotation(direction.normalized);
 		m_TargetRotY = gameObject.transform.eulerAngles.y;
 		_IsRotate = false;
 	}
@@ -183,7 +183,7 @@ public abstract class MHEnemyBase : MonoBehaviour
 	{
 		Vector3 direction = _PlayerCamera.transform.position - gameObject.transform.position;
 		direction.y = 0.0f;
-		gameObject.transform.forward = direction.normalized;
+		gameObject.transform.rotation = Quaternion.LookRotation(direction.normalized);
 		m_TargetRotY = gameObject.transform.eulerAngles.y;
 		_IsRotate = false;
 	}

@@ -46,7 +46,7 @@ public class MultiPlayResultInfo
 			}
 			foreach (MultiPlayResultPlayer player in m_Player)
 			{
-				if (player.FriendState == 0 && !player.IsFriendLimit)
+				if (player.FriendState == 0 && player.FriendLimit != 1)
 				{
 					return true;
 				}
@@ -120,7 +120,7 @@ public class MultiPlayResultInfo
 				MultiPlayResultPlayer player = new MultiPlayResultPlayer(rocPlayer);
 				if (player.IsMyPlayer)
 				{
-					m_IsMyFriendMax = player.IsFriendLimit;
+					m_IsMyFriendMax = (player.FriendLimit == 1);
 					continue;
 				}
 				players.Add(player);

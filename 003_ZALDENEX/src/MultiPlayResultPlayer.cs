@@ -13,7 +13,7 @@ public class MultiPlayResultPlayer
 		m_PlayerName = ZALDENEXNetAPI.UTF8Base64ToString(roc.PlayerName);
 		m_PlayerLevel = roc.PlayerLevel;
 		m_FriendState = roc.FriendState;
-		m_IsFriendLimit = (roc.FriendLimitFlg == 1);
+		m_FriendLimit = roc.FriendLimitFlg;
 		m_IsOnetimeMatch = (roc.OnetimeMatchFlg == 1);
 		m_IsOnetimeMatchBonus = (roc.OnetimeMatchBonus == 1);
 		m_IsDeathLank = (roc.IsColosseumLegend == 1);
@@ -24,7 +24,7 @@ public class MultiPlayResultPlayer
 	private string m_PlayerName;
 	private int m_PlayerLevel;
 	private int m_FriendState;
-	private bool m_IsFriendLimit;
+	private int m_FriendLimit;
 	private bool m_IsOnetimeMatch;
 	private bool m_IsOnetimeMatchBonus;
 	private bool m_IsDeathLank;
@@ -35,8 +35,8 @@ public class MultiPlayResultPlayer
 	public int PlayerLevel { get { return m_PlayerLevel; } }
 	/// <summary>0: not a friend, 1: request sent, 2: request received, 3: friend.</summary>
 	public int FriendState { get { return m_FriendState; } }
-	/// <summary>True when this player's friend list is full (no request may be sent).</summary>
-	public bool IsFriendLimit { get { return m_IsFriendLimit; } }
+	/// <summary>1 when this player's friend list is full (no request may be sent), else 0.</summary>
+	public int FriendLimit { get { return m_FriendLimit; } }
 	/// <summary>True when the one-time matching with this player succeeded.</summary>
 	public bool IsOnetimeMatch { get { return m_IsOnetimeMatch; } }
 	/// <summary>True when that matching also gave the bonus.</summary>
