@@ -6,7 +6,7 @@ public class MultiMapEditModel
 	public enum EditSetting
 	{
 		Pop,
-		PopSetting,
+		PopBird,
 		BanMove,
 		Upland,
 		Remove,

@@ -102,7 +102,7 @@ public class SceneMultiMapEditor : MonoBehaviour
     void OnSetEdit(int editIndex) 
     {
         // PopBird only toggles the pop setting and does not replace the current tool.
-        if (editIndex == (int)MultiMapEditModel.EditSetting.PopSetting)
+        if (editIndex == (int)MultiMapEditModel.EditSetting.PopBird)
         {
             _EditCtrl.SetPopSetting();
             return;
