@@ -5,6 +5,7 @@ using UnityEngine;
 /// The enemies of the current multi hunt wave: which are on the map and at which pop square, how
 /// many are knocked down, and (master client) which to pop next. As many enemies are out at once
 /// as the wave pattern's coincident count, which steps up after its conversion counts of knock-downs.
+/// A wave's enemies are numbered from 0 to its enemy count - 1, in the order they pop.
 /// </summary>
 public class MHEnemyModel
 {

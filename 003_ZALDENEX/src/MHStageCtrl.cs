@@ -195,6 +195,11 @@ public class MHStageCtrl : MonoBehaviour
 	/// </summary>
 	public MHEnemyModel.HitInfo[] GetHitEnemyLesser(RaycastHit hit)
 	{
+		// A shot that hit nothing goes through no enemy either.
+		if (hit.collider == null)
+		{
+			return new MHEnemyModel.HitInfo[0];
+		}
 		Vector3 origin = m_PlayerCamera.transform.position;
 		Ray ray = new Ray(origin, (hit.point - origin).normalized);
 		Dictionary<byte, KeyValuePair<float, MHEnemyCollider>> nearest = new Dictionary<byte, KeyValuePair<float, MHEnemyCollider>>();
