@@ -237,13 +237,15 @@ public class ZALDENEXPhotonRPCCtrl : Photon.MonoBehaviour
 	private void RPCCompleteHuntEnd(object data) { ReceiveSync("RPCCompleteHuntEnd", data); }
 
 	/// <summary>
-	/// An RPC arrived: the awaited RPC came, so the time-out stops; it goes to its receiver or is kept.
+	/// An RPC arrived: the awaited RPC came, so the time-out stops; it goes to its receiver or, on a
+	/// guest, is kept (the master client enters its receivers before it sends, and the RPCs meant
+	/// for guests only are none of its business).
 	/// </summary>
 	private void Receive(string rpcName, object data)
 	{
 		m_DidTimeOut = null;
 		object[] args = (data as object[]) ?? new object[] { data };
-		if (!Deliver(rpcName, args))
+		if (!Deliver(rpcName, args) && !PhotonNetwork.isMasterClient)
 		{
 			m_Cache.Add(new KeyValuePair<string, object[]>(rpcName, args));
 		}
