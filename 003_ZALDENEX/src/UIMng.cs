@@ -80,23 +80,23 @@ public class UIMng : MonoBehaviour
 	/// </summary>
 	public void Init()
 	{
-		if (m_UICamera == null) m_UICamera = GetComponentInChildren<Camera>(true);
+		if (m_UICamera == null) m_UICamera = FindPart<Camera>();
 		if (m_MapCamera == null) m_MapCamera = Camera.main;
 		if (m_Eff2DCamera == null) m_Eff2DCamera = FindCamera(EFFECT_2D_CAMERA);
 		if (m_MapBase == null) m_MapBase = GameObject.Find(MAP_BASE);
 		if (m_BulletShotPos == null) m_BulletShotPos = GameObject.Find(BULLET_SHOT_POS);
 
-		if (m_BulletMng == null) m_BulletMng = GetComponentInChildren<UIBulletMng>(true);
-		if (m_CardGet == null) m_CardGet = GetComponentInChildren<UICardGet>(true);
-		if (m_Black == null) m_Black = GetComponentInChildren<UIBlack>(true);
-		if (m_Red == null) m_Red = GetComponentInChildren<UIRed>(true);
-		if (m_Timer == null) m_Timer = GetComponentInChildren<UIHuntTimer>(true);
-		if (m_Target == null) m_Target = GetComponentInChildren<UITarget>(true);
-		if (m_PanelTouch == null) m_PanelTouch = GetComponentInChildren<UIPanelTouch>(true);
-		if (m_Tutorial == null) m_Tutorial = GetComponentInChildren<UIHuntTutorial>(true);
-		if (m_EnemyCount == null) m_EnemyCount = GetComponentInChildren<UIEnemyCount>(true);
-		if (m_Hit == null) m_Hit = GetComponentInChildren<UIHit>(true);
-		if (m_Flush == null) m_Flush = GetComponentInChildren<UIFlush>(true);
+		if (m_BulletMng == null) m_BulletMng = FindPart<UIBulletMng>();
+		if (m_CardGet == null) m_CardGet = FindPart<UICardGet>();
+		if (m_Black == null) m_Black = FindPart<UIBlack>();
+		if (m_Red == null) m_Red = FindPart<UIRed>();
+		if (m_Timer == null) m_Timer = FindPart<UIHuntTimer>();
+		if (m_Target == null) m_Target = FindPart<UITarget>();
+		if (m_PanelTouch == null) m_PanelTouch = FindPart<UIPanelTouch>();
+		if (m_Tutorial == null) m_Tutorial = FindPart<UIHuntTutorial>();
+		if (m_EnemyCount == null) m_EnemyCount = FindPart<UIEnemyCount>();
+		if (m_Hit == null) m_Hit = FindPart<UIHit>();
+		if (m_Flush == null) m_Flush = FindPart<UIFlush>();
 		if (m_GameStart == null) m_GameStart = FindDirection("GameStart");
 		if (m_HuntResult == null) m_HuntResult = FindDirection("HuntResult");
 		if (m_BossAppTxt == null) m_BossAppTxt = FindDirection("BossAppTxt");
@@ -141,6 +141,15 @@ public class UIMng : MonoBehaviour
 	public void DispGameEnd()
 	{
 		DispGameStart(false);
+	}
+
+	/// <summary>
+	/// The first part of that type under this object, shown or not.
+	/// </summary>
+	private T FindPart<T>() where T : Component
+	{
+		T[] parts = GetComponentsInChildren<T>(true);
+		return (parts.Length > 0) ? parts[0] : null;
 	}
 
 	/// <summary>
