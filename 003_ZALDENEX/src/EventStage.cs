@@ -34,6 +34,11 @@ public class EventStage : MonoBehaviour
 	/// </summary>
 	public Action DidClose;
 
+	/// <summary>
+	/// While true, the skip key (Triangle) ends the event at once.
+	/// </summary>
+	public bool IsSkipButtonEnabled { get; set; }
+
 	private EventMessage m_Message;
 	private ECloseMode m_CloseMode;
 	private UILabel.Effect m_Effect = UILabel.Effect.None;
@@ -154,6 +159,11 @@ public class EventStage : MonoBehaviour
 			return;
 		}
 		m_Message.Update(m_TouchEnable);
+		if (IsSkipButtonEnabled && PSP2KeyInput.GetKeyButtonTrigger(PSP2KeyInput.ButtonName.Triangle))
+		{
+			Close(true);
+			return;
+		}
 		if (m_Message.IsEnd && m_CloseMode == ECloseMode.eAuto)
 		{
 			Close(true);
