@@ -74,13 +74,19 @@ public class EventStage : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Plays the event of that ID; false when the event has no conversation (the window stays closed).
+	/// Plays the event of that ID. An event without a conversation counts as closed at once (the
+	/// close handlers run) and gives false.
 	/// </summary>
 	public bool Open(int eventID, ECloseMode closeMode, UILabel.Effect effect = UILabel.Effect.None)
 	{
 		EventSimpleInfo info = EventMessage.FromEventId(eventID);
 		if (info == null)
 		{
+			m_FormatArgs = null;
+			if (DidClose != null)
+			{
+				DidClose();
+			}
 			return false;
 		}
 		m_Effect = effect;
