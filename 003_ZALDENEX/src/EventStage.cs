@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The event window of a scene (one a scene, reached by Inst): it plays an event's conversation
-/// over the scene and reports its close through DidClose. Handlers added to DidClose stay on it
-/// and run at every later close of this stage.
+/// over the scene and reports its close through DidClose. The handlers added to DidClose run once,
+/// at the next close, and are then dropped (a handler may open the next event).
 /// </summary>
 public class EventStage : MonoBehaviour
 {
@@ -30,7 +30,7 @@ public class EventStage : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Run each time the window closes.
+	/// Run at the next close of the window.
 	/// </summary>
 	public Action DidClose;
 
@@ -83,10 +83,7 @@ public class EventStage : MonoBehaviour
 		if (info == null)
 		{
 			m_FormatArgs = null;
-			if (DidClose != null)
-			{
-				DidClose();
-			}
+			CallDidClose();
 			return false;
 		}
 		m_Effect = effect;
@@ -115,9 +112,22 @@ public class EventStage : MonoBehaviour
 		m_Message = null;
 		m_FormatArgs = null;
 		gameObject.SetActive(false);
-		if (callDidClose && DidClose != null)
+		if (callDidClose)
 		{
-			DidClose();
+			CallDidClose();
+		}
+	}
+
+	/// <summary>
+	/// Runs the close handlers once; those a handler adds wait for the next close.
+	/// </summary>
+	private void CallDidClose()
+	{
+		Action didClose = DidClose;
+		DidClose = null;
+		if (didClose != null)
+		{
+			didClose();
 		}
 	}
 

@@ -233,8 +233,7 @@ public class HomeUITutorial : MonoBehaviour
 
 	private void StartEvent( int eventID, UILabel.Effect effect, Action didEnd )
 	{
-		// The handler is added to EventStage.DidClose and never removed here, so it stays on that
-		// event after it has run.
+		// The handler is added to EventStage.DidClose, which runs it once when this event closes.
 		if( didEnd != null )
 		{
 			EventStage.Inst.DidClose += didEnd;
