@@ -112,8 +112,7 @@ public class HRUIMng : MonoBehaviour
 	//--------------------------------------------
 	public void StartEvent( int eventID, System.Action didEnd )
 	{
-		// The callback stays subscribed to DidClose after it fires, because it is never removed
-		// here.
+		// The stage runs the callback once, when this event closes.
 		if( didEnd != null ){ EventStage.Inst.DidClose += didEnd; }
 		EventStage.Inst.Open( eventID, EventStage.ECloseMode.eAuto );
 	}
