@@ -28,6 +28,11 @@ public class UIInfobarScroll : MonoBehaviour
 	/// </summary>
 	private const float ALPHA_TIME = 0.5f;
 
+	/// <summary>
+	/// The label the texts are copied from.
+	/// </summary>
+	[SerializeField] private UILabel _BaseLabel;
+
 	private UILabel m_BaseLabel;
 	private UIPanel m_Panel;
 	private List<UILabel> m_Labels = new List<UILabel>();
@@ -54,15 +59,31 @@ public class UIInfobarScroll : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Takes the label the texts are copied from (null: the first label under this object) and the
-	/// clipping panel over it.
+	/// Takes the label the texts are copied from (null: the one set on this component, else the
+	/// first label inside a clipping panel under this object) and the clipping panel over it.
 	/// </summary>
 	public void Init(UILabel baseLabel = null)
 	{
-		m_BaseLabel = (baseLabel != null) ? baseLabel : GetComponentInChildren<UILabel>();
+		m_BaseLabel = (baseLabel != null) ? baseLabel : (_BaseLabel != null) ? _BaseLabel : FindBaseLabel();
 		m_BaseLabel.enabled = false;
 		m_Panel = m_BaseLabel.GetComponentInParent<UIPanel>();
 		Clear();
+	}
+
+	private UILabel FindBaseLabel()
+	{
+		foreach (UIPanel panel in GetComponentsInChildren<UIPanel>(true))
+		{
+			if (panel.clipping != UIDrawCall.Clipping.None)
+			{
+				UILabel[] labels = panel.GetComponentsInChildren<UILabel>(true);
+				if (labels.Length > 0)
+				{
+					return labels[0];
+				}
+			}
+		}
+		return GetComponentInChildren<UILabel>();
 	}
 
 	/// <summary>
