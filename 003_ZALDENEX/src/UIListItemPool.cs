@@ -27,7 +27,7 @@ public class UIListItemPool : MonoBehaviour
 		if (item == null)
 		{
 			GameObject obj = Instantiate(prefab) as GameObject;
-			item = obj.GetComponent<IListItemPool>();
+			item = obj.GetComponentInChildren<IListItemPool>();
 			m_PrefabOf[item] = prefab;
 		}
 		ParentChild.MakeParentChild(parent, item.gameObject);
