@@ -27,7 +27,7 @@ public class UIListItemPool : MonoBehaviour
 		if (item == null)
 		{
 			GameObject obj = Instantiate(prefab) as GameObject;
-			item = obj.GetComponentInChildren<IListItemPool>();
+			item = obj.GetComponent<IListItemPool>();
 			m_PrefabOf[item] = prefab;
 		}
 		ParentChild.MakeParentChild(parent, item.gameObject);
