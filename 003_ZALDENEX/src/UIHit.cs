@@ -23,7 +23,7 @@ public class UIHit : MonoBehaviour
 	/// </summary>
 	[SerializeField] private GameObject[] _Disp = new GameObject[0];
 
-	private float[] m_HideTime = new float[3];
+	private float[] m_HideTime = new float[System.Enum.GetValues(typeof(EDisp)).Length];
 
 	/// <summary>
 	/// Shows the mark (again from the start when it is shown already).
@@ -31,7 +31,7 @@ public class UIHit : MonoBehaviour
 	public void Play(EDisp disp)
 	{
 		int index = (int)disp;
-		if (index >= _Disp.Length)
+		if (index >= _Disp.Length || _Disp[index] == null)
 		{
 			return;
 		}
@@ -41,9 +41,9 @@ public class UIHit : MonoBehaviour
 
 	void Update()
 	{
-		for (int i = 0; i < _Disp.Length; i++)
+		for (int i = 0; i < Mathf.Min(_Disp.Length, m_HideTime.Length); i++)
 		{
-			if (_Disp[i].activeSelf && Time.realtimeSinceStartup >= m_HideTime[i])
+			if (_Disp[i] != null && _Disp[i].activeSelf && Time.realtimeSinceStartup >= m_HideTime[i])
 			{
 				_Disp[i].SetActive(false);
 			}
