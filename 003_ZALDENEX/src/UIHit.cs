@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Shot result shown in the middle of the hunt screen for a moment: hit, miss, or the ten
-/// seconds added to the clock.
+/// The short marks of the hunt: "hit", "miss" and "+10 sec", each an object under this one shown
+/// for a moment.
 /// </summary>
 public class UIHit : MonoBehaviour
 {
@@ -13,59 +13,40 @@ public class UIHit : MonoBehaviour
 		e10SecUp,
 	}
 
+	/// <summary>
+	/// Seconds a mark stays.
+	/// </summary>
 	private const float DISP_TIME = 0.5f;
 
-	private GameObject[] m_Parts = new GameObject[0];
-	private float m_Rest;
+	/// <summary>
+	/// The mark objects, in EDisp order.
+	/// </summary>
+	[SerializeField] private GameObject[] _Disp = new GameObject[0];
 
-	/// <summary>The result shown now.</summary>
-	public EDisp Disp { get; private set; }
+	private float[] m_HideTime = new float[System.Enum.GetValues(typeof(EDisp)).Length];
 
-	public bool IsDisp
+	/// <summary>
+	/// Shows the mark (again from the start when it is shown already).
+	/// </summary>
+	public void Play(EDisp disp)
 	{
-		get { return m_Rest > 0f; }
-	}
-
-	private void Awake()
-	{
-		string[] names = System.Enum.GetNames( typeof(EDisp) );
-		m_Parts = new GameObject[names.Length];
-		for( int i = 0; i < names.Length; i++ )
-		{
-			Transform part = transform.Find( names[i] );
-			m_Parts[i] = ( part != null ) ? part.gameObject : null;
-		}
-		Show( false );
-	}
-
-	public void Play( EDisp disp )
-	{
-		Disp	= disp;
-		m_Rest	= DISP_TIME;
-		Show( true );
-	}
-
-	private void Show( bool isDisp )
-	{
-		for( int i = 0; i < m_Parts.Length; i++ )
-		{
-			if( m_Parts[i] != null )
-			{
-				m_Parts[i].SetActive( isDisp && i == (int)Disp );
-			}
-		}
-	}
-
-	private void Update()
-	{
-		if( m_Rest <= 0f )
+		int index = (int)disp;
+		if (index >= _Disp.Length || _Disp[index] == null)
 		{
 			return;
 		}
-		m_Rest -= AppMng.DeltaTime;
-		if( m_Rest <= 0f )
+		_Disp[index].SetActive(true);
+		m_HideTime[index] = Time.realtimeSinceStartup + DISP_TIME;
+	}
+
+	void Update()
+	{
+		for (int i = 0; i < Mathf.Min(_Disp.Length, m_HideTime.Length); i++)
 		{
-			Show( false );
+			if (_Disp[i] != null && _Disp[i].activeSelf && Time.realtimeSinceStartup >= m_HideTime[i])
+			{
+				_Disp[i].SetActive(false);
+			}
 		}
 	}
 }

@@ -1,34 +1,36 @@
 using UnityEngine;
 
 /// <summary>
-/// Rifle of the hunt screen: its animation plays while the player fires and stops otherwise.
+/// The rifle drawn at the side of the hunt screen: its reload motion plays while the bullets are
+/// loaded.
 /// </summary>
 public class UIRifle : MonoBehaviour
 {
 	private Animation m_Anim;
 
-	public bool IsPlay { get; private set; }
-
 	public void Init()
 	{
-		m_Anim	= GetComponentInChildren<Animation>( true );
-		IsPlay	= false;
+		m_Anim = GetComponentInChildren<Animation>();
 		Stop();
 	}
 
+	/// <summary>
+	/// Plays the reload motion.
+	/// </summary>
 	public void Play()
 	{
-		IsPlay = true;
-		if( m_Anim != null )
+		if (m_Anim != null)
 		{
 			m_Anim.Play();
 		}
 	}
 
+	/// <summary>
+	/// Stops the reload motion and rewinds it.
+	/// </summary>
 	public void Stop()
 	{
-		IsPlay = false;
-		if( m_Anim != null )
+		if (m_Anim != null)
 		{
 			m_Anim.Stop();
 		}

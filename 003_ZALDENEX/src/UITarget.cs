@@ -1,50 +1,75 @@
 using UnityEngine;
 
 /// <summary>
-/// Sight of the hunt: casts a ray from the camera through the sight every frame and keeps what it
-/// hits (an enemy's collider, a thrown object, a gimmick or the ground) for the shot.
+/// The sight of the hunt: each frame it casts a ray from the map camera through the centre of the
+/// screen and tells what the shot would hit (an enemy, a thrown object, a gimmick or the ground).
 /// </summary>
 public class UITarget : MonoBehaviour
 {
-	private const float RAY_LENGTH = 1000f;
+	private const float RAY_DISTANCE = 1000f;
 
-	[SerializeField] private Camera m_Camera;
+	private Camera m_Camera;
+	private RaycastHit m_HitInfo;
 
-	public bool IsTarget { get; private set; }
+	/// <summary>
+	/// What the sight is on.
+	/// </summary>
 	public HuntDefine.EHitColi HitColi { get; private set; }
-	public RaycastHit HitInfo { get; private set; }
 
-	private void Update()
+	/// <summary>
+	/// Where the ray hit, when HitColi is not eNone.
+	/// </summary>
+	public RaycastHit HitInfo
 	{
-		Camera camera = ( m_Camera != null ) ? m_Camera : Camera.main;
-		if( camera == null )
-		{
-			IsTarget	= false;
-			HitColi		= HuntDefine.EHitColi.eNone;
-			return;
-		}
-		Vector3 screen = ( m_Camera != null ) ? m_Camera.WorldToScreenPoint( transform.position ) : new Vector3( Screen.width * 0.5f, Screen.height * 0.5f, 0f );
-		Ray ray = camera.ScreenPointToRay( new Vector3( screen.x, screen.y, 0f ) );
-		RaycastHit hit;
-		IsTarget = Physics.Raycast( ray, out hit, RAY_LENGTH );
-		HitInfo = hit;
-		HitColi = IsTarget ? Classify( hit.collider ) : HuntDefine.EHitColi.eNone;
+		get { return m_HitInfo; }
 	}
 
-	private static HuntDefine.EHitColi Classify( Collider collider )
+	/// <summary>
+	/// True while the sight is on something a shot acts on (an enemy, a thrown object, a gimmick).
+	/// </summary>
+	public bool IsTarget
 	{
-		if( collider.GetComponent<HEnemyColi>() != null )
+		get
 		{
-			return HuntDefine.EHitColi.eEnemy;
+			return HitColi == HuntDefine.EHitColi.eEnemy || HitColi == HuntDefine.EHitColi.eThrow || HitColi == HuntDefine.EHitColi.eGimmick;
 		}
-		if( collider.GetComponent<ThrowBase>() != null )
+	}
+
+	/// <summary>
+	/// Takes the camera the sight looks through.
+	/// </summary>
+	public void Init(Camera camera)
+	{
+		m_Camera = camera;
+	}
+
+	void Update()
+	{
+		HitColi = HuntDefine.EHitColi.eNone;
+		if (m_Camera == null)
 		{
-			return HuntDefine.EHitColi.eThrow;
+			return;
 		}
-		if( collider.GetComponent<GimmickBase>() != null )
+		Ray ray = m_Camera.ScreenPointToRay(new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0f));
+		if (!Physics.Raycast(ray, out m_HitInfo, RAY_DISTANCE))
 		{
-			return HuntDefine.EHitColi.eGimmick;
+			return;
 		}
-		return HuntDefine.EHitColi.eGround;
+		if (m_HitInfo.collider.GetComponent<HEnemyColi>() != null)
+		{
+			HitColi = HuntDefine.EHitColi.eEnemy;
+		}
+		else if (m_HitInfo.collider.GetComponent<ThrowBase>() != null)
+		{
+			HitColi = HuntDefine.EHitColi.eThrow;
+		}
+		else if (m_HitInfo.collider.GetComponent<GimmickBase>() != null)
+		{
+			HitColi = HuntDefine.EHitColi.eGimmick;
+		}
+		else
+		{
+			HitColi = HuntDefine.EHitColi.eGround;
+		}
 	}
 }
