@@ -19,6 +19,9 @@ public class AJUICardSelect : MonoBehaviour
 
 	public event Action DidEnter;
 
+	/// <summary>Called when no card can be chosen.</summary>
+	public Action DidEmpty;
+
 	private EOpenTarget m_Target;
 	private AttachmentInfo[] m_Requests;
 	private readonly List<CardInfo> m_List = new List<CardInfo>();
@@ -80,6 +83,14 @@ public class AJUICardSelect : MonoBehaviour
 		}
 	}
 
+	private void Start()
+	{
+		if( m_List.Count == 0 && DidEmpty != null )
+		{
+			DidEmpty();
+		}
+	}
+
 	private AttachmentInfo FindRequest( CardInfo card )
 	{
 		return Array.Find( m_Requests, r => r.IsCardMatch( card, false ) );
@@ -115,6 +126,7 @@ public class AJUICardSelect : MonoBehaviour
 	public void Dispose()
 	{
 		DidEnter = null;
+		DidEmpty = null;
 		if( this != null && gameObject != null )
 		{
 			Destroy( gameObject );

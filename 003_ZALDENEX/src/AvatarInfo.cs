@@ -11,6 +11,12 @@ public class AvatarInfo
 	/// <summary>Row of the character in the icon table.</summary>
 	public int No { get; private set; }
 
+	/// <summary>Same as No: the short index multiplayer sends for the icon (GetInfoByNo maps it back).</summary>
+	public int Index
+	{
+		get { return No; }
+	}
+
 	public int TemplateID
 	{
 		get { return ID; }

@@ -4,14 +4,18 @@ using UnityEngine;
 /// <summary>
 /// Equipment screen opened from the deck edit: opens the equipment of a card over the deck screen
 /// (the deck screen hides its own parts with SetActive), and on the way back closes it and gives
-/// the information bar's return button and text back to the deck screen.
+/// the information bar's return button and text back to the deck screen. While the equipment is
+/// open the information bar's return button (and the back key) calls BtnReturn, which hands the
+/// loaded atlas to the deck screen's didBack.
 /// </summary>
-public class CEquipmentController
+public class CEquipmentController : MonoBehaviour
 {
 	private static CEquipmentController s_Inst;
 
 	private UIEquipmentController m_Controller;
 	private GameObject m_Root;
+	private Action<UIAtlas> m_DidBack;
+	private UIAtlas m_LoadedAtlas;
 
 	public static CEquipmentController Inst
 	{
@@ -19,9 +23,17 @@ public class CEquipmentController
 		{
 			if( s_Inst == null )
 			{
-				s_Inst = new CEquipmentController();
+				s_Inst = new GameObject( "CEquipmentController" ).AddComponent<CEquipmentController>();
 			}
 			return s_Inst;
+		}
+	}
+
+	private void OnDestroy()
+	{
+		if( s_Inst == this )
+		{
+			s_Inst = null;
 		}
 	}
 
@@ -36,8 +48,28 @@ public class CEquipmentController
 	/// </summary>
 	public void OpenEquipment( CardInfo card, Action<UIAtlas> didBack )
 	{
-		m_Controller	= UIEquipmentController.Open( card, didBack );
+		m_DidBack		= didBack;
+		m_LoadedAtlas	= null;
+		m_Controller	= UIEquipmentController.Open( card, atlas => m_LoadedAtlas = atlas );
 		m_Root			= m_Controller.gameObject;
+		if( UIInfobar.SharedInstance != null )
+		{
+			UIInfobar.SharedInstance.SetBntFunction( gameObject, "BtnReturn" );
+		}
+	}
+
+	/// <summary>
+	/// Return button of the equipment screen: the deck screen gets the loaded atlas and closes the
+	/// equipment with Dispose.
+	/// </summary>
+	public void BtnReturn()
+	{
+		Action<UIAtlas> didBack = m_DidBack;
+		m_DidBack = null;
+		if( didBack != null )
+		{
+			didBack( m_LoadedAtlas );
+		}
 	}
 
 	/// <summary>
@@ -63,6 +95,7 @@ public class CEquipmentController
 		}
 		m_Root			= null;
 		m_Controller	= null;
+		m_DidBack		= null;
 		if( UIInfobar.SharedInstance != null )
 		{
 			UIInfobar.SharedInstance.SetBntFunction( target, func );

@@ -22,7 +22,7 @@ public class CUITeamInfo : CUIBase
 		{
 			infoBar.BtnInvalid();
 		}
-		UILabel label = view.GetComponentInChildren<UILabel>( true );
+		UILabel label = view.GetComponentInChildren<UILabel>();
 		if( label != null )
 		{
 			label.text = GameMng.Inst.PlayerInfo.Campaign.GetTeamName();

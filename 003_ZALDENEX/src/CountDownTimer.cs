@@ -28,6 +28,12 @@ public class CountDownTimer
 		get { return !Limit.isEternal && !Limit.isValid; }
 	}
 
+	/// <summary>The timer has an end and it has not come yet (a time limit is to be shown).</summary>
+	public bool isValid
+	{
+		get { return !Limit.isEternal && Limit.isValid; }
+	}
+
 	/// <summary>End date (JST) parts.</summary>
 	public int Month	{ get { return EndDate.Month; } }
 	public int Day		{ get { return EndDate.Day; } }

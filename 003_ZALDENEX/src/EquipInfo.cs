@@ -59,6 +59,14 @@ public class EquipInfo
 		{
 			return m_Cost;
 		}
+
+		/// <summary>Logs the request (base, materials and cost).</summary>
+		public void Dump()
+		{
+			Debug.Log( "[EquipMixing] base=" + BaseIndex
+				+ " materials=" + string.Join( ",", Array.ConvertAll( MaterialIndexes, i => i.ToString() ) )
+				+ " kit=" + m_Cost.useKitId + "x" + m_Cost.useKitNum + " money=" + m_Cost.useMoney );
+		}
 	}
 
 	private Tm_equip_list m_TmEquip;

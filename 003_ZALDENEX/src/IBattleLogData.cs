@@ -146,9 +146,9 @@ public abstract class IBattleLogData : IBattleLogInfoItem
 	}
 
 	/// <summary>The entry is a result of an action.</summary>
-	public bool IsResult
+	public bool IsResult()
 	{
-		get { return Trriger == BattleDefine.EBattleEventTrriger.eResult; }
+		return Trriger == BattleDefine.EBattleEventTrriger.eResult;
 	}
 
 	public BattleDefine.EBattlePlayer Player_Index

@@ -11,7 +11,7 @@ public abstract class IQuestInfo
 	/// The info was built from the server's quest record (every constructor of the quest infos
 	/// takes one); without it the master table row is read instead.
 	/// </summary>
-	protected bool isRoc { get; private set; }
+	public bool isRoc { get; private set; }
 
 	protected IQuestInfo()
 	{

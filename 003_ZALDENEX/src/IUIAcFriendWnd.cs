@@ -40,6 +40,12 @@ public abstract class IUIAcFriendWnd : IUIAcDeviceContents
 		onEnter();
 	}
 
+	/// <summary>Back key: leaves the window like its return button.</summary>
+	public void onClose()
+	{
+		Btn_Return();
+	}
+
 	protected override void Btn_Return()
 	{
 		Action didReturn = DidReturn;

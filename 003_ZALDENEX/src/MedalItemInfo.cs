@@ -45,6 +45,25 @@ public class MedalItemInfo
 		get { return PresentName.GetName( Type, TempleteID ); }
 	}
 
+	/// <summary>
+	/// Name for the list: currencies (money, coins, medals) carry their amount in the name, since
+	/// the list shows "xN" only for stackable items.
+	/// </summary>
+	public string NameWithGain
+	{
+		get
+		{
+			switch( (ServerDefine)Type )
+			{
+			case ServerDefine.PRESENT_TYPE_GP:
+			case ServerDefine.PRESENT_TYPE_COIN:
+			case ServerDefine.PRESENT_TYPE_MEDAL:
+				return GainValue.ToString() + " " + Name;
+			}
+			return Name;
+		}
+	}
+
 	/// <summary>The number of exchanges is limited.</summary>
 	public bool IsLimit
 	{

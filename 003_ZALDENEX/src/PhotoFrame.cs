@@ -19,7 +19,7 @@ public class PhotoFrame : MonoBehaviour
 	{
 		if( m_Sprite == null )
 		{
-			m_Sprite = GetComponentInChildren<UISprite>( true );
+			m_Sprite = GetComponentInChildren<UISprite>();
 		}
 		if( m_Sprite != null && card != null )
 		{

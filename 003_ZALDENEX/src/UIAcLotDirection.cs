@@ -26,7 +26,7 @@ public class UIAcLotDirection : MonoBehaviour
 		dir.Type		= type;
 		dir.TemplateId	= templateId;
 		dir.Value		= value;
-		UILabel label = dir.GetComponentInChildren<UILabel>( true );
+		UILabel label = dir.GetComponentInChildren<UILabel>();
 		if( label != null )
 		{
 			label.text = PresentName.GetName( type, templateId ) + " " + PresentName.GetQuantity( type, value, templateId );

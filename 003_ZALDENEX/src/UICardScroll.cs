@@ -41,7 +41,7 @@ public class UICardScroll : MonoBehaviour
 	{
 		Close();
 		s_Inst = PrefabView.Open<UICardScroll>( "Common/UICardScroll" );
-		s_Inst.m_Scroll = s_Inst.GetComponentInChildren<AJUICardScroll>( true );
+		s_Inst.m_Scroll = s_Inst.GetComponentInChildren<AJUICardScroll>();
 		if( s_Inst.m_Scroll == null )
 		{
 			s_Inst.m_Scroll = s_Inst.gameObject.AddComponent<AJUICardScroll>();

@@ -22,7 +22,7 @@ public class UIHPGauge : MonoBehaviour
 		m_Target	= target;
 		m_Now		= nowRatio;
 		m_To		= toRatio;
-		m_Bar		= GetComponentInChildren<UISprite>( true );
+		m_Bar		= GetComponentInChildren<UISprite>();
 		Transform bonus = transform.Find( "Bonus" );
 		m_BonusMark	= ( bonus != null ) ? bonus.gameObject : null;
 		if( m_BonusMark != null )

@@ -13,6 +13,7 @@ namespace ZALDENEX.Net
 		public int event_battle_id;
 		public int floor_end;
 		public int floor_start;
+		public int event_treasure_id;
 
 		/// <summary>
 		/// Fills the row from one MsgPack array, column by column in the order above.
@@ -23,6 +24,7 @@ namespace ZALDENEX.Net
 			event_battle_id = Convert.ToInt32(obj[1]);
 			floor_end = Convert.ToInt32(obj[2]);
 			floor_start = Convert.ToInt32(obj[3]);
+			event_treasure_id = obj.Length > 4 ? Convert.ToInt32(obj[4]) : 0;
 		}
 	}
 }

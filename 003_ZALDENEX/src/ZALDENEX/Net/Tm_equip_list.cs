@@ -16,6 +16,7 @@ namespace ZALDENEX.Net
 		public int equip_eff_4;
 		public int equip_eff_5;
 		public int equip_template_id;
+		public int fusion_sacrifice_limit;
 
 		/// <summary>
 		/// Fills the row from one MsgPack array, column by column in the order above.
@@ -29,6 +30,7 @@ namespace ZALDENEX.Net
 			equip_eff_4 = Convert.ToInt32(obj[4]);
 			equip_eff_5 = Convert.ToInt32(obj[5]);
 			equip_template_id = Convert.ToInt32(obj[6]);
+			fusion_sacrifice_limit = obj.Length > 7 ? Convert.ToInt32(obj[7]) : 0;
 		}
 	}
 }

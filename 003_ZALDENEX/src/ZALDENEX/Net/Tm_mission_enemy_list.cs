@@ -4,11 +4,12 @@ namespace ZALDENEX.Net
 {
 	/// <summary>
 	/// マスターデータ Tm_mission_enemy の1行.
-	/// Columns of the row array, by index: 0 mission_enemy_id (int).
+	/// Columns of the row array, by index: 0 mission_enemy_id (int), 1 silhouette (int) (read when the row has them).
 	/// </summary>
 	public class Tm_mission_enemy_list : IMsgPack
 	{
 		public int mission_enemy_id;
+		public int silhouette;
 
 		/// <summary>
 		/// Fills the row from one MsgPack array, column by column in the order above.
@@ -16,6 +17,7 @@ namespace ZALDENEX.Net
 		public void Parse(object[] obj)
 		{
 			mission_enemy_id = Convert.ToInt32(obj[0]);
+			silhouette = obj.Length > 1 ? Convert.ToInt32(obj[1]) : 0;
 		}
 	}
 }

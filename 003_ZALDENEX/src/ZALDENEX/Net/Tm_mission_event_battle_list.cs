@@ -12,6 +12,8 @@ namespace ZALDENEX.Net
 		public int battle_index;
 		public int enemy_id;
 		public int mission_battle_id;
+		public int event_id;
+		public int event_type;
 
 		/// <summary>
 		/// Fills the row from one MsgPack array, column by column in the order above.
@@ -21,6 +23,8 @@ namespace ZALDENEX.Net
 			battle_index = Convert.ToInt32(obj[0]);
 			enemy_id = Convert.ToInt32(obj[1]);
 			mission_battle_id = Convert.ToInt32(obj[2]);
+			event_id = obj.Length > 3 ? Convert.ToInt32(obj[3]) : 0;
+			event_type = obj.Length > 4 ? Convert.ToInt32(obj[4]) : 0;
 		}
 	}
 }
