@@ -6,6 +6,15 @@ using System;
 /// double, 3 home run, anything else a grounder without a hit event).
 /// </summary>
 public class BaseBallObj : ThrowBase {
+	/// <summary>What a hit ball became (the index ExecHitEvent gets).</summary>
+	public enum EHitRank
+	{
+		eGrounder	= 0,
+		eHit,
+		e2BaseHit,
+		eHomeRun,
+	}
+
 	//================================
 	// 定数
 	//================================

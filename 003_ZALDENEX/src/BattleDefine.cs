@@ -25,6 +25,9 @@ public class BattleDefine
     {
     	eEnhance,
     	eWeak,
+
+    	eUp = eEnhance,
+    	eDown = eWeak,
     }
     
     public enum EBattleEnhanceTextId
@@ -98,6 +101,8 @@ public class BattleDefine
         ePlayer2,
 
         PLAYER_1 = ePlayer1,
+        P1 = ePlayer1,
+        P2 = ePlayer2,
     }
 
     /// When a battle log entry fires.

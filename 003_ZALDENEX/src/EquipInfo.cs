@@ -63,8 +63,8 @@ public class EquipInfo
 		/// <summary>Logs the request (base, materials and cost).</summary>
 		public void Dump()
 		{
-			Debug.Log( "[EquipMixing] base=" + BaseIndex
-				+ " materials=" + string.Join( ",", Array.ConvertAll( MaterialIndexes, i => i.ToString() ) )
+			UnityEngine.Debug.Log( "[EquipMixing] base=" + BaseIndex
+				+ " materials=" + string.Join( ",", System.Array.ConvertAll( MaterialIndexes, i => i.ToString() ) )
 				+ " kit=" + m_Cost.useKitId + "x" + m_Cost.useKitNum + " money=" + m_Cost.useMoney );
 		}
 	}

@@ -47,6 +47,13 @@ public class HuntAssetDefine
 		eMax,
 	}
 	public static string[]	BALLPARK_OBJ_NAME	= { "BallIcon", "Pitcher" };
+	/// <summary>Index into BALLPARK_OBJ_NAME.</summary>
+	public enum EBallParkObj
+	{
+		eBall		= 0,
+		ePitcher,
+		eMax,
+	}
 	//-------------------------------------------
 	public enum EGPrison
 	{

@@ -19,6 +19,13 @@ public class	HuntDefine
 		eMax
 	};
 	//-------------------------------------------
+	/// <summary>Casino props in the emitter's gimmick list (same order as HuntAssetDefine.CASINO_OBJ_NAME).</summary>
+	public enum EStageCasino
+	{
+		eOBJ_ATTACH_MEDAL	= (int)HuntAssetDefine.EGCasino.eCoin,
+		eOBJ_STUN			= (int)HuntAssetDefine.EGCasino.eStun,
+	}
+	//-------------------------------------------
 	public enum EGimmickType
 	{
 		eExp			= 0,

@@ -29,6 +29,15 @@ public class PersonalInfo
 		UpdateFrom( roc );
 	}
 
+	/// <summary>Profile with only the name card fields (the own player, shown beside friends).</summary>
+	public PersonalInfo( int playerId, string name, int iconId, int playerLevel )
+	{
+		PlayerId	= playerId;
+		Name		= name ?? string.Empty;
+		IconId		= iconId;
+		PlayerLevel	= playerLevel;
+	}
+
 	public void UpdateFrom( RocPlayerStatus roc )
 	{
 		PlayerId				= roc.PlayerId;
