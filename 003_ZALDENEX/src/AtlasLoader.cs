@@ -115,4 +115,10 @@ public class AtlasLoader : MonoBehaviour
 			}
 		}
 	}
+
+	/// <summary>The widget whose sprite object has this name, or null.</summary>
+	public Widget GetObjet(string spriteObjectName)
+	{
+		return Array.Find(_Widgets, w => w != null && w._Sprite != null && w._Sprite.gameObject.name == spriteObjectName);
+	}
 }

@@ -155,7 +155,7 @@ public class BattleDirectionMng
 
         // Ability_Skill_21 makes the target back away after the card's counter wait time instead
         // of playing a normal reaction.
-        if (info.AbilityType == (int)BattleDefine.EBattleMixEffect.Ability_Skill_21)
+        if ((int)info.AbilityType == (int)BattleDefine.EBattleMixEffect.Ability_Skill_21)
         {
             card.BackAwayAnim( isSkip, card.GetCounterWaitTime() );
 
@@ -201,7 +201,7 @@ public class BattleDirectionMng
         default :
             // These two skill types play their effect on the user's own side rather than on the
             // opponent.
-            if (info.AbilityType == (int)BattleDefine.EBattleMixEffect.Ability_Skill_32 || info.AbilityType == (int)BattleDefine.EBattleMixEffect.Ability_Skill_35)
+            if ((int)info.AbilityType == (int)BattleDefine.EBattleMixEffect.Ability_Skill_32 || (int)info.AbilityType == (int)BattleDefine.EBattleMixEffect.Ability_Skill_35)
             {
                 m_EffectMng.AddEffect3D( info.AbilityEffectID1, info.PlayerIdx , isSkip);
 
@@ -520,7 +520,7 @@ public class BattleDirectionMng
 
 
 
-    public void SetEffect( BattleDefine.EBattlePlayer playerIdx, BattleEffectDefine.EBattleEffectID effId, bool isSkip, int playCount )
+    public void SetEffect( BattleDefine.EBattlePlayer playerIdx, BattleEffectDefine.EBattleEffectID effId, bool isSkip, int playCount = 0 )
     {
         // The player index is cast straight to an effect position, so both enums must keep
         // matching values.

@@ -152,7 +152,7 @@ public class BattleEffectMng : MonoBehaviour
   /// </summary>
   /// <param name="effectId"></param>
   /// <param name="bSkip"></param>
-  public void AddEffect3D( int effectId, EBattlePlayer player, bool bSkip, int playCount )
+  public void AddEffect3D( int effectId, EBattlePlayer player, bool bSkip, int playCount = 0 )
   {
     if ( player == EBattlePlayer.P1 )
     AddEffect3D( effectId, EEffectPos.ePlayer1, bSkip, playCount );
@@ -166,7 +166,7 @@ public class BattleEffectMng : MonoBehaviour
   /// <param name="effectId"></param>
   /// <param name="pos"></param>
   /// <param name="bSkip"></param>
-  public void AddEffect3D( int effectId, EEffectPos pos, bool bSkip, int playCount )
+  public void AddEffect3D( int effectId, EEffectPos pos, bool bSkip, int playCount = 0 )
   {
     // The stack is last in, first out, so of several requests pushed before Update runs, the last
     // one pushed plays first.

@@ -137,6 +137,11 @@ public class BattleLogInfoAbility : IBattleLogInfo {
 		return abiType == AbilityType;
 	}
 
+	/// <summary>Same, for a type given as a number (BattleDefine.EBattleMixEffect values).</summary>
+	public bool IsAbilityType( int abiType ) {
+		return IsAbilityType( (ZALDENEX.Net.ServerDefine)abiType );
+	}
+
 	/// <summary>
 	/// True for the three result types that change stats: Status, SpecifyStatus and
 	/// DamageWithStatus.

@@ -12,6 +12,13 @@ public class CBUIAtkCard
     private const float	ATK_MOVE_RATIO	= 0.15f		;// 攻撃表現時のカードをスライド時の元サイズに対する比率.
     private const float DRAIN_DAMAGE_TYIME = 2f;     // ドレイン効果時間.
     
+    /// <summary>Reaction of a card that was hit (BattleEffectDefine.EDefenceEffectID values).</summary>
+    public enum EReactoinType
+    {
+        None = (int)BattleDefine.EAbilityReaction.None,
+        Damage = (int)BattleDefine.EAbilityReaction.Damage,
+    }
+
     public enum EPos
     {
         eLeft	,
@@ -396,7 +403,7 @@ public class CBUIAtkCard
         m_Gear.gameObject.SetActive( flag);
     }
 
-    public void SetReaction( int reactionId, bool isQuick, EffectConfigInfo config)
+    public void SetReaction( int reactionId, bool isQuick, EffectConfigInfo config = null )
     {
         isEffectEnd = false;
         // The reaction id is read by three switches in turn: the step first, then the time rate,

@@ -68,7 +68,7 @@ public class CBUICardFeed : MonoBehaviour
 
 	/// <summary>カード出現のフェードを呼ばれた時だけ開始する.</summary>
 	/// <param name="isAppear">早送りかどうか.</param>
-	public void StartAppear(bool isAppear, bool isMove)
+	public void StartAppear(bool isAppear, bool isMove = false)
 	{
 		// The fade starts at 0.25 alpha, the same number as QuickDuration, not at zero.
 		m_Alpha.from = QuickDuration;

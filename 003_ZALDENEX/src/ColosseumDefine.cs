@@ -50,6 +50,13 @@ public class ColosseumDefine {
 	/// <summary>
 	/// リーグ種別
 	/// </summary>
+	/// <summary>
+	/// Arena template IDs: season n has template ID ZERO + n (the ranking tips count seasons from it).
+	/// </summary>
+	public enum E_TEMPLATE_ID{
+		ZERO = 0,
+	}
+
 	public enum ELeague{
 		eBeginner1 = 0,
 		eBeginner2,

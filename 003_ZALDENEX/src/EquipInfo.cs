@@ -171,7 +171,7 @@ public class EquipInfo
 	/// <summary>
 	/// "Lv n" or with isMax "Lv n/max".
 	/// </summary>
-	public string GetLevelLocalizedText( bool isMax )
+	public string GetLevelLocalizedText( bool isMax = false )
 	{
 		return isMax ? Localization.Localize( "GEARMIX_LIST_UI_000", Level, LevelMax ) : Localization.Localize( "GEARMIX_BEFORE_LV", Level.ToString() );
 	}

@@ -11,6 +11,11 @@ public class GimmickEmitter : MonoBehaviour
 
 	public int Stage { get; private set; }
 
+	public void Init( HuntDefine.EStage stage )
+	{
+		Init( (int)stage );
+	}
+
 	public void Init( int stage )
 	{
 		Stage = stage;

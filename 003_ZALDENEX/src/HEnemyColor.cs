@@ -43,7 +43,8 @@ public class HEnemyColor : MonoBehaviour
 	public void Init(string meshName, int stageIdx, bool isBonus, HEnemyBaseParam param)
 	{
 		m_MeshName = meshName;
-		m_BreakState.Init(stageIdx, param.NormalTimeMin, param.NormalTimeMax, param.BreakTimeMin, param.BreakTimeMax);
+		// The break state takes one normal and one break time: each is drawn from the parameter range.
+		m_BreakState.Init(stageIdx, Random.Range(param.NormalTimeMin, param.NormalTimeMax), Random.Range(param.BreakTimeMin, param.BreakTimeMax));
 		// A bonus part stays in the bonus state, so it never shows the break flash.
 		m_State = (isBonus ? EState.eBonus : EState.eNormal);
 		m_Init = true;

@@ -83,6 +83,26 @@ public class HuntInfo
             return m_ActiveHuntEventList.ToArray();
         }
     }
+    /// <summary>An event hunt is open now (its start and end bracket the server time).</summary>
+    public bool IsValidEventHunt{
+        get { return GetActiveEventHuntStageInfo() != null; }
+    }
+
+    /// <summary>The first event hunt open now, or null.</summary>
+    public HuntStageInfo GetActiveEventHuntStageInfo()
+    {
+        if( m_ActiveHuntEventList == null ) return null;
+        ulong now = ZALDENEXNetManager.SharedInstance.ServerTime;
+        return m_ActiveHuntEventList.Find( info => info.DatetimeStart <= now && info.DatetimeEnd >= now );
+    }
+
+    /// <summary>The hunt at index idx of the stage list (GetHuntStageNum), or null.</summary>
+    public HuntStageInfo GetHuntStageInfo( int idx )
+    {
+        if( m_HuntStageInfo == null || idx < 0 || idx >= m_HuntStageInfo.Length ) return null;
+        return m_HuntStageInfo[idx];
+    }
+
     public int HuntEventCount{
         get{
             int count = 0;

@@ -36,6 +36,18 @@ public class HuntTutorialMng
 
 	// ----------------------------- Init
 
+	/// <summary>Event ID of the tutorial step to play (TutorialMng's current event).</summary>
+	public int TutorialEventID
+	{
+		get { return TutorialMng.Inst.TutorialEventID; }
+	}
+
+	/// <summary>The tutorial step to play (TutorialDefine.ETutorialEvent value).</summary>
+	public int TutorialStep
+	{
+		get { return TutorialMng.Inst.GetDone(); }
+	}
+
 	public HuntTutorialMng()
 	{
 		BootInit();

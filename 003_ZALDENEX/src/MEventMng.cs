@@ -463,7 +463,7 @@ public class MEventMng
 		return false;
 	}
 
-	public void PushProcess(bool isRight, bool isClear)
+	public void PushProcess(bool isRight, bool isClear = false)
 	{
 		m_isRight = isRight;
 		m_isClear = isClear;

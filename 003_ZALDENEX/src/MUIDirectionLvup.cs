@@ -40,6 +40,12 @@ public class MUIDirectionLvup : MonoBehaviour
 		}
 	}
 
+	/// <summary>Level states before and after (mission player level-up).</summary>
+	public void Set( LvupDefine.PlayerLvState prev, LvupDefine.PlayerLvState next, int needExp )
+	{
+		Set( prev != null ? prev.Lv : 0, next != null ? next.Lv : 0, needExp );
+	}
+
 	public void StartAnim()
 	{
 		m_Time	= 0f;

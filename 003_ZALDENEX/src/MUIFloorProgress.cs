@@ -66,7 +66,7 @@ public class MUIFloorProgress : MCView
 	/// 途中データを更新
 	/// </summary>
 	/// <param name="isUpdate"></param>
-	public static void TryUpdate(bool isUpdate)
+	public static void TryUpdate(bool isUpdate = true)
 	{
 		// Does nothing when no progress HUD exists. Passing false also freezes later automatic
 		// refreshes until something sets the flag again.

@@ -5,6 +5,15 @@ using System.Collections.Generic;
 //========================================================
 public class ItemInfo
 {
+    /// <summary>What a reward gives (the server's present types), as multiplayer rewards name them.</summary>
+    public enum Type
+    {
+        CARD = (int)ServerDefine.PRESENT_TYPE_CARD,
+        ITEM = (int)ServerDefine.PRESENT_TYPE_ITEM,
+        MONEY = (int)ServerDefine.PRESENT_TYPE_GP,
+        EQUIP = (int)ServerDefine.PRESENT_TYPE_EQUIP,
+    }
+
     public ItemInfo(int templateId)
 		: this( ZALDENEXApp.SharedInstance.ParamManager.GetTmItemList( templateId ) )
     {

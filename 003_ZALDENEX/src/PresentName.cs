@@ -32,7 +32,7 @@ public static class PresentName
 	/// Quantity text ("3 tickets") of num presents of this type; a template of an item (not -1)
 	/// uses the item's own counting word when it has one.
 	/// </summary>
-	public static string GetQuantity( int presentType, int num, int templateId )
+	public static string GetQuantity( int presentType, int num, int templateId = -1 )
 	{
 		string key = "PRESENT_QUANTITY_" + presentType.ToString( "00" );
 		if( templateId >= 0 && (ServerDefine)presentType == ServerDefine.PRESENT_TYPE_ITEM )

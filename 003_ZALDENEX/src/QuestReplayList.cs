@@ -42,6 +42,15 @@ public class QuestReplayList : IListBinder<QuestInfo> {
 	// パブリック関数
 	//==========================
 	// デバッグ用
+	/// <summary>The quests of page index (LIST_PAR_INDEX a page).</summary>
+	public QuestInfo[] ToArray( int index ){
+		int begin = index * LIST_PAR_INDEX;
+		if( begin < 0 || begin >= m_List.Count ){
+			return new QuestInfo[0];
+		}
+		return m_List.GetRange( begin, System.Math.Min( LIST_PAR_INDEX, m_List.Count - begin ) ).ToArray();
+	}
+
 	public void Dump()
 	{
 		string outStr = string.Empty;

@@ -302,7 +302,7 @@ public class SceneCampaign : SceneBase
 
     public void SetQuestInfo( CampaignQuestInfo questInfo )
     {
-        if( questInfo.QuestState == CampaignDefine.EQuestState.eNew ) {
+        if( questInfo.QuestState == QuestDefine.EState.eNew ) {
             ZALDENEXNetManager.SharedInstance.NetAPI.Campaign.RequestCampaignSetQuestRead( questInfo.ID, delegate( bool success ) {
                 if( success ) {
                     m_UIMng.SetQuestInfo( questInfo );

@@ -989,6 +989,19 @@ public class SceneZombieMergeEmpower : SceneBase
 		m_MergeCardDeck.UpdateSelectList();
 	}
 
+	/// <summary>The card grid's slot index was tapped: its card is put into or taken out of the selection.</summary>
+	public void DelegateCardIndex(int index)
+	{
+		if (index < 0 || index >= m_MergeCardDeck.CardMax) return;
+		m_MergeCardDeck.SetSelect(m_MergeCardDeck.Card[index].UniqueCardID);
+	}
+
+	/// <summary>The selection changed: the cards' selected marks follow it.</summary>
+	public void CardSelect()
+	{
+		m_MergeCardDeck.UpdateSelectList();
+	}
+
 	public MergeCardDeck GetMergeCardDeck()
 	{
 		return m_MergeCardDeck;

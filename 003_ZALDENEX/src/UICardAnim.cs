@@ -219,6 +219,12 @@ public class UICardAnim : MonoBehaviour
 	/// </summary>
 	/// <param name="baseCardID"></param>
 	/// <param name="isNew"></param>
+	/// <summary>Same, for a card shown without its gear mark.</summary>
+	public void Play(int baseCardID, bool isNew, System.Action didLoad)
+	{
+		Play(baseCardID, isNew, false, didLoad);
+	}
+
 	public void Play(int baseCardID, bool isNew, bool isEquipped, System.Action didLoad)
 	{
 		m_CardId = baseCardID;

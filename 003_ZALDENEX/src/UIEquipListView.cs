@@ -48,6 +48,11 @@ public class UIEquipListView : MonoBehaviour
 		UpdatePanelList( equips );
 	}
 
+	public void UpdatePanelList( System.Collections.Generic.List<EquipInfo> equips )
+	{
+		UpdatePanelList( equips.ToArray() );
+	}
+
 	public void UpdatePanelList( EquipInfo[] equips )
 	{
 		m_Equips = new List<EquipInfo>( equips != null ? equips : new EquipInfo[0] );

@@ -477,6 +477,64 @@ public class UIQuestDetail : MCView
 				return false;
 			}
 
+			if((QuestDefine.ECategory)(QuestDefine.ECategory)clearedQuest.Category <= QuestDefine.ECategory.eHard
+			   && (QuestDefine.ECategory)(QuestDefine.ECategory)this.QstInfo.Category <= QuestDefine.ECategory.eHard)
+			{
+				message = Localization.Localize("SYSTEMPOP_QUEST_01");
+				message = string.Format(message , formatKey);
+				return false;
+			}
+		}
+
+		if(execQuest == null)
+		{
+			message = Localization.Localize("SYSTEMPOP_QUEST_00");
+			return true;
+		}
+
+		if((QuestDefine.ECategory)(QuestDefine.ECategory)execQuest.Category >= QuestDefine.ECategory.eExtreme)
+		{
+			message = Localization.Localize("SYSTEMPOP_QUEST_01");
+			message = string.Format(message , formatKey);
+			return false;
+		}
+
+		if(execQuest.Category == this.QstInfo.Category)
+		{
+			message = Localization.Localize("SYSTEMPOP_QUEST_01");
+			message = string.Format(message , formatKey);
+			return false;
+		}
+
+		if((QuestDefine.ECategory)execQuest.Category <= QuestDefine.ECategory.eHard
+		   && (QuestDefine.ECategory)this.QstInfo.Category <= QuestDefine.ECategory.eHard)
+		{
+			message = Localization.Localize("SYSTEMPOP_QUEST_01");
+			message = string.Format(message , formatKey);
+			return false;
+		}
+
+		message = Localization.Localize("SYSTEMPOP_QUEST_10");
+		return true;
+	}
+
+	/// <summary>
+	/// Same rules as the hunt check, without the campaign check.
+	/// </summary>
+	private bool IsJudgeOrderMissionQuest(ref string message , string formatKey)
+	{
+		QuestInfo execQuest			= GameMng.Inst.QuestMng.QuestInfoMng.GetExecQuestByType(this.QstInfo.Type);
+		QuestInfo clearedQuest		= GameMng.Inst.QuestMng.QuestInfoMng.GetClearQuestByType(this.QstInfo.Type);
+
+		if(clearedQuest != null)
+		{
+			if(clearedQuest.Category <= this.QstInfo.Category)
+			{
+				message = Localization.Localize("SYSTEMPOP_QUEST_01");
+				message = string.Format(message , formatKey);
+				return false;
+			}
+
 			if((QuestDefine.ECategory)clearedQuest.Category <= QuestDefine.ECategory.eHard
 			   && (QuestDefine.ECategory)this.QstInfo.Category <= QuestDefine.ECategory.eHard)
 			{
@@ -506,66 +564,8 @@ public class UIQuestDetail : MCView
 			return false;
 		}
 
-		if(execQuest.Category <= QuestDefine.ECategory.eHard
-		   && this.QstInfo.Category <= QuestDefine.ECategory.eHard)
-		{
-			message = Localization.Localize("SYSTEMPOP_QUEST_01");
-			message = string.Format(message , formatKey);
-			return false;
-		}
-
-		message = Localization.Localize("SYSTEMPOP_QUEST_10");
-		return true;
-	}
-
-	/// <summary>
-	/// Same rules as the hunt check, without the campaign check.
-	/// </summary>
-	private bool IsJudgeOrderMissionQuest(ref string message , string formatKey)
-	{
-		QuestInfo execQuest			= GameMng.Inst.QuestMng.QuestInfoMng.GetExecQuestByType(this.QstInfo.Type);
-		QuestInfo clearedQuest		= GameMng.Inst.QuestMng.QuestInfoMng.GetClearQuestByType(this.QstInfo.Type);
-
-		if(clearedQuest != null)
-		{
-			if(clearedQuest.Category <= this.QstInfo.Category)
-			{
-				message = Localization.Localize("SYSTEMPOP_QUEST_01");
-				message = string.Format(message , formatKey);
-				return false;
-			}
-
-			if(clearedQuest.Category <= QuestDefine.ECategory.eHard
-			   && this.QstInfo.Category <= QuestDefine.ECategory.eHard)
-			{
-				message = Localization.Localize("SYSTEMPOP_QUEST_01");
-				message = string.Format(message , formatKey);
-				return false;
-			}
-		}
-
-		if(execQuest == null)
-		{
-			message = Localization.Localize("SYSTEMPOP_QUEST_00");
-			return true;
-		}
-
-		if(execQuest.Category >= QuestDefine.ECategory.eExtreme)
-		{
-			message = Localization.Localize("SYSTEMPOP_QUEST_01");
-			message = string.Format(message , formatKey);
-			return false;
-		}
-
-		if(execQuest.Category == this.QstInfo.Category)
-		{
-			message = Localization.Localize("SYSTEMPOP_QUEST_01");
-			message = string.Format(message , formatKey);
-			return false;
-		}
-
-		if(execQuest.Category <= QuestDefine.ECategory.eHard
-		   && this.QstInfo.Category <= QuestDefine.ECategory.eHard)
+		if((QuestDefine.ECategory)execQuest.Category <= QuestDefine.ECategory.eHard
+		   && (QuestDefine.ECategory)this.QstInfo.Category <= QuestDefine.ECategory.eHard)
 		{
 			message = Localization.Localize("SYSTEMPOP_QUEST_01");
 			message = string.Format(message , formatKey);

@@ -17,7 +17,7 @@ public class UITradeAttachmentList : MonoBehaviour
 
 
 
-	public void Init( bool isDelete )
+	public void Init( bool isDelete = false )
 	{
 		gameObject.AddComponent<ListPanelClearner>();
 		m_isDelete = isDelete;

@@ -200,6 +200,14 @@ public enum ServerDefine {
 	PRESENT_TYPE_MEDAL					= 0x0b, /* メダル */
 	PRESENT_TYPE_EQUIP						= 0x0c, /* 装備 */
 	PRESENT_TYPE_HUNTFEVER				= 0x0d, /* ハントフィーバー */
+	/* Older names of the present types (reward info lists) and the money item (bolts) */
+	PRESENT_TYPE_NOTHING				= PRESENT_TYPE_NONE,
+	PRESENT_TYPE_MONEY					= PRESENT_TYPE_GP,
+	PRESENT_TYPE_N_TICKET				= PRESENT_TYPE_NORMALHUNT_TICKET,
+	PRESENT_TYPE_SP_TICKET				= PRESENT_TYPE_SPECIALHUNT_TICKET,
+	PRESENT_TYPE_CL_TICKET				= PRESENT_TYPE_COLOSSEUM_TICKET,
+	PRESENT_TYPE_BONUS_TIME				= PRESENT_TYPE_LIMITBREAKER_HP,
+	ITEM_TYPE_BOLT						= PRESENT_TYPE_GP,
 
 	/*--------------------------------*/
 	/* プレゼント送付種別             */
@@ -647,6 +655,12 @@ public enum ServerDefine {
 	COLOSSEUM_BONUSTYPE_TOTAL_WIN			= 2,	/* 累計勝利数ボーナス */
 	COLOSSEUM_BONUSTYPE_CHAIN_WIN			= 3,	/* 連勝数ボーナス */
 	COLOSSEUM_BONUSTYPE_RIVAL				= 4,	/* ライバルボーナス */
+	/* Older names of the arena reward types (arena point lists) */
+	BONUS_TYPE_WINLOSE						= COLOSSEUM_BONUSTYPE_WIN,
+	BONUS_TYPE_ALLWIN						= COLOSSEUM_BONUSTYPE_PERFECT_WIN,
+	BONUS_TYPE_EARLY						= COLOSSEUM_BONUSTYPE_TOTAL_WIN,
+	BONUS_TYPE_RENSHO						= COLOSSEUM_BONUSTYPE_CHAIN_WIN,
+	BONUS_TYPE_SEIKEN						= COLOSSEUM_BONUSTYPE_RIVAL,
 	/* 闘技場イベント対戦状態 */
 	COLOSSEUM_EVENTSTATE_FIRST				= 0,	/* 1次予選 */
 	COLOSSEUM_EVENTSTATE_INTERIMRANKING		= 1,	/* 中間ランキング */
