@@ -20,6 +20,15 @@ public class AbilityInfo
 	}
 
 	/// <summary>
+	/// ctor from both master rows; the name row only confirms the ability has a name (the name
+	/// itself is localized from the template ID).
+	/// </summary>
+	public AbilityInfo( ZALDENEX.Net.Tm_ability_list tmAbilityList, ZALDENEX.Net.Tm_ability_name_list tmAbilityName )
+		: this( tmAbilityList )
+	{
+	}
+
+	/// <summary>
 	/// ctor
 	/// </summary>
 	/// <param name="templateId">アビリティId</param>
