@@ -339,6 +339,12 @@ public class HEnemyBase : MonoBehaviour
     /// <summary>
     /// The knockback direction points from the explosion to the enemy.
     /// </summary>
+    /// <summary>Explosion without a named source (bomb); enemies of the older hunt override this one.</summary>
+    public virtual void ExpCalc(int damageValue, Vector3 expPos)
+    {
+        ExpCalc(damageValue, expPos, HuntDefine.EResType.eBom);
+    }
+
     public virtual void ExpCalc(int damageValue, Vector3 expPos, HuntDefine.EResType resType)
     {
 		if (HP == 0)
@@ -431,6 +437,65 @@ public class HEnemyBase : MonoBehaviour
 	/// Needs the public Init first, because Silhouette, m_MaxDamageCount and m_EnemyType are read
 	/// here.
 	/// </summary>
+	// ---- Members the older hunt enemies (HEnemy01..11, HEnemyBoss01, HEnemyFly08) use ----
+
+	/// <summary>Model object and material name of an older enemy (its "Root" child and texture material).</summary>
+	public class MeshInfo
+	{
+		public GameObject Obj { get; private set; }
+		public string MatName { get; private set; }
+
+		public MeshInfo(GameObject obj, string matName)
+		{
+			Obj = obj;
+			MatName = matName;
+		}
+	}
+
+	/// <summary>Which older enemy this is (set by the older Init).</summary>
+	public HuntDefine.EEnemy EnemyKind { get; private set; }
+
+	/// <summary>The model (MeshInfo object) the older enemies move inside their root.</summary>
+	public GameObject ModelObj { get; protected set; }
+
+	protected SceneHunt m_SceneHunt { get { return m_Scene; } }
+
+	/// <summary>The break state (break points open or locked).</summary>
+	protected HEnemyModelConfig BreakState { get { return m_ModelConfig; } }
+
+	/// <summary>Hit spark the older enemies play.</summary>
+	protected GameObject HIT_EFFECT { get { return HIT_EFFECT_NORMAL; } }
+
+	/// <summary>
+	/// Init of the older enemies: the gauge and shadow are found by name as for the others, so
+	/// only the kind and the model are kept from the extra arguments.
+	/// </summary>
+	protected void Init(HuntDefine.EEnemy eEnemy, GameObject main, GameObject hpGauge, GameObject shadow, MeshInfo meshInfo,
+		HEnemyAnim anim, ColiInfo[] coliInfo, LostPartInfo[] lostPartInfo, bool isAttacker)
+	{
+		EnemyKind = eEnemy;
+		ModelObj = (meshInfo != null && meshInfo.Obj != null) ? meshInfo.Obj : main;
+		Init(anim, coliInfo, lostPartInfo, false);
+	}
+
+	/// <summary>Normal body colour (true) or the warning tint of an enemy about to strike (false).</summary>
+	protected void SetBodyColor(bool isNormal)
+	{
+		GameObject model = ModelObj != null ? ModelObj : gameObject;
+		Color color = isNormal ? Color.white : new Color(1f, 0.5f, 0.5f, 1f);
+		foreach (Renderer r in model.GetComponentsInChildren<Renderer>())
+		{
+			if (r.material != null)
+				r.material.color = color;
+		}
+	}
+
+	/// <summary>Card of an enemy killed by a shot (older enemies).</summary>
+	protected void CardGet()
+	{
+		CardGet(HuntDefine.EResType.eShot, HEnemyAnim.EDead.eNone, Vector3.zero);
+	}
+
 	protected void Init(HEnemyAnim enemyAnim, ColiInfo[] coliInfo, LostPartInfo[] lostPartInfo, bool bonusBan)
     {
         m_Scene = GameMng.Inst.ThisScene<SceneHunt>();
@@ -785,7 +850,7 @@ public class HEnemyBase : MonoBehaviour
         m_Scene.Attack(SceneHunt.EShake.eDamageS);
     }
 
-	private void HitEffect(GameObject hit, Vector3 pos)
+	protected void HitEffect(GameObject hit, Vector3 pos)
 	{
 		GameObject HitToEnemy = Instantiate(hit) as GameObject;
 		HitToEnemy.transform.position = pos;

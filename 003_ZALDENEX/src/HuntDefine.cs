@@ -46,6 +46,24 @@ public class	HuntDefine
 		eEventSpCoin,
 	}
 	//-------------------------------------------
+	/// <summary>Enemy kinds of the older hunt enemies (HEnemy01..11, HEnemyBoss01), one per class.</summary>
+	public enum EEnemy
+	{
+		eHEnemy01		= 0,
+		eHEnemy02,
+		eHEnemy03,
+		eHEnemy04,
+		eHEnemy05,
+		eHEnemy06,
+		eHEnemy07,
+		eHEnemy08,
+		eHEnemy09,
+		eHEnemy10,
+		eHEnemy11,
+		eHEnemyBoss01,
+		eMax
+	};
+	//-------------------------------------------
 	public enum EEnemyType
 	{
 		eWalker			= 0,

@@ -477,8 +477,8 @@ public class UIQuestDetail : MCView
 				return false;
 			}
 
-			if((QuestDefine.ECategory)(QuestDefine.ECategory)clearedQuest.Category <= QuestDefine.ECategory.eHard
-			   && (QuestDefine.ECategory)(QuestDefine.ECategory)this.QstInfo.Category <= QuestDefine.ECategory.eHard)
+			if((QuestDefine.ECategory)clearedQuest.Category <= QuestDefine.ECategory.eHard
+			   && (QuestDefine.ECategory)this.QstInfo.Category <= QuestDefine.ECategory.eHard)
 			{
 				message = Localization.Localize("SYSTEMPOP_QUEST_01");
 				message = string.Format(message , formatKey);
@@ -492,7 +492,7 @@ public class UIQuestDetail : MCView
 			return true;
 		}
 
-		if((QuestDefine.ECategory)(QuestDefine.ECategory)execQuest.Category >= QuestDefine.ECategory.eExtreme)
+		if((QuestDefine.ECategory)execQuest.Category >= QuestDefine.ECategory.eExtreme)
 		{
 			message = Localization.Localize("SYSTEMPOP_QUEST_01");
 			message = string.Format(message , formatKey);
