@@ -9,6 +9,7 @@ using ZALDENEX.Net;
 public class PlayerPresentInfo
 {
 	PresentCollection m_Collection = null;
+	readonly System.Collections.Generic.Dictionary<int, PresentInfo> m_Details = new System.Collections.Generic.Dictionary<int, PresentInfo>();
 	RocPresentInfo m_LoginBonus = null;
 	RocPresentGain m_Gained = null;
 	int m_GainedHPGrow = 0;
@@ -43,6 +44,7 @@ public class PlayerPresentInfo
 	public void Dispose()
 	{
 		m_Collection.Disose();
+		m_Details.Clear();
 		m_LoginBonus = null;
 		m_Gained = null;
 		LotResult = null;
@@ -58,13 +60,19 @@ public class PlayerPresentInfo
 		return m_Collection.ToArray()[i];
 	}
 
+	/// <summary>
+	/// The gift with its detail once fetched, else its list entry.
+	/// </summary>
 	public PresentInfo GetPresentInfoByIdx(int index)
 	{
+		PresentInfo detail;
+		if (m_Details.TryGetValue(index, out detail)) return detail;
 		return m_Collection.GetInfoByIndex(index);
 	}
 
 	public void DeletePresentInfo(PresentInfo info)
 	{
+		m_Details.Remove(info.index);
 		m_Collection.Remove(info.index);
 	}
 
@@ -104,6 +112,7 @@ public class PlayerPresentInfo
 	public void RequestGetListAll(Action<bool> didLoad)
 	{
 		m_Collection.Clear();
+		m_Details.Clear();
 		m_Collection.Index = 0;
 		m_Collection.StartCollect();
 		RequestGetListAllPage(0, (bool success) =>
@@ -149,7 +158,11 @@ public class PlayerPresentInfo
 		int index = info.index;
 		ZALDENEXNetManager.SharedInstance.NetAPI.Present.RequestPresentGain(index, (bool success) =>
 		{
-			if (success) m_Collection.Remove(index);
+			if (success)
+			{
+				m_Details.Remove(index);
+				m_Collection.Remove(index);
+			}
 			didLoad(success);
 		});
 	}
@@ -183,6 +196,7 @@ public class PlayerPresentInfo
 		if (indexes.Length == 0)
 		{
 			m_Collection.Clear();
+			m_Details.Clear();
 			didEnd(true, true);
 			return;
 		}
@@ -288,15 +302,9 @@ public class PlayerPresentInfo
 	{
 		if (isLoginBonus) m_LoginBonus = o;
 		if (o == null) return;
-		PresentInfo info = m_Collection.GetInfoByIndex(o.Index);
-		if (info != null)
-		{
-			info.SetDetail(o);
-		}
-		else if (!isLoginBonus)
-		{
-			m_Collection.AddInfo(o);
-		}
+		if (isLoginBonus) return;
+		m_Details[o.Index] = new PresentInfo(o);
+		if (m_Collection.GetInfoByIndex(o.Index) == null) m_Collection.AddInfo(o);
 	}
 
 	/// <summary>
