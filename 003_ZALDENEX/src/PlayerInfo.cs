@@ -226,10 +226,20 @@ public class PlayerInfo
 		Present.UpdateFrom(o);
 	}
 
+	/// <summary>
+	/// The player's own status; another player's status (a profile looked at) goes to
+	/// OtherPlayerMng.
+	/// </summary>
 	public void UpdateFrom(RocPlayerStatus o)
 	{
 		if (o == null) return;
+		if (PlayerID != 0 && o.PlayerId != PlayerID)
+		{
+			GameMng.Inst.OtherPlayerMng.UpdateFrom(o);
+			return;
+		}
 		PlayerID = o.PlayerId;
+		Friend.MyInfo = new PersonalInfo(o);
 		IsDeathRank = o.IsColosseumLegend != 0;
 		FameLevel.Level = o.FameLevel;
 		FameLevel.Exp = o.FameExp;
