@@ -56,12 +56,15 @@ public class OtherPlayerMng
 	}
 
 	/// <summary>
-	/// The found player with that ID as a friend entry, null when not found.
+	/// The player with that ID, found by a search or looked at last, as a friend entry; null when
+	/// neither holds them.
 	/// </summary>
 	public FriendInfo GetFriendInfo(int playerId)
 	{
 		OtherPlayerInfo info = m_List.Find(i => i.PlayerId == playerId);
-		return info != null ? new FriendInfo(info) : null;
+		if (info != null) return new FriendInfo(info);
+		if (DetailInfo != null && DetailInfo.PlayerId == playerId) return new FriendInfo(DetailInfo);
+		return null;
 	}
 
 	public void UpdateFrom(RocOtherPlayerList o)
