@@ -46,7 +46,6 @@ public class BattleResultMng
 	public void UpdateFrom(RocBattle o)
 	{
 		if (o == null) return;
-		AbilityMng.Load();
 		WinnersPlayer = (BattleDefine.EBattlePlayer)o.WinnerSide;
 		UpdateFrom(o.BattleLog);
 	}
@@ -56,6 +55,7 @@ public class BattleResultMng
 	/// </summary>
 	public void UpdateFrom(RocBattleLog[] logs)
 	{
+		AbilityMng.Load();
 		if (logs == null)
 		{
 			BattleLog = new IBattleLogData[0];
