@@ -9,7 +9,6 @@ public static class SoundDefine
 	/// </summary>
 	public enum SE
 	{
-		,
 		SND1000_a,
 		SND1000_b,
 		SND1001,
