@@ -32,7 +32,7 @@ public class UIBallParkHitText : MonoBehaviour
 	public void Init()
 	{
 		// Any language other than Japanese gets the English objects.
-		if(Localization.instance.StartingLanguage == Localization.Lang.Japanese)
+		if(Localization.instance.StartingLanguage == NCLanguage.Japanese)
 		{
 			m_GetExtraInningsText = m_GetExtraInningsText_Jp;
 			m_HitText = m_HitText_Jp;

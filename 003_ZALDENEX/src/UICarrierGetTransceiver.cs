@@ -111,8 +111,8 @@ public class UICarrierGetTransceiver : MonoBehaviour
 
 		// jp names the child for the current language and en names the other one. The other child
 		// is hidden, so only one transceiver graphic shows.
-		string jp = (Localization.instance.StartingLanguage == SystemLanguage.Japanese)?"Transceiver_Jp":"Transceiver_En";
-		string en = (Localization.instance.StartingLanguage != SystemLanguage.Japanese)?"Transceiver_Jp":"Transceiver_En";
+		string jp = (Localization.instance.StartingLanguage == NCLanguage.Japanese)?"Transceiver_Jp":"Transceiver_En";
+		string en = (Localization.instance.StartingLanguage != NCLanguage.Japanese)?"Transceiver_Jp":"Transceiver_En";
 
 		m_TransScale = transform.FindChild (jp).gameObject.GetComponent<TweenScale>();
 		// When the scale tween ends, NGUI calls onCallWhenFinished by name through SendMessage,

@@ -25,7 +25,7 @@ public class UIDeckTopMenu : MonoBehaviour
 		// language gets the English one.
 		string path = String.Empty;
 
-		if( Localization.instance.StartingLanguage == SystemLanguage.Japanese )
+		if( Localization.instance.StartingLanguage == NCLanguage.Japanese )
 		{
 			path = "DeckOrganize/UI_DeckTopMenu";
 		}

@@ -2,6 +2,8 @@ using UnityEngine;
 using System;
 using System.Collections;
 
+using ElbeRix.Unity.Net;
+
 using ZALDENEX;
 using ZALDENEX.Net;
 
@@ -25,11 +27,10 @@ public class ZALDENEXApp : MonoBehaviour
 	}
 
 	/// <summary>
-	/// OS number sent with every request and used in the asset paths: 1 iOS, 2 Android, 3 PS Vita.
+	/// OS number sent with every request and used in the asset paths: 1 iOS, 2 Android.
 	/// </summary>
 	public const int OS_IOS = 1;
 	public const int OS_ANDROID = 2;
-	public const int OS_PSP2 = 3;
 
 	static bool s_IsExitingApp = false;
 
@@ -41,21 +42,13 @@ public class ZALDENEXApp : MonoBehaviour
 	public static bool IsReady { get { return SharedInstance != null && SharedInstance.IsStartEnd; } }
 
 	/// <summary>
-	/// The OS number of the running platform (see OS_IOS, OS_ANDROID, OS_PSP2).
+	/// The OS number of the running platform (see OS_IOS, OS_ANDROID).
 	/// </summary>
 	public static int RuntimeOS
 	{
 		get
 		{
-			switch (Application.platform)
-			{
-			case RuntimePlatform.IPhonePlayer:
-				return OS_IOS;
-			case RuntimePlatform.PSP2:
-				return OS_PSP2;
-			default:
-				return OS_ANDROID;
-			}
+			return (Application.platform == RuntimePlatform.IPhonePlayer) ? OS_IOS : OS_ANDROID;
 		}
 	}
 
