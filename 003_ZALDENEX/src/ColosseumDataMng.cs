@@ -964,7 +964,7 @@ public sealed class ColosseumDataMng
 	{
 		ZALDENEX.Net.Tm_colosseum_list masterParam = null;
 
-		ZALDENEXPlayer player = GameMng.Inst.PlayerInfo;
+		PlayerInfo player = GameMng.Inst.PlayerInfo;
 		if (player.ColosseumTemplateID > 0)
 		{
 			masterParam = ZALDENEXApp.SharedInstance.ParamManager.GetTmColosseumList(player.ColosseumTemplateID);

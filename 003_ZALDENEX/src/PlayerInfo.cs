@@ -72,6 +72,11 @@ public class PlayerInfo
 	public bool IsLoginBonus { get; private set; }
 	public bool IsDeathRank { get; private set; }
 	public int ColTotalWin { get; private set; }
+
+	/// <summary>
+	/// The arena the player entered, 0 when none.
+	/// </summary>
+	public int ColosseumTemplateID { get; private set; }
 	public bool IsMultiplayMaintenance { get; private set; }
 
 	/// <summary>
@@ -244,6 +249,7 @@ public class PlayerInfo
 		FameLevel.Level = o.FameLevel;
 		FameLevel.Exp = o.FameExp;
 		ColTotalWin = o.ColosseumTotalWinCount;
+		ColosseumTemplateID = o.ColosseumTemplateId;
 	}
 
 	public void UpdateFrom(RocPlayerHp o)

@@ -168,7 +168,7 @@ public class UIDeckTopCardItem : UIDeckBase {
 			return;
 		}
 
-        CardData svSelectCardMaster = cardInfo.BaseCard;
+        BaseCardData svSelectCardMaster = cardInfo.BaseCard;
         int id = svSelectCardMaster.TemplateID;
 
         string path = CardResources.GetPrefabPath(id);
