@@ -61,7 +61,7 @@ public class BattleResultMng
 			BattleLog = new IBattleLogData[0];
 			return;
 		}
-		BattleLog = Array.ConvertAll(logs, CreateLogData);
+		BattleLog = Array.ConvertAll(logs, IBattleLogData.Create);
 	}
 
 	/// <summary>
@@ -82,45 +82,5 @@ public class BattleResultMng
 			}
 		}
 		return list.ToArray();
-	}
-
-	/// <summary>
-	/// The log entry class for a server log line, by its event.
-	/// </summary>
-	static IBattleLogData CreateLogData(RocBattleLog log)
-	{
-		switch ((ServerDefine)log.Event)
-		{
-		case ServerDefine.BATTLE_EVENT_NONE:
-			return new BattleLogDataNone(log);
-		case ServerDefine.BATTLE_EVENT_SET_FIELD:
-			return new BattleLogDataSetField(log);
-		case ServerDefine.BATTLE_EVENT_ATTACK:
-			return new BattleLogDataAttack(log);
-		case ServerDefine.BATTLE_EVENT_ABILITY:
-			return new BattleLogDataAbility(log);
-		case ServerDefine.BATTLE_EVENT_RESULT_ATTACK:
-			return new BattleLogDataResultAttack(log);
-		case ServerDefine.BATTLE_EVENT_RESULT_BUF:
-		case ServerDefine.BATTLE_EVENT_RESULT_DEBUF:
-		case ServerDefine.BATTLE_EVENT_RESULT_RESET_BUF:
-		case ServerDefine.BATTLE_EVENT_RESULT_RESET_DEBUF:
-		case ServerDefine.BATTLE_EVENT_RESULT_RANDOM_BUF:
-			return new BattleLogDataResultBuf(log);
-		case ServerDefine.BATTLE_EVENT_RESULT_HEAL:
-			return new BattleLogDataResultHeal(log);
-		case ServerDefine.BATTLE_EVENT_RESULT_DRAIN:
-			return new BattleLogDataResultDrain(log);
-		case ServerDefine.BATTLE_EVENT_RESULT_DEATH:
-			return new BattleLogDataResultDeath(log);
-		case ServerDefine.BATTLE_EVENT_RESULT_RERAISE:
-			return new BattleLogDataReraise(log);
-		case ServerDefine.BATTLE_EVENT_RESULT_SAVE:
-			return new BattleLogDataSave(log);
-		case ServerDefine.BATTLE_EVENT_RESULT_TURNOVER:
-			return new BattleLogDataTurnOver(log);
-		default:
-			return new BattleLogData(log);
-		}
 	}
 }
