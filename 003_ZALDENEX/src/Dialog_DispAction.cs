@@ -28,9 +28,9 @@ public class Dialog_DispAction : MonoBehaviour
 	float m_Elapsed = 0f;
 
 	/// <summary>
-	/// Sets the object whose scale is animated.
+	/// Sets the object whose scale is animated; without one the dialog's own object is.
 	/// </summary>
-	public void Init(GameObject scaleRoot)
+	public void Init(GameObject scaleRoot = null)
 	{
 		m_ScaleRoot = scaleRoot != null ? scaleRoot : gameObject;
 		m_BaseScale = m_ScaleRoot.transform.localScale;

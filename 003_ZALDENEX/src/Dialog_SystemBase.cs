@@ -52,9 +52,20 @@ public abstract class Dialog_SystemBase : IDialog_System
 	/// <summary>
 	/// Puts args into the message's {0}, {1}... places.
 	/// </summary>
-	public void Format(object[] args)
+	public void Format(params object[] args)
 	{
 		SetMessage(string.Format(m_BaseMessage, args));
+	}
+
+	/// <summary>
+	/// Applies (or drops) the line-break rules for characters that may not start or end a line.
+	/// </summary>
+	public void EnableProhibision(bool enable)
+	{
+		UILabel label = GetComponentInChildren<UILabel>();
+		if (label == null) return;
+		label._isProhibision = enable;
+		label.text = Message;
 	}
 
 	void SetMessage(string text)

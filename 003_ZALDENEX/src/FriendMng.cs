@@ -107,10 +107,15 @@ public class FriendMng
 	#region server requests
 
 	/// <summary>
-	/// Loads every friend at once.
+	/// Loads every friend at once. Without isForce a list already loaded in full is used as it is.
 	/// </summary>
-	public void RequestAllFriendList(Action<bool> didLoad)
+	public void RequestAllFriendList(Action<bool> didLoad, bool isForce = false)
 	{
+		if (!isForce && m_IsAll && m_FriendList.Count > 0)
+		{
+			didLoad(true);
+			return;
+		}
 		m_IsAll = true;
 		m_Page = 0;
 		ZALDENEXNetManager.SharedInstance.NetAPI.Friend.RequestGetFriendList(0, LIST_ALL_MAX, didLoad);

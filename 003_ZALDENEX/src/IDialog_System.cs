@@ -1,17 +1,15 @@
 using UnityEngine;
 
 /// <summary>
-/// Base of the system dialogs. A dialog closes once (isClose), can switch all its buttons on or
-/// off at once (IsEnableButton), and is known to the app's DialogControl while it exists.
+/// Base of the system dialogs: a view that closes once (isClose) and is known to the app's
+/// DialogControl while it exists.
 /// </summary>
-public abstract class IDialog_System : MonoBehaviour
+public abstract class IDialog_System : MCView
 {
 	/// <summary>
 	/// Folder of the dialog prefabs among the scene assets.
 	/// </summary>
 	protected const string PREFAB_DIR = "Common/UI/";
-
-	bool m_IsEnableButton = true;
 
 	/// <summary>
 	/// True once the dialog started closing; later taps and closes are ignored.
@@ -19,28 +17,11 @@ public abstract class IDialog_System : MonoBehaviour
 	public bool isClose { get; protected set; }
 
 	/// <summary>
-	/// Enables or disables every button of the dialog.
-	/// </summary>
-	public bool IsEnableButton
-	{
-		get { return m_IsEnableButton; }
-		set
-		{
-			m_IsEnableButton = value;
-			foreach (UIButtonMessage button in GetComponentsInChildren<UIButtonMessage>(true))
-			{
-				button.SetEnable(value);
-			}
-		}
-	}
-
-	/// <summary>
 	/// Puts the dialog in its open state and registers it with the app.
 	/// </summary>
 	protected void Init()
 	{
 		isClose = false;
-		m_IsEnableButton = true;
 		if (AppMng.DialogControl != null) AppMng.DialogControl.Entry(this);
 	}
 
@@ -49,9 +30,10 @@ public abstract class IDialog_System : MonoBehaviour
 	/// </summary>
 	public abstract void Dispose();
 
-	protected virtual void OnDestroy()
+	protected override void OnDestroy()
 	{
 		if (AppMng.DialogControl != null) AppMng.DialogControl.Remove(this);
+		base.OnDestroy();
 	}
 
 	/// <summary>

@@ -13,10 +13,28 @@ public abstract class MCView : MonoBehaviour
 	protected Dictionary<string, UIButtonMessage> Buttons = new Dictionary<string, UIButtonMessage>();
 	protected Dictionary<string, PSP2CursorBase> PSP2Cursors = new Dictionary<string, PSP2CursorBase>();
 
+	bool m_IsEnableButton = true;
+
 	/// <summary>
 	/// True once the view is destroyed; callbacks that arrive later check it and do nothing.
 	/// </summary>
 	protected bool isLost { get; private set; }
+
+	/// <summary>
+	/// Enables or disables every button of the view.
+	/// </summary>
+	public bool IsEnableButton
+	{
+		get { return m_IsEnableButton; }
+		set
+		{
+			m_IsEnableButton = value;
+			foreach (UIButtonMessage button in GetComponentsInChildren<UIButtonMessage>(true))
+			{
+				button.SetEnable(value);
+			}
+		}
+	}
 
 	/// <summary>
 	/// Gathers the labels under the view. With isLocalize, each label's text is taken as a

@@ -142,9 +142,12 @@ public class PlayerCampaignInfo
 		return m_Quests.ToArray();
 	}
 
-	public CampaignQuestInfo[] GetAllQuestAry()
+	/// <summary>
+	/// The campaign quests as a list the quest lists of home are merged into.
+	/// </summary>
+	public System.Collections.ArrayList GetAllQuestAry()
 	{
-		return m_Quests.ToArray();
+		return new System.Collections.ArrayList(m_Quests);
 	}
 
 	public CampaignQuestInfo GetQuestInfo(int questId)

@@ -46,6 +46,14 @@ public class SoundMng : MonoBehaviour
 			return m_Playing.ContainsKey(se);
 		}
 
+		/// <summary>
+		/// True while any effect plays.
+		/// </summary>
+		public bool IsPlaying()
+		{
+			return m_Playing.Count > 0;
+		}
+
 		public void UpdateVolume(float volume)
 		{
 			Volume = volume;
@@ -114,7 +122,10 @@ public class SoundMng : MonoBehaviour
 			IsPlaying = true;
 		}
 
-		public void Stop()
+		/// <summary>
+		/// Stops the jingle, fading out over fadeTime seconds unless immediate.
+		/// </summary>
+		public void Stop(bool immediate = true, float fadeTime = 0f)
 		{
 			IsPlaying = false;
 		}

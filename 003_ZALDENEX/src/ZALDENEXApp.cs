@@ -191,12 +191,13 @@ public class ZALDENEXApp : MonoBehaviour
 
 	/// <summary>
 	/// Asks whether to retry after a failed request. didEnd(true) means retry; declining goes back
-	/// to the title.
+	/// to the title. offset moves the dialog from its usual place.
 	/// </summary>
-	public void ConnectRetryCheck(Action<bool> didEnd)
+	public void ConnectRetryCheck(Action<bool> didEnd, Vector3 offset = default(Vector3))
 	{
 		View_NowLoading.SharedInstance.ForceVisibleOff();
 		Dialog_SystemYesNo dialog = Dialog_SystemYesNo.Open("SYSTEM_CONNECT_RETRY", true, true, true);
+		dialog.transform.localPosition += offset;
 		dialog.DidYes += () =>
 		{
 			dialog.Dispose();
