@@ -140,7 +140,7 @@ public class CEMixingSelectController : MonoBehaviour
 		ZALDENEXApp.SharedInstance.LocalData.Tutorial.SetFlag( ZALDENEX.ETutorial.EquipGearMixing_Second );
 		ZALDENEXApp.SharedInstance.LocalData.WriteToTutorialData();
 
-		var wnd = Dialog_SystemOk.Open( "SYSTEMPOP_GEAR_MIXING_00", isWord: true, isSE: true, isRet: true );
+		var wnd = Dialog_SystemOk.Open( "SYSTEMPOP_GEAR_MIXING_00", true, true, true );
 		wnd.DidOk += () => {
 			wnd.Dispose();
 			if( didEnd != null ) {
