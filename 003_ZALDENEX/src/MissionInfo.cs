@@ -114,8 +114,8 @@ public class MissionInfo
 		isEvent = false;
 		isEndStairs = false;
 		FinishMissionBattle();
-		FloorMng.Dispose();
-		FloorMng.Init();
+		// The floor kept by the mission scene (LastFloor) stays, so a resumed mission goes on
+		// where it was left.
 		SaveExecMission();
 		didEnd(true);
 	}
