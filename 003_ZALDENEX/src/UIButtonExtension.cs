@@ -1,34 +1,17 @@
-using UnityEngine;
-
 /// <summary>
-/// Enabling and disabling NGUI buttons in one call: the collider stops touches and the UIButton
-/// shows its disabled colour.
+/// Enables or disables an NGUI button in one call, whichever button component the caller holds.
 /// </summary>
 public static class UIButtonExtension
 {
-	public static void SetEnable(this UIButtonMessage button, bool isEnable)
+	public static void SetEnable(UIButtonMessage button, bool isEnable)
 	{
 		if (button == null) return;
-		SetEnable(button.gameObject, isEnable);
+		button.SetEnable(isEnable);
 	}
 
-	public static void SetEnable(this UIButton button, bool isEnable)
+	public static void SetEnable(UIButton button, bool isEnable)
 	{
 		if (button == null) return;
-		SetEnable(button.gameObject, isEnable);
-	}
-
-	static void SetEnable(GameObject go, bool isEnable)
-	{
-		UIButton uiButton = go.GetComponent<UIButton>();
-		if (uiButton != null)
-		{
-			uiButton.isEnabled = isEnable;
-		}
-		Collider collider = go.GetComponent<Collider>();
-		if (collider != null)
-		{
-			collider.enabled = isEnable;
-		}
+		button.SetEnable(isEnable);
 	}
 }
