@@ -64,7 +64,7 @@ public class ZALDENEXApp : MonoBehaviour
 	public BattleEffectAssetManager BattleEffectAssets { get; private set; }
 	public CharaAssetManager CharaAssets { get; private set; }
 	public SilhouetteIconAssetManager SilhouetteIconAssets { get; private set; }
-	public AttributeIconAtlasManager AttributeIconAsset { get; private set; }
+	public AttributeIconAssetManager AttributeIconAsset { get; private set; }
 	public BannerAssetManager BannerAsset { get; private set; }
 
 	/// <summary>
@@ -104,7 +104,7 @@ public class ZALDENEXApp : MonoBehaviour
 		BattleEffectAssets = gameObject.AddComponent<BattleEffectAssetManager>();
 		CharaAssets = gameObject.AddComponent<CharaAssetManager>();
 		SilhouetteIconAssets = gameObject.AddComponent<SilhouetteIconAssetManager>();
-		AttributeIconAsset = gameObject.AddComponent<AttributeIconAtlasManager>();
+		AttributeIconAsset = gameObject.AddComponent<AttributeIconAssetManager>();
 		BannerAsset = gameObject.AddComponent<BannerAssetManager>();
 	}
 
