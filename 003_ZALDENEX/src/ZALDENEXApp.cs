@@ -94,7 +94,6 @@ public class ZALDENEXApp : MonoBehaviour
 		ParamManager = new ParamManager();
 		LocalData = new LocalData();
 		LocalData.Init();
-		LocalData.ReadFromFile();
 		LoginControl = new LoginControl();
 
 		CardAssets = gameObject.AddComponent<CardAssetManager>();
@@ -109,11 +108,12 @@ public class ZALDENEXApp : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Starts the boot sequence. Start runs after the title scene's Awake, so the scene and its UI
-	/// root are known to BootLoad by then.
+	/// Reads the local save and starts the boot sequence. Start runs after the title scene's Awake,
+	/// so the scene, its UI root and the UI manager (which error dialogs need) exist by then.
 	/// </summary>
 	void Start()
 	{
+		LocalData.ReadFromFile();
 		StartBootLoad();
 	}
 
