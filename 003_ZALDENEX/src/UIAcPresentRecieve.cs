@@ -319,7 +319,7 @@ public class UIAcPresentRecieve : IUIAcDeviceContents
     {
         int num = GameMng.Inst.PlayerInfo.Present.ItemNum;
         // 右側上部の受取ボタン
-        UIButton allRecvBtn = Buttons["Button_AllGet"];
+        UIButton allRecvBtn = Buttons["Button_AllGet"].GetComponent<UIButton>();
         // The collect-all button and the empty message both follow the stored item count. A count
         // of 0 disables the button and shows the message.
         allRecvBtn.SetEnable(num > 0);

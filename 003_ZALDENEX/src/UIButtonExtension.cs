@@ -14,4 +14,10 @@ public static class UIButtonExtension
 		if (button == null) return;
 		button.SetEnable(isEnable);
 	}
+
+	public static void SetEnable(UIImageButton button, bool isEnable)
+	{
+		if (button == null) return;
+		button.isEnabled = isEnable;
+	}
 }
