@@ -69,11 +69,19 @@ public class Localization : MonoBehaviour
 	}
 
 	/// <summary>
+	/// The text of key; the key itself before the table is loaded or when it has no such entry.
+	/// </summary>
+	public static string Localize(string key)
+	{
+		return (s_Instance != null) ? s_Instance.Get(key) : key;
+	}
+
+	/// <summary>
 	/// The text of key with args put into its {0}, {1}... places.
 	/// </summary>
 	public static string Localize(string key, params object[] args)
 	{
-		string text = (s_Instance != null) ? s_Instance.Get(key) : key;
+		string text = Localize(key);
 		if (args == null || args.Length == 0) return text;
 		return string.Format(text, args);
 	}
