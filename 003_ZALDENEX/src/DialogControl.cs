@@ -8,18 +8,6 @@ public class DialogControl : MonoBehaviour
 {
 	readonly List<MonoBehaviour> m_Dialogs = new List<MonoBehaviour>();
 
-	/// <summary>
-	/// Number of system dialogs open now.
-	/// </summary>
-	public int Count
-	{
-		get
-		{
-			m_Dialogs.RemoveAll(d => d == null);
-			return m_Dialogs.Count;
-		}
-	}
-
 	public void Entry(MonoBehaviour dialog)
 	{
 		if (!m_Dialogs.Contains(dialog)) m_Dialogs.Add(dialog);

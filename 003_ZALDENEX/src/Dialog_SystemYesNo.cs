@@ -26,7 +26,7 @@ public class Dialog_SystemYesNo : Dialog_SystemBase
 	/// <summary>
 	/// True while a Yes/No dialog is open.
 	/// </summary>
-	public static bool Exists { get { return FindObjectOfType(typeof(Dialog_SystemYesNo)) != null; } }
+	public static bool Exists { get { return AppMng.DialogControl != null && AppMng.DialogControl.Exists<Dialog_SystemYesNo>(); } }
 
 	public static Dialog_SystemYesNo Open(string message, bool dontUseCommonAssetBundle = false, bool playAnim = true, bool disableFooter = true)
 	{
