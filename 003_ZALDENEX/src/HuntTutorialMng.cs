@@ -14,9 +14,6 @@ public class HuntTutorialMng
 	private int m_GetEnemyCount;
 
 	// ----------------------------- Proerty
-	public int TutorialStep { get; private set; }
-	public int TutorialEventID { get; private set; }
-
 	public int CardGetCount
 	{
 		get
@@ -52,8 +49,6 @@ public class HuntTutorialMng
 	
 	public void Init()
 	{
-		TutorialStep = TutorialMng.Inst.GetDone();
-		TutorialEventID = TutorialMng.Inst.CalcHexEventID(TutorialStep);
 	}
 
 	// ----------------------------- Execute Method
