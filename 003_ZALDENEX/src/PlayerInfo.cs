@@ -72,6 +72,11 @@ public class PlayerInfo
 	public bool IsLoginBonus { get; private set; }
 	public bool IsDeathRank { get; private set; }
 	public int ColTotalWin { get; private set; }
+
+	/// <summary>
+	/// The arena the player entered, 0 when none.
+	/// </summary>
+	public int ColosseumTemplateID { get; private set; }
 	public bool IsMultiplayMaintenance { get; private set; }
 
 	/// <summary>
@@ -226,14 +231,25 @@ public class PlayerInfo
 		Present.UpdateFrom(o);
 	}
 
+	/// <summary>
+	/// The player's own status; another player's status (a profile looked at) goes to
+	/// OtherPlayerMng.
+	/// </summary>
 	public void UpdateFrom(RocPlayerStatus o)
 	{
 		if (o == null) return;
+		if (PlayerID != 0 && o.PlayerId != PlayerID)
+		{
+			GameMng.Inst.OtherPlayerMng.UpdateFrom(o);
+			return;
+		}
 		PlayerID = o.PlayerId;
+		Friend.MyInfo = new PersonalInfo(o);
 		IsDeathRank = o.IsColosseumLegend != 0;
 		FameLevel.Level = o.FameLevel;
 		FameLevel.Exp = o.FameExp;
 		ColTotalWin = o.ColosseumTotalWinCount;
+		ColosseumTemplateID = o.ColosseumTemplateId;
 	}
 
 	public void UpdateFrom(RocPlayerHp o)

@@ -2,6 +2,8 @@ using UnityEngine;
 using System;
 using System.Collections;
 
+using ElbeRix.Unity.Net;
+
 using ZALDENEX;
 using ZALDENEX.Net;
 
@@ -25,11 +27,10 @@ public class ZALDENEXApp : MonoBehaviour
 	}
 
 	/// <summary>
-	/// OS number sent with every request and used in the asset paths: 1 iOS, 2 Android, 3 PS Vita.
+	/// OS number sent with every request and used in the asset paths: 1 iOS, 2 Android.
 	/// </summary>
 	public const int OS_IOS = 1;
 	public const int OS_ANDROID = 2;
-	public const int OS_PSP2 = 3;
 
 	static bool s_IsExitingApp = false;
 
@@ -41,21 +42,13 @@ public class ZALDENEXApp : MonoBehaviour
 	public static bool IsReady { get { return SharedInstance != null && SharedInstance.IsStartEnd; } }
 
 	/// <summary>
-	/// The OS number of the running platform (see OS_IOS, OS_ANDROID, OS_PSP2).
+	/// The OS number of the running platform (see OS_IOS, OS_ANDROID).
 	/// </summary>
 	public static int RuntimeOS
 	{
 		get
 		{
-			switch (Application.platform)
-			{
-			case RuntimePlatform.IPhonePlayer:
-				return OS_IOS;
-			case RuntimePlatform.PSP2:
-				return OS_PSP2;
-			default:
-				return OS_ANDROID;
-			}
+			return (Application.platform == RuntimePlatform.IPhonePlayer) ? OS_IOS : OS_ANDROID;
 		}
 	}
 
@@ -71,7 +64,7 @@ public class ZALDENEXApp : MonoBehaviour
 	public BattleEffectAssetManager BattleEffectAssets { get; private set; }
 	public CharaAssetManager CharaAssets { get; private set; }
 	public SilhouetteIconAssetManager SilhouetteIconAssets { get; private set; }
-	public AttributeIconAtlasManager AttributeIconAsset { get; private set; }
+	public AttributeIconAssetManager AttributeIconAsset { get; private set; }
 	public BannerAssetManager BannerAsset { get; private set; }
 
 	/// <summary>
@@ -101,7 +94,6 @@ public class ZALDENEXApp : MonoBehaviour
 		ParamManager = new ParamManager();
 		LocalData = new LocalData();
 		LocalData.Init();
-		LocalData.ReadFromFile();
 		LoginControl = new LoginControl();
 
 		CardAssets = gameObject.AddComponent<CardAssetManager>();
@@ -111,16 +103,17 @@ public class ZALDENEXApp : MonoBehaviour
 		BattleEffectAssets = gameObject.AddComponent<BattleEffectAssetManager>();
 		CharaAssets = gameObject.AddComponent<CharaAssetManager>();
 		SilhouetteIconAssets = gameObject.AddComponent<SilhouetteIconAssetManager>();
-		AttributeIconAsset = gameObject.AddComponent<AttributeIconAtlasManager>();
+		AttributeIconAsset = gameObject.AddComponent<AttributeIconAssetManager>();
 		BannerAsset = gameObject.AddComponent<BannerAssetManager>();
 	}
 
 	/// <summary>
-	/// Starts the boot sequence. Start runs after the title scene's Awake, so the scene and its UI
-	/// root are known to BootLoad by then.
+	/// Reads the local save and starts the boot sequence. Start runs after the title scene's Awake,
+	/// so the scene, its UI root and the UI manager (which error dialogs need) exist by then.
 	/// </summary>
 	void Start()
 	{
+		LocalData.ReadFromFile();
 		StartBootLoad();
 	}
 
@@ -198,12 +191,13 @@ public class ZALDENEXApp : MonoBehaviour
 
 	/// <summary>
 	/// Asks whether to retry after a failed request. didEnd(true) means retry; declining goes back
-	/// to the title.
+	/// to the title. offset moves the dialog from its usual place.
 	/// </summary>
-	public void ConnectRetryCheck(Action<bool> didEnd)
+	public void ConnectRetryCheck(Action<bool> didEnd, Vector3 offset = default(Vector3))
 	{
 		View_NowLoading.SharedInstance.ForceVisibleOff();
 		Dialog_SystemYesNo dialog = Dialog_SystemYesNo.Open("SYSTEM_CONNECT_RETRY", true, true, true);
+		dialog.transform.localPosition += offset;
 		dialog.DidYes += () =>
 		{
 			dialog.Dispose();
