@@ -129,4 +129,10 @@ public class PresentInfo
 	{
 		get { return m_Contents.Count; }
 	}
+
+	/// <summary>Drops the contents when the present list is cleared.</summary>
+	public void Dispose()
+	{
+		m_Contents.Clear();
+	}
 }
