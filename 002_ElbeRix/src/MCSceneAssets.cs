@@ -10,30 +10,28 @@ public static class MCSceneAssets
 	private static readonly Dictionary<string, Object> s_assets = new Dictionary<string, Object>();
 
 	/// <summary>
-	/// The asset at the Resources path; null when there is none (a miss is not kept).
+	/// The prefab at the Resources path; null when there is none.
 	/// </summary>
-	public static Object Load(string path)
+	public static GameObject Load(string path)
 	{
-		Object asset;
-		if (s_assets.TryGetValue(path, out asset) && asset != null)
-		{
-			return asset;
-		}
-
-		asset = Resources.Load(path);
-		if (asset != null)
-		{
-			s_assets[path] = asset;
-		}
-		return asset;
+		return Load<GameObject>(path);
 	}
 
 	/// <summary>
-	/// The asset at the Resources path as T; null when there is none or it is no T.
+	/// The asset at the Resources path as T; null when there is none or it is no T (a miss is not kept).
 	/// </summary>
 	public static T Load<T>(string path) where T : Object
 	{
-		return Load(path) as T;
+		Object asset;
+		if (!s_assets.TryGetValue(path, out asset) || asset == null)
+		{
+			asset = Resources.Load(path);
+			if (asset != null)
+			{
+				s_assets[path] = asset;
+			}
+		}
+		return asset as T;
 	}
 
 	/// <summary>

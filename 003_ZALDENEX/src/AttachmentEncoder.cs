@@ -74,14 +74,14 @@ public class AttachmentEncoder
         return list.ToArray();
     }
     /// <summary>
-    /// When isLevel is false, cards get -1 and non-cards keep their level.
+    /// When create is false, cards get -1 and non-cards keep their level.
     /// </summary>
-    public int[] GetLevelList(bool isLevel = true)
+    public int[] GetLevelList(bool create = true)
     {
         System.Collections.Generic.List<int> list = new System.Collections.Generic.List<int>();
         for (int i = 0; i < m_Info.Length; i++)
         {
-            if (!m_Info[i].isCard || isLevel)
+            if (!m_Info[i].isCard || create)
             {
                 list.Add(m_Info[i].Level);
             }
@@ -93,7 +93,7 @@ public class AttachmentEncoder
 
         return list.ToArray();
     }
-    public int[] GetPersonalList(bool isPersonal = true)
+    public int[] GetPersonalList(bool create = true)
     {
         System.Collections.Generic.List<int> list = new System.Collections.Generic.List<int>();
         for (int i = 0; i < m_Info.Length; i++)

@@ -232,6 +232,18 @@ public class IUIAcDeviceContents : MCView , IDisposable
 		// The excepted button must exist in Buttons, or the lookup throws.
 		Buttons[ exceptionName ].SetEnable(false);
 	}
+
+	/// <summary>
+	/// Same as above, with several buttons excepted.
+	/// </summary>
+	protected void SetBtnEnable ( bool bEnable , string[] exceptionNames )
+	{
+		SetBtnEnable( bEnable );
+		foreach ( string exceptionName in exceptionNames )
+		{
+			Buttons[ exceptionName ].SetEnable(false);
+		}
+	}
 	
 	/// <summary>
 	/// 情報を表示

@@ -340,6 +340,7 @@ public class PlayerItemInfo
 			return ( items.Count > 0 ) ? items[ 0 ] : new ItemInfo();
 		}
 	}
+	public int	Medicine_Count	{ get{ return Medicine.Item_Count; } }
 	public ItemInfo	Ammunition	{
 		get{
 			List<ItemInfo>	items	= FindItem( ServerDefine.ITEM_TYPE_AMMUNITION_PACK );

@@ -120,9 +120,9 @@ public class PresentInfo
 		}
 	}
 
-	public PresentContentInfo[] contents
+	public List<PresentContentInfo> contents
 	{
-		get { return m_Contents.ToArray(); }
+		get { return m_Contents; }
 	}
 
 	public int ContentsNum

@@ -42,7 +42,7 @@ public class ScenePay : SceneBase
 	/// </summary>
 	public static void GoToScenePay(System.Action<bool> didEnd)
 	{
-		ZALDENEX.ZALDENEXNetManager.SharedInstance.NetAPI.Coin.RequestCoinBonusEvent (success => {
+		ZALDENEXNetManager.SharedInstance.NetAPI.Coin.RequestCoinBonusEvent (success => {
 			if( success )
 			{
 				AppMng.Inst.SetNextScene(Define.EScene.ePay, 0.3f,0.1f,0.3f);

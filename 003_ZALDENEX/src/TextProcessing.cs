@@ -82,7 +82,7 @@ public class TextProcessing
     /// Returns false and opens one dialog for the first failing check; DidFailed runs only after
     /// the player confirms it, and may be null.
     /// </summary>
-    public static bool TextCheck(string source, System.Action DidFailed)
+    public static bool TextCheck(string source, System.Action DidFailed = null)
     {
         //ダメな語句が見つかったら
         if (ZALDENEX.Net.ZALDENEXParams.isNGWord(source))

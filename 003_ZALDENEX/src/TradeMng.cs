@@ -503,7 +503,7 @@ public class TradeMng
 
 	// ------------------------- Requests
 	
-	public void RequestGetTradeList(Action<bool> didLoad, bool isLoad)
+	public void RequestGetTradeList(Action<bool> didLoad, bool isLoad = true)
 	{
 		// When isLoad is false the cached list is reported as loaded without any server call.
 		if( !isLoad )

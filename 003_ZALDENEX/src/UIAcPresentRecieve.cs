@@ -166,11 +166,11 @@ public class UIAcPresentRecieve : IUIAcDeviceContents
         var panels = this.GetComponentsInChildren<AcPanelPresentR>();
 
         // Every match is removed from AddList, so each index can cancel out only one panel.
-        foreach (var panel in panels)
+        foreach (var shown in panels)
         {
             int serch = AddList.FindIndex((item) => 
             {
-                return panel.Info.index == item.index;
+                return shown.Info.index == item.index;
             });
 
             if (serch == -1)

@@ -118,9 +118,7 @@ public class UIColTicketShopView : MCView {
 #region ダイアログ
     public void ShowDialogYesNo(string message, Action<bool> didClose = null)
     {
-        var dialog = Dialog_SystemYesNo.Open(message,
-                                             withBackToTop       : true,
-                                             buttonDetailEnabled : true);
+        var dialog = Dialog_SystemYesNo.Open(message, true, true);
         dialog.DidYes += () =>
         {
             dialog.Dispose();

@@ -119,6 +119,15 @@ public class ZALDENEXNetAPIPresent
 	}
 
 	/// <summary>
+	/// Receives every present of the player's list at once.
+	/// </summary>
+	public void RequestPresentGainAll( System.Action<bool> didLoad )
+	{
+		PresentInfo[] list = GameMng.Inst.PlayerInfo.Present.GetPresentList( true );
+		RequestPresentGain( System.Array.ConvertAll( list, p => p.index ), didLoad );
+	}
+
+	/// <summary>
 	/// Lets a request be awaited by yield in a coroutine, polling once per frame until its callback
 	/// clears m_NowLoading.
 	/// </summary>

@@ -233,7 +233,7 @@ public class UILabel : UIWidget
 	/// <summary>
 	/// Width in pixels that the given text would take on this label unwrapped (its widest line).
 	/// </summary>
-	public float GetTextWidth(string str, bool encoding, UIFont.SymbolStyle symbolStyle = UIFont.SymbolStyle.None)
+	public float GetTextWidth(string str, bool encoding = false, UIFont.SymbolStyle symbolStyle = UIFont.SymbolStyle.None)
 	{
 		return UIFont.Measure(str, encoding).x * transform.localScale.x;
 	}

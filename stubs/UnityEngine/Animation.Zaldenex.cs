@@ -35,6 +35,12 @@ namespace UnityEngine
 			return target;
 		}
 
+		/// <summary>Plays the named state; StopAll and StopSameLayer both stop the others (the stand-in has one layer).</summary>
+		public bool Play(string animation, PlayMode mode)
+		{
+			return Play(animation);
+		}
+
 		/// <summary>Starts the next queued state once no state plays; the engine calls it after advancing the states.</summary>
 		internal void PlayQueued()
 		{

@@ -17,6 +17,12 @@ namespace UnityEngine
 			return null;
 		}
 
+		/// <summary>The bundle's main asset: null, since no asset is unpacked from the bundle's bytes.</summary>
+		public Object mainAsset
+		{
+			get { return LoadAsset(name, typeof(Object)); }
+		}
+
 		public T LoadAsset<T>(string name) where T : Object
 		{
 			return (T)LoadAsset(name, typeof(T));

@@ -3,6 +3,12 @@ namespace UnityEngine
 {
 	public partial class Transform
 	{
+		/// <summary>Moves by (x, y, z) in local space.</summary>
+		public void Translate(float x, float y, float z)
+		{
+			Translate(new Vector3(x, y, z));
+		}
+
 		/// <summary>Turns by angle degrees about the axis, in local space.</summary>
 		public void Rotate(Vector3 axis, float angle)
 		{

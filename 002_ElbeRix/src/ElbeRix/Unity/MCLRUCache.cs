@@ -86,7 +86,7 @@ namespace ElbeRix.Unity
 		/// <summary>
 		/// Takes the key out; bDestroy decides whether its entry goes through DisposeItem.
 		/// </summary>
-		public void Remove(K key, bool bDestroy)
+		public void Remove(K key, bool bDestroy = true)
 		{
 			int index = IndexOf(key);
 			if (index < 0)

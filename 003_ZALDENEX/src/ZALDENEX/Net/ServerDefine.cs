@@ -208,6 +208,8 @@ public enum ServerDefine {
 	PRESENT_TYPE_CL_TICKET				= PRESENT_TYPE_COLOSSEUM_TICKET,
 	PRESENT_TYPE_BONUS_TIME				= PRESENT_TYPE_LIMITBREAKER_HP,
 	ITEM_TYPE_BOLT						= PRESENT_TYPE_GP,
+	/* Row of the item in the held-count table (GameMng.GetCntValueInfo) */
+	ETmPresentType_Item					= 0,
 
 	/*--------------------------------*/
 	/* プレゼント送付種別             */

@@ -261,6 +261,10 @@ namespace ZALDENEX.Net
         /// </summary>
         NONE,
         /// <summary>
+        /// The request got no answer from the server (connection error).
+        /// </summary>
+        ERR_CONNECT,
+        /// <summary>
         /// What ServerResultCodeHelper.ToResult gives for a code the tables do not hold: the fatal
         /// error, so its table entries are those of ERR_FATAL.
         /// </summary>
