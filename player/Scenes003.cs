@@ -5,15 +5,28 @@ using UnityEngine;
 namespace Player
 {
 	/// <summary>
-	/// 003's scenes, holding only what its scripts look up: in "Title" the "App" object that AppMng.BootInit finds
-	/// (AppMng, ButtonControl, DialogControl, a SoundMng child and a "Net" child) and the SceneTitle object.
+	/// 003's scenes and placeholder prefabs, holding only what its scripts look up. "Title": the "App" object that
+	/// AppMng.BootInit finds (AppMng, ButtonControl, DialogControl, a SoundMng child and a "Net" child), the SceneTitle
+	/// object (INFO_BAR = the info bar placeholder) and "UI_Title" (UIRoot, its UI camera and panel, the title view
+	/// Screen02_Title and the registration view Screen03_User with the parts their fields name).
 	/// </summary>
 	internal static class Scenes003
 	{
+		private const string UI_PANEL = "Camera/Anchor/Panel";
+
 		[ModuleInitializer]
 		internal static void Register()
 		{
 			SceneTable.Register("Title", BuildTitle);
+
+			Placeholders.Register("Boot/BootProgress",
+				":BootProgress",
+				"Progress Bar:UISlider", "Progress Bar/Background",
+				"Tick_Walk_Anime:TweenPosition,TweenPosition", "Tick_Walk_Anime/Tick_Walk:ParticleSystem",
+				"Tick_Death_Anime", "Tick_Death_Blood",
+				"Text_Download:UILabel", "Text_WiFi:UILabel", "Label_Persent:UILabel", "Sprite_Black:UISprite");
+			Placeholders.Register("Scene/InfoBar",
+				":UIInfobar", "Button_Return:UIButton");
 		}
 
 		private static void BuildTitle()
@@ -22,18 +35,52 @@ namespace Player
 			app.AddComponent<AppMng>();
 			app.AddComponent<ButtonControl>();
 			app.AddComponent<DialogControl>();
-			Child(app, "SoundMng").AddComponent<SoundMng>();
-			Child(app, "Net");
+			Placeholders.Child(app, "SoundMng").AddComponent<SoundMng>();
+			Placeholders.Child(app, "Net");
 
-			SceneTable.Root("SceneTitle", typeof(SceneTitle));
+			GameObject ui = UIRootObject("UI_Title");
+			GameObject panel = Placeholders.Child(ui, UI_PANEL);
+
+			GameObject title = Placeholders.Child(panel, "Screen02_Title");
+			Placeholders.Build(title, "Button_GameStart:UIButton,UIButtonMessage", "Button_CacheClear:UIButton,UIButtonMessage");
+			TUITitle titleView = title.AddComponent<TUITitle>();
+			Placeholders.Wire(titleView, "m_ButtonGameStart", title.transform.FindChild("Button_GameStart").GetComponent<UIButtonMessage>());
+			Placeholders.Wire(titleView, "m_ButtonCacheClear", title.transform.FindChild("Button_CacheClear").GetComponent<UIButtonMessage>());
+
+			GameObject user = Placeholders.Child(panel, "Screen03_User");
+			Placeholders.Build(user,
+				"NameInput:TweenPosition", "NameInput/Input:UIInput", "NameInput/Input/Label_Name:UILabel",
+				"CodeInput:TweenPosition", "CodeInput/Input:UIInput", "CodeInput/Input/Label_Code:UILabel",
+				"CodeInput/Label_PlayerName:UILabel",
+				"NameInput/Button_Next:UIButton,UIButtonMessage", "Button_Start_for_Review:UIButton,UIButtonMessage",
+				"Chara_Dummy:CharaLoadApply");
+			TUINewRegister register = user.AddComponent<TUINewRegister>();
+			Placeholders.Wire(register, "Label_Name", Find<UILabel>(user, "NameInput/Input/Label_Name"));
+			Placeholders.Wire(register, "Label_Code", Find<UILabel>(user, "CodeInput/Input/Label_Code"));
+			Placeholders.Wire(register, "Label_PlayerName", Find<UILabel>(user, "CodeInput/Label_PlayerName"));
+			Placeholders.Wire(register, "NameInputTween", Find<TweenPosition>(user, "NameInput"));
+			Placeholders.Wire(register, "CodeInputTween", Find<TweenPosition>(user, "CodeInput"));
+			Placeholders.Wire(register, "Button_Next", user.transform.FindChild("NameInput/Button_Next").gameObject);
+			Placeholders.Wire(register, "Button_Start_for_Review", user.transform.FindChild("Button_Start_for_Review").gameObject);
+
+			GameObject scene = new GameObject("SceneTitle");
+			scene.SetActive(false);
+			SceneTitle sceneTitle = scene.AddComponent<SceneTitle>();
+			sceneTitle.INFO_BAR = Placeholders.Load("Scene/InfoBar");
+			scene.SetActive(true);
 		}
 
-		/// <summary>A new child object of parent.</summary>
-		private static GameObject Child(GameObject parent, string name)
+		/// <summary>An NGUI root: UIRoot, "Camera" (Camera, UICamera), "Camera/Anchor" and "Camera/Anchor/Panel" (UIPanel).</summary>
+		private static GameObject UIRootObject(string name)
 		{
-			GameObject child = new GameObject(name);
-			child.transform.parent = parent.transform;
-			return child;
+			GameObject root = SceneTable.Root(name, typeof(UIRoot));
+			Placeholders.Build(root, "Camera:Camera,UICamera", "Camera/Anchor:UIAnchor", UI_PANEL + ":UIPanel");
+			return root;
+		}
+
+		private static T Find<T>(GameObject root, string path) where T : Component
+		{
+			return root.transform.FindChild(path).GetComponent<T>();
 		}
 	}
 }

@@ -9,7 +9,7 @@ namespace UnityEngine
 	{
 		/// <summary>
 		/// The asset at path (folders separated by '/', no extension) under the Resources folder: a file
-		/// of that name with any extension, as a TextAsset; null when no file backs it.
+		/// of that name with any extension, as a TextAsset; when no file backs it, the host's placeholder (else null).
 		/// </summary>
 		public static Object Load(string path)
 		{
@@ -17,7 +17,7 @@ namespace UnityEngine
 			string folder = Path.GetDirectoryName(file);
 			if (!Directory.Exists(folder))
 			{
-				return null;
+				return LoadPlaceholder(path);
 			}
 			string found = Directory.GetFiles(folder, Path.GetFileName(file) + ".*")
 				.Where(f => Path.GetFileNameWithoutExtension(f) == Path.GetFileName(file))
@@ -25,7 +25,7 @@ namespace UnityEngine
 				.FirstOrDefault();
 			if (found == null)
 			{
-				return null;
+				return LoadPlaceholder(path);
 			}
 			var asset = new TextAsset(File.ReadAllBytes(found));
 			asset.name = Path.GetFileName(file);

@@ -1,0 +1,135 @@
+// The player's blank placeholder prefabs: for a Resources path that no file backs, an empty object tree holding only what the scripts look up.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Player
+{
+	/// <summary>
+	/// Resources path → the placeholder prefab's layout. A layout is a list of entries "path/in/prefab:Component,Component",
+	/// each naming a child object (made with its parents) and the components it gets; "" is the root itself. Component
+	/// names are type names from any loaded assembly (UnityEngine's without the namespace). Each prefab is built once per engine reset, marked as an asset.
+	/// </summary>
+	public static class Placeholders
+	{
+		private static readonly Dictionary<string, string[]> s_Layouts = new Dictionary<string, string[]>();
+		private static readonly Dictionary<string, GameObject> s_Built = new Dictionary<string, GameObject>();
+		private static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
+		private static bool s_Installed;
+
+		/// <summary>Adds the layout of the placeholder for a Resources path.</summary>
+		public static void Register(string path, params string[] layout)
+		{
+			Install();
+			s_Layouts[path] = layout;
+		}
+
+		/// <summary>Hooks the placeholders into Resources.Load (once).</summary>
+		public static void Install()
+		{
+			if (s_Installed)
+			{
+				return;
+			}
+			s_Installed = true;
+			Resources.PlaceholderLoader = Load;
+			EngineRuntime.Resetting += s_Built.Clear;
+		}
+
+		/// <summary>The placeholder prefab of path; null when it has no layout.</summary>
+		public static GameObject Load(string path)
+		{
+			GameObject prefab;
+			if (s_Built.TryGetValue(path, out prefab) && prefab != null)
+			{
+				return prefab;
+			}
+			string[] layout;
+			if (!s_Layouts.TryGetValue(path, out layout))
+			{
+				return null;
+			}
+			int slash = path.LastIndexOf('/');
+			prefab = new GameObject(path.Substring(slash + 1));
+			// Marked before its scripts are added (no Awake), and again after, to take the new children out of the scene.
+			EngineRuntime.MarkAsset(prefab);
+			Build(prefab, layout);
+			EngineRuntime.MarkAsset(prefab);
+			s_Built[path] = prefab;
+			return prefab;
+		}
+
+		/// <summary>Makes the entries of a layout under root (objects and components).</summary>
+		public static void Build(GameObject root, params string[] layout)
+		{
+			foreach (string entry in layout)
+			{
+				int colon = entry.IndexOf(':');
+				string objectPath = colon < 0 ? entry : entry.Substring(0, colon);
+				GameObject target = objectPath.Length == 0 ? root : Child(root, objectPath);
+				if (colon < 0)
+				{
+					continue;
+				}
+				foreach (string name in entry.Substring(colon + 1).Split(','))
+				{
+					target.AddComponent(FindType(name.Trim()));
+				}
+			}
+		}
+
+		/// <summary>The object at path under root, made (with its parents) when missing.</summary>
+		public static GameObject Child(GameObject root, string path)
+		{
+			Transform parent = root.transform;
+			foreach (string name in path.Split('/'))
+			{
+				Transform child = parent.FindChild(name);
+				if (child == null)
+				{
+					GameObject made = new GameObject(name);
+					made.transform.parent = parent;
+					child = made.transform;
+				}
+				parent = child;
+			}
+			return parent.gameObject;
+		}
+
+		/// <summary>
+		/// Sets a script's field (public or [SerializeField]) as the scene or prefab file would; the field must exist.
+		/// </summary>
+		public static void Wire(object script, string field, object value)
+		{
+			System.Reflection.FieldInfo info = null;
+			for (Type t = script.GetType(); t != null && info == null; t = t.BaseType)
+			{
+				info = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+			}
+			if (info == null)
+			{
+				throw new ArgumentException("placeholder: " + script.GetType().Name + " has no field " + field);
+			}
+			info.SetValue(script, value);
+		}
+
+		private static Type FindType(string name)
+		{
+			Type type;
+			if (s_Types.TryGetValue(name, out type))
+			{
+				return type;
+			}
+			foreach (System.Reflection.Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+			{
+				type = assembly.GetType(name, false) ?? assembly.GetType("UnityEngine." + name, false);
+				if (type != null)
+				{
+					s_Types[name] = type;
+					return type;
+				}
+			}
+			throw new ArgumentException("placeholder: no component type " + name);
+		}
+	}
+}
