@@ -12,7 +12,7 @@ namespace Player
 	/// </summary>
 	public static class Placeholders
 	{
-		private static readonly Dictionary<string, string[]> s_Layouts = new Dictionary<string, string[]>();
+		private static readonly Dictionary<string, Action<GameObject>> s_Layouts = new Dictionary<string, Action<GameObject>>();
 		private static readonly Dictionary<string, GameObject> s_Built = new Dictionary<string, GameObject>();
 		private static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
 		private static bool s_Installed;
@@ -20,8 +20,14 @@ namespace Player
 		/// <summary>Adds the layout of the placeholder for a Resources path.</summary>
 		public static void Register(string path, params string[] layout)
 		{
+			Register(path, root => Build(root, layout));
+		}
+
+		/// <summary>Adds the placeholder for a Resources path, made by build from its empty root (layout and wiring).</summary>
+		public static void Register(string path, Action<GameObject> build)
+		{
 			Install();
-			s_Layouts[path] = layout;
+			s_Layouts[path] = build;
 		}
 
 		/// <summary>Hooks the placeholders into Resources.Load (once).</summary>
@@ -44,8 +50,8 @@ namespace Player
 			{
 				return prefab;
 			}
-			string[] layout;
-			if (!s_Layouts.TryGetValue(path, out layout))
+			Action<GameObject> build;
+			if (!s_Layouts.TryGetValue(path, out build))
 			{
 				return null;
 			}
@@ -53,7 +59,7 @@ namespace Player
 			prefab = new GameObject(path.Substring(slash + 1));
 			// Marked before its scripts are added (no Awake), and again after, to take the new children out of the scene.
 			EngineRuntime.MarkAsset(prefab);
-			Build(prefab, layout);
+			build(prefab);
 			EngineRuntime.MarkAsset(prefab);
 			s_Built[path] = prefab;
 			return prefab;
@@ -76,6 +82,18 @@ namespace Player
 					target.AddComponent(FindType(name.Trim()));
 				}
 			}
+		}
+
+		/// <summary>
+		/// An NGUI button at path under root (made when missing): UIButton, and UIButtonMessage sending function to target.
+		/// </summary>
+		public static UIButton Button(GameObject root, string path, GameObject target, string function)
+		{
+			GameObject go = Child(root, path);
+			UIButtonMessage message = go.AddComponent<UIButtonMessage>();
+			message.target = target;
+			message.functionName = function;
+			return go.AddComponent<UIButton>();
 		}
 
 		/// <summary>The object at path under root, made (with its parents) when missing.</summary>

@@ -14,9 +14,12 @@ namespace Player
 	{
 		private const string UI_PANEL = "Camera/Anchor/Panel";
 
+		private const string API_PATH = "/game/api/";
+
 		[ModuleInitializer]
 		internal static void Register()
 		{
+			WWW.Requested = PrintApiCall;
 			SceneTable.Register("Title", BuildTitle);
 
 			Placeholders.Register("Boot/BootProgress",
@@ -25,8 +28,20 @@ namespace Player
 				"Tick_Walk_Anime:TweenPosition,TweenPosition", "Tick_Walk_Anime/Tick_Walk:ParticleSystem",
 				"Tick_Death_Anime", "Tick_Death_Blood",
 				"Text_Download:UILabel", "Text_WiFi:UILabel", "Label_Persent:UILabel", "Sprite_Black:UISprite");
+			Placeholders.Register("Title/TUI_StartmodeSelect", root =>
+			{
+				Placeholders.Child(root, "Anchor/Panel").AddComponent<UIPanel>();
+				TUIStartmodeSelectDisp disp = root.AddComponent<TUIStartmodeSelectDisp>();
+				Placeholders.Wire(disp, "btn_NewGame", Placeholders.Button(root, "Anchor/Panel/btn_NewGame", root, "onNewGame"));
+				Placeholders.Wire(disp, "btn_ConvStart", Placeholders.Button(root, "Anchor/Panel/btn_ConvStart", root, "onConvStart"));
+			});
 			Placeholders.Register("Scene/InfoBar",
-				":UIInfobar", "Button_Return:UIButton");
+				":UIInfobar,UIInfobarScroll",
+				"Right_Anchor_Battery:UIAnchor", "Right_Anchor_Battery/Button_Back:UIButton",
+				"Right_Anchor_Battery/battery/icon_battery_1", "Right_Anchor_Battery/battery/icon_battery_2",
+				"Right_Anchor_Battery/battery/icon_battery_3",
+				"Right_Anchor_Battery/text_line name:UILabel", "Right_Anchor_Battery/time_connect time:UILabel",
+				"Left_Anchor_Recent:UIAnchor", "Left_Anchor_Recent/Panel:UIPanel", "Left_Anchor_Recent/Panel/Label:UILabel");
 		}
 
 		private static void BuildTitle()
@@ -42,18 +57,20 @@ namespace Player
 			GameObject panel = Placeholders.Child(ui, UI_PANEL);
 
 			GameObject title = Placeholders.Child(panel, "Screen02_Title");
-			Placeholders.Build(title, "Button_GameStart:UIButton,UIButtonMessage", "Button_CacheClear:UIButton,UIButtonMessage");
 			TUITitle titleView = title.AddComponent<TUITitle>();
-			Placeholders.Wire(titleView, "m_ButtonGameStart", title.transform.FindChild("Button_GameStart").GetComponent<UIButtonMessage>());
-			Placeholders.Wire(titleView, "m_ButtonCacheClear", title.transform.FindChild("Button_CacheClear").GetComponent<UIButtonMessage>());
+			Placeholders.Wire(titleView, "m_ButtonGameStart", Placeholders.Button(title, "Button_GameStart", title, "BtnGameStart").GetComponent<UIButtonMessage>());
+			Placeholders.Wire(titleView, "m_ButtonCacheClear", Placeholders.Button(title, "Button_CacheClear", title, "BtnCacheClear").GetComponent<UIButtonMessage>());
 
 			GameObject user = Placeholders.Child(panel, "Screen03_User");
 			Placeholders.Build(user,
 				"NameInput:TweenPosition", "NameInput/Input:UIInput", "NameInput/Input/Label_Name:UILabel",
 				"CodeInput:TweenPosition", "CodeInput/Input:UIInput", "CodeInput/Input/Label_Code:UILabel",
 				"CodeInput/Label_PlayerName:UILabel",
-				"NameInput/Button_Next:UIButton,UIButtonMessage", "Button_Start_for_Review:UIButton,UIButtonMessage",
 				"Chara_Dummy:CharaLoadApply");
+			Placeholders.Button(user, "NameInput/Button_Next", user, "BtnStart");
+			Placeholders.Button(user, "Button_Start_for_Review", user, "BtnStart");
+			Find<UIInput>(user, "NameInput/Input").label = Find<UILabel>(user, "NameInput/Input/Label_Name");
+			Find<UIInput>(user, "CodeInput/Input").label = Find<UILabel>(user, "CodeInput/Input/Label_Code");
 			TUINewRegister register = user.AddComponent<TUINewRegister>();
 			Placeholders.Wire(register, "Label_Name", Find<UILabel>(user, "NameInput/Input/Label_Name"));
 			Placeholders.Wire(register, "Label_Code", Find<UILabel>(user, "CodeInput/Input/Label_Code"));
@@ -76,6 +93,17 @@ namespace Player
 			GameObject root = SceneTable.Root(name, typeof(UIRoot));
 			Placeholders.Build(root, "Camera:Camera,UICamera", "Camera/Anchor:UIAnchor", UI_PANEL + ":UIPanel");
 			return root;
+		}
+
+		/// <summary>Prints each API call the game posts ("[API] user_login").</summary>
+		private static void PrintApiCall(string url, bool post)
+		{
+			int at = url.IndexOf(API_PATH, System.StringComparison.Ordinal);
+			if (post && at >= 0)
+			{
+				string api = url.Substring(at + API_PATH.Length);
+				EngineRuntime.Output.WriteLine("[API] " + (api.EndsWith(".php") ? api.Substring(0, api.Length - 4) : api));
+			}
 		}
 
 		private static T Find<T>(GameObject root, string path) where T : Component

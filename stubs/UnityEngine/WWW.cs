@@ -62,6 +62,7 @@ namespace UnityEngine
 					}
 				}
 			}
+			Requested?.Invoke(url, postData != null);
 			m_Task = Send(request);
 		}
 
