@@ -21,6 +21,7 @@ namespace Player
 		{
 			WWW.Requested = PrintApiCall;
 			SceneTable.Register("Title", BuildTitle);
+			SceneTable.Register("Home", BuildHome);
 
 			Placeholders.Register("Boot/BootProgress",
 				":BootProgress",
@@ -84,6 +85,18 @@ namespace Player
 			scene.SetActive(false);
 			SceneTitle sceneTitle = scene.AddComponent<SceneTitle>();
 			sceneTitle.INFO_BAR = Placeholders.Load("Scene/InfoBar");
+			scene.SetActive(true);
+		}
+
+		/// <summary>"Home": "UI_Home" (the UI root), "Home_3DMap/Map" (where the map goes) and the SceneHome object.</summary>
+		private static void BuildHome()
+		{
+			UIRootObject("UI_Home");
+			Placeholders.Child(SceneTable.Root("Home_3DMap"), "Map");
+			GameObject scene = new GameObject("SceneHome");
+			scene.SetActive(false);
+			SceneHome sceneHome = scene.AddComponent<SceneHome>();
+			sceneHome.INFO_BAR = Placeholders.Load("Scene/InfoBar");
 			scene.SetActive(true);
 		}
 
