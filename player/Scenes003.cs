@@ -36,6 +36,12 @@ namespace Player
 				Placeholders.Wire(disp, "btn_NewGame", Placeholders.Button(root, "Anchor/Panel/btn_NewGame", root, "onNewGame"));
 				Placeholders.Wire(disp, "btn_ConvStart", Placeholders.Button(root, "Anchor/Panel/btn_ConvStart", root, "onConvStart"));
 			});
+			Placeholders.Register("Title/TUI_LoginBonus", root =>
+			{
+				Placeholders.Build(root, ":TUILoginBonus", "Card/Label_Card:UILabel", "Bonus/Label_Day:UILabel");
+				Placeholders.Button(root, "Bonus/Button_OK", root, "Btn_OK");
+				Placeholders.Button(root, "Bonus/Button_Present", root, "Btn_Present");
+			});
 			Placeholders.Register("Scene/InfoBar",
 				":UIInfobar,UIInfobarScroll",
 				"Right_Anchor_Battery:UIAnchor", "Right_Anchor_Battery/Button_Back:UIButton",

@@ -117,7 +117,8 @@ namespace GameServer
 			{
 				return Reply(player, "RocLogin");
 			}
-			return Reply(player, "RocLogin", "RocPlayerSync", "RocPlayerAsync", "RocPlayerStatus");
+			// The quest list comes with the login: the title reads it before any quest call (SceneTitle.NextSceneToNormal).
+			return Reply(player, "RocLogin", "RocPlayerSync", "RocPlayerAsync", "RocPlayerStatus", "RocQuestList");
 		}
 
 		private ApiReply PlayerCreate(Player player, ApiRequest request)
