@@ -1,5 +1,6 @@
 // Game server stand-in: the downloadable files of the boot (version list, master-data tables, localisation, pack version lists).
 using System.IO;
+using System.Text;
 using System.Text.Json;
 using Ionic.Zlib;
 
@@ -11,6 +12,7 @@ namespace GameServer
 	///   /data/file/{param_game|param_other}/{ver}/{Tm_x}.dat  a master-data table (ParamFile)
 	///   /data/file/localize/{ver}/{ja|en}/localize.dat        the text table (Localization)
 	///   /data/asset/{type}/{ver}/.../0_v_v_0.dat              a pack kind's version list (*PackLocalStorage)
+	///   /data/file/{type}/{ver}/.../{name}                    a plain file kept as it comes (CachedDataFile), as UTF-8 text
 	/// {ver} must be the seed's current version of that type. The first three are packed as
 	/// DataFile does; a pack version list is zlib of an Int32 count, then each row's Int32 values.
 	/// </summary>
@@ -49,6 +51,11 @@ namespace GameServer
 			if (parts[2] == "file" && type == "localize" && parts.Length == 7 && name == "localize.dat")
 			{
 				return m_seed.TryGetLocalize(parts[5], out rows) ? DataFile.Pack(rows) : null;
+			}
+			string text;
+			if (parts[2] == "file" && m_seed.TryGetTextFile(type, name, out text))
+			{
+				return Encoding.UTF8.GetBytes(text);
 			}
 			if (parts[2] == "file" && parts.Length == 6 && name.EndsWith(".dat"))
 			{

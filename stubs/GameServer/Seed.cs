@@ -14,6 +14,7 @@ namespace GameServer
 	///   version_list          version.dat: columns, and one row per client version
 	///   tables                each master-data table: columns (as the Tm_*_list class reads them) and rows
 	///   packs                 each pack kind's version list (0_v_v_0.dat): Int32 columns and rows
+	///   text_files            per version type: file name → text of a plain file (effect_config.dat, homeicon.dat)
 	///   localize              per language directory ("ja", "en"): [key, text] pairs
 	///   records               each Roc record the server sends: its class code and its fields in wire
 	///                         order, each [name, default value]
@@ -117,6 +118,22 @@ namespace GameServer
 		public bool TryGetLocalize(string language, out JsonElement pairs)
 		{
 			return m_root.GetProperty("localize").TryGetProperty(language, out pairs);
+		}
+
+		/// <summary>
+		/// The text of a plain file of a version type; false when the seed has none.
+		/// </summary>
+		public bool TryGetTextFile(string versionType, string name, out string text)
+		{
+			JsonElement files;
+			JsonElement file;
+			text = null;
+			if (!m_root.TryGetProperty("text_files", out files) || !files.TryGetProperty(versionType, out files) || !files.TryGetProperty(name, out file))
+			{
+				return false;
+			}
+			text = file.GetString();
+			return true;
 		}
 
 		/// <summary>
