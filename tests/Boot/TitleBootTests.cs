@@ -43,7 +43,7 @@ namespace Tests.Boot
 		}
 
 		[Fact]
-		public void FirstStartRegistersANewPlayerAndReachesHome()
+		public void FirstStartRegistersThenTheSavedAccountLogsInAndBothReachHome()
 		{
 			StringWriter log = BootToNameInput();
 
@@ -58,6 +58,18 @@ namespace Tests.Boot
 			Assert.Equal(1, player.PlayerID);
 			Assert.True(ZALDENEXApp.SharedInstance.LocalData.Login.IsCreatePlayer);
 			Assert.Contains("[API] player_create", log.ToString());
+
+			// Second start on the same device: the saved account logs in during the boot, the day's login bonus is offered.
+			log = EngineTest.Start("Title");
+			RunUntil(() => ZALDENEXApp.SharedInstance != null && ZALDENEXApp.SharedInstance.IsStartEnd, log);
+			Assert.Equal("Tester", GameMng.Inst.PlayerInfo.Name);
+			EngineRuntime.RunFrames(30);
+			PlayerHost.Execute("press " + PANEL + "Screen02_Title/Button_GameStart");
+			RunUntil(() => GameObject.Find(PANEL + "TUI_LoginBonus(Clone)/Bonus/Button_OK") != null, log);
+			PlayerHost.Execute("press " + PANEL + "TUI_LoginBonus(Clone)/Bonus/Button_OK");
+			RunUntil(() => Application.loadedLevelName == "Home", log);
+			Assert.DoesNotContain("[API] player_create", log.ToString());
+			Assert.Contains("[API] loginbonus_gain", log.ToString());
 		}
 
 		[Fact]
