@@ -8,7 +8,9 @@ namespace Player
 	/// 003's scenes and placeholder prefabs, holding only what its scripts look up. "Title": the "App" object that
 	/// AppMng.BootInit finds (AppMng, ButtonControl, DialogControl, a SoundMng child and a "Net" child), the SceneTitle
 	/// object (INFO_BAR = the info bar placeholder) and "UI_Title" (UIRoot, its UI camera and panel, the title view
-	/// Screen02_Title and the registration view Screen03_User with the parts their fields name).
+	/// Screen02_Title and the registration view Screen03_User with the parts their fields name). "Home": "UI_Home" (its UI
+	/// camera and the panel HomeUIMng finds, with "Cover" and "Video_Noizu"), "Home_3DMap/Map" and the SceneHome object.
+	/// Placeholder prefabs: the boot progress screen, the info bar, the start-mode selection and the login bonus view.
 	/// </summary>
 	internal static class Scenes003
 	{
@@ -94,10 +96,11 @@ namespace Player
 			scene.SetActive(true);
 		}
 
-		/// <summary>"Home": "UI_Home" (the UI root), "Home_3DMap/Map" (where the map goes) and the SceneHome object.</summary>
+		/// <summary>"Home": "UI_Home" (UIRoot, "Camera" and "Camera/Panel"), "Home_3DMap/Map" (where the map goes) and the SceneHome object.</summary>
 		private static void BuildHome()
 		{
-			UIRootObject("UI_Home");
+			GameObject ui = SceneTable.Root("UI_Home", typeof(UIRoot));
+			Placeholders.Build(ui, "Camera:Camera,UICamera", "Camera/Panel:UIPanel", "Camera/Panel/Cover:BoxCollider", "Camera/Panel/Video_Noizu");
 			Placeholders.Child(SceneTable.Root("Home_3DMap"), "Map");
 			GameObject scene = new GameObject("SceneHome");
 			scene.SetActive(false);
