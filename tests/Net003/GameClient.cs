@@ -25,14 +25,7 @@ namespace Tests.Net003
 		{
 			Log = EngineTest.Reset();
 			Application.systemLanguage = SystemLanguage.English;
-			foreach (string dir in new[] { "param", "save", "version" })
-			{
-				string path = Path.Combine(Application.persistentDataPath, dir);
-				if (Directory.Exists(path))
-				{
-					Directory.Delete(path, true);
-				}
-			}
+			ClearStorage();
 
 			string seedPath = GameServerHost.DefaultSeedPath;
 			if (editSeed != null)
@@ -53,6 +46,21 @@ namespace Tests.Net003
 			AppMng.BootInit();
 			ZALDENEXApp.SharedInstance.enabled = false;
 			ZALDENEXApp.SharedInstance.LocalData.ReadFromFile();
+		}
+
+		/// <summary>
+		/// Deletes the folders of the game's local storage (master data, save data, pack versions).
+		/// </summary>
+		public static void ClearStorage()
+		{
+			foreach (string dir in new[] { "param", "save", "version" })
+			{
+				string path = Path.Combine(Application.persistentDataPath, dir);
+				if (Directory.Exists(path))
+				{
+					Directory.Delete(path, true);
+				}
+			}
 		}
 
 		/// <summary>What the engine logged.</summary>
