@@ -21,11 +21,15 @@ namespace Tests.Net003
 		private readonly string m_seedPath;
 
 		/// <param name="editSeed">changes to a copy of the server's seed, or null for the seed as shipped</param>
-		public GameClient(Action<JsonNode> editSeed = null)
+		/// <param name="keepStorage">true to start again on the local storage that the last client left</param>
+		public GameClient(Action<JsonNode> editSeed = null, bool keepStorage = false)
 		{
 			Log = EngineTest.Reset();
 			Application.systemLanguage = SystemLanguage.English;
-			ClearStorage();
+			if (!keepStorage)
+			{
+				ClearStorage();
+			}
 
 			string seedPath = GameServerHost.DefaultSeedPath;
 			if (editSeed != null)

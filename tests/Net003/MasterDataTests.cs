@@ -113,5 +113,37 @@ namespace Tests.Net003
 				Assert.Equal("NO_SUCH_KEY", Localization.Localize("NO_SUCH_KEY"));
 			}
 		}
+
+		[Fact]
+		public void ANewerGameVersion_ReloadsTheGameTables_AndKeepsTheOtherTablesCached()
+		{
+			using (GameClient client = new GameClient())
+			{
+				client.LoadVersion();
+				Assert.True(LoadParams(client, client.App.ParamManager));
+			}
+			using (GameClient client = new GameClient(seed =>
+			{
+				seed["version_list"]["rows"][0][2] = 2;
+				seed["tables"]["Tm_player_levelup"]["rows"][2][1] = 35;
+				seed["tables"]["Tm_ngword_text"]["rows"][0][0] = "changed";
+			}, true))
+			{
+				VersionManager versions = client.App.VersionManager;
+				bool? error = null;
+				versions.BootLoad(e => error = e);
+				client.RunUntil(() => error.HasValue);
+				Assert.True(versions.ResolveAccessServer());
+
+				Assert.True(versions.IsVersionUp(VersionType.param_game));
+				Assert.False(versions.IsVersionUp(VersionType.param_other));
+				client.App.ParamManager.ClearLocalCache(VersionType.param_game);
+				versions.UpdateCurrentVersion();
+				Assert.True(LoadParams(client, client.App.ParamManager), client.Log.ToString());
+
+				Assert.Equal(35, client.App.ParamManager.GetParam<Tm_player_levelup>().items[2].total_exp);
+				Assert.Equal("ngword", client.App.ParamManager.GetParam<Tm_ngword_text>().items[0].word);
+			}
+		}
 	}
 }

@@ -30,6 +30,16 @@ namespace Tests.Net003
 			return login;
 		}
 
+		private static ReqApiPlayerCreate PlayerCreate(string name)
+		{
+			ReqApiPlayerCreate create = NetCommand.REQ_API_PLAYER_CREATE.ToRequest() as ReqApiPlayerCreate;
+			create.player_name = ZALDENEXNetAPI.StringToUTF8Base64(name);
+			create.player_name_base = create.player_name;
+			create.invite_code = string.Empty;
+			create.psn_ticket = string.Empty;
+			return create;
+		}
+
 		[Fact]
 		public void UserLogin_IsSignedAsTheServerChecks_AndTheLoginRecordReachesLocalDataAndTheServerClock()
 		{
@@ -63,11 +73,7 @@ namespace Tests.Net003
 				Assert.False(Send(client, UserLogin("account-2")).IsError);
 
 				ReqApiPlayerCreate create = NetCommand.REQ_API_PLAYER_CREATE.ToRequest() as ReqApiPlayerCreate;
-				create.player_name = ZALDENEXNetAPI.StringToUTF8Base64("ゾンビ>?");
-				create.player_name_base = create.player_name;
-				create.invite_code = string.Empty;
-				create.psn_ticket = string.Empty;
-				NetResponse res = Send(client, create);
+				NetResponse res = Send(client, PlayerCreate("ゾンビ>?"));
 
 				Assert.False(res.IsError, client.Log.ToString());
 				Assert.Equal("ゾンビ>?", GameMng.Inst.PlayerInfo.Name);
@@ -105,6 +111,9 @@ namespace Tests.Net003
 				Assert.True(res.IsConnectError);
 				Assert.True(res.IsError);
 				Assert.Equal(ServerResultCode.RESULT_ERROR_HIGHT_PRIORITY, res.ResultCode);
+				string outcome = null;
+				ZALDENEXNetAPI.CheckError(res, () => outcome = "error", () => outcome = "continue", () => outcome = "success");
+				Assert.Equal("error", outcome);
 			}
 		}
 
@@ -134,6 +143,27 @@ namespace Tests.Net003
 		{
 			Assert.Equal(ServerResultCode.ERROR_MEM_SESSION_ID, ServerResultCodeHelper.ToResult(0x8203));
 			Assert.Equal(ServerResultCode.RESULT_ERROR_HIGHT_PRIORITY, ServerResultCodeHelper.ToResult(0x7777));
+		}
+
+		[Fact]
+		public void ATakenName_IsADeniedServerError_ThatCheckErrorLetsTheCallerContinue()
+		{
+			using (GameClient client = new GameClient())
+			{
+				client.LoadVersion();
+				Assert.False(Send(client, UserLogin("account-8")).IsError);
+				Assert.False(Send(client, PlayerCreate("Taken")).IsError);
+				Assert.False(Send(client, UserLogin("account-9")).IsError);
+
+				NetResponse res = Send(client, PlayerCreate("Taken"));
+
+				Assert.True(res.IsServerError);
+				Assert.Equal(ServerResultCode.ERR_PLAYER_DUPLICATE_NAME, res.ResultCode);
+				string outcome = null;
+				ZALDENEXNetAPI.CheckError(res, () => outcome = "error", () => outcome = "continue", () => outcome = "success");
+				Assert.Equal("continue", outcome);
+				Assert.Equal(2, ZALDENEXNetManager.SharedInstance.NetCaches.LastResultBase.PlayerId);
+			}
 		}
 	}
 }
