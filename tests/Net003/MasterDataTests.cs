@@ -145,5 +145,29 @@ namespace Tests.Net003
 				Assert.Equal("ngword", client.App.ParamManager.GetParam<Tm_ngword_text>().items[0].word);
 			}
 		}
+
+		[Fact]
+		public void APackKindsServedVersionList_CountsThePacksNotYetStored()
+		{
+			using (GameClient client = new GameClient(seed => seed["packs"]["abundle_card"]["rows"] = new JsonArray(
+				new JsonArray(5, 1), new JsonArray(6, 2))))
+			{
+				client.LoadVersion();
+				System.IO.Directory.CreateDirectory(ClientDefine.VersionDirectoryPath);
+				ZALDENEX.PackDataVersionListDB versionDB = new ZALDENEX.PackDataVersionListDB(ClientDefine.VersionDirectoryPath + "0v_v0.dat");
+				CardPackLocalStorage storage = new CardPackLocalStorage();
+				storage.CheckVersion(versionDB);
+				bool? error = null;
+
+				storage.DownloadVersionList(versionDB, e => error = e);
+				client.RunUntil(() => error.HasValue);
+				DownloadingProgessData progress = new DownloadingProgessData();
+				storage.CheckDownloadingNum(progress);
+
+				Assert.False(error.Value, client.Log.ToString());
+				Assert.True(storage.IsNeedDownload);
+				Assert.Equal(2, progress.LeftFileNum);
+			}
+		}
 	}
 }

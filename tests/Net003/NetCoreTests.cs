@@ -1,6 +1,8 @@
 // J04 network core: requests built by the ReqApi classes, signed by NetRequest, sent through ZALDENEXNetManager, MCNetManager
 // and WWW to the game-server stand-in, decoded by NetResponse and applied by NetCaches.
 using System;
+using System.Collections.Generic;
+using GameServer;
 using Tests.TestSupport;
 using UnityEngine;
 using Xunit;
@@ -163,6 +165,36 @@ namespace Tests.Net003
 				ZALDENEXNetAPI.CheckError(res, () => outcome = "error", () => outcome = "continue", () => outcome = "success");
 				Assert.Equal("continue", outcome);
 				Assert.Equal(2, ZALDENEXNetManager.SharedInstance.NetCaches.LastResultBase.PlayerId);
+			}
+		}
+
+		[Fact]
+		public void AnEmergencyMaintenanceInAReply_HoldsTheNextStepBehindItsDialogOnlyWithinItsWindow()
+		{
+			using (GameClient client = new GameClient())
+			{
+				client.LoadVersion();
+				Assert.False(Send(client, UserLogin("account-10")).IsError);
+				Assert.False(Send(client, PlayerCreate("Past the tutorial")).IsError);
+				const ulong start = 1797166800;
+				ApiReply reply = new ApiReply(0x1000, 1, 5);
+				reply.Add("RocMaintenanceEmergency", new List<object> { 3, Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("Down for a while")), start, start + 3600 });
+				NetResponse res = NetResponse.CreateFromHttps(NetCommand.REQ_API_PLAYER_GET_SYNC, reply.ToBytes());
+				Assert.False(res.IsError);
+				bool ok = false;
+
+				ZALDENEXNetManager.SharedInstance.UpdateServerTime(start + 60);
+				AppMng.Inst.CheckMaintenanceEmergency(() => ok = true);
+				Dialog_SystemOk dialog = UnityEngine.Object.FindObjectOfType<Dialog_SystemOk>();
+				Assert.False(ok);
+				Assert.NotNull(dialog);
+				dialog.DidTapOk();
+				client.RunUntil(() => ok, 200);
+
+				ok = false;
+				ZALDENEXNetManager.SharedInstance.UpdateServerTime(start + 3601);
+				AppMng.Inst.CheckMaintenanceEmergency(() => ok = true);
+				Assert.True(ok);
 			}
 		}
 	}
