@@ -65,6 +65,15 @@ public class GameMng : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Hunt mode (usual or extra grounds) the hunt select screen last showed; the screen opens on it
+	/// again.
+	/// </summary>
+	public GameDefine.HuntMode LastHuntSelectMode {
+		get;
+		set;
+	}
+
+	/// <summary>
 	/// Gets the mission info.
 	/// </summary>
 	/// <value>The mission info.</value>

@@ -61,6 +61,9 @@ public class HuntInfo
 
     public bool IsNormalHunt { get; private set; }
 
+    /// <summary>An event hunt ended while the player was logged in (the hunt select screen told of it).</summary>
+    public bool IsLoginEndEventHunt { get; set; }
+
     private HuntStageInfo[]	m_HuntStageInfo	;
 
     private Dictionary<int, string> m_EnemyNameList = new Dictionary<int, string>();
@@ -762,6 +765,34 @@ public class HuntInfo
 			
 		}
 		return false;
+	}
+
+	/// <summary>
+	/// Hunt mode whose grounds hold field idx: the area part of its hunt template id, the bits
+	/// 16 to 19 above the field id (0 usual, 1 extra). A field with no master row is usual.
+	/// </summary>
+	public GameDefine.HuntMode GetAreaIndex( int idx )
+	{
+		Tm_hunt tmHuntData = ZALDENEXApp.SharedInstance.ParamManager.GetParam<Tm_hunt>();
+
+		foreach( var huntData in tmHuntData.items )
+		{
+			if(( huntData.hunt_template_id & 0x0000FFFF ) == idx )
+			{
+				return (GameDefine.HuntMode)(( huntData.hunt_template_id >> 16 ) & 0xF );
+			}
+		}
+		return GameDefine.HuntMode.Usual;
+	}
+
+	/// <summary>
+	/// The open event hunt is of the second kind: besides the normal course it offers an upper
+	/// course paid with a special ticket or with coins.
+	/// </summary>
+	public bool IsActiveEventVer2()
+	{
+		HuntStageInfo info = GetActiveEventHuntStageInfo();
+		return info != null && ( info.IsValidCourseType( ServerDefine.ITEM_TYPE_GEM_ABI ) || info.IsValidCourseType( ServerDefine.ITEM_TYPE_EVENTHUNT_TICKET ) );
 	}
 
     public bool GetEnemySwitch(HuntDefine.EEnemyType type)

@@ -352,6 +352,19 @@ public class HuntStageInfo
 		return m_Roc.PlayLimitList[index];
 	}
 
+	/// <summary>
+	/// Share (0..1) of the ground's cards the player has completed: completed cards over all its
+	/// cards; 0 while the ground lists no cards.
+	/// </summary>
+	public float GetCardRate()
+	{
+		if( m_Roc == null || m_Roc.CompleteCardTotal <= 0 )
+		{
+			return 0f;
+		}
+		return (float)m_Roc.CompleteCardIdList.Length / m_Roc.CompleteCardTotal;
+	}
+
 	public int[] GetRareCardList()
 	{
 		return ( m_Roc != null ) ? m_Roc.RareCardIdList : null;

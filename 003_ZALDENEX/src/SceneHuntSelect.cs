@@ -48,6 +48,60 @@ public class SceneHuntSelect : SceneHomeBase
 		AppMng.Inst.ManualFadeInAndLoadingS();
 	}
 
+	/// <summary>
+	/// The ground in focus is forgotten (the hunt select screen switched between usual and extra
+	/// grounds).
+	/// </summary>
+	public static void ResetSelectedHuntAreaIndex()
+	{
+		SceneHuntSelectModel.ResetFocusHuntId();
+	}
+
+	/// <summary>
+	/// A stage button (HSStageBtnOpen) was pressed: its ground is selected and its course window
+	/// opens.
+	/// </summary>
+	public void PressStageBtn( int idx )
+	{
+		HuntStageInfo info = GameMng.Inst.HuntInfo.GetHuntStageInfo( idx );
+		if( info != null )
+		{
+			m_View.callbackOnSelected( info.HuntID );
+		}
+	}
+
+	/// <summary>
+	/// The event stage button (HSStageBtnEvent) was pressed: the open event ground is selected.
+	/// </summary>
+	public void PressStageEventBtn()
+	{
+		HuntStageInfo info = GameMng.Inst.HuntInfo.GetActiveEventHuntStageInfo();
+		if( info != null )
+		{
+			m_View.callbackOnSelected( info.HuntID );
+		}
+	}
+
+	/// <summary>
+	/// A course button (HSUICourseBtn, index of HSUICourseBtnMng.ETicket) was pressed for the ground
+	/// in focus: the normal buttons take the normal course, the special ones the upper course (on
+	/// an event ground the one the player's coins allow).
+	/// </summary>
+	public void PressCourseBtn( int idx )
+	{
+		HuntStageInfo info = GameMng.Inst.HuntInfo.FindHuntStageInfo( m_Model.GetFocusHuntId() );
+		if( info == null )
+		{
+			return;
+		}
+		ServerDefine courseType = SceneHuntSelectModel.GetNCourseType();
+		if( idx >= (int)HSUICourseBtnMng.ETicket.eSpecial )
+		{
+			courseType = info.isLimited ? info.GetSpecialCourseTypeInEvent( m_Model.Coin ) : SceneHuntSelectModel.GetSpCourseType();
+		}
+		OnSelected( info, courseType );
+	}
+
 	protected override void SetNextScene( Define.EScene scene )
 	{
 		AppMng.Inst.SetNextScene( scene, 0.3f, 0.1f, 0.3f, null, false );

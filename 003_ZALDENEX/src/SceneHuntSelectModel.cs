@@ -101,6 +101,12 @@ public class SceneHuntSelectModel
 		return s_FocusHuntId;
 	}
 
+	/// <summary>No ground is in focus any more.</summary>
+	public static void ResetFocusHuntId()
+	{
+		s_FocusHuntId = 0;
+	}
+
 	/// <summary>
 	/// The player opened this ground: it keeps the focus, and whether its fever was on is kept to
 	/// tell a fever that ended before the entry.

@@ -299,7 +299,7 @@ public class SceneHuntSelectView : UnityEngine.MonoBehaviour
 		m_MapController.Focus(focusField.AreaId, m_ProcFeverTritger);
 	}
 
-	private void callbackOnSelected(int huntTemplateId)
+	public void callbackOnSelected(int huntTemplateId)
 	{
 		// Blocks selection before DisplayDefault and while the fever effect plays.
 		if(!this.enabled) { return; }
