@@ -84,6 +84,21 @@ namespace Tests.Net003
 		}
 
 		[Fact]
+		public void InDummyResponseMode_TheRequestCarriesThePlainKey_AndIsAccepted()
+		{
+			using (GameClient client = new GameClient())
+			{
+				client.LoadVersion();
+				ZALDENEXNetManager.SharedInstance.IsServerDummyResponse = true;
+
+				NetResponse res = Send(client, UserLogin("account-11"));
+
+				Assert.False(res.IsError, client.Log.ToString());
+				Assert.Equal(ServerClassCode.RocLogin, res.ResultObjects[0].Key);
+			}
+		}
+
+		[Fact]
 		public void ASignatureWithAnotherKey_IsRefusedWithTheSecretKeyError_AndItsReplyIsNotApplied()
 		{
 			using (GameClient client = new GameClient(seed => seed["secret_key"] = "ANOTHER_KEY"))
