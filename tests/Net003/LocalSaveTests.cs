@@ -21,20 +21,30 @@ namespace Tests.Net003
 		}
 
 		[Fact]
-		public void LocalData_WrittenByOneStart_IsReadBackByTheNext()
+		public void TheLoginRecordOfALoginAndRegistration_AndTheConfig_AreReadBackByTheNextStart()
 		{
 			using (GameClient client = new GameClient())
 			{
-				LocalData first = client.App.LocalData;
-				first.Login.SetAccountID("account-7");
-				first.WriteToLoginFile();
-				first.Config.BGM = 40;
-				first.WriteToConfigFile();
+				System.DateTime serverNow = new System.DateTime(2026, 12, 13, 12, 0, 0, System.DateTimeKind.Utc);
+				client.Server.Api.Clock = () => serverNow;
+				client.LoadVersion();
+				bool? loggedIn = null;
+				bool? created = null;
+				client.App.LoginControl.StartAutoLogin(error => loggedIn = !error);
+				client.RunUntil(() => loggedIn.HasValue);
+				client.App.LoginControl.RequestCreatePlayer("Saved", string.Empty, ok => created = ok);
+				client.RunUntil(() => created.HasValue);
+				Assert.True(loggedIn.Value && created.Value, client.Log.ToString());
+				client.App.LocalData.Config.BGM = 40;
+				client.App.LocalData.WriteToConfigFile();
 
 				LocalData next = ReadLocalData();
 
-				Assert.Equal("account-7", next.Login.AccountID);
-				Assert.Equal(LoginData.State.CreatedAccount, next.Login.LoginState);
+				Assert.Equal(client.App.LocalData.Login.AccountID, next.Login.AccountID);
+				Assert.NotEqual(string.Empty, next.Login.AccountID);
+				Assert.Equal(LoginData.State.CreatedPlayer, next.Login.LoginState);
+				Assert.True(next.Login.IsCreatePlayer);
+				Assert.Equal((ulong)new System.DateTimeOffset(serverNow).ToUnixTimeSeconds(), next.Login.LastLoginTime);
 				Assert.Equal(40, next.Config.BGM);
 			}
 		}
