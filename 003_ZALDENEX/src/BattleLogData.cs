@@ -9,7 +9,7 @@ using ZALDENEX.Net;
 public class BattleLogData : IBattleLogData
 {
 	/// <summary>Event code of a save (guard) result.</summary>
-	private const int BATTLE_EVENT_SAVE = 18;
+	private const int BATTLE_EVENT_SAVE = (int)ServerDefine.BATTLE_EVENT_RESULT_SAVE;
 
 	/// <summary>
 	/// An empty entry (used as the lookup key of GetEventResultInfo).

@@ -38,6 +38,7 @@ public abstract class IBattleLogData : IBattleLogInfoItem
 
 	/// <summary>
 	/// The entry of a server log line, of the class its event code (BATTLE_EVENT_*) is read by.
+	/// Result lines are BattleLogData: the replay looks its results up as that class.
 	/// </summary>
 	public static IBattleLogData Create( RocBattleLog log )
 	{
@@ -47,31 +48,6 @@ public abstract class IBattleLogData : IBattleLogInfoItem
 		case ServerDefine.BATTLE_EVENT_SET_FIELD:			return new BattleLogDataSetField( log );
 		case ServerDefine.BATTLE_EVENT_ATTACK:				return new BattleLogDataAttack( log );
 		case ServerDefine.BATTLE_EVENT_ABILITY:				return new BattleLogDataAbility( log );
-		case ServerDefine.BATTLE_EVENT_RESULT_BUF:
-		case ServerDefine.BATTLE_EVENT_RESULT_DEBUF:
-		case ServerDefine.BATTLE_EVENT_RESULT_RESET_BUF:
-		case ServerDefine.BATTLE_EVENT_RESULT_RESET_DEBUF:	return new BattleLogDataResultBuf( log );
-		case ServerDefine.BATTLE_EVENT_RESULT_SLASH:
-		case ServerDefine.BATTLE_EVENT_RESULT_MAGICK:
-		case ServerDefine.BATTLE_EVENT_RESULT_CRITICAL:
-		case ServerDefine.BATTLE_EVENT_RESULT_MEGAMAGICK:
-		case ServerDefine.BATTLE_EVENT_RESULT_ATTACK:
-		case ServerDefine.BATTLE_EVENT_RESULT_M_SLASH:
-		case ServerDefine.BATTLE_EVENT_RESULT_M_MAGICK:
-		case ServerDefine.BATTLE_EVENT_RESULT_KILLERSTRIKE:
-		case ServerDefine.BATTLE_EVENT_RESULT_MAGICK_FIXED:
-		case ServerDefine.BATTLE_EVENT_RESULT_M_MEGAMAGICK:	return new BattleLogDataResultAttack( log );
-		case ServerDefine.BATTLE_EVENT_RESULT_HEAL:			return new BattleLogDataResultHeal( log );
-		case ServerDefine.BATTLE_EVENT_RESULT_DRAIN:
-		case ServerDefine.BATTLE_EVENT_RESULT_ASPIRATE:
-		case ServerDefine.BATTLE_EVENT_RESULT_MPSUCK:		return new BattleLogDataResultDrain( log );
-		case ServerDefine.BATTLE_EVENT_RESULT_DEATH:
-		case ServerDefine.BATTLE_EVENT_RESULT_MEATH:
-		case ServerDefine.BATTLE_EVENT_RESULT_DEATH_ATK:	return new BattleLogDataResultDeath( log );
-		case ServerDefine.BATTLE_EVENT_RESULT_RERAISE:		return new BattleLogDataReraise( log );
-		case ServerDefine.BATTLE_EVENT_RESULT_SAVE:
-		case ServerDefine.BATTLE_EVENT_RESULT_AVOID:
-		case ServerDefine.BATTLE_EVENT_RESULT_BLINK:		return new BattleLogDataSave( log );
 		case ServerDefine.BATTLE_EVENT_RESULT_TURNOVER:		return new BattleLogDataTurnOver( log );
 		}
 		return new BattleLogData( log );
@@ -169,8 +145,8 @@ public abstract class IBattleLogData : IBattleLogInfoItem
 	}
 
 	/// <summary>
-	/// HP/MP change of the target: four values (HP before/after, MP before/after) from [2], or HP
-	/// before/after from [1].
+	/// HP/MP change of the target: four values (HP before/after, MP before/after) from [2], HP
+	/// before/after from [2] after a result kind at [1], or HP before/after from [1].
 	/// </summary>
 	public virtual BattleLogCard Card_Target
 	{
@@ -179,6 +155,10 @@ public abstract class IBattleLogData : IBattleLogInfoItem
 			if( Values.Length >= 6 )
 			{
 				return new BattleLogCard( GetValue( 2 ), GetValue( 3 ), GetValue( 4 ), GetValue( 5 ) );
+			}
+			if( Values.Length >= 4 )
+			{
+				return new BattleLogCard( GetValue( 2 ), GetValue( 3 ) );
 			}
 			if( Values.Length >= 3 )
 			{
