@@ -1,0 +1,83 @@
+using GameServer;
+using Tests.TestSupport;
+using Xunit;
+using ZALDENEX.Net;
+
+namespace Tests.Logic003
+{
+	/// <summary>
+	/// J20 zombie merge: the fusion preview (MergeCardInfo) adds the sacrifices' exp to the base card,
+	/// then the result screen levels it up one level at a time and recomputes its stats.
+	/// </summary>
+	[Collection(EngineCollection.Name)]
+	public class MergeTests
+	{
+		/// <summary>A card of card_get_list as the server packs it (RocCard).</summary>
+		private static object[] Card(int index, int templateId, int level, int levelMax, int exp)
+		{
+			return new object[] { 0, templateId, index, 0, 0, 0, levelMax, level, exp, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0UL, 0, 0, new object[0] };
+		}
+
+		private static void Boot()
+		{
+			EngineTest.Reset();
+			MasterData.Boot(
+				(ParamName.Tm_card, new[]
+				{
+					MasterData.Row<Tm_card_list>(("card_template_id", 100), ("rarity", 1), ("attribute", 1), ("hp_min", 100), ("hp_max", 1000), ("atk_min", 10), ("atk_max", 100)),
+					MasterData.Row<Tm_card_list>(("card_template_id", 200), ("rarity", 1), ("attribute", 2)),
+					MasterData.Row<Tm_card_list>(("card_template_id", 300), ("rarity", 2), ("attribute", 1)),
+				}),
+				(ParamName.Tm_card_rarity, new[]
+				{
+					MasterData.Row<Tm_card_rarity_list>(("rarity", 1), ("fusionexp_someattr", 100), ("fusionexp_sameattr", 150), ("fusionexp_samecard", 300), ("level_max_before", 10)),
+					MasterData.Row<Tm_card_rarity_list>(("rarity", 2), ("fusionexp_someattr", 200), ("fusionexp_sameattr", 250), ("fusionexp_samecard", 400), ("level_max_before", 20)),
+				}),
+				(ParamName.Tm_card_levelup, new[]
+				{
+					MasterData.Row<Tm_card_levelup_list>(("level", 2), ("exp", 100), ("total_exp", 100)),
+					MasterData.Row<Tm_card_levelup_list>(("level", 3), ("exp", 150), ("total_exp", 250)),
+					MasterData.Row<Tm_card_levelup_list>(("level", 4), ("exp", 200), ("total_exp", 450)),
+				}),
+				(ParamName.Tm_card_personality, new[]
+				{
+					MasterData.Row<Tm_card_personality_list>(("personality", 0), ("ratio_hp", 100), ("ratio_mp", 100), ("ratio_atk", 100), ("ratio_def", 100), ("ratio_spd", 100), ("ratio_int", 100)),
+				}));
+			GameMng.Inst.PlayerInfo.Card.UpdateFrom(MsgPackHelper.Parse<RocCardList>(WireWriter.Pack(new object[] { 0, new object[]
+			{
+				Card(1, 100, 1, 10, 0),
+				Card(2, 200, 1, 10, 0),
+				Card(3, 300, 3, 20, 400),
+			}, 0, 0 })));
+		}
+
+		[Fact]
+		public void Fusion_AddsTheSacrificesExp_ThenLevelsUpOneLevelAtATimeWithStats()
+		{
+			Boot();
+			ZombieMergeInfo merge = GameMng.Inst.ZombieMergeInfo;
+			merge.Card = new MergeCardInfo(GameMng.Inst.PlayerInfo.Card.GetCardByID(1));
+			ZMRAbilityList abilities = new ZMRAbilityList();
+			abilities.Init(merge.Card.Card);
+
+			// Other attribute, rarity 1: 100. Same attribute, rarity 2, level 3: max(250, 400 / 4) = 250.
+			merge.SetSacrificeList(new[] { 2, 3 });
+			merge.AddExp();
+			Assert.Equal(350, merge.Card.Exp);
+
+			int levels = 0;
+			while (merge.Card.IsLevelUp(ref abilities))
+			{
+				Assert.True(merge.Card.StatusUp());
+				levels++;
+			}
+			Assert.Equal(2, levels);
+			Assert.Equal(3, merge.Card.Level);
+			Assert.Equal(100, merge.Card.Exp);
+			Assert.Equal(200, merge.Card.NextExp);
+			// Level 3 of 10 from 100..1000 and 10..100.
+			Assert.Equal(300, merge.Card.HP);
+			Assert.Equal(30, merge.Card.Atk);
+		}
+	}
+}
