@@ -13,9 +13,9 @@ namespace Tests.Logic003
 	public class MergeTests
 	{
 		/// <summary>A card of card_get_list as the server packs it (RocCard).</summary>
-		private static object[] Card(int index, int templateId, int level, int levelMax, int exp)
+		private static object[] Card(int index, int templateId, int level, int levelMax, int exp, int reincarnateCount = 0, int extHp = 0)
 		{
-			return new object[] { 0, templateId, index, 0, 0, 0, levelMax, level, exp, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0UL, 0, 0, new object[0] };
+			return new object[] { 0, templateId, index, 0, reincarnateCount, 0, levelMax, level, exp, extHp, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0UL, 0, 0, new object[0] };
 		}
 
 		private static void Boot()
@@ -30,7 +30,7 @@ namespace Tests.Logic003
 				}),
 				(ParamName.Tm_card_rarity, new[]
 				{
-					MasterData.Row<Tm_card_rarity_list>(("rarity", 1), ("fusionexp_someattr", 100), ("fusionexp_sameattr", 150), ("fusionexp_samecard", 300), ("level_max_before", 10)),
+					MasterData.Row<Tm_card_rarity_list>(("rarity", 1), ("fusionexp_someattr", 100), ("fusionexp_sameattr", 150), ("fusionexp_samecard", 300), ("level_max_before", 10), ("level_max_after", 15)),
 					MasterData.Row<Tm_card_rarity_list>(("rarity", 2), ("fusionexp_someattr", 200), ("fusionexp_sameattr", 250), ("fusionexp_samecard", 400), ("level_max_before", 20)),
 				}),
 				(ParamName.Tm_card_levelup, new[]
@@ -48,6 +48,8 @@ namespace Tests.Logic003
 				Card(1, 100, 1, 10, 0),
 				Card(2, 200, 1, 10, 0),
 				Card(3, 300, 3, 20, 400),
+				Card(4, 100, 1, 10, 0, 0, 500),
+				Card(5, 100, 1, 15, 0, 1, 500),
 			}, 0, 0 })));
 		}
 
@@ -78,6 +80,16 @@ namespace Tests.Logic003
 			// Level 3 of 10 from 100..1000 and 10..100.
 			Assert.Equal(300, merge.Card.HP);
 			Assert.Equal(30, merge.Card.Atk);
+		}
+	
+		[Fact]
+		public void CocktailBoost_IsCappedAtAFifthOfTheStatAtMaxLevel_ReadPastTheCapAfterReincarnation()
+		{
+			Boot();
+
+			// HP 100..1000 over 10 levels: 20% of 1000; reincarnated, level 15 of the same curve: 20% of 1500.
+			Assert.Equal(200, new MergeCardInfo(GameMng.Inst.PlayerInfo.Card.GetCardByID(4)).ExtHP);
+			Assert.Equal(300, new MergeCardInfo(GameMng.Inst.PlayerInfo.Card.GetCardByID(5)).ExtHP);
 		}
 	}
 }
