@@ -1,4 +1,3 @@
-using GameServer;
 using Tests.TestSupport;
 using Xunit;
 using ZALDENEX.Net;
@@ -25,7 +24,7 @@ namespace Tests.Logic003
 		/// <summary>The battle reply as the client unpacks it off the wire.</summary>
 		private static RocBattle Battle(int winnerSide, params object[] lines)
 		{
-			return MsgPackHelper.Parse<RocBattle>(WireWriter.Pack(new object[] { 0, winnerSide, lines }));
+			return Records.Parse<RocBattle>(0, winnerSide, lines);
 		}
 
 		private static BattleConductor Replay(RocBattle battle)

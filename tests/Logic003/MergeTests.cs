@@ -1,4 +1,3 @@
-using GameServer;
 using Tests.TestSupport;
 using Xunit;
 using ZALDENEX.Net;
@@ -12,12 +11,6 @@ namespace Tests.Logic003
 	[Collection(EngineCollection.Name)]
 	public class MergeTests
 	{
-		/// <summary>A card of card_get_list as the server packs it (RocCard).</summary>
-		private static object[] Card(int index, int templateId, int level, int levelMax, int exp, int reincarnateCount = 0, int extHp = 0)
-		{
-			return new object[] { 0, templateId, index, 0, reincarnateCount, 0, levelMax, level, exp, extHp, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0UL, 0, 0, new object[0] };
-		}
-
 		private static void Boot()
 		{
 			EngineTest.Reset();
@@ -43,14 +36,12 @@ namespace Tests.Logic003
 				{
 					MasterData.Row<Tm_card_personality_list>(("personality", 0), ("ratio_hp", 100), ("ratio_mp", 100), ("ratio_atk", 100), ("ratio_def", 100), ("ratio_spd", 100), ("ratio_int", 100)),
 				}));
-			GameMng.Inst.PlayerInfo.Card.UpdateFrom(MsgPackHelper.Parse<RocCardList>(WireWriter.Pack(new object[] { 0, new object[]
-			{
-				Card(1, 100, 1, 10, 0),
-				Card(2, 200, 1, 10, 0),
-				Card(3, 300, 3, 20, 400),
-				Card(4, 100, 1, 10, 0, 0, 500),
-				Card(5, 100, 1, 15, 0, 1, 500),
-			}, 0, 0 })));
+			Records.SetPlayerCards(
+				Records.Card(1, 100, 1, 10, 0),
+				Records.Card(2, 200, 1, 10, 0),
+				Records.Card(3, 300, 3, 20, 400),
+				Records.Card(4, 100, 1, 10, 0, 0, 500),
+				Records.Card(5, 100, 1, 15, 0, 1, 500));
 		}
 
 		[Fact]
