@@ -99,8 +99,8 @@ public class MissionRoCache {
     public bool GetPlayerQ(ref RocPlayerHp player) {
         bool ret = false;
 
-        // Requires a non-null placeholder, like GetMissionQ; a null argument never dequeues.
-        if (player != null && isPlayerHpQ == true) {
+        // Unlike GetMissionQ, the variable may be null: SyncCache passes one to receive the HP.
+        if (isPlayerHpQ == true) {
             player = m_RoPlayerHp.Dequeue();
             ret = true;
         }
