@@ -14,18 +14,48 @@ namespace Tests.Logic003
 	{
 		private const int FIRE = 100;
 		private const int WATER = 200;
+		private const int SR = 300;
+		private const int SR_OTHER = 310;
+		private const int BANNED = 400;
+		private const int COLOSSEUM = 7;
 
-		/// <summary>Two card kinds whose HP grows by 100 a level (100 at level 1), other stats 0.</summary>
+		private static object[] Kind(int templateId, int rarity, GameDefine.EAttr attr)
+		{
+			return MasterData.Row<Tm_card_list>(("card_template_id", templateId), ("rarity", rarity), ("attribute", (int)attr), ("hp_min", 100), ("hp_max", 1000));
+		}
+
+		/// <summary>
+		/// Card kinds whose HP grows by 100 a level (100 at level 1), other stats 0; one colosseum
+		/// league (beginner 1): one SR (four stars) at most, one card of a kind, level 8 at most,
+		/// BANNED filtered out.
+		/// </summary>
 		private static void Boot(params object[][] cards)
 		{
 			EngineTest.Reset();
 			MasterData.Boot(
 				(ParamName.Tm_card, new[]
 				{
-					MasterData.Row<Tm_card_list>(("card_template_id", FIRE), ("rarity", 1), ("attribute", (int)GameDefine.EAttr.eFire), ("hp_min", 100), ("hp_max", 1000)),
-					MasterData.Row<Tm_card_list>(("card_template_id", WATER), ("rarity", 1), ("attribute", (int)GameDefine.EAttr.eWater), ("hp_min", 100), ("hp_max", 1000)),
+					Kind(FIRE, 1, GameDefine.EAttr.eFire),
+					Kind(WATER, 1, GameDefine.EAttr.eWater),
+					Kind(SR, (int)CardDefine.ERank.eRank4, GameDefine.EAttr.eWater),
+					Kind(SR_OTHER, (int)CardDefine.ERank.eRank4, GameDefine.EAttr.eWater),
+					Kind(BANNED, 1, GameDefine.EAttr.eWater),
 				}),
-				(ParamName.Tm_card_rarity, new[] { MasterData.Row<Tm_card_rarity_list>(("rarity", 1), ("level_max_before", 10)) }),
+				(ParamName.Tm_card_rarity, new[]
+				{
+					MasterData.Row<Tm_card_rarity_list>(("rarity", 1), ("level_max_before", 10)),
+					MasterData.Row<Tm_card_rarity_list>(("rarity", (int)CardDefine.ERank.eRank4), ("level_max_before", 10)),
+				}),
+				(ParamName.Tm_colosseum_league, new[]
+				{
+					MasterData.Row<Tm_colosseum_league_list>(("colosseum_template_id", COLOSSEUM), ("league_index", 0), ("name_index", (int)ColosseumDefine.ELeague.eBeginner1),
+						("card_count_sr", 1), ("card_count_ur", -1), ("card_count_s0", -1), ("card_count_s1", -1), ("card_count_s2", -1), ("card_count_sur", -1), ("card_count_special", -1),
+						("card_same", 1), ("card_level_end", 8)),
+				}),
+				(ParamName.Tm_colosseum_league_filter, new[]
+				{
+					MasterData.Row<Tm_colosseum_league_filter_list>(("colosseum_template_id", COLOSSEUM), ("league_index", 0), ("card_template_id", BANNED)),
+				}),
 				(ParamName.Tm_card_personality, new[] { MasterData.Row<Tm_card_personality_list>(("personality", 0), ("ratio_hp", 100)) }));
 			Records.SetPlayerCards(cards);
 		}
@@ -43,6 +73,25 @@ namespace Tests.Logic003
 			DeckInfo deck = editor.GetDeck(DeckAutoEditor.EDeckType.eField);
 
 			Assert.Equal(new[] { 11, 10, 9, 8, 7, 6, 5, 4, 3, 12 }, deck.GetCardIDAry());
+		}
+
+		[Fact]
+		public void AutoEdit_ArenaDeckKeepsTheLeagueRules()
+		{
+			Boot(
+				Records.Card(1, SR, 10, 10, 0),
+				Records.Card(2, SR, 8, 10, 0),
+				Records.Card(3, SR_OTHER, 7, 10, 0),
+				Records.Card(4, BANNED, 6, 10, 0),
+				Records.Card(5, WATER, 5, 10, 0),
+				Records.Card(6, WATER, 4, 10, 0));
+			GameMng.Inst.ColosseumMng.UpdateFrom(Records.Parse<RocColosseum>(0, COLOSSEUM, 0UL, new object[0], 0, 0UL, 0UL, 0UL, 0UL, 0UL, 0UL, 0, 0));
+
+			DeckAutoEditor editor = new DeckAutoEditor(GameMng.Inst.PlayerInfo.Card.GetCardAry());
+			DeckInfo deck = editor.GetDeck(ColosseumDefine.ELeague.eBeginner1);
+
+			// 1: above level 8; 3: a second SR; 4: filtered out; 6: a second card of its kind.
+			Assert.Equal(new[] { 2, 5 }, deck.GetCardIDAry());
 		}
 
 		[Fact]
