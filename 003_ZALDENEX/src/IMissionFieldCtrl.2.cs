@@ -103,7 +103,7 @@ public class Step3Walker : IWalkRatio
 	public override bool IsPlayWalkSe( float progressRatio )
 	{
 		// One step sound each time progress passes another 0.227, which gives four sounds in a
-		// full walk (0.454, 0.681, 0.908 and 1.0 > 0.227*4); nothing plays before 0.454.
+		// full walk (past 0.227, 0.454, 0.681 and 0.908).
 		if( progressRatio / 0.227f > m_SEStepCounter+1 ){
 			m_SEStepCounter++;
 			return true;
