@@ -25,7 +25,8 @@ namespace Tests.Logic003
 		}
 
 		/// <summary>
-		/// Card kinds whose HP grows by 100 a level (100 at level 1), other stats 0; one colosseum
+		/// Card kinds whose HP grows by 100 a level (100 at level 1), other stats 0; a startup deck
+		/// whose FIRE card stays out of the field deck during the tutorial; one colosseum
 		/// league (beginner 1): one SR (four stars) at most, one card of a kind, level 8 at most,
 		/// BANNED filtered out.
 		/// </summary>
@@ -52,6 +53,11 @@ namespace Tests.Logic003
 						("card_count_sr", 1), ("card_count_ur", -1), ("card_count_s0", -1), ("card_count_s1", -1), ("card_count_s2", -1), ("card_count_sur", -1), ("card_count_special", -1),
 						("card_same", 1), ("card_level_end", 8)),
 				}),
+				(ParamName.Tm_startup_deck, new[]
+				{
+					MasterData.Row<Tm_startup_deck_list>(("card_template_id", FIRE), ("deck_0", -1), ("deck_1", 0), ("group", 0)),
+					MasterData.Row<Tm_startup_deck_list>(("card_template_id", WATER), ("deck_0", 0), ("deck_1", 1), ("group", 0)),
+				}),
 				(ParamName.Tm_colosseum_league_filter, new[]
 				{
 					MasterData.Row<Tm_colosseum_league_filter_list>(("colosseum_template_id", COLOSSEUM), ("league_index", 0), ("card_template_id", BANNED)),
@@ -73,6 +79,21 @@ namespace Tests.Logic003
 			DeckInfo deck = editor.GetDeck(DeckAutoEditor.EDeckType.eField);
 
 			Assert.Equal(new[] { 11, 10, 9, 8, 7, 6, 5, 4, 3, 12 }, deck.GetCardIDAry());
+		}
+
+		[Fact]
+		public void AutoEdit_TutorialDeckLeavesOutOneCardPerStartupEntryOffTheFieldDeck()
+		{
+			Boot(
+				Records.Card(1, FIRE, 9, 10, 0),
+				Records.Card(2, WATER, 5, 10, 0),
+				Records.Card(3, FIRE, 3, 10, 0));
+			Assert.False(TutorialMng.Inst.IsEnd);
+
+			DeckAutoEditor editor = new DeckAutoEditor(GameMng.Inst.PlayerInfo.Card.GetCardAry());
+			DeckInfo deck = editor.GetDeck(DeckAutoEditor.EDeckType.eTutorial);
+
+			Assert.Equal(new[] { 2, 3 }, deck.GetCardIDAry());
 		}
 
 		[Fact]
