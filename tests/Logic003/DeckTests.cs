@@ -17,11 +17,12 @@ namespace Tests.Logic003
 		private const int SR = 300;
 		private const int SR_OTHER = 310;
 		private const int BANNED = 400;
+		private const int SPECIAL = 500;
 		private const int COLOSSEUM = 7;
 
-		private static object[] Kind(int templateId, int rarity, GameDefine.EAttr attr)
+		private static object[] Kind(int templateId, int rarity, GameDefine.EAttr attr, CardDefine.ESpecial special = CardDefine.ESpecial.eNone)
 		{
-			return MasterData.Row<Tm_card_list>(("card_template_id", templateId), ("rarity", rarity), ("attribute", (int)attr), ("hp_min", 100), ("hp_max", 1000));
+			return MasterData.Row<Tm_card_list>(("card_template_id", templateId), ("rarity", rarity), ("attribute", (int)attr), ("hp_min", 100), ("hp_max", 1000), ("special", (int)special));
 		}
 
 		/// <summary>
@@ -41,6 +42,7 @@ namespace Tests.Logic003
 					Kind(SR, (int)CardDefine.ERank.eRank4, GameDefine.EAttr.eWater),
 					Kind(SR_OTHER, (int)CardDefine.ERank.eRank4, GameDefine.EAttr.eWater),
 					Kind(BANNED, 1, GameDefine.EAttr.eWater),
+					Kind(SPECIAL, 1, GameDefine.EAttr.eWater, CardDefine.ESpecial.eMightiy),
 				}),
 				(ParamName.Tm_card_rarity, new[]
 				{
@@ -130,6 +132,25 @@ namespace Tests.Logic003
 
 			CardSort low = new CardSort(CardSort.ESortOrder.eLevel_Low, CardSort.ESortAttr.eFire);
 			Assert.Equal(new[] { 22, 21, 23 }, low.Card.Select(c => c.UniqueCardID));
+		}
+	
+		[Fact]
+		public void CardSort_ByRarity_SpecialsFirstThenRanksDown_TemplatesDescending()
+		{
+			Boot(
+				Records.Card(31, FIRE, 2, 10, 0),
+				Records.Card(32, FIRE, 6, 10, 0),
+				Records.Card(33, SR, 1, 10, 0),
+				Records.Card(34, SR_OTHER, 1, 10, 0),
+				Records.Card(35, SPECIAL, 1, 10, 0),
+				Records.Card(36, WATER, 1, 10, 0));
+
+			CardSort high = new CardSort(CardSort.ESortOrder.eRare_Hi, CardSort.ESortAttr.eAll);
+			Assert.Equal(new[] { 35, 34, 33, 36, 32, 31 }, high.Card.Select(c => c.UniqueCardID));
+
+			// Low: ranks up, the weaker card of a kind first, specials last.
+			CardSort low = new CardSort(CardSort.ESortOrder.eRare_Low, CardSort.ESortAttr.eAll);
+			Assert.Equal(new[] { 36, 31, 32, 34, 33, 35 }, low.Card.Select(c => c.UniqueCardID));
 		}
 	}
 }
