@@ -35,7 +35,7 @@ public class CRDeform : ICardReaction
 		
 		EditCardTex editTex = GetComponent<EditCardTex>();
 		// The event check comes before the delay, so other events end without waiting.
-		if( data.IsEvent( BATTLE_EVENT_RESULT_ENEMY_DEFORM ) == false )
+		if( data.IsEvent( PRESENT_SENDTYPE_MULTIPLAY_REWARD_ONETIME_MATCH ) == false )
 		{
 			AnimEnd();
 			yield break;

@@ -112,7 +112,8 @@ public class HRUIMng : MonoBehaviour
 	//--------------------------------------------
 	public void StartEvent( int eventID, System.Action didEnd )
 	{
-		// The stage runs the callback once, when this event closes.
+		// The callback stays subscribed to DidClose after it fires, because it is never removed
+		// here.
 		if( didEnd != null ){ EventStage.Inst.DidClose += didEnd; }
 		EventStage.Inst.Open( eventID, EventStage.ECloseMode.eAuto );
 	}

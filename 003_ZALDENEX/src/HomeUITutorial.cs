@@ -233,7 +233,8 @@ public class HomeUITutorial : MonoBehaviour
 
 	private void StartEvent( int eventID, UILabel.Effect effect, Action didEnd )
 	{
-		// The handler is added to EventStage.DidClose, which runs it once when this event closes.
+		// The handler is added to EventStage.DidClose and never removed here, so it stays on that
+		// event after it has run.
 		if( didEnd != null )
 		{
 			EventStage.Inst.DidClose += didEnd;

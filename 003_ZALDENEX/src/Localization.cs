@@ -1,3 +1,4 @@
+// Replacement for NGUI's Localization, as this game extends it: the text table downloaded from the CDN, its language and local storage.
 using UnityEngine;
 using System;
 using System.Collections.Generic;

@@ -78,8 +78,8 @@ public class MEventTutorialStart : MEventBase
 
     private void TutorialEvent()
     {
-        // The close callback is added to EventStage.DidClose, which runs it once when this event
-        // closes.
+        // The close callback is added to EventStage.DidClose and never removed, so it also fires
+        // for later events closed on the same stage.
         StartEvent(GameMng.Inst.TutorialMng.GetTutorialEventId(0),
         () =>
         {

@@ -276,7 +276,7 @@ public class PlayerPresentInfo
 		if (m_LoginBonus == null || m_LoginBonus.EntryList == null) return 0;
 		foreach (RocPresentEntry entry in m_LoginBonus.EntryList)
 		{
-			if (entry.Type == (int)ServerDefine.ACCOUNT_STATUS_CONSTRAINT) return entry.TemplateId;
+			if (entry.Type == (int)ServerDefine.PRESENT_TYPE_CARD) return entry.TemplateId;
 		}
 		return 0;
 	}
