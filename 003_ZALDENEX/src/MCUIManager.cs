@@ -57,13 +57,7 @@ public class MCUIManager : MonoBehaviour
 	public static void AddChild(GameObject parent, GameObject child)
 	{
 		if (parent == null || child == null) return;
-		Vector3 pos = child.transform.localPosition;
-		Quaternion rot = child.transform.localRotation;
-		Vector3 scale = child.transform.localScale;
-		child.transform.parent = parent.transform;
-		child.transform.localPosition = pos;
-		child.transform.localRotation = rot;
-		child.transform.localScale = scale;
+		ParentChild.MakeParentChild(parent, child);
 		child.layer = parent.layer;
 	}
 }
