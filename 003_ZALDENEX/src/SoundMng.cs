@@ -3,7 +3,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The sound players on the app root's sound child. Nothing is heard here: each player keeps what
-/// it was asked to play, at which volume, until it is stopped.
+/// it was asked to play, at which volume, until it is stopped or, for a sound effect that does not
+/// loop, until the next frame.
 /// </summary>
 public class SoundMng : MonoBehaviour
 {
@@ -57,6 +58,18 @@ public class SoundMng : MonoBehaviour
 		public void UpdateVolume(float volume)
 		{
 			Volume = volume;
+		}
+
+		/// <summary>
+		/// A frame on: the effects that do not loop have ended (no clip holds their sound here, so
+		/// they last no time).
+		/// </summary>
+		public void Update()
+		{
+			foreach (SoundDefine.SE se in new List<SoundDefine.SE>(m_Playing.Keys))
+			{
+				if (!m_Playing[se]) m_Playing.Remove(se);
+			}
 		}
 	}
 
@@ -143,6 +156,11 @@ public class SoundMng : MonoBehaviour
 		BGM = new BGMPlayer();
 		JINGLE = new JinglePlayer();
 		UpdateVolume();
+	}
+
+	void Update()
+	{
+		if (SE != null) SE.Update();
 	}
 
 	public void Dispose()
