@@ -1,0 +1,136 @@
+// Scene table of 003_ZALDENEX: "Title" (the boot and the new-player registration) and "Home".
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+namespace Player
+{
+	/// <summary>
+	/// 003's scenes and placeholder prefabs, holding only what its scripts look up. "Title": the "App" object that
+	/// AppMng.BootInit finds (AppMng, ButtonControl, DialogControl, a SoundMng child and a "Net" child), the SceneTitle
+	/// object (INFO_BAR = the info bar placeholder) and "UI_Title" (UIRoot, its UI camera and panel, the title view
+	/// Screen02_Title and the registration view Screen03_User with the parts their fields name). "Home": "UI_Home" (its UI
+	/// camera and the panel HomeUIMng finds, with "Cover" and "Video_Noizu"), "Home_3DMap/Map" and the SceneHome object.
+	/// Placeholder prefabs: the boot progress screen, the info bar, the start-mode selection and the login bonus view.
+	/// </summary>
+	internal static class Scenes003
+	{
+		private const string UI_PANEL = "Camera/Anchor/Panel";
+
+		private const string API_PATH = "/game/api/";
+
+		[ModuleInitializer]
+		internal static void Register()
+		{
+			WWW.Requested = PrintApiCall;
+			SceneTable.Register("Title", BuildTitle);
+			SceneTable.Register("Home", BuildHome);
+
+			Placeholders.Register("Boot/BootProgress",
+				":BootProgress",
+				"Progress Bar:UISlider", "Progress Bar/Background",
+				"Tick_Walk_Anime:TweenPosition,TweenPosition", "Tick_Walk_Anime/Tick_Walk:ParticleSystem",
+				"Tick_Death_Anime", "Tick_Death_Blood",
+				"Text_Download:UILabel", "Text_WiFi:UILabel", "Label_Persent:UILabel", "Sprite_Black:UISprite");
+			Placeholders.Register("Title/TUI_StartmodeSelect", root =>
+			{
+				Placeholders.Child(root, "Anchor/Panel").AddComponent<UIPanel>();
+				TUIStartmodeSelectDisp disp = root.AddComponent<TUIStartmodeSelectDisp>();
+				Placeholders.Wire(disp, "btn_NewGame", Placeholders.Button(root, "Anchor/Panel/btn_NewGame", root, "onNewGame"));
+				Placeholders.Wire(disp, "btn_ConvStart", Placeholders.Button(root, "Anchor/Panel/btn_ConvStart", root, "onConvStart"));
+			});
+			Placeholders.Register("Title/TUI_LoginBonus", root =>
+			{
+				Placeholders.Build(root, ":TUILoginBonus", "Card/Label_Card:UILabel", "Bonus/Label_Day:UILabel");
+				Placeholders.Button(root, "Bonus/Button_OK", root, "Btn_OK");
+				Placeholders.Button(root, "Bonus/Button_Present", root, "Btn_Present");
+			});
+			Placeholders.Register("Scene/InfoBar",
+				":UIInfobar,UIInfobarScroll",
+				"Right_Anchor_Battery:UIAnchor", "Right_Anchor_Battery/Button_Back:UIButton",
+				"Right_Anchor_Battery/battery/icon_battery_1", "Right_Anchor_Battery/battery/icon_battery_2",
+				"Right_Anchor_Battery/battery/icon_battery_3",
+				"Right_Anchor_Battery/text_line name:UILabel", "Right_Anchor_Battery/time_connect time:UILabel",
+				"Left_Anchor_Recent:UIAnchor", "Left_Anchor_Recent/Panel:UIPanel", "Left_Anchor_Recent/Panel/Label:UILabel");
+		}
+
+		private static void BuildTitle()
+		{
+			GameObject app = new GameObject("App");
+			app.AddComponent<AppMng>();
+			app.AddComponent<ButtonControl>();
+			app.AddComponent<DialogControl>();
+			Placeholders.Child(app, "SoundMng").AddComponent<SoundMng>();
+			Placeholders.Child(app, "Net");
+
+			GameObject ui = UIRootObject("UI_Title");
+			GameObject panel = Placeholders.Child(ui, UI_PANEL);
+
+			GameObject title = Placeholders.Child(panel, "Screen02_Title");
+			TUITitle titleView = title.AddComponent<TUITitle>();
+			Placeholders.Wire(titleView, "m_ButtonGameStart", Placeholders.Button(title, "Button_GameStart", title, "BtnGameStart").GetComponent<UIButtonMessage>());
+			Placeholders.Wire(titleView, "m_ButtonCacheClear", Placeholders.Button(title, "Button_CacheClear", title, "BtnCacheClear").GetComponent<UIButtonMessage>());
+
+			GameObject user = Placeholders.Child(panel, "Screen03_User");
+			Placeholders.Build(user,
+				"NameInput:TweenPosition", "NameInput/Input:UIInput", "NameInput/Input/Label_Name:UILabel",
+				"CodeInput:TweenPosition", "CodeInput/Input:UIInput", "CodeInput/Input/Label_Code:UILabel",
+				"CodeInput/Label_PlayerName:UILabel",
+				"Chara_Dummy:CharaLoadApply");
+			Placeholders.Button(user, "NameInput/Button_Next", user, "BtnStart");
+			Placeholders.Button(user, "Button_Start_for_Review", user, "BtnStart");
+			Find<UIInput>(user, "NameInput/Input").label = Find<UILabel>(user, "NameInput/Input/Label_Name");
+			Find<UIInput>(user, "CodeInput/Input").label = Find<UILabel>(user, "CodeInput/Input/Label_Code");
+			TUINewRegister register = user.AddComponent<TUINewRegister>();
+			Placeholders.Wire(register, "Label_Name", Find<UILabel>(user, "NameInput/Input/Label_Name"));
+			Placeholders.Wire(register, "Label_Code", Find<UILabel>(user, "CodeInput/Input/Label_Code"));
+			Placeholders.Wire(register, "Label_PlayerName", Find<UILabel>(user, "CodeInput/Label_PlayerName"));
+			Placeholders.Wire(register, "NameInputTween", Find<TweenPosition>(user, "NameInput"));
+			Placeholders.Wire(register, "CodeInputTween", Find<TweenPosition>(user, "CodeInput"));
+			Placeholders.Wire(register, "Button_Next", user.transform.FindChild("NameInput/Button_Next").gameObject);
+			Placeholders.Wire(register, "Button_Start_for_Review", user.transform.FindChild("Button_Start_for_Review").gameObject);
+
+			GameObject scene = new GameObject("SceneTitle");
+			scene.SetActive(false);
+			SceneTitle sceneTitle = scene.AddComponent<SceneTitle>();
+			sceneTitle.INFO_BAR = Placeholders.Load("Scene/InfoBar");
+			scene.SetActive(true);
+		}
+
+		/// <summary>"Home": "UI_Home" (UIRoot, "Camera" and "Camera/Panel"), "Home_3DMap/Map" (where the map goes) and the SceneHome object.</summary>
+		private static void BuildHome()
+		{
+			GameObject ui = SceneTable.Root("UI_Home", typeof(UIRoot));
+			Placeholders.Build(ui, "Camera:Camera,UICamera", "Camera/Panel:UIPanel", "Camera/Panel/Cover:BoxCollider", "Camera/Panel/Video_Noizu");
+			Placeholders.Child(SceneTable.Root("Home_3DMap"), "Map");
+			GameObject scene = new GameObject("SceneHome");
+			scene.SetActive(false);
+			SceneHome sceneHome = scene.AddComponent<SceneHome>();
+			sceneHome.INFO_BAR = Placeholders.Load("Scene/InfoBar");
+			scene.SetActive(true);
+		}
+
+		/// <summary>An NGUI root: UIRoot, "Camera" (Camera, UICamera), "Camera/Anchor" and "Camera/Anchor/Panel" (UIPanel).</summary>
+		private static GameObject UIRootObject(string name)
+		{
+			GameObject root = SceneTable.Root(name, typeof(UIRoot));
+			Placeholders.Build(root, "Camera:Camera,UICamera", "Camera/Anchor:UIAnchor", UI_PANEL + ":UIPanel");
+			return root;
+		}
+
+		/// <summary>Prints each API call the game posts ("[API] user_login").</summary>
+		private static void PrintApiCall(string url, bool post)
+		{
+			int at = url.IndexOf(API_PATH, System.StringComparison.Ordinal);
+			if (post && at >= 0)
+			{
+				string api = url.Substring(at + API_PATH.Length);
+				EngineRuntime.Output.WriteLine("[API] " + (api.EndsWith(".php") ? api.Substring(0, api.Length - 4) : api));
+			}
+		}
+
+		private static T Find<T>(GameObject root, string path) where T : Component
+		{
+			return root.transform.FindChild(path).GetComponent<T>();
+		}
+	}
+}
