@@ -337,10 +337,13 @@ public class HuntStageInfo
 		return GetPlayMax( CourseIndex( courseType ) );
 	}
 
-	/// <summary>The normal course (boot / normal ticket) is index 0, any upper course index 1.</summary>
+	/// <summary>
+	/// The play limits are kept for the courses that count plays: the event ground's normal course
+	/// (event ticket) is index 0, an upper course (coins, event special ticket) index 1.
+	/// </summary>
 	private static uint CourseIndex( ServerDefine courseType )
 	{
-		return ( courseType == ServerDefine.NODLG_BOOT ) ? 0u : 1u;
+		return ( courseType == ServerDefine.HUNT_USETYPE_EVENTTICKET ) ? 0u : 1u;
 	}
 
 	private RocHuntPlayLimit GetPlayLimit( uint index )

@@ -84,8 +84,8 @@ public class SceneHuntSelect : SceneHomeBase
 
 	/// <summary>
 	/// A course button (HSUICourseBtn, index of HSUICourseBtnMng.ETicket) was pressed for the ground
-	/// in focus: the normal buttons take the normal course, the special ones the upper course (on
-	/// an event ground the one the player's coins allow).
+	/// in focus: the normal buttons take the normal course (on an event ground its event ticket), the
+	/// special ones the upper course (on an event ground the one the player's coins allow).
 	/// </summary>
 	public void PressCourseBtn( int idx )
 	{
@@ -94,7 +94,7 @@ public class SceneHuntSelect : SceneHomeBase
 		{
 			return;
 		}
-		ServerDefine courseType = SceneHuntSelectModel.GetNCourseType();
+		ServerDefine courseType = info.isLimited ? ServerDefine.HUNT_USETYPE_EVENTTICKET : SceneHuntSelectModel.GetNCourseType();
 		if( idx >= (int)HSUICourseBtnMng.ETicket.eSpecial )
 		{
 			courseType = info.isLimited ? info.GetSpecialCourseTypeInEvent( m_Model.Coin ) : SceneHuntSelectModel.GetSpCourseType();

@@ -26,24 +26,39 @@ public class SceneHuntSelectModel
 		return new SceneHuntSelectModel();
 	}
 
-	/// <summary>Course of the normal hunt (normal ticket).</summary>
+	/// <summary>
+	/// Course (hunt_start use type) of the normal hunt: the tutorial's own course until the tutorial
+	/// ends, then the free pass while the player holds one, else the normal ticket.
+	/// </summary>
 	public static ServerDefine GetNCourseType()
 	{
-		return ServerDefine.NODLG_BOOT;
+		if( !GameMng.Inst.TutorialMng.IsEnd )
+		{
+			return ServerDefine.HUNT_USETYPE_TUTORIAL;
+		}
+		return GameMng.Inst.PlayerInfo.Value.IsFreeHunt ? ServerDefine.HUNT_USETYPE_FREE : ServerDefine.HUNT_USETYPE_NORMAL;
 	}
 
-	/// <summary>Course of the upper hunt (special ticket).</summary>
+	/// <summary>
+	/// Course of the upper hunt: the special ticket while the player holds one, else coins (the
+	/// first-purchase course while no coins were spent on it yet).
+	/// </summary>
 	public static ServerDefine GetSpCourseType()
 	{
-		return ServerDefine.ITEM_TYPE_GEM_ABI;
+		PlayerValueInfo value = GameMng.Inst.PlayerInfo.Value;
+		if( value.SpecialHuntTicket > 0 )
+		{
+			return ServerDefine.HUNT_USETYPE_SPECIAL;
+		}
+		return value.IsFirstSpecial ? ServerDefine.HUNT_USETYPE_COIN_FIRST : ServerDefine.HUNT_USETYPE_COIN;
 	}
 
-	/// <summary>Courses that only event grounds offer.</summary>
+	/// <summary>Courses that only event grounds offer (event ticket, event special ticket, event coins).</summary>
 	public static bool IsEvent( ServerDefine courseType )
 	{
-		return courseType == ServerDefine.ACCOUNT_STATUS_CONSTRAINT
-			|| courseType == ServerDefine.ITEM_TYPE_GEM_INT
-			|| courseType == ServerDefine.ITEM_TYPE_EVENTHUNT_TICKET;
+		return courseType == ServerDefine.HUNT_USETYPE_EVENTTICKET
+			|| courseType == ServerDefine.HUNT_USETYPE_EVENTSPECIALTICKET
+			|| courseType == ServerDefine.HUNT_USETYPE_EVENTCOIN;
 	}
 
 	public int NTicketNum
