@@ -119,7 +119,7 @@ public class SceneHuntSelect : SceneHomeBase
 	}
 
 	/// <summary>
-	/// The player confirmed a ground and course: hunt_start with the course's ticket, then the hunt.
+	/// The player confirmed a ground and course: the tutorial step, hunt_start with the course's ticket, then the hunt.
 	/// </summary>
 	private void OnSelected( HuntStageInfo info, ServerDefine courseType )
 	{
@@ -135,7 +135,7 @@ public class SceneHuntSelect : SceneHomeBase
 					itemIndex = item.ItemIndex;
 				}
 			}
-			ZALDENEXNetManager.SharedInstance.NetAPI.Hunt.RequestStart( info.HuntID, courseType, itemIndex, ( bool success, ServerResultCode code ) =>
+			GameMng.Inst.HuntInfo.RequestHuntStart( info.HuntID, courseType, itemIndex, ( bool success, ServerResultCode code ) =>
 			{
 				if( !success )
 				{
