@@ -4,7 +4,9 @@ using ZALDENEX.Net;
 /// Battle log entry of the events that have no class of their own (repeat, poison, constant
 /// heal/regenerate, pressure, deform, tolerance, drain, death ...), read from the values with the
 /// layout these events share: [0] player, [1] result / ability / remaining count / first value,
-/// then the changed cards (HP/MP before and after) or further values.
+/// then the changed cards (HP/MP before and after) or further values. Drain, death, reraise and
+/// mega magic lines keep the layouts of the older result classes (BattleLogDataResultDrain,
+/// BattleLogDataResultDeath, BattleLogDataReraise, BattleLogDataResultAttack).
 /// </summary>
 public class BattleLogData : IBattleLogData
 {
@@ -23,11 +25,47 @@ public class BattleLogData : IBattleLogData
 	}
 
 	/// <summary>
-	/// Two-value entries carry the outcome at [1] (1 = success); every other entry succeeded.
+	/// Death: the outcome at [2] (1 = success); reraise: at [1]; mega magic: hit when [4] is above
+	/// 0. Other two-value entries carry the outcome at [1]; every other entry succeeded.
 	/// </summary>
 	public override bool isSuccess
 	{
-		get { return ( Values.Length == 2 ) ? GetValue( 1 ) == 1 : true; }
+		get
+		{
+			if( IsDeath() )
+			{
+				return GetValue( 2 ) == 1;
+			}
+			if( IsEvent( ServerDefine.BATTLE_EVENT_RESULT_RERAISE ) )
+			{
+				return GetValue( 1 ) == 1;
+			}
+			if( IsEvent( ServerDefine.BATTLE_EVENT_RESULT_MEGAMAGICK ) )
+			{
+				return GetValue( 4 ) > 0;
+			}
+			return ( Values.Length == 2 ) ? GetValue( 1 ) == 1 : true;
+		}
+	}
+
+	/// <summary>
+	/// Drain: the hit card before/after at [2]/[3]; death: before/after at [3]/[4] ([2] is the
+	/// outcome); sword/black-magic damage: the MP before/after at [2]/[3].
+	/// </summary>
+	public override BattleLogCard Card_Target
+	{
+		get
+		{
+			if( IsDeath() )
+			{
+				return GetPair( 3 );
+			}
+			if( IsDrain() || IsMpPair() )
+			{
+				return GetPair( 2 );
+			}
+			return base.Card_Target;
+		}
 	}
 
 	public BattleDefine.EAttackResultType Attack_Result
@@ -38,7 +76,8 @@ public class BattleLogData : IBattleLogData
 	/// <summary>The other card of a two-card change (drain, predator): HP/MP after the target's.</summary>
 	public BattleLogCard Card_Other
 	{
-		get { return ( Values.Length >= 8 ) ? new BattleLogCard( GetValue( 4 ), GetValue( 5 ), GetValue( 6 ), GetValue( 7 ) )
+		get { return IsDrain() ? GetPair( 4 )
+			: ( Values.Length >= 8 ) ? new BattleLogCard( GetValue( 4 ), GetValue( 5 ), GetValue( 6 ), GetValue( 7 ) )
 			: ( Values.Length >= 6 ) ? new BattleLogCard( GetValue( 4 ), GetValue( 5 ) ) : null; }
 	}
 
@@ -47,11 +86,41 @@ public class BattleLogData : IBattleLogData
 		return Card_Target;
 	}
 
-	/// <summary>The change hit MP harder than HP.</summary>
+	/// <summary>The change is to MP (an MP event, or MP hit harder than HP).</summary>
 	public bool IsDamageMP()
 	{
 		BattleLogCard card = Card_Target;
-		return card != null && card.GetDiffMP() > card.GetDiffHP();
+		return IsMpPair() || ( card != null && card.GetDiffMP() > card.GetDiffHP() );
+	}
+
+	/// <summary>Death, medicine (MP), dead attack and repeat death: [1] result, [2] outcome, [3]/[4] before/after.</summary>
+	private bool IsDeath()
+	{
+		return IsEvent( ServerDefine.BATTLE_EVENT_RESULT_DEATH ) || IsEvent( ServerDefine.BATTLE_EVENT_RESULT_MEATH )
+			|| IsEvent( ServerDefine.BATTLE_EVENT_RESULT_DEATH_ATK ) || IsEvent( ServerDefine.BATTLE_EVENT_RESULT_REPEAT_DEATH );
+	}
+
+	/// <summary>Drain (HP) and aspirate (MP): [1] result, [2]/[3] the hit card, [4]/[5] the draining card.</summary>
+	private bool IsDrain()
+	{
+		return IsEvent( ServerDefine.BATTLE_EVENT_RESULT_DRAIN ) || IsEvent( ServerDefine.BATTLE_EVENT_RESULT_ASPIRATE );
+	}
+
+	/// <summary>Events whose before/after values are MP, not HP.</summary>
+	private bool IsMpPair()
+	{
+		return IsEvent( ServerDefine.BATTLE_EVENT_RESULT_M_SLASH ) || IsEvent( ServerDefine.BATTLE_EVENT_RESULT_M_MAGICK )
+			|| IsEvent( ServerDefine.BATTLE_EVENT_RESULT_ASPIRATE ) || IsEvent( ServerDefine.BATTLE_EVENT_RESULT_MEATH );
+	}
+
+	/// <summary>
+	/// The before/after pair at index: HP, or MP with the HP left at 100 as the older result
+	/// classes build it.
+	/// </summary>
+	private BattleLogCard GetPair( int index )
+	{
+		return IsMpPair() ? new BattleLogCard( 100, 100, GetValue( index ), GetValue( index + 1 ) )
+			: new BattleLogCard( GetValue( index ), GetValue( index + 1 ) );
 	}
 
 	/// <summary>Pressure: MP cost before [1] and after [2].</summary>

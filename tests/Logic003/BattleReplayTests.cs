@@ -114,5 +114,44 @@ namespace Tests.Logic003
 			Assert.Equal(BattleDefine.EBattleEvent.eEnd, conductor.GetBattleEvent());
 			Assert.Equal(BattleDefine.EBattlePlayer.ePlayer2, GameMng.Inst.BattleMng.WinnersPlayer);
 		}
+
+		[Fact]
+		public void Replay_ReadsDrainDeathMpDamageMegaMagicAndReraiseWhereTheirLinesHoldThem()
+		{
+			BattleConductor conductor = Replay(Battle(0,
+				Line(1, ServerDefine.BATTLE_EVENT_RESULT_DRAIN, 1, 0, 500, 380, 200, 320),
+				Line(1, ServerDefine.BATTLE_EVENT_RESULT_ASPIRATE, 1, 0, 40, 25, 10, 25),
+				Line(1, ServerDefine.BATTLE_EVENT_RESULT_DEATH, 1, 0, 0, 380, 380),
+				Line(1, ServerDefine.BATTLE_EVENT_RESULT_M_SLASH, 1, 0, 40, 25),
+				Line(1, ServerDefine.BATTLE_EVENT_RESULT_MEGAMAGICK, 1, 0, 380, 380, 0),
+				Line(1, ServerDefine.BATTLE_EVENT_RESULT_RERAISE, 1, 0, 0, 0),
+				Line(2, ServerDefine.BATTLE_EVENT_NONE)));
+
+			// Drain: the hit card's HP at [2]/[3], the drainer's at [4]/[5]; aspirate: the same places hold MP.
+			Assert.Equal(BattleLogInfoResult.EType.Drain, conductor.GetEventResultType());
+			BattleLogData log = conductor.GetEventResultInfo<BattleLogData>();
+			Assert.Equal((500, 380, 0, 200, 320), (log.Card_Target.PrevHP, log.Card_Target.NewHP, log.Card_Target.GetDiffMP(), log.Card_Other.PrevHP, log.Card_Other.NewHP));
+			Assert.True(conductor.SetNextLog());
+			log = conductor.GetEventResultInfo<BattleLogData>();
+			Assert.Equal((40, 25, 10, 25, 0), (log.Card_Target.PrevMP, log.Card_Target.NewMP, log.Card_Other.PrevMP, log.Card_Other.NewMP, log.Card_Target.GetDiffHP()));
+
+			// Death: the outcome at [2], HP before/after at [3]/[4]; here the death failed.
+			Assert.True(conductor.SetNextLog());
+			Assert.Equal(BattleLogInfoResult.EType.Death, conductor.GetEventResultType());
+			log = conductor.GetEventResultInfo<BattleLogData>();
+			Assert.False(log.isSuccess);
+			Assert.Equal((380, 380), (log.Card_Target.PrevHP, log.Card_Target.NewHP));
+
+			// Sword master damage hits MP; mega magic misses when [4] is 0; a reraise fails on [1].
+			Assert.True(conductor.SetNextLog());
+			log = conductor.GetEventResultInfo<BattleLogData>();
+			Assert.True(log.IsDamageMP());
+			Assert.Equal((40, 25), (log.Card_Target.PrevMP, log.Card_Target.NewMP));
+			Assert.True(conductor.SetNextLog());
+			Assert.False(conductor.GetEventResultInfo<BattleLogData>().isSuccess);
+			Assert.True(conductor.SetNextLog());
+			Assert.Equal(BattleLogInfoResult.EType.Reraise, conductor.GetEventResultType());
+			Assert.False(conductor.GetEventResultInfo<BattleLogData>().isSuccess);
+		}
 	}
 }
