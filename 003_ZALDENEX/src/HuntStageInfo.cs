@@ -294,17 +294,43 @@ public class HuntStageInfo
 	}
 
 	/// <summary>
-	/// Upper course of an event ground: with enough coins the coin course, otherwise the ticket
-	/// course.
+	/// Upper course of an event ground, by the rule of UICourseWndEventVer2.CheckSpecialHuntType: a
+	/// held event ticket at a priority not below the coin course's wins; a coin course the player
+	/// cannot afford gives way to a held ticket; otherwise the coin course.
 	/// </summary>
 	public ServerDefine GetSpecialCourseTypeInEvent( int coin )
 	{
-		Tm_hunt_ticket_list coinCourse = GetHuntTicket( ServerDefine.ITEM_TYPE_EVENTHUNT_TICKET );
-		if( coinCourse != null && coin >= coinCourse.count )
+		int ticketPriority = -1;
+		bool hasTicket = false;
+		int coinPriority = 0;
+		int coinTemplateId = 0;
+		foreach( Tm_hunt_ticket_list row in ZALDENEXApp.SharedInstance.ParamManager.GetTmHuntTicketLists( HuntID ) )
 		{
-			return ServerDefine.ITEM_TYPE_EVENTHUNT_TICKET;
+			if( row.use_type == (int)ServerDefine.HUNT_USETYPE_EVENTSPECIALTICKET )
+			{
+				int held = GameMng.Inst.PlayerInfo.Value.Item.GetCnt( row.ticket_template_id );
+				if( ticketPriority < row.priority && 0 < held && row.count <= held )
+				{
+					ticketPriority = row.priority;
+					hasTicket = true;
+				}
+			}
+			else if( row.use_type == (int)ServerDefine.HUNT_USETYPE_EVENTCOIN )
+			{
+				coinPriority = row.priority;
+				coinTemplateId = row.ticket_template_id;
+			}
 		}
-		return ServerDefine.ITEM_TYPE_GEM_ABI;
+		if( coinPriority <= ticketPriority )
+		{
+			return ServerDefine.HUNT_USETYPE_EVENTSPECIALTICKET;
+		}
+		Tm_coin_shop_list_list price = ZALDENEXApp.SharedInstance.ParamManager.GetTmCoinShopList( coinTemplateId );
+		if( price != null && coin < price.coin && hasTicket )
+		{
+			return ServerDefine.HUNT_USETYPE_EVENTSPECIALTICKET;
+		}
+		return ServerDefine.HUNT_USETYPE_EVENTCOIN;
 	}
 
 	/// <summary>Price (tickets or coins) of one hunt on the course.</summary>
