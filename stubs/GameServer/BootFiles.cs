@@ -1,4 +1,5 @@
 // Game server stand-in: the downloadable files of the boot (version list, master-data tables, localisation, pack version lists).
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using System.Text.Json;
@@ -12,14 +13,18 @@ namespace GameServer
 	///   /data/file/{param_game|param_other}/{ver}/{Tm_x}.dat  a master-data table (ParamFile)
 	///   /data/file/localize/{ver}/{ja|en}/localize.dat        the text table (Localization)
 	///   /data/asset/{type}/{ver}/.../0_v_v_0.dat              a pack kind's version list (*PackLocalStorage)
+	///   /data/asset/abundle_map/{ver}/.../{ID}_{SplitID}.dat  a map pack part (MapPackLocalStorage)
 	///   /data/file/{type}/{ver}/.../{name}                    a plain file kept as it comes (CachedDataFile), as UTF-8 text
 	/// {ver} must be the seed's current version of that type. The first three are packed as
 	/// DataFile does; a pack version list is zlib of an Int32 count, then each row's Int32 values.
+	/// A map pack part is its list row's four Int32s, the map's name, the part's name, then the Int32
+	/// length and bytes of the asset bundle in the engine stand-in's form (the asset names, one a line).
 	/// </summary>
 	public class BootFiles
 	{
 		private const string VERSION_FILE = "/data/common/version.dat";
 		private const string PACK_LIST_FILE = "0_v_v_0.dat";
+		private const string MAP_PACK_TYPE = "abundle_map";
 
 		private readonly Seed m_seed;
 
@@ -64,6 +69,52 @@ namespace GameServer
 			if (parts[2] == "asset" && name == PACK_LIST_FILE)
 			{
 				return m_seed.TryGetPacks(type, out rows) ? PackList(rows) : null;
+			}
+			if (parts[2] == "asset" && type == MAP_PACK_TYPE && name.EndsWith(".dat"))
+			{
+				return MapPack(name.Substring(0, name.Length - 4));
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// The map pack part "{ID}_{SplitID}"; null when the seed's map pack list or map packs have no such part.
+		/// </summary>
+		private byte[] MapPack(string part)
+		{
+			JsonElement rows;
+			JsonElement pack;
+			if (!m_seed.TryGetPacks(MAP_PACK_TYPE, out rows) || !m_seed.TryGetMapPack(part, out pack))
+			{
+				return null;
+			}
+			foreach (JsonElement row in rows.EnumerateArray())
+			{
+				if (row[0].GetInt32() + "_" + row[2].GetInt32() != part)
+				{
+					continue;
+				}
+				List<string> assets = new List<string>();
+				foreach (JsonElement asset in pack.GetProperty("assets").EnumerateArray())
+				{
+					assets.Add(asset.GetString());
+				}
+				byte[] bundle = Encoding.UTF8.GetBytes(string.Join("\n", assets));
+				using (MemoryStream stream = new MemoryStream())
+				{
+					using (BinaryWriter writer = new BinaryWriter(stream))
+					{
+						foreach (JsonElement value in row.EnumerateArray())
+						{
+							writer.Write(value.GetInt32());
+						}
+						writer.Write(pack.GetProperty("map").GetString());
+						writer.Write(part);
+						writer.Write(bundle.Length);
+						writer.Write(bundle);
+					}
+					return stream.ToArray();
+				}
 			}
 			return null;
 		}

@@ -14,6 +14,8 @@ namespace GameServer
 	///   version_list          version.dat: columns, and one row per client version
 	///   tables                each master-data table: columns (as the Tm_*_list class reads them) and rows
 	///   packs                 each pack kind's version list (0_v_v_0.dat): Int32 columns and rows
+	///   map_packs             each map pack part ("{ID}_{SplitID}", a row of packs.abundle_map): the map it
+	///                         holds and the names of the blank assets in its bundle
 	///   text_files            per version type: file name → text of a plain file (effect_config.dat, homeicon.dat)
 	///   localize              per language directory ("ja", "en"): [key, text] pairs
 	///   records               each Roc record the server sends: its class code and its fields in wire
@@ -110,6 +112,14 @@ namespace GameServer
 		public bool TryGetPacks(string versionType, out JsonElement rows)
 		{
 			return TryGetRows("packs", versionType, out rows);
+		}
+
+		/// <summary>
+		/// The map and asset names of a map pack part ("{ID}_{SplitID}"); false when the seed has no such part.
+		/// </summary>
+		public bool TryGetMapPack(string part, out JsonElement pack)
+		{
+			return m_root.GetProperty("map_packs").TryGetProperty(part, out pack);
 		}
 
 		/// <summary>
