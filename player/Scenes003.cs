@@ -24,6 +24,8 @@ namespace Player
 			WWW.Requested = PrintApiCall;
 			SceneTable.Register("Title", BuildTitle);
 			SceneTable.Register("Home", BuildHome);
+			// The my-room scene that Home's access button leads to: its scene class is not in the tree, so nothing is looked up.
+			SceneTable.Register("Azito", () => { });
 
 			Placeholders.Register("Boot/BootProgress",
 				":BootProgress",
@@ -43,6 +45,54 @@ namespace Player
 				Placeholders.Build(root, ":TUILoginBonus", "Card/Label_Card:UILabel", "Bonus/Label_Day:UILabel");
 				Placeholders.Button(root, "Bonus/Button_OK", root, "Btn_OK");
 				Placeholders.Button(root, "Bonus/Button_Present", root, "Btn_Present");
+			});
+			Placeholders.Register("Common/UI_ShortCutR", root =>
+			{
+				Placeholders.Build(root, "Anchor:UIAnchor", "Anchor/Offset:TweenPosition",
+					"Anchor/Offset/Label_PresentNo:UILabel", "Anchor/Offset/Present_Batch:UISprite",
+					"Anchor/Offset/Label_MailNo:UILabel", "Anchor/Offset/Mail_Batch:UISprite",
+					"Anchor/Offset/Team_Batch:UISprite", "Anchor/Offset/Team_Batch_Ex:UISprite");
+				Placeholders.Button(root, "Anchor/Offset/Button_Mail", root, "onMail");
+				Placeholders.Button(root, "Anchor/Offset/Button_Present", root, "onPresent");
+				Placeholders.Button(root, "Anchor/Offset/Button_Team", root, "onTeam");
+				Placeholders.Button(root, "Anchor/Offset/Button_Exit", root, "onExit");
+				UIShortCutRView view = root.AddComponent<UIShortCutRView>();
+				Placeholders.Wire(view, "_Anchor", Find<UIAnchor>(root, "Anchor"));
+				Placeholders.Wire(view, "_TeamButtonObject", root.transform.FindChild("Anchor/Offset/Button_Team").gameObject);
+				Placeholders.Wire(root.AddComponent<UIShortCutR>(), "_View", view);
+			});
+			Placeholders.Register("Common/UI/UIFooter", root =>
+			{
+				Placeholders.Build(root, "Anchor:UIAnchor", "Anchor/Offset:TweenPosition", "Anchor/Offset/QuestIcon/icon_mission:UISprite");
+				// In UIFooterView.EButton order; the footer takes the buttons' messages (no target of their own).
+				string[] buttons = { "Button_hunt:onHunt", "Button_colosseum:onColosseum", "Button_bar:onBar", "Button_deadman:onDeadman", "Button_multi:onMultiPlay", "Button_access:onAccess" };
+				UIFooterButton[] footerButtons = new UIFooterButton[buttons.Length];
+				for (int i = 0; i < buttons.Length; i++)
+				{
+					string[] button = buttons[i].Split(':');
+					GameObject go = Placeholders.Button(root, "Anchor/Offset/" + button[0], null, button[1]).gameObject;
+					Placeholders.Build(go, "Batch/Label_BatchNO:UILabel", "Text_Tickets:UISprite");
+					footerButtons[i] = go.AddComponent<UIFooterButton>();
+					Placeholders.Wire(footerButtons[i], "_Batch", go.transform.FindChild("Batch").gameObject);
+				}
+				UIFooterView view = root.AddComponent<UIFooterView>();
+				Placeholders.Wire(view, "_Buttons", footerButtons);
+				Placeholders.Wire(view, "_QuestIcon", Placeholders.Child(root, "Anchor/Offset/QuestIcon").AddComponent<UIFooterQuestIcon>());
+				Placeholders.Wire(root.AddComponent<UIFooter>(), "_View", view);
+			});
+			Placeholders.Register("Common/UIChannel", "Anchor:UIAnchor");
+			Placeholders.Register("Common/UI/UIHeader",
+				"Left_Anchor_Mony/num_money:UILabel", "Coin/num_coin:UILabel",
+				"Right_Anchor_energy/energy/num_energy:UILabel", "Right_Anchor_energy/energy/num_energy_max:UILabel",
+				"Right_Anchor_energy/energy/num_recover_time:UILabel", "Right_Anchor_energy/energy/Icon_ApOver",
+				"Right_Anchor_energy/UseEnergy/num_usepower", "Right_Anchor_energy/Button_recover:UIButtonMessage,UIButton");
+			Placeholders.Register("Home/Mission_Marker", root =>
+			{
+				Placeholders.Build(root, "QuestMarker:HUIMissionCursor", "QuestMarker/Text_m_quest:UISprite",
+					"CampaignMarker:HUIMissionCursor", "CampaignMarker/Text_m_campaing:UISprite");
+				HUIMissionMarkerMng marker = root.AddComponent<HUIMissionMarkerMng>();
+				Placeholders.Wire(marker, "QuestMarker", Find<HUIMissionCursor>(root, "QuestMarker"));
+				Placeholders.Wire(marker, "CampaignMarker", Find<HUIMissionCursor>(root, "CampaignMarker"));
 			});
 			Placeholders.Register("Scene/InfoBar",
 				":UIInfobar,UIInfobarScroll",
@@ -100,8 +150,9 @@ namespace Player
 		private static void BuildHome()
 		{
 			GameObject ui = SceneTable.Root("UI_Home", typeof(UIRoot));
-			Placeholders.Build(ui, "Camera:Camera,UICamera", "Camera/Panel:UIPanel", "Camera/Panel/Cover:BoxCollider", "Camera/Panel/Video_Noizu");
-			Placeholders.Child(SceneTable.Root("Home_3DMap"), "Map");
+			Placeholders.Build(ui, "Camera:Camera,UICamera", "Camera/Panel:UIPanel", "Camera/Panel/Cover:BoxCollider", "Camera/Panel/Video_Noizu",
+				"Camera/UIHeaderAnchor:UIAnchor", "Camera/MissionMarker_Anchor/MissionMarker_Name/Label_DungeonName:UILabel");
+			Placeholders.Build(SceneTable.Root("Home_3DMap"), "Map/Building", "MAP_BASE/Camera/Main Camera:Camera", "MAP_BASE/CameraCenterPos");
 			GameObject scene = new GameObject("SceneHome");
 			scene.SetActive(false);
 			SceneHome sceneHome = scene.AddComponent<SceneHome>();

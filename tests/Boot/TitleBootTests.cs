@@ -1,4 +1,4 @@
-// The boot job of 003: the Title scene boots against the game-server stand-in, registers a new player and reaches Home.
+// The boot job of 003: the Title scene boots against the game-server stand-in, registers a new player and reaches Home, which runs.
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -43,7 +43,7 @@ namespace Tests.Boot
 		}
 
 		[Fact]
-		public void FirstStartRegistersThenTheSavedAccountLogsInAndBothReachHome()
+		public void FirstStartRegistersThenTheSavedAccountLogsInAndBothReachHomeWhoseFooterLeadsOn()
 		{
 			StringWriter log = BootToNameInput();
 
@@ -70,6 +70,18 @@ namespace Tests.Boot
 			RunUntil(() => Application.loadedLevelName == "Home", log);
 			Assert.DoesNotContain("[API] player_create", log.ToString());
 			Assert.Contains("[API] loginbonus_gain", log.ToString());
+
+			// Home runs on its blank map (the server's map pack) with no error, tells the new player (no field deck) to make a
+			// deck, and then the footer's access button leads on.
+			int atHome = log.ToString().Length;
+			EngineRuntime.RunFrames(300);
+			PlayerHost.Execute("send " + DIALOG_OK + " onOk");
+			PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_access");
+			RunUntil(() => Application.loadedLevelName == "Azito", log);
+			string home = log.ToString().Substring(atHome);
+			Assert.Contains("[API] player_get_status", home);
+			Assert.DoesNotContain("[Error]", home);
+			Assert.DoesNotContain("[Exception]", home);
 		}
 
 		[Fact]
