@@ -87,6 +87,8 @@ namespace GameServer
 						return Reply(player, "RocRecentList");
 					case "coin_get_coin_shop_list":
 						return Reply(player, "RocCoinShopList");
+					case "hunt_get_list":
+						return Reply(player, "RocHuntList");
 					case "campaign_get_activity_list":
 					case "campaign_get_activity_log":
 						return Reply(player, "RocCampaignActivityList");
