@@ -1,4 +1,4 @@
-// Scene table of 003_ZALDENEX: "Title" (the boot and the new-player registration) and "Home".
+// Scene table of 003_ZALDENEX: "Title" (the boot and the new-player registration), "Home" and "Azito".
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
@@ -9,8 +9,10 @@ namespace Player
 	/// AppMng.BootInit finds (AppMng, ButtonControl, DialogControl, a SoundMng child and a "Net" child), the SceneTitle
 	/// object (INFO_BAR = the info bar placeholder) and "UI_Title" (UIRoot, its UI camera and panel, the title view
 	/// Screen02_Title and the registration view Screen03_User with the parts their fields name). "Home": "UI_Home" (its UI
-	/// camera and the panel HomeUIMng finds, with "Cover" and "Video_Noizu"), "Home_3DMap/Map" and the SceneHome object.
-	/// Placeholder prefabs: the boot progress screen, the info bar, the start-mode selection and the login bonus view.
+	/// camera, the panel HomeUIMng finds with "Cover" and "Video_Noizu", the header and mission-name anchors), "Home_3DMap"
+	/// (the "Map" the map prefab goes under, with "Building", and "MAP_BASE" with the map camera) and the SceneHome object;
+	/// "Azito" (empty). Placeholder prefabs: the boot progress screen, the info bar, the start-mode selection, the login bonus
+	/// view, and Home's shortcut panel, footer, channel anchor, header and mission marker.
 	/// </summary>
 	internal static class Scenes003
 	{

@@ -1,4 +1,4 @@
-// Game server stand-in: the downloadable files of the boot (version list, master-data tables, localisation, pack version lists).
+// Game server stand-in: the downloadable files of the boot (version list, master-data tables, localisation, pack version lists, map packs).
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
