@@ -1,0 +1,85 @@
+// Test support for the game (003): a fresh device (working directory) and a fresh game-server stand-in on a free loopback port,
+// the Title boot run through the player, and a registered player brought to Home. Tests that use it go in the Engine collection.
+using System;
+using System.Diagnostics;
+using System.IO;
+using GameServer;
+using Player;
+using UnityEngine;
+using Xunit;
+
+namespace Tests.TestSupport
+{
+	public sealed class GameSession : IDisposable
+	{
+		public const string TITLE_PANEL = "UI_Title/Camera/Anchor/Panel/";
+		public const string NAME_INPUT = TITLE_PANEL + "Screen03_User/NameInput/Input";
+		public const string NAME_NEXT = TITLE_PANEL + "Screen03_User/NameInput/Button_Next";
+		public const string DIALOG_OK = "Dialog_SystemOk(Clone)";
+
+		private readonly string m_oldDirectory;
+		private readonly string m_deviceDirectory;
+
+		public GameServerHost Server { get; private set; }
+
+		/// <summary>What the engine logged since the last Start.</summary>
+		public StringWriter Log { get; private set; }
+
+		public GameSession()
+		{
+			m_oldDirectory = Directory.GetCurrentDirectory();
+			m_deviceDirectory = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(m_deviceDirectory);
+			Directory.SetCurrentDirectory(m_deviceDirectory);
+			Server = new GameServerHost(GameServerHost.DefaultSeedPath);
+			Server.Start(0);
+			ZALDENEXServerHelper.Port = Server.Port;
+		}
+
+		public void Dispose()
+		{
+			Server.Stop();
+			EngineRuntime.Reset();
+			Directory.SetCurrentDirectory(m_oldDirectory);
+			Directory.Delete(m_deviceDirectory, true);
+		}
+
+		/// <summary>Starts Title and runs the boot, the title button and "new game" up to the name input.</summary>
+		public void BootToNameInput()
+		{
+			Log = EngineTest.Start("Title");
+			RunUntil(() => ZALDENEXApp.SharedInstance.IsStartEnd);
+			EngineRuntime.RunFrames(30);
+			PlayerHost.Execute("press " + TITLE_PANEL + "Screen02_Title/Button_GameStart");
+			RunUntil(() => GameObject.Find("TUI_StartmodeSelect(Clone)/Anchor/Panel/btn_NewGame") != null);
+			PlayerHost.Execute("press TUI_StartmodeSelect(Clone)/Anchor/Panel/btn_NewGame");
+			RunUntil(() => ((SceneTitle)GameMng.Inst.Scene).Step == SceneTitle.EStep.eNewRegister);
+			EngineRuntime.RunFrames(30);
+		}
+
+		/// <summary>Registers a new player named name and runs Home until its first notice (no field deck yet) is answered.</summary>
+		public void RegisterToHome(string name)
+		{
+			BootToNameInput();
+			PlayerHost.Execute("send " + NAME_INPUT + " Submit " + name);
+			PlayerHost.Execute("press " + NAME_NEXT);
+			RunUntil(() => GameObject.Find(DIALOG_OK) != null);
+			PlayerHost.Execute("send " + DIALOG_OK + " onOk");
+			RunUntil(() => Application.loadedLevelName == "Home");
+			EngineRuntime.RunFrames(300);
+			PlayerHost.Execute("send " + DIALOG_OK + " onOk");
+			EngineRuntime.RunFrames(30);
+		}
+
+		/// <summary>Runs frames until done holds; the server answers on its own threads, so this waits on it (at most 30 s).</summary>
+		public void RunUntil(Func<bool> done)
+		{
+			Stopwatch clock = Stopwatch.StartNew();
+			while (!done())
+			{
+				Assert.True(clock.Elapsed < TimeSpan.FromSeconds(30), "timed out; log:\n" + Log);
+				EngineRuntime.RunFrame();
+			}
+		}
+	}
+}
