@@ -1,4 +1,4 @@
-// Scene table of 003_ZALDENEX: "Title" (the boot and the new-player registration), "Home" and "Azito".
+// Scene table of 003_ZALDENEX: "Title" (the boot and the new-player registration) and "Home" ("Azito" is in Scenes003Azito.cs).
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
@@ -26,8 +26,6 @@ namespace Player
 			WWW.Requested = PrintApiCall;
 			SceneTable.Register("Title", BuildTitle);
 			SceneTable.Register("Home", BuildHome);
-			// The my-room scene that Home's access button leads to: its scene class is not in the tree, so nothing is looked up.
-			SceneTable.Register("Azito", () => { });
 
 			Placeholders.Register("Boot/BootProgress",
 				":BootProgress",

@@ -89,6 +89,10 @@ namespace GameServer
 						return Reply(player, "RocCoinShopList");
 					case "hunt_get_list":
 						return Reply(player, "RocHuntList");
+					case "present_get_list":
+						return PresentGetList(player);
+					case "present_gain":
+						return PresentGain(player, request);
 					case "campaign_get_activity_list":
 					case "campaign_get_activity_log":
 						return Reply(player, "RocCampaignActivityList");
@@ -194,6 +198,51 @@ namespace GameServer
 			}
 			ApiReply reply = Reply(player);
 			reply.Add("RocPlayerStatus", m_seed.BuildRecord("RocPlayerStatus", target.Values));
+			return reply;
+		}
+
+		/// <summary>
+		/// The player's present box: the seed's present_box presents (RocPresent values; Index = place + 1) not yet received.
+		/// </summary>
+		private ApiReply PresentGetList(Player player)
+		{
+			List<object> presents = new List<object>();
+			for (int i = 0; i < m_seed.PresentBox.GetArrayLength(); i++)
+			{
+				if (!player.GainedPresents.Contains(i + 1))
+				{
+					Dictionary<string, object> values = new Dictionary<string, object>();
+					foreach (JsonProperty value in m_seed.PresentBox[i].EnumerateObject())
+					{
+						values[value.Name] = value.Value;
+					}
+					values["Index"] = i + 1;
+					values["RegisterDate"] = UnixNow();
+					presents.Add(m_seed.BuildRecord("RocPresent", values));
+				}
+			}
+			ApiReply reply = Reply(player);
+			reply.Add("RocPresentList", m_seed.BuildRecord("RocPresentList", new Dictionary<string, object> { { "PresentList", presents }, { "PresentTotalCount", presents.Count } }));
+			return reply;
+		}
+
+		/// <summary>
+		/// Receives the presents of present_index_list_csv that are still in the box; an index not there is a bad request.
+		/// </summary>
+		private ApiReply PresentGain(Player player, ApiRequest request)
+		{
+			List<int> gained = new List<int>();
+			foreach (string index in request["present_index_list_csv"].Split(','))
+			{
+				int value;
+				if (!int.TryParse(index, out value) || value < 1 || value > m_seed.PresentBox.GetArrayLength() || !player.GainedPresents.Add(value))
+				{
+					return new ApiReply(ResultCode.ERR_PLAYER_BADREQUEST, player.PlayerId, player.SessionId);
+				}
+				gained.Add(value);
+			}
+			ApiReply reply = Reply(player);
+			reply.Add("RocPresentGain", m_seed.BuildRecord("RocPresentGain", new Dictionary<string, object> { { "GainIndexList", gained } }));
 			return reply;
 		}
 

@@ -52,6 +52,11 @@ namespace GameServer
 		/// The game day of the last login bonus gained (-1: none yet), and how many were gained.
 		/// </summary>
 		public long LoginBonusDay { get; set; }
+
+		/// <summary>
+		/// The indexes of the seed's present_box presents the player has received (present_gain).
+		/// </summary>
+		public HashSet<int> GainedPresents { get; } = new HashSet<int>();
 		public int LoginBonusCount { get; set; }
 
 		/// <summary>

@@ -22,6 +22,7 @@ namespace GameServer
 	///                         order, each [name, default value]
 	///   new_player            the values a new player starts with (by record field name)
 	///   login_bonus           the present of each login bonus day (RocPresentInfo field values), in turn
+	///   present_box           the presents every player's present box starts with (RocPresent field values)
 	///   login_campaign        the same for the login campaign; empty when no campaign runs
 	/// </summary>
 	public class Seed
@@ -71,6 +72,9 @@ namespace GameServer
 		public JsonElement NewPlayer { get { return m_root.GetProperty("new_player"); } }
 
 		public JsonElement LoginBonus { get { return m_root.GetProperty("login_bonus"); } }
+
+		/// <summary>The presents every player's present box starts with (RocPresent field values), in order.</summary>
+		public JsonElement PresentBox { get { return m_root.GetProperty("present_box"); } }
 
 		public JsonElement LoginCampaign { get { return m_root.GetProperty("login_campaign"); } }
 

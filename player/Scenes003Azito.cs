@@ -1,0 +1,70 @@
+// Scene table of 003_ZALDENEX, the my-room scene "Azito" (SceneAzito) and the placeholder prefabs of its device menu tabs.
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+namespace Player
+{
+	/// <summary>
+	/// "Azito": "UI_Azito" with the info bar, and the SceneAzito object (INFO_BAR = the info bar placeholder). Placeholder prefabs: the device menu
+	/// "Access/UIDevice" (its panel with the blocking collider and the tab buttons sending to the device), and the tabs it opens.
+	/// </summary>
+	internal static class Scenes003Azito
+	{
+		private const string ACCESS = "Access/";
+
+		[ModuleInitializer]
+		internal static void Register()
+		{
+			SceneTable.Register("Azito", BuildAzito);
+
+			Placeholders.Register(ACCESS + "UIDevice", root =>
+			{
+				Placeholders.Build(root, "Anchor/Panel:UIPanel,BoxCollider");
+				string[] buttons = { "btn_profile:onProfile", "btn_mail:onMail", "btn_trade:onTrade", "btn_present:onPresent", "btn_friend:onFriend", "btn_info:onInfo", "btn_config:onConfig" };
+				foreach (string button in buttons)
+				{
+					string[] part = button.Split(':');
+					Placeholders.Button(root, "Anchor/Panel/" + part[0], root, part[1]).gameObject.AddComponent<BoxCollider>();
+				}
+				root.AddComponent<UIAcDevice>();
+			});
+			// The profile tab (opened on arrival): the title sprites SetLayout switches, the labels and icon parts SetPlayerData fills.
+			Placeholders.Register(ACCESS + "UIProfile",
+				"Back_Title:UISprite", "Text_MyData:UISprite", "Text_FriendData:UISprite", "Text_Tallying:UISprite",
+				"Rank_Icon:UISprite", "Rank_Icon_Before:UISprite", "Icon:UISprite,CharaIconLoadApply", "Icon/Frame:UISprite,IconFrameApply",
+				"Label_Name:UILabel", "Label_Lavel:UILabel", "Label_Lavel_Meisei:UILabel", "Label_NextLavel:UILabel",
+				"Label_ColiseumType_Before:UILabel", "Label_ColiseumLank_Before:UILabel", "Label_ColiseumType_Now:UILabel",
+				"Label_ColiseumLank_Now:UILabel", "Label_Coliseumwin:UILabel");
+			// The present tab: the list (Present_List with its grid), the empty message and the tab/receive-all buttons.
+			Placeholders.Register(ACCESS + "Present/UIPresentRecieve", root =>
+			{
+				Placeholders.Build(root, "Present_List:UIPanel,UIDraggablePanel", "Present_List/Grid:UIGrid", "_label_emptyMsg:UILabel");
+				Placeholders.Button(root, "Tab_Present", root, "onPresent").gameObject.AddComponent<BoxCollider>();
+				Placeholders.Button(root, "Button_AllGet", root, "onAllRecieve").gameObject.AddComponent<BoxCollider>();
+				Placeholders.Wire(root.AddComponent<UIAcPresentRecieve>(), "Present_List", Find<UIDraggablePanel>(root, "Present_List"));
+			});
+			// One present of the list: sender, subject, New mark, time limit, face.
+			Placeholders.Register(ACCESS + "Panel/AcPanel_PresentR",
+				":BoxCollider", "Label_Name:UILabel", "Label_subject:UILabel", "Label_TimeLimit:UILabel",
+				"Mark_New:UISprite", "Face_BG:UISprite", "Chara_Face:UISprite");
+		}
+
+		private static T Find<T>(GameObject root, string path) where T : Component
+		{
+			return root.transform.FindChild(path).GetComponent<T>();
+		}
+
+		/// <summary>"Azito": "UI_Azito" (UIRoot, its UI camera and panel) with the info bar the tabs write to, and the SceneAzito object.</summary>
+		private static void BuildAzito()
+		{
+			GameObject ui = SceneTable.Root("UI_Azito", typeof(UIRoot));
+			Placeholders.Build(ui, "Camera:Camera,UICamera", "Camera/Anchor:UIAnchor", "Camera/Anchor/Panel:UIPanel");
+			UIInfobar.Attach(Placeholders.Load("Scene/InfoBar"), ui.transform.FindChild("Camera/Anchor/Panel").gameObject);
+			GameObject scene = new GameObject("SceneAzito");
+			scene.SetActive(false);
+			SceneAzito sceneAzito = scene.AddComponent<SceneAzito>();
+			sceneAzito.INFO_BAR = Placeholders.Load("Scene/InfoBar");
+			scene.SetActive(true);
+		}
+	}
+}

@@ -1,0 +1,40 @@
+// The my-room jobs of 003 (Azito): Home's access button leads to the device menu, whose tabs list what the server holds.
+using Player;
+using Tests.TestSupport;
+using UnityEngine;
+using Xunit;
+
+namespace Tests.Scenes
+{
+	[Collection(EngineCollection.Name)]
+	public class AzitoTests
+	{
+		private const string DEVICE = "UIDevice(Clone)/Anchor/Panel/";
+
+		/// <summary>Home's access button (player_get_status) leads to Azito, whose device menu is opened.</summary>
+		private static void ToAzito(GameSession game)
+		{
+			game.RegisterToHome("Azito");
+			PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_access");
+			game.RunUntil(() => Application.loadedLevelName == "Azito" && GameObject.Find("UIDevice(Clone)") != null);
+			EngineRuntime.RunFrames(30);
+		}
+
+		[Fact]
+		public void PresentTabListsThePresents()
+		{
+			using var game = new GameSession();
+			ToAzito(game);
+			PlayerHost.Execute("press " + DEVICE + "btn_present");
+			game.RunUntil(() => Object.FindObjectsOfType(typeof(AcPanelPresentR)).Length > 0);
+			EngineRuntime.RunFrames(30);
+
+			// The seed's present box holds one present: its panel is the grid's one row, not yet received.
+			AcPanelPresentR panel = (AcPanelPresentR)Object.FindObjectsOfType(typeof(AcPanelPresentR))[0];
+			Assert.Equal(1, panel.Info.index);
+			Assert.Same(GameObject.Find("UIPresentRecieve(Clone)/Present_List/Grid").transform, panel.transform.parent);
+			Assert.Contains("[API] present_get_list", game.Log.ToString());
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+	}
+}
