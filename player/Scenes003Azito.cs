@@ -43,10 +43,27 @@ namespace Player
 				Placeholders.Button(root, "Button_AllGet", root, "onAllRecieve").gameObject.AddComponent<BoxCollider>();
 				Placeholders.Wire(root.AddComponent<UIAcPresentRecieve>(), "Present_List", Find<UIDraggablePanel>(root, "Present_List"));
 			});
-			// One present of the list: sender, subject, New mark, time limit, face.
-			Placeholders.Register(ACCESS + "Panel/AcPanel_PresentR",
-				":BoxCollider", "Label_Name:UILabel", "Label_subject:UILabel", "Label_TimeLimit:UILabel",
+			// One present of the list: pressing it opens the present (onEnter); sender, subject, New mark, time limit, face.
+			Placeholders.Register(ACCESS + "Panel/AcPanel_PresentR", root =>
+			{
+				Placeholders.Build(root, ":BoxCollider,UIButtonMessage,UIButton", "Label_Name:UILabel", "Label_subject:UILabel", "Label_TimeLimit:UILabel",
 				"Mark_New:UISprite", "Face_BG:UISprite", "Chara_Face:UISprite");
+				UIButtonMessage message = root.GetComponent<UIButtonMessage>();
+				message.target = root;
+				message.functionName = "onEnter";
+			});
+			// The opened present: sender, subject, message and limit, the contents list (Item_List) and the receive button (onEnter).
+			Placeholders.Register(ACCESS + "Present/UIPresentWndR", root =>
+			{
+				Placeholders.Build(root, "Label_Name:UILabel", "Label_Subject:UILabel", "Label_ReceiveLimit:UILabel",
+					"Message:BoxCollider,UIGrid", "Message/Label_Message:UILabel", "Face_BG_S:UISprite", "Chara_Face:UISprite,CharaIconLoadApply",
+					"Item_List:UIPanel,UIDraggablePanel", "Item_List/Grid:UIGrid");
+				Placeholders.Button(root, "Button_Enter", root, "onEnter").gameObject.AddComponent<BoxCollider>();
+				Placeholders.Button(root, "Button_Close", root, "onClose").gameObject.AddComponent<BoxCollider>();
+				UIAcPresentWndR wnd = root.AddComponent<UIAcPresentWndR>();
+				Placeholders.Wire(wnd, "m_MsgGrid", Find<UIGrid>(root, "Message"));
+				Placeholders.Wire(wnd, "m_MsgCollider", Find<BoxCollider>(root, "Message"));
+			});
 		}
 
 		private static T Find<T>(GameObject root, string path) where T : Component

@@ -91,6 +91,8 @@ namespace GameServer
 						return Reply(player, "RocHuntList");
 					case "present_get_list":
 						return PresentGetList(player);
+					case "present_get_info":
+						return PresentGetInfo(player, (int)request.GetLong("present_index"));
 					case "present_gain":
 						return PresentGain(player, request);
 					case "campaign_get_activity_list":
@@ -223,6 +225,20 @@ namespace GameServer
 			}
 			ApiReply reply = Reply(player);
 			reply.Add("RocPresentList", m_seed.BuildRecord("RocPresentList", new Dictionary<string, object> { { "PresentList", presents }, { "PresentTotalCount", presents.Count } }));
+			return reply;
+		}
+
+		/// <summary>
+		/// One present of the box with its message and contents (RocPresentInfo); one received or not there is a bad request.
+		/// </summary>
+		private ApiReply PresentGetInfo(Player player, int index)
+		{
+			if (index < 1 || index > m_seed.PresentBox.GetArrayLength() || player.GainedPresents.Contains(index))
+			{
+				return new ApiReply(ResultCode.ERR_PLAYER_BADREQUEST, player.PlayerId, player.SessionId);
+			}
+			ApiReply reply = Reply(player);
+			reply.Add("RocPresentInfo", BuildPresent(m_seed.PresentBox[index - 1], index));
 			return reply;
 		}
 

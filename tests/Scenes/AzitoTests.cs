@@ -36,5 +36,27 @@ namespace Tests.Scenes
 			Assert.Contains("[API] present_get_list", game.Log.ToString());
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}
+
+		[Fact]
+		public void ReceivingAPresentSendsPresentGainAndTheListDropsIt()
+		{
+			using var game = new GameSession();
+			ToAzito(game);
+			PlayerHost.Execute("press " + DEVICE + "btn_present");
+			game.RunUntil(() => Object.FindObjectsOfType(typeof(AcPanelPresentR)).Length > 0);
+			EngineRuntime.RunFrames(30);
+			AcPanelPresentR panel = (AcPanelPresentR)Object.FindObjectsOfType(typeof(AcPanelPresentR))[0];
+			PlayerHost.Execute("press UIPresentRecieve(Clone)/Present_List/Grid/" + panel.name);
+			game.RunUntil(() => GameObject.Find("UIPresentWndR(Clone)/Button_Enter") != null);
+			EngineRuntime.RunFrames(30);
+			PlayerHost.Execute("press UIPresentWndR(Clone)/Button_Enter");
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+
+			// The server answered the gain, and the client dropped the present from its list.
+			Assert.Contains("[API] present_get_info", game.Log.ToString());
+			Assert.Contains("[API] present_gain", game.Log.ToString());
+			Assert.Empty(GameMng.Inst.PlayerInfo.Present.GetPresentList(false));
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
 	}
 }
