@@ -52,6 +52,26 @@ namespace Player
 				message.target = root;
 				message.functionName = "onEnter";
 			});
+			// The friend tab: its tabs and buttons, the search input, the count labels (localized by key), the cheer block
+			// (Label_CheerPoint's parent) and the two lists, each a draggable panel with its grid under a parent the tabs show.
+			Placeholders.Register(ACCESS + "Friend/UIFriend", root =>
+			{
+				Placeholders.Build(root, "Input:UIAcInputRoot", "Input/Input:UIInput", "Input/Input/Label:UILabel",
+					"Label_NowTradeNum:UILabel,UILocalize", "Label_CollTradeNum:UILabel,UILocalize", "_label_emptyMsg:UILabel",
+					"Cheer/Label_CheerPoint:UILabel", "Cheer/Label_RemainOuen:UILabel",
+					"Friend/SearchFriend_List:UIPanel,UIDraggablePanel", "Friend/SearchFriend_List/Grid:UIGrid",
+					"Notice/Notice_List:UIPanel,UIDraggablePanel", "Notice/Notice_List/Grid:UIGrid");
+				foreach (string button in new[] { "Tab_Friend:onFriend", "Tab_Notice:onNotice", "Tab_Request:onRequest", "Tab_Search:onSearchList", "Button_Lot:onLot", "Button_AutoSearch:onAutoSearch", "Button_Search:onSearch" })
+				{
+					string[] part = button.Split(':');
+					Placeholders.Button(root, part[0], null, part[1]).gameObject.AddComponent<BoxCollider>();
+				}
+				Find<UIInput>(root, "Input/Input").label = Find<UILabel>(root, "Input/Input/Label");
+			});
+			// One friend of the list: name, face, level, friend and cheer counts, the cheer button.
+			Placeholders.Register(ACCESS + "Panel/AcPanel_Friend",
+				":BoxCollider,UIButtonMessage,UIButton", "Label_Name:UILabel", "Label_Level:UILabel", "Label_FriendNum:UILabel",
+				"Label_CheerNum:UILabel", "Label_CheerNum_Today:UILabel", "Chara_Face:UISprite", "Button_Cheer:BoxCollider,UIButtonMessage,UIButton");
 			// The opened present: sender, subject, message and limit, the contents list (Item_List) and the receive button (onEnter).
 			Placeholders.Register(ACCESS + "Present/UIPresentWndR", root =>
 			{

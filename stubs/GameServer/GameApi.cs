@@ -95,6 +95,8 @@ namespace GameServer
 						return PresentGetInfo(player, (int)request.GetLong("present_index"));
 					case "present_gain":
 						return PresentGain(player, request);
+					case "friend_get_list":
+						return FriendGetList(player, (int)request.GetLong("offset"), (int)request.GetLong("count"));
 					case "campaign_get_activity_list":
 					case "campaign_get_activity_log":
 						return Reply(player, "RocCampaignActivityList");
@@ -259,6 +261,29 @@ namespace GameServer
 			}
 			ApiReply reply = Reply(player);
 			reply.Add("RocPresentGain", m_seed.BuildRecord("RocPresentGain", new Dictionary<string, object> { { "GainIndexList", gained } }));
+			return reply;
+		}
+
+		/// <summary>
+		/// One page (offset, count) of the player's friends: the seed's friends (RocFriend values), with the total and cheer counts.
+		/// </summary>
+		private ApiReply FriendGetList(Player player, int offset, int count)
+		{
+			List<object> friends = new List<object>();
+			for (int i = offset; i < m_seed.Friends.GetArrayLength() && i < offset + count; i++)
+			{
+				Dictionary<string, object> values = new Dictionary<string, object>();
+				foreach (JsonProperty value in m_seed.Friends[i].EnumerateObject())
+				{
+					values[value.Name] = value.Value;
+				}
+				friends.Add(m_seed.BuildRecord("RocFriend", values));
+			}
+			Dictionary<string, object> list = new Dictionary<string, object>(player.Values);
+			list["FriendTotalCount"] = m_seed.Friends.GetArrayLength();
+			list["FriendList"] = friends;
+			ApiReply reply = Reply(player);
+			reply.Add("RocFriendList", m_seed.BuildRecord("RocFriendList", list));
 			return reply;
 		}
 

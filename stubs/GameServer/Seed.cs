@@ -23,6 +23,7 @@ namespace GameServer
 	///   new_player            the values a new player starts with (by record field name)
 	///   login_bonus           the present of each login bonus day (RocPresentInfo field values), in turn
 	///   present_box           the presents every player's present box starts with (RocPresent field values)
+	///   friends               the friends every player has (RocFriend field values; the name is Base64 of UTF-8, as sent)
 	///   login_campaign        the same for the login campaign; empty when no campaign runs
 	/// </summary>
 	public class Seed
@@ -75,6 +76,9 @@ namespace GameServer
 
 		/// <summary>The presents every player's present box starts with (RocPresent field values), in order.</summary>
 		public JsonElement PresentBox { get { return m_root.GetProperty("present_box"); } }
+
+		/// <summary>The friends every player has (RocFriend field values), in order.</summary>
+		public JsonElement Friends { get { return m_root.GetProperty("friends"); } }
 
 		public JsonElement LoginCampaign { get { return m_root.GetProperty("login_campaign"); } }
 

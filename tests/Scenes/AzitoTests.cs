@@ -20,17 +20,23 @@ namespace Tests.Scenes
 			EngineRuntime.RunFrames(30);
 		}
 
+		/// <summary>Presses the present tab and waits for the list: the first present's panel.</summary>
+		private static AcPanelPresentR OpenPresentTab(GameSession game)
+		{
+			PlayerHost.Execute("press " + DEVICE + "btn_present");
+			game.RunUntil(() => Object.FindObjectsOfType(typeof(AcPanelPresentR)).Length > 0);
+			EngineRuntime.RunFrames(30);
+			return (AcPanelPresentR)Object.FindObjectsOfType(typeof(AcPanelPresentR))[0];
+		}
+
 		[Fact]
 		public void PresentTabListsThePresents()
 		{
 			using var game = new GameSession();
 			ToAzito(game);
-			PlayerHost.Execute("press " + DEVICE + "btn_present");
-			game.RunUntil(() => Object.FindObjectsOfType(typeof(AcPanelPresentR)).Length > 0);
-			EngineRuntime.RunFrames(30);
+			AcPanelPresentR panel = OpenPresentTab(game);
 
 			// The seed's present box holds one present: its panel is the grid's one row, not yet received.
-			AcPanelPresentR panel = (AcPanelPresentR)Object.FindObjectsOfType(typeof(AcPanelPresentR))[0];
 			Assert.Equal(1, panel.Info.index);
 			Assert.Same(GameObject.Find("UIPresentRecieve(Clone)/Present_List/Grid").transform, panel.transform.parent);
 			Assert.Contains("[API] present_get_list", game.Log.ToString());
@@ -42,10 +48,7 @@ namespace Tests.Scenes
 		{
 			using var game = new GameSession();
 			ToAzito(game);
-			PlayerHost.Execute("press " + DEVICE + "btn_present");
-			game.RunUntil(() => Object.FindObjectsOfType(typeof(AcPanelPresentR)).Length > 0);
-			EngineRuntime.RunFrames(30);
-			AcPanelPresentR panel = (AcPanelPresentR)Object.FindObjectsOfType(typeof(AcPanelPresentR))[0];
+			AcPanelPresentR panel = OpenPresentTab(game);
 			PlayerHost.Execute("press UIPresentRecieve(Clone)/Present_List/Grid/" + panel.name);
 			game.RunUntil(() => GameObject.Find("UIPresentWndR(Clone)/Button_Enter") != null);
 			EngineRuntime.RunFrames(30);
@@ -56,6 +59,23 @@ namespace Tests.Scenes
 			Assert.Contains("[API] present_get_info", game.Log.ToString());
 			Assert.Contains("[API] present_gain", game.Log.ToString());
 			Assert.Empty(GameMng.Inst.PlayerInfo.Present.GetPresentList(false));
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+	
+		[Fact]
+		public void FriendTabListsTheFriends()
+		{
+			using var game = new GameSession();
+			ToAzito(game);
+			PlayerHost.Execute("press " + DEVICE + "btn_friend");
+			game.RunUntil(() => Object.FindObjectsOfType(typeof(AcPanelFriendF)).Length > 0);
+			EngineRuntime.RunFrames(30);
+
+			// The seed's one friend is the list's one row, under the friend list's grid.
+			AcPanelFriendF panel = (AcPanelFriendF)Object.FindObjectsOfType(typeof(AcPanelFriendF))[0];
+			Assert.Equal("Mika", panel.Info.PlayerName);
+			Assert.Same(GameObject.Find("UIFriend(Clone)/Friend/SearchFriend_List/Grid").transform, panel.transform.parent);
+			Assert.Contains("[API] friend_get_list", game.Log.ToString());
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}
 	}
