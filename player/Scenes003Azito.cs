@@ -72,6 +72,17 @@ namespace Player
 			Placeholders.Register(ACCESS + "Panel/AcPanel_Friend",
 				":BoxCollider,UIButtonMessage,UIButton", "Label_Name:UILabel", "Label_Level:UILabel", "Label_FriendNum:UILabel",
 				"Label_CheerNum:UILabel", "Label_CheerNum_Today:UILabel", "Chara_Face:UISprite", "Button_Cheer:BoxCollider,UIButtonMessage,UIButton");
+			// The mail tab: the inbox list (draggable panel and grid), the empty message and the tab/new-mail buttons.
+			Placeholders.Register(ACCESS + "Mail/UIMailRecieve", root =>
+			{
+				Placeholders.Build(root, "Mail_List:UIPanel,UIDraggablePanel", "Mail_List/Grid:UIGrid", "_label_emptyMsg:UILabel");
+				Placeholders.Button(root, "Tab_Present", root, "onRecieve").gameObject.AddComponent<BoxCollider>();
+				Placeholders.Button(root, "Button_New", root, "onNew").gameObject.AddComponent<BoxCollider>();
+				root.AddComponent<UIAcMailRecieve>();
+			});
+			// One mail of the inbox: sender, subject, New mark, face.
+			Placeholders.Register(ACCESS + "Panel/AcPanel_MailR",
+				":BoxCollider", "Label_Name:UILabel", "Label_subject:UILabel", "Mark_New:UISprite", "Face_BG:UISprite", "Chara_Face:UISprite");
 			// The opened present: sender, subject, message and limit, the contents list (Item_List) and the receive button (onEnter).
 			Placeholders.Register(ACCESS + "Present/UIPresentWndR", root =>
 			{

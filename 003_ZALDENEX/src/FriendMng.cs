@@ -15,9 +15,9 @@ public class FriendMng
 	public const int LIST_PAR_PAGE = 20;
 
 	/// <summary>
-	/// Most friends or requests fetched by one "all" request.
+	/// Most friends or requests fetched by one "all" request: the most a friend list request may ask for.
 	/// </summary>
-	public const int LIST_ALL_MAX = 200;
+	public const int LIST_ALL_MAX = 40;
 
 	readonly List<FriendInfo> m_FriendList = new List<FriendInfo>();
 	readonly List<FriendInfo> m_RequestList = new List<FriendInfo>();

@@ -97,6 +97,8 @@ namespace GameServer
 						return PresentGain(player, request);
 					case "friend_get_list":
 						return FriendGetList(player, (int)request.GetLong("offset"), (int)request.GetLong("count"));
+					case "message_get_list":
+						return MessageGetList(player, (int)request.GetLong("offset"), (int)request.GetLong("count"));
 					case "campaign_get_activity_list":
 					case "campaign_get_activity_log":
 						return Reply(player, "RocCampaignActivityList");
@@ -269,22 +271,41 @@ namespace GameServer
 		/// </summary>
 		private ApiReply FriendGetList(Player player, int offset, int count)
 		{
-			List<object> friends = new List<object>();
-			for (int i = offset; i < m_seed.Friends.GetArrayLength() && i < offset + count; i++)
-			{
-				Dictionary<string, object> values = new Dictionary<string, object>();
-				foreach (JsonProperty value in m_seed.Friends[i].EnumerateObject())
-				{
-					values[value.Name] = value.Value;
-				}
-				friends.Add(m_seed.BuildRecord("RocFriend", values));
-			}
 			Dictionary<string, object> list = new Dictionary<string, object>(player.Values);
 			list["FriendTotalCount"] = m_seed.Friends.GetArrayLength();
-			list["FriendList"] = friends;
+			list["FriendList"] = SeedPage(m_seed.Friends, "RocFriend", offset, count);
 			ApiReply reply = Reply(player);
 			reply.Add("RocFriendList", m_seed.BuildRecord("RocFriendList", list));
 			return reply;
+		}
+
+		/// <summary>
+		/// One page (offset, count) of the player's mail: the seed's messages (RocMessage values), with the total.
+		/// </summary>
+		private ApiReply MessageGetList(Player player, int offset, int count)
+		{
+			ApiReply reply = Reply(player);
+			reply.Add("RocMessageList", m_seed.BuildRecord("RocMessageList", new Dictionary<string, object>
+			{
+				{ "MessageList", SeedPage(m_seed.Messages, "RocMessage", offset, count) }, { "MessageTotalCount", m_seed.Messages.GetArrayLength() }
+			}));
+			return reply;
+		}
+
+		/// <summary>The records (of the named Roc) made from the seed rows offset to offset + count.</summary>
+		private List<object> SeedPage(JsonElement rows, string record, int offset, int count)
+		{
+			List<object> page = new List<object>();
+			for (int i = offset; i < rows.GetArrayLength() && i < offset + count; i++)
+			{
+				Dictionary<string, object> values = new Dictionary<string, object>();
+				foreach (JsonProperty value in rows[i].EnumerateObject())
+				{
+					values[value.Name] = value.Value;
+				}
+				page.Add(m_seed.BuildRecord(record, values));
+			}
+			return page;
 		}
 
 		private ApiReply PlayerIncrementTutorial(Player player)

@@ -24,6 +24,7 @@ namespace GameServer
 	///   login_bonus           the present of each login bonus day (RocPresentInfo field values), in turn
 	///   present_box           the presents every player's present box starts with (RocPresent field values)
 	///   friends               the friends every player has (RocFriend field values; the name is Base64 of UTF-8, as sent)
+	///   messages              the mail every player has (RocMessage field values)
 	///   login_campaign        the same for the login campaign; empty when no campaign runs
 	/// </summary>
 	public class Seed
@@ -79,6 +80,9 @@ namespace GameServer
 
 		/// <summary>The friends every player has (RocFriend field values), in order.</summary>
 		public JsonElement Friends { get { return m_root.GetProperty("friends"); } }
+
+		/// <summary>The mail every player has (RocMessage field values), in order.</summary>
+		public JsonElement Messages { get { return m_root.GetProperty("messages"); } }
 
 		public JsonElement LoginCampaign { get { return m_root.GetProperty("login_campaign"); } }
 

@@ -20,13 +20,13 @@ namespace Tests.Scenes
 			EngineRuntime.RunFrames(30);
 		}
 
-		/// <summary>Presses the present tab and waits for the list: the first present's panel.</summary>
-		private static AcPanelPresentR OpenPresentTab(GameSession game)
+		/// <summary>Presses the device's tab button and waits for its list: the first row (its row component T).</summary>
+		private static T OpenTab<T>(GameSession game, string button) where T : Component
 		{
-			PlayerHost.Execute("press " + DEVICE + "btn_present");
-			game.RunUntil(() => Object.FindObjectsOfType(typeof(AcPanelPresentR)).Length > 0);
+			PlayerHost.Execute("press " + DEVICE + button);
+			game.RunUntil(() => Object.FindObjectsOfType(typeof(T)).Length > 0);
 			EngineRuntime.RunFrames(30);
-			return (AcPanelPresentR)Object.FindObjectsOfType(typeof(AcPanelPresentR))[0];
+			return (T)Object.FindObjectsOfType(typeof(T))[0];
 		}
 
 		[Fact]
@@ -34,7 +34,7 @@ namespace Tests.Scenes
 		{
 			using var game = new GameSession();
 			ToAzito(game);
-			AcPanelPresentR panel = OpenPresentTab(game);
+			AcPanelPresentR panel = OpenTab<AcPanelPresentR>(game, "btn_present");
 
 			// The seed's present box holds one present: its panel is the grid's one row, not yet received.
 			Assert.Equal(1, panel.Info.index);
@@ -48,7 +48,7 @@ namespace Tests.Scenes
 		{
 			using var game = new GameSession();
 			ToAzito(game);
-			AcPanelPresentR panel = OpenPresentTab(game);
+			AcPanelPresentR panel = OpenTab<AcPanelPresentR>(game, "btn_present");
 			PlayerHost.Execute("press UIPresentRecieve(Clone)/Present_List/Grid/" + panel.name);
 			game.RunUntil(() => GameObject.Find("UIPresentWndR(Clone)/Button_Enter") != null);
 			EngineRuntime.RunFrames(30);
@@ -67,16 +67,28 @@ namespace Tests.Scenes
 		{
 			using var game = new GameSession();
 			ToAzito(game);
-			PlayerHost.Execute("press " + DEVICE + "btn_friend");
-			game.RunUntil(() => Object.FindObjectsOfType(typeof(AcPanelFriendF)).Length > 0);
-			EngineRuntime.RunFrames(30);
+			AcPanelFriendF panel = OpenTab<AcPanelFriendF>(game, "btn_friend");
 
 			// The seed's one friend is the list's one row, under the friend list's grid.
-			AcPanelFriendF panel = (AcPanelFriendF)Object.FindObjectsOfType(typeof(AcPanelFriendF))[0];
 			Assert.Equal("Mika", panel.Info.PlayerName);
 			Assert.Same(GameObject.Find("UIFriend(Clone)/Friend/SearchFriend_List/Grid").transform, panel.transform.parent);
 			Assert.Contains("[API] friend_get_list", game.Log.ToString());
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+	
+		[Fact]
+		public void MailTabListsTheMessages()
+		{
+			using var game = new GameSession();
+			ToAzito(game);
+			UIAcPanelMailR panel = OpenTab<UIAcPanelMailR>(game, "btn_mail");
+
+			// The friends load first, then the seed's one mail is the inbox's one row.
+			Assert.Equal("Hello", panel.Info.Subject);
+			Assert.Same(GameObject.Find("UIMailRecieve(Clone)/Mail_List/Grid").transform, panel.transform.parent);
+			string log = game.Log.ToString();
+			Assert.True(log.IndexOf("[API] friend_get_list") < log.IndexOf("[API] message_get_list"));
+			Assert.DoesNotContain("[Exception]", log);
 		}
 	}
 }
