@@ -35,6 +35,16 @@ namespace Player
 				"Label_Name:UILabel", "Label_Lavel:UILabel", "Label_Lavel_Meisei:UILabel", "Label_NextLavel:UILabel",
 				"Label_ColiseumType_Before:UILabel", "Label_ColiseumLank_Before:UILabel", "Label_ColiseumType_Now:UILabel",
 				"Label_ColiseumLank_Now:UILabel", "Label_Coliseumwin:UILabel");
+			// The config tab: the message, BGM and SE sliders and the scope/position buttons.
+			Placeholders.Register(ACCESS + "UIConfig", root =>
+			{
+				Placeholders.Build(root, "MsgSlider:UISlider", "BgmSlider:UISlider", "SeSlider:UISlider");
+				foreach (string button in new[] { "btn_scopeN:onScopeN", "btn_scopeR:onScopeR", "btn_L:onBtnPosL", "btn_R:onBtnPosR" })
+				{
+					string[] part = button.Split(':');
+					Placeholders.Button(root, part[0], root, part[1]).gameObject.AddComponent<BoxCollider>();
+				}
+			});
 			// The present tab: the list (Present_List with its grid), the empty message and the tab/receive-all buttons.
 			Placeholders.Register(ACCESS + "Present/UIPresentRecieve", root =>
 			{

@@ -28,13 +28,13 @@ public class SceneAzito : SceneBase
 		AccessMng access = GameMng.Inst.AccessMng;
 		access.AccessStart();
 		m_Device = UIAcDevice.Open();
-		m_Device.DidProfile	= () => UIAcProfile.Open( true );
-		m_Device.DidMail	= () => UIAcMailRecieve.Open();
-		m_Device.DidTrade	= () => UIAcTradeRequest.Open();
-		m_Device.DidPresent	= () => UIAcPresentRecieve.Open();
-		m_Device.DidFriend	= () => UIAcFriend.Open();
-		m_Device.DidInfo	= () => UIAcInformation.Open();
-		m_Device.DidConfig	= () => UIAcConfig.Open();
+		m_Device.DidProfile	= () => Show( () => UIAcProfile.Open( true ) );
+		m_Device.DidMail	= () => Show( () => UIAcMailRecieve.Open() );
+		m_Device.DidTrade	= () => Show( () => UIAcTradeRequest.Open() );
+		m_Device.DidPresent	= () => Show( () => UIAcPresentRecieve.Open() );
+		m_Device.DidFriend	= () => Show( () => UIAcFriend.Open() );
+		m_Device.DidInfo	= () => Show( () => UIAcInformation.Open() );
+		m_Device.DidConfig	= () => Show( () => UIAcConfig.Open() );
 		if( access.isBootMail )
 		{
 			m_Device.DidMail();
@@ -48,6 +48,16 @@ public class SceneAzito : SceneBase
 			m_Device.DidProfile();
 		}
 		AppMng.Inst.ManualFadeInAndLoadingL();
+	}
+
+	/// <summary>
+	/// Opens a page and switches to it, as every page opened inside the device does: the page shown
+	/// goes down (saving and closing) and the new one boots (the info bar's back button returns from it).
+	/// </summary>
+	private static void Show( System.Action open )
+	{
+		open();
+		IUIAcDeviceContents.ChangeLayout();
 	}
 
 	private void OnDestroy()

@@ -90,5 +90,22 @@ namespace Tests.Scenes
 			Assert.True(log.IndexOf("[API] friend_get_list") < log.IndexOf("[API] message_get_list"));
 			Assert.DoesNotContain("[Exception]", log);
 		}
+	
+		[Fact]
+		public void ConfigTabSavesTheChosenScopeWhenTheNextTabOpens()
+		{
+			using var game = new GameSession();
+			ToAzito(game);
+			PlayerHost.Execute("press " + DEVICE + "btn_config");
+			EngineRuntime.RunFrames(30);
+			PlayerHost.Execute("press UIConfig(Clone)/btn_scopeR");
+
+			// Opening the profile takes the config page down, which writes the settings.
+			PlayerHost.Execute("press " + DEVICE + "btn_profile");
+			EngineRuntime.RunFrames(30);
+			Assert.Equal(GameDefine.EConfigScope.eRare, ZALDENEXApp.SharedInstance.LocalData.Config.Scope);
+			Assert.Null(GameObject.Find("UIConfig(Clone)"));
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
 	}
 }
