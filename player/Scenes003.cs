@@ -10,8 +10,8 @@ namespace Player
 	/// object (INFO_BAR = the info bar placeholder) and "UI_Title" (UIRoot, its UI camera and panel, the title view
 	/// Screen02_Title and the registration view Screen03_User with the parts their fields name). "Home": "UI_Home" (its UI
 	/// camera, the panel HomeUIMng finds with "Cover" and "Video_Noizu", the header and mission-name anchors), "Home_3DMap"
-	/// (the "Map" the map prefab goes under, with "Building", and "MAP_BASE" with the map camera) and the SceneHome object;
-	/// "Azito" (empty). Placeholder prefabs: the boot progress screen, the info bar, the start-mode selection, the login bonus
+	/// (the "Map" the map prefab goes under, with "Building", and "MAP_BASE" with the map camera) and the SceneHome object.
+	/// Placeholder prefabs: the boot progress screen, the info bar, the start-mode selection, the login bonus
 	/// view, and Home's shortcut panel, footer, channel anchor, header and mission marker.
 	/// </summary>
 	internal static class Scenes003
