@@ -88,7 +88,12 @@ namespace GameServer
 					case "coin_get_coin_shop_list":
 						return Reply(player, "RocCoinShopList");
 					case "hunt_get_list":
-						return Reply(player, "RocHuntList");
+						return HuntGetList(player);
+					case "hunt_start":
+						// The hunt under way (ground and course), as the retry record names it.
+						player.Values["HuntTemplateId"] = request.GetLong("hunt_id");
+						player.Values["Course"] = request.GetLong("use_type");
+						return Reply(player, "RocHuntStart");
 					case "campaign_get_activity_list":
 					case "campaign_get_activity_log":
 						return Reply(player, "RocCampaignActivityList");
@@ -203,6 +208,28 @@ namespace GameServer
 			player.Values["TutorialCount"] = count;
 			player.Values["IsTutorialEnd"] = count >= m_seed.TutorialEndCount ? 1 : 0;
 			return Reply(player, "RocPlayerTutorial");
+		}
+
+		/// <summary>
+		/// The hunting grounds: a RocHunt for each row of the seed's Tm_hunt, in the player's RocHuntList.
+		/// </summary>
+		private ApiReply HuntGetList(Player player)
+		{
+			List<object> hunts = new List<object>();
+			JsonElement rows;
+			int id = m_seed.GetColumn("Tm_hunt", "hunt_template_id");
+			if (m_seed.TryGetTable("Tm_hunt", out rows))
+			{
+				foreach (JsonElement row in rows.EnumerateArray())
+				{
+					hunts.Add(m_seed.BuildRecord("RocHunt", new Dictionary<string, object> { { "HuntId", row[id] } }));
+				}
+			}
+			Dictionary<string, object> values = new Dictionary<string, object>(player.Values);
+			values["HuntList"] = hunts;
+			ApiReply reply = Reply(player);
+			reply.Add("RocHuntList", m_seed.BuildRecord("RocHuntList", values));
+			return reply;
 		}
 
 		/// <summary>

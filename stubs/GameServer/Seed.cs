@@ -107,6 +107,28 @@ namespace GameServer
 		}
 
 		/// <summary>
+		/// The position of a column in a master-data table's rows; -1 when the seed has no such table or column.
+		/// </summary>
+		public int GetColumn(string table, string column)
+		{
+			JsonElement found;
+			if (!m_root.GetProperty("tables").TryGetProperty(table, out found))
+			{
+				return -1;
+			}
+			int at = 0;
+			foreach (JsonElement name in found.GetProperty("columns").EnumerateArray())
+			{
+				if (name.GetString() == column)
+				{
+					return at;
+				}
+				at++;
+			}
+			return -1;
+		}
+
+		/// <summary>
 		/// The rows of a pack kind's version list; false when the seed has no such kind.
 		/// </summary>
 		public bool TryGetPacks(string versionType, out JsonElement rows)

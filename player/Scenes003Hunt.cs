@@ -1,0 +1,155 @@
+// Scene table of 003_ZALDENEX's hunt: "HuntSelectV2" (the hunting-ground selection), "Hunt" with its additive "Hunt_Asset*" scenes, "HuntResult".
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+namespace Player
+{
+	/// <summary>
+	/// The hunt's scenes and placeholder prefabs, holding only what its scripts look up. "HuntSelectV2": "UI_HuntSelect"
+	/// (UIRoot, camera, panel) and the SceneHuntSelect object with its SceneHuntSelectView (the infobar root, the greeting
+	/// character's fade, the field map).
+	/// </summary>
+	internal static class Scenes003Hunt
+	{
+		[ModuleInitializer]
+		internal static void Register()
+		{
+			SceneTable.Register("HuntSelectV2", BuildHuntSelect);
+
+			Placeholders.Register("Common/Infobar",
+				":UIInfobar,UIInfobarScroll",
+				"Right_Anchor_Battery:UIAnchor", "Right_Anchor_Battery/Button_Back:UIButtonMessage,UIButton",
+				"Right_Anchor_Battery/battery/icon_battery_1", "Right_Anchor_Battery/battery/icon_battery_2",
+				"Right_Anchor_Battery/battery/icon_battery_3",
+				"Right_Anchor_Battery/text_line name:UILabel", "Right_Anchor_Battery/time_connect time:UILabel",
+				"Left_Anchor_Recent:UIAnchor", "Left_Anchor_Recent/Panel:UIPanel", "Left_Anchor_Recent/Panel/Label:UILabel");
+			Placeholders.Register("HuntSelectV2/UIRevolverHuntField", BuildFieldSelector);
+			Placeholders.Register("HuntSelectV2/UIHuntFieldHeader", root =>
+			{
+				Placeholders.Build(root, "CardNum:UILabel", "CardLimit:UILabel", "CoinNum:UILabel");
+				UIHuntFieldHeaderView view = root.AddComponent<UIHuntFieldHeaderView>();
+				WireAll(view, root, "_CardNum:CardNum", "_CardLimit:CardLimit", "_CoinNum:CoinNum");
+				Placeholders.Wire(view, "_BtnPay", Placeholders.Button(root, "Button_Pay", root, "onTapPay").GetComponent<UIButtonMessage>());
+				Placeholders.Wire(root.AddComponent<UIHuntFieldHeader>(), "_View", view);
+			});
+			Placeholders.Register("HuntSelectV2/UICoursePopup", BuildCoursePopup);
+			Placeholders.Register("HuntSelectV2/UIHuntFieldBanner", root =>
+			{
+				Placeholders.Build(root, "Revolver:UIRevolverRootView,UIRevolverRoot", "Arrows:UIPanel", "Revolver/Banner_L:UITexture,UIHuntBannerScroll",
+					"Revolver/Banner_C:UITexture,UIHuntBannerScroll", "Revolver/Banner_R:UITexture,UIHuntBannerScroll", "EndDate:UISprite", "EndDate/Label:UILabel");
+				UIHuntBannerView view = root.AddComponent<UIHuntBannerView>();
+				WireAll(view, root, "_Revolver:Revolver", "_RevolverView:Revolver", "_panelArrows:Arrows", "_Banner_L:Revolver/Banner_L",
+					"_Banner_C:Revolver/Banner_C", "_Banner_R:Revolver/Banner_R", "_lblEndDate:EndDate/Label", "_sprEndDate:EndDate");
+				Placeholders.Wire(root.AddComponent<UIHuntBanner>(), "_View", view);
+			});
+		}
+
+		/// <summary>
+		/// The ground selector: its model, its view on a revolver ("Revolver") with the seven ground buttons
+		/// (focus -3 to +3, the centre one selects) and the spotlight.
+		/// </summary>
+		private static void BuildFieldSelector(GameObject root)
+		{
+			Placeholders.Build(root, "Revolver:UIRevolverRootView,UIRevolverRoot", "SpotLight:UISprite");
+			UIHuntFieldSelectModel model = root.AddComponent<UIHuntFieldSelectModel>();
+			UIHuntFieldSelectView view = root.AddComponent<UIHuntFieldSelectView>();
+			Placeholders.Wire(view, "_Model", model);
+			WireAll(view, root, "m_Revolver:Revolver", "m_RevolverView:Revolver", "m_SpotLight:SpotLight");
+			object buttons = New(view, "m_Buttons");
+			string[] names = { "_Center_p3", "_Center_p2", "_Center_p1", "_Center", "_Center_n1", "_Center_n2", "_Center_n3" };
+			for (int i = 0; i < names.Length; i++)
+			{
+				GameObject go = Placeholders.Child(root, "Revolver/" + names[i]);
+				Placeholders.Build(go, "Title:UISprite", "Unlock/Lock:UISprite", "Unlock/Level:UILabel", "Unlock:UIHuntFieldState_Unlock", "Quest:UISprite", "EvQuest:UISprite",
+					"Team:UISprite", "EventBg:UISprite", "Event:UISprite", "Reccomend:UISprite",
+					"Info:UIInfobarScroll", "Info/Panel:UIPanel", "Info/Panel/Label:UILabel", "Fever/Frame:UISprite,TweenAlpha", "Fever/Text:UISprite,TweenAlpha");
+				Placeholders.Wire(Find<UIHuntFieldState_Unlock>(go, "Unlock"), "_Level", Find<UILabel>(go, "Unlock/Level"));
+				UIHuntFieldButton button = go.AddComponent<UIHuntFieldButton>();
+				Placeholders.Wire(button, "_Destination", i - 3);
+				WireAll(button, go, "_FieldTitle:Title", "_Unlock:Unlock", "_icnQuest:Quest", "_icnEvQuest:EvQuest", "_icnTeam:Team",
+					"_bgEvent:EventBg", "_icnEvent:Event", "_bgReccomend:Reccomend", "_scrollInfo:Info");
+				WireAll(New(button, "_probability"), go, "_sprFrame:Fever/Frame", "_sprText:Fever/Text");
+				Placeholders.Wire(buttons, names[i], button);
+			}
+			UIHuntFieldSelector selector = root.AddComponent<UIHuntFieldSelector>();
+			Placeholders.Wire(selector, "_Model", model);
+			Placeholders.Wire(selector, "_View", view);
+		}
+
+		/// <summary>
+		/// The course window of a ground: the window (its open/close action on "Window"), the course sprites, the ticket counts,
+		/// the fever gauge and the normal, special and close buttons.
+		/// </summary>
+		private static void BuildCoursePopup(GameObject root)
+		{
+			string[] sprites = { "_texNTicket", "_sprFree", "_sprNHunt", "_spr1stSpHunt", "_sprSpTicket", "_sprSpHunt", "_texSpTicket", "_texCoin", "_sprFieldTitle", "_sprFieldImage" };
+			GameObject window = Placeholders.Child(root, "Window");
+			Placeholders.Build(root, ":Dialog_DispAction", "Window/Label_NormalTicketNum:UILabel", "Window/Label_SpeciallTicketNum:UILabel",
+				"Window/Gauge/Progress:UISlider", "Window/Gauge/FillLight:UISprite", "Window/Gauge/Text:UISprite", "Window/Gauge/Max", "Window/Gauge/Time:UILabel");
+			Placeholders.Button(root, "Window/Button_Normal", root, "OnSelectNormal");
+			Placeholders.Button(root, "Window/Button_Special", root, "OnSelectSpecial");
+			Placeholders.Button(root, "Window/Button_Close", root, "onClose");
+			UIProbabilityGaugeView gauge = Placeholders.Child(window, "Gauge").AddComponent<UIProbabilityGaugeView>();
+			WireAll(gauge, window, "_ProgressGage:Gauge/Progress", "_sprGageFillLight:Gauge/FillLight", "_sprTxt_sprProbability:Gauge/Text",
+				"_maxRoot:Gauge/Max", "_lblTimeLimit:Gauge/Time");
+			UICourseWndView view = window.AddComponent<UICourseWndView>();
+			foreach (string sprite in sprites)
+			{
+				Placeholders.Wire(view, sprite, Placeholders.Child(window, sprite.Substring(1)).AddComponent<UISprite>());
+			}
+			Placeholders.Wire(view, "_action", root.GetComponent<Dialog_DispAction>());
+			Placeholders.Wire(view, "_ScalingRoot", window);
+			Placeholders.Wire(view, "_GaugeView", gauge);
+			Placeholders.Wire(root.AddComponent<UICourseWndCtrl>(), "_View", view);
+		}
+
+		private static void BuildHuntSelect()
+		{
+			GameObject ui = SceneTable.Root("UI_HuntSelect", typeof(UIRoot));
+			Placeholders.Build(ui, "Camera:Camera,UICamera", "Camera/Panel:UIPanel", "Camera/Panel/Infobar", "Camera/Panel/Welcome:TweenAlpha",
+				"Camera/Panel/FieldMap:UIHuntFieldMapCtrl");
+			GameObject scene = new GameObject("SceneHuntSelect");
+			scene.SetActive(false);
+			SceneHuntSelect sceneHuntSelect = scene.AddComponent<SceneHuntSelect>();
+			SceneHuntSelectView view = Placeholders.Child(scene, "View").AddComponent<SceneHuntSelectView>();
+			Placeholders.Wire(view, "_InfobarRoot", ui.transform.FindChild("Camera/Panel/Infobar").gameObject);
+			Placeholders.Wire(view, "_WelcomCharaAlpha", ui.transform.FindChild("Camera/Panel/Welcome").GetComponent<TweenAlpha>());
+			Placeholders.Wire(view, "m_MapController", ui.transform.FindChild("Camera/Panel/FieldMap").GetComponent<UIHuntFieldMapCtrl>());
+			Placeholders.Wire(sceneHuntSelect, "m_View", view);
+			scene.SetActive(true);
+		}
+
+		/// <summary>A new value of a script's serialized plain class field (as the prefab file holds one), set in the field.</summary>
+		private static object New(object script, string field)
+		{
+			System.Reflection.FieldInfo info = script.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+			object value = System.Activator.CreateInstance(info.FieldType, true);
+			info.SetValue(script, value);
+			return value;
+		}
+
+		/// <summary>
+		/// Sets script's fields ("field:path") to the object at path under root, or to its component of the field's type.
+		/// </summary>
+		private static void WireAll(object script, GameObject root, params string[] fieldPaths)
+		{
+			foreach (string fieldPath in fieldPaths)
+			{
+				string[] parts = fieldPath.Split(':');
+				System.Type type = null;
+				for (System.Type t = script.GetType(); t != null && type == null; t = t.BaseType)
+				{
+					System.Reflection.FieldInfo info = t.GetField(parts[0], System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+					type = info != null ? info.FieldType : null;
+				}
+				GameObject go = root.transform.FindChild(parts[1]).gameObject;
+				Placeholders.Wire(script, parts[0], type == typeof(GameObject) ? (object)go : go.GetComponent(type));
+			}
+		}
+
+		private static T Find<T>(GameObject root, string path) where T : Component
+		{
+			return root.transform.FindChild(path).GetComponent<T>();
+		}
+	}
+}
