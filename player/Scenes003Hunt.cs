@@ -46,7 +46,7 @@ namespace Player
 
 		/// <summary>
 		/// The ground selector: its model, its view on a revolver ("Revolver") with the seven ground buttons
-		/// (focus -3 to +3, the centre one selects) and the spotlight.
+		/// (focus -3 to +3, "_Center" selects) and the spotlight.
 		/// </summary>
 		private static void BuildFieldSelector(GameObject root)
 		{
@@ -64,6 +64,8 @@ namespace Player
 					"Team:UISprite", "EventBg:UISprite", "Event:UISprite", "Reccomend:UISprite",
 					"Info:UIInfobarScroll", "Info/Panel:UIPanel", "Info/Panel/Label:UILabel", "Fever/Frame:UISprite,TweenAlpha", "Fever/Text:UISprite,TweenAlpha");
 				Placeholders.Wire(Find<UIHuntFieldState_Unlock>(go, "Unlock"), "_Level", Find<UILabel>(go, "Unlock/Level"));
+				// Only the centre button selects its ground; the others turn the revolver to theirs.
+				Placeholders.Button(root, "Revolver/" + names[i], go, i == 3 ? "OnClick_SelectField" : "OnClick_MoveFocus");
 				UIHuntFieldButton button = go.AddComponent<UIHuntFieldButton>();
 				Placeholders.Wire(button, "_Destination", i - 3);
 				WireAll(button, go, "_FieldTitle:Title", "_Unlock:Unlock", "_icnQuest:Quest", "_icnEvQuest:EvQuest", "_icnTeam:Team",

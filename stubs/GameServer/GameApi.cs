@@ -90,9 +90,6 @@ namespace GameServer
 					case "hunt_get_list":
 						return HuntGetList(player);
 					case "hunt_start":
-						// The hunt under way (ground and course), as the retry record names it.
-						player.Values["HuntTemplateId"] = request.GetLong("hunt_id");
-						player.Values["Course"] = request.GetLong("use_type");
 						return Reply(player, "RocHuntStart");
 					case "campaign_get_activity_list":
 					case "campaign_get_activity_log":

@@ -1,5 +1,5 @@
-// The hunt jobs of 003: Home's hunt button leads to the hunting-ground selection, which lists the server's grounds, and a
-// ground's normal course starts the hunt on the server.
+// The hunt-select job of 003: Home's hunt button leads to the hunting-ground selection, which lists the server's grounds, and
+// a ground's normal course starts the hunt on the server.
 using System;
 using Player;
 using Tests.TestSupport;
@@ -30,15 +30,15 @@ namespace Tests.Scenes
 			HuntStageInfo ground = Assert.Single(GameMng.Inst.HuntInfo.GetValidFieldInfo());
 			Assert.Equal(1, ground.HuntID);
 
-			PlayerHost.Execute("send " + CENTRE + " OnClick_SelectField");
+			PlayerHost.Execute("press " + CENTRE);
 			game.RunUntil(() => GameObject.Find(NORMAL).GetComponent<UIButton>().isEnabled);
 			PlayerHost.Execute("press " + NORMAL);
 			game.RunUntil(() => Dialog_SystemYesNo.Exists);
 			int before = game.Log.ToString().Length;
 			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
-			game.RunUntil(() => game.Log.ToString().IndexOf("[API] hunt_start", before, StringComparison.Ordinal) >= 0);
-			EngineRuntime.RunFrames(120);
+			game.RunUntil(() => GameMng.Inst.HuntInfo.StartHuntTempleteID == 1);
 
+			Assert.Contains("[API] hunt_start", game.Log.ToString().Substring(before));
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}
 	}
