@@ -1,4 +1,4 @@
-// Scene table of 003_ZALDENEX's hunt: "HuntSelectV2" (the hunting-ground selection), "Hunt" with its additive "Hunt_Asset*" scenes, "HuntResult".
+// Scene table of 003_ZALDENEX's hunt: "HuntSelectV2" (the hunting-ground selection that Home's hunt button leads to).
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
@@ -7,7 +7,8 @@ namespace Player
 	/// <summary>
 	/// The hunt's scenes and placeholder prefabs, holding only what its scripts look up. "HuntSelectV2": "UI_HuntSelect"
 	/// (UIRoot, camera, panel) and the SceneHuntSelect object with its SceneHuntSelectView (the infobar root, the greeting
-	/// character's fade, the field map).
+	/// character's fade, the field map). Placeholder prefabs: the infobar, the ground selector, its header and banner, and the
+	/// course window.
 	/// </summary>
 	internal static class Scenes003Hunt
 	{
