@@ -1,0 +1,85 @@
+// Scene table of 003_ZALDENEX, Quest area: "Quest" (the quest board) and its placeholder prefabs.
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+namespace Player
+{
+	/// <summary>
+	/// "Quest": "UI_Quest" (UIRoot, its UI camera and the root panel with QUIMng and the views its fields name: the front
+	/// screen QUIFront, the list QUIList with its tab buttons, lists and grids, the detail QUIDetail, the fame level-up
+	/// direction and the cover) and the SceneQuest object. Placeholder prefabs: the limited list "Quest/UIQuest_Limited".
+	/// </summary>
+	internal static class Scenes003Quest
+	{
+		private const string LIMITED = "Anchor/Panel/UILimitList/SELDs_List_Limited/";
+
+		[ModuleInitializer]
+		internal static void Register()
+		{
+			SceneTable.Register("Quest", BuildQuest);
+
+			Placeholders.Register("Quest/UIQuest_Limited", root =>
+			{
+				Placeholders.Build(root,
+					LIMITED + "Image Button_L_quest_off:UIButtonScale,UIButton", LIMITED + "Image Button_L_quest_on:UIButtonScale,UIButton",
+					LIMITED + "Image Button_L_cleared_off:UIButtonScale,UIButton", LIMITED + "Image Button_L_cleared_on:UIButtonScale,UIButton",
+					LIMITED + "Quest_List_Quest:UIPanel,UIDraggablePanel", LIMITED + "Quest_List_Quest/Quest_List_Grid:UIGrid",
+					LIMITED + "Quest_List_Cleared:UIPanel,UIDraggablePanel", LIMITED + "Quest_List_Cleared/Quest_List_Grid:UIGrid",
+					LIMITED + "Scroll Bar:UIScrollBar");
+				Placeholders.Wire(root.AddComponent<QUILimitList>(), "QuestTabButtons", new UIPSP2TabSwitch[0]);
+			});
+		}
+
+		/// <summary>"Quest": "UI_Quest" with the root panel (QUIMng and its views) and the SceneQuest object.</summary>
+		private static void BuildQuest()
+		{
+			GameObject ui = SceneTable.Root("UI_Quest", typeof(UIRoot));
+			Placeholders.Build(ui, "Camera:Camera,UICamera", "Camera/Anchor:UIAnchor", "Camera/Anchor/Panel:UIPanel");
+			GameObject panel = Placeholders.Child(ui, "Camera/Anchor/Panel");
+
+			GameObject front = Placeholders.Child(panel, "Front");
+			Placeholders.Build(front, "FLevelAnchor_L/Label_FameLevel:UILabel", "BRoot_LimitedQ/LimitedQmark", "MainQmark",
+				"Button_Quest:TweenPosition", "BRoot_LimitedQ/Button_LimitedQuest:TweenPosition");
+			Placeholders.Button(front, "Button_Quest", front, "BtnQuest");
+			Placeholders.Button(front, "BRoot_LimitedQ/Button_LimitedQuest", front, "BtnLimitedQuest");
+			QUIFront quiFront = front.AddComponent<QUIFront>();
+			Placeholders.Wire(quiFront, "FLevelAnchor_L", front.transform.FindChild("FLevelAnchor_L").gameObject);
+			Placeholders.Wire(quiFront, "BRoot_LimitedQ", front.transform.FindChild("BRoot_LimitedQ").gameObject);
+			Placeholders.Wire(quiFront, "LimitedQmark", front.transform.FindChild("BRoot_LimitedQ/LimitedQmark").gameObject);
+			Placeholders.Wire(quiFront, "MainQmark", front.transform.FindChild("MainQmark").gameObject);
+
+			GameObject list = Placeholders.Child(panel, "List");
+			QUIList quiList = list.AddComponent<QUIList>();
+			string[] buttons = { "Button_quest_off", "Button_quest_on", "Button_special_off", "Button_special_on", "Button_cleared_off", "Button_cleared_on" };
+			foreach (string button in buttons)
+			{
+				Placeholders.Build(list, button + ":UIButtonScale,UIButton");
+				Placeholders.Wire(quiList, button, list.transform.FindChild(button).gameObject);
+			}
+			Placeholders.Wire(quiList, "BtnSpecialOffQmark2", Placeholders.Child(list, "Button_special_off/Qmark2"));
+			Placeholders.Wire(quiList, "BtnSpecialOnQmark2", Placeholders.Child(list, "Button_special_on/Qmark2"));
+			string[] lists = { "Quest", "Special", "Cleared" };
+			foreach (string name in lists)
+			{
+				Placeholders.Build(list, "Quest_List_" + name + ":UIPanel,UIDraggablePanel", "Quest_List_" + name + "/" + name + "_Grid:UIGrid");
+				Placeholders.Wire(quiList, "Quest_List_" + name, list.transform.FindChild("Quest_List_" + name).gameObject);
+				Placeholders.Wire(quiList, name + "_Grid", list.transform.FindChild("Quest_List_" + name + "/" + name + "_Grid").gameObject);
+			}
+			Placeholders.Wire(quiList, "QuestTabButton", Placeholders.Child(list, "QuestTab").AddComponent<UIPSP2TabSwitch>());
+
+			QUIMng mng = panel.AddComponent<QUIMng>();
+			Placeholders.Wire(mng, "m_Front", quiFront);
+			Placeholders.Wire(mng, "m_List", quiList);
+			Placeholders.Wire(mng, "m_Detail", Placeholders.Child(panel, "Detail").AddComponent<QUIDetail>());
+			Placeholders.Wire(mng, "m_CoverColi", Placeholders.Child(panel, "Cover").AddComponent<BoxCollider>());
+			Placeholders.Wire(mng, "m_FameLvUp", Placeholders.Child(panel, "FameLvup").AddComponent<QUIDirFameLvup>());
+
+			GameObject scene = new GameObject("SceneQuest");
+			scene.SetActive(false);
+			SceneQuest sceneQuest = scene.AddComponent<SceneQuest>();
+			sceneQuest.INFO_BAR = Placeholders.Load("Scene/InfoBar");
+			Placeholders.Wire(sceneQuest, "RootPanel", panel);
+			scene.SetActive(true);
+		}
+	}
+}

@@ -1,0 +1,30 @@
+// The scene jobs of the Quest area: the quest board (J14), the card menu (J19) and deck organise (J18), reached from Home.
+using Player;
+using Tests.TestSupport;
+using UnityEngine;
+using Xunit;
+
+namespace Tests.Scenes
+{
+	[Collection(EngineCollection.Name)]
+	public class QuestTests
+	{
+		[Fact]
+		public void HomesQuestButtonOpensTheQuestBoard()
+		{
+			using var game = new GameSession();
+			game.RegisterToHome("Quester");
+			int atHome = game.Log.ToString().Length;
+
+			PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_bar");
+			game.RunUntil(() => Application.loadedLevelName == "Quest");
+			EngineRuntime.RunFrames(300);
+
+			string log = game.Log.ToString().Substring(atHome);
+			System.Console.WriteLine(log);
+			Assert.Contains("[API] quest_get_list", log);
+			Assert.DoesNotContain("[Error]", log);
+			Assert.DoesNotContain("[Exception]", log);
+		}
+	}
+}
