@@ -1,4 +1,4 @@
-// Scene table of 003_ZALDENEX, Quest area: "Quest" (the quest board) and its placeholder prefabs.
+// Scene table of 003_ZALDENEX, Quest area: "Quest" (the quest board), "ZombieSelect" (the card menu) and their placeholder prefabs.
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
@@ -7,7 +7,9 @@ namespace Player
 	/// <summary>
 	/// "Quest": "UI_Quest" (UIRoot, its UI camera and the root panel with QUIMng and the views its fields name: the front
 	/// screen QUIFront, the list QUIList with its tab buttons, lists and grids, the detail QUIDetail, the fame level-up
-	/// direction and the cover) and the SceneQuest object. Placeholder prefabs: the limited list "Quest/UIQuest_Limited".
+	/// direction and the cover) and the SceneQuest object. "ZombieSelect": "UI_ZombieSelect" (ZombieSelectUIMng, its mode
+	/// buttons in ZombieMergeDefine.EMode order and Button_Back) and the SceneZombieSelect object. Placeholder prefabs: the
+	/// limited list "Quest/UIQuest_Limited".
 	/// </summary>
 	internal static class Scenes003Quest
 	{
@@ -17,6 +19,7 @@ namespace Player
 		internal static void Register()
 		{
 			SceneTable.Register("Quest", BuildQuest);
+			SceneTable.Register("ZombieSelect", BuildZombieSelect);
 
 			Placeholders.Register("Quest/UIQuest_Limited", root =>
 			{
@@ -79,6 +82,30 @@ namespace Player
 			SceneQuest sceneQuest = scene.AddComponent<SceneQuest>();
 			sceneQuest.INFO_BAR = Placeholders.Load("Scene/InfoBar");
 			Placeholders.Wire(sceneQuest, "RootPanel", panel);
+			scene.SetActive(true);
+		}
+
+		/// <summary>"ZombieSelect": "UI_ZombieSelect" (the menu and its buttons) and the SceneZombieSelect object (no atlas loaders).</summary>
+		private static void BuildZombieSelect()
+		{
+			GameObject ui = SceneTable.Root("UI_ZombieSelect", typeof(UIRoot));
+			Placeholders.Build(ui, "Camera:Camera,UICamera", "Camera/Anchor:UIAnchor", "Camera/Anchor/Panel:UIPanel");
+			GameObject panel = Placeholders.Child(ui, "Camera/Anchor/Panel");
+			// In ZombieMergeDefine.EMode order: the menu numbers its mode buttons in child order.
+			string[] modes = { "Button_Merge", "Button_Deck", "Button_Sell", "Button_Gear", "Button_Scrap", "Button_Zukan" };
+			foreach (string mode in modes)
+			{
+				Placeholders.Build(panel, mode + ":UIButton,BoxCollider,TweenPosition,ZSModeBtn");
+			}
+			Placeholders.Build(panel, "Button_Back:UIButton");
+			ZombieSelectUIMng mng = ui.AddComponent<ZombieSelectUIMng>();
+
+			GameObject scene = new GameObject("SceneZombieSelect");
+			scene.SetActive(false);
+			SceneZombieSelect sceneZombieSelect = scene.AddComponent<SceneZombieSelect>();
+			sceneZombieSelect.INFO_BAR = Placeholders.Load("Scene/InfoBar");
+			Placeholders.Wire(sceneZombieSelect, "_AtlasLoader", new AtlasLoader[0]);
+			Placeholders.Wire(sceneZombieSelect, "UI_ZombieSelect", mng.gameObject);
 			scene.SetActive(true);
 		}
 	}

@@ -21,8 +21,24 @@ namespace Tests.Scenes
 			EngineRuntime.RunFrames(300);
 
 			string log = game.Log.ToString().Substring(atHome);
-			System.Console.WriteLine(log);
 			Assert.Contains("[API] quest_get_list", log);
+			Assert.DoesNotContain("[Error]", log);
+			Assert.DoesNotContain("[Exception]", log);
+		}
+
+		[Fact]
+		public void HomesCardButtonOpensTheCardMenu()
+		{
+			using var game = new GameSession();
+			game.RegisterToHome("Carder");
+			int atHome = game.Log.ToString().Length;
+
+			PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_deadman");
+			game.RunUntil(() => Application.loadedLevelName == "ZombieSelect");
+			EngineRuntime.RunFrames(300);
+
+			string log = game.Log.ToString().Substring(atHome);
+			Assert.Contains("[API] coin_get_coin_shop_list", log);
 			Assert.DoesNotContain("[Error]", log);
 			Assert.DoesNotContain("[Exception]", log);
 		}
