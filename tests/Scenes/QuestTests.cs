@@ -9,6 +9,8 @@ namespace Tests.Scenes
 	[Collection(EngineCollection.Name)]
 	public class QuestTests
 	{
+		private const string PANEL = "UI_Quest/Camera/Anchor/Panel/";
+
 		[Fact]
 		public void HomesQuestButtonOpensTheQuestBoard()
 		{
@@ -19,6 +21,12 @@ namespace Tests.Scenes
 			PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_bar");
 			game.RunUntil(() => Application.loadedLevelName == "Quest");
 			EngineRuntime.RunFrames(300);
+			// The front screen's quest button opens the board's list (the new player has no quests yet).
+			PlayerHost.Execute("press " + PANEL + "Front/Button_Quest");
+			EngineRuntime.RunFrames(120);
+			Transform panel = GameObject.Find(PANEL.TrimEnd('/')).transform;
+			Assert.False(panel.FindChild("Front").gameObject.activeSelf);
+			Assert.Equal(Vector3.zero, panel.FindChild("List").localPosition);
 
 			string log = game.Log.ToString().Substring(atHome);
 			Assert.Contains("[API] quest_get_list", log);
