@@ -21,6 +21,31 @@ namespace Player
 			SceneTable.Register("Quest", BuildQuest);
 			SceneTable.Register("ZombieSelect", BuildZombieSelect);
 
+			// The list row in both languages (LocalizeObject), with the parts QUIListBtn names; a press sends Btn to the row.
+			Placeholders.Register("Quest/UIQuest_Panel", root =>
+			{
+				GameObject row = Placeholders.Child(root, "UIQuest_ListBtn");
+				Placeholders.Build(row, ":BoxCollider", "Questlist_Icon_Dummy:UISprite,CharaIconLoadApply", "TimeLimit:QUITimeLimit",
+					"TimeLimit/Text_TimeLimit:UILabel", "TimeLimit/Label_Time:UILabel", "SubQuest/Label_subQuestNum:UILabel",
+					"Label_Name:UILabel", "Label_Num:UILabel", "Label_Term:UILabel");
+				row.transform.FindChild("Questlist_Icon_Dummy").GetComponent<CharaIconLoadApply>().QUEST_ICON = true;
+				QUIListBtn button = row.AddComponent<QUIListBtn>();
+				Placeholders.Wire(button, "Questlist_Icon_Dummy", row.transform.FindChild("Questlist_Icon_Dummy").gameObject);
+				Placeholders.Wire(button, "TimeLimit", row.transform.FindChild("TimeLimit").gameObject);
+				Placeholders.Wire(button, "SubQuest", row.transform.FindChild("SubQuest").gameObject);
+				string[] marks = { "m_text_Tassei", "m_text_NEW", "m_text_received", "mark_Pending", "m_text_Notreceived" };
+				foreach (string mark in marks)
+				{
+					Placeholders.Build(row, mark + ":UISprite");
+					Placeholders.Wire(button, mark, row.transform.FindChild(mark).gameObject);
+				}
+				UIButtonMessage message = row.AddComponent<UIButtonMessage>();
+				message.target = row;
+				message.functionName = "Btn";
+				LocalizeObject panel = root.AddComponent<LocalizeObject>();
+				Placeholders.Wire(panel, "_Japanese", row);
+				Placeholders.Wire(panel, "_English", row);
+			});
 			Placeholders.Register("Quest/UIQuest_Limited", root =>
 			{
 				Placeholders.Build(root,
@@ -68,6 +93,7 @@ namespace Player
 				Placeholders.Wire(quiList, "Quest_List_" + name, list.transform.FindChild("Quest_List_" + name).gameObject);
 				Placeholders.Wire(quiList, name + "_Grid", list.transform.FindChild("Quest_List_" + name + "/" + name + "_Grid").gameObject);
 			}
+			Placeholders.Wire(quiList, "_PanelPrefab", Placeholders.Load("Quest/UIQuest_Panel").GetComponent<LocalizeObject>());
 			Placeholders.Wire(quiList, "QuestTabButton", Placeholders.Child(list, "QuestTab").AddComponent<UIPSP2TabSwitch>());
 
 			QUIMng mng = panel.AddComponent<QUIMng>();
