@@ -46,6 +46,31 @@ namespace Player
 				Placeholders.Wire(panel, "_Japanese", row);
 				Placeholders.Wire(panel, "_English", row);
 			});
+			// The quest detail (UIQuestDetail is added when it opens and finds its labels and buttons by name).
+			Placeholders.Register("Quest/UIQuestDetail", root =>
+			{
+				Placeholders.Build(root, "Anchor/Panel/QuestDitail/scale/SubQuest", "Anchor/Panel/QuestDitail/scale/chara_face:UISprite",
+					"Anchor/Panel/QuestDitail/scale/TimeLimit/Text_TimeLimit:UILabel", "Anchor/Panel/QuestDitail/scale/TimeLimit/Label_Time:UILabel");
+				string[] labels = { "Label_Category", "Label_Messege", "Label_QuestDitail", "Label_QuestName", "Label_QuestNum", "Label_RequestOwner",
+					"Label_Term_LimitedQuest", "Label_targetName_1", "Label_targetName_2", "Label_target_growth_1", "Label_target_growth_2",
+					"Label_Reward_00", "Label_Reward_01", "Label_RewardNum_00", "Label_RewardNum_01", "SubQuest/Label_subQuestNum" };
+				foreach (string label in labels)
+				{
+					Placeholders.Build(root, "Anchor/Panel/QuestDitail/scale/" + label + ":UILabel");
+				}
+				for (int star = 1; star <= 5; star++)
+				{
+					Placeholders.Child(root, "Anchor/Panel/QuestDitail/scale/Mark_Star_" + star);
+				}
+				string[] buttons = { "Button_ReceiveOrder", "Button_ReceiveReward", "Button_RewardInfo", "Button_Annulement", "Button_Noreceive", "Button_Erase" };
+				foreach (string button in buttons)
+				{
+					Placeholders.Button(root, "Anchor/Panel/QuestDitail/scale/" + button, null, "");
+				}
+			});
+			// The start direction in both languages (PrefabRoot.QuestLoc): its quest name label; no animations, so it ends at once.
+			Placeholders.Register("Quest/UIQuestStart", "Label_questname:UILabel");
+			Placeholders.Register("Quest/Eng/UIQuestStart", "Label_questname:UILabel");
 			Placeholders.Register("Quest/UIQuest_Limited", root =>
 			{
 				Placeholders.Build(root,

@@ -15,6 +15,12 @@ namespace GameServer
 	{
 		private const long JST_OFFSET_SECONDS = 9 * 3600;
 		private const long DAY_SECONDS = 24 * 3600;
+		// RocQuest: the template id, start date and state fields, and the states quest_read and quest_start set.
+		private const int QUEST_TEMPLATE_ID = 1;
+		private const int QUEST_START_DATE = 2;
+		private const int QUEST_STATE = 4;
+		private const int QUEST_CHECK = 1;
+		private const int QUEST_EXEC = 2;
 
 		private readonly Seed m_seed;
 		private readonly Dictionary<string, Player> m_accounts = new Dictionary<string, Player>();
@@ -83,6 +89,10 @@ namespace GameServer
 						return PlayerIncrementTutorial(player);
 					case "quest_get_list":
 						return Reply(player, "RocQuestList");
+					case "quest_read":
+						return SetQuestState(player, request["quest_template_id_list_csv"].Split(','), QUEST_CHECK);
+					case "quest_start":
+						return SetQuestState(player, new[] { request["start_quest_id"] }, QUEST_EXEC);
 					case "recent_get_list":
 						return Reply(player, "RocRecentList");
 					case "coin_get_coin_shop_list":
@@ -203,6 +213,40 @@ namespace GameServer
 			player.Values["TutorialCount"] = count;
 			player.Values["IsTutorialEnd"] = count >= m_seed.TutorialEndCount ? 1 : 0;
 			return Reply(player, "RocPlayerTutorial");
+		}
+
+		/// <summary>
+		/// Puts the player's quests of the given template ids in a state (a started one also gets its start date) and
+		/// replies with the quest list; a request error when the player has no such quest.
+		/// </summary>
+		private ApiReply SetQuestState(Player player, string[] ids, int state)
+		{
+			List<object> quests = new List<object>();
+			int changed = 0;
+			foreach (JsonElement quest in ((JsonElement)player.Values["QuestList"]).EnumerateArray())
+			{
+				List<object> fields = new List<object>();
+				foreach (JsonElement field in quest.EnumerateArray())
+				{
+					fields.Add(field);
+				}
+				if (Array.IndexOf(ids, quest[QUEST_TEMPLATE_ID].GetInt64().ToString()) >= 0)
+				{
+					fields[QUEST_STATE] = state;
+					if (state == QUEST_EXEC)
+					{
+						fields[QUEST_START_DATE] = UnixNow();
+					}
+					changed++;
+				}
+				quests.Add(fields);
+			}
+			if (changed == 0)
+			{
+				return new ApiReply(ResultCode.ERR_PLAYER_BADREQUEST, player.PlayerId, player.SessionId);
+			}
+			player.Values["QuestList"] = JsonSerializer.SerializeToElement(quests);
+			return Reply(player, "RocQuestList");
 		}
 
 		/// <summary>

@@ -30,14 +30,45 @@ namespace Tests.Scenes
 			GameObject row = GameObject.Find(PANEL + "List/Quest_List_Quest/Quest_Grid/uncheck_No0001");
 			Assert.Equal("Hunt 3 zombies", row.transform.FindChild("Label_Name").GetComponent<UILabel>().text);
 
+			// Its detail takes the order: quest_start reaches the server, and the list shows the quest under way.
+			PlayerHost.Execute("press " + PANEL + "List/Quest_List_Quest/Quest_Grid/uncheck_No0001");
+			game.RunUntil(() => GameObject.Find("UIQuestDetail(Clone)/Anchor/Panel/QuestDitail/scale/Button_ReceiveOrder") != null);
+			EngineRuntime.RunFrames(60);
+			PlayerHost.Execute("press UIQuestDetail(Clone)/Anchor/Panel/QuestDitail/scale/Button_ReceiveOrder");
+			game.RunUntil(() => GameObject.Find("Dialog_SystemYesNo(Clone)") != null);
+			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
+			game.RunUntil(() => GameObject.Find(PANEL + "List/Quest_List_Quest/Quest_Grid/exec_No0001") != null);
+			Assert.Equal(QuestDefine.EState.eExec, QuestInfoMng.Inst.GetQuestInfo(1).QuestState);
+
 			string log = game.Log.ToString().Substring(atHome);
 			Assert.Contains("[API] quest_get_list", log);
 			Assert.DoesNotContain("[Exception]", log);
-			// The quest icon's atlas is art the server has no pack for: the icon manager logs it and the icon stays blank.
-			foreach (string line in log.Split('\n'))
-			{
-				Assert.True(!line.StartsWith("[Error]") || line == "[Error] [CharaIconTextureManager] No File!! : AT_Chara_face", line);
-			}
+			AssertOnlyMissingArtErrors(log);
+		}
+
+		[Fact]
+		public void ClosingANewQuestsDetailMarksItRead()
+		{
+			using var game = new GameSession();
+			game.RegisterToHome("Reader");
+			PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_bar");
+			game.RunUntil(() => Application.loadedLevelName == "Quest");
+			EngineRuntime.RunFrames(300);
+			PlayerHost.Execute("press " + PANEL + "Front/Button_Quest");
+			EngineRuntime.RunFrames(120);
+			int atList = game.Log.ToString().Length;
+
+			PlayerHost.Execute("press " + PANEL + "List/Quest_List_Quest/Quest_Grid/uncheck_No0001");
+			game.RunUntil(() => GameObject.Find("UIQuestDetail(Clone)/Anchor/Panel/QuestDitail/scale/Button_Erase") != null);
+			EngineRuntime.RunFrames(60);
+			PlayerHost.Execute("press UIQuestDetail(Clone)/Anchor/Panel/QuestDitail/scale/Button_Erase");
+			game.RunUntil(() => QuestInfoMng.Inst.GetQuestInfo(1).QuestState == QuestDefine.EState.eCheck);
+			EngineRuntime.RunFrames(60);
+
+			string log = game.Log.ToString().Substring(atList);
+			Assert.Contains("[API] quest_read", log);
+			Assert.DoesNotContain("[Exception]", log);
+			AssertOnlyMissingArtErrors(log);
 		}
 
 		[Fact]
@@ -55,6 +86,15 @@ namespace Tests.Scenes
 			Assert.Contains("[API] coin_get_coin_shop_list", log);
 			Assert.DoesNotContain("[Error]", log);
 			Assert.DoesNotContain("[Exception]", log);
+		}
+
+		/// <summary>The quest icon's atlas is art the server has no pack for: the icon manager logs it and the icon stays blank.</summary>
+		private static void AssertOnlyMissingArtErrors(string log)
+		{
+			foreach (string line in log.Split('\n'))
+			{
+				Assert.True(!line.StartsWith("[Error]") || line == "[Error] [CharaIconTextureManager] No File!! : AT_Chara_face", line);
+			}
 		}
 	}
 }
