@@ -149,5 +149,11 @@ namespace Player
 			}
 			throw new ArgumentException("placeholder: no component type " + name);
 		}
+
+		/// <summary>The component T on the object at path under root (a scene object the table wires).</summary>
+		public static T Find<T>(GameObject root, string path) where T : Component
+		{
+			return root.transform.FindChild(path).GetComponent<T>();
+		}
 	}
 }

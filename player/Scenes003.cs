@@ -57,7 +57,7 @@ namespace Player
 				Placeholders.Button(root, "Anchor/Offset/Button_Team", root, "onTeam");
 				Placeholders.Button(root, "Anchor/Offset/Button_Exit", root, "onExit");
 				UIShortCutRView view = root.AddComponent<UIShortCutRView>();
-				Placeholders.Wire(view, "_Anchor", Find<UIAnchor>(root, "Anchor"));
+				Placeholders.Wire(view, "_Anchor", Placeholders.Find<UIAnchor>(root, "Anchor"));
 				Placeholders.Wire(view, "_TeamButtonObject", root.transform.FindChild("Anchor/Offset/Button_Team").gameObject);
 				Placeholders.Wire(root.AddComponent<UIShortCutR>(), "_View", view);
 			});
@@ -91,8 +91,8 @@ namespace Player
 				Placeholders.Build(root, "QuestMarker:HUIMissionCursor", "QuestMarker/Text_m_quest:UISprite",
 					"CampaignMarker:HUIMissionCursor", "CampaignMarker/Text_m_campaing:UISprite");
 				HUIMissionMarkerMng marker = root.AddComponent<HUIMissionMarkerMng>();
-				Placeholders.Wire(marker, "QuestMarker", Find<HUIMissionCursor>(root, "QuestMarker"));
-				Placeholders.Wire(marker, "CampaignMarker", Find<HUIMissionCursor>(root, "CampaignMarker"));
+				Placeholders.Wire(marker, "QuestMarker", Placeholders.Find<HUIMissionCursor>(root, "QuestMarker"));
+				Placeholders.Wire(marker, "CampaignMarker", Placeholders.Find<HUIMissionCursor>(root, "CampaignMarker"));
 			});
 			Placeholders.Register("Scene/InfoBar",
 				":UIInfobar,UIInfobarScroll",
@@ -128,14 +128,14 @@ namespace Player
 				"Chara_Dummy:CharaLoadApply");
 			Placeholders.Button(user, "NameInput/Button_Next", user, "BtnStart");
 			Placeholders.Button(user, "Button_Start_for_Review", user, "BtnStart");
-			Find<UIInput>(user, "NameInput/Input").label = Find<UILabel>(user, "NameInput/Input/Label_Name");
-			Find<UIInput>(user, "CodeInput/Input").label = Find<UILabel>(user, "CodeInput/Input/Label_Code");
+			Placeholders.Find<UIInput>(user, "NameInput/Input").label = Placeholders.Find<UILabel>(user, "NameInput/Input/Label_Name");
+			Placeholders.Find<UIInput>(user, "CodeInput/Input").label = Placeholders.Find<UILabel>(user, "CodeInput/Input/Label_Code");
 			TUINewRegister register = user.AddComponent<TUINewRegister>();
-			Placeholders.Wire(register, "Label_Name", Find<UILabel>(user, "NameInput/Input/Label_Name"));
-			Placeholders.Wire(register, "Label_Code", Find<UILabel>(user, "CodeInput/Input/Label_Code"));
-			Placeholders.Wire(register, "Label_PlayerName", Find<UILabel>(user, "CodeInput/Label_PlayerName"));
-			Placeholders.Wire(register, "NameInputTween", Find<TweenPosition>(user, "NameInput"));
-			Placeholders.Wire(register, "CodeInputTween", Find<TweenPosition>(user, "CodeInput"));
+			Placeholders.Wire(register, "Label_Name", Placeholders.Find<UILabel>(user, "NameInput/Input/Label_Name"));
+			Placeholders.Wire(register, "Label_Code", Placeholders.Find<UILabel>(user, "CodeInput/Input/Label_Code"));
+			Placeholders.Wire(register, "Label_PlayerName", Placeholders.Find<UILabel>(user, "CodeInput/Label_PlayerName"));
+			Placeholders.Wire(register, "NameInputTween", Placeholders.Find<TweenPosition>(user, "NameInput"));
+			Placeholders.Wire(register, "CodeInputTween", Placeholders.Find<TweenPosition>(user, "CodeInput"));
 			Placeholders.Wire(register, "Button_Next", user.transform.FindChild("NameInput/Button_Next").gameObject);
 			Placeholders.Wire(register, "Button_Start_for_Review", user.transform.FindChild("Button_Start_for_Review").gameObject);
 
@@ -177,11 +177,6 @@ namespace Player
 				string api = url.Substring(at + API_PATH.Length);
 				EngineRuntime.Output.WriteLine("[API] " + (api.EndsWith(".php") ? api.Substring(0, api.Length - 4) : api));
 			}
-		}
-
-		private static T Find<T>(GameObject root, string path) where T : Component
-		{
-			return root.transform.FindChild(path).GetComponent<T>();
 		}
 	}
 }

@@ -51,7 +51,7 @@ namespace Player
 				Placeholders.Build(root, "Present_List:UIPanel,UIDraggablePanel", "Present_List/Grid:UIGrid", "_label_emptyMsg:UILabel");
 				Placeholders.Button(root, "Tab_Present", root, "onPresent").gameObject.AddComponent<BoxCollider>();
 				Placeholders.Button(root, "Button_AllGet", root, "onAllRecieve").gameObject.AddComponent<BoxCollider>();
-				Placeholders.Wire(root.AddComponent<UIAcPresentRecieve>(), "Present_List", Find<UIDraggablePanel>(root, "Present_List"));
+				Placeholders.Wire(root.AddComponent<UIAcPresentRecieve>(), "Present_List", Placeholders.Find<UIDraggablePanel>(root, "Present_List"));
 			});
 			// One present of the list: pressing it opens the present (onEnter); sender, subject, New mark, time limit, face.
 			Placeholders.Register(ACCESS + "Panel/AcPanel_PresentR", root =>
@@ -76,7 +76,7 @@ namespace Player
 					string[] part = button.Split(':');
 					Placeholders.Button(root, part[0], null, part[1]).gameObject.AddComponent<BoxCollider>();
 				}
-				Find<UIInput>(root, "Input/Input").label = Find<UILabel>(root, "Input/Input/Label");
+				Placeholders.Find<UIInput>(root, "Input/Input").label = Placeholders.Find<UILabel>(root, "Input/Input/Label");
 			});
 			// One friend of the list: name, face, level, friend and cheer counts, the cheer button.
 			Placeholders.Register(ACCESS + "Panel/AcPanel_Friend",
@@ -102,14 +102,9 @@ namespace Player
 				Placeholders.Button(root, "Button_Enter", root, "onEnter").gameObject.AddComponent<BoxCollider>();
 				Placeholders.Button(root, "Button_Close", root, "onClose").gameObject.AddComponent<BoxCollider>();
 				UIAcPresentWndR wnd = root.AddComponent<UIAcPresentWndR>();
-				Placeholders.Wire(wnd, "m_MsgGrid", Find<UIGrid>(root, "Message"));
-				Placeholders.Wire(wnd, "m_MsgCollider", Find<BoxCollider>(root, "Message"));
+				Placeholders.Wire(wnd, "m_MsgGrid", Placeholders.Find<UIGrid>(root, "Message"));
+				Placeholders.Wire(wnd, "m_MsgCollider", Placeholders.Find<BoxCollider>(root, "Message"));
 			});
-		}
-
-		private static T Find<T>(GameObject root, string path) where T : Component
-		{
-			return root.transform.FindChild(path).GetComponent<T>();
 		}
 
 		/// <summary>"Azito": "UI_Azito" (UIRoot, its UI camera and panel) with the info bar the tabs write to, and the SceneAzito object.</summary>

@@ -64,7 +64,7 @@ namespace Player
 				Placeholders.Build(go, "Title:UISprite", "Unlock/Lock:UISprite", "Unlock/Level:UILabel", "Unlock:UIHuntFieldState_Unlock", "Quest:UISprite", "EvQuest:UISprite",
 					"Team:UISprite", "EventBg:UISprite", "Event:UISprite", "Reccomend:UISprite",
 					"Info:UIInfobarScroll", "Info/Panel:UIPanel", "Info/Panel/Label:UILabel", "Fever/Frame:UISprite,TweenAlpha", "Fever/Text:UISprite,TweenAlpha");
-				Placeholders.Wire(Find<UIHuntFieldState_Unlock>(go, "Unlock"), "_Level", Find<UILabel>(go, "Unlock/Level"));
+				Placeholders.Wire(Placeholders.Find<UIHuntFieldState_Unlock>(go, "Unlock"), "_Level", Placeholders.Find<UILabel>(go, "Unlock/Level"));
 				// Only the centre button selects its ground; the others turn the revolver to theirs.
 				Placeholders.Button(root, "Revolver/" + names[i], go, i == 3 ? "OnClick_SelectField" : "OnClick_MoveFocus");
 				UIHuntFieldButton button = go.AddComponent<UIHuntFieldButton>();
@@ -148,11 +148,6 @@ namespace Player
 				GameObject go = root.transform.FindChild(parts[1]).gameObject;
 				Placeholders.Wire(script, parts[0], type == typeof(GameObject) ? (object)go : go.GetComponent(type));
 			}
-		}
-
-		private static T Find<T>(GameObject root, string path) where T : Component
-		{
-			return root.transform.FindChild(path).GetComponent<T>();
 		}
 	}
 }
