@@ -14,7 +14,11 @@ namespace GameServer
 	///   /data/file/localize/{ver}/{ja|en}/localize.dat        the text table (Localization)
 	///   /data/asset/{type}/{ver}/.../0_v_v_0.dat              a pack kind's version list (*PackLocalStorage)
 	///   /data/asset/abundle_map/{ver}/.../{ID}_{SplitID}.dat  a map pack part (MapPackLocalStorage)
+	///   /data/asset/{abundle_itemicon|abundle_charaicon}/{ver}/.../{ID}.dat  an icon pack (*IconPackLocalStorage): its row's two
+	///                                                         Int32s, an Int32 count, then each bundle's name, Int32 length and bytes
+	///                                                         (a bundle holds one asset, "{name}.prefab", e.g. a UI atlas)
 	///   /data/file/{type}/{ver}/.../{name}                    a plain file kept as it comes (CachedDataFile), as UTF-8 text
+	///   /data/asset/abundle_banner/{ver}/.../{name}           a banner bundle kept as it comes (BannerAssetManager), likewise
 	/// {ver} must be the seed's current version of that type. The first three are packed as
 	/// DataFile does; a pack version list is zlib of an Int32 count, then each row's Int32 values.
 	/// A map pack part is its list row's four Int32s, the map's name, the part's name, then the Int32
@@ -23,8 +27,11 @@ namespace GameServer
 	public class BootFiles
 	{
 		private const string VERSION_FILE = "/data/common/version.dat";
+		private const string BANNER_TYPE = "abundle_banner";
 		private const string PACK_LIST_FILE = "0_v_v_0.dat";
 		private const string MAP_PACK_TYPE = "abundle_map";
+		private const string ITEM_ICON_TYPE = "abundle_itemicon";
+		private const string CHARA_ICON_TYPE = "abundle_charaicon";
 
 		private readonly Seed m_seed;
 
@@ -58,7 +65,7 @@ namespace GameServer
 				return m_seed.TryGetLocalize(parts[5], out rows) ? DataFile.Pack(rows) : null;
 			}
 			string text;
-			if (parts[2] == "file" && m_seed.TryGetTextFile(type, name, out text))
+			if ((parts[2] == "file" || type == BANNER_TYPE) && m_seed.TryGetTextFile(type, name, out text))
 			{
 				return Encoding.UTF8.GetBytes(text);
 			}
@@ -69,6 +76,10 @@ namespace GameServer
 			if (parts[2] == "asset" && name == PACK_LIST_FILE)
 			{
 				return m_seed.TryGetPacks(type, out rows) ? PackList(rows) : null;
+			}
+			if (parts[2] == "asset" && (type == ITEM_ICON_TYPE || type == CHARA_ICON_TYPE) && name.EndsWith(".dat"))
+			{
+				return IconPack(type, name.Substring(0, name.Length - 4));
 			}
 			if (parts[2] == "asset" && type == MAP_PACK_TYPE && name.EndsWith(".dat"))
 			{
@@ -112,6 +123,44 @@ namespace GameServer
 						writer.Write(part);
 						writer.Write(bundle.Length);
 						writer.Write(bundle);
+					}
+					return stream.ToArray();
+				}
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// The icon pack ID of a pack kind; null when the seed's pack list or icon packs of that kind have no such ID.
+		/// </summary>
+		private byte[] IconPack(string type, string id)
+		{
+			JsonElement rows;
+			JsonElement assets;
+			if (!m_seed.TryGetPacks(type, out rows) || !m_seed.TryGetIconPack(type, id, out assets))
+			{
+				return null;
+			}
+			foreach (JsonElement row in rows.EnumerateArray())
+			{
+				if (row[0].GetInt32().ToString() != id)
+				{
+					continue;
+				}
+				using (MemoryStream stream = new MemoryStream())
+				{
+					using (BinaryWriter writer = new BinaryWriter(stream))
+					{
+						writer.Write(row[0].GetInt32());
+						writer.Write(row[1].GetInt32());
+						writer.Write(assets.GetArrayLength());
+						foreach (JsonElement asset in assets.EnumerateArray())
+						{
+							byte[] bundle = Encoding.UTF8.GetBytes(asset.GetString() + ".prefab");
+							writer.Write(asset.GetString());
+							writer.Write(bundle.Length);
+							writer.Write(bundle);
+						}
 					}
 					return stream.ToArray();
 				}

@@ -92,6 +92,9 @@ namespace GameServer
 					case "campaign_get_activity_list":
 					case "campaign_get_activity_log":
 						return Reply(player, "RocCampaignActivityList");
+					// No colosseum is running: a success with no RocColosseum (the client's closed state).
+					case "colosseum_get":
+						return Reply(player);
 				}
 				return null;
 			}

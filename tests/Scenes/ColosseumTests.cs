@@ -1,0 +1,37 @@
+// The Colosseum job of 003: Home's footer asks the server for the running colosseum and opens the arena screen with what it sent.
+using Player;
+using Tests.TestSupport;
+using UnityEngine;
+using Xunit;
+
+namespace Tests.Scenes
+{
+	[Collection(EngineCollection.Name)]
+	public class ColosseumTests
+	{
+		private const string TITLE_BAR = "UIColTitle(Clone)/Panel/";
+
+		[Fact]
+		public void TheFooterOpensTheArenaInTheStateTheServerSent()
+		{
+			using var game = new GameSession();
+			game.RegisterToHome("Arena");
+			int atHome = game.Log.ToString().Length;
+
+			PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_colosseum");
+			game.RunUntil(() => Application.loadedLevelName == "Colosseum");
+			game.RunUntil(() => GameObject.Find("UIColOption(Clone)") != null);
+			EngineRuntime.RunFrames(100);
+
+			// The server runs no colosseum: the arena opens closed (the tally sign, no end countdown) with the player's tickets.
+			string log = game.Log.ToString().Substring(atHome);
+			Assert.Contains("[API] colosseum_get", log);
+			Assert.Equal(ColosseumDefine.EState.eClose, GameMng.Inst.ColosseumMng.State);
+			Assert.True(GameObject.Find(TITLE_BAR + "State/Syuukeityu_BG").GetComponent<UISprite>().enabled);
+			Assert.False(GameObject.Find(TITLE_BAR + "TimeLimit_Anchor/End/Label_End_Dey").GetComponent<UILabel>().enabled);
+			Assert.Equal("1", GameObject.Find("UIColOption(Clone)/Anchor/Label_Ticket").GetComponent<UILabel>().text);
+			Assert.DoesNotContain("[Error]", log);
+			Assert.DoesNotContain("[Exception]", log);
+		}
+	}
+}
