@@ -8,7 +8,8 @@ namespace Player
 	/// The arena scene, holding only what its scripts look up: "UI Colosseum" (UIRoot, its UI camera, "Camera/Anchor/Panel"
 	/// where the info bar goes, the tween base, the league panel root, the cover, the ranking button and the character anchor
 	/// "Chara_Anchor/chara01" whose slide-in starts the information text) and the SceneColosseum object (with its atlas loader).
-	/// Placeholder prefabs: the arena background and face atlases, the title bar, the option panel and the ranking window.
+	/// Placeholder prefabs: the arena background and face atlases, the title bar, the option panel (its rule button leads to
+	/// the medal exchange) and the ranking window. "MedalExchange": see BuildMedalExchange.
 	/// </summary>
 	internal static class Scenes003Colosseum
 	{
@@ -31,6 +32,7 @@ namespace Player
 		internal static void Register()
 		{
 			SceneTable.Register("Colosseum", BuildColosseum);
+			SceneTable.Register("MedalExchange", BuildMedalExchange);
 			// The arena background atlas and the character face atlas of the server's icon packs (bundles naming these prefabs).
 			Placeholders.Register("At_UIbg_Coliseum.prefab", ":UIAtlas");
 			Placeholders.Register("AT_Chara_face.prefab", ":UIAtlas");
@@ -38,7 +40,11 @@ namespace Player
 			{
 				Placeholders.Register("Colosseum/" + language + "UIColTitle", TITLE_BAR);
 			}
-			Placeholders.Register("Colosseum/UIColOption", "Anchor:UIAnchor", "Anchor/Label_Ticket:UILabel");
+			Placeholders.Register("Colosseum/UIColOption", root =>
+			{
+				Placeholders.Build(root, "Anchor:UIAnchor", "Anchor/Label_Ticket:UILabel");
+				Placeholders.Button(root, "Anchor/Button_Rule", root, "Btn_Rule");
+			});
 			Placeholders.Register("Colosseum/UI_ArenaRanking", root =>
 			{
 				Placeholders.Build(root, "Root/scale/Grid:UIGrid", "Root/scale/Label_League:UILabel");
@@ -86,9 +92,41 @@ namespace Player
 			scene.SetActive(true);
 		}
 
+		/// <summary>
+		/// "MedalExchange": "UI_Medal" (UIRoot, its UI camera and panel with the info bar base, the medal count, the offer list
+		/// with its grid, draggable panel and tween, the character's tweens and the card detail) and the SceneMedalExchange object.
+		/// </summary>
+		private static void BuildMedalExchange()
+		{
+			GameObject ui = SceneTable.Root("UI_Medal", typeof(UIRoot));
+			Placeholders.Build(ui, "Camera:Camera,UICamera", "Camera/Anchor:UIAnchor", PANEL + ":UIPanel", PANEL + "/InfoBar",
+				PANEL + "/Medal/Label_Medal:UILabel", PANEL + "/List:TweenPosition", PANEL + "/List/Scroll:UIPanel,UIDraggablePanel",
+				PANEL + "/List/Scroll/Grid:UIGrid", PANEL + "/Chara:TweenPosition,TweenAlpha", PANEL + "/Detail");
+			GameObject scene = new GameObject("SceneMedalExchange");
+			scene.SetActive(false);
+			SceneMedalExchange sceneMedal = scene.AddComponent<SceneMedalExchange>();
+			sceneMedal.INFO_BAR = Placeholders.Load("Scene/InfoBar");
+			GameObject list = Find(ui, "List").gameObject;
+			MEUIList meList = list.AddComponent<MEUIList>();
+			Placeholders.Wire(meList, "m_Grid", Find(ui, "List/Scroll/Grid").GetComponent<UIGrid>());
+			Placeholders.Wire(meList, "m_ListBase", Find(ui, "List/Scroll").GetComponent<UIDraggablePanel>());
+			Placeholders.Wire(meList, "m_tween", list.GetComponent<TweenPosition>());
+			Placeholders.Wire(list.AddComponent<MEUIListManager>(), "grid", Find(ui, "List/Scroll/Grid").GetComponent<UIGrid>());
+			MEUIMng mng = Find(ui, "").gameObject.AddComponent<MEUIMng>();
+			Placeholders.Wire(mng, "m_InfoBarBase", Find(ui, "InfoBar").gameObject);
+			Placeholders.Wire(mng, "m_List", meList);
+			Placeholders.Wire(mng, "m_Chara", Find(ui, "Chara").gameObject.AddComponent<MEUIChara>());
+			Placeholders.Wire(mng, "m_Detail", Find(ui, "Detail").gameObject.AddComponent<MEUICardDetail>());
+			Placeholders.Wire(mng, "m_MedalNumObj", Find(ui, "Medal").gameObject);
+			Placeholders.Wire(mng, "m_MedalNum", Find(ui, "Medal/Label_Medal").GetComponent<UILabel>());
+			Placeholders.Wire(mng, "m_AtlasLoader", scene.AddComponent<AtlasLoader>());
+			Placeholders.Wire(sceneMedal, "m_UIMng", mng);
+			scene.SetActive(true);
+		}
+
 		private static Transform Find(GameObject ui, string path)
 		{
-			return ui.transform.FindChild(PANEL + "/" + path);
+			return ui.transform.FindChild(path.Length > 0 ? PANEL + "/" + path : PANEL);
 		}
 	}
 }

@@ -33,5 +33,27 @@ namespace Tests.Scenes
 			Assert.DoesNotContain("[Error]", log);
 			Assert.DoesNotContain("[Exception]", log);
 		}
+
+		[Fact]
+		public void TheRuleButtonOpensTheMedalExchangeWithTheServersShopList()
+		{
+			using var game = new GameSession();
+			game.RegisterToHome("Medal");
+			PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_colosseum");
+			game.RunUntil(() => GameObject.Find("UIColOption(Clone)") != null);
+			EngineRuntime.RunFrames(100);
+			int atArena = game.Log.ToString().Length;
+
+			PlayerHost.Execute("press UIColOption(Clone)/Anchor/Button_Rule");
+			game.RunUntil(() => Application.loadedLevelName == "MedalExchange");
+			EngineRuntime.RunFrames(100);
+
+			string log = game.Log.ToString().Substring(atArena);
+			System.IO.File.WriteAllText("/tmp/sccol_log3.txt", log);
+			Assert.Contains("[API] medal_get_medal_shop_list", log);
+			Assert.Equal("0/200", GameObject.Find("UI_Medal/Camera/Anchor/Panel/Medal/Label_Medal").GetComponent<UILabel>().text);
+			Assert.DoesNotContain("[Error]", log);
+			Assert.DoesNotContain("[Exception]", log);
+		}
 	}
 }
