@@ -49,7 +49,6 @@ namespace Tests.Scenes
 			EngineRuntime.RunFrames(100);
 
 			string log = game.Log.ToString().Substring(atArena);
-			System.IO.File.WriteAllText("/tmp/sccol_log3.txt", log);
 			Assert.Contains("[API] medal_get_medal_shop_list", log);
 			Assert.Equal("0/200", GameObject.Find("UI_Medal/Camera/Anchor/Panel/Medal/Label_Medal").GetComponent<UILabel>().text);
 			Assert.DoesNotContain("[Error]", log);
