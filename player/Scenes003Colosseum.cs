@@ -36,6 +36,20 @@ namespace Player
 			// The arena background atlas and the character face atlas of the server's icon packs (bundles naming these prefabs).
 			Placeholders.Register("At_UIbg_Coliseum.prefab", ":UIAtlas");
 			Placeholders.Register("AT_Chara_face.prefab", ":UIAtlas");
+			Placeholders.Register("At_ItemIcon.prefab", ":UIAtlas");
+			Placeholders.Register("Medal/List/MEUIItemList", root =>
+			{
+				Placeholders.Build(root, "Label_item:UILabel", "Label_ItemNum:UILabel", "Label_limit:UILabel", "Label_limittime:UILabel",
+					"Label_medal:UILabel", "SoldOut", "CardIcon:UISprite", "ItemIcon:UISprite,UIButtonScale", ":TweenAlpha");
+				UIButton exchange = Placeholders.Button(root, "ButtonExChange", root, "onExchangeButtonClick");
+				MEUIListPanel row = root.AddComponent<MEUIListPanel>();
+				Placeholders.Wire(row, "m_SoldOut", root.transform.FindChild("SoldOut").gameObject);
+				Placeholders.Wire(row, "m_CardIcon", root.transform.FindChild("CardIcon").gameObject);
+				Placeholders.Wire(row, "m_ItemIcon", root.transform.FindChild("ItemIcon").gameObject);
+				Placeholders.Wire(row, "m_ItemIconScale", root.transform.FindChild("ItemIcon").GetComponent<UIButtonScale>());
+				Placeholders.Wire(row, "m_ExChangeButton", exchange);
+				Placeholders.Wire(row, "m_Ta", root.GetComponent<TweenAlpha>());
+			});
 			foreach (string language in new[] { "", "Eng/" })
 			{
 				Placeholders.Register("Colosseum/" + language + "UIColTitle", TITLE_BAR);
