@@ -1,4 +1,4 @@
-// Scene table of 003_ZALDENEX: "Colosseum" (the arena that Home's footer opens after colosseum_get).
+// Scene table of 003_ZALDENEX: "Colosseum" (the arena that Home's footer opens after colosseum_get) and "MedalExchange" (its medal shop).
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
@@ -9,7 +9,8 @@ namespace Player
 	/// where the info bar goes, the tween base, the league panel root, the cover, the ranking button and the character anchor
 	/// "Chara_Anchor/chara01" whose slide-in starts the information text) and the SceneColosseum object (with its atlas loader).
 	/// Placeholder prefabs: the arena background and face atlases, the title bar, the option panel (its rule button leads to
-	/// the medal exchange) and the ranking window. "MedalExchange": see BuildMedalExchange.
+	/// the medal exchange), the ranking window and its rows, the item icon atlas and the medal shop's offer row. "MedalExchange": see
+	/// BuildMedalExchange.
 	/// </summary>
 	internal static class Scenes003Colosseum
 	{
