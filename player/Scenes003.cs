@@ -1,4 +1,4 @@
-// Scene table of 003_ZALDENEX: "Title" (the boot and the new-player registration), "Home" and "Azito".
+// Scene table of 003_ZALDENEX: "Title" (the boot and the new-player registration) and "Home" ("Azito" is in Scenes003Azito.cs).
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
@@ -10,8 +10,8 @@ namespace Player
 	/// object (INFO_BAR = the info bar placeholder) and "UI_Title" (UIRoot, its UI camera and panel, the title view
 	/// Screen02_Title and the registration view Screen03_User with the parts their fields name). "Home": "UI_Home" (its UI
 	/// camera, the panel HomeUIMng finds with "Cover" and "Video_Noizu", the header and mission-name anchors), "Home_3DMap"
-	/// (the "Map" the map prefab goes under, with "Building", and "MAP_BASE" with the map camera) and the SceneHome object;
-	/// "Azito" (empty). Placeholder prefabs: the boot progress screen, the info bar, the start-mode selection, the login bonus
+	/// (the "Map" the map prefab goes under, with "Building", and "MAP_BASE" with the map camera) and the SceneHome object.
+	/// Placeholder prefabs: the boot progress screen, the info bar, the start-mode selection, the login bonus
 	/// view, and Home's shortcut panel, footer, channel anchor, header and mission marker.
 	/// </summary>
 	internal static class Scenes003
@@ -26,8 +26,6 @@ namespace Player
 			WWW.Requested = PrintApiCall;
 			SceneTable.Register("Title", BuildTitle);
 			SceneTable.Register("Home", BuildHome);
-			// The my-room scene that Home's access button leads to: its scene class is not in the tree, so nothing is looked up.
-			SceneTable.Register("Azito", () => { });
 
 			Placeholders.Register("Boot/BootProgress",
 				":BootProgress",

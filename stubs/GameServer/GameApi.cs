@@ -15,6 +15,12 @@ namespace GameServer
 	{
 		private const long JST_OFFSET_SECONDS = 9 * 3600;
 		private const long DAY_SECONDS = 24 * 3600;
+		// RocQuest: the template id, start date and state fields, and the states quest_read and quest_start set.
+		private const int QUEST_TEMPLATE_ID = 1;
+		private const int QUEST_START_DATE = 2;
+		private const int QUEST_STATE = 4;
+		private const int QUEST_CHECK = 1;
+		private const int QUEST_EXEC = 2;
 
 		private readonly Seed m_seed;
 		private readonly Dictionary<string, Player> m_accounts = new Dictionary<string, Player>();
@@ -83,12 +89,28 @@ namespace GameServer
 						return PlayerIncrementTutorial(player);
 					case "quest_get_list":
 						return Reply(player, "RocQuestList");
+					case "quest_read":
+						return SetQuestState(player, request["quest_template_id_list_csv"].Split(','), QUEST_CHECK);
+					case "quest_start":
+						return SetQuestState(player, new[] { request["start_quest_id"] }, QUEST_EXEC);
 					case "recent_get_list":
 						return Reply(player, "RocRecentList");
 					case "coin_get_coin_shop_list":
 						return Reply(player, "RocCoinShopList");
 					case "hunt_get_list":
-						return Reply(player, "RocHuntList");
+						return HuntGetList(player);
+					case "hunt_start":
+						return Reply(player, "RocHuntStart");
+					case "present_get_list":
+						return PresentGetList(player);
+					case "present_get_info":
+						return PresentGetInfo(player, (int)request.GetLong("present_index"));
+					case "present_gain":
+						return PresentGain(player, request);
+					case "friend_get_list":
+						return FriendGetList(player, (int)request.GetLong("offset"), (int)request.GetLong("count"));
+					case "message_get_list":
+						return MessageGetList(player, (int)request.GetLong("offset"), (int)request.GetLong("count"));
 					case "campaign_get_activity_list":
 					case "campaign_get_activity_log":
 						return Reply(player, "RocCampaignActivityList");
@@ -203,12 +225,169 @@ namespace GameServer
 			return reply;
 		}
 
+		/// <summary>
+		/// The player's present box: the seed's present_box presents (RocPresent values; Index = place + 1) not yet received.
+		/// </summary>
+		private ApiReply PresentGetList(Player player)
+		{
+			List<object> presents = new List<object>();
+			for (int i = 0; i < m_seed.PresentBox.GetArrayLength(); i++)
+			{
+				if (!player.GainedPresents.Contains(i + 1))
+				{
+					Dictionary<string, object> values = new Dictionary<string, object>();
+					foreach (JsonProperty value in m_seed.PresentBox[i].EnumerateObject())
+					{
+						values[value.Name] = value.Value;
+					}
+					values["Index"] = i + 1;
+					values["RegisterDate"] = UnixNow();
+					presents.Add(m_seed.BuildRecord("RocPresent", values));
+				}
+			}
+			ApiReply reply = Reply(player);
+			reply.Add("RocPresentList", m_seed.BuildRecord("RocPresentList", new Dictionary<string, object> { { "PresentList", presents }, { "PresentTotalCount", presents.Count } }));
+			return reply;
+		}
+
+		/// <summary>
+		/// One present of the box with its message and contents (RocPresentInfo); one received or not there is a bad request.
+		/// </summary>
+		private ApiReply PresentGetInfo(Player player, int index)
+		{
+			if (index < 1 || index > m_seed.PresentBox.GetArrayLength() || player.GainedPresents.Contains(index))
+			{
+				return new ApiReply(ResultCode.ERR_PLAYER_BADREQUEST, player.PlayerId, player.SessionId);
+			}
+			ApiReply reply = Reply(player);
+			reply.Add("RocPresentInfo", BuildPresent(m_seed.PresentBox[index - 1], index));
+			return reply;
+		}
+
+		/// <summary>
+		/// Receives the presents of present_index_list_csv that are still in the box; an index not there is a bad request.
+		/// </summary>
+		private ApiReply PresentGain(Player player, ApiRequest request)
+		{
+			List<int> gained = new List<int>();
+			foreach (string index in request["present_index_list_csv"].Split(','))
+			{
+				int value;
+				if (!int.TryParse(index, out value) || value < 1 || value > m_seed.PresentBox.GetArrayLength() || !player.GainedPresents.Add(value))
+				{
+					return new ApiReply(ResultCode.ERR_PLAYER_BADREQUEST, player.PlayerId, player.SessionId);
+				}
+				gained.Add(value);
+			}
+			ApiReply reply = Reply(player);
+			reply.Add("RocPresentGain", m_seed.BuildRecord("RocPresentGain", new Dictionary<string, object> { { "GainIndexList", gained } }));
+			return reply;
+		}
+
+		/// <summary>
+		/// One page (offset, count) of the player's friends: the seed's friends (RocFriend values), with the total and cheer counts.
+		/// </summary>
+		private ApiReply FriendGetList(Player player, int offset, int count)
+		{
+			Dictionary<string, object> list = new Dictionary<string, object>(player.Values);
+			list["FriendTotalCount"] = m_seed.Friends.GetArrayLength();
+			list["FriendList"] = SeedPage(m_seed.Friends, "RocFriend", offset, count);
+			ApiReply reply = Reply(player);
+			reply.Add("RocFriendList", m_seed.BuildRecord("RocFriendList", list));
+			return reply;
+		}
+
+		/// <summary>
+		/// One page (offset, count) of the player's mail: the seed's messages (RocMessage values), with the total.
+		/// </summary>
+		private ApiReply MessageGetList(Player player, int offset, int count)
+		{
+			ApiReply reply = Reply(player);
+			reply.Add("RocMessageList", m_seed.BuildRecord("RocMessageList", new Dictionary<string, object>
+			{
+				{ "MessageList", SeedPage(m_seed.Messages, "RocMessage", offset, count) }, { "MessageTotalCount", m_seed.Messages.GetArrayLength() }
+			}));
+			return reply;
+		}
+
+		/// <summary>The records (of the named Roc) made from the seed rows offset to offset + count.</summary>
+		private List<object> SeedPage(JsonElement rows, string record, int offset, int count)
+		{
+			List<object> page = new List<object>();
+			for (int i = offset; i < rows.GetArrayLength() && i < offset + count; i++)
+			{
+				Dictionary<string, object> values = new Dictionary<string, object>();
+				foreach (JsonProperty value in rows[i].EnumerateObject())
+				{
+					values[value.Name] = value.Value;
+				}
+				page.Add(m_seed.BuildRecord(record, values));
+			}
+			return page;
+		}
+
 		private ApiReply PlayerIncrementTutorial(Player player)
 		{
 			long count = Convert.ToInt64(player.Get("TutorialCount")) + 1;
 			player.Values["TutorialCount"] = count;
 			player.Values["IsTutorialEnd"] = count >= m_seed.TutorialEndCount ? 1 : 0;
 			return Reply(player, "RocPlayerTutorial");
+		}
+
+		/// <summary>
+		/// The hunting grounds: a RocHunt for each row of the seed's Tm_hunt, in the player's RocHuntList.
+		/// </summary>
+		private ApiReply HuntGetList(Player player)
+		{
+			List<object> hunts = new List<object>();
+			JsonElement rows;
+			int id = m_seed.GetColumn("Tm_hunt", "hunt_template_id");
+			if (m_seed.TryGetTable("Tm_hunt", out rows))
+			{
+				foreach (JsonElement row in rows.EnumerateArray())
+				{
+					hunts.Add(m_seed.BuildRecord("RocHunt", new Dictionary<string, object> { { "HuntId", row[id] } }));
+				}
+			}
+			Dictionary<string, object> values = new Dictionary<string, object>(player.Values);
+			values["HuntList"] = hunts;
+			ApiReply reply = Reply(player);
+			reply.Add("RocHuntList", m_seed.BuildRecord("RocHuntList", values));
+			return reply;
+		}
+
+		/// <summary>
+		/// Puts the player's quests of the given template ids in a state (a started one also gets its start date) and
+		/// replies with the quest list; a request error when the player has no such quest.
+		/// </summary>
+		private ApiReply SetQuestState(Player player, string[] ids, int state)
+		{
+			List<object> quests = new List<object>();
+			int changed = 0;
+			foreach (JsonElement quest in ((JsonElement)player.Values["QuestList"]).EnumerateArray())
+			{
+				List<object> fields = new List<object>();
+				foreach (JsonElement field in quest.EnumerateArray())
+				{
+					fields.Add(field);
+				}
+				if (Array.IndexOf(ids, quest[QUEST_TEMPLATE_ID].GetInt64().ToString()) >= 0)
+				{
+					fields[QUEST_STATE] = state;
+					if (state == QUEST_EXEC)
+					{
+						fields[QUEST_START_DATE] = UnixNow();
+					}
+					changed++;
+				}
+				quests.Add(fields);
+			}
+			if (changed == 0)
+			{
+				return new ApiReply(ResultCode.ERR_PLAYER_BADREQUEST, player.PlayerId, player.SessionId);
+			}
+			player.Values["QuestList"] = JsonSerializer.SerializeToElement(quests);
+			return Reply(player, "RocQuestList");
 		}
 
 		/// <summary>

@@ -23,6 +23,9 @@ namespace GameServer
 	///                         order, each [name, default value]
 	///   new_player            the values a new player starts with (by record field name)
 	///   login_bonus           the present of each login bonus day (RocPresentInfo field values), in turn
+	///   present_box           the presents every player's present box starts with (RocPresent field values)
+	///   friends               the friends every player has (RocFriend field values; the name is Base64 of UTF-8, as sent)
+	///   messages              the mail every player has (RocMessage field values)
 	///   login_campaign        the same for the login campaign; empty when no campaign runs
 	/// </summary>
 	public class Seed
@@ -73,6 +76,15 @@ namespace GameServer
 
 		public JsonElement LoginBonus { get { return m_root.GetProperty("login_bonus"); } }
 
+		/// <summary>The presents every player's present box starts with (RocPresent field values), in order.</summary>
+		public JsonElement PresentBox { get { return m_root.GetProperty("present_box"); } }
+
+		/// <summary>The friends every player has (RocFriend field values), in order.</summary>
+		public JsonElement Friends { get { return m_root.GetProperty("friends"); } }
+
+		/// <summary>The mail every player has (RocMessage field values), in order.</summary>
+		public JsonElement Messages { get { return m_root.GetProperty("messages"); } }
+
 		public JsonElement LoginCampaign { get { return m_root.GetProperty("login_campaign"); } }
 
 		/// <summary>
@@ -105,6 +117,28 @@ namespace GameServer
 		public bool TryGetTable(string name, out JsonElement rows)
 		{
 			return TryGetRows("tables", name, out rows);
+		}
+
+		/// <summary>
+		/// The position of a column in a master-data table's rows; -1 when the seed has no such table or column.
+		/// </summary>
+		public int GetColumn(string table, string column)
+		{
+			JsonElement found;
+			if (!m_root.GetProperty("tables").TryGetProperty(table, out found))
+			{
+				return -1;
+			}
+			int at = 0;
+			foreach (JsonElement name in found.GetProperty("columns").EnumerateArray())
+			{
+				if (name.GetString() == column)
+				{
+					return at;
+				}
+				at++;
+			}
+			return -1;
 		}
 
 		/// <summary>

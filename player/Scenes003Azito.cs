@@ -1,0 +1,128 @@
+// Scene table of 003_ZALDENEX, the my-room scene "Azito" (SceneAzito) and the placeholder prefabs of its device menu tabs.
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+namespace Player
+{
+	/// <summary>
+	/// "Azito": "UI_Azito" with the info bar, and the SceneAzito object (INFO_BAR = the info bar placeholder). Placeholder prefabs: the device menu
+	/// "Access/UIDevice" (its panel with the blocking collider and the tab buttons sending to the device), and the tabs it opens.
+	/// </summary>
+	internal static class Scenes003Azito
+	{
+		private const string ACCESS = "Access/";
+
+		[ModuleInitializer]
+		internal static void Register()
+		{
+			SceneTable.Register("Azito", BuildAzito);
+
+			Placeholders.Register(ACCESS + "UIDevice", root =>
+			{
+				Placeholders.Build(root, "Anchor/Panel:UIPanel,BoxCollider");
+				string[] buttons = { "btn_profile:onProfile", "btn_mail:onMail", "btn_trade:onTrade", "btn_present:onPresent", "btn_friend:onFriend", "btn_info:onInfo", "btn_config:onConfig" };
+				foreach (string button in buttons)
+				{
+					string[] part = button.Split(':');
+					Placeholders.Button(root, "Anchor/Panel/" + part[0], root, part[1]).gameObject.AddComponent<BoxCollider>();
+				}
+				root.AddComponent<UIAcDevice>();
+			});
+			// The profile tab (opened on arrival): the title sprites SetLayout switches, the labels and icon parts SetPlayerData fills.
+			Placeholders.Register(ACCESS + "UIProfile",
+				"Back_Title:UISprite", "Text_MyData:UISprite", "Text_FriendData:UISprite", "Text_Tallying:UISprite",
+				"Rank_Icon:UISprite", "Rank_Icon_Before:UISprite", "Icon:UISprite,CharaIconLoadApply", "Icon/Frame:UISprite,IconFrameApply",
+				"Label_Name:UILabel", "Label_Lavel:UILabel", "Label_Lavel_Meisei:UILabel", "Label_NextLavel:UILabel",
+				"Label_ColiseumType_Before:UILabel", "Label_ColiseumLank_Before:UILabel", "Label_ColiseumType_Now:UILabel",
+				"Label_ColiseumLank_Now:UILabel", "Label_Coliseumwin:UILabel");
+			// The config tab: the message, BGM and SE sliders and the scope/position buttons.
+			Placeholders.Register(ACCESS + "UIConfig", root =>
+			{
+				Placeholders.Build(root, "MsgSlider:UISlider", "BgmSlider:UISlider", "SeSlider:UISlider");
+				foreach (string button in new[] { "btn_scopeN:onScopeN", "btn_scopeR:onScopeR", "btn_L:onBtnPosL", "btn_R:onBtnPosR" })
+				{
+					string[] part = button.Split(':');
+					Placeholders.Button(root, part[0], root, part[1]).gameObject.AddComponent<BoxCollider>();
+				}
+			});
+			// The present tab: the list (Present_List with its grid), the empty message and the tab/receive-all buttons.
+			Placeholders.Register(ACCESS + "Present/UIPresentRecieve", root =>
+			{
+				Placeholders.Build(root, "Present_List:UIPanel,UIDraggablePanel", "Present_List/Grid:UIGrid", "_label_emptyMsg:UILabel");
+				Placeholders.Button(root, "Tab_Present", root, "onPresent").gameObject.AddComponent<BoxCollider>();
+				Placeholders.Button(root, "Button_AllGet", root, "onAllRecieve").gameObject.AddComponent<BoxCollider>();
+				Placeholders.Wire(root.AddComponent<UIAcPresentRecieve>(), "Present_List", Find<UIDraggablePanel>(root, "Present_List"));
+			});
+			// One present of the list: pressing it opens the present (onEnter); sender, subject, New mark, time limit, face.
+			Placeholders.Register(ACCESS + "Panel/AcPanel_PresentR", root =>
+			{
+				Placeholders.Build(root, ":BoxCollider,UIButtonMessage,UIButton", "Label_Name:UILabel", "Label_subject:UILabel", "Label_TimeLimit:UILabel",
+				"Mark_New:UISprite", "Face_BG:UISprite", "Chara_Face:UISprite");
+				UIButtonMessage message = root.GetComponent<UIButtonMessage>();
+				message.target = root;
+				message.functionName = "onEnter";
+			});
+			// The friend tab: its tabs and buttons, the search input, the count labels (localized by key), the cheer block
+			// (Label_CheerPoint's parent) and the two lists, each a draggable panel with its grid under a parent the tabs show.
+			Placeholders.Register(ACCESS + "Friend/UIFriend", root =>
+			{
+				Placeholders.Build(root, "Input:UIAcInputRoot", "Input/Input:UIInput", "Input/Input/Label:UILabel",
+					"Label_NowTradeNum:UILabel,UILocalize", "Label_CollTradeNum:UILabel,UILocalize", "_label_emptyMsg:UILabel",
+					"Cheer/Label_CheerPoint:UILabel", "Cheer/Label_RemainOuen:UILabel",
+					"Friend/SearchFriend_List:UIPanel,UIDraggablePanel", "Friend/SearchFriend_List/Grid:UIGrid",
+					"Notice/Notice_List:UIPanel,UIDraggablePanel", "Notice/Notice_List/Grid:UIGrid");
+				foreach (string button in new[] { "Tab_Friend:onFriend", "Tab_Notice:onNotice", "Tab_Request:onRequest", "Tab_Search:onSearchList", "Button_Lot:onLot", "Button_AutoSearch:onAutoSearch", "Button_Search:onSearch" })
+				{
+					string[] part = button.Split(':');
+					Placeholders.Button(root, part[0], null, part[1]).gameObject.AddComponent<BoxCollider>();
+				}
+				Find<UIInput>(root, "Input/Input").label = Find<UILabel>(root, "Input/Input/Label");
+			});
+			// One friend of the list: name, face, level, friend and cheer counts, the cheer button.
+			Placeholders.Register(ACCESS + "Panel/AcPanel_Friend",
+				":BoxCollider,UIButtonMessage,UIButton", "Label_Name:UILabel", "Label_Level:UILabel", "Label_FriendNum:UILabel",
+				"Label_CheerNum:UILabel", "Label_CheerNum_Today:UILabel", "Chara_Face:UISprite", "Button_Cheer:BoxCollider,UIButtonMessage,UIButton");
+			// The mail tab: the inbox list (draggable panel and grid), the empty message and the tab/new-mail buttons.
+			Placeholders.Register(ACCESS + "Mail/UIMailRecieve", root =>
+			{
+				Placeholders.Build(root, "Mail_List:UIPanel,UIDraggablePanel", "Mail_List/Grid:UIGrid", "_label_emptyMsg:UILabel");
+				Placeholders.Button(root, "Tab_Present", root, "onRecieve").gameObject.AddComponent<BoxCollider>();
+				Placeholders.Button(root, "Button_New", root, "onNew").gameObject.AddComponent<BoxCollider>();
+				root.AddComponent<UIAcMailRecieve>();
+			});
+			// One mail of the inbox: sender, subject, New mark, face.
+			Placeholders.Register(ACCESS + "Panel/AcPanel_MailR",
+				":BoxCollider", "Label_Name:UILabel", "Label_subject:UILabel", "Mark_New:UISprite", "Face_BG:UISprite", "Chara_Face:UISprite");
+			// The opened present: sender, subject, message and limit, the contents list (Item_List) and the receive button (onEnter).
+			Placeholders.Register(ACCESS + "Present/UIPresentWndR", root =>
+			{
+				Placeholders.Build(root, "Label_Name:UILabel", "Label_Subject:UILabel", "Label_ReceiveLimit:UILabel",
+					"Message:BoxCollider,UIGrid", "Message/Label_Message:UILabel", "Face_BG_S:UISprite", "Chara_Face:UISprite,CharaIconLoadApply",
+					"Item_List:UIPanel,UIDraggablePanel", "Item_List/Grid:UIGrid");
+				Placeholders.Button(root, "Button_Enter", root, "onEnter").gameObject.AddComponent<BoxCollider>();
+				Placeholders.Button(root, "Button_Close", root, "onClose").gameObject.AddComponent<BoxCollider>();
+				UIAcPresentWndR wnd = root.AddComponent<UIAcPresentWndR>();
+				Placeholders.Wire(wnd, "m_MsgGrid", Find<UIGrid>(root, "Message"));
+				Placeholders.Wire(wnd, "m_MsgCollider", Find<BoxCollider>(root, "Message"));
+			});
+		}
+
+		private static T Find<T>(GameObject root, string path) where T : Component
+		{
+			return root.transform.FindChild(path).GetComponent<T>();
+		}
+
+		/// <summary>"Azito": "UI_Azito" (UIRoot, its UI camera and panel) with the info bar the tabs write to, and the SceneAzito object.</summary>
+		private static void BuildAzito()
+		{
+			GameObject ui = SceneTable.Root("UI_Azito", typeof(UIRoot));
+			Placeholders.Build(ui, "Camera:Camera,UICamera", "Camera/Anchor:UIAnchor", "Camera/Anchor/Panel:UIPanel");
+			UIInfobar.Attach(Placeholders.Load("Scene/InfoBar"), ui.transform.FindChild("Camera/Anchor/Panel").gameObject);
+			GameObject scene = new GameObject("SceneAzito");
+			scene.SetActive(false);
+			SceneAzito sceneAzito = scene.AddComponent<SceneAzito>();
+			sceneAzito.INFO_BAR = Placeholders.Load("Scene/InfoBar");
+			scene.SetActive(true);
+		}
+	}
+}

@@ -1,0 +1,111 @@
+// The my-room jobs of 003 (Azito): Home's access button leads to the device menu, whose tabs list what the server holds.
+using Player;
+using Tests.TestSupport;
+using UnityEngine;
+using Xunit;
+
+namespace Tests.Scenes
+{
+	[Collection(EngineCollection.Name)]
+	public class AzitoTests
+	{
+		private const string DEVICE = "UIDevice(Clone)/Anchor/Panel/";
+
+		/// <summary>Home's access button (player_get_status) leads to Azito, whose device menu is opened.</summary>
+		private static void ToAzito(GameSession game)
+		{
+			game.RegisterToHome("Azito");
+			PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_access");
+			game.RunUntil(() => Application.loadedLevelName == "Azito" && GameObject.Find("UIDevice(Clone)") != null);
+			EngineRuntime.RunFrames(30);
+		}
+
+		/// <summary>Presses the device's tab button and waits for its list: the first row (its row component T).</summary>
+		private static T OpenTab<T>(GameSession game, string button) where T : Component
+		{
+			PlayerHost.Execute("press " + DEVICE + button);
+			game.RunUntil(() => Object.FindObjectsOfType(typeof(T)).Length > 0);
+			EngineRuntime.RunFrames(30);
+			return (T)Object.FindObjectsOfType(typeof(T))[0];
+		}
+
+		[Fact]
+		public void PresentTabListsThePresents()
+		{
+			using var game = new GameSession();
+			ToAzito(game);
+			AcPanelPresentR panel = OpenTab<AcPanelPresentR>(game, "btn_present");
+
+			// The seed's present box holds one present: its panel is the grid's one row, not yet received.
+			Assert.Equal(1, panel.Info.index);
+			Assert.Same(GameObject.Find("UIPresentRecieve(Clone)/Present_List/Grid").transform, panel.transform.parent);
+			Assert.Contains("[API] present_get_list", game.Log.ToString());
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void ReceivingAPresentSendsPresentGainAndTheListDropsIt()
+		{
+			using var game = new GameSession();
+			ToAzito(game);
+			AcPanelPresentR panel = OpenTab<AcPanelPresentR>(game, "btn_present");
+			PlayerHost.Execute("press UIPresentRecieve(Clone)/Present_List/Grid/" + panel.name);
+			game.RunUntil(() => GameObject.Find("UIPresentWndR(Clone)/Button_Enter") != null);
+			EngineRuntime.RunFrames(30);
+			PlayerHost.Execute("press UIPresentWndR(Clone)/Button_Enter");
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+
+			// The server answered the gain, and the client dropped the present from its list.
+			Assert.Contains("[API] present_get_info", game.Log.ToString());
+			Assert.Contains("[API] present_gain", game.Log.ToString());
+			Assert.Empty(GameMng.Inst.PlayerInfo.Present.GetPresentList(false));
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+	
+		[Fact]
+		public void FriendTabListsTheFriends()
+		{
+			using var game = new GameSession();
+			ToAzito(game);
+			AcPanelFriendF panel = OpenTab<AcPanelFriendF>(game, "btn_friend");
+
+			// The seed's one friend is the list's one row, under the friend list's grid.
+			Assert.Equal("Mika", panel.Info.PlayerName);
+			Assert.Same(GameObject.Find("UIFriend(Clone)/Friend/SearchFriend_List/Grid").transform, panel.transform.parent);
+			Assert.Contains("[API] friend_get_list", game.Log.ToString());
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+	
+		[Fact]
+		public void MailTabListsTheMessages()
+		{
+			using var game = new GameSession();
+			ToAzito(game);
+			UIAcPanelMailR panel = OpenTab<UIAcPanelMailR>(game, "btn_mail");
+
+			// The friends load first, then the seed's one mail is the inbox's one row.
+			Assert.Equal("Hello", panel.Info.Subject);
+			Assert.Same(GameObject.Find("UIMailRecieve(Clone)/Mail_List/Grid").transform, panel.transform.parent);
+			string log = game.Log.ToString();
+			Assert.True(log.IndexOf("[API] friend_get_list") < log.IndexOf("[API] message_get_list"));
+			Assert.DoesNotContain("[Exception]", log);
+		}
+	
+		[Fact]
+		public void ConfigTabSavesTheChosenScopeWhenTheNextTabOpens()
+		{
+			using var game = new GameSession();
+			ToAzito(game);
+			PlayerHost.Execute("press " + DEVICE + "btn_config");
+			EngineRuntime.RunFrames(30);
+			PlayerHost.Execute("press UIConfig(Clone)/btn_scopeR");
+
+			// Opening the profile takes the config page down, which writes the settings.
+			PlayerHost.Execute("press " + DEVICE + "btn_profile");
+			EngineRuntime.RunFrames(30);
+			Assert.Equal(GameDefine.EConfigScope.eRare, ZALDENEXApp.SharedInstance.LocalData.Config.Scope);
+			Assert.Null(GameObject.Find("UIConfig(Clone)"));
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+	}
+}
