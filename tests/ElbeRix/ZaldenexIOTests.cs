@@ -1,9 +1,12 @@
 using ElbeRix.Unity;
+using Tests.TestSupport;
 using ZALDENEX.IO;
 using Xunit;
 
 namespace Tests.ElbeRix
 {
+	// The engine's data folders follow the working directory, which the game tests change: run with them, one at a time.
+	[Collection(EngineCollection.Name)]
 	public class ZaldenexIOTests
 	{
 		[Fact]
