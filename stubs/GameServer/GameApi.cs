@@ -11,7 +11,7 @@ namespace GameServer
 	/// starts a session; every other call names its player by player_id and must send that
 	/// session. Records are built from the seed's record layouts with the player's values.
 	/// </summary>
-	public class GameApi
+	public partial class GameApi
 	{
 		private const long JST_OFFSET_SECONDS = 9 * 3600;
 		private const long DAY_SECONDS = 24 * 3600;
@@ -28,11 +28,39 @@ namespace GameServer
 		private readonly Random m_random = new Random();
 		private readonly object m_lock = new object();
 
+		/// <summary>
+		/// The calls that the area files (GameApi{Area}.cs) answer, by api name; each area adds its own in its Register method.
+		/// </summary>
+		private readonly Dictionary<string, Func<Player, ApiRequest, ApiReply>> m_handlers = new Dictionary<string, Func<Player, ApiRequest, ApiReply>>();
+
 		public GameApi(Seed seed)
 		{
 			m_seed = seed;
 			Clock = () => DateTime.UtcNow;
+			RegisterInventory();
+			RegisterHunt();
+			RegisterMission();
+			RegisterCardMenu();
+			RegisterColosseum();
+			RegisterCampaign();
+			RegisterShop();
+			RegisterAzito();
+			RegisterMultiPlay();
+			RegisterSystem();
+			RegisterTutorial();
 		}
+
+		partial void RegisterInventory();
+		partial void RegisterHunt();
+		partial void RegisterMission();
+		partial void RegisterCardMenu();
+		partial void RegisterColosseum();
+		partial void RegisterCampaign();
+		partial void RegisterShop();
+		partial void RegisterAzito();
+		partial void RegisterMultiPlay();
+		partial void RegisterSystem();
+		partial void RegisterTutorial();
 
 		/// <summary>
 		/// The server's clock (UTC).
@@ -66,6 +94,11 @@ namespace GameServer
 				}
 				Refresh(player);
 
+				Func<Player, ApiRequest, ApiReply> handler;
+				if (m_handlers.TryGetValue(request.Api, out handler))
+				{
+					return handler(player, request);
+				}
 				switch (request.Api)
 				{
 					case "player_create":

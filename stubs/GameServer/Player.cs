@@ -10,7 +10,7 @@ namespace GameServer
 	/// fields by name (PlayerName, Level, TutorialCount, ...), starting from the seed's new_player;
 	/// records are built from them.
 	/// </summary>
-	public class Player
+	public partial class Player
 	{
 		public Player(int playerId, string accountId, JsonElement newPlayer)
 		{

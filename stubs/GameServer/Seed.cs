@@ -88,6 +88,14 @@ namespace GameServer
 		public JsonElement LoginCampaign { get { return m_root.GetProperty("login_campaign"); } }
 
 		/// <summary>
+		/// A top-level section of the seed by name (the sections that one area's calls read); false when the seed has none.
+		/// </summary>
+		public bool TryGetSection(string name, out JsonElement section)
+		{
+			return m_root.TryGetProperty(name, out section);
+		}
+
+		/// <summary>
 		/// The rows of version.dat.
 		/// </summary>
 		public JsonElement VersionRows { get { return m_root.GetProperty("version_list").GetProperty("rows"); } }
