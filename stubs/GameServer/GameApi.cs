@@ -62,6 +62,9 @@ namespace GameServer
 		partial void RegisterSystem();
 		partial void RegisterTutorial();
 
+		/// <summary>A player was just registered (player_create): the my-room state it starts with.</summary>
+		partial void NewPlayerAzito(Player player);
+
 		/// <summary>
 		/// The server's clock (UTC).
 		/// </summary>
@@ -116,8 +119,6 @@ namespace GameServer
 						return request.GetLong("quest_get_list") == 1 ? Reply(player, "RocPlayerAsync", "RocQuestList") : Reply(player, "RocPlayerAsync");
 					case "player_get_sync":
 						return Reply(player, "RocPlayerSync");
-					case "player_get_status":
-						return PlayerGetStatus(player, request);
 					case "player_increment_tutorial":
 						return PlayerIncrementTutorial(player);
 					case "quest_get_list":
@@ -134,16 +135,6 @@ namespace GameServer
 						return HuntGetList(player);
 					case "hunt_start":
 						return Reply(player, "RocHuntStart");
-					case "present_get_list":
-						return PresentGetList(player);
-					case "present_get_info":
-						return PresentGetInfo(player, (int)request.GetLong("present_index"));
-					case "present_gain":
-						return PresentGain(player, request);
-					case "friend_get_list":
-						return FriendGetList(player, (int)request.GetLong("offset"), (int)request.GetLong("count"));
-					case "message_get_list":
-						return MessageGetList(player, (int)request.GetLong("offset"), (int)request.GetLong("count"));
 					case "campaign_get_activity_list":
 					case "campaign_get_activity_log":
 						return Reply(player, "RocCampaignActivityList");
@@ -205,6 +196,7 @@ namespace GameServer
 
 			player.Values["PlayerName"] = name;
 			player.Values["IsCreatePlayer"] = 1;
+			NewPlayerAzito(player);
 			Refresh(player);
 			return Reply(player, "RocLogin", "RocPlayerSync", "RocPlayerAsync", "RocPlayerStatus");
 		}
@@ -244,119 +236,6 @@ namespace GameServer
 				reply.Add("RocPresentInfo", BuildPresent(present, player.LoginCampaignCount));
 			}
 			return reply;
-		}
-
-		private ApiReply PlayerGetStatus(Player player, ApiRequest request)
-		{
-			Player target;
-			if (!m_players.TryGetValue((int)request.GetLong("target_player_id"), out target) || !target.IsCreated)
-			{
-				return new ApiReply(ResultCode.ERR_PLAYER_GET, player.PlayerId, player.SessionId);
-			}
-			ApiReply reply = Reply(player);
-			reply.Add("RocPlayerStatus", m_seed.BuildRecord("RocPlayerStatus", target.Values));
-			return reply;
-		}
-
-		/// <summary>
-		/// The player's present box: the seed's present_box presents (RocPresent values; Index = place + 1) not yet received.
-		/// </summary>
-		private ApiReply PresentGetList(Player player)
-		{
-			List<object> presents = new List<object>();
-			for (int i = 0; i < m_seed.PresentBox.GetArrayLength(); i++)
-			{
-				if (!player.GainedPresents.Contains(i + 1))
-				{
-					Dictionary<string, object> values = new Dictionary<string, object>();
-					foreach (JsonProperty value in m_seed.PresentBox[i].EnumerateObject())
-					{
-						values[value.Name] = value.Value;
-					}
-					values["Index"] = i + 1;
-					values["RegisterDate"] = UnixNow();
-					presents.Add(m_seed.BuildRecord("RocPresent", values));
-				}
-			}
-			ApiReply reply = Reply(player);
-			reply.Add("RocPresentList", m_seed.BuildRecord("RocPresentList", new Dictionary<string, object> { { "PresentList", presents }, { "PresentTotalCount", presents.Count } }));
-			return reply;
-		}
-
-		/// <summary>
-		/// One present of the box with its message and contents (RocPresentInfo); one received or not there is a bad request.
-		/// </summary>
-		private ApiReply PresentGetInfo(Player player, int index)
-		{
-			if (index < 1 || index > m_seed.PresentBox.GetArrayLength() || player.GainedPresents.Contains(index))
-			{
-				return new ApiReply(ResultCode.ERR_PLAYER_BADREQUEST, player.PlayerId, player.SessionId);
-			}
-			ApiReply reply = Reply(player);
-			reply.Add("RocPresentInfo", BuildPresent(m_seed.PresentBox[index - 1], index));
-			return reply;
-		}
-
-		/// <summary>
-		/// Receives the presents of present_index_list_csv that are still in the box; an index not there is a bad request.
-		/// </summary>
-		private ApiReply PresentGain(Player player, ApiRequest request)
-		{
-			List<int> gained = new List<int>();
-			foreach (string index in request["present_index_list_csv"].Split(','))
-			{
-				int value;
-				if (!int.TryParse(index, out value) || value < 1 || value > m_seed.PresentBox.GetArrayLength() || !player.GainedPresents.Add(value))
-				{
-					return new ApiReply(ResultCode.ERR_PLAYER_BADREQUEST, player.PlayerId, player.SessionId);
-				}
-				gained.Add(value);
-			}
-			ApiReply reply = Reply(player);
-			reply.Add("RocPresentGain", m_seed.BuildRecord("RocPresentGain", new Dictionary<string, object> { { "GainIndexList", gained } }));
-			return reply;
-		}
-
-		/// <summary>
-		/// One page (offset, count) of the player's friends: the seed's friends (RocFriend values), with the total and cheer counts.
-		/// </summary>
-		private ApiReply FriendGetList(Player player, int offset, int count)
-		{
-			Dictionary<string, object> list = new Dictionary<string, object>(player.Values);
-			list["FriendTotalCount"] = m_seed.Friends.GetArrayLength();
-			list["FriendList"] = SeedPage(m_seed.Friends, "RocFriend", offset, count);
-			ApiReply reply = Reply(player);
-			reply.Add("RocFriendList", m_seed.BuildRecord("RocFriendList", list));
-			return reply;
-		}
-
-		/// <summary>
-		/// One page (offset, count) of the player's mail: the seed's messages (RocMessage values), with the total.
-		/// </summary>
-		private ApiReply MessageGetList(Player player, int offset, int count)
-		{
-			ApiReply reply = Reply(player);
-			reply.Add("RocMessageList", m_seed.BuildRecord("RocMessageList", new Dictionary<string, object>
-			{
-				{ "MessageList", SeedPage(m_seed.Messages, "RocMessage", offset, count) }, { "MessageTotalCount", m_seed.Messages.GetArrayLength() }
-			}));
-			return reply;
-		}
-
-		/// <summary>The records (of the named Roc) made from the seed rows offset to offset + count.</summary>
-		private List<object> SeedPage(JsonElement rows, string record, int offset, int count)
-		{
-			List<object> page = new List<object>();
-			for (int i = offset; i < rows.GetArrayLength() && i < offset + count; i++)
-			{
-				Dictionary<string, object> values = new Dictionary<string, object>();
-				foreach (JsonProperty value in rows[i].EnumerateObject())
-				{
-					values[value.Name] = value.Value;
-				}
-				page.Add(m_seed.BuildRecord(record, values));
-			}
-			return page;
 		}
 
 		private ApiReply PlayerIncrementTutorial(Player player)

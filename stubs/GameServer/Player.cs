@@ -53,10 +53,6 @@ namespace GameServer
 		/// </summary>
 		public long LoginBonusDay { get; set; }
 
-		/// <summary>
-		/// The indexes of the seed's present_box presents the player has received (present_gain).
-		/// </summary>
-		public HashSet<int> GainedPresents { get; } = new HashSet<int>();
 		public int LoginBonusCount { get; set; }
 
 		/// <summary>

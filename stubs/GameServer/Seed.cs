@@ -23,9 +23,8 @@ namespace GameServer
 	///                         order, each [name, default value]
 	///   new_player            the values a new player starts with (by record field name)
 	///   login_bonus           the present of each login bonus day (RocPresentInfo field values), in turn
-	///   present_box           the presents every player's present box starts with (RocPresent field values)
-	///   friends               the friends every player has (RocFriend field values; the name is Base64 of UTF-8, as sent)
-	///   messages              the mail every player has (RocMessage field values)
+	///   present_box           the presents every new player's present box starts with (RocPresentInfo field values)
+	///   messages              the mail every new player starts with (RocMessage field values)
 	///   login_campaign        the same for the login campaign; empty when no campaign runs
 	/// </summary>
 	public class Seed
@@ -76,13 +75,10 @@ namespace GameServer
 
 		public JsonElement LoginBonus { get { return m_root.GetProperty("login_bonus"); } }
 
-		/// <summary>The presents every player's present box starts with (RocPresent field values), in order.</summary>
+		/// <summary>The presents every new player's present box starts with (RocPresentInfo field values), in order.</summary>
 		public JsonElement PresentBox { get { return m_root.GetProperty("present_box"); } }
 
-		/// <summary>The friends every player has (RocFriend field values), in order.</summary>
-		public JsonElement Friends { get { return m_root.GetProperty("friends"); } }
-
-		/// <summary>The mail every player has (RocMessage field values), in order.</summary>
+		/// <summary>The mail every new player starts with (RocMessage field values), in order.</summary>
 		public JsonElement Messages { get { return m_root.GetProperty("messages"); } }
 
 		public JsonElement LoginCampaign { get { return m_root.GetProperty("login_campaign"); } }
