@@ -1,4 +1,5 @@
 // Scene table of 003_ZALDENEX, the my-room scene "Azito" (SceneAzito) and the placeholder prefabs of its device menu tabs.
+using System.Linq;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
@@ -28,13 +29,23 @@ namespace Player
 				}
 				root.AddComponent<UIAcDevice>();
 			});
-			// The profile tab (opened on arrival): the title sprites SetLayout switches, the labels and icon parts SetPlayerData fills.
-			Placeholders.Register(ACCESS + "UIProfile",
-				"Back_Title:UISprite", "Text_MyData:UISprite", "Text_FriendData:UISprite", "Text_Tallying:UISprite",
-				"Rank_Icon:UISprite", "Rank_Icon_Before:UISprite", "Icon:UISprite,CharaIconLoadApply", "Icon/Frame:UISprite,IconFrameApply",
-				"Label_Name:UILabel", "Label_Lavel:UILabel", "Label_Lavel_Meisei:UILabel", "Label_NextLavel:UILabel",
-				"Label_ColiseumType_Before:UILabel", "Label_ColiseumLank_Before:UILabel", "Label_ColiseumType_Now:UILabel",
-				"Label_ColiseumLank_Now:UILabel", "Label_Coliseumwin:UILabel");
+			// The profile tab (opened on arrival) and other players' profiles: the title sprites SetLayout switches, the labels and
+			// icon parts SetPlayerData fills, and the deck, remove-friend and ask-to-be-friends buttons (the profile takes their
+			// messages; one's own profile hides them).
+			Placeholders.Register(ACCESS + "UIProfile", root =>
+			{
+				Placeholders.Build(root,
+					"Back_Title:UISprite", "Text_MyData:UISprite", "Text_FriendData:UISprite", "Text_Tallying:UISprite",
+					"Rank_Icon:UISprite", "Rank_Icon_Before:UISprite", "Icon:UISprite,CharaIconLoadApply", "Icon/Frame:UISprite,IconFrameApply",
+					"Label_Name:UILabel", "Label_Lavel:UILabel", "Label_Lavel_Meisei:UILabel", "Label_NextLavel:UILabel",
+					"Label_ColiseumType_Before:UILabel", "Label_ColiseumLank_Before:UILabel", "Label_ColiseumType_Now:UILabel",
+					"Label_ColiseumLank_Now:UILabel", "Label_Coliseumwin:UILabel");
+				foreach (string button in new[] { "btn_deckInfo:onDeck", "btn_friendRemove:onRemove", "btn_friendRequest:onRequest" })
+				{
+					string[] part = button.Split(':');
+					Placeholders.Button(root, part[0], null, part[1]).gameObject.AddComponent<BoxCollider>();
+				}
+			});
 			// The config tab: the message, BGM and SE sliders and the scope/position buttons.
 			Placeholders.Register(ACCESS + "UIConfig", root =>
 			{
@@ -78,10 +89,42 @@ namespace Player
 				}
 				Placeholders.Find<UIInput>(root, "Input/Input").label = Placeholders.Find<UILabel>(root, "Input/Input/Label");
 			});
-			// One friend of the list: name, face, level, friend and cheer counts, the cheer button.
-			Placeholders.Register(ACCESS + "Panel/AcPanel_Friend",
-				":BoxCollider,UIButtonMessage,UIButton", "Label_Name:UILabel", "Label_Level:UILabel", "Label_FriendNum:UILabel",
-				"Label_CheerNum:UILabel", "Label_CheerNum_Today:UILabel", "Chara_Face:UISprite", "Button_Cheer:BoxCollider,UIButtonMessage,UIButton");
+			// One friend of the list: name, face, level, friend and cheer counts; pressing it opens the profile (onEnter), its cheer
+			// button cheers (onCheer).
+			Placeholders.Register(ACCESS + "Panel/AcPanel_Friend", root =>
+			{
+				FriendRow(root, "Label_Level:UILabel", "Label_FriendNum:UILabel", "Label_CheerNum:UILabel", "Label_CheerNum_Today:UILabel");
+				Placeholders.Button(root, "Button_Cheer", root, "onCheer").gameObject.AddComponent<BoxCollider>();
+			});
+			// A request received (New mark), a request sent, and a player found (level, friend count, button caption): pressing opens it.
+			Placeholders.Register(ACCESS + "Panel/AcPanel_FriendRequest", root => FriendRow(root, "Mark_New:UISprite"));
+			Placeholders.Register(ACCESS + "Panel/AcPanel_FriendApplied", root => FriendRow(root));
+			Placeholders.Register(ACCESS + "Panel/AcPanel_Other", root => FriendRow(root, "Label_PlayerLevel:UILabel", "Label_FriendNum:UILabel", "btn_text:UISprite"));
+			// The windows of a request received (accept/refuse), a request sent (withdraw) and a request to send (its fixed
+			// message list under the top part, AzitoV2/Friend/UIFriend_WndTop, that goes at Anchor/Panel/Root): name, level, buttons.
+			Placeholders.Register(ACCESS + "Friend/UIFriend_WndR", root => FriendWindow(root, "Button_Refuse:Btn_Refuse"));
+			Placeholders.Register(ACCESS + "Friend/UIFriend_WndA", root => FriendWindow(root));
+			Placeholders.Register(ACCESS + "Friend/UIFriend_WndS", root =>
+			{
+				FriendWindow(root);
+				Placeholders.Build(root, "Anchor/Panel/Root", "Anchor/Panel/Message:FixedMessageApply,UIPopupList", "Anchor/Panel/Message/Label:UILabel");
+				UIPopupList popup = Placeholders.Find<UIPopupList>(root, "Anchor/Panel/Message");
+				popup.textLabel = Placeholders.Find<UILabel>(root, "Anchor/Panel/Message/Label");
+				Placeholders.Wire(Placeholders.Find<FixedMessageApply>(root, "Anchor/Panel/Message"), "_PopupList", popup);
+			});
+			Placeholders.Register("AzitoV2/Friend/UIFriend_WndTop", "Label_Name:UILabel", "Label_Level:UILabel", "Chara_Face:UISprite");
+			// The cheer-point draw: the point label, the prizes (UIAcLotRoot) and the draw button; the draw's result shows its prize
+			// on a label and ends on a touch.
+			Placeholders.Register(ACCESS + "Friend/UILot", root =>
+			{
+				Placeholders.Build(root, "Label_CheerPoint:UILabel", "Prizes:UIAcLotRoot");
+				Placeholders.Button(root, "Button_Lot", null, "onLot").gameObject.AddComponent<BoxCollider>();
+			});
+			Placeholders.Register(ACCESS + "Lot/UILotDirection", root =>
+			{
+				Placeholders.Build(root, ":UIAcLotDirection", "Label_Prize:UILabel");
+				Placeholders.Button(root, "Touch", root, "onPanelTouch").gameObject.AddComponent<BoxCollider>();
+			});
 			// The mail tab: the inbox list (draggable panel and grid), the empty message and the tab/new-mail buttons.
 			Placeholders.Register(ACCESS + "Mail/UIMailRecieve", root =>
 			{
@@ -105,6 +148,33 @@ namespace Player
 				Placeholders.Wire(wnd, "m_MsgGrid", Placeholders.Find<UIGrid>(root, "Message"));
 				Placeholders.Wire(wnd, "m_MsgCollider", Placeholders.Find<BoxCollider>(root, "Message"));
 			});
+		}
+
+		/// <summary>
+		/// A row of a friend list (IAcPanelFriend): pressing it sends onEnter to the row; its name label and face, and the
+		/// parts of the layout.
+		/// </summary>
+		private static void FriendRow(GameObject root, params string[] layout)
+		{
+			Placeholders.Build(root, ":BoxCollider,UIButtonMessage,UIButton", "Label_Name:UILabel", "Chara_Face:UISprite");
+			Placeholders.Build(root, layout);
+			UIButtonMessage message = root.GetComponent<UIButtonMessage>();
+			message.target = root;
+			message.functionName = "onEnter";
+		}
+
+		/// <summary>
+		/// A friend window (IUIAcFriendWnd): name and level labels, the enter (Btn_Enter) and close (onClose) buttons and any
+		/// more "name:function" buttons; the window takes their messages.
+		/// </summary>
+		private static void FriendWindow(GameObject root, params string[] buttons)
+		{
+			Placeholders.Build(root, "Anchor/Panel/Label_Name:UILabel", "Anchor/Panel/Label_Level:UILabel");
+			foreach (string button in new[] { "Button_Enter:Btn_Enter", "Button_Close:onClose" }.Concat(buttons))
+			{
+				string[] part = button.Split(':');
+				Placeholders.Button(root, "Anchor/Panel/" + part[0], null, part[1]).gameObject.AddComponent<BoxCollider>();
+			}
 		}
 
 		/// <summary>"Azito": "UI_Azito" (UIRoot, its UI camera and panel) with the info bar the tabs write to, and the SceneAzito object.</summary>

@@ -119,6 +119,16 @@ namespace GameServer
 			UpdateMailCount(player);
 		}
 
+		/// <summary>The player with that ID (registered or the seed's), as the server holds it; null when there is none.</summary>
+		public Player FindPlayer(int playerId)
+		{
+			lock (m_lock)
+			{
+				Player player;
+				return m_players.TryGetValue(playerId, out player) ? player : null;
+			}
+		}
+
 		private ApiReply PlayerGetStatus(Player player, ApiRequest request)
 		{
 			Player target;

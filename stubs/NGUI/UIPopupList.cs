@@ -15,6 +15,7 @@ public class UIPopupList : MonoBehaviour
 
 	[SerializeField] string m_Selection;
 	bool m_IsOpen = false;
+	const string DROP_DOWN = "Drop-down List";
 
 	/// <summary>
 	/// True while the list is dropped down.
@@ -49,13 +50,46 @@ public class UIPopupList : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A click opens the list, a second click closes it.
+	/// A click opens the list, a second click closes it. The open list is the child "Drop-down List" with one object
+	/// per item, named by its text; pressing one selects it (OnItemClick) and closes the list.
 	/// </summary>
 	protected void OnClick()
 	{
 		if (enabled)
 		{
 			m_IsOpen = !m_IsOpen;
+			Transform list = transform.FindChild(DROP_DOWN);
+			if (list != null)
+			{
+				Destroy(list.gameObject);
+			}
+			if (m_IsOpen)
+			{
+				GameObject made = new GameObject(DROP_DOWN);
+				made.transform.parent = transform;
+				foreach (string item in items)
+				{
+					GameObject row = new GameObject(item);
+					row.transform.parent = made.transform;
+					row.AddComponent<UILabel>().text = item;
+					row.AddComponent<BoxCollider>();
+					UIButtonMessage message = row.AddComponent<UIButtonMessage>();
+					message.target = gameObject;
+					message.functionName = "OnItemClick";
+				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// An item of the open list was pressed: it becomes the selection and the list closes.
+	/// </summary>
+	void OnItemClick(GameObject item)
+	{
+		if (m_IsOpen)
+		{
+			selection = item.name;
+			OnClick();
 		}
 	}
 }

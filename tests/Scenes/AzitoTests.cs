@@ -29,6 +29,90 @@ namespace Tests.Scenes
 			return (T)Object.FindObjectsOfType(typeof(T))[0];
 		}
 
+		/// <summary>The hierarchy path of an object, as press and send take it.</summary>
+		private static string PathOf(Component component)
+		{
+			string path = component.name;
+			for (Transform parent = component.transform.parent; parent != null; parent = parent.parent)
+			{
+				path = parent.name + "/" + path;
+			}
+			return path;
+		}
+
+		/// <summary>Presses the object of component and waits until done holds.</summary>
+		private static void PressAndWait(GameSession game, Component component, System.Func<bool> done)
+		{
+			PlayerHost.Execute("press " + PathOf(component));
+			game.RunUntil(done);
+			EngineRuntime.RunFrames(30);
+		}
+
+		/// <summary>Presses the button at path and waits until done holds.</summary>
+		private static void PressAndWait(GameSession game, string path, System.Func<bool> done)
+		{
+			PlayerHost.Execute("press " + path);
+			game.RunUntil(done);
+			EngineRuntime.RunFrames(30);
+		}
+
+		/// <summary>The first active component T, null when there is none.</summary>
+		private static T Find<T>() where T : Component
+		{
+			Object[] found = Object.FindObjectsOfType(typeof(T));
+			return found.Length > 0 ? (T)found[0] : null;
+		}
+
+		[Fact]
+		public void AnsweringARequestMakesAFriend()
+		{
+			using var game = new GameSession();
+			ToAzito(game);
+			OpenTab<AcPanelFriendF>(game, "btn_friend");
+			PressAndWait(game, "UIFriend(Clone)/Tab_Notice", () => Find<AcPanelFriendR>() != null);
+			AcPanelFriendR request = Find<AcPanelFriendR>();
+			Assert.Equal("Ren", request.Info.PlayerName);
+			PressAndWait(game, request, () => GameObject.Find("UIFriend_WndR(Clone)") != null);
+			PressAndWait(game, "UIFriend_WndR(Clone)/Anchor/Panel/Button_Enter", () => GameObject.Find(GameSession.DIALOG_OK) != null);
+			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+			game.RunUntil(() => GameObject.Find("UIFriend(Clone)") != null && GameObject.Find("UIFriend_WndR(Clone)") == null);
+			EngineRuntime.RunFrames(60);
+			System.Console.WriteLine(game.Log.ToString().Substring(game.Log.ToString().IndexOf("[Scene] Azito")));
+			PressAndWait(game, "UIFriend(Clone)/Tab_Friend", () => Object.FindObjectsOfType(typeof(AcPanelFriendF)).Length == 2);
+			Assert.Contains("[API] friend_answer", game.Log.ToString());
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void AskingAPlayerFoundByNameSendsTheRequest()
+		{
+			using var game = new GameSession();
+			ToAzito(game);
+			OpenTab<AcPanelFriendF>(game, "btn_friend");
+			PlayerHost.Execute("press UIFriend(Clone)/Tab_Search");
+			PlayerHost.Execute("send UIFriend(Clone)/Input/Input Submit Sor");
+			PressAndWait(game, "UIFriend(Clone)/Button_Search", () => Find<AcPanelFriendS>() != null);
+			AcPanelFriendS found = Find<AcPanelFriendS>();
+			Assert.Equal("Sora", found.Info.PlayerName);
+
+			// Its profile (player_get_status) asks to be friends: the request window sends friend_send with the chosen message.
+			PressAndWait(game, found, () => GameObject.Find("UIProfile(Clone)/btn_friendRequest") != null);
+			PressAndWait(game, "UIProfile(Clone)/btn_friendRequest", () => GameObject.Find("UIFriend_WndS(Clone)") != null);
+			UIPopupList message = Find<UIPopupList>();
+			PlayerHost.Execute("press " + PathOf(message));
+			PlayerHost.Execute("press " + PathOf(message) + "/Drop-down List/" + message.items[1]);
+			PressAndWait(game, "UIFriend_WndS(Clone)/Anchor/Panel/Button_Enter", () => GameObject.Find("Dialog_SystemYesNo(Clone)") != null);
+			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+			EngineRuntime.RunFrames(60);
+			System.Console.WriteLine(game.Log.ToString().Substring(game.Log.ToString().IndexOf("[Scene] Azito")));
+
+			// Sora holds the request (received), and the player's sent-requests tab lists it.
+			Assert.Equal(2, game.Server.Api.FindPlayer(1003).FriendLinks[GameMng.Inst.PlayerInfo.PlayerID]["State"]);
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
 		[Fact]
 		public void PresentTabListsThePresents()
 		{
