@@ -172,6 +172,7 @@ namespace GameServer
 				player = new Player(m_players.Count + 1, accountId, m_seed.NewPlayer);
 				m_accounts[accountId] = player;
 				m_players[player.PlayerId] = player;
+				StartInventory(player);
 			}
 			player.SessionId = m_random.Next(1, int.MaxValue);
 			Refresh(player);

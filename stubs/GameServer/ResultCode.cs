@@ -15,6 +15,8 @@ namespace GameServer
 		public const uint ERR_PLAYER_00 = 0x800d;
 		public const uint ERR_PLAYER_BADREQUEST = 0x8013;
 		public const uint ERR_PLAYER_DUPLICATE_NAME = 0x8014;
+		/// <summary>A deck call named a deck or card the player does not have.</summary>
+		public const uint ERR_DECK_BADREQUEST = 0x8033;
 		public const uint ERR_LOGINBONUS_BADREQUEST = 0x8035;
 	}
 }

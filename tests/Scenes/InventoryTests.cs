@@ -1,0 +1,101 @@
+// The inventory of 003: a new player's cards, items and equips as the client loads them (card_get_list, item_get_list,
+// equip_get_list), and the decks it stores on the server (deck_update, deck_get_list).
+using System;
+using System.Linq;
+using Tests.TestSupport;
+using Xunit;
+
+namespace Tests.Scenes
+{
+	[Collection(EngineCollection.Name)]
+	public class InventoryTests
+	{
+		/// <summary>Runs one of the client's requests (it reports success or not) until the server has answered.</summary>
+		private static bool Request(GameSession game, Action<Action<bool>> send)
+		{
+			bool? result = null;
+			send(success => result = success);
+			game.RunUntil(() => result != null);
+			return result.Value;
+		}
+
+		/// <summary>The client's own sync of the player data (player_get_sync, card_get_list, item_get_list).</summary>
+		private static void LoadCardsAndItems(GameSession game)
+		{
+			Assert.True(Request(game, AccessMng.RequestSynchroPlayerData));
+		}
+
+		[Fact]
+		public void NewPlayerHoldsTheSeedsCardsItemsAndEquips()
+		{
+			using var game = new GameSession();
+			game.RegisterToHome("Holder");
+			LoadCardsAndItems(game);
+			Assert.True(Request(game, GameMng.Inst.PlayerInfo.Equip.ReqEquipGetList));
+
+			// The seed's five cards, each at level 1 with its stats worked out from the seed's Tm_card, rarity and personality.
+			PlayerCardInfo cards = GameMng.Inst.PlayerInfo.Card;
+			Assert.Equal(new[] { 101, 102, 103, 104, 105 }, cards.GetCardAry().Select(card => card.BaseCardID));
+			CardInfo first = cards.GetCardByIdx(0);
+			Assert.Equal(1, first.Level);
+			Assert.Equal(5, first.LevelMax);
+			Assert.Equal(30, first.Atk);
+			Assert.Equal(1, first.CardAbility.GetAbilityNum());
+			// The medicine, the gems and the two equips.
+			PlayerItemInfo items = GameMng.Inst.PlayerInfo.Value.Item;
+			Assert.Equal(3, items.Medicine_Count);
+			Assert.Equal(2, items.GetCnt(2));
+			Assert.Equal(1, items.GetCnt(3));
+			Assert.Equal(new[] { 1, 2 }, GameMng.Inst.PlayerInfo.Equip.EquipItems.Select(equip => equip.EquipTemplateID));
+			// No deck yet.
+			Assert.Null(GameMng.Inst.PlayerInfo.Deck.FieldDeck);
+			string log = game.Log.ToString();
+			Assert.Contains("[API] card_get_list", log);
+			Assert.Contains("[API] item_get_list", log);
+			Assert.Contains("[API] equip_get_list", log);
+			Assert.DoesNotContain("[Exception]", log);
+		}
+
+		[Fact]
+		public void DeckUpdateStoresTheFieldDeckThatDeckGetListReturns()
+		{
+			using var game = new GameSession();
+			game.RegisterToHome("Decker");
+			LoadCardsAndItems(game);
+			PlayerDeckInfo decks = GameMng.Inst.PlayerInfo.Deck;
+
+			// The third slot made the field deck, with three of the player's cards in the order placed.
+			DeckInfo made = DeckInfo.NewData(new[] { 2, 0, 4 }).Clone(2, true, false, "Front");
+			Assert.True(Request(game, done => ZALDENEXNetManager.SharedInstance.NetAPI.Deck.RequestDeckUpdate(made, done)));
+			int[] placed = made.GetCardIDAry();
+			Assert.Equal(placed, decks.FieldDeck.GetCardIDAry());
+
+			// Emptied and renamed on the client, then read back from the server.
+			while (decks.FieldDeck.DeckNum > 0)
+			{
+				decks.FieldDeck.RemoveCardByIndex(0);
+			}
+			decks.FieldDeck.SetDeckName("Changed");
+			Assert.True(Request(game, ZALDENEXNetManager.SharedInstance.NetAPI.Deck.RequestDeckGetList));
+			Assert.Equal(placed, decks.FieldDeck.GetCardIDAry());
+			Assert.Equal(2, decks.FieldDeckIndex);
+			Assert.Equal("Front", decks.FieldDeck.DeckName);
+			Assert.Contains("[API] deck_update", game.Log.ToString());
+			Assert.Contains("[API] deck_get_list", game.Log.ToString());
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void DeckUpdateWithACardThePlayerDoesNotHoldIsRefused()
+		{
+			using var game = new GameSession();
+			game.RegisterToHome("Cheater");
+			LoadCardsAndItems(game);
+
+			Assert.False(Request(game, done => ZALDENEXNetManager.SharedInstance.NetAPI.Deck.RequestDeckUpdate(PlayerDeckInfo.EDeckType.eField, new[] { 999 }, done)));
+			Assert.True(Request(game, ZALDENEXNetManager.SharedInstance.NetAPI.Deck.RequestDeckGetList));
+			Assert.Null(GameMng.Inst.PlayerInfo.Deck.FieldDeck);
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+	}
+}
