@@ -83,6 +83,7 @@ namespace GameServer
 					player.TransferPassword = seed.TryGetProperty("transfer_password", out password) ? password.GetString() : null;
 					m_accounts[player.AccountId] = player;
 					m_players[player.PlayerId] = player;
+					StartInventory(player);
 				}
 			}
 		}
