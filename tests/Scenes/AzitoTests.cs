@@ -77,7 +77,6 @@ namespace Tests.Scenes
 			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
 			game.RunUntil(() => GameObject.Find("UIFriend(Clone)") != null && GameObject.Find("UIFriend_WndR(Clone)") == null);
 			EngineRuntime.RunFrames(60);
-			System.Console.WriteLine(game.Log.ToString().Substring(game.Log.ToString().IndexOf("[Scene] Azito")));
 			PressAndWait(game, "UIFriend(Clone)/Tab_Friend", () => Object.FindObjectsOfType(typeof(AcPanelFriendF)).Length == 2);
 			Assert.Contains("[API] friend_answer", game.Log.ToString());
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
@@ -90,6 +89,7 @@ namespace Tests.Scenes
 			ToAzito(game);
 			OpenTab<AcPanelFriendF>(game, "btn_friend");
 			PlayerHost.Execute("press UIFriend(Clone)/Tab_Search");
+			EngineRuntime.RunFrames(30);
 			PlayerHost.Execute("send UIFriend(Clone)/Input/Input Submit Sor");
 			PressAndWait(game, "UIFriend(Clone)/Button_Search", () => Find<AcPanelFriendS>() != null);
 			AcPanelFriendS found = Find<AcPanelFriendS>();
@@ -106,10 +106,94 @@ namespace Tests.Scenes
 			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
 			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
 			EngineRuntime.RunFrames(60);
-			System.Console.WriteLine(game.Log.ToString().Substring(game.Log.ToString().IndexOf("[Scene] Azito")));
 
 			// Sora holds the request (received), and the player's sent-requests tab lists it.
 			Assert.Equal(2, game.Server.Api.FindPlayer(1003).FriendLinks[GameMng.Inst.PlayerInfo.PlayerID]["State"]);
+			PressAndWait(game, "UIFriend(Clone)/Tab_Request", () => Find<AcPanelFriendA>() != null);
+			Assert.Equal("Sora", Find<AcPanelFriendA>().Info.PlayerName);
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void RecommendedListsThePlayersNotLinkedYet()
+		{
+			using var game = new GameSession();
+			ToAzito(game);
+			OpenTab<AcPanelFriendF>(game, "btn_friend");
+			PlayerHost.Execute("press UIFriend(Clone)/Tab_Search");
+			EngineRuntime.RunFrames(30);
+			PressAndWait(game, "UIFriend(Clone)/Button_AutoSearch", () => Find<AcPanelFriendS>() != null);
+
+			// Mika (a friend) and Ren (who asked) are linked already: Sora is the one recommended.
+			AcPanelFriendS found = (AcPanelFriendS)Assert.Single(Object.FindObjectsOfType(typeof(AcPanelFriendS)));
+			Assert.Equal("Sora", found.Info.PlayerName);
+			Assert.Contains("[API] friend_search_recommended", game.Log.ToString());
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void RemovingAFriendFromTheProfileEndsTheFriendship()
+		{
+			using var game = new GameSession();
+			ToAzito(game);
+			AcPanelFriendF friend = OpenTab<AcPanelFriendF>(game, "btn_friend");
+			PressAndWait(game, friend, () => GameObject.Find("UIProfile(Clone)/btn_friendRemove") != null);
+			Assert.Equal("Mika", GameObject.Find("UIProfile(Clone)/Label_Name").GetComponent<UILabel>().text);
+			PressAndWait(game, "UIProfile(Clone)/btn_friendRemove", () => GameObject.Find("Dialog_SystemYesNo(Clone)") != null);
+			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+			game.RunUntil(() => GameObject.Find("UIFriend(Clone)") != null);
+			EngineRuntime.RunFrames(60);
+
+			// friend_dispose ended it on both sides; the friend list that comes back is empty.
+			Assert.Empty(game.Server.Api.FindPlayer(1001).FriendLinks);
+			Assert.Null(Find<AcPanelFriendF>());
+			Assert.True(GameObject.Find("UIFriend(Clone)/_label_emptyMsg").activeSelf);
+			Assert.Contains("[API] friend_dispose", game.Log.ToString());
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void CheeringAFriendGivesACheerPoint()
+		{
+			using var game = new GameSession();
+			ToAzito(game);
+			AcPanelFriendF friend = OpenTab<AcPanelFriendF>(game, "btn_friend");
+			PressAndWait(game, PathOf(friend) + "/Button_Cheer", () => GameObject.Find(GameSession.DIALOG_OK) != null);
+			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+			EngineRuntime.RunFrames(30);
+
+			// The seed's 10 points and one for the cheer; the button is off until tomorrow.
+			Assert.Equal(11, GameMng.Inst.PlayerInfo.Value.CheerPoint);
+			Assert.Equal(1, GameMng.Inst.PlayerInfo.Value.CheerCount);
+			Assert.Equal("11/20", GameObject.Find("UIFriend(Clone)/Cheer/Label_CheerPoint").GetComponent<UILabel>().text);
+			Assert.True(friend.Info.isCheer);
+			Assert.Contains("[API] friend_cheer", game.Log.ToString());
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void TheCheerPointDrawPutsItsPrizeInThePresentBox()
+		{
+			using var game = new GameSession();
+			ToAzito(game);
+			OpenTab<AcPanelFriendF>(game, "btn_friend");
+			PressAndWait(game, "UIFriend(Clone)/Button_Lot", () => GameObject.Find("UILot(Clone)/Button_Lot") != null);
+			PressAndWait(game, "UILot(Clone)/Button_Lot", () => GameObject.Find("Dialog_SystemYesNo(Clone)") != null);
+			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
+			game.RunUntil(() => Find<UIAcLotDirection>() != null);
+			UIAcLotDirection draw = Find<UIAcLotDirection>();
+
+			// Ten points spent; the prize shown is a row of Tm_cheer_gacha, and it waits in the present box.
+			Assert.Equal(0, GameMng.Inst.PlayerInfo.Value.CheerPoint);
+			Assert.Equal(draw.Type, GameMng.Inst.PlayerInfo.Present.LotResult.EntryList[0].Type);
+			GameServer.Player player = game.Server.Api.FindPlayer(GameMng.Inst.PlayerInfo.PlayerID);
+			Assert.Equal(2, player.Presents.Count);
+			Assert.Equal(20, player.Presents[2]["Type"]);
+			game.RunUntil(() => Find<UIAcLotDirection>() == null && GameObject.Find("UILot(Clone)") != null);
+			Assert.Equal("0/20", GameObject.Find("UILot(Clone)/Label_CheerPoint").GetComponent<UILabel>().text);
+			Assert.Contains("[API] friend_consume_point", game.Log.ToString());
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}
 
