@@ -133,9 +133,52 @@ namespace Player
 				Placeholders.Button(root, "Button_New", root, "onNew").gameObject.AddComponent<BoxCollider>();
 				root.AddComponent<UIAcMailRecieve>();
 			});
-			// One mail of the inbox: sender, subject, New mark, face.
-			Placeholders.Register(ACCESS + "Panel/AcPanel_MailR",
-				":BoxCollider", "Label_Name:UILabel", "Label_subject:UILabel", "Mark_New:UISprite", "Face_BG:UISprite", "Chara_Face:UISprite");
+			// One mail of the inbox: sender, subject, New mark, face; pressing it opens the mail (onEnter).
+			Placeholders.Register(ACCESS + "Panel/AcPanel_MailR", root =>
+			{
+				Placeholders.Build(root, ":BoxCollider,UIButtonMessage,UIButton", "Label_Name:UILabel", "Label_subject:UILabel", "Mark_New:UISprite",
+					"Face_BG:UISprite", "Chara_Face:UISprite");
+				UIButtonMessage message = root.GetComponent<UIButtonMessage>();
+				message.target = root;
+				message.functionName = "onEnter";
+			});
+			// New mail: the friend and search tabs, the name input with its search button, the empty message and the two lists
+			// (each a draggable panel and grid under a parent the tabs show); a row is a friend or a player found.
+			Placeholders.Register(ACCESS + "Mail/UIMailSend", root =>
+			{
+				Placeholders.Build(root, "Input:UIAcInputRoot", "Input/Input:UIInput", "Input/Input/Label:UILabel", "_label_emptyMsg:UILabel",
+					"Friend/SendFriend_List:UIPanel,UIDraggablePanel", "Friend/SendFriend_List/Grid:UIGrid",
+					"Search/SearchFriend_List:UIPanel,UIDraggablePanel", "Search/SearchFriend_List/Grid:UIGrid");
+				foreach (string button in new[] { "Tab_Friend:onFriendList", "Tab_Search:onSearchList", "Button_Search:onSearch" })
+				{
+					string[] part = button.Split(':');
+					Placeholders.Button(root, part[0], null, part[1]).gameObject.AddComponent<BoxCollider>();
+				}
+				Placeholders.Find<UIInput>(root, "Input/Input").label = Placeholders.Find<UILabel>(root, "Input/Input/Label");
+			});
+			Placeholders.Register(ACCESS + "Panel/AcPanel_MailS", root => FriendRow(root, "Label_PlayerLevel:UILabel", "Label_FriendNum:UILabel", "btn_text:UISprite"));
+			// A mail read (reply, delete), a mail to a friend (typed text) and a mail to another player (a fixed message): sender,
+			// face, subject and text, and the buttons; the window takes their messages.
+			Placeholders.Register(ACCESS + "Mail/UIMail_WndR", root =>
+			{
+				MailWindow(root, "Label_Message:UILabel");
+				Placeholders.Button(root, "Button_Remove", null, "onRemove").gameObject.AddComponent<BoxCollider>();
+				root.AddComponent<UIAcMailWndR>();
+			});
+			Placeholders.Register(ACCESS + "Mail/UIMail_WndF", root =>
+			{
+				MailWindow(root, "Label_Message:UILabel", "Input:UIInput", "Input/Label:UILabel");
+				Placeholders.Find<UIInput>(root, "Input").label = Placeholders.Find<UILabel>(root, "Input/Label");
+				root.AddComponent<UIAcMailWndSF>();
+			});
+			Placeholders.Register(ACCESS + "Mail/UIMail_WndS", root =>
+			{
+				MailWindow(root, "Message:FixedMessageApply,UIPopupList", "Message/Label:UILabel");
+				UIPopupList popup = Placeholders.Find<UIPopupList>(root, "Message");
+				popup.textLabel = Placeholders.Find<UILabel>(root, "Message/Label");
+				Placeholders.Wire(Placeholders.Find<FixedMessageApply>(root, "Message"), "_PopupList", popup);
+				root.AddComponent<UIAcMailWndSO>();
+			});
 			// The opened present: sender, subject, message and limit, the contents list (Item_List) and the receive button (onEnter).
 			Placeholders.Register(ACCESS + "Present/UIPresentWndR", root =>
 			{
@@ -175,6 +218,18 @@ namespace Player
 				string[] part = button.Split(':');
 				Placeholders.Button(root, "Anchor/Panel/" + part[0], null, part[1]).gameObject.AddComponent<BoxCollider>();
 			}
+		}
+
+		/// <summary>
+		/// A mail window (IUIAcMailWnd): sender name, subject, face (with its icon loader) and the parts of the layout; the send
+		/// (onEnter) and close (onClose) buttons.
+		/// </summary>
+		private static void MailWindow(GameObject root, params string[] layout)
+		{
+			Placeholders.Build(root, "Label_Name:UILabel", "Label_SubTitle:UILabel", "Face_BG_S:UISprite", "Chara_Face:UISprite,CharaIconLoadApply");
+			Placeholders.Build(root, layout);
+			Placeholders.Button(root, "Button_Send", null, "onEnter").gameObject.AddComponent<BoxCollider>();
+			Placeholders.Button(root, "Button_Close", null, "onClose").gameObject.AddComponent<BoxCollider>();
 		}
 
 		/// <summary>"Azito": "UI_Azito" (UIRoot, its UI camera and panel) with the info bar the tabs write to, and the SceneAzito object.</summary>

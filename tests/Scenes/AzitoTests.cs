@@ -260,6 +260,89 @@ namespace Tests.Scenes
 		}
 	
 		[Fact]
+		public void ReadingAMailMarksItRead()
+		{
+			using var game = new GameSession();
+			ToAzito(game);
+			UIAcPanelMailR mail = OpenTab<UIAcPanelMailR>(game, "btn_mail");
+			PressAndWait(game, mail, () => GameObject.Find("UIMail_WndR(Clone)") != null);
+
+			// message_set_read: the server keeps it read, the window shows its text.
+			Assert.Equal("Welcome to the room.", GameObject.Find("UIMail_WndR(Clone)/Label_Message").GetComponent<UILabel>().text);
+			Assert.Equal(0L, System.Convert.ToInt64(game.Server.Api.FindPlayer(GameMng.Inst.PlayerInfo.PlayerID).Mail[0]["IsNew"]));
+			Assert.Contains("[API] message_set_read", game.Log.ToString());
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void DeletingAMailEmptiesTheInbox()
+		{
+			using var game = new GameSession();
+			ToAzito(game);
+			UIAcPanelMailR mail = OpenTab<UIAcPanelMailR>(game, "btn_mail");
+			PressAndWait(game, mail, () => GameObject.Find("UIMail_WndR(Clone)") != null);
+			PressAndWait(game, "UIMail_WndR(Clone)/Button_Remove", () => GameObject.Find("Dialog_SystemYesNo(Clone)") != null);
+			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+			game.RunUntil(() => GameObject.Find("UIMailRecieve(Clone)/_label_emptyMsg") != null);
+
+			// message_delete: the inbox that comes back is empty.
+			Assert.Empty(game.Server.Api.FindPlayer(GameMng.Inst.PlayerInfo.PlayerID).Mail);
+			Assert.Null(Find<UIAcPanelMailR>());
+			Assert.Contains("[API] message_delete", game.Log.ToString());
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void AMailToAFriendReachesTheirInbox()
+		{
+			using var game = new GameSession();
+			ToAzito(game);
+			OpenTab<UIAcPanelMailR>(game, "btn_mail");
+			PressAndWait(game, "UIMailRecieve(Clone)/Button_New", () => Find<AcPanelMailF>() != null);
+			PressAndWait(game, Find<AcPanelMailF>(), () => GameObject.Find("UIMail_WndF(Clone)") != null);
+			PlayerHost.Execute("send UIMail_WndF(Clone)/Input Submit See you at the bar");
+			PressAndWait(game, "UIMail_WndF(Clone)/Button_Send", () => GameObject.Find("Dialog_SystemYesNo(Clone)") != null);
+			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+			game.RunUntil(() => Find<UIAcMailSend>() != null);
+
+			// message_send: Mika's inbox holds the new mail from the player.
+			System.Collections.Generic.Dictionary<string, object> sent = game.Server.Api.FindPlayer(1001).Mail[0];
+			Assert.Equal("See you at the bar", sent["Text"]);
+			Assert.Equal(GameMng.Inst.PlayerInfo.PlayerID, sent["TargetPlayerId"]);
+			Assert.Contains("[API] message_send", game.Log.ToString());
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void AMailToAPlayerFoundByNameSendsAFixedMessage()
+		{
+			using var game = new GameSession();
+			ToAzito(game);
+			OpenTab<UIAcPanelMailR>(game, "btn_mail");
+			PressAndWait(game, "UIMailRecieve(Clone)/Button_New", () => Find<UIAcMailSend>() != null);
+			PlayerHost.Execute("press UIMailSend(Clone)/Tab_Search");
+			EngineRuntime.RunFrames(30);
+			PlayerHost.Execute("send UIMailSend(Clone)/Input/Input Submit Sora");
+			PressAndWait(game, "UIMailSend(Clone)/Button_Search", () => Find<AcPanelMailF>() != null);
+			PressAndWait(game, Find<AcPanelMailF>(), () => GameObject.Find("UIMail_WndS(Clone)") != null);
+			UIPopupList message = Find<UIPopupList>();
+			PlayerHost.Execute("press " + PathOf(message));
+			PlayerHost.Execute("press " + PathOf(message) + "/Drop-down List/" + message.items[2]);
+			PressAndWait(game, "UIMail_WndS(Clone)/Button_Send", () => GameObject.Find("Dialog_SystemYesNo(Clone)") != null);
+			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+
+			// message_search found Sora (no friend: the fixed-message window); her inbox holds the message picked.
+			Assert.Equal(message.items[2], game.Server.Api.FindPlayer(1003).Mail[0]["Text"]);
+			Assert.Contains("[API] message_search", game.Log.ToString());
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
 		public void ConfigTabSavesTheChosenScopeWhenTheNextTabOpens()
 		{
 			using var game = new GameSession();
