@@ -1,4 +1,5 @@
-// Scene table of 003_ZALDENEX, the my-room scene "Azito" (SceneAzito) and the placeholder prefabs of its device menu tabs.
+// Scene table of 003_ZALDENEX, the my-room scene "Azito" (SceneAzito), the placeholder prefabs of its device menu tabs and of the
+// title's account transfer.
 using System.Linq;
 using System.Runtime.CompilerServices;
 using UnityEngine;
@@ -28,6 +29,22 @@ namespace Player
 					Placeholders.Button(root, "Anchor/Panel/" + part[0], root, part[1]).gameObject.AddComponent<BoxCollider>();
 				}
 				root.AddComponent<UIAcDevice>();
+			});
+			// The title's account transfer (change device): the name and password inputs, each showing its text on its label
+			// (Label_Name, Label_Code) and read through a message counter under it, the character, and the start button.
+			Placeholders.Register("Title/TUI_CHangeDevice", root =>
+			{
+				Placeholders.Build(root, "Anchor/Panel:UIPanel", "Anchor/Panel/Chara:CharaLoadApply");
+				foreach (string input in new[] { "Input01_Name:Label_Name", "Input02_Code:Label_Code" })
+				{
+					string[] part = input.Split(':');
+					string path = "Anchor/Panel/Screen03b_Conv/" + part[0];
+					Placeholders.Build(root, path + ":UIInput", path + "/" + part[1] + ":UILabel", path + "/Counter:AJUIMessageCounter");
+					UIInput field = Placeholders.Find<UIInput>(root, path);
+					field.label = Placeholders.Find<UILabel>(root, path + "/" + part[1]);
+					Placeholders.Wire(Placeholders.Find<AJUIMessageCounter>(root, path + "/Counter"), "m_Input", field);
+				}
+				Placeholders.Button(root, "Anchor/Panel/Screen03b_Conv/Button_ConvStart", root, "onStart").gameObject.AddComponent<BoxCollider>();
 			});
 			// The profile tab (opened on arrival) and other players' profiles: the title sprites SetLayout switches, the labels and
 			// icon parts SetPlayerData fills, and the deck, remove-friend and ask-to-be-friends buttons (the profile takes their

@@ -197,6 +197,64 @@ namespace Tests.Scenes
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}
 
+		private const string CONV = "TUI_CHangeDevice(Clone)/Anchor/Panel/Screen03b_Conv/";
+
+		/// <summary>A new device: the title's start mode select, "change device", and the name and password typed in.</summary>
+		private static void BootToTransfer(GameSession game, string name, string password)
+		{
+			game.BootToStartmodeSelect();
+			PressAndWait(game, "TUI_StartmodeSelect(Clone)/Anchor/Panel/btn_ConvStart", () => GameObject.Find(CONV + "Button_ConvStart") != null);
+			PlayerHost.Execute("send " + CONV + "Input01_Name Submit " + name);
+			PlayerHost.Execute("send " + CONV + "Input02_Code Submit " + password);
+			PressAndWait(game, CONV + "Button_ConvStart", () => GameObject.Find(GameSession.DIALOG_OK) != null);
+		}
+
+		[Fact]
+		public void TransferTakesOverASeedPlayer()
+		{
+			using var game = new GameSession();
+			BootToTransfer(game, "Mika", "mika2026");
+			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+			game.RunUntil(() => GameObject.Find("UI_Title/Camera/Anchor/Panel/TUI_LoginBonus(Clone)/Bonus/Button_OK") != null);
+			EngineRuntime.RunFrames(30);
+			PlayerHost.Execute("press UI_Title/Camera/Anchor/Panel/TUI_LoginBonus(Clone)/Bonus/Button_OK");
+			game.RunUntil(() => Application.loadedLevelName == "Home");
+
+			// The device logged in as Mika (her account saved); the transfer password is used up.
+			Assert.Equal("seed-mika", ZALDENEXApp.SharedInstance.LocalData.Login.AccountID);
+			Assert.Equal(1001, GameMng.Inst.PlayerInfo.PlayerID);
+			Assert.Null(game.Server.Api.FindPlayer(1001).TransferPassword);
+			string log = game.Log.ToString();
+			Assert.True(log.IndexOf("[API] player_transfer") < log.LastIndexOf("[API] user_login"));
+			Assert.True(log.LastIndexOf("[API] user_login") < log.IndexOf("[API] player_transfer_finish"));
+			Assert.DoesNotContain("[Exception]", log);
+		}
+
+		[Fact]
+		public void TransferWithAWrongPasswordIsRefused()
+		{
+			using var game = new GameSession();
+			BootToTransfer(game, "Mika", "wrong123");
+
+			// The server refused it: the client's dialog is up, no login followed, the input is back for another try.
+			Assert.Equal(1, CountOf(game.Log.ToString(), "[API] user_login"));
+			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+			EngineRuntime.RunFrames(30);
+			Assert.NotNull(GameObject.Find(CONV + "Button_ConvStart"));
+			Assert.Equal("mika2026", game.Server.Api.FindPlayer(1001).TransferPassword);
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		private static int CountOf(string text, string part)
+		{
+			int count = 0;
+			for (int at = text.IndexOf(part); at >= 0; at = text.IndexOf(part, at + 1))
+			{
+				count++;
+			}
+			return count;
+		}
+
 		[Fact]
 		public void PresentTabListsThePresents()
 		{

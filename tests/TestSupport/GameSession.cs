@@ -44,14 +44,20 @@ namespace Tests.TestSupport
 			Directory.Delete(m_deviceDirectory, true);
 		}
 
-		/// <summary>Starts Title and runs the boot, the title button and "new game" up to the name input.</summary>
-		public void BootToNameInput()
+		/// <summary>Starts Title and runs the boot and the title button up to the start mode select (new game or change device).</summary>
+		public void BootToStartmodeSelect()
 		{
 			Log = EngineTest.Start("Title");
 			RunUntil(() => ZALDENEXApp.SharedInstance.IsStartEnd);
 			EngineRuntime.RunFrames(30);
 			PlayerHost.Execute("press " + TITLE_PANEL + "Screen02_Title/Button_GameStart");
 			RunUntil(() => GameObject.Find("TUI_StartmodeSelect(Clone)/Anchor/Panel/btn_NewGame") != null);
+		}
+
+		/// <summary>Starts Title and runs the boot, the title button and "new game" up to the name input.</summary>
+		public void BootToNameInput()
+		{
+			BootToStartmodeSelect();
 			PlayerHost.Execute("press TUI_StartmodeSelect(Clone)/Anchor/Panel/btn_NewGame");
 			RunUntil(() => ((SceneTitle)GameMng.Inst.Scene).Step == SceneTitle.EStep.eNewRegister);
 			EngineRuntime.RunFrames(30);
