@@ -119,6 +119,7 @@ namespace Player
 			TUITitle titleView = title.AddComponent<TUITitle>();
 			Placeholders.Wire(titleView, "m_ButtonGameStart", Placeholders.Button(title, "Button_GameStart", title, "BtnGameStart").GetComponent<UIButtonMessage>());
 			Placeholders.Wire(titleView, "m_ButtonCacheClear", Placeholders.Button(title, "Button_CacheClear", title, "BtnCacheClear").GetComponent<UIButtonMessage>());
+			Placeholders.Button(title, "Button_Help", title, "BtnHelp");
 
 			GameObject user = Placeholders.Child(panel, "Screen03_User");
 			Placeholders.Build(user,

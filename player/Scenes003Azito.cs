@@ -18,6 +18,7 @@ namespace Player
 		internal static void Register()
 		{
 			SceneTable.Register("Azito", BuildAzito);
+			WebViewWindow.Shown = url => EngineRuntime.Output.WriteLine("[WebView] " + url);
 
 			Placeholders.Register(ACCESS + "UIDevice", root =>
 			{
@@ -29,6 +30,16 @@ namespace Player
 					Placeholders.Button(root, "Anchor/Panel/" + part[0], root, part[1]).gameObject.AddComponent<BoxCollider>();
 				}
 				root.AddComponent<UIAcDevice>();
+			});
+			// The info tab's own page is empty: it opens the web page window.
+			Placeholders.Register(ACCESS + "UIDummy", new string[0]);
+			// The web page window: the panel its open/close animation scales, the corners the page and its close button lie
+			// between, and the close button (BtnClose).
+			Placeholders.Register("Common/WebView/UIWebView", root =>
+			{
+				Placeholders.Build(root, "Anchor/Panel:UIPanel", "Anchor/Panel/webview/ViewRightTop", "Anchor/Panel/webview/ViewLeftBottom",
+					"Anchor/Panel/webview/CloseButton/CloseButtonRT", "Anchor/Panel/webview/CloseButton/CloseButtonLB");
+				Placeholders.Button(root, "Anchor/Panel/webview/CloseButton", root, "BtnClose").gameObject.AddComponent<BoxCollider>();
 			});
 			// The title's account transfer (change device): the name and password inputs, each showing its text on its label
 			// (Label_Name, Label_Code) and read through a message counter under it, the character, and the start button.

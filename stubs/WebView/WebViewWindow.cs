@@ -1,5 +1,6 @@
 // Stand-in for the web view plugin's WebViewWindow: a native page view over a screen area. No page is loaded
-// or drawn here; the component keeps the area, the URL and whether the window is open or has been closed.
+// or drawn here; the component keeps the area, the URL and whether the window is open or has been closed, and tells the host
+// the URL of each window shown.
 using System;
 using UnityEngine;
 
@@ -17,8 +18,19 @@ public class WebViewWindow : MonoBehaviour
 	private string m_URL;
 	private bool m_IsClose;
 
+	/// <summary>
+	/// Told the URL of each window shown (the host prints it: no page is loaded here).
+	/// </summary>
+	public static Action<string> Shown;
+
 	/// <summary>Whether the window is shown.</summary>
 	public bool IsOpen { get; private set; }
+
+	/// <summary>The page set to show.</summary>
+	public string URL
+	{
+		get { return m_URL; }
+	}
 
 	/// <summary>
 	/// Places the window between the view corners seen by the camera, with its close button between the
@@ -49,6 +61,7 @@ public class WebViewWindow : MonoBehaviour
 	{
 		IsOpen = true;
 		m_IsClose = false;
+		Shown?.Invoke(m_URL);
 	}
 
 	/// <summary>

@@ -256,6 +256,36 @@ namespace Tests.Scenes
 		}
 
 		[Fact]
+		public void InfoTabShowsTheWebPageAndClosingItOpensTheProfile()
+		{
+			using var game = new GameSession();
+			ToAzito(game);
+			PressAndWait(game, DEVICE + "btn_info", () => Find<WebViewWindow>() != null);
+			WebViewWindow page = Find<WebViewWindow>();
+
+			// The page of ZALDENEXWebAPI on the server's host; the close button takes it down and the profile comes back.
+			Assert.StartsWith("http://127.0.0.1:" + game.Server.Port + "/", page.URL);
+			Assert.Contains("[WebView] " + page.URL, game.Log.ToString());
+			PressAndWait(game, "UIWebView(Clone)/Anchor/Panel/webview/CloseButton", () => GameObject.Find("UIWebView(Clone)") == null);
+			Assert.NotNull(Find<UIAcProfile>());
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void TitleHelpShowsTheWebPage()
+		{
+			using var game = new GameSession();
+			game.BootToTitle();
+			PressAndWait(game, GameSession.TITLE_PANEL + "Screen02_Title/Button_Help", () => Find<WebViewWindow>() != null);
+
+			// The help page (the site's index) is shown; closed, the title takes its buttons again.
+			Assert.Contains("[WebView] http://127.0.0.1:" + game.Server.Port + "/", game.Log.ToString());
+			PressAndWait(game, "UIWebView(Clone)/Anchor/Panel/webview/CloseButton", () => GameObject.Find("UIWebView(Clone)") == null);
+			PressAndWait(game, GameSession.TITLE_PANEL + "Screen02_Title/Button_GameStart", () => GameObject.Find("TUI_StartmodeSelect(Clone)") != null);
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
 		public void PresentTabListsThePresents()
 		{
 			using var game = new GameSession();

@@ -44,12 +44,18 @@ namespace Tests.TestSupport
 			Directory.Delete(m_deviceDirectory, true);
 		}
 
-		/// <summary>Starts Title and runs the boot and the title button up to the start mode select (new game or change device).</summary>
-		public void BootToStartmodeSelect()
+		/// <summary>Starts Title and runs the boot up to the title's buttons.</summary>
+		public void BootToTitle()
 		{
 			Log = EngineTest.Start("Title");
 			RunUntil(() => ZALDENEXApp.SharedInstance.IsStartEnd);
 			EngineRuntime.RunFrames(30);
+		}
+
+		/// <summary>Starts Title and runs the boot and the title button up to the start mode select (new game or change device).</summary>
+		public void BootToStartmodeSelect()
+		{
+			BootToTitle();
 			PlayerHost.Execute("press " + TITLE_PANEL + "Screen02_Title/Button_GameStart");
 			RunUntil(() => GameObject.Find("TUI_StartmodeSelect(Clone)/Anchor/Panel/btn_NewGame") != null);
 		}
