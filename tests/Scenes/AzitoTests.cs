@@ -431,6 +431,21 @@ namespace Tests.Scenes
 		}
 
 		[Fact]
+		public void ProfileTabShowsThePlayersOwnData()
+		{
+			using var game = new GameSession();
+			ToAzito(game);
+			PressAndWait(game, DEVICE + "btn_config", () => Find<UIAcConfig>() != null);
+			PressAndWait(game, DEVICE + "btn_profile", () => Find<UIAcProfile>() != null);
+
+			// The player's own profile: name and level, no friend buttons.
+			Assert.Equal("Azito", GameObject.Find("UIProfile(Clone)/Label_Name").GetComponent<UILabel>().text);
+			Assert.Equal("1", GameObject.Find("UIProfile(Clone)/Label_Lavel").GetComponent<UILabel>().text);
+			Assert.Null(GameObject.Find("UIProfile(Clone)/btn_friendRequest"));
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
 		public void ConfigTabSavesTheChosenScopeWhenTheNextTabOpens()
 		{
 			using var game = new GameSession();
@@ -444,6 +459,12 @@ namespace Tests.Scenes
 			EngineRuntime.RunFrames(30);
 			Assert.Equal(GameDefine.EConfigScope.eRare, ZALDENEXApp.SharedInstance.LocalData.Config.Scope);
 			Assert.Null(GameObject.Find("UIConfig(Clone)"));
+
+			// It is in the device's save: read again from the file, the settings hold the scope chosen.
+			ZALDENEX.LocalData saved = new ZALDENEX.LocalData();
+			saved.Init();
+			saved.ReadFromFile();
+			Assert.Equal(GameDefine.EConfigScope.eRare, saved.Config.Scope);
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}
 	}
