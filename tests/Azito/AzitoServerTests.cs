@@ -1,0 +1,189 @@
+// The rules of the server stand-in's my-room calls (GameApiAzito.cs): friend requests, cheers and the draw, mail, presents
+// and the account transfer, called as the client signs them.
+using System;
+using System.Security.Cryptography;
+using System.Text;
+using System.Web;
+using BlowFishCS;
+using GameServer;
+using Xunit;
+
+namespace Tests.Azito
+{
+	public class AzitoServerTests
+	{
+		private const int MIKA = 1001;
+		private const int REN = 1002;
+		private const int SORA = 1003;
+		private const uint SUCCESS = 0x1000;
+
+		private readonly Seed m_seed = new Seed(GameServerHost.DefaultSeedPath);
+		private readonly GameApi m_api;
+		private DateTime m_now = new DateTime(2026, 1, 5, 3, 0, 0, DateTimeKind.Utc);
+
+		public AzitoServerTests()
+		{
+			m_api = new GameApi(m_seed);
+			m_api.Clock = () => m_now;
+		}
+
+		/// <summary>A registered player's signed session.</summary>
+		private sealed class Session
+		{
+			public int PlayerId;
+			public int SessionId;
+		}
+
+		private Session Register(string name)
+		{
+			ApiReply login = m_api.Handle(Signed("user_login", "account_id=" + name + "-device"));
+			Session session = new Session { PlayerId = login.PlayerId, SessionId = login.SessionId };
+			Assert.Equal(SUCCESS, Call(session, "player_create", "player_name=" + HttpUtility.UrlEncode(Convert.ToBase64String(Encoding.UTF8.GetBytes(name)))));
+			return session;
+		}
+
+		private uint Call(Session session, string api, string form)
+		{
+			return m_api.Handle(Signed(api, "player_id=" + session.PlayerId + "&session_id=" + session.SessionId + "&" + form)).ResultCode;
+		}
+
+		/// <summary>The request as the client posts it: the form and its md5 signature with the seed's key.</summary>
+		private ApiRequest Signed(string api, string form)
+		{
+			byte[] hash = MD5.HashData(Encoding.UTF8.GetBytes(HttpUtility.UrlDecode(form + m_seed.SecretKey)));
+			return new ApiRequest(api, form + "&secret_key=" + Convert.ToHexString(hash).ToLowerInvariant());
+		}
+
+		private object LinkState(int playerId, int otherId)
+		{
+			return m_api.FindPlayer(playerId).FriendLinks.TryGetValue(otherId, out var link) ? link["State"] : null;
+		}
+
+		[Fact]
+		public void AFriendRequestIsRefusedToOneselfToAFriendAndTwice()
+		{
+			Session alice = Register("Alice");
+			Assert.Equal(0x8069u, Call(alice, "friend_send", "target_player_id=" + alice.PlayerId + "&text=hi"));
+			Assert.Equal(0x8067u, Call(alice, "friend_send", "target_player_id=" + MIKA + "&text=hi"));
+			Assert.Equal(0x8068u, Call(alice, "friend_send", "target_player_id=" + REN + "&text=hi"));
+
+			Assert.Equal(SUCCESS, Call(alice, "friend_send", "target_player_id=" + SORA + "&text=hi"));
+			Assert.Equal(0x8068u, Call(alice, "friend_send", "target_player_id=" + SORA + "&text=hi"));
+			Assert.Equal(1, LinkState(alice.PlayerId, SORA));
+			Assert.Equal(2, LinkState(SORA, alice.PlayerId));
+			Assert.Equal(1, Convert.ToInt32(m_api.FindPlayer(SORA).Get("FriendRequestCount")));
+		}
+
+		[Fact]
+		public void AFullFriendListTakesNoMoreFriends()
+		{
+			Session alice = Register("Alice");
+			m_api.FindPlayer(alice.PlayerId).Values["MaxFriend"] = 1;
+			Assert.Equal(0x8066u, Call(alice, "friend_send", "target_player_id=" + SORA + "&text=hi"));
+			object registered = m_api.FindPlayer(alice.PlayerId).FriendLinks[REN]["RegisterDate"];
+			Assert.Equal(0x8066u, Call(alice, "friend_answer", "target_player_id=" + REN + "&register_date=" + registered + "&answer=1"));
+			Assert.Equal(2, LinkState(alice.PlayerId, REN));
+		}
+
+		[Fact]
+		public void AnAnswerNamesTheRequestByItsDate_AndARefusalDropsItOnBothSides()
+		{
+			Session alice = Register("Alice");
+			long registered = Convert.ToInt64(m_api.FindPlayer(alice.PlayerId).FriendLinks[REN]["RegisterDate"]);
+			Assert.Equal(0x8069u, Call(alice, "friend_answer", "target_player_id=" + REN + "&register_date=" + (registered + 1) + "&answer=1"));
+			Assert.Equal(0x8069u, Call(alice, "friend_answer", "target_player_id=" + MIKA + "&register_date=" + registered + "&answer=1"));
+
+			Assert.Equal(SUCCESS, Call(alice, "friend_answer", "target_player_id=" + REN + "&register_date=" + registered + "&answer=0"));
+			Assert.Null(LinkState(alice.PlayerId, REN));
+			Assert.Null(LinkState(REN, alice.PlayerId));
+			Assert.Equal(0, Convert.ToInt32(m_api.FindPlayer(alice.PlayerId).Get("FriendRequestCount")));
+		}
+
+		[Fact]
+		public void AFriendIsCheeredOnceAGameDay_AndThePointsStopAtTwenty()
+		{
+			Session alice = Register("Alice");
+			GameServer.Player player = m_api.FindPlayer(alice.PlayerId);
+			player.Values["FriendCheerPoint"] = 20;
+			Assert.Equal(SUCCESS, Call(alice, "friend_cheer", "target_player_id=" + MIKA));
+			Assert.Equal(0x8064u, Call(alice, "friend_cheer", "target_player_id=" + MIKA));
+			Assert.Equal(0x8069u, Call(alice, "friend_cheer", "target_player_id=" + REN));
+			Assert.Equal(20L, Convert.ToInt64(player.Get("FriendCheerPoint")));
+			Assert.Equal(1, m_api.FindPlayer(MIKA).FriendLinks[alice.PlayerId]["IsCheered"]);
+
+			// Days change at 22:00 Japan time (13:00 UTC): the next day Mika can be cheered again.
+			m_now = m_now.AddHours(10);
+			Assert.Equal(SUCCESS, Call(alice, "friend_cheer", "target_player_id=" + MIKA));
+			Assert.Equal(1L, Convert.ToInt64(player.Get("FriendCheerCount")));
+		}
+
+		[Fact]
+		public void TheDrawNeedsTenCheerPoints()
+		{
+			Session alice = Register("Alice");
+			GameServer.Player player = m_api.FindPlayer(alice.PlayerId);
+			player.Values["FriendCheerPoint"] = 9;
+			Assert.Equal(0x8016u, Call(alice, "friend_consume_point", "x=0"));
+			Assert.Single(player.Presents);
+
+			player.Values["FriendCheerPoint"] = 10;
+			Assert.Equal(SUCCESS, Call(alice, "friend_consume_point", "x=0"));
+			Assert.Equal(0L, Convert.ToInt64(player.Get("FriendCheerPoint")));
+			Assert.Equal(2, player.Presents.Count);
+			Assert.Equal(2, Convert.ToInt32(player.Get("PresentCount")));
+		}
+
+		[Fact]
+		public void MailIsFoundBySenderAndDate_AndNotSentToOneself()
+		{
+			Session alice = Register("Alice");
+			Session bob = Register("Bob");
+			Assert.Equal(0x8060u, Call(alice, "message_send", "target_player_id=" + alice.PlayerId + "&title=t&text=x"));
+			Assert.Equal(SUCCESS, Call(alice, "message_send", "target_player_id=" + bob.PlayerId + "&title=t&text=one"));
+			Assert.Equal(SUCCESS, Call(alice, "message_send", "target_player_id=" + bob.PlayerId + "&title=t&text=two"));
+
+			// Two mails from Alice in the same second get dates a second apart; Bob has them and the seed's, unread.
+			GameServer.Player player = m_api.FindPlayer(bob.PlayerId);
+			long first = Convert.ToInt64(player.Mail[1]["RegisterDate"]);
+			Assert.Equal(first + 1, Convert.ToInt64(player.Mail[2]["RegisterDate"]));
+			Assert.Equal(3, Convert.ToInt32(player.Get("MessageCount")));
+			Assert.Equal(0x8063u, Call(bob, "message_set_read", "target_player_id=" + bob.PlayerId + "&register_date=" + first));
+			Assert.Equal(SUCCESS, Call(bob, "message_set_read", "target_player_id=" + alice.PlayerId + "&register_date=" + first));
+			Assert.Equal(SUCCESS, Call(bob, "message_delete", "target_player_id=" + alice.PlayerId + "&register_date=" + (first + 1)));
+			Assert.Equal(0x8063u, Call(bob, "message_delete", "target_player_id=" + alice.PlayerId + "&register_date=" + (first + 1)));
+			Assert.Equal("one", Assert.Single(player.Mail, mail => Convert.ToInt64(mail["TargetPlayerId"]) == alice.PlayerId)["Text"]);
+			Assert.Equal(1, Convert.ToInt32(player.Get("MessageCount")));
+		}
+
+		[Fact]
+		public void APresentNotInTheBoxIsABadRequest_AndNoneIsTaken()
+		{
+			Session alice = Register("Alice");
+			GameServer.Player player = m_api.FindPlayer(alice.PlayerId);
+			Assert.Equal(0x8013u, Call(alice, "present_gain", "present_index_list_csv=1,2"));
+			Assert.Equal(0x8013u, Call(alice, "present_gain", "present_index_list_csv=1,1"));
+			Assert.Single(player.Presents);
+			Assert.Equal(SUCCESS, Call(alice, "present_gain", "present_index_list_csv=1"));
+			Assert.Empty(player.Presents);
+			Assert.Equal(0x8013u, Call(alice, "present_get_info", "present_index=1"));
+		}
+
+		[Fact]
+		public void TheTransferPasswordIsCheckedEncrypted_AndServesOnce()
+		{
+			ApiReply login = m_api.Handle(Signed("user_login", "account_id=new-device"));
+			Session device = new Session { PlayerId = login.PlayerId, SessionId = login.SessionId };
+			string mika = HttpUtility.UrlEncode(Convert.ToBase64String(Encoding.UTF8.GetBytes("Mika")));
+			BlowFish cipher = new BlowFish("<BLOWFISH_KEY_HEX>");
+			Assert.Equal(0x8015u, Call(device, "player_transfer", "player_name=" + mika + "&password=mika2026"));
+			Assert.Equal(0x8015u, Call(device, "player_transfer", "player_name=" + mika + "&password=" + cipher.Encrypt_ECB("mika2027")));
+			Assert.Equal(SUCCESS, Call(device, "player_transfer", "player_name=" + mika + "&password=" + cipher.Encrypt_ECB("mika2026")));
+
+			// Logged in on the new device as Mika, the taking over is finished: the password does not serve again.
+			ApiReply mikaLogin = m_api.Handle(Signed("user_login", "account_id=seed-mika"));
+			Assert.Equal(MIKA, mikaLogin.PlayerId);
+			Assert.Equal(SUCCESS, Call(new Session { PlayerId = MIKA, SessionId = mikaLogin.SessionId }, "player_transfer_finish", "x=0"));
+			Assert.Equal(0x8015u, Call(device, "player_transfer", "player_name=" + mika + "&password=" + cipher.Encrypt_ECB("mika2026")));
+		}
+	}
+}
