@@ -2,8 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// My-room scene ("Azito"): the access device menu (profile, mail, trade, presents, friends,
-/// information, config). Coming from the home mail or present buttons, the device opens that page
-/// at once. Returning leaves for home.
+/// information, config); the trade button opens the trades under way, whose "new" page starts one.
+/// Coming from the home mail or present buttons, the device opens that page at once. Returning
+/// leaves for home.
 /// </summary>
 public class SceneAzito : SceneBase
 {
@@ -27,10 +28,12 @@ public class SceneAzito : SceneBase
 	{
 		AccessMng access = GameMng.Inst.AccessMng;
 		access.AccessStart();
+		// The pages that pick the player's cards and items to send or trade read the client's lists: they are synced on arrival.
+		AccessMng.RequestSynchroPlayerData( ( bool success ) => { } );
 		m_Device = UIAcDevice.Open();
 		m_Device.DidProfile	= () => Show( () => UIAcProfile.Open( true ) );
 		m_Device.DidMail	= () => Show( () => UIAcMailRecieve.Open() );
-		m_Device.DidTrade	= () => Show( () => UIAcTradeRequest.Open() );
+		m_Device.DidTrade	= () => Show( () => UIAcTradeBehaving.Open() );
 		m_Device.DidPresent	= () => Show( () => UIAcPresentRecieve.Open() );
 		m_Device.DidFriend	= () => Show( () => UIAcFriend.Open() );
 		m_Device.DidInfo	= () => Show( () => UIAcInformation.Open() );

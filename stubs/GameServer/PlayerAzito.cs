@@ -29,6 +29,6 @@ namespace GameServer
 		public string TransferPassword { get; set; }
 
 		/// <summary>The game day the daily cheer counts belong to (-1: none yet).</summary>
-		public long CheerDay { get; set; } = -1;
+		public long CountDay { get; set; } = -1;
 	}
 }

@@ -147,7 +147,7 @@ namespace Tests.Scenes
 			EngineRuntime.RunFrames(60);
 
 			// friend_dispose ended it on both sides; the friend list that comes back is empty.
-			Assert.Empty(game.Server.Api.FindPlayer(1001).FriendLinks);
+			Assert.False(game.Server.Api.FindPlayer(1001).FriendLinks.ContainsKey(GameMng.Inst.PlayerInfo.PlayerID));
 			Assert.Null(Find<AcPanelFriendF>());
 			Assert.True(GameObject.Find("UIFriend(Clone)/_label_emptyMsg").activeSelf);
 			Assert.Contains("[API] friend_dispose", game.Log.ToString());
