@@ -84,12 +84,13 @@ namespace Player
 					Placeholders.Button(root, part[0], root, part[1]).gameObject.AddComponent<BoxCollider>();
 				}
 			});
-			// The present tab: the list (Present_List with its grid), the empty message and the tab/receive-all buttons.
+			// The present tab: the list (Present_List with its grid), the empty message and the tab, receive-all and send buttons.
 			Placeholders.Register(ACCESS + "Present/UIPresentRecieve", root =>
 			{
 				Placeholders.Build(root, "Present_List:UIPanel,UIDraggablePanel", "Present_List/Grid:UIGrid", "_label_emptyMsg:UILabel");
 				Placeholders.Button(root, "Tab_Present", root, "onPresent").gameObject.AddComponent<BoxCollider>();
 				Placeholders.Button(root, "Button_AllGet", root, "onAllRecieve").gameObject.AddComponent<BoxCollider>();
+				Placeholders.Button(root, "Button_Send", root, "onNewSend").gameObject.AddComponent<BoxCollider>();
 				Placeholders.Wire(root.AddComponent<UIAcPresentRecieve>(), "Present_List", Placeholders.Find<UIDraggablePanel>(root, "Present_List"));
 			});
 			// One present of the list: pressing it opens the present (onEnter); sender, subject, New mark, time limit, face.
@@ -207,6 +208,102 @@ namespace Player
 				Placeholders.Wire(Placeholders.Find<FixedMessageApply>(root, "Message"), "_PopupList", popup);
 				root.AddComponent<UIAcMailWndSO>();
 			});
+			// The trades under way: the day's counts, the empty message, the list (draggable panel and grid) and the tab/new
+			// buttons; a row (UIAcPanelTrade) shows the other player, the New/detail marks and the state, and pressing it opens it.
+			Placeholders.Register(ACCESS + "Trade/UITradeBehaving", root =>
+			{
+				Placeholders.Build(root, "Label_NowTradeNum:UILabel,UILocalize", "Label_CollTradeNum:UILabel,UILocalize", "_label_emptyMsg:UILabel",
+					"Trade_List:UIPanel,UIDraggablePanel", "Trade_List/Grid:UIGrid");
+				Placeholders.Button(root, "Tab_Trade", root, "onTrade").gameObject.AddComponent<BoxCollider>();
+				Placeholders.Button(root, "Button_New", root, "onNew").gameObject.AddComponent<BoxCollider>();
+			});
+			Placeholders.Register(ACCESS + "Trade/UITradeB", root =>
+			{
+				Placeholders.Build(root, ":BoxCollider,UIButtonMessage,UIButton,UIAcPanelTrade", "Face:UISprite,CharaIconLoadApply",
+					"Mark_Detail:UISprite", "Mark_New:UISprite", "Label_Name:UILabel", "Label_Status:UILabel");
+				UIButtonMessage message = root.GetComponent<UIButtonMessage>();
+				message.target = root;
+				message.functionName = "onEnter";
+			});
+			// A trade's window: the other player, the state line, the two lists of goods (listL, listR) with their titles, and
+			// the buttons (the window takes their messages): an offer received (finish, ask back, turn down) and a trade
+			// done or called off (take out).
+			Placeholders.Register(ACCESS + "Trade/Window/UITradeWndReceive", root =>
+				TradeWindow(root, "Button_Completion:onEnter", "Button_Request:onRequest", "Button_Breaking:onRemove"));
+			Placeholders.Register(ACCESS + "Trade/Window/UITradeWndComplete", root =>
+			{
+				TradeWindow(root, "Button_Enter:onEnter");
+				Placeholders.Build(root, "Icon_Trade:UISprite");
+			});
+			// One good of a trade or a present being sent (UIAcAttachmentS: the trade's kind with its remove button, and the
+			// present's), and one good of a present received (UIAcAttachment): name, count or level, icons.
+			Placeholders.Register(ACCESS + "UIAcAttachmentS", root =>
+			{
+				Placeholders.Build(root, "Label_Item_Name:UILabel", "Label_Type:UILabel", "Label_Num:UILabel", "Item_Dummy:UISprite",
+					"Card_Dummy:UISprite", "Face_Card_BG_S:UISprite", "Text_Level_S:UISprite", "Text_Type:UISprite", "ReDeath");
+				Placeholders.Button(root, "Button_Delete", null, "onEnter").gameObject.AddComponent<BoxCollider>();
+				foreach (IUIAcAttachment attachment in new IUIAcAttachment[] { root.AddComponent<UIPanelAttachmentS>(), root.AddComponent<UIPanelAttachmentT>() })
+				{
+					Placeholders.Wire(attachment, "Label_Item_Name", Placeholders.Find<UILabel>(root, "Label_Item_Name"));
+					Placeholders.Wire(attachment, "Item_Dummy", Placeholders.Find<UISprite>(root, "Item_Dummy"));
+					Placeholders.Wire(attachment, "Card_Dummy", Placeholders.Find<UISprite>(root, "Card_Dummy"));
+					Placeholders.Wire(attachment, "Face_Card_BG_S", Placeholders.Find<UISprite>(root, "Face_Card_BG_S"));
+					Placeholders.Wire(attachment, "reDeathMark", root.transform.FindChild("ReDeath").gameObject);
+				}
+			});
+			Placeholders.Register(ACCESS + "UIAcAttachment", root =>
+			{
+				Placeholders.Build(root, "Name", "Name/Label_Item_Name:UILabel", "Label_Item_Num:UILabel", "Item_Dummy:UISprite",
+					"Card_Dummy:UISprite", "Face_Card_BG_S:UISprite", "ReDeath");
+				UIAcWndPanel_PresentR panel = root.AddComponent<UIAcWndPanel_PresentR>();
+				Placeholders.Wire(panel, "Item_Name_Scaling", root.transform.FindChild("Name").gameObject);
+				Placeholders.Wire(panel, "Label_Item_Name", Placeholders.Find<UILabel>(root, "Name/Label_Item_Name"));
+				Placeholders.Wire(panel, "Label_Item_Num", Placeholders.Find<UILabel>(root, "Label_Item_Num"));
+				Placeholders.Wire(panel, "Item_Dummy", Placeholders.Find<UISprite>(root, "Item_Dummy"));
+				Placeholders.Wire(panel, "Card_Dummy", Placeholders.Find<UISprite>(root, "Card_Dummy"));
+				Placeholders.Wire(panel, "Face_Card_BG_S", Placeholders.Find<UISprite>(root, "Face_Card_BG_S"));
+				Placeholders.Wire(panel, "reDeathMark", root.transform.FindChild("ReDeath").gameObject);
+			});
+			// Sending a present: the day's counts, the name input and its search button, the friend and search tabs and lists
+			// (under the panel's Root, beside the friend options that the friend tab shows); a row is a friend or a player found.
+			Placeholders.Register(ACCESS + "Present/UIPresentSend", root =>
+			{
+				Placeholders.Build(root, "Panel:UIPanel", "Panel/Root/root_friendOpt", "Panel/Label_NowTradeNum:UILabel,UILocalize",
+					"Panel/Label_CollTradeNum:UILabel,UILocalize", "Panel/_label_emptyMsg:UILabel",
+					"Panel/Input:UIAcInputRoot", "Panel/Input/Input:UIInput", "Panel/Input/Input/Label:UILabel",
+					"Panel/Root/Friend/SendFriend_List:UIPanel,UIDraggablePanel", "Panel/Root/Friend/SendFriend_List/Grid:UIGrid",
+					"Panel/Root/Search/SearchFriend_List:UIPanel,UIDraggablePanel", "Panel/Root/Search/SearchFriend_List/Grid:UIGrid");
+				foreach (string button in new[] { "Tab_Friend:onFriendList", "Tab_Search:onSearchList", "Button_Search:onSearch" })
+				{
+					string[] part = button.Split(':');
+					Placeholders.Button(root, "Panel/" + part[0], root, part[1]).gameObject.AddComponent<BoxCollider>();
+				}
+				Placeholders.Find<UIInput>(root, "Panel/Input/Input").label = Placeholders.Find<UILabel>(root, "Panel/Input/Input/Label");
+				root.AddComponent<UIAcPresentSend>();
+			});
+			// The present being sent: the friend, the subject, the message input, the goods (a grid in a draggable panel) and
+			// the add (a card or an item: UIAcWnd_Select), send and close buttons.
+			Placeholders.Register(ACCESS + "Present/UIPresentWndSF", root =>
+			{
+				Placeholders.Build(root, "Label_Name:UILabel", "Label_Subject:UILabel", "Face:UISprite,CharaIconLoadApply",
+					"Input:UIInput", "Input/Label:UILabel", "Item_List:UIPanel,UIDraggablePanel", "Item_List/Grid:UIGrid");
+				foreach (string button in new[] { "Button_Add:onSelect", "Button_Enter:onEnter", "Button_Close:onClose" })
+				{
+					string[] part = button.Split(':');
+					Placeholders.Button(root, part[0], null, part[1]).gameObject.AddComponent<BoxCollider>();
+				}
+				Placeholders.Find<UIInput>(root, "Input").label = Placeholders.Find<UILabel>(root, "Input/Label");
+				root.AddComponent<UIAcPresentWndS>();
+			});
+			Placeholders.Register(ACCESS + "UIAcWnd_Select", root =>
+			{
+				Placeholders.Build(root, "Panel:UIPanel", "Panel/scale/Label_Message:UILabel");
+				foreach (string button in new[] { "Button_Card:onCard", "Button_Item:onItem", "Button_Close:onClose" })
+				{
+					string[] part = button.Split(':');
+					Placeholders.Button(root, "Panel/scale/" + part[0], root, part[1]).gameObject.AddComponent<BoxCollider>();
+				}
+			});
 			// The opened present: sender, subject, message and limit, the contents list (Item_List) and the receive button (onEnter).
 			Placeholders.Register(ACCESS + "Present/UIPresentWndR", root =>
 			{
@@ -258,6 +355,22 @@ namespace Player
 			Placeholders.Build(root, layout);
 			Placeholders.Button(root, "Button_Send", null, "onEnter").gameObject.AddComponent<BoxCollider>();
 			Placeholders.Button(root, "Button_Close", null, "onClose").gameObject.AddComponent<BoxCollider>();
+		}
+
+		/// <summary>
+		/// A trade window (IUIAcTradeWnd): the other player's name and face, the state line, the list titles, the two lists of
+		/// goods (each a draggable panel with its grid), the add and close buttons and the window's own "name:function" buttons.
+		/// </summary>
+		private static void TradeWindow(GameObject root, params string[] buttons)
+		{
+			Placeholders.Build(root, "Label_Name:UILabel", "Label_SubTitle:UILabel", "Face:UISprite,CharaIconLoadApply",
+				"Text_SendItem:UISprite", "Text_RecieveItem:UISprite",
+				"listL:UIPanel,UIDraggablePanel", "listL/Grid:UIGrid", "listR:UIPanel,UIDraggablePanel", "listR/Grid:UIGrid");
+			foreach (string button in new[] { "Button_AddL:onAddL", "Button_AddR:onAddR", "Button_Close:onClose" }.Concat(buttons))
+			{
+				string[] part = button.Split(':');
+				Placeholders.Button(root, part[0], null, part[1]).gameObject.AddComponent<BoxCollider>();
+			}
 		}
 
 		/// <summary>"Azito": "UI_Azito" (UIRoot, its UI camera and panel) with the info bar the tabs write to, and the SceneAzito object.</summary>

@@ -245,6 +245,86 @@ namespace Tests.Scenes
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}
 
+		/// <summary>
+		/// A new device takes over Mika (level 25: the present sending and the trades are open to her) and goes to her room.
+		/// </summary>
+		private static void ToAzitoAsMika(GameSession game)
+		{
+			BootToTransfer(game, "Mika", "mika2026");
+			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+			game.RunUntil(() => GameObject.Find("UI_Title/Camera/Anchor/Panel/TUI_LoginBonus(Clone)/Bonus/Button_OK") != null);
+			EngineRuntime.RunFrames(30);
+			PlayerHost.Execute("press UI_Title/Camera/Anchor/Panel/TUI_LoginBonus(Clone)/Bonus/Button_OK");
+			game.RunUntil(() => Application.loadedLevelName == "Home");
+			EngineRuntime.RunFrames(300);
+			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+			EngineRuntime.RunFrames(30);
+			PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_access");
+			game.RunUntil(() => Application.loadedLevelName == "Azito" && GameObject.Find("UIDevice(Clone)") != null);
+			game.RunUntil(() => game.Log.ToString().Contains("[API] item_get_list"));
+			EngineRuntime.RunFrames(30);
+		}
+
+		[Fact]
+		public void FinishingTheSeedTradeMovesItsGoods()
+		{
+			using var game = new GameSession();
+			ToAzitoAsMika(game);
+			UIAcPanelTrade offer = OpenTab<UIAcPanelTrade>(game, "btn_trade");
+			Assert.Equal(TradeListInfo.EState.eRecieve, offer.Info.State);
+			PressAndWait(game, offer, () => GameObject.Find("UITradeWndReceive(Clone)/listL/Grid/obj_0") != null);
+			PressAndWait(game, "UITradeWndReceive(Clone)/Button_Completion", () => GameObject.Find("Dialog_SystemYesNo(Clone)") != null);
+			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+			game.RunUntil(() => Find<UIAcPanelTrade>() != null && Find<UIAcPanelTrade>().Info.State == TradeListInfo.EState.eEnd);
+			EngineRuntime.RunFrames(30);
+
+			// trade_end: Mika's medicine went in; the trade is done. trade_gain then brings Ren's card to her present box.
+			GameServer.Player mika = game.Server.Api.FindPlayer(1001);
+			Assert.Equal(2, mika.Items[1].Count);
+			PressAndWait(game, Find<UIAcPanelTrade>(), () => GameObject.Find("UITradeWndComplete(Clone)/Button_Enter") != null);
+			PressAndWait(game, "UITradeWndComplete(Clone)/Button_Enter", () => GameObject.Find(GameSession.DIALOG_OK) != null);
+			System.Collections.Generic.List<System.Collections.Generic.Dictionary<string, object>> goods =
+				(System.Collections.Generic.List<System.Collections.Generic.Dictionary<string, object>>)System.Linq.Enumerable.Last(mika.Presents.Values)["Entries"];
+			Assert.Equal(101, goods[0]["TemplateId"]);
+			Assert.False(game.Server.Api.FindPlayer(1002).Cards.ContainsKey(1));
+			string log = game.Log.ToString();
+			foreach (string api in new[] { "trade_get_list", "trade_set_read", "trade_get_info", "trade_end", "trade_gain" })
+			{
+				Assert.Contains("[API] " + api, log);
+			}
+			Assert.DoesNotContain("[Exception]", log);
+		}
+
+		[Fact]
+		public void APresentToAFriendTakesTheCardToTheirBox()
+		{
+			using var game = new GameSession();
+			ToAzitoAsMika(game);
+			PressAndWait(game, DEVICE + "btn_present", () => GameObject.Find("UIPresentRecieve(Clone)/Button_Send") != null);
+			PressAndWait(game, "UIPresentRecieve(Clone)/Button_Send", () => Find<AcPanelPresentF>() != null);
+			AcPanelPresentF ren = Find<AcPanelPresentF>();
+			Assert.Equal("Ren", ren.Info.PlayerName);
+			PressAndWait(game, ren, () => GameObject.Find("UIPresentWndSF(Clone)/Button_Add") != null);
+			PressAndWait(game, "UIPresentWndSF(Clone)/Button_Add", () => GameObject.Find("UIAcWnd_Select(Clone)/Panel/scale/Button_Card") != null);
+			PressAndWait(game, "UIAcWnd_Select(Clone)/Panel/scale/Button_Card", () => GameObject.Find("AJUICardSelect") != null);
+			// The card picker's first card (Mika's card 1, in no deck).
+			PlayerHost.Execute("send AJUICardSelect Select");
+			game.RunUntil(() => GameObject.Find("UIPresentWndSF(Clone)/Item_List/Grid/item_0") != null);
+			PlayerHost.Execute("send UIPresentWndSF(Clone)/Input Submit For you");
+			PressAndWait(game, "UIPresentWndSF(Clone)/Button_Enter", () => GameObject.Find(GameSession.DIALOG_OK) != null);
+
+			// present_send: the card left Mika (on the server and in the client's list) and waits in Ren's box with the message.
+			Assert.False(game.Server.Api.FindPlayer(1001).Cards.ContainsKey(1));
+			Assert.Null(GameMng.Inst.PlayerInfo.Card.GetCardByID(1));
+			System.Collections.Generic.Dictionary<string, object> present = System.Linq.Enumerable.Last(game.Server.Api.FindPlayer(1002).Presents.Values);
+			Assert.Equal("For you", present["Message"]);
+			Assert.Equal(101, ((System.Collections.Generic.List<System.Collections.Generic.Dictionary<string, object>>)present["Entries"])[0]["TemplateId"]);
+			Assert.Contains("[API] present_send", game.Log.ToString());
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
 		private static int CountOf(string text, string part)
 		{
 			int count = 0;
