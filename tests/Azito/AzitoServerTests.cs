@@ -1,6 +1,8 @@
 // The rules of the server stand-in's my-room calls (GameApiAzito.cs): friend requests, cheers and the draw, mail, presents
 // and the account transfer, called as the client signs them.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using System.Web;
@@ -166,6 +168,131 @@ namespace Tests.Azito
 			Assert.Equal(SUCCESS, Call(alice, "present_gain", "present_index_list_csv=1"));
 			Assert.Empty(player.Presents);
 			Assert.Equal(0x8013u, Call(alice, "present_get_info", "present_index=1"));
+		}
+
+		/// <summary>Mika's session (the seed's player), logged in as her device would.</summary>
+		private Session Mika()
+		{
+			ApiReply login = m_api.Handle(Signed("user_login", "account_id=seed-mika"));
+			return new Session { PlayerId = MIKA, SessionId = login.SessionId };
+		}
+
+		private static string Goods(string types, string indexes, string values)
+		{
+			return "send_type_list_csv=" + types + "&send_index_list_csv=" + indexes + "&send_value_list_csv=" + values;
+		}
+
+		[Fact]
+		public void APresentGoesOnlyToAFriend_WithGoodsHeld_FiveADay()
+		{
+			Session alice = Register("Alice");
+			GameServer.Player player = m_api.FindPlayer(alice.PlayerId);
+			int medicine = player.Items[1].Index;
+			Assert.Equal(0x801eu, Call(alice, "present_send", "target_player_id=" + SORA + "&message=&" + Goods("1", "1", "1")));
+			Assert.Equal(0x801eu, Call(alice, "present_send", "target_player_id=" + MIKA + "&message=&" + Goods("1,2", "99," + medicine, "1,1")));
+			Assert.Equal(0x801eu, Call(alice, "present_send", "target_player_id=" + MIKA + "&message=&" + Goods("2,2", medicine + "," + medicine, "2,2")));
+			Assert.Equal(5, player.Cards.Count);
+			Assert.Equal(3, player.Items[1].Count);
+
+			Assert.Equal(SUCCESS, Call(alice, "present_send", "target_player_id=" + MIKA + "&message=&" + Goods("1,2", "1," + medicine, "1,2")));
+			Assert.False(player.Cards.ContainsKey(1));
+			Assert.Equal(1, player.Items[1].Count);
+			for (int card = 2; card <= 5; card++)
+			{
+				Assert.Equal(SUCCESS, Call(alice, "present_send", "target_player_id=" + MIKA + "&message=&" + Goods("1", card.ToString(), "1")));
+			}
+			Assert.Equal(0x801fu, Call(alice, "present_send", "target_player_id=" + MIKA + "&message=&" + Goods("2", medicine.ToString(), "1")));
+			Assert.Equal(5, m_api.FindPlayer(MIKA).Presents.Count);
+		}
+
+		[Fact]
+		public void ReceivingAPresentGivesItsGoods()
+		{
+			Session alice = Register("Alice");
+			int medicine = m_api.FindPlayer(alice.PlayerId).Items[1].Index;
+			Call(alice, "present_send", "target_player_id=" + MIKA + "&message=&" + Goods("1,2", "2," + medicine, "1,2"));
+			GameServer.Player mika = m_api.FindPlayer(MIKA);
+			int cards = mika.Cards.Count;
+
+			Assert.Equal(SUCCESS, Call(Mika(), "present_gain", "present_index_list_csv=" + mika.Presents.Keys.Single()));
+			Assert.Equal(cards + 1, mika.Cards.Count);
+			Assert.Equal(102, mika.Cards.Values.Last().TemplateId);
+			Assert.Equal(5, mika.Items[1].Count);
+			Assert.Empty(mika.Presents);
+		}
+
+		/// <summary>Alice offers Mika her card 1 for one medicine.</summary>
+		private Session OfferMika(out long date)
+		{
+			Session alice = Register("Alice");
+			Assert.Equal(SUCCESS, Call(alice, "trade_send", "target_player_id=" + MIKA + "&" + Goods("1", "1", "1")
+				+ "&receive_type_list_csv=2&receive_template_id_list_csv=1&receive_value_list_csv=1&receive_level_list_csv=0&receive_personality_list_csv=-1"));
+			date = new DateTimeOffset(m_now).ToUnixTimeSeconds();
+			return alice;
+		}
+
+		[Fact]
+		public void AFinishedTradeGivesEachSideTheOthersGoods()
+		{
+			long date;
+			Session alice = OfferMika(out date);
+			Assert.False(m_api.FindPlayer(alice.PlayerId).Cards.ContainsKey(1));
+			Session mika = Mika();
+			string trade = "target_player_id=" + alice.PlayerId + "&register_date=" + date;
+			Assert.Equal(0x805eu, Call(mika, "trade_end", "target_player_id=" + alice.PlayerId + "&register_date=" + (date + 1) + "&card_index_list_csv=-1&entry_index_list_csv=-1"));
+			Assert.Equal(0x8059u, Call(alice, "trade_end", "target_player_id=" + MIKA + "&register_date=" + date + "&card_index_list_csv=-1&entry_index_list_csv=-1"));
+			Assert.Equal(0x8059u, Call(mika, "trade_gain", trade));
+
+			Assert.Equal(SUCCESS, Call(mika, "trade_end", trade + "&card_index_list_csv=-1&entry_index_list_csv=-1"));
+			Assert.Equal(2, m_api.FindPlayer(MIKA).Items[1].Count);
+			Assert.Equal(SUCCESS, Call(alice, "trade_gain", "target_player_id=" + MIKA + "&register_date=" + date));
+			Assert.Equal(SUCCESS, Call(mika, "trade_gain", trade));
+			Assert.Equal(0x805eu, Call(mika, "trade_gain", trade));
+
+			// Each gets the other's goods as a present: Alice the medicine, Mika the card.
+			Assert.Equal(1L, Convert.ToInt64(((List<Dictionary<string, object>>)m_api.FindPlayer(alice.PlayerId).Presents.Values.Last()["Entries"])[0]["TemplateId"]));
+			Assert.Equal(101, ((List<Dictionary<string, object>>)m_api.FindPlayer(MIKA).Presents.Values.Last()["Entries"])[0]["TemplateId"]);
+		}
+
+		[Fact]
+		public void ACancelledTradeGivesTheGoodsBack()
+		{
+			long date;
+			Session alice = OfferMika(out date);
+			Assert.Equal(SUCCESS, Call(Mika(), "trade_cancel", "target_player_id=" + alice.PlayerId + "&register_date=" + date));
+			Assert.Equal(0x8059u, Call(alice, "trade_cancel", "target_player_id=" + MIKA + "&register_date=" + date));
+			Assert.Equal(SUCCESS, Call(alice, "trade_gain", "target_player_id=" + MIKA + "&register_date=" + date));
+			Assert.Equal(SUCCESS, Call(Mika(), "trade_gain", "target_player_id=" + alice.PlayerId + "&register_date=" + date));
+
+			// Alice's card comes back to her box; Mika put nothing in and gets nothing.
+			Assert.Equal(101, ((List<Dictionary<string, object>>)m_api.FindPlayer(alice.PlayerId).Presents.Values.Last()["Entries"])[0]["TemplateId"]);
+			Assert.Empty(m_api.FindPlayer(MIKA).Presents);
+		}
+
+		[Fact]
+		public void ATradeSentBackAsksAgain_AndTheSenderFinishesIt()
+		{
+			long date;
+			Session alice = OfferMika(out date);
+			// Mika asks for Alice's card of template 102 instead, and puts nothing in yet.
+			Assert.Equal(SUCCESS, Call(Mika(), "trade_resend", "target_player_id=" + alice.PlayerId + "&register_date=" + date + "&send_card_index_list_csv=-1"
+				+ "&receive_type_list_csv=1&receive_template_id_list_csv=102&receive_value_list_csv=1&receive_level_list_csv=0&receive_personality_list_csv=-1"));
+			Assert.Equal(0x8059u, Call(alice, "trade_end", "target_player_id=" + MIKA + "&register_date=" + date + "&card_index_list_csv=3&entry_index_list_csv=-1"));
+			Assert.Equal(SUCCESS, Call(alice, "trade_end", "target_player_id=" + MIKA + "&register_date=" + date + "&card_index_list_csv=2&entry_index_list_csv=-1"));
+			Assert.False(m_api.FindPlayer(alice.PlayerId).Cards.ContainsKey(2));
+			Assert.Equal(SUCCESS, Call(Mika(), "trade_gain", "target_player_id=" + alice.PlayerId + "&register_date=" + date));
+			Assert.Equal(new[] { 101L, 102L }, ((List<Dictionary<string, object>>)m_api.FindPlayer(MIKA).Presents.Values.Last()["Entries"]).Select(entry => Convert.ToInt64(entry["TemplateId"])));
+		}
+
+		[Fact]
+		public void AnOfferRunsOutOfTimeAfterThreeDays()
+		{
+			long date;
+			Session alice = OfferMika(out date);
+			m_now = m_now.AddDays(3).AddSeconds(1);
+			Assert.Equal(0x8059u, Call(Mika(), "trade_end", "target_player_id=" + alice.PlayerId + "&register_date=" + date + "&card_index_list_csv=-1&entry_index_list_csv=-1"));
+			Assert.Equal(SUCCESS, Call(alice, "trade_gain", "target_player_id=" + MIKA + "&register_date=" + date));
+			Assert.Single(m_api.FindPlayer(alice.PlayerId).Presents.Values, present => Convert.ToInt32(present["Type"]) == 0x0E);
 		}
 
 		[Fact]
