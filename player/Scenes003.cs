@@ -81,11 +81,16 @@ namespace Player
 				Placeholders.Wire(root.AddComponent<UIFooter>(), "_View", view);
 			});
 			Placeholders.Register("Common/UIChannel", "Anchor:UIAnchor");
-			Placeholders.Register("Common/UI/UIHeader",
-				"Left_Anchor_Mony/num_money:UILabel", "Coin/num_coin:UILabel",
-				"Right_Anchor_energy/energy/num_energy:UILabel", "Right_Anchor_energy/energy/num_energy_max:UILabel",
-				"Right_Anchor_energy/energy/num_recover_time:UILabel", "Right_Anchor_energy/energy/Icon_ApOver",
-				"Right_Anchor_energy/UseEnergy/num_usepower", "Right_Anchor_energy/Button_recover:UIButtonMessage,UIButton");
+			Placeholders.Register("Common/UI/UIHeader", root =>
+			{
+				Placeholders.Build(root, "Left_Anchor_Mony/num_money:UILabel", "Coin/num_coin:UILabel",
+					"Right_Anchor_energy/energy/num_energy:UILabel", "Right_Anchor_energy/energy/num_energy_max:UILabel",
+					"Right_Anchor_energy/energy/num_recover_time:UILabel", "Right_Anchor_energy/energy/Icon_ApOver",
+					"Right_Anchor_energy/UseEnergy/num_usepower");
+				// The coin shop and recovery buttons send to the header (UIHeader goes on the root).
+				Placeholders.Button(root, "Coin/Button_pay", root, "DidTapPay");
+				Placeholders.Button(root, "Right_Anchor_energy/Button_recover", root, "DidTapRecover");
+			});
 			Placeholders.Register("Home/Mission_Marker", root =>
 			{
 				Placeholders.Build(root, "QuestMarker:HUIMissionCursor", "QuestMarker/Text_m_quest:UISprite",

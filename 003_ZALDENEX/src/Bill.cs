@@ -93,6 +93,7 @@ public class Purchase_Android : PurchaseBase
 	}
 	void DidCancelled()
 	{
+		IABReceiver.purchaseSucceededEvent -= RequestCoinPurchase;
 		DidConnect ();
 		DidCancelledDialog ();
 	}
@@ -193,8 +194,31 @@ public class Purchase_Android : PurchaseBase
 		IABEventListener.SharedInstance.purchaseSucceededEvent = DidFinishedPurchase;
 		IABEventListener.SharedInstance.purchaseFailedEvent = DidCancelled;
 		IABEventListener.SharedInstance.didPurchaseRequest = DidConnect;
+		m_PurchasingPrice = sku.PriceValue_;
+		IABReceiver.purchaseSucceededEvent += RequestCoinPurchase;
 		IABPlugin.purchaseProduct (sku.Sku , devPayload);
 
+	}
+
+	/// <summary>
+	/// The price (digits) of the product being bought, sent with its receipt.
+	/// </summary>
+	string m_PurchasingPrice;
+
+	/// <summary>
+	/// The store's receipt of the bought product goes to the server (coin_purchase_googleplay), which credits its coins; once
+	/// it has, the success path runs again with the server's coins and monthly sum.
+	/// </summary>
+	void RequestCoinPurchase(IabPurchase purchase)
+	{
+		IABReceiver.purchaseSucceededEvent -= RequestCoinPurchase;
+		int price = 0;
+		int.TryParse (m_PurchasingPrice, out price);
+		ZALDENEXNetManager.SharedInstance.NetAPI.Coin.RequestCoinPurchaseGoogleplay (purchase, price, success => {
+			if (success) {
+				DidFinishedPurchase ();
+			}
+		});
 	}
 
 	string CreateDeveloperPayload()

@@ -44,6 +44,23 @@ public class ZALDENEXNetAPICoin
 			didLoad( !res.IsError ) ;
 		}) ;
 	}
+	/// <summary>
+	/// Sends a Google Play purchase (the store's receipt and signature, URL-escaped for the form, and the price paid) for the
+	/// server to check and credit. Google Play products have no template id in the client's master, so the server takes the
+	/// product from the receipt.
+	/// </summary>
+	public void RequestCoinPurchaseGoogleplay( IabPurchase purchase, int unitprice, System.Action<bool> didLoad )
+	{
+		var request = NetCommand.REQ_API_COIN_PURCHASE_GOOGLEPLAY.ToRequest() as ReqApiCoinPurchaseGoogleplay;
+		request.quantity = 1 ;
+		request.receipt = WWW.EscapeURL( purchase.OriginalJson ) ;
+		request.signature = WWW.EscapeURL( purchase.Signature ) ;
+		request.unitprice = unitprice ;
+		request.ConnectToServer(res =>
+		{
+			didLoad( !res.IsError ) ;
+		}) ;
+	}
 	//コインボーナスイベントの要求
 	public void RequestCoinBonusEvent( System.Action<bool> didLoad )
 	{

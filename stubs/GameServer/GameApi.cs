@@ -103,9 +103,6 @@ namespace GameServer
 				{
 					case "player_create":
 						return PlayerCreate(player, request);
-					case "user_register_birth_datetime":
-						player.Values["BirthDatetime"] = request.GetLong("birth_datetime");
-						return Reply(player, "RocLogin");
 					case "loginbonus_gain":
 						return LoginBonusGain(player);
 					case "logincampaign_gain":

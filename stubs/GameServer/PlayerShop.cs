@@ -1,0 +1,17 @@
+// Game server stand-in: the coin shop's part of a player's state on the server.
+using System.Collections.Generic;
+
+namespace GameServer
+{
+	/// <summary>
+	/// The store orders the player's purchases came with, and the month (Japan time, yyyymm) that Values' PurchaseMonth sums.
+	/// </summary>
+	public partial class Player
+	{
+		/// <summary>The order IDs of the store receipts already credited.</summary>
+		public HashSet<string> PurchaseOrders { get; } = new HashSet<string>();
+
+		/// <summary>The month PurchaseMonth is the spending of (0: none yet).</summary>
+		public int PurchaseMonthOf { get; set; }
+	}
+}
