@@ -1,4 +1,5 @@
-// Scene table of 003_ZALDENEX's coin shop: "Pay" (the coin shop that the header's pay button and ScenePay.GoToScenePay lead to).
+// Scene table of 003_ZALDENEX's coin shop: "Pay" (the coin shop that the header's pay button and ScenePay.GoToScenePay lead to),
+// and the header's recovery window.
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
@@ -8,7 +9,7 @@ namespace Player
 	/// The coin shop, holding only what its scripts look up: "Root2D" (UIRoot, its UI camera, and "Screen_Pay" with the coin
 	/// count, the character's slide-in, the coin list grid, the balance panel it hides and the bonus event labels it shows
 	/// or hides) and the ScenePay object. Placeholder prefabs: a row of the coin list, the age popup and the attention popup
-	/// (the purchase confirmation of a player under twenty).
+	/// (the purchase confirmation of a player under twenty), and the header's recovery window (buy and use a medicine).
 	/// </summary>
 	internal static class Scenes003Shop
 	{
@@ -32,6 +33,14 @@ namespace Player
 				Placeholders.Button(root, "Root/Button_16_19", root, "DidTap16_19");
 				Placeholders.Button(root, "Root/Button_20More", root, "DidTap20More");
 				root.AddComponent<UIPopUpAge>();
+			});
+			Placeholders.Register("Common/UI/UIRecover", root =>
+			{
+				Placeholders.Build(root, "UIRoot/scale/Button_Buy/Item_Dummy:UISprite", "UIRoot/scale/Button_Use/Item_Dummy:UISprite",
+					"UIRoot/scale/Button_Use/Label:UILabel");
+				Placeholders.Button(root, "UIRoot/scale/Button_Buy", root, "DidTapBuy");
+				Placeholders.Button(root, "UIRoot/scale/Button_Use", root, "DidTapUse");
+				Placeholders.Button(root, "UIRoot/scale/Button_close", root, "DidTapClose");
 			});
 			Placeholders.Register("Pay/UIPopUpAttention", root =>
 			{

@@ -147,9 +147,6 @@ namespace GameServer
 					// No colosseum is running: a success with no RocColosseum (the client's closed state).
 					case "colosseum_get":
 						return Reply(player);
-					// The medal shop: the seed's Tm_medal_shop_list offers, none exchanged yet.
-					case "medal_get_medal_shop_list":
-						return Reply(player, "RocMedalShopList");
 				}
 				return null;
 			}

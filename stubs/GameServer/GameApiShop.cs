@@ -1,5 +1,7 @@
-// Game server stand-in: the coin shop's calls (the coin bonus event, the age registration, Google Play purchases).
+// Game server stand-in: the shop calls (the coin shop: bonus event, age registration, Google Play purchases; recovery: medicine
+// use and buying with coins; the medal exchange).
 using System;
+using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.Json;
@@ -12,17 +14,48 @@ namespace GameServer
 	/// coin_purchase_googleplay checks a store receipt (its product a row of the seed's Tm_android_shop_list, the same
 	/// substring match as the client's, its signature the stand-in store's, its order not sent before) and credits the row's
 	/// coin_0 coins as purchased coins; the price paid adds to this month's spending (PurchaseMonth, Japan time).
+	///
+	/// Recovery: item_use of a healing item (Tm_item type 0) takes one and raises the energy (NowHp, with the time
+	/// recovery since HealingHpDate as the client counts it: a point each 180 s up to MaxHp) by the item's value, up to
+	/// MaxHp, and restarts the recovery clock. coin_consume sells the Tm_coin_shop_list row of item_template_id for its coin
+	/// price (free coins, CoinPresented, go first) and gives its gain; too few coins are refused.
+	///
+	/// Medal exchange: medal_get_medal_shop_list lists the player's exchanges of the seed's Tm_medal_shop_list offers
+	/// (RocMedalShop: the offer and how many times); medal_consume takes an offer's price in medals, gives its gain, and is
+	/// refused when the player has too few medals or a limited offer is used up.
+	///
+	/// A gain (coin shop row or medal offer) is an item (through the inventory's AddItem) or a hunt or arena ticket.
+	/// Replies carry the player's items (RocItemList) and values (RocPlayerSync, RocPlayerAsync) they change.
 	/// </summary>
 	public partial class GameApi
 	{
 		private const uint ERR_PURCHASE_BADREQUEST = 0x8055;
 		private const uint ERR_PURCHASE_EXISTS = 0x8058;
+		private const uint ERR_PLAYER_INSUFFICIENT_COIN = 0x8012;
+		private const uint ERR_ITEM_GET = 0x8021;
+		private const uint ERR_ITEM_USE_TYPE = 0x8023;
+		private const uint ERR_BUY_ITEM_NO_ITEM = 0x8027;
+		private const uint ERR_SHOP_BADREQUEST = 0x8077;
+		private const uint ERR_SHOP_LIMIT = 0x8079;
+		private const uint ERR_PLAYER_INSUFFICIENT_MEDAL = 0x8097;
+		// Tm_item type of healing items (ServerDefine.ITEM_TYPE_HEALING); the seconds of one point of energy recovery.
+		private const int ITEM_TYPE_HEALING = 0;
+		private const long HP_RECOVERY_SECONDS = 180;
+		// ServerDefine.PRESENT_TYPE_*: what a shop row or medal offer gives.
+		private const int PRESENT_TYPE_ITEM = 2;
+		private const int PRESENT_TYPE_NORMALHUNT_TICKET = 4;
+		private const int PRESENT_TYPE_SPECIALHUNT_TICKET = 5;
+		private const int PRESENT_TYPE_COLOSSEUM_TICKET = 6;
 
 		partial void RegisterShop()
 		{
 			m_handlers["coin_bonus_event"] = CoinBonusEvent;
 			m_handlers["user_register_birth_datetime"] = UserRegisterBirthDatetime;
 			m_handlers["coin_purchase_googleplay"] = CoinPurchaseGoogleplay;
+			m_handlers["item_use"] = ItemUse;
+			m_handlers["coin_consume"] = CoinConsume;
+			m_handlers["medal_get_medal_shop_list"] = MedalGetMedalShopList;
+			m_handlers["medal_consume"] = MedalConsume;
 		}
 
 		private ApiReply CoinBonusEvent(Player player, ApiRequest request)
@@ -69,6 +102,160 @@ namespace GameServer
 			player.Values["CoinPurchased"] = Convert.ToInt64(player.Get("CoinPurchased")) + coins * quantity;
 			player.Values["PurchaseMonth"] = Convert.ToInt64(player.Get("PurchaseMonth")) + request.GetLong("unitprice") * quantity;
 			return Reply(player, "RocPlayerAsync");
+		}
+
+		private ApiReply ItemUse(Player player, ApiRequest request)
+		{
+			PlayerItem item = FindItemByIndex(player, (int)request.GetLong("item_index"));
+			JsonElement row;
+			if (item == null || !TryGetRow("Tm_item", "item_template_id", item.TemplateId, out row))
+			{
+				return new ApiReply(ERR_ITEM_GET, player.PlayerId, player.SessionId);
+			}
+			if (GetInt("Tm_item", row, "type") != ITEM_TYPE_HEALING)
+			{
+				return new ApiReply(ERR_ITEM_USE_TYPE, player.PlayerId, player.SessionId);
+			}
+			ConsumeItem(player, item.TemplateId, 1);
+			long now = UnixNow();
+			long maxHp = Convert.ToInt64(player.Get("MaxHp"));
+			long hp = Convert.ToInt64(player.Get("NowHp"));
+			if (hp <= maxHp)
+			{
+				hp = Math.Min(maxHp, hp + (now - Convert.ToInt64(player.Get("HealingHpDate"))) / HP_RECOVERY_SECONDS);
+			}
+			player.Values["NowHp"] = Math.Max(hp, Math.Min(maxHp, hp + GetInt("Tm_item", row, "value")));
+			player.Values["HealingHpDate"] = now;
+			return ReplyWithItems(player, request, "RocPlayerHp");
+		}
+
+		private ApiReply CoinConsume(Player player, ApiRequest request)
+		{
+			JsonElement row;
+			if (!TryGetRow("Tm_coin_shop_list", "item_template_id", (int)request.GetLong("item_template_id"), out row)
+				|| GetInt("Tm_coin_shop_list", row, "draw_flag") <= 0)
+			{
+				return new ApiReply(ERR_BUY_ITEM_NO_ITEM, player.PlayerId, player.SessionId);
+			}
+			long price = GetInt("Tm_coin_shop_list", row, "coin");
+			long coins = Convert.ToInt64(player.Get("Coin"));
+			if (coins < price)
+			{
+				return new ApiReply(ERR_PLAYER_INSUFFICIENT_COIN, player.PlayerId, player.SessionId);
+			}
+			long presented = Convert.ToInt64(player.Get("CoinPresented"));
+			player.Values["Coin"] = coins - price;
+			player.Values["CoinPresented"] = Math.Max(0, presented - price);
+			player.Values["CoinPurchased"] = Convert.ToInt64(player.Get("CoinPurchased")) - Math.Max(0, price - presented);
+			Give(player, GetInt("Tm_coin_shop_list", row, "gain_type"), GetInt("Tm_coin_shop_list", row, "gain_template_id"),
+				GetInt("Tm_coin_shop_list", row, "gain_value"));
+			return ReplyWithItems(player, request, "RocPlayerSync", "RocPlayerAsync");
+		}
+
+		private ApiReply MedalGetMedalShopList(Player player, ApiRequest request)
+		{
+			List<object> exchanges = new List<object>();
+			foreach (KeyValuePair<int, int> exchange in player.MedalExchanges)
+			{
+				exchanges.Add(m_seed.BuildRecord("RocMedalShop", new Dictionary<string, object> { { "ItemTemplateId", exchange.Key }, { "Count", exchange.Value } }));
+			}
+			ApiReply reply = Reply(player);
+			reply.Add("RocMedalShopList", m_seed.BuildRecord("RocMedalShopList", new Dictionary<string, object> { { "MedalShopList", exchanges } }));
+			return reply;
+		}
+
+		private ApiReply MedalConsume(Player player, ApiRequest request)
+		{
+			int offer = (int)request.GetLong("item_template_id");
+			JsonElement row;
+			if (!TryGetRow("Tm_medal_shop_list", "item_template_id", offer, out row))
+			{
+				return new ApiReply(ERR_SHOP_BADREQUEST, player.PlayerId, player.SessionId);
+			}
+			int count;
+			player.MedalExchanges.TryGetValue(offer, out count);
+			int limit = GetInt("Tm_medal_shop_list", row, "limit_count");
+			if (limit > 0 && count >= limit)
+			{
+				return new ApiReply(ERR_SHOP_LIMIT, player.PlayerId, player.SessionId);
+			}
+			long medals = Convert.ToInt64(player.Get("Medal"));
+			long price = GetInt("Tm_medal_shop_list", row, "price");
+			if (medals < price)
+			{
+				return new ApiReply(ERR_PLAYER_INSUFFICIENT_MEDAL, player.PlayerId, player.SessionId);
+			}
+			player.Values["Medal"] = medals - price;
+			player.MedalExchanges[offer] = count + 1;
+			Give(player, GetInt("Tm_medal_shop_list", row, "type"), GetInt("Tm_medal_shop_list", row, "template_id"),
+				GetInt("Tm_medal_shop_list", row, "gain_value"));
+			ApiReply reply = ReplyWithItems(player, request, "RocPlayerSync");
+			reply.Add("RocMedalShop", m_seed.BuildRecord("RocMedalShop", new Dictionary<string, object>
+			{
+				{ "ItemTemplateId", offer }, { "Count", count + 1 }, { "UpdateDate", UnixNow() }
+			}));
+			return reply;
+		}
+
+		/// <summary>
+		/// Gives a gain of a shop row or medal offer: value items of an item template, or value hunt or arena tickets.
+		/// </summary>
+		private void Give(Player player, int type, int templateId, int value)
+		{
+			string ticket;
+			switch (type)
+			{
+				case PRESENT_TYPE_ITEM:
+					AddItem(player, templateId, value);
+					return;
+				case PRESENT_TYPE_NORMALHUNT_TICKET:
+					ticket = "NormalTicketCount";
+					break;
+				case PRESENT_TYPE_SPECIALHUNT_TICKET:
+					ticket = "SpecialTicketCount";
+					break;
+				case PRESENT_TYPE_COLOSSEUM_TICKET:
+					ticket = "ColosseumTicketCount";
+					break;
+				default:
+					throw new InvalidOperationException("seed: a shop gain of present type " + type + " is not given here");
+			}
+			player.Values[ticket] = Convert.ToInt64(player.Get(ticket)) + value;
+		}
+
+		/// <summary>
+		/// A success reply with the player's items (item_get_list's RocItemList) and the named records of the player's values.
+		/// </summary>
+		private ApiReply ReplyWithItems(Player player, ApiRequest request, params string[] records)
+		{
+			ApiReply reply = ItemGetList(player, request);
+			foreach (string name in records)
+			{
+				reply.Add(name, m_seed.BuildRecord(name, player.Values));
+			}
+			return reply;
+		}
+
+		/// <summary>
+		/// The row of a master-data table whose idColumn is id; false when there is none.
+		/// </summary>
+		private bool TryGetRow(string table, string idColumn, int id, out JsonElement found)
+		{
+			JsonElement rows;
+			int column = m_seed.GetColumn(table, idColumn);
+			if (column >= 0 && m_seed.TryGetTable(table, out rows))
+			{
+				foreach (JsonElement row in rows.EnumerateArray())
+				{
+					if (row[column].GetInt32() == id)
+					{
+						found = row;
+						return true;
+					}
+				}
+			}
+			found = default(JsonElement);
+			return false;
 		}
 
 		/// <summary>

@@ -4,7 +4,8 @@ using System.Collections.Generic;
 namespace GameServer
 {
 	/// <summary>
-	/// The store orders the player's purchases came with, and the month (Japan time, yyyymm) that Values' PurchaseMonth sums.
+	/// The store orders the player's purchases came with, the month (Japan time, yyyymm) that Values' PurchaseMonth sums, and
+	/// the player's medal exchanges.
 	/// </summary>
 	public partial class Player
 	{
@@ -13,5 +14,8 @@ namespace GameServer
 
 		/// <summary>The month PurchaseMonth is the spending of (0: none yet).</summary>
 		public int PurchaseMonthOf { get; set; }
+
+		/// <summary>How many times the player has exchanged each medal offer (by its item_template_id).</summary>
+		public SortedDictionary<int, int> MedalExchanges { get; } = new SortedDictionary<int, int>();
 	}
 }

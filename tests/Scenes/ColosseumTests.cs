@@ -50,14 +50,14 @@ namespace Tests.Scenes
 
 			string log = game.Log.ToString().Substring(atArena);
 			Assert.Contains("[API] medal_get_medal_shop_list", log);
-			Assert.Equal("0/200", GameObject.Find("UI_Medal/Camera/Anchor/Panel/Medal/Label_Medal").GetComponent<UILabel>().text);
-			// The seed's one offer (a colosseum ticket for 10 medals) is listed.
+			Assert.Equal("5/200", GameObject.Find("UI_Medal/Camera/Anchor/Panel/Medal/Label_Medal").GetComponent<UILabel>().text);
+			// The seed's first offer (a colosseum ticket for 10 medals) is listed.
 			string row = "UI_Medal/Camera/Anchor/Panel/List/Scroll/Grid/" + GameObject.Find("Grid").transform.GetChild(0).name + "/";
 			Assert.Equal("10", GameObject.Find(row + "Label_medal").GetComponent<UILabel>().text);
 			Assert.DoesNotContain("[Error]", log);
 			Assert.DoesNotContain("[Exception]", log);
 
-			// With no medals the exchange is refused by the client (no medal_consume).
+			// With too few medals (a new player has 5) the exchange is refused by the client (no medal_consume).
 			PlayerHost.Execute("press " + row + "ButtonExChange");
 			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
 			Assert.DoesNotContain("[API] medal_consume", game.Log.ToString());

@@ -1,47 +1,199 @@
-// The coin shop and recovery jobs of 003: the header's pay button opens the coin shop, whose list comes from the store.
+// The shop jobs of 003: the header's pay button opens the coin shop (its list from the store stand-in, purchases unpaid unless a
+// test lets one through, then credited by the server), the header's recover button opens the recovery window (buy and use a
+// medicine), and the arena's medal exchange gives an offer for medals.
+using System;
 using Player;
 using Tests.TestSupport;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace Tests.Scenes
 {
 	[Collection(EngineCollection.Name)]
 	public class ShopTests
 	{
-		private readonly ITestOutputHelper m_out;
-		public ShopTests(ITestOutputHelper o) { m_out = o; }
+		private const string HEADER = "UI_Home/Camera/UIHeaderAnchor/UIHeader/";
+		private const string LIST = "Root2D/Screen_Pay/CoinVendor/List_Coin/Grid/";
+		private const string RECOVER = "UIRecover/UIRoot/scale/";
+		private const string YES_NO = "Dialog_SystemYesNo(Clone)";
+
+		/// <summary>From Home, the header's pay button to the coin shop's list; the sign's event talk is read through.</summary>
+		private static void ToCoinShop(GameSession game)
+		{
+			PlayerHost.Execute("press " + HEADER + "Coin/Button_pay");
+			game.RunUntil(() => GameObject.Find(LIST + "99") != null);
+			while (UnityEngine.Object.FindObjectOfType<UIEvent>() != null)
+			{
+				PlayerHost.Execute("click 480 320");
+				EngineRuntime.RunFrames(10);
+			}
+		}
 
 		[Fact]
-		public void Explore()
+		public void ThePayButtonListsTheStoresCoinsAndAnUnpaidPurchaseAddsNone()
+		{
+			using var game = new GameSession();
+			game.RegisterToHome("Shopper");
+			ToCoinShop(game);
+
+			// The seed's two Google Play products, by view_priority, with the store's title and price.
+			Assert.Equal("Coin10", GameObject.Find(LIST + "99/Label_Name").GetComponent<UILabel>().text);
+			Assert.Equal("$0.99", GameObject.Find(LIST + "99/Label_En").GetComponent<UILabel>().text);
+			Assert.Equal("Coin3000", GameObject.Find(LIST + "98/Label_Name").GetComponent<UILabel>().text);
+
+			PlayerHost.Execute("press " + LIST + "99/Button_Buy");
+			PlayerHost.Execute("send " + YES_NO + " onYes");
+			EngineRuntime.RunFrames(60);
+
+			string log = game.Log.ToString();
+			Assert.Contains("[API] coin_bonus_event", log);
+			Assert.Contains("[API] user_register_birth_datetime", log);
+			Assert.DoesNotContain("[API] coin_purchase_googleplay", log);
+			Assert.Equal(0, GameMng.Inst.PlayerInfo.Value.Coin);
+			Assert.DoesNotContain("[Exception]", log);
+		}
+
+		[Fact]
+		public void APurchaseTheStoreCompletesIsCreditedByTheServer()
+		{
+			using var game = new GameSession();
+			game.RegisterToHome("Buyer");
+			ToCoinShop(game);
+			IABPlugin.PurchaseSucceeds = true;
+
+			PlayerHost.Execute("press " + LIST + "99/Button_Buy");
+			PlayerHost.Execute("send " + YES_NO + " onYes");
+			game.RunUntil(() => GameMng.Inst.PlayerInfo.Value.Coin > 0);
+			EngineRuntime.RunFrames(10);
+
+			// The receipt went to the server, which credited the product's 10 coins and counts its price as spent.
+			Assert.Contains("[API] coin_purchase_googleplay", game.Log.ToString());
+			Assert.Equal(10, GameMng.Inst.PlayerInfo.Value.Coin);
+			Assert.Equal(99, GameMng.Inst.PlayerInfo.Value.PurchaceMonth);
+			Assert.Equal("10", GameObject.Find("Root2D/Screen_Pay/MoneyNum/Label_coin").GetComponent<UILabel>().text);
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void AnUnderTwentyPlayerIsCappedByWhatTheServerCountsAsSpent()
 		{
 			Application.systemLanguage = SystemLanguage.Japanese;
+			try
+			{
+				using var game = new GameSession();
+				game.RegisterToHome("Young");
+				PlayerHost.Execute("press " + HEADER + "Coin/Button_pay");
+				game.RunUntil(() => GameObject.Find("UIPopUpAge(Clone)") != null);
+				EngineRuntime.RunFrames(60);
+				PlayerHost.Execute("press UIPopUpAge(Clone)/Root/Button_16_19");
+				game.RunUntil(() => GameObject.Find(LIST + "98") != null);
+				Assert.Equal((int)UserRegistParam.EAgeType.SixteenOrMore, GameMng.Inst.PlayerInfo.BirthDayType);
+				while (UnityEngine.Object.FindObjectOfType<UIEvent>() != null)
+				{
+					PlayerHost.Execute("click 480 320");
+					EngineRuntime.RunFrames(10);
+				}
+				IABPlugin.PurchaseSucceeds = true;
+
+				// ¥29800 of the 30000 cap: confirmed on the attention popup and bought.
+				PlayerHost.Execute("press " + LIST + "98/Button_Buy");
+				EngineRuntime.RunFrames(60);
+				PlayerHost.Execute("press UIPopUpAttention(Clone)/Root/Button_Yes");
+				game.RunUntil(() => GameMng.Inst.PlayerInfo.Value.PurchaceMonth == 29800);
+				EngineRuntime.RunFrames(60);
+
+				// Another ¥29800 would pass the cap: refused before the store is asked.
+				int before = game.Log.ToString().Length;
+				PlayerHost.Execute("press " + LIST + "98/Button_Buy");
+				EngineRuntime.RunFrames(30);
+				Assert.NotNull(GameObject.Find(GameSession.DIALOG_OK));
+				Assert.Null(GameObject.Find("UIPopUpAttention(Clone)"));
+				Assert.DoesNotContain("[API] coin_purchase_googleplay", game.Log.ToString().Substring(before));
+				Assert.Equal(3000, GameMng.Inst.PlayerInfo.Value.Coin);
+				Assert.DoesNotContain("[Exception]", game.Log.ToString());
+			}
+			finally
+			{
+				Application.systemLanguage = SystemLanguage.English;
+			}
+		}
+
+		[Fact]
+		public void TheRecoverButtonBuysAMedicineWithCoinsAndUsesIt()
+		{
+			// A player with 5 coins whose energy is down to 4 of 10 at the server's (fixed) time.
+			DateTime now = new DateTime(2026, 5, 1, 3, 0, 0, DateTimeKind.Utc);
+			using var game = new GameSession(seed =>
+			{
+				seed["new_player"]["Coin"] = 5;
+				seed["new_player"]["NowHp"] = 4;
+				seed["new_player"]["HealingHpDate"] = new DateTimeOffset(now).ToUnixTimeSeconds();
+			});
+			game.Server.Api.Clock = () => now;
+			game.RegisterToHome("Healer");
+
+			PlayerHost.Execute("press " + HEADER + "Right_Anchor_energy/Button_recover");
+			EngineRuntime.RunFrames(60);
+			PlayerHost.Execute("press " + RECOVER + "Button_Buy");
+			PlayerHost.Execute("send " + YES_NO + " onYes");
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+			EngineRuntime.RunFrames(30);
+
+			// Bought for the row's 5 coins: the seed's 3 medicines and this one.
+			Assert.Equal(0, GameMng.Inst.PlayerInfo.Value.Coin);
+			Assert.Equal("4", GameObject.Find(RECOVER + "Button_Use/Label").GetComponent<UILabel>().text);
+
+			PlayerHost.Execute("press " + RECOVER + "Button_Use");
+			PlayerHost.Execute("send " + YES_NO + " onYes");
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+
+			string log = game.Log.ToString();
+			Assert.Contains("[API] coin_consume", log);
+			Assert.Contains("[API] item_use", log);
+			Assert.Equal(3, GameMng.Inst.PlayerInfo.Value.Item.Medicine_Count);
+			Assert.Equal(10, GameMng.Inst.PlayerInfo.HP);
+			Assert.DoesNotContain("[Exception]", log);
+		}
+
+		[Fact]
+		public void BuyingAMedicineShortOfCoinsLeadsToTheCoinShop()
+		{
 			using var game = new GameSession();
-			game.RegisterToHome("Shop");
-			int at = game.Log.ToString().Length;
-			PlayerHost.Execute("press UI_Home/Camera/UIHeaderAnchor/UIHeader/Coin/Button_pay");
-			try { game.RunUntil(() => GameObject.Find("UIPopUpAge(Clone)") != null); EngineRuntime.RunFrames(100); }
-			finally { m_out.WriteLine(game.Log.ToString().Substring(at)); }
-			PlayerHost.Execute("press UIPopUpAge(Clone)/Root/Button_16_19");
-			game.RunUntil(() => Object.FindObjectOfType<UIEvent>() != null);
-			for (int i = 0; i < 10 && Object.FindObjectOfType<UIEvent>() != null; i++) { PlayerHost.Execute("click 480 320"); EngineRuntime.RunFrames(30); }
-			m_out.WriteLine("UIEvent " + (Object.FindObjectOfType<UIEvent>() != null) + " lock " + MCUIManager.SharedInstance.LockInput + " type " + GameMng.Inst.PlayerInfo.BirthDayType);
-			IABPlugin.PurchaseSucceeds = true;
-			at = game.Log.ToString().Length;
-			PlayerHost.Execute("press Root2D/Screen_Pay/CoinVendor/List_Coin/Grid/98/Button_Buy");
+			game.RegisterToHome("Broke");
+			PlayerHost.Execute("press " + HEADER + "Right_Anchor_energy/Button_recover");
 			EngineRuntime.RunFrames(60);
-			PlayerHost.Execute("press UIPopUpAttention(Clone)/Root/Button_Yes");
-			game.RunUntil(() => GameMng.Inst.PlayerInfo.Value.Coin > 0);
-			EngineRuntime.RunFrames(60);
-			m_out.WriteLine(game.Log.ToString().Substring(at));
-			m_out.WriteLine("coin " + GameMng.Inst.PlayerInfo.Value.Coin + " month " + GameMng.Inst.PlayerInfo.Value.PurchaceMonth);
-			at = game.Log.ToString().Length;
-			PlayerHost.Execute("press Root2D/Screen_Pay/CoinVendor/List_Coin/Grid/98/Button_Buy");
-			EngineRuntime.RunFrames(60);
-			m_out.WriteLine(game.Log.ToString().Substring(at));
-			m_out.WriteLine("ok dialog " + (GameObject.Find("Dialog_SystemOk(Clone)") != null) + " att " + (GameObject.Find("UIPopUpAttention(Clone)") != null));
-			Application.systemLanguage = SystemLanguage.English;
+			PlayerHost.Execute("press " + RECOVER + "Button_Buy");
+			PlayerHost.Execute("send " + YES_NO + " onYes");
+			game.RunUntil(() => Application.loadedLevelName == "Pay");
+
+			Assert.DoesNotContain("[API] coin_consume", game.Log.ToString());
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void TheMedalExchangeTakesTheMedalsAndGivesTheItem()
+		{
+			using var game = new GameSession();
+			game.RegisterToHome("Medals");
+			PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_colosseum");
+			game.RunUntil(() => GameObject.Find("UIColOption(Clone)") != null);
+			EngineRuntime.RunFrames(100);
+			PlayerHost.Execute("press UIColOption(Clone)/Anchor/Button_Rule");
+			game.RunUntil(() => Application.loadedLevelName == "MedalExchange");
+			EngineRuntime.RunFrames(100);
+
+			// The seed's second offer: a medicine for 5 medals, once; a new player has 5.
+			const string ROW = "UI_Medal/Camera/Anchor/Panel/List/Scroll/Grid/PanelList001/";
+			PlayerHost.Execute("press " + ROW + "ButtonExChange");
+			PlayerHost.Execute("send " + YES_NO + " onYes");
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+
+			Assert.Contains("[API] medal_consume", game.Log.ToString());
+			Assert.Equal("0/200", GameObject.Find("UI_Medal/Camera/Anchor/Panel/Medal/Label_Medal").GetComponent<UILabel>().text);
+			Assert.Equal(4, GameMng.Inst.PlayerInfo.Value.Item.Medicine_Count);
+			Assert.True(GameObject.Find(ROW + "SoldOut").activeSelf);
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}
 	}
 }

@@ -3,6 +3,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Text.Json.Nodes;
 using GameServer;
 using Player;
 using UnityEngine;
@@ -25,13 +26,22 @@ namespace Tests.TestSupport
 		/// <summary>What the engine logged since the last Start.</summary>
 		public StringWriter Log { get; private set; }
 
-		public GameSession()
+		/// <param name="editSeed">changes to a copy of the server's seed, or null for the seed as shipped</param>
+		public GameSession(Action<JsonNode> editSeed = null)
 		{
 			m_oldDirectory = Directory.GetCurrentDirectory();
 			m_deviceDirectory = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(m_deviceDirectory);
 			Directory.SetCurrentDirectory(m_deviceDirectory);
-			Server = new GameServerHost(GameServerHost.DefaultSeedPath);
+			string seedPath = GameServerHost.DefaultSeedPath;
+			if (editSeed != null)
+			{
+				JsonNode seed = JsonNode.Parse(File.ReadAllText(seedPath));
+				editSeed(seed);
+				seedPath = Path.Combine(m_deviceDirectory, "seed.json");
+				File.WriteAllText(seedPath, seed.ToJsonString());
+			}
+			Server = new GameServerHost(seedPath);
 			Server.Start(0);
 			ZALDENEXServerHelper.Port = Server.Port;
 		}
