@@ -6,12 +6,15 @@ using UnityEngine;
 namespace Player
 {
 	/// <summary>
-	/// Drives the engine stand-in. Commands (one a line): frames N | click X Y | button LABEL | press PATH | key NAME |
-	/// send PATH METHOD [VALUE] | quit. Screen points are pixels from the bottom left (y up), as Input.mousePosition;
+	/// Drives the engine stand-in. Commands (one a line): frames N | click X Y | swipe X1 Y1 X2 Y2 | button LABEL | press PATH |
+	/// key NAME | send PATH METHOD [VALUE] | children [PATH] | show PATH | quit. children and show only print (no frame runs). Screen points are pixels from the bottom left (y up), as Input.mousePosition;
 	/// GUI rects are from the top left (y down), so GUI point (x, y) is clicked with "click x (Screen.height - y)".
 	/// </summary>
 	public static class PlayerHost
 	{
+		/// <summary>Frames a swipe takes to move from its first point to its second.</summary>
+		private const int SWIPE_STEPS = 10;
+
 		private static bool s_Installed;
 
 		/// <summary>Hooks the scene table into the engine and prints scene changes (once).</summary>
@@ -81,8 +84,17 @@ namespace Player
 					case "send":
 						Send(rest);
 						break;
+					case "swipe":
+						Swipe(rest);
+						break;
+					case "children":
+						Children(rest);
+						break;
+					case "show":
+						Show(rest);
+						break;
 					default:
-						EngineRuntime.Output.WriteLine("unknown command: " + verb + " (frames N | click X Y | button LABEL | press PATH | key NAME | send PATH METHOD [VALUE] | quit)");
+						EngineRuntime.Output.WriteLine("unknown command: " + verb + " (frames N | click X Y | swipe X1 Y1 X2 Y2 | button LABEL | press PATH | key NAME | send PATH METHOD [VALUE] | children [PATH] | show PATH | quit)");
 						break;
 				}
 			}
@@ -127,6 +139,119 @@ namespace Player
 			}
 			target.SendMessage(p[1], p.Length > 2 ? p[2] : null);
 			EngineRuntime.RunFrame();
+		}
+	
+
+		/// <summary>
+		/// One finger dragged from the first screen point to the second: it touches down for a frame, moves there in
+		/// SWIPE_STEPS frames and lifts for a frame.
+		/// </summary>
+		private static void Swipe(string args)
+		{
+			string[] p = args.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+			if (p.Length != 4)
+			{
+				throw new FormatException("usage: swipe X1 Y1 X2 Y2");
+			}
+			Vector2 from = new Vector2(float.Parse(p[0], CultureInfo.InvariantCulture), float.Parse(p[1], CultureInfo.InvariantCulture));
+			Vector2 to = new Vector2(float.Parse(p[2], CultureInfo.InvariantCulture), float.Parse(p[3], CultureInfo.InvariantCulture));
+			Vector2 last = from;
+			FeedTouch(TouchPhase.Began, from, Vector2.zero);
+			for (int i = 1; i <= SWIPE_STEPS; i++)
+			{
+				Vector2 at = Vector2.Lerp(from, to, (float)i / SWIPE_STEPS);
+				FeedTouch(TouchPhase.Moved, at, at - last);
+				last = at;
+			}
+			FeedTouch(TouchPhase.Ended, to, Vector2.zero);
+		}
+
+		private static void FeedTouch(TouchPhase phase, Vector2 position, Vector2 delta)
+		{
+			Touch touch = new Touch();
+			touch.fingerId = 0;
+			touch.position = position;
+			touch.deltaPosition = delta;
+			touch.deltaTime = Time.deltaTime;
+			touch.tapCount = 1;
+			touch.phase = phase;
+			Input.FeedTouches(touch);
+			EngineRuntime.RunFrame();
+		}
+
+		/// <summary>Prints the names of the active children of the object at a path (no path: the scene's active root objects), one a line.</summary>
+		private static void Children(string path)
+		{
+			if (path.Length == 0)
+			{
+				foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+				{
+					if (t.parent == null)
+					{
+						EngineRuntime.Output.WriteLine(t.name);
+					}
+				}
+				return;
+			}
+			GameObject go = GameObject.Find(path);
+			if (go == null)
+			{
+				EngineRuntime.Output.WriteLine("children: no active object at " + path);
+				return;
+			}
+			for (int i = 0; i < go.transform.childCount; i++)
+			{
+				GameObject child = go.transform.GetChild(i).gameObject;
+				if (child.activeSelf)
+				{
+					EngineRuntime.Output.WriteLine(child.name);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Prints what an object shows: its position and rotation, the clip its Animation plays (with its time) and its
+		/// material's main texture offset and scale.
+		/// </summary>
+		private static void Show(string path)
+		{
+			GameObject go = GameObject.Find(path);
+			if (go == null)
+			{
+				EngineRuntime.Output.WriteLine("show: no active object at " + path);
+				return;
+			}
+			EngineRuntime.Output.WriteLine(go.name + ": position " + Format(go.transform.position) + " rotation " + Format(go.transform.eulerAngles));
+			Animation animation = go.GetComponent<Animation>();
+			if (animation != null)
+			{
+				string playing = "none";
+				foreach (AnimationState state in animation)
+				{
+					if (state.enabled)
+					{
+						playing = state.name + " (time " + state.time.ToString("0.00", CultureInfo.InvariantCulture) + ")";
+					}
+				}
+				EngineRuntime.Output.WriteLine("  playing: " + playing);
+			}
+			Renderer renderer = go.GetComponent<Renderer>();
+			if (renderer != null && renderer.sharedMaterial != null)
+			{
+				Material material = renderer.sharedMaterial;
+				EngineRuntime.Output.WriteLine("  material _MainTex: offset " + Format(material.GetTextureOffset("_MainTex")) +
+					" scale " + Format(material.GetTextureScale("_MainTex")));
+			}
+		}
+
+		private static string Format(Vector3 v)
+		{
+			return string.Format(CultureInfo.InvariantCulture, "({0:0.00}, {1:0.00}, {2:0.00})", v.x, v.y, v.z);
+		}
+
+		private static string Format(Vector2 v)
+		{
+			return string.Format(CultureInfo.InvariantCulture, "({0:0.00}, {1:0.00})", v.x, v.y);
 		}
 	}
 }

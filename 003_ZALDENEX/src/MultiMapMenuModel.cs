@@ -94,12 +94,12 @@ public class MultiMapMenuModel
 			txt += "info.SquaresInfo[" + i +"].PopIndex : " + info.SquaresInfo[i].PopIndex + "\n";
 			txt += "info.SquaresInfo[" + i +"].PosIndexX : " + info.SquaresInfo[i].PosIndexX + "\n";
 			txt += "info.SquaresInfo[" + i +"].PosIndexY : " + info.SquaresInfo[i].PosIndexY + "\n";
-			txt += "info.SquaresInfo[" + i +"].IsBanMove : " + info.SquaresInfo[i].Height + "\n";
+			txt += "info.SquaresInfo[" + i +"].Height : " + info.SquaresInfo[i].Height + "\n";
 			txt += "info.SquaresInfo[" + i +"].IsUpland : " + info.SquaresInfo[i].IsUpland + "\n";
 			txt += "info.SquaresInfo[" + i +"].IsPop : " + info.SquaresInfo[i].IsPop + "\n";
-			txt += "info.SquaresInfo[" + i +"].IsBanMove : " + info.SquaresInfo[i].IsUpland + "\n";
+			txt += "info.SquaresInfo[" + i +"].IsBanMove : " + info.SquaresInfo[i].IsBanMove + "\n";
 			txt += "info.SquaresInfo[" + i +"].IsArrive : " + info.SquaresInfo[i].IsArrive + "\n";
-			txt += "info.SquaresInfo[" + i +"].IsBanMove : " + info.SquaresInfo[i].IsUpland + "\n";
+			txt += "info.SquaresInfo[" + i +"].IsBanMove : " + info.SquaresInfo[i].IsBanMove + "\n";
 			if (info.SquaresInfo[i].PopSilhouetteList != null)
 			{
 				txt += "info.SquaresInfo[" + i +"].PopSilhouetteList[";

@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// Put on a camera that draws UI. <see cref="Press"/> delivers a press-and-release on an object the way a touch would:
-/// OnPress(true), OnPress(false), then OnClick. The player's "press PATH" command comes here.
+/// OnPress(true), OnPress(false), then OnClick. The player's "press PATH" command comes here. While touches are fed, the
+/// camera becomes <see cref="currentCamera"/> each frame.
 /// </summary>
 public class UICamera : MonoBehaviour
 {
@@ -27,6 +28,18 @@ public class UICamera : MonoBehaviour
 	internal static void RegisterPressHandler()
 	{
 		EngineRuntime.PressHandler = PressPath;
+	}
+
+	/// <summary>
+	/// Each frame with fingers on the screen this camera handles them, as NGUI's touch processing does: it becomes
+	/// <see cref="currentCamera"/>.
+	/// </summary>
+	void Update()
+	{
+		if (Input.touchCount > 0)
+		{
+			currentCamera = GetComponent<Camera>();
+		}
 	}
 
 	/// <summary>
