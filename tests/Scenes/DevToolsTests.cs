@@ -58,6 +58,13 @@ namespace Tests.Scenes
 			PlayerHost.Execute("button Switch");
 			Assert.Null(GameObject.Find("BG0(Clone)"));
 			Assert.NotNull(GameObject.Find("BG1(Clone)"));
+
+			// The fog's switch (the second "Switch", GUI y 328..348) turns it on, which shows its Mode button: the next mode.
+			FogMode before = RenderSettings.fogMode;
+			PlayerHost.Execute("click 100 302");
+			PlayerHost.Execute("button Mode");
+			Assert.True(RenderSettings.fog);
+			Assert.NotEqual(before, RenderSettings.fogMode);
 			Assert.DoesNotContain("[Exception]", log.ToString());
 		}
 
