@@ -7,7 +7,8 @@ namespace Player
 {
 	/// <summary>
 	/// Drives the engine stand-in. Commands (one a line): frames N | click X Y | swipe X1 Y1 X2 Y2 | button LABEL | press PATH |
-	/// key NAME | send PATH METHOD [VALUE] | children [PATH] | show PATH | quit. children and show only print (no frame runs). Screen points are pixels from the bottom left (y up), as Input.mousePosition;
+	/// key NAME | send PATH METHOD [VALUE] | children [PATH] | show PATH | quit. children and show only print (no frame runs).
+	/// Screen points are pixels from the bottom left (y up), as Input.mousePosition;
 	/// GUI rects are from the top left (y down), so GUI point (x, y) is clicked with "click x (Screen.height - y)".
 	/// </summary>
 	public static class PlayerHost
@@ -140,7 +141,6 @@ namespace Player
 			target.SendMessage(p[1], p.Length > 2 ? p[2] : null);
 			EngineRuntime.RunFrame();
 		}
-	
 
 		/// <summary>
 		/// One finger dragged from the first screen point to the second: it touches down for a frame, moves there in
@@ -166,6 +166,7 @@ namespace Player
 			FeedTouch(TouchPhase.Ended, to, Vector2.zero);
 		}
 
+		/// <summary>Feeds finger 0 in the given phase for one frame and runs it.</summary>
 		private static void FeedTouch(TouchPhase phase, Vector2 position, Vector2 delta)
 		{
 			Touch touch = new Touch();
