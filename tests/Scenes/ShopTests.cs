@@ -17,11 +17,17 @@ namespace Tests.Scenes
 		private const string RECOVER = "UIRecover/UIRoot/scale/";
 		private const string YES_NO = "Dialog_SystemYesNo(Clone)";
 
-		/// <summary>From Home, the header's pay button to the coin shop's list; the sign's event talk is read through.</summary>
+		/// <summary>From Home, the header's pay button to the coin shop's list.</summary>
 		private static void ToCoinShop(GameSession game)
 		{
 			PlayerHost.Execute("press " + HEADER + "Coin/Button_pay");
 			game.RunUntil(() => GameObject.Find(LIST + "99") != null);
+			ReadThroughTheSign();
+		}
+
+		/// <summary>Clicks through the talk that the shop's sign opens once the list is built.</summary>
+		private static void ReadThroughTheSign()
+		{
 			while (UnityEngine.Object.FindObjectOfType<UIEvent>() != null)
 			{
 				PlayerHost.Execute("click 480 320");
@@ -60,11 +66,15 @@ namespace Tests.Scenes
 			game.RegisterToHome("Buyer");
 			ToCoinShop(game);
 			IABPlugin.PurchaseSucceeds = true;
+			IabPurchase bought = null;
+			Action<IabPurchase> keep = purchase => bought = purchase;
+			IABReceiver.purchaseSucceededEvent += keep;
 
 			PlayerHost.Execute("press " + LIST + "99/Button_Buy");
 			PlayerHost.Execute("send " + YES_NO + " onYes");
 			game.RunUntil(() => GameMng.Inst.PlayerInfo.Value.Coin > 0);
 			EngineRuntime.RunFrames(10);
+			IABReceiver.purchaseSucceededEvent -= keep;
 
 			// The receipt went to the server, which credited the product's 10 coins and counts its price as spent.
 			Assert.Contains("[API] coin_purchase_googleplay", game.Log.ToString());
@@ -72,6 +82,14 @@ namespace Tests.Scenes
 			Assert.Equal(99, GameMng.Inst.PlayerInfo.Value.PurchaceMonth);
 			Assert.Equal("10", GameObject.Find("Root2D/Screen_Pay/MoneyNum/Label_coin").GetComponent<UILabel>().text);
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+
+			// The same receipt again is refused and credits nothing.
+			bool? again = null;
+			ZALDENEXNetManager.SharedInstance.NetAPI.Coin.RequestCoinPurchaseGoogleplay(bought, 99, ok => again = ok);
+			game.RunUntil(() => again.HasValue);
+			EngineRuntime.RunFrames(60);
+			Assert.False(again.Value);
+			Assert.Equal(10, GameMng.Inst.PlayerInfo.Value.Coin);
 		}
 
 		[Fact]
@@ -88,11 +106,7 @@ namespace Tests.Scenes
 				PlayerHost.Execute("press UIPopUpAge(Clone)/Root/Button_16_19");
 				game.RunUntil(() => GameObject.Find(LIST + "98") != null);
 				Assert.Equal((int)UserRegistParam.EAgeType.SixteenOrMore, GameMng.Inst.PlayerInfo.BirthDayType);
-				while (UnityEngine.Object.FindObjectOfType<UIEvent>() != null)
-				{
-					PlayerHost.Execute("click 480 320");
-					EngineRuntime.RunFrames(10);
-				}
+				ReadThroughTheSign();
 				IABPlugin.PurchaseSucceeds = true;
 
 				// ¥29800 of the 30000 cap: confirmed on the attention popup and bought.
