@@ -24,7 +24,7 @@ namespace GameServer
 	/// (RocMedalShop: the offer and how many times); medal_consume takes an offer's price in medals, gives its gain, and is
 	/// refused when the player has too few medals or a limited offer is used up.
 	///
-	/// A gain (coin shop row or medal offer) is an item (through the inventory's AddItem) or a hunt or arena ticket.
+	/// A gain (coin shop row or medal offer) is an item (through the inventory's AddItem) or arena tickets.
 	/// Replies carry the player's items (RocItemList) and values (RocPlayerSync, RocPlayerAsync) they change.
 	/// </summary>
 	public partial class GameApi
@@ -43,8 +43,6 @@ namespace GameServer
 		private const long HP_RECOVERY_SECONDS = 180;
 		// ServerDefine.PRESENT_TYPE_*: what a shop row or medal offer gives.
 		private const int PRESENT_TYPE_ITEM = 2;
-		private const int PRESENT_TYPE_NORMALHUNT_TICKET = 4;
-		private const int PRESENT_TYPE_SPECIALHUNT_TICKET = 5;
 		private const int PRESENT_TYPE_COLOSSEUM_TICKET = 6;
 
 		partial void RegisterShop()
@@ -198,29 +196,21 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Gives a gain of a shop row or medal offer: value items of an item template, or value hunt or arena tickets.
+		/// Gives a gain of a shop row or medal offer: value items of an item template, or value arena tickets.
 		/// </summary>
 		private void Give(Player player, int type, int templateId, int value)
 		{
-			string ticket;
 			switch (type)
 			{
 				case PRESENT_TYPE_ITEM:
 					AddItem(player, templateId, value);
-					return;
-				case PRESENT_TYPE_NORMALHUNT_TICKET:
-					ticket = "NormalTicketCount";
-					break;
-				case PRESENT_TYPE_SPECIALHUNT_TICKET:
-					ticket = "SpecialTicketCount";
 					break;
 				case PRESENT_TYPE_COLOSSEUM_TICKET:
-					ticket = "ColosseumTicketCount";
+					player.Values["ColosseumTicketCount"] = Convert.ToInt64(player.Get("ColosseumTicketCount")) + value;
 					break;
 				default:
 					throw new InvalidOperationException("seed: a shop gain of present type " + type + " is not given here");
 			}
-			player.Values[ticket] = Convert.ToInt64(player.Get(ticket)) + value;
 		}
 
 		/// <summary>
