@@ -5,7 +5,8 @@ using UnityEngine;
 namespace Player
 {
 	/// <summary>
-	/// 003's scenes and placeholder prefabs, holding only what its scripts look up. "Title": the "App" object that
+	/// 003's scenes and placeholder prefabs, holding only what its scripts look up. "Title": the "SmartBeat" object
+	/// (SmartBeatBehaviour, which SmartBeatBehaviour.Init finds), the "App" object that
 	/// AppMng.BootInit finds (AppMng, ButtonControl, DialogControl, a SoundMng child and a "Net" child), the SceneTitle
 	/// object (INFO_BAR = the info bar placeholder) and "UI_Title" (UIRoot, its UI camera and panel, the title view
 	/// Screen02_Title and the registration view Screen03_User with the parts their fields name). "Home": "UI_Home" (its UI
@@ -105,6 +106,8 @@ namespace Player
 
 		private static void BuildTitle()
 		{
+			// The crash reporter's object, which AppMng.BootInit finds through SmartBeatBehaviour.Init.
+			SceneTable.Root("SmartBeat", typeof(SmartBeat.SmartBeatBehaviour));
 			GameObject app = new GameObject("App");
 			app.AddComponent<AppMng>();
 			app.AddComponent<ButtonControl>();

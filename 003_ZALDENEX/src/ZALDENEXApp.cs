@@ -124,8 +124,12 @@ public class ZALDENEXApp : MonoBehaviour
 		{
 			if (bError)
 			{
-				// The error dialog was already shown by BootLoad; boot again from the title.
-				Reboot();
+				// An error that opened its dialog (a server error, maintenance) reboots when it is
+				// answered; any other boots again from the title now.
+				if (ErrorState == ErrorStateType.None)
+				{
+					Reboot();
+				}
 				return;
 			}
 			IsStartEnd = true;
@@ -160,13 +164,22 @@ public class ZALDENEXApp : MonoBehaviour
 	/// </summary>
 	public void SetError(ErrorStateType type)
 	{
-		Debug.LogError("[ZALDENEXApp] Error: " + type);
+		SetError(type, ErrorMessageKey(type));
+	}
+
+	/// <summary>
+	/// Records the error and shows message (a localisation key or text); closing it reboots the
+	/// application.
+	/// </summary>
+	public void SetError(ErrorStateType type, string message)
+	{
+		Debug.LogError("[ZALDENEXApp] Error: " + type + " " + message);
 		// Only the first error of a run opens a dialog; a reboot is already on its way.
 		if (ErrorState != ErrorStateType.None) return;
 		ErrorState = type;
 
 		View_NowLoading.SharedInstance.ForceVisibleOff();
-		Dialog_SystemOk dialog = Dialog_SystemOk.Open(ErrorMessageKey(type), true, true, true);
+		Dialog_SystemOk dialog = Dialog_SystemOk.Open(message, true, true, true);
 		dialog.DidOk += () =>
 		{
 			dialog.Dispose();

@@ -1,13 +1,15 @@
 using System;
 using System.Collections.Generic;
+using ElbeRix.Unity.Net;
 using UnityEngine;
 using ZALDENEX.Net;
 
 /// <summary>
 /// The game's side of the network: sends requests to the API server through a NetRequestQueue
 /// (and MCNetManager), keeps the server hosts, the server clock, the response caches and the
-/// request wrappers (NetAPI), and decides whether server errors are shown. Added to the "Net"
-/// object by NetMng.
+/// request wrappers (NetAPI), and handles errors: a failed access asks whether to retry, a server
+/// error shows the dialog of its recover type and does what that says. Added to the "Net" object by
+/// NetMng.
 /// </summary>
 public class ZALDENEXNetManager : MonoBehaviour
 {
@@ -15,6 +17,7 @@ public class ZALDENEXNetManager : MonoBehaviour
 
 	private NetRequestQueue m_requestQueue;
 	private readonly List<NetRequest> m_connectingList = new List<NetRequest>();
+	private readonly List<MCNetConnectInfo> m_retryList = new List<MCNetConnectInfo>();
 
 	private ulong m_serverTime;
 	private DateTime m_serverTimeReceived;
@@ -91,6 +94,7 @@ public class ZALDENEXNetManager : MonoBehaviour
 		NetAPI = new ZALDENEXNetAPI();
 		m_requestQueue = gameObject.AddComponent<NetRequestQueue>();
 		UpdateServerTime((ulong)DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+		MCNetManager.SharedInstance.ConnectErrorHandler = RetryCheck;
 	}
 
 	void OnDestroy()
@@ -98,6 +102,7 @@ public class ZALDENEXNetManager : MonoBehaviour
 		if (SharedInstance == this)
 		{
 			SharedInstance = null;
+			MCNetManager.SharedInstance.ConnectErrorHandler = null;
 		}
 	}
 
@@ -156,8 +161,37 @@ public class ZALDENEXNetManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Shows the description of a server error in a dialog at DispErrorMessagePosition, unless
-	/// error dialogs are turned off.
+	/// A failed access, unless error dialogs are turned off: the player is asked whether to retry
+	/// (ZALDENEXApp.ConnectRetryCheck, whose "no" reboots). Accesses that fail while the question is
+	/// open wait with it; "yes" sends them all again, and each reaches its caller once it gets through.
+	/// </summary>
+	private bool RetryCheck(MCNetConnectInfo info)
+	{
+		if (IsNoDisplayErrorDialog)
+		{
+			return false;
+		}
+		m_retryList.Add(info);
+		if (m_retryList.Count == 1)
+		{
+			ZALDENEXApp.SharedInstance.ConnectRetryCheck((bool retry) =>
+			{
+				List<MCNetConnectInfo> failed = new List<MCNetConnectInfo>(m_retryList);
+				m_retryList.Clear();
+				if (retry)
+				{
+					failed.ForEach(MCNetManager.SharedInstance.StartConnect);
+				}
+			});
+		}
+		return true;
+	}
+
+	/// <summary>
+	/// Handles a server error by its recover type (ServerResultCodeHelper), unless error dialogs are
+	/// turned off: "continue" shows the description at DispErrorMessagePosition and the caller goes
+	/// on; "boot" shows it and reboots on OK; "maintenance" shows the server's maintenance message
+	/// and reboots on OK; "boot without dialog" reboots at once.
 	/// </summary>
 	public void DispServerError(NetResponse res)
 	{
@@ -166,8 +200,25 @@ public class ZALDENEXNetManager : MonoBehaviour
 			return;
 		}
 
-		Dialog_SystemOk dialog = Dialog_SystemOk.Open(res.ResultCode.ToDescription(), true, true, true);
-		dialog.transform.localPosition = DispErrorMessagePosition;
+		// TYPE_TBL names the kinds by account states of the same values: ACCOUNT_STATUS_DENIED is
+		// DLG_CONTINUE and ACCOUNT_STATUS_TRANSFER is DLG_BOOT.
+		switch (res.ResultCode.ToRecoverType())
+		{
+			case ServerDefine.NODLG_BOOT:
+				ZALDENEXApp.SharedInstance.Reboot();
+				break;
+			case ServerDefine.DLG_BOOT:
+				ZALDENEXApp.SharedInstance.SetError(ZALDENEXApp.ErrorStateType.NetworkError, res.ResultCode.ToDescription());
+				break;
+			case ServerDefine.DLG_MAINTENANCE:
+				string message = AppMng.Inst.GetMainteMes();
+				ZALDENEXApp.SharedInstance.SetError(ZALDENEXApp.ErrorStateType.NetworkError, message.Length > 0 ? message : res.ResultCode.ToDescription());
+				break;
+			default:
+				Dialog_SystemOk dialog = Dialog_SystemOk.Open(res.ResultCode.ToDescription(), true, true, true);
+				dialog.transform.localPosition = DispErrorMessagePosition;
+				break;
+		}
 	}
 
 	private static string ToServerID(long app)

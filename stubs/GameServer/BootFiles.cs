@@ -1,4 +1,5 @@
 // Game server stand-in: the downloadable files of the boot (version list, master-data tables, localisation, pack version lists, map packs).
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
@@ -41,13 +42,18 @@ namespace GameServer
 		}
 
 		/// <summary>
+		/// Whether version.dat lists a row of the seed's version list; all rows are listed while unset.
+		/// </summary>
+		public Predicate<JsonElement> IsVersionListed { get; set; }
+
+		/// <summary>
 		/// The file at path (no query); null when there is none.
 		/// </summary>
 		public byte[] Get(string path)
 		{
 			if (path == VERSION_FILE)
 			{
-				return DataFile.Pack(m_seed.VersionRows);
+				return DataFile.Pack(ListedVersions());
 			}
 
 			// "", "data", file kind, version type, version, rest...
@@ -166,6 +172,22 @@ namespace GameServer
 				}
 			}
 			return null;
+		}
+
+		/// <summary>
+		/// The rows of the seed's version list that version.dat lists.
+		/// </summary>
+		private List<object> ListedVersions()
+		{
+			List<object> rows = new List<object>();
+			foreach (JsonElement row in m_seed.VersionRows.EnumerateArray())
+			{
+				if (IsVersionListed == null || IsVersionListed(row))
+				{
+					rows.Add(row);
+				}
+			}
+			return rows;
 		}
 
 		private static byte[] PackList(JsonElement rows)

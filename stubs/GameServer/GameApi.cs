@@ -78,6 +78,11 @@ namespace GameServer
 				{
 					return new ApiReply(ResultCode.ERROR_SECRET_KEY, 0, 0);
 				}
+				ApiReply refused = SystemRefusal(request);
+				if (refused != null)
+				{
+					return refused;
+				}
 				if (request.Api == "user_login")
 				{
 					return UserLogin(request);
@@ -433,6 +438,7 @@ namespace GameServer
 			{
 				reply.Add(name, m_seed.BuildRecord(name, player.Values));
 			}
+			AddSystemRecords(reply);
 			return reply;
 		}
 

@@ -1,4 +1,6 @@
-// Game server stand-in: the console program. Usage: GameServer <port> [seed.json]; runs until it reads "quit" or is interrupted (Ctrl+C).
+// Game server stand-in: the console program. Usage: GameServer <port> [seed.json]; runs until it reads "quit" or is interrupted (Ctrl+C);
+// "stop" and "start" stop and resume listening (the players are kept); the other console lines are the server's switches
+// (GameApi.RunCommand).
 using System;
 using System.Threading;
 
@@ -30,6 +32,21 @@ namespace GameServer
 				{
 					// No console input (started in the background): serve until interrupted.
 					Thread.Sleep(Timeout.Infinite);
+				}
+				else if (line.Trim() == "stop")
+				{
+					// The players are kept; "start" listens again on the same port.
+					host.Stop();
+					Console.WriteLine("[GameServer] stopped (\"start\" listens again)");
+				}
+				else if (line.Trim() == "start")
+				{
+					host.Start(port);
+					Console.WriteLine("[GameServer] listening on " + host.Url);
+				}
+				else if (line.Trim().Length > 0)
+				{
+					Console.WriteLine("[GameServer] " + host.Api.RunCommand(line));
 				}
 			}
 			host.Stop();

@@ -8,8 +8,11 @@ namespace GameServer
 	{
 		public const uint SUCCESS = 0x1000;
 		public const uint FAILURE = 0x8000;
+		public const uint ERROR_MAINTENANCE = 0x8102;
 		public const uint ERROR_MEM_SESSION_ID = 0x8203;
 		public const uint ERROR_SECRET_KEY = 0x8205;
+		/// <summary>The account is banned.</summary>
+		public const uint ERR_ACCOUNT_BAN = 0x8004;
 		public const uint ERR_PLAYER_GET = 0x800b;
 		/// <summary>The player exists already, so it cannot be created.</summary>
 		public const uint ERR_PLAYER_00 = 0x800d;

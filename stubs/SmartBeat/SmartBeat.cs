@@ -91,7 +91,8 @@ namespace SmartBeat
 
 		private static void Log(string text)
 		{
-			Console.WriteLine("[SmartBeat] " + text);
+			// One line each: a breadcrumb's line breaks are shown as \n.
+			Console.WriteLine("[SmartBeat] " + text.Replace("\n", "\\n"));
 		}
 	}
 }

@@ -113,14 +113,19 @@ namespace UnityEngine
 			get { return true; }
 		}
 
+		/// <summary>True: the device the player stands in for is an Android phone.</summary>
 		public static bool isMobilePlatform
 		{
-			get { return false; }
+			get { return true; }
 		}
 
+		/// <summary>
+		/// Android, the device the player stands in for (the Java bridge, ANDROID_ID, Google Play billing); its back key is
+		/// KeyCode.Escape, as in Unity.
+		/// </summary>
 		public static RuntimePlatform platform
 		{
-			get { return RuntimePlatform.LinuxPlayer; }
+			get { return RuntimePlatform.Android; }
 		}
 
 		public static int targetFrameRate { get; set; } = -1;

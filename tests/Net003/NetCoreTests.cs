@@ -122,6 +122,8 @@ namespace Tests.Net003
 			{
 				client.LoadVersion();
 				client.Server.Stop();
+				// With error dialogs on, a failed access asks to retry instead (SystemTests); off, the caller gets it.
+				ZALDENEXNetManager.SharedInstance.IsNoDisplayErrorDialog = true;
 
 				NetResponse res = Send(client, UserLogin("account-4"));
 

@@ -44,6 +44,12 @@ namespace Tests.TestSupport
 			Directory.Delete(m_deviceDirectory, true);
 		}
 
+		/// <summary>Starts Title (its first frame); the boot runs on the frames that follow.</summary>
+		public void StartTitle()
+		{
+			Log = EngineTest.Start("Title");
+		}
+
 		/// <summary>Starts Title and runs the boot, the title button and "new game" up to the name input.</summary>
 		public void BootToNameInput()
 		{

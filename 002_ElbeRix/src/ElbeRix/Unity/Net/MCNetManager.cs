@@ -9,7 +9,7 @@ namespace ElbeRix.Unity.Net
 	/// Runs every HTTP access of the app through the engine's WWW. Accesses wait in one queue
 	/// ordered by priority (equal priorities keep their order) and at most MAX_CONNET_COUNT run at
 	/// the same time. Each finished access calls its DidLoadDelegate once with an MCNetConnection;
-	/// a stopped access calls nothing.
+	/// a stopped access, or a failed one that ConnectErrorHandler takes over, calls nothing.
 	/// </summary>
 	public class MCNetManager : MonoBehaviour
 	{
@@ -17,6 +17,13 @@ namespace ElbeRix.Unity.Net
 		/// How many accesses may run at once; a lower value only takes effect as running ones end.
 		/// </summary>
 		public int MAX_CONNET_COUNT = 2;
+
+		/// <summary>
+		/// Asked about each failed access (no connection, HTTP error) before its DidLoadDelegate: true
+		/// takes the failure over and the access ends here (the handler may StartConnect it again);
+		/// false, or no handler, hands it to DidLoadDelegate.
+		/// </summary>
+		public Func<MCNetConnectInfo, bool> ConnectErrorHandler;
 
 		private static MCNetManager s_instance;
 
@@ -153,6 +160,10 @@ namespace ElbeRix.Unity.Net
 			if (con.IsError)
 			{
 				Debug.LogWarning("[MCNetManager] " + info.Url + " : " + www.error);
+				if (ConnectErrorHandler != null && ConnectErrorHandler(info))
+				{
+					yield break;
+				}
 			}
 			if (info.DidLoadDelegate != null)
 			{
