@@ -94,6 +94,7 @@ public class ZALDENEXNetManager : MonoBehaviour
 		NetAPI = new ZALDENEXNetAPI();
 		m_requestQueue = gameObject.AddComponent<NetRequestQueue>();
 		UpdateServerTime((ulong)DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+		// The manager outlives a reboot (Reboot stops its accesses); the next app's manager takes the handler over.
 		MCNetManager.SharedInstance.ConnectErrorHandler = RetryCheck;
 	}
 
@@ -102,7 +103,6 @@ public class ZALDENEXNetManager : MonoBehaviour
 		if (SharedInstance == this)
 		{
 			SharedInstance = null;
-			MCNetManager.SharedInstance.ConnectErrorHandler = null;
 		}
 	}
 
