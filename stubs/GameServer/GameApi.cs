@@ -81,6 +81,11 @@ namespace GameServer
 				{
 					return new ApiReply(ResultCode.ERROR_SECRET_KEY, 0, 0);
 				}
+				ApiReply refused = SystemRefusal(request);
+				if (refused != null)
+				{
+					return refused;
+				}
 				if (request.Api == "user_login")
 				{
 					return UserLogin(request);
@@ -106,9 +111,6 @@ namespace GameServer
 				{
 					case "player_create":
 						return PlayerCreate(player, request);
-					case "user_register_birth_datetime":
-						player.Values["BirthDatetime"] = request.GetLong("birth_datetime");
-						return Reply(player, "RocLogin");
 					case "loginbonus_gain":
 						return LoginBonusGain(player);
 					case "logincampaign_gain":
@@ -141,9 +143,6 @@ namespace GameServer
 					// No colosseum is running: a success with no RocColosseum (the client's closed state).
 					case "colosseum_get":
 						return Reply(player);
-					// The medal shop: the seed's Tm_medal_shop_list offers, none exchanged yet.
-					case "medal_get_medal_shop_list":
-						return Reply(player, "RocMedalShopList");
 				}
 				return null;
 			}
@@ -313,6 +312,7 @@ namespace GameServer
 			{
 				reply.Add(name, m_seed.BuildRecord(name, player.Values));
 			}
+			AddSystemRecords(reply);
 			return reply;
 		}
 
