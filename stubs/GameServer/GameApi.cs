@@ -159,7 +159,13 @@ namespace GameServer
 			Player player;
 			if (!m_accounts.TryGetValue(accountId, out player))
 			{
-				player = new Player(m_players.Count + 1, accountId, m_seed.NewPlayer);
+				// The next free player ID (the seed's players have theirs).
+				int playerId = 1;
+				while (m_players.ContainsKey(playerId))
+				{
+					playerId++;
+				}
+				player = new Player(playerId, accountId, m_seed.NewPlayer);
 				m_accounts[accountId] = player;
 				m_players[player.PlayerId] = player;
 				StartInventory(player);
