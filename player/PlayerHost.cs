@@ -223,6 +223,11 @@ namespace Player
 				return;
 			}
 			EngineRuntime.Output.WriteLine(go.name + ": position " + Format(go.transform.position) + " rotation " + Format(go.transform.eulerAngles));
+			UILabel label = go.GetComponent<UILabel>();
+			if (label != null)
+			{
+				EngineRuntime.Output.WriteLine("  text: " + label.text);
+			}
 			Animation animation = go.GetComponent<Animation>();
 			if (animation != null)
 			{

@@ -7,7 +7,7 @@ using UnityEngine;
 namespace Player
 {
 	/// <summary>
-	/// "Azito": "UI_Azito" with the info bar, and the SceneAzito object (INFO_BAR = the info bar placeholder). Placeholder prefabs: the device menu
+	/// "Azito": "UI_Azito" with the panel for the info bar, and the SceneAzito object (INFO_BAR = the info bar placeholder). Placeholder prefabs: the device menu
 	/// "Access/UIDevice" (its panel with the blocking collider and the tab buttons sending to the device), and the tabs it opens.
 	/// </summary>
 	internal static class Scenes003Azito
@@ -373,12 +373,11 @@ namespace Player
 			}
 		}
 
-		/// <summary>"Azito": "UI_Azito" (UIRoot, its UI camera and panel) with the info bar the tabs write to, and the SceneAzito object.</summary>
+		/// <summary>"Azito": "UI_Azito" (UIRoot, its UI camera and the panel the scene puts its info bar on), and the SceneAzito object.</summary>
 		private static void BuildAzito()
 		{
 			GameObject ui = SceneTable.Root("UI_Azito", typeof(UIRoot));
 			Placeholders.Build(ui, "Camera:Camera,UICamera", "Camera/Anchor:UIAnchor", "Camera/Anchor/Panel:UIPanel");
-			UIInfobar.Attach(Placeholders.Load("Scene/InfoBar"), ui.transform.FindChild("Camera/Anchor/Panel").gameObject);
 			GameObject scene = new GameObject("SceneAzito");
 			scene.SetActive(false);
 			SceneAzito sceneAzito = scene.AddComponent<SceneAzito>();

@@ -26,6 +26,8 @@ public class SceneAzito : SceneBase
 
 	private void Start()
 	{
+		// The info bar with its back button: each page the device shows binds it to its way back.
+		UIInfobar.Attach( INFO_BAR, GameObject.Find( "UI_Azito/Camera/Anchor/Panel" ) ).Init( true );
 		AccessMng access = GameMng.Inst.AccessMng;
 		access.AccessStart();
 		// The pages that pick the player's cards and items to send or trade read the client's lists: they are synced on arrival.
