@@ -225,9 +225,44 @@ namespace Player
 				message.target = root;
 				message.functionName = "onEnter";
 			});
+			// A new trade: the day's counts, the name input and its search button, the friend and search tabs and lists; a row
+			// (AcPanel_TradeF) is a friend or a player found, pressing it opens the new trade's window.
+			Placeholders.Register(ACCESS + "Trade/UITradeRequest", root =>
+			{
+				Placeholders.Build(root, "Label_NowTradeNum:UILabel,UILocalize", "Label_CollTradeNum:UILabel,UILocalize", "_label_emptyMsg:UILabel",
+					"Input:UIAcInputRoot", "Input/Input:UIInput", "Input/Input/Label:UILabel",
+					"Friend/listFriend:UIPanel,UIDraggablePanel", "Friend/listFriend/Grid:UIGrid", "Search/listSearch:UIPanel,UIDraggablePanel", "Search/listSearch/Grid:UIGrid");
+				foreach (string button in new[] { "Tab_Friend:onFriend", "Tab_Search:onSearchList", "Button_Search:onSearch" })
+				{
+					string[] part = button.Split(':');
+					Placeholders.Button(root, part[0], null, part[1]).gameObject.AddComponent<BoxCollider>();
+				}
+				Placeholders.Find<UIInput>(root, "Input/Input").label = Placeholders.Find<UILabel>(root, "Input/Input/Label");
+			});
+			Placeholders.Register(ACCESS + "Panel/AcPanel_TradeF", root => FriendRow(root, "Label_PlayerLevel:UILabel", "Label_FriendNum:UILabel"));
+			// Asking for an item in a new trade: the item list (a grid in a draggable panel; a row, UIRequestPanel, picks its item),
+			// the item's name and the count with its minus, plus and decide buttons.
+			Placeholders.Register(ACCESS + "Request/UIItemRequest", root =>
+			{
+				Placeholders.Build(root, "Item_List:UIPanel,UIDraggablePanel", "Item_List/Grid:UIGrid", "Label_ItemName:UILabel", "Label_Num:UILabel");
+				foreach (string button in new[] { "Button_L:onSub", "Button_R:onAdd", "Button_Decision:onEnter", "Button_Close:onClose" })
+				{
+					string[] part = button.Split(':');
+					Placeholders.Button(root, part[0], null, part[1]).gameObject.AddComponent<BoxCollider>();
+				}
+			});
+			Placeholders.Register(ACCESS + "Request/UIRequestPanel", root =>
+			{
+				Placeholders.Build(root, ":BoxCollider,UIButtonMessage,UIButton,UITradeReqWndPanel", "Label_Name:UILabel", "Item_Dummy:UISprite",
+					"Card_Dummy:UISprite", "Face_Card_BG_S:UISprite");
+				UIButtonMessage message = root.GetComponent<UIButtonMessage>();
+				message.target = root;
+				message.functionName = "onEnter";
+			});
 			// A trade's window: the other player, the state line, the two lists of goods (listL, listR) with their titles, and
-			// the buttons (the window takes their messages): an offer received (finish, ask back, turn down) and a trade
-			// done or called off (take out).
+			// the buttons (the window takes their messages): a new trade (offer it), an offer received (finish, ask back, turn
+			// down) and a trade done or called off (take out).
+			Placeholders.Register(ACCESS + "Trade/Window/UITradeWndRequest", root => TradeWindow(root, "Button_Request:onEnter"));
 			Placeholders.Register(ACCESS + "Trade/Window/UITradeWndReceive", root =>
 				TradeWindow(root, "Button_Completion:onEnter", "Button_Request:onRequest", "Button_Breaking:onRemove"));
 			Placeholders.Register(ACCESS + "Trade/Window/UITradeWndComplete", root =>

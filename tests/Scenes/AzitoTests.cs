@@ -298,6 +298,42 @@ namespace Tests.Scenes
 		}
 
 		[Fact]
+		public void ANewTradeToAPlayerFoundByNameReachesTheirList()
+		{
+			using var game = new GameSession();
+			ToAzitoAsMika(game);
+			PressAndWait(game, DEVICE + "btn_trade", () => GameObject.Find("UITradeBehaving(Clone)/Button_New") != null);
+			PressAndWait(game, "UITradeBehaving(Clone)/Button_New", () => GameObject.Find("UITradeRequest(Clone)/Tab_Search") != null);
+			PlayerHost.Execute("press UITradeRequest(Clone)/Tab_Search");
+			EngineRuntime.RunFrames(30);
+			PlayerHost.Execute("send UITradeRequest(Clone)/Input/Input Submit Ren");
+			PressAndWait(game, "UITradeRequest(Clone)/Button_Search", () => Find<AcPanelTradeF>() != null);
+			PressAndWait(game, Find<AcPanelTradeF>(), () => GameObject.Find("UITradeWndRequest(Clone)/Button_AddR") != null);
+
+			// Mika offers her first card (the card picker) and asks for one of the seed's item 2 (the item request page).
+			PressAndWait(game, "UITradeWndRequest(Clone)/Button_AddR", () => GameObject.Find("UIAcWnd_Select(Clone)/Panel/scale/Button_Card") != null);
+			PressAndWait(game, "UIAcWnd_Select(Clone)/Panel/scale/Button_Card", () => GameObject.Find("AJUICardSelect") != null);
+			PlayerHost.Execute("send AJUICardSelect Select");
+			game.RunUntil(() => GameObject.Find("UITradeWndRequest(Clone)/listR/Grid/obj_0") != null);
+			PressAndWait(game, "UITradeWndRequest(Clone)/Button_AddL", () => GameObject.Find("UIAcWnd_Select(Clone)/Panel/scale/Button_Item") != null);
+			PressAndWait(game, "UIAcWnd_Select(Clone)/Panel/scale/Button_Item", () => GameObject.Find("UIItemRequest(Clone)/Item_List/Grid/500_2") != null);
+			PlayerHost.Execute("press UIItemRequest(Clone)/Item_List/Grid/500_2");
+			PlayerHost.Execute("press UIItemRequest(Clone)/Button_R");
+			PressAndWait(game, "UIItemRequest(Clone)/Button_Decision", () => GameObject.Find("UITradeWndRequest(Clone)/listL/Grid/obj_0") != null);
+			PressAndWait(game, "UITradeWndRequest(Clone)/Button_Request", () => GameObject.Find("Dialog_SystemYesNo(Clone)") != null);
+			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+
+			// trade_send: the card left Mika; the server holds the offer, received on Ren's side.
+			Assert.False(game.Server.Api.FindPlayer(1001).Cards.ContainsKey(1));
+			Assert.Equal(1, game.Server.Api.FindPlayer(1002).Values["TradeRequestCount"]);
+			string log = game.Log.ToString();
+			Assert.Contains("[API] trade_search", log);
+			Assert.Contains("[API] trade_send", log);
+			Assert.DoesNotContain("[Exception]", log);
+		}
+
+		[Fact]
 		public void APresentToAFriendTakesTheCardToTheirBox()
 		{
 			using var game = new GameSession();
