@@ -261,8 +261,12 @@ namespace Player
 			});
 			// A trade's window: the other player, the state line, the two lists of goods (listL, listR) with their titles, and
 			// the buttons (the window takes their messages): a new trade (offer it), an offer received (finish, ask back, turn
-			// down) and a trade done or called off (take out).
+			// down), one asked back (send it back; finish it or turn it down), one sent (call it off) and a trade done or called
+			// off (take out).
 			Placeholders.Register(ACCESS + "Trade/Window/UITradeWndRequest", root => TradeWindow(root, "Button_Request:onEnter"));
+			Placeholders.Register(ACCESS + "Trade/Window/UITradeWndReRequest", root => TradeWindow(root, "Button_Enter:onEnter"));
+			Placeholders.Register(ACCESS + "Trade/Window/UITradeWndSend", root => TradeWindow(root, "Button_Enter:onEnter"));
+			Placeholders.Register(ACCESS + "Trade/Window/UITradeWndReReceive", root => TradeWindow(root, "Button_Enter:onEnter", "Button_Breaking:onRemove"));
 			Placeholders.Register(ACCESS + "Trade/Window/UITradeWndReceive", root =>
 				TradeWindow(root, "Button_Completion:onEnter", "Button_Request:onRequest", "Button_Breaking:onRemove"));
 			Placeholders.Register(ACCESS + "Trade/Window/UITradeWndComplete", root =>
