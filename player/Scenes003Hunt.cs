@@ -134,7 +134,7 @@ namespace Player
 		/// <summary>
 		/// Sets script's fields ("field:path") to the object at path under root, or to its component of the field's type.
 		/// </summary>
-		private static void WireAll(object script, GameObject root, params string[] fieldPaths)
+		internal static void WireAll(object script, GameObject root, params string[] fieldPaths)
 		{
 			foreach (string fieldPath in fieldPaths)
 			{

@@ -110,8 +110,6 @@ namespace GameServer
 						return LoginBonusGain(player);
 					case "logincampaign_gain":
 						return LoginCampaignGain(player);
-					case "hunt_retry_get":
-						return Reply(player, "RocHuntRetryGet");
 					case "player_get_async":
 						return request.GetLong("quest_get_list") == 1 ? Reply(player, "RocPlayerAsync", "RocQuestList") : Reply(player, "RocPlayerAsync");
 					case "player_get_sync":
@@ -130,10 +128,6 @@ namespace GameServer
 						return Reply(player, "RocRecentList");
 					case "coin_get_coin_shop_list":
 						return Reply(player, "RocCoinShopList");
-					case "hunt_get_list":
-						return HuntGetList(player);
-					case "hunt_start":
-						return Reply(player, "RocHuntStart");
 					case "present_get_list":
 						return PresentGetList(player);
 					case "present_get_info":
@@ -365,28 +359,6 @@ namespace GameServer
 			player.Values["TutorialCount"] = count;
 			player.Values["IsTutorialEnd"] = count >= m_seed.TutorialEndCount ? 1 : 0;
 			return Reply(player, "RocPlayerTutorial");
-		}
-
-		/// <summary>
-		/// The hunting grounds: a RocHunt for each row of the seed's Tm_hunt, in the player's RocHuntList.
-		/// </summary>
-		private ApiReply HuntGetList(Player player)
-		{
-			List<object> hunts = new List<object>();
-			JsonElement rows;
-			int id = m_seed.GetColumn("Tm_hunt", "hunt_template_id");
-			if (m_seed.TryGetTable("Tm_hunt", out rows))
-			{
-				foreach (JsonElement row in rows.EnumerateArray())
-				{
-					hunts.Add(m_seed.BuildRecord("RocHunt", new Dictionary<string, object> { { "HuntId", row[id] } }));
-				}
-			}
-			Dictionary<string, object> values = new Dictionary<string, object>(player.Values);
-			values["HuntList"] = hunts;
-			ApiReply reply = Reply(player);
-			reply.Add("RocHuntList", m_seed.BuildRecord("RocHuntList", values));
-			return reply;
 		}
 
 		/// <summary>

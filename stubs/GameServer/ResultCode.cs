@@ -16,5 +16,10 @@ namespace GameServer
 		public const uint ERR_PLAYER_BADREQUEST = 0x8013;
 		public const uint ERR_PLAYER_DUPLICATE_NAME = 0x8014;
 		public const uint ERR_LOGINBONUS_BADREQUEST = 0x8035;
+		/// <summary>hunt_end sent a card index that its hunt does not have.</summary>
+		public const uint ERR_HUNT_END_INVALID_INDEX = 0x8037;
+		public const uint ERR_HUNT_BADREQUEST = 0x803a;
+		/// <summary>The unfinished hunt may no longer be started again.</summary>
+		public const uint ERR_HUNT_RETRY_TIME_OVER = 0x80a6;
 	}
 }

@@ -1,0 +1,207 @@
+// Scene table of 003_ZALDENEX's hunt itself: "Hunt" (SceneHunt, its emitters and the UIMng screen) and the placeholder
+// prefabs the hunt loads (the walk spawn point, the shot, the hit spark and the enemy model "en00").
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+namespace Player
+{
+	/// <summary>
+	/// "Hunt": the "Hunt" object (SceneHunt with its cameras, emitters and gimmick UI wired) holding the "First Person
+	/// Controller" whose "Main Camera" (tagged MainCamera, "BulletShotPos" ahead of it) stands 1.5 above the ground of
+	/// the hunt, which lies at HuntDefine.ENEMY_EMMITER_POS_Y where the emitter sets its walkers; "MAP_BASE" at that ground,
+	/// which the map goes under; "UIHunt" (UIMng, its UI camera and panel with the parts UIMng.Init finds: bullets and
+	/// the two shoot buttons, timer, count, sight, marks, black and red panels, touch panel, tutorial, directions, card
+	/// get) and "UIEffect" (the card-get effects UICardGet finds). Placeholder prefabs: the walk spawn point (tagged for
+	/// the emitter), the shot, the hit spark and the model "en00.prefab" of the model pack (its animation
+	/// clips, the gauge and shadow points, and the body collider tagged EnemyColi that the sight's ray meets).
+	/// </summary>
+	internal static class Scenes003HuntPlay
+	{
+		/// <summary>Height of the camera above the hunt's ground.</summary>
+		private const float EYE_HEIGHT = 1.5f;
+
+		private const string PANEL = "UICamera/Anchor/Panel/";
+
+		[ModuleInitializer]
+		internal static void Register()
+		{
+			SceneTable.Register("Hunt", BuildHunt);
+
+			Placeholders.Register("Hunt/Enemy/EnemyEmitWalkPos", root => root.tag = "EnemyEmitWalkPos");
+			Placeholders.Register("Hunt/Effect/ShotBullet", ":Rigidbody,CapsuleCollider,Bullet");
+			Placeholders.Register("Hunt/Effect/Hit_Effect");
+			Placeholders.Register("en00.prefab", BuildModel);
+		}
+
+		/// <summary>
+		/// An enemy model: the clips HEnemyAnim plays (found by name part), "HP_Gauge" and "kage" (the gauge and shadow
+		/// points HEnemyBase finds) and "Coli_Body", a two-high box tagged EnemyColi; the root is tagged Enemy.
+		/// </summary>
+		private static void BuildModel(GameObject root)
+		{
+			root.tag = "Enemy";
+			Animation anim = root.AddComponent<Animation>();
+			foreach (string name in new[] { "idle01", "move01", "move02", "move05", "attack01", "attack02", "Damage01", "dead01", "dead02" })
+			{
+				AnimationClip clip = new AnimationClip();
+				clip.name = name;
+				clip.length = 1f;
+				anim.AddClip(clip, name);
+			}
+			anim.clip = anim.GetClip("idle01");
+			Placeholders.Child(root, "HP_Gauge").transform.localPosition = new Vector3(0f, 2.2f, 0f);
+			Placeholders.Child(root, "kage");
+			GameObject body = Placeholders.Child(root, "Coli_Body");
+			body.tag = "EnemyColi";
+			BoxCollider box = body.AddComponent<BoxCollider>();
+			box.center = new Vector3(0f, 1f, 0f);
+			box.size = new Vector3(1f, 2f, 1f);
+		}
+
+		private static void BuildHunt()
+		{
+			GameObject ground = SceneTable.Root("MAP_BASE");
+			ground.transform.position = new Vector3(0f, HuntDefine.ENEMY_EMMITER_POS_Y, 0f);
+
+			GameObject ui = BuildScreen();
+			BuildEffects();
+
+			GameObject hunt = new GameObject("Hunt");
+			hunt.SetActive(false);
+			GameObject camera = Placeholders.Child(hunt, "First Person Controller/Main Camera");
+			camera.tag = "MainCamera";
+			camera.AddComponent<Camera>();
+			Placeholders.Child(camera, "BulletShotPos").transform.localPosition = new Vector3(0f, -0.2f, 1f);
+			camera.transform.parent.position = new Vector3(0f, HuntDefine.ENEMY_EMMITER_POS_Y + EYE_HEIGHT, 0f);
+
+			UIMng uiMng = ui.GetComponent<UIMng>();
+			GimmickEmitter gimmickEmitter = Placeholders.Child(hunt, "GimmickEmitter").AddComponent<GimmickEmitter>();
+			HEnemyEmitter enemyEmitter = Placeholders.Child(hunt, "EnemyEmitter").AddComponent<HEnemyEmitter>();
+			UIGimmickMng uiGimmickMng = Placeholders.Child(hunt, "UIGimmickMng").AddComponent<UIGimmickMng>();
+			Placeholders.Wire(enemyEmitter, "m_UIMng", uiMng);
+			Placeholders.Wire(enemyEmitter, "m_UIGimmickMng", uiGimmickMng);
+			Placeholders.Wire(enemyEmitter, "m_GimmickEmitter", gimmickEmitter);
+			enemyEmitter.HP_GAUGE = Asset("HPGauge", ":UIHPGauge", "Bar:UISprite", "Bonus");
+			enemyEmitter.HP_GAUGE_PARENT = ui.transform.FindChild(PANEL + "HPGauge").gameObject;
+			enemyEmitter.HIT_EFFECT_NORMAL = Asset("Hit_Normal");
+			enemyEmitter.HIT_EFFECT_CRITICAL = Asset("Hit_Critical");
+			enemyEmitter.SMOKE_EFFECT = Asset("Smoke");
+			Placeholders.Wire(uiGimmickMng, "m_EnemyEmitter", enemyEmitter);
+			Placeholders.Wire(uiGimmickMng, "m_GimmickEmmiter", gimmickEmitter);
+
+			SceneHunt scene = hunt.AddComponent<SceneHunt>();
+			Placeholders.Wire(scene, "m_UIMng", uiMng);
+			Placeholders.Wire(scene, "m_MainCamera", camera.GetComponent<Camera>());
+			Placeholders.Wire(scene, "m_UiCamera", ui.transform.FindChild("UICamera").GetComponent<Camera>());
+			Placeholders.Wire(scene, "m_EnemyEmitter", enemyEmitter);
+			Placeholders.Wire(scene, "m_GimmickEmitter", gimmickEmitter);
+			Placeholders.Wire(scene, "m_UIGimmickMng", uiGimmickMng);
+			hunt.SetActive(true);
+		}
+
+		/// <summary>
+		/// "UIHunt": UIMng and its parts under "UICamera/Anchor/Panel". "UI_Main" holds what is shown while the hunt is
+		/// played (bullets, the shoot buttons, timer, count); the directions and the time-up mark start hidden.
+		/// </summary>
+		private static GameObject BuildScreen()
+		{
+			GameObject ui = SceneTable.Root("UIHunt", typeof(UIRoot));
+			ui.SetActive(false);
+			Placeholders.Build(ui, "UICamera:Camera,UICamera", "UICamera/Anchor:UIAnchor", "UICamera/Anchor/Panel:UIPanel");
+			ui.transform.FindChild("UICamera").GetComponent<Camera>().orthographic = true;
+			Placeholders.Build(ui, PANEL + "UI_Main:UIBulletMng", PANEL + "UI_Main/Scoop_main:UISprite", PANEL + "UI_Main/Reloading:UISlicedSprite",
+				PANEL + "UI_Main/Rifle:UIRifle", PANEL + "UI_Main/ShotEffect:TweenScale",
+				PANEL + "UI_Main/Timer:UIHuntTimer", PANEL + "UI_Main/Timer/Sec:UILabel", PANEL + "UI_Main/Timer/MSec:UILabel",
+				PANEL + "UI_Main/EnemyCount:UIEnemyCount", PANEL + "UI_Main/EnemyCount/Label:UILabel",
+				PANEL + "Sight:UITarget", PANEL + "Hit:UIHit", PANEL + "Flush:UIFlush", PANEL + "Flush/Sprite:UISprite",
+				PANEL + "Black:UIBlack", PANEL + "Black/Sprite:UISprite", PANEL + "Red:UIRed", PANEL + "PanelTouch:UIPanelTouch,BoxCollider",
+				PANEL + "Tutorial:UIHuntTutorial", PANEL + "CardGet:UICardGet", PANEL + "HPGauge");
+			GameObject main = ui.transform.FindChild(PANEL + "UI_Main").gameObject;
+			UIBulletMng bullets = main.GetComponent<UIBulletMng>();
+			Scenes003Hunt.WireAll(bullets, main, "m_UISprite_Scoop_main:Scoop_main", "m_UISlicedSprite_Reloading:Reloading", "m_Rifle:Rifle",
+				"m_ShotEffectObj:ShotEffect");
+			foreach (string side in new[] { "L", "R" })
+			{
+				GameObject row = Placeholders.Child(main, "Bullet" + side);
+				UISprite[] sprites = new UISprite[5];
+				for (int i = 0; i < sprites.Length; i++)
+				{
+					sprites[i] = Placeholders.Child(row, "Bullet" + (i + 1)).AddComponent<UISprite>();
+				}
+				UIBullet bullet = row.AddComponent<UIBullet>();
+				Placeholders.Wire(bullet, "m_UISprite_Bullet", sprites);
+				Placeholders.Wire(bullet, "m_DebugBulletCollider", Placeholders.Child(row, "Debug").AddComponent<BoxCollider>());
+				Placeholders.Wire(bullets, "m_UIBullet" + side, bullet);
+				GameObject button = Placeholders.Child(main, "Anchor" + side + "/Button_Shoot");
+				button.AddComponent<UIImageButton>();
+				UIHuntButton shoot = button.AddComponent<UIHuntButton>();
+				Placeholders.Wire(shoot, "m_UISlicedSprite_Btn", Placeholders.Child(button, "Background").AddComponent<UISlicedSprite>());
+				Placeholders.Wire(bullets, "m_Button" + side, shoot);
+			}
+			GameObject panel = ui.transform.FindChild(PANEL.TrimEnd('/')).gameObject;
+			GameObject[] marks = new GameObject[3];
+			string[] markNames = { "Hit", "Miss", "10SecUp" };
+			for (int i = 0; i < marks.Length; i++)
+			{
+				marks[i] = Placeholders.Child(panel, "Hit/" + markNames[i]);
+				marks[i].SetActive(false);
+			}
+			Placeholders.Wire(panel.transform.FindChild("Hit").GetComponent<UIHit>(), "_Disp", marks);
+			Scenes003Hunt.WireAll(main.transform.FindChild("Timer").GetComponent<UIHuntTimer>(), main, "_LabelSec:Timer/Sec", "_LabelMSec:Timer/MSec");
+			Scenes003Hunt.WireAll(main.transform.FindChild("EnemyCount").GetComponent<UIEnemyCount>(), main, "_Label:EnemyCount/Label");
+			foreach (string direction in new[] { "GameStart", "HuntResult", "BossAppTxt" })
+			{
+				Placeholders.Child(panel, direction).AddComponent<UIHuntDirection>();
+				panel.transform.FindChild(direction).gameObject.SetActive(false);
+			}
+			GameObject timeUp = Placeholders.Child(panel, "TimeUp");
+			UIMng uiMng = ui.AddComponent<UIMng>();
+			Placeholders.Wire(uiMng, "m_GameDisp", main);
+			Placeholders.Wire(uiMng, "m_TimeUp", timeUp);
+			ui.SetActive(true);
+			return ui;
+		}
+
+		/// <summary>
+		/// "UIEffect": its 2D camera (the card-get texts of each rank with their two "Take 001n" clips, and the particle)
+		/// and its 3D camera (the turning card, "CardParent/Card" with its clips and meshes, and the glow of each rank).
+		/// </summary>
+		private static void BuildEffects()
+		{
+			GameObject effect = SceneTable.Root("UIEffect");
+			Placeholders.Build(effect, "2DCamera:Camera", "3DCamera:Camera", "2DCamera/CardGet/Particle/N_cardget_loop",
+				"3DCamera/CardGet/CardParent/Card/TexCard:MeshRenderer", "3DCamera/CardGet/CardParent/Card/WhiteCard:MeshRenderer",
+				"3DCamera/CardGet/CardParent/Card/m_text_NEW:MeshRenderer", "3DCamera/CardGet/CardParent/Card/GearBase");
+			Clips(Placeholders.Child(effect, "3DCamera/CardGet/CardParent/Card"), "CardGet2", "CardGet2_Gear");
+			foreach (string rank in new[] { "N", "R", "S", "U" })
+			{
+				Clips(Placeholders.Child(effect, "2DCamera/CardGet/Text_" + rank + "/" + rank + "_CardGet"), "Take 0010", "Take 0011");
+				Placeholders.Child(effect, "3DCamera/CardGet/Glow_" + rank + "/" + rank + "_CardGet_Glow");
+			}
+		}
+
+		/// <summary>A prefab the scene holds (not in the scene): an asset object with the layout's objects and components.</summary>
+		private static GameObject Asset(string name, params string[] layout)
+		{
+			GameObject prefab = new GameObject(name);
+			EngineRuntime.MarkAsset(prefab);
+			Placeholders.Build(prefab, layout);
+			EngineRuntime.MarkAsset(prefab);
+			return prefab;
+		}
+
+		/// <summary>An Animation on go with one-second clips of the given names, the first as its clip.</summary>
+		private static void Clips(GameObject go, params string[] names)
+		{
+			Animation anim = go.AddComponent<Animation>();
+			foreach (string name in names)
+			{
+				AnimationClip clip = new AnimationClip();
+				clip.name = name;
+				clip.length = 1f;
+				anim.AddClip(clip, name);
+			}
+			anim.clip = anim.GetClip(names[0]);
+		}
+	}
+}

@@ -1,0 +1,240 @@
+// Game server stand-in: the hunt's calls (the grounds, starting and ending a hunt, the retry of an unfinished one).
+using System;
+using System.Collections.Generic;
+using System.Text.Json;
+
+namespace GameServer
+{
+	/// <summary>
+	/// The hunt's calls. Seed section "hunt":
+	///   retry_seconds  how long after its start an unfinished hunt may be started again (hunt_retry_start)
+	///   lots           by hunt template id, the hunt's lot: "cards" (RocHuntCard values, HuntCardIndex = the place in
+	///                  the list), "charity" (the card given when nothing is killed; its index follows the cards) and
+	///                  "gimmick_count" (how many gimmick icons may appear)
+	/// hunt_start starts the ground's hunt with its lot; hunt_end gives the lot's cards whose indexes it sends (each once,
+	/// the charity card only alone) and ends the hunt. A hunt started and not ended is offered by hunt_retry_get and
+	/// started again with the same lot by hunt_retry_start until retry_seconds have passed.
+	/// </summary>
+	public partial class GameApi
+	{
+		// Use types of the upper (special) courses (ServerDefine.HUNT_USETYPE_SPECIAL, _COIN_FIRST, _COIN, _EVENTSPECIALTICKET,
+		// _EVENTCOIN): RocHuntEnd.Course and RocHuntRetryGet.Course are 1 for them, 0 for the normal courses.
+		private static readonly int[] SPECIAL_USE_TYPES = { 2, 3, 4, 7, 8 };
+
+		partial void RegisterHunt()
+		{
+			m_handlers["hunt_get_list"] = (player, request) => HuntGetList(player);
+			m_handlers["hunt_start"] = HuntStart;
+			m_handlers["hunt_end"] = HuntEnd;
+			m_handlers["hunt_retry_get"] = HuntRetryGet;
+			m_handlers["hunt_retry_start"] = HuntRetryStart;
+		}
+
+		/// <summary>
+		/// The hunting grounds: a RocHunt for each row of the seed's Tm_hunt (with the cards the player has won there), in
+		/// the player's RocHuntList.
+		/// </summary>
+		private ApiReply HuntGetList(Player player)
+		{
+			List<object> hunts = new List<object>();
+			JsonElement rows;
+			int id = m_seed.GetColumn("Tm_hunt", "hunt_template_id");
+			if (m_seed.TryGetTable("Tm_hunt", out rows))
+			{
+				foreach (JsonElement row in rows.EnumerateArray())
+				{
+					Dictionary<string, object> hunt = new Dictionary<string, object> { { "HuntId", row[id] } };
+					AddCompleteCards(player, row[id].GetInt32(), hunt);
+					hunts.Add(m_seed.BuildRecord("RocHunt", hunt));
+				}
+			}
+			Dictionary<string, object> values = new Dictionary<string, object>(player.Values);
+			values["HuntList"] = hunts;
+			ApiReply reply = Reply(player);
+			reply.Add("RocHuntList", m_seed.BuildRecord("RocHuntList", values));
+			return reply;
+		}
+
+		/// <summary>
+		/// Starts the hunt of hunt_id (a Tm_hunt row with a lot) with the course use_type: the player's pending hunt, and
+		/// its lot in RocHuntStart.
+		/// </summary>
+		private ApiReply HuntStart(Player player, ApiRequest request)
+		{
+			int huntId = (int)request.GetLong("hunt_id");
+			JsonElement lot;
+			if (!TryGetHuntLot(huntId, out lot))
+			{
+				return new ApiReply(ResultCode.ERR_HUNT_BADREQUEST, player.PlayerId, player.SessionId);
+			}
+			Player.PendingHunt hunt = new Player.PendingHunt();
+			hunt.HuntId = huntId;
+			hunt.UseType = (int)request.GetLong("use_type");
+			hunt.StartTime = UnixNow();
+			hunt.RetryToken = m_random.Next().ToString("x8");
+			foreach (JsonElement card in lot.GetProperty("cards").EnumerateArray())
+			{
+				hunt.Cards.Add(card);
+			}
+			hunt.Cards.Add(lot.GetProperty("charity"));
+			player.Hunt = hunt;
+			return HuntStartReply(player, lot);
+		}
+
+		/// <summary>
+		/// Ends the pending hunt of hunt_id: the cards of card_index_list_csv are won (RocHuntEnd), and the hunt is no
+		/// longer pending. No such hunt: a hunt request error; an index not in the lot, sent twice, or the charity card
+		/// with others: an invalid index.
+		/// </summary>
+		private ApiReply HuntEnd(Player player, ApiRequest request)
+		{
+			Player.PendingHunt hunt = player.Hunt;
+			if (hunt == null || hunt.HuntId != request.GetLong("hunt_id"))
+			{
+				return new ApiReply(ResultCode.ERR_HUNT_BADREQUEST, player.PlayerId, player.SessionId);
+			}
+			List<JsonElement> won = WonHuntCards(hunt, request["card_index_list_csv"]);
+			if (won == null)
+			{
+				return new ApiReply(ResultCode.ERR_HUNT_END_INVALID_INDEX, player.PlayerId, player.SessionId);
+			}
+			player.Hunt = null;
+			SortedSet<int> complete;
+			if (!player.HuntWonCards.TryGetValue(hunt.HuntId, out complete))
+			{
+				complete = new SortedSet<int>();
+				player.HuntWonCards[hunt.HuntId] = complete;
+			}
+			foreach (JsonElement card in won)
+			{
+				complete.Add(card.GetProperty("CardTemplateId").GetInt32());
+			}
+
+			Dictionary<string, object> values = new Dictionary<string, object>();
+			values["Course"] = Course(hunt.UseType);
+			AddCompleteCards(player, hunt.HuntId, values);
+			ApiReply reply = Reply(player);
+			reply.Add("RocHuntEnd", m_seed.BuildRecord("RocHuntEnd", values));
+			return reply;
+		}
+
+		/// <summary>
+		/// The player's unfinished hunt (RocHuntRetryGet: its template id, course, retry limit and token); a success
+		/// without it when there is none.
+		/// </summary>
+		private ApiReply HuntRetryGet(Player player, ApiRequest request)
+		{
+			ApiReply reply = Reply(player);
+			if (player.Hunt != null)
+			{
+				reply.Add("RocHuntRetryGet", m_seed.BuildRecord("RocHuntRetryGet", new Dictionary<string, object>
+				{
+					{ "HuntTemplateId", player.Hunt.HuntId }, { "Course", Course(player.Hunt.UseType) },
+					{ "RetryLimitDatetime", RetryLimit(player.Hunt) }, { "RetryToken", player.Hunt.RetryToken }
+				}));
+			}
+			return reply;
+		}
+
+		/// <summary>
+		/// Starts the unfinished hunt of hunt_id and retry_token again with its lot (RocHuntStart). Another hunt or token:
+		/// a hunt request error; past its retry limit: the retry time-over error, and the hunt is dropped.
+		/// </summary>
+		private ApiReply HuntRetryStart(Player player, ApiRequest request)
+		{
+			Player.PendingHunt hunt = player.Hunt;
+			JsonElement lot;
+			if (hunt == null || hunt.HuntId != request.GetLong("hunt_id") || hunt.RetryToken != request["retry_token"] || !TryGetHuntLot(hunt.HuntId, out lot))
+			{
+				return new ApiReply(ResultCode.ERR_HUNT_BADREQUEST, player.PlayerId, player.SessionId);
+			}
+			if (UnixNow() > RetryLimit(hunt))
+			{
+				player.Hunt = null;
+				return new ApiReply(ResultCode.ERR_HUNT_RETRY_TIME_OVER, player.PlayerId, player.SessionId);
+			}
+			return HuntStartReply(player, lot);
+		}
+
+		/// <summary>RocHuntStart of a lot: its cards (indexed by place), the charity card, the gimmick count, the won cards.</summary>
+		private ApiReply HuntStartReply(Player player, JsonElement lot)
+		{
+			List<object> cards = new List<object>();
+			for (int i = 0; i < player.Hunt.Cards.Count; i++)
+			{
+				Dictionary<string, object> card = new Dictionary<string, object>();
+				foreach (JsonProperty value in player.Hunt.Cards[i].EnumerateObject())
+				{
+					card[value.Name] = value.Value;
+				}
+				card["HuntCardIndex"] = i;
+				cards.Add(m_seed.BuildRecord("RocHuntCard", card));
+			}
+			Dictionary<string, object> values = new Dictionary<string, object>();
+			values["CardList"] = cards.GetRange(0, cards.Count - 1);
+			values["CardCharity"] = cards.GetRange(cards.Count - 1, 1);
+			values["GimmickCount"] = lot.GetProperty("gimmick_count");
+			AddCompleteCards(player, player.Hunt.HuntId, values);
+			ApiReply reply = Reply(player);
+			reply.Add("RocHuntStart", m_seed.BuildRecord("RocHuntStart", values));
+			return reply;
+		}
+
+		/// <summary>
+		/// The lot's cards of the indexes in csv; null when an index is not in the lot, comes twice, or is the charity
+		/// card (the last) among others.
+		/// </summary>
+		private static List<JsonElement> WonHuntCards(Player.PendingHunt hunt, string csv)
+		{
+			List<JsonElement> won = new List<JsonElement>();
+			HashSet<int> seen = new HashSet<int>();
+			string[] indexes = csv.Split(',', StringSplitOptions.RemoveEmptyEntries);
+			foreach (string text in indexes)
+			{
+				int index;
+				if (!int.TryParse(text, out index) || index < 0 || index >= hunt.Cards.Count || !seen.Add(index)
+					|| (index == hunt.Cards.Count - 1 && indexes.Length > 1))
+				{
+					return null;
+				}
+				won.Add(hunt.Cards[index]);
+			}
+			return won;
+		}
+
+		/// <summary>The card template ids won in the hunt (CompleteCardIdList) and their count, into values.</summary>
+		private static void AddCompleteCards(Player player, int huntId, Dictionary<string, object> values)
+		{
+			SortedSet<int> complete;
+			List<object> ids = player.HuntWonCards.TryGetValue(huntId, out complete) ? new List<object>(complete.Count) : new List<object>();
+			if (complete != null)
+			{
+				foreach (int id in complete)
+				{
+					ids.Add(id);
+				}
+			}
+			values["CompleteCardIdList"] = ids;
+			values["CompleteCardTotal"] = ids.Count;
+		}
+
+		private bool TryGetHuntLot(int huntId, out JsonElement lot)
+		{
+			lot = default(JsonElement);
+			JsonElement hunt;
+			return m_seed.TryGetSection("hunt", out hunt) && hunt.GetProperty("lots").TryGetProperty(huntId.ToString(), out lot);
+		}
+
+		private long RetryLimit(Player.PendingHunt hunt)
+		{
+			JsonElement section;
+			m_seed.TryGetSection("hunt", out section);
+			return hunt.StartTime + section.GetProperty("retry_seconds").GetInt64();
+		}
+
+		private static int Course(int useType)
+		{
+			return Array.IndexOf(SPECIAL_USE_TYPES, useType) >= 0 ? 1 : 0;
+		}
+	}
+}

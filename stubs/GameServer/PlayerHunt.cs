@@ -1,0 +1,32 @@
+// Game server stand-in: a player's hunt state (the hunt started and not yet ended, the cards won in each hunt).
+using System.Collections.Generic;
+using System.Text.Json;
+
+namespace GameServer
+{
+	public partial class Player
+	{
+		/// <summary>
+		/// The hunt started by hunt_start (or again by hunt_retry_start) and not yet ended by hunt_end; null when none.
+		/// </summary>
+		public PendingHunt Hunt { get; set; }
+
+		/// <summary>
+		/// By hunt template id, the card template ids the player has won there (the hunt's completed cards).
+		/// </summary>
+		public Dictionary<int, SortedSet<int>> HuntWonCards { get; } = new Dictionary<int, SortedSet<int>>();
+
+		/// <summary>
+		/// A started hunt: its template id, course (use_type), start time, retry token and the cards of its lot, each
+		/// with its RocHuntCard values (the last one is the charity card, given when nothing is killed).
+		/// </summary>
+		public class PendingHunt
+		{
+			public int HuntId;
+			public int UseType;
+			public long StartTime;
+			public string RetryToken;
+			public List<JsonElement> Cards = new List<JsonElement>();
+		}
+	}
+}
