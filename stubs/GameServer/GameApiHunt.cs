@@ -12,14 +12,20 @@ namespace GameServer
 	///                  the list), "charity" (the card given when nothing is killed; its index follows the cards) and
 	///                  "gimmick_count" (how many gimmick icons may appear)
 	/// hunt_start starts the ground's hunt with its lot; hunt_end gives the lot's cards whose indexes it sends (each once,
-	/// the charity card only alone) and ends the hunt. A hunt started and not ended is offered by hunt_retry_get and
-	/// started again with the same lot by hunt_retry_start until retry_seconds have passed.
+	/// the charity card only alone) as new cards, and a card's equip (IsEquipped0, IsEquipped0TemplateId) as a new equip,
+	/// and ends the hunt. A hunt started and not ended is offered by hunt_retry_get and started again with the same lot by
+	/// hunt_retry_start until retry_seconds have passed. The result screen's calls: card_sell sells cards for their
+	/// rarity's sell_value; friend_present_hunt sends a rare card (rarity 2 or more, enable_hunt_present, tradable) won in
+	/// the last hunt to one of the player's friends, once a card.
 	/// </summary>
 	public partial class GameApi
 	{
 		// Use types of the upper (special) courses (ServerDefine.HUNT_USETYPE_SPECIAL, _COIN_FIRST, _COIN, _EVENTSPECIALTICKET,
 		// _EVENTCOIN): RocHuntEnd.Course and RocHuntRetryGet.Course are 1 for them, 0 for the normal courses.
 		private static readonly int[] SPECIAL_USE_TYPES = { 2, 3, 4, 7, 8 };
+
+		/// <summary>The lowest Tm_card rarity a hunt card may be presented to a friend with (★★★, the result's silver).</summary>
+		private const int PRESENT_RARITY_MIN = 2;
 
 		partial void RegisterHunt()
 		{
@@ -28,6 +34,8 @@ namespace GameServer
 			m_handlers["hunt_end"] = HuntEnd;
 			m_handlers["hunt_retry_get"] = HuntRetryGet;
 			m_handlers["hunt_retry_start"] = HuntRetryStart;
+			m_handlers["card_sell"] = CardSell;
+			m_handlers["friend_present_hunt"] = FriendPresentHunt;
 		}
 
 		/// <summary>
@@ -93,27 +101,42 @@ namespace GameServer
 			{
 				return new ApiReply(ResultCode.ERR_HUNT_BADREQUEST, player.PlayerId, player.SessionId);
 			}
-			List<JsonElement> won = WonHuntCards(hunt, request["card_index_list_csv"]);
+			List<int> won = WonHuntCards(hunt, request["card_index_list_csv"]);
 			if (won == null)
 			{
 				return new ApiReply(ResultCode.ERR_HUNT_END_INVALID_INDEX, player.PlayerId, player.SessionId);
 			}
 			player.Hunt = null;
+			player.LastHunt = hunt;
 			SortedSet<int> complete;
 			if (!player.HuntWonCards.TryGetValue(hunt.HuntId, out complete))
 			{
 				complete = new SortedSet<int>();
 				player.HuntWonCards[hunt.HuntId] = complete;
 			}
-			foreach (JsonElement card in won)
+			List<object> cards = new List<object>();
+			List<object> equips = new List<object>();
+			foreach (int index in won)
 			{
-				complete.Add(card.GetProperty("CardTemplateId").GetInt32());
+				JsonElement card = hunt.Cards[index];
+				int templateId = card.GetProperty("CardTemplateId").GetInt32();
+				JsonElement value;
+				int personality = card.TryGetProperty("Personality", out value) ? value.GetInt32() : 0;
+				cards.Add(BuildCardRecord(player, AddCard(player, templateId, personality)));
+				if (card.TryGetProperty("IsEquipped0", out value) && value.GetInt32() == 1)
+				{
+					equips.Add(BuildEquipRecord(AddEquip(player, card.GetProperty("IsEquipped0TemplateId").GetInt32())));
+				}
+				complete.Add(templateId);
+				hunt.Won.Add(index);
 			}
 
 			Dictionary<string, object> values = new Dictionary<string, object>();
+			values["CardList"] = cards;
+			values["EquipList"] = equips;
 			values["Course"] = Course(hunt.UseType);
 			AddCompleteCards(player, hunt.HuntId, values);
-			ApiReply reply = Reply(player);
+			ApiReply reply = Reply(player, "RocPlayerSync");
 			reply.Add("RocHuntEnd", m_seed.BuildRecord("RocHuntEnd", values));
 			return reply;
 		}
@@ -181,12 +204,12 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The lot's cards of the indexes in csv; null when an index is not in the lot, comes twice, or is the charity
-		/// card (the last) among others.
+		/// The lot's card indexes in csv; null when an index is not in the lot, comes twice, or is the charity card (the
+		/// last) among others.
 		/// </summary>
-		private static List<JsonElement> WonHuntCards(Player.PendingHunt hunt, string csv)
+		private static List<int> WonHuntCards(Player.PendingHunt hunt, string csv)
 		{
-			List<JsonElement> won = new List<JsonElement>();
+			List<int> won = new List<int>();
 			HashSet<int> seen = new HashSet<int>();
 			string[] indexes = csv.Split(',', StringSplitOptions.RemoveEmptyEntries);
 			foreach (string text in indexes)
@@ -197,9 +220,83 @@ namespace GameServer
 				{
 					return null;
 				}
-				won.Add(hunt.Cards[index]);
+				won.Add(index);
 			}
 			return won;
+		}
+
+		/// <summary>
+		/// Sells the player's cards of target_index_csv: each brings its rarity's sell_value to the player's Gp (RocCardSell:
+		/// the money after and before) and is removed. A card not held or not sellable (disable_sell): a bad request,
+		/// nothing sold.
+		/// </summary>
+		private ApiReply CardSell(Player player, ApiRequest request)
+		{
+			List<int> indexes = new List<int>();
+			int money = 0;
+			foreach (string text in request["target_index_csv"].Split(',', StringSplitOptions.RemoveEmptyEntries))
+			{
+				int index;
+				PlayerCard card;
+				if (!int.TryParse(text, out index) || indexes.Contains(index) || !player.Cards.TryGetValue(index, out card))
+				{
+					return new ApiReply(ResultCode.ERR_PLAYER_BADREQUEST, player.PlayerId, player.SessionId);
+				}
+				JsonElement template = GetTableRow("Tm_card", "card_template_id", card.TemplateId);
+				if (GetInt("Tm_card", template, "disable_sell") != 0)
+				{
+					return new ApiReply(ResultCode.ERR_PLAYER_BADREQUEST, player.PlayerId, player.SessionId);
+				}
+				money += GetInt("Tm_card_rarity", GetTableRow("Tm_card_rarity", "rarity", GetInt("Tm_card", template, "rarity")), "sell_value");
+				indexes.Add(index);
+			}
+			if (indexes.Count == 0)
+			{
+				return new ApiReply(ResultCode.ERR_PLAYER_BADREQUEST, player.PlayerId, player.SessionId);
+			}
+			long before = Convert.ToInt64(player.Get("Gp"));
+			player.Values["Gp"] = before + money;
+			RemoveCards(player, indexes);
+			ApiReply reply = Reply(player);
+			reply.Add("RocCardSell", m_seed.BuildRecord("RocCardSell", new Dictionary<string, object> { { "NewMoney", before + money }, { "OldMoney", before } }));
+			return reply;
+		}
+
+		/// <summary>
+		/// Sends the card of hunt_card_index won in the last hunt (hunt_template_id) to the friend target_player_id: the
+		/// card must be rare enough (PRESENT_RARITY_MIN), enable_hunt_present and tradable, and each card goes once. Else
+		/// a bad request.
+		/// </summary>
+		private ApiReply FriendPresentHunt(Player player, ApiRequest request)
+		{
+			Player.PendingHunt hunt = player.LastHunt;
+			int index = (int)request.GetLong("hunt_card_index");
+			if (hunt == null || hunt.HuntId != request.GetLong("hunt_template_id") || !hunt.Won.Contains(index) || !hunt.Presented.Add(index)
+				|| !IsSeedFriend((int)request.GetLong("target_player_id")))
+			{
+				return new ApiReply(ResultCode.ERR_PLAYER_BADREQUEST, player.PlayerId, player.SessionId);
+			}
+			JsonElement template = GetTableRow("Tm_card", "card_template_id", hunt.Cards[index].GetProperty("CardTemplateId").GetInt32());
+			if (GetInt("Tm_card", template, "rarity") < PRESENT_RARITY_MIN || GetInt("Tm_card", template, "enable_hunt_present") == 0
+				|| GetInt("Tm_card", template, "disable_trade") != 0)
+			{
+				hunt.Presented.Remove(index);
+				return new ApiReply(ResultCode.ERR_PLAYER_BADREQUEST, player.PlayerId, player.SessionId);
+			}
+			return Reply(player);
+		}
+
+		/// <summary>Whether the player id is one of the friends (the seed's friends) every player has.</summary>
+		private bool IsSeedFriend(int playerId)
+		{
+			foreach (JsonElement friend in m_seed.Friends.EnumerateArray())
+			{
+				if (friend.GetProperty("TargetPlayerId").GetInt32() == playerId)
+				{
+					return true;
+				}
+			}
+			return false;
 		}
 
 		/// <summary>The card template ids won in the hunt (CompleteCardIdList) and their count, into values.</summary>

@@ -12,6 +12,11 @@ namespace GameServer
 		public PendingHunt Hunt { get; set; }
 
 		/// <summary>
+		/// The hunt ended last (hunt_end), whose won cards friend_present_hunt may send; null before the first.
+		/// </summary>
+		public PendingHunt LastHunt { get; set; }
+
+		/// <summary>
 		/// By hunt template id, the card template ids the player has won there (the hunt's completed cards).
 		/// </summary>
 		public Dictionary<int, SortedSet<int>> HuntWonCards { get; } = new Dictionary<int, SortedSet<int>>();
@@ -27,6 +32,10 @@ namespace GameServer
 			public long StartTime;
 			public string RetryToken;
 			public List<JsonElement> Cards = new List<JsonElement>();
+
+			/// <summary>The indexes of the cards won (hunt_end) and of those sent to a friend (friend_present_hunt).</summary>
+			public HashSet<int> Won = new HashSet<int>();
+			public HashSet<int> Presented = new HashSet<int>();
 		}
 	}
 }
