@@ -123,7 +123,7 @@ namespace Player
 		}
 
 		/// <summary>A new value of a script's serialized plain class field (as the prefab file holds one), set in the field.</summary>
-		private static object New(object script, string field)
+		internal static object New(object script, string field)
 		{
 			System.Reflection.FieldInfo info = script.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
 			object value = System.Activator.CreateInstance(info.FieldType, true);

@@ -154,6 +154,8 @@ namespace Player
 				Placeholders.Child(panel, direction).AddComponent<UIHuntDirection>();
 				panel.transform.FindChild(direction).gameObject.SetActive(false);
 			}
+			// The touch panel takes touches only while the code makes it valid (the hunt's "touch to start").
+			panel.transform.FindChild("PanelTouch").GetComponent<Collider>().enabled = false;
 			GameObject timeUp = Placeholders.Child(panel, "TimeUp");
 			UIMng uiMng = ui.AddComponent<UIMng>();
 			Placeholders.Wire(uiMng, "m_GameDisp", main);

@@ -125,13 +125,18 @@ public class UIMng : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Shows the play parts once the start direction is over (hidden before it).
+	/// Shows the play parts once the start direction is over (hidden before it); the hunt's countdown, stopped since the
+	/// scene's start, runs from then on.
 	/// </summary>
 	public void DispGameStart(bool disp)
 	{
 		if (m_GameDisp != null)
 		{
 			m_GameDisp.SetActive(disp);
+		}
+		if (disp)
+		{
+			m_Timer.Resume();
 		}
 	}
 

@@ -44,6 +44,14 @@ namespace GameServer
 		/// </summary>
 		private ApiReply HuntGetList(Player player)
 		{
+			ApiReply reply = Reply(player);
+			reply.Add("RocHuntList", BuildHuntList(player));
+			return reply;
+		}
+
+		/// <summary>The player's RocHuntList: a RocHunt for each Tm_hunt row, with the cards won there.</summary>
+		private List<object> BuildHuntList(Player player)
+		{
 			List<object> hunts = new List<object>();
 			JsonElement rows;
 			int id = m_seed.GetColumn("Tm_hunt", "hunt_template_id");
@@ -58,9 +66,7 @@ namespace GameServer
 			}
 			Dictionary<string, object> values = new Dictionary<string, object>(player.Values);
 			values["HuntList"] = hunts;
-			ApiReply reply = Reply(player);
-			reply.Add("RocHuntList", m_seed.BuildRecord("RocHuntList", values));
-			return reply;
+			return m_seed.BuildRecord("RocHuntList", values);
 		}
 
 		/// <summary>
@@ -86,7 +92,9 @@ namespace GameServer
 			}
 			hunt.Cards.Add(lot.GetProperty("charity"));
 			player.Hunt = hunt;
-			return HuntStartReply(player, lot);
+			ApiReply reply = Reply(player);
+			reply.Add("RocHuntStart", BuildHuntStart(player, lot));
+			return reply;
 		}
 
 		/// <summary>
@@ -160,7 +168,8 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Starts the unfinished hunt of hunt_id and retry_token again with its lot (RocHuntStart). Another hunt or token:
+		/// Starts the unfinished hunt of hunt_id and retry_token again with its lot (RocHuntStart, after the grounds'
+		/// RocHuntList, which a client coming from the title has not loaded yet). Another hunt or token:
 		/// a hunt request error; past its retry limit: the retry time-over error, and the hunt is dropped.
 		/// </summary>
 		private ApiReply HuntRetryStart(Player player, ApiRequest request)
@@ -176,11 +185,14 @@ namespace GameServer
 				player.Hunt = null;
 				return new ApiReply(ResultCode.ERR_HUNT_RETRY_TIME_OVER, player.PlayerId, player.SessionId);
 			}
-			return HuntStartReply(player, lot);
+			ApiReply reply = Reply(player);
+			reply.Add("RocHuntList", BuildHuntList(player));
+			reply.Add("RocHuntStart", BuildHuntStart(player, lot));
+			return reply;
 		}
 
 		/// <summary>RocHuntStart of a lot: its cards (indexed by place), the charity card, the gimmick count, the won cards.</summary>
-		private ApiReply HuntStartReply(Player player, JsonElement lot)
+		private List<object> BuildHuntStart(Player player, JsonElement lot)
 		{
 			List<object> cards = new List<object>();
 			for (int i = 0; i < player.Hunt.Cards.Count; i++)
@@ -198,9 +210,7 @@ namespace GameServer
 			values["CardCharity"] = cards.GetRange(cards.Count - 1, 1);
 			values["GimmickCount"] = lot.GetProperty("gimmick_count");
 			AddCompleteCards(player, player.Hunt.HuntId, values);
-			ApiReply reply = Reply(player);
-			reply.Add("RocHuntStart", m_seed.BuildRecord("RocHuntStart", values));
-			return reply;
+			return m_seed.BuildRecord("RocHuntStart", values);
 		}
 
 		/// <summary>

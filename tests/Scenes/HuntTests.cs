@@ -1,5 +1,6 @@
-// The hunt-select job of 003: Home's hunt button leads to the hunting-ground selection, which lists the server's grounds, and
-// a ground's normal course starts the hunt on the server.
+// The hunt of 003: Home's hunt button leads to the hunting-ground selection, a ground's normal course starts the hunt on
+// the server, the hunt is played (shots at the enemy in the sight, the won card put away) until its time is up, the
+// server gives the cards (hunt_end) and the result shows them; a hunt left unfinished is offered again at the next start.
 using System;
 using Player;
 using Tests.TestSupport;
@@ -13,33 +14,175 @@ namespace Tests.Scenes
 	{
 		private const string CENTRE = "UIRevolverHuntField(Clone)/Revolver/_Center";
 		private const string NORMAL = "UICoursePopup(Clone)/Window/Button_Normal";
+		private const string HUD = "UIHunt/UICamera/Anchor/Panel/";
+		private const string SHOOT = HUD + "UI_Main/AnchorR/Button_Shoot";
+		private const string RESULT = "UI_HuntResult/Camera/";
+		private const string AUTO_SELL = RESULT + "Anchor/Panel/Button_CardAutoSell_R_SP/Button_CardAutoSell_SP";
+		private const string BACK = RESULT + "InfoBar(Clone)/Right_Anchor_Battery/Button_Back";
+		private const string LOGIN_BONUS_OK = GameSession.TITLE_PANEL + "TUI_LoginBonus(Clone)/Bonus/Button_OK";
 
 		[Fact]
 		public void HuntSelectListsTheServersGroundsAndTheNormalCourseStartsTheHunt()
 		{
 			using var game = new GameSession();
 			game.RegisterToHome("Hunter");
-			PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_hunt");
+			int before = ToCourse(game);
+			HuntStageInfo ground = Assert.Single(GameMng.Inst.HuntInfo.GetValidFieldInfo());
+			Assert.Equal(1, ground.HuntID);
+			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
+			game.RunUntil(() => Application.loadedLevelName == "Hunt");
+
+			Assert.Contains("[API] hunt_start", game.Log.ToString().Substring(before));
+			Assert.Equal(1, GameMng.Inst.HuntInfo.StartHuntTempleteID);
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void TheEnemyShotInTheSightIsWonAndTheResultShowsItAndSendsItToAFriend()
+		{
+			using var game = new GameSession();
+			game.RegisterToHome("Shooter");
+			StartHunt(game);
+			Begin(game);
+			// The first walker comes up in front; one hit (its Hp) kills it, and the card shown is put away with a touch.
+			game.RunUntil(() => UnityEngine.Object.FindObjectOfType<UITarget>().IsTarget && GameObject.Find(SHOOT) is GameObject shoot
+				&& shoot.GetComponent<UIImageButton>().enabled);
+			PlayerHost.Execute("press " + SHOOT);
+			UICardGet cardGet = SceneHunt.SharedInstance.UIManager.CardGet;
+			game.RunUntil(() => !cardGet.IsWait());
+			game.RunUntil(() =>
+			{
+				PlayerHost.Execute("touch 480 320");
+				return cardGet.IsWait();
+			});
+			int ended = game.Log.ToString().Length;
+			ArriveAt(game, "HuntResult");
+
+			// hunt_end gave the lot's first card (105) and its equip; the result counts one card.
+			Assert.Contains("[API] hunt_end", game.Log.ToString().Substring(ended));
+			PlayerCardInfo cards = GameMng.Inst.PlayerInfo.Card;
+			Assert.Equal(105, cards.GetCardByIdx(cards.Num - 1).BaseCardID);
+			Assert.Equal(1, GameMng.Inst.HuntInfo.NewCardNum);
+			Assert.Equal("1", GameObject.Find("Popup_HuntResult/Goukei/Label_get").GetComponent<UILabel>().text);
+
+			// The rare card (★★★) is offered to a friend: the talk is read, the friend of the list is chosen.
+			game.RunUntil(() =>
+			{
+				PlayerHost.Execute("click 10 10");
+				return UnityEngine.Object.FindObjectOfType<HRUIPresentList>() != null;
+			});
+			string row = RESULT + "Anchor/UI_HuntPresent(Clone)/Panel/List_SendSlime/Grid/" + UnityEngine.Object.FindObjectOfType<HRUIPresentList>().name;
+			game.RunUntil(() => GameObject.Find(row + "/Button_Present").GetComponent<UIButton>().isEnabled);
+			PlayerHost.Execute("press " + row + "/Button_Present");
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+			Assert.Contains("[API] friend_present_hunt", game.Log.ToString().Substring(ended));
+			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+			game.RunUntil(() => UnityEngine.Object.FindObjectOfType<HRUIPresent>() == null);
+
+			PlayerHost.Execute("press " + BACK);
 			game.RunUntil(() => Application.loadedLevelName == "HuntSelectV2");
+			Assert.Contains("[API] hunt_get_list", game.Log.ToString().Substring(ended));
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void AHuntWithoutAKillGivesTheCharityCardThatAutoSellSells()
+		{
+			using var game = new GameSession();
+			game.RegisterToHome("Idler");
+			StartHunt(game);
+			Begin(game);
+			ArriveAt(game, "HuntResult");
+			Assert.True(GameMng.Inst.HuntInfo.IsNotGetCard);
+			Assert.Equal(103, GameMng.Inst.PlayerInfo.Card.GetCardByIdx(GameMng.Inst.PlayerInfo.Card.Num - 1).BaseCardID);
+			int gp = GameMng.Inst.PlayerInfo.Value.GP;
+
+			// The "no card" talk is read; auto-sell on, and the way back sells the ★★ card (its rarity's 300).
+			game.RunUntil(() =>
+			{
+				PlayerHost.Execute("click 10 10");
+				return UnityEngine.Object.FindObjectOfType<UIEvent>() == null;
+			});
+			PlayerHost.Execute("press " + AUTO_SELL);
+			Assert.Equal(GameDefine.EConfigAutoSell.eOn, ZALDENEXApp.SharedInstance.LocalData.Config.AutoSell);
+			int sold = game.Log.ToString().Length;
+			PlayerHost.Execute("press " + BACK);
+			game.RunUntil(() => Application.loadedLevelName == "HuntSelectV2");
+
+			string log = game.Log.ToString().Substring(sold);
+			Assert.True(log.IndexOf("[API] card_sell") < log.IndexOf("[API] card_get_list"));
+			Assert.Equal(gp + 300, GameMng.Inst.PlayerInfo.Value.GP);
+			// The list the client read again is the server's: the five cards a new player has (one a 103), the won one sold.
+			Assert.Equal(5, GameMng.Inst.PlayerInfo.Card.Num);
+			Assert.Single(GameMng.Inst.PlayerInfo.Card.GetCardAry(), card => card.BaseCardID == 103);
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void AHuntLeftUnfinishedIsOfferedAtTheNextStartAndStartedAgain()
+		{
+			using var game = new GameSession();
+			game.RegisterToHome("Quitter");
+			StartHunt(game);
+
+			// The next start: the saved account logs in, hunt_retry_get finds the hunt, Home offers it, and yes starts it.
+			game.Restart();
+			PlayerHost.Execute("press " + GameSession.TITLE_PANEL + "Screen02_Title/Button_GameStart");
+			game.RunUntil(() =>
+			{
+				if (GameObject.Find(LOGIN_BONUS_OK) != null)
+				{
+					PlayerHost.Execute("press " + LOGIN_BONUS_OK);
+				}
+				return Dialog_SystemYesNo.Exists;
+			});
+			Assert.Equal(1, GameMng.Inst.PlayerInfo.HuntRetryTemplateID);
+			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
+			game.RunUntil(() => Application.loadedLevelName == "Hunt");
+
+			string log = game.Log.ToString();
+			Assert.True(log.IndexOf("[API] hunt_retry_get") < log.IndexOf("[API] hunt_retry_start"));
+			Assert.Equal(1, GameMng.Inst.HuntInfo.StartHuntTempleteID);
+			Assert.DoesNotContain("[Exception]", log);
+		}
+
+		/// <summary>From Home to the confirmation of the first ground's normal course; returns the log's length before it.</summary>
+		private static int ToCourse(GameSession game)
+		{
+			PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_hunt");
+			ArriveAt(game, "HuntSelectV2");
 			// The greeting talks until touched; then the ground selector opens on the server's grounds.
 			game.RunUntil(() =>
 			{
 				PlayerHost.Execute("click 10 10");
 				return GameObject.Find(CENTRE) != null;
 			});
-			HuntStageInfo ground = Assert.Single(GameMng.Inst.HuntInfo.GetValidFieldInfo());
-			Assert.Equal(1, ground.HuntID);
-
 			PlayerHost.Execute("press " + CENTRE);
 			game.RunUntil(() => GameObject.Find(NORMAL).GetComponent<UIButton>().isEnabled);
 			PlayerHost.Execute("press " + NORMAL);
 			game.RunUntil(() => Dialog_SystemYesNo.Exists);
-			int before = game.Log.ToString().Length;
-			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
-			game.RunUntil(() => GameMng.Inst.HuntInfo.StartHuntTempleteID == 1);
+			return game.Log.ToString().Length;
+		}
 
-			Assert.Contains("[API] hunt_start", game.Log.ToString().Substring(before));
-			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		/// <summary>Runs until the scene has come and faded in (the scene change is over).</summary>
+		private static void ArriveAt(GameSession game, string scene)
+		{
+			game.RunUntil(() => Application.loadedLevelName == scene && GraphicsMng.Inst.Fade.IsOpen);
+		}
+
+		/// <summary>From Home into the hunt of the first ground's normal course.</summary>
+		private static void StartHunt(GameSession game)
+		{
+			ToCourse(game);
+			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
+			game.RunUntil(() => Application.loadedLevelName == "Hunt");
+		}
+
+		/// <summary>The touch that starts the hunt once its screen asks for it.</summary>
+		private static void Begin(GameSession game)
+		{
+			game.RunUntil(() => GameObject.Find(HUD + "PanelTouch") != null && GameObject.Find(HUD + "PanelTouch").GetComponent<Collider>().enabled);
+			PlayerHost.Execute("touch 480 320");
 		}
 	}
 }

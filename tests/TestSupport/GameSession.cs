@@ -71,6 +71,14 @@ namespace Tests.TestSupport
 			EngineRuntime.RunFrames(30);
 		}
 
+		/// <summary>The player's next start: Title again on the same device and server, its boot run up to the title button.</summary>
+		public void Restart()
+		{
+			Log = EngineTest.Start("Title");
+			RunUntil(() => ZALDENEXApp.SharedInstance.IsStartEnd);
+			EngineRuntime.RunFrames(30);
+		}
+
 		/// <summary>Runs frames until done holds; the server answers on its own threads, so this waits on it (at most 30 s).</summary>
 		public void RunUntil(Func<bool> done)
 		{
