@@ -26,11 +26,17 @@ namespace Player
 		internal static void Register()
 		{
 			SceneTable.Register("Hunt", BuildHunt);
+			// The graveyard gimmick's scene, loaded into the hunt (UIGimmickMng): its parts come from Resources, so it
+			// brings no object the code looks up.
+			SceneTable.Register("Hunt_AssetGrave", () => { });
 
 			Placeholders.Register("Hunt/Enemy/EnemyEmitWalkPos", root => root.tag = "EnemyEmitWalkPos");
 			Placeholders.Register("Hunt/Effect/ShotBullet", ":Rigidbody,CapsuleCollider,Bullet");
 			Placeholders.Register("Hunt/Effect/Hit_Effect");
 			Placeholders.Register("en00.prefab", BuildModel);
+			// The graveyard gimmick's flame thrower of the model pack (its particle system) and its screen.
+			Placeholders.Register("eJungleFlame.prefab", ":ParticleSystem");
+			Placeholders.Register("Hunt/Gimmick/Grave/UI_Graveyard", BuildGraveyard);
 		}
 
 		/// <summary>
@@ -58,6 +64,30 @@ namespace Player
 			box.size = new Vector3(1f, 2f, 1f);
 		}
 
+		/// <summary>
+		/// The graveyard gimmick's screen (UIGimmickGraveyard): the flame text, the sparks of both hands, the effect and
+		/// the black frame, the white flash (its clip played on real time), both hands' anchors and flame meters (the
+		/// flame button, tank and gauge), and the white and flame-scope sprites.
+		/// </summary>
+		private static void BuildGraveyard(GameObject root)
+		{
+			Placeholders.Build(root, "FlameText", "SparkL", "SparkR", "Effect", "BlackFlame", "WhiteEffect:NonTimeScaleAnim", "White:UISprite",
+				"Scoop_main_Flame:UISprite");
+			Clips(Placeholders.Child(root, "WhiteEffect"), "WhiteEffect");
+			UIGimmickGraveyard graveyard = root.AddComponent<UIGimmickGraveyard>();
+			Scenes003Hunt.WireAll(graveyard, root, "m_FlameTextObj:FlameText", "m_SparkObjL:SparkL", "m_SparkObjR:SparkR", "m_EffectObj:Effect",
+				"m_BlackFlame:BlackFlame", "m_WhiteEffect:WhiteEffect", "m_UISpriteWhite:White", "m_UISpriteScoopF:Scoop_main_Flame");
+			foreach (string side in new[] { "L", "R" })
+			{
+				Placeholders.Build(root, "Anchor" + side + ":UIAnchor", "Anchor" + side + "/FlameMeter:UIFlameMeter", "Anchor" + side + "/FlameMeter/Button_Shoot_Flame",
+					"Anchor" + side + "/FlameMeter/Tank:UISprite", "Anchor" + side + "/FlameMeter/Gauge:UISlicedSprite");
+				GameObject meter = root.transform.FindChild("Anchor" + side + "/FlameMeter").gameObject;
+				Scenes003Hunt.WireAll(meter.GetComponent<UIFlameMeter>(), meter, "m_Button_Flame:Button_Shoot_Flame", "m_UISprite_Tank:Tank",
+					"m_UISlicedSprite_Gauge:Gauge");
+				Scenes003Hunt.WireAll(graveyard, root, "m_Anchor" + side + ":Anchor" + side, "m_UIFlameMeter" + side + ":Anchor" + side + "/FlameMeter");
+			}
+		}
+
 		private static void BuildHunt()
 		{
 			GameObject ground = SceneTable.Root("MAP_BASE");
@@ -72,6 +102,7 @@ namespace Player
 			camera.tag = "MainCamera";
 			camera.AddComponent<Camera>();
 			Placeholders.Child(camera, "BulletShotPos").transform.localPosition = new Vector3(0f, -0.2f, 1f);
+			Placeholders.Child(camera, "FlameShotPos").transform.localPosition = new Vector3(0f, -0.2f, 1f);
 			camera.transform.parent.position = new Vector3(0f, HuntDefine.ENEMY_EMMITER_POS_Y + EYE_HEIGHT, 0f);
 
 			UIMng uiMng = ui.GetComponent<UIMng>();

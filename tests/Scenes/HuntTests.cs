@@ -44,6 +44,9 @@ namespace Tests.Scenes
 			game.RegisterToHome("Shooter");
 			StartHunt(game);
 			Begin(game);
+			// The ground's gimmick (the graveyard) has its scene loaded into the hunt and its screen made.
+			Assert.Contains("[Scene] Hunt_AssetGrave (additive)", game.Log.ToString());
+			Assert.NotNull(UnityEngine.Object.FindObjectOfType<UIGimmickGraveyard>());
 			// The first walker comes up in front; one hit (its Hp) kills it, and the card shown is put away with a touch.
 			game.RunUntil(() => UnityEngine.Object.FindObjectOfType<UITarget>().IsTarget && GameObject.Find(SHOOT) is GameObject shoot
 				&& shoot.GetComponent<UIImageButton>().enabled);
