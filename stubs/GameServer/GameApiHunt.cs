@@ -281,7 +281,7 @@ namespace GameServer
 		{
 			Player.PendingHunt hunt = player.LastHunt;
 			int index = (int)request.GetLong("hunt_card_index");
-			if (hunt == null || hunt.HuntId != request.GetLong("hunt_template_id") || !hunt.Won.Contains(index) || !hunt.Presented.Add(index)
+			if (hunt == null || hunt.HuntId != request.GetLong("hunt_template_id") || !hunt.Won.Contains(index) || hunt.Presented.Contains(index)
 				|| !IsSeedFriend((int)request.GetLong("target_player_id")))
 			{
 				return new ApiReply(ResultCode.ERR_PLAYER_BADREQUEST, player.PlayerId, player.SessionId);
@@ -290,9 +290,9 @@ namespace GameServer
 			if (GetInt("Tm_card", template, "rarity") < PRESENT_RARITY_MIN || GetInt("Tm_card", template, "enable_hunt_present") == 0
 				|| GetInt("Tm_card", template, "disable_trade") != 0)
 			{
-				hunt.Presented.Remove(index);
 				return new ApiReply(ResultCode.ERR_PLAYER_BADREQUEST, player.PlayerId, player.SessionId);
 			}
+			hunt.Presented.Add(index);
 			return Reply(player);
 		}
 
