@@ -47,7 +47,7 @@ namespace Tests.Scenes
 			// The ground's gimmick (the graveyard) has its scene loaded into the hunt and its screen made.
 			Assert.Contains("[Scene] Hunt_AssetGrave (additive)", game.Log.ToString());
 			Assert.NotNull(UnityEngine.Object.FindObjectOfType<UIGimmickGraveyard>());
-			// The first walker comes up in front; one hit (its Hp) kills it, and the card shown is put away with a touch.
+			// The first walker stands in front; one hit (its Hp) kills it, and the card shown is put away with a touch that ends.
 			game.RunUntil(() => UnityEngine.Object.FindObjectOfType<UITarget>().IsTarget && GameObject.Find(SHOOT) is GameObject shoot
 				&& shoot.GetComponent<UIImageButton>().enabled);
 			PlayerHost.Execute("press " + SHOOT);
@@ -55,7 +55,7 @@ namespace Tests.Scenes
 			game.RunUntil(() => !cardGet.IsWait());
 			game.RunUntil(() =>
 			{
-				PlayerHost.Execute("touch 480 320");
+				PlayerHost.Execute("swipe 480 320 480 320");
 				return cardGet.IsWait();
 			});
 			int ended = game.Log.ToString().Length;
@@ -185,7 +185,7 @@ namespace Tests.Scenes
 		private static void Begin(GameSession game)
 		{
 			game.RunUntil(() => GameObject.Find(HUD + "PanelTouch") != null && GameObject.Find(HUD + "PanelTouch").GetComponent<Collider>().enabled);
-			PlayerHost.Execute("touch 480 320");
+			PlayerHost.Execute("click 480 320");
 		}
 	}
 }
