@@ -8,7 +8,7 @@ namespace Player
 	/// The hunt's scenes and placeholder prefabs, holding only what its scripts look up. "HuntSelectV2": "UI_HuntSelect"
 	/// (UIRoot, camera, panel) and the SceneHuntSelect object with its SceneHuntSelectView (the infobar root, the greeting
 	/// character's fade, the field map). Placeholder prefabs: the infobar, the ground selector, its header and banner, and the
-	/// course window.
+	/// course windows of a ground and of an event ground.
 	/// </summary>
 	internal static class Scenes003Hunt
 	{
@@ -34,6 +34,7 @@ namespace Player
 				Placeholders.Wire(root.AddComponent<UIHuntFieldHeader>(), "_View", view);
 			});
 			Placeholders.Register("HuntSelectV2/UICoursePopup", BuildCoursePopup);
+			Placeholders.Register("HuntSelectV2/UICoursePopup_Event_Ver2", BuildEventCoursePopup);
 			Placeholders.Register("HuntSelectV2/UIHuntFieldBanner", root =>
 			{
 				Placeholders.Build(root, "Revolver:UIRevolverRootView,UIRevolverRoot", "Arrows:UIPanel", "Revolver/Banner_L:UITexture,UIHuntBannerScroll",
@@ -104,6 +105,39 @@ namespace Player
 			Placeholders.Wire(view, "_ScalingRoot", window);
 			Placeholders.Wire(view, "_GaugeView", gauge);
 			Placeholders.Wire(root.AddComponent<UICourseWndCtrl>(), "_View", view);
+		}
+
+		/// <summary>
+		/// The course window of an event ground: the window (its open/close action on "Window"), the course buttons' grid
+		/// with the normal, special and movie buttons, the close button, the ticket and coin sprites and labels, the
+		/// ground's title, tips, time limit and play counts, and the fever gauge.
+		/// </summary>
+		private static void BuildEventCoursePopup(GameObject root)
+		{
+			GameObject window = Placeholders.Child(root, "Window");
+			Placeholders.Build(root, ":Dialog_DispAction", "Window/Grid:UIGrid", "Window/Label_NormalTicketNum:UILabel", "Window/Label_SpecialTicketNum:UILabel",
+				"Window/Label_Tips:UILabel", "Window/Label_TimeLimit:UILabel,TweenAlpha", "Window/Text_TimeLimit:UILabel",
+				"Window/NPlayCount/Label:UILabel", "Window/SpPlayCount/Label:UILabel",
+				"Window/Gauge/Progress:UISlider", "Window/Gauge/FillLight:UISprite", "Window/Gauge/Text:UISprite", "Window/Gauge/Max", "Window/Gauge/Time:UILabel");
+			Placeholders.Button(root, "Window/Grid/Button_Normal", root, "onNoramlCourse");
+			Placeholders.Button(root, "Window/Grid/Button_Special", root, "onSpecialCourse");
+			Placeholders.Button(root, "Window/Button_Movie", root, "onPlayMovie");
+			Placeholders.Button(root, "Window/Button_Close", root, "onClose");
+			UIProbabilityGaugeView gauge = Placeholders.Child(window, "Gauge").AddComponent<UIProbabilityGaugeView>();
+			WireAll(gauge, window, "_ProgressGage:Gauge/Progress", "_sprGageFillLight:Gauge/FillLight", "_sprTxt_sprProbability:Gauge/Text",
+				"_maxRoot:Gauge/Max", "_lblTimeLimit:Gauge/Time");
+			UIEvCourseWndView view = window.AddComponent<UIEvCourseWndView>();
+			foreach (string sprite in new[] { "_sprSpCoin", "_sprSpCoinMsg", "_sprSpTicket", "_sprSpTicketMsg", "_sprNTicket", "_sprNTicketMsg", "_icnNTicket", "_icnSpTicket", "_sprFieldName" })
+			{
+				Placeholders.Wire(view, sprite, Placeholders.Child(window, sprite.Substring(1)).AddComponent<UISprite>());
+			}
+			WireAll(view, window, "_grid:Grid", "_btnNormal:Grid/Button_Normal", "_btnSpecial:Grid/Button_Special", "_btnMovie:Button_Movie",
+				"_lblNTicket:Label_NormalTicketNum", "_lblSpTicket:Label_SpecialTicketNum", "_lblEvTips:Label_Tips", "_lblTimeLimit:Label_TimeLimit",
+				"_alpTimeLimit:Label_TimeLimit", "_txtTimeLimit:Text_TimeLimit", "_lblNPlayCountLimit:NPlayCount/Label", "_lblSpPlayCountLimit:SpPlayCount/Label");
+			Placeholders.Wire(view, "_action", root.GetComponent<Dialog_DispAction>());
+			Placeholders.Wire(view, "_ScalingRoot", window);
+			Placeholders.Wire(view, "_GaugeView", gauge);
+			Placeholders.Wire(root.AddComponent<UIEvCourseWndCtrl>(), "_View", view);
 		}
 
 		private static void BuildHuntSelect()

@@ -8,6 +8,8 @@ namespace GameServer
 	/// <summary>
 	/// The hunt's calls. Seed section "hunt":
 	///   retry_seconds  how long after its start an unfinished hunt may be started again (hunt_retry_start)
+	///   grounds        by hunt template id, the ground's RocHunt values (an event ground's period, its movie offer)
+	///   movies         by hunt template id, the URL of the movie its ground offers (hunt_movie_play)
 	///   lots           by hunt template id, the hunt's lot: "cards" (RocHuntCard values, HuntCardIndex = the place in
 	///                  the list), "charity" (the card given when nothing is killed; its index follows the cards) and
 	///                  "gimmick_count" (how many gimmick icons may appear)
@@ -16,7 +18,8 @@ namespace GameServer
 	/// and ends the hunt. A hunt started and not ended is offered by hunt_retry_get and started again with the same lot by
 	/// hunt_retry_start until retry_seconds have passed. The result screen's calls: card_sell sells cards for their
 	/// rarity's sell_value; friend_present_hunt sends a rare card (rarity 2 or more, enable_hunt_present, tradable) won in
-	/// the last hunt to one of the player's friends, once a card.
+	/// the last hunt to one of the player's friends, once a card. hunt_movie_play shows a ground's movie once: its URL, and
+	/// the ground no longer offers it to that player.
 	/// </summary>
 	public partial class GameApi
 	{
@@ -36,6 +39,7 @@ namespace GameServer
 			m_handlers["hunt_retry_start"] = HuntRetryStart;
 			m_handlers["card_sell"] = CardSell;
 			m_handlers["friend_present_hunt"] = FriendPresentHunt;
+			m_handlers["hunt_movie_play"] = HuntMoviePlay;
 		}
 
 		/// <summary>
@@ -59,14 +63,58 @@ namespace GameServer
 			{
 				foreach (JsonElement row in rows.EnumerateArray())
 				{
-					Dictionary<string, object> hunt = new Dictionary<string, object> { { "HuntId", row[id] } };
-					AddCompleteCards(player, row[id].GetInt32(), hunt);
-					hunts.Add(m_seed.BuildRecord("RocHunt", hunt));
+					hunts.Add(BuildHunt(player, row[id].GetInt32()));
 				}
 			}
 			Dictionary<string, object> values = new Dictionary<string, object>(player.Values);
 			values["HuntList"] = hunts;
 			return m_seed.BuildRecord("RocHuntList", values);
+		}
+
+		/// <summary>
+		/// A ground's RocHunt: its seed values (grounds), the cards the player has won there, and no movie offer once the
+		/// player has watched it.
+		/// </summary>
+		private List<object> BuildHunt(Player player, int huntId)
+		{
+			Dictionary<string, object> hunt = new Dictionary<string, object>();
+			JsonElement ground;
+			if (TryGetHuntSection("grounds", huntId, out ground))
+			{
+				foreach (JsonProperty value in ground.EnumerateObject())
+				{
+					hunt[value.Name] = value.Value;
+				}
+			}
+			hunt["HuntId"] = huntId;
+			if (player.HuntMoviesWatched.Contains(huntId))
+			{
+				hunt["IsSetMovie"] = 0;
+			}
+			AddCompleteCards(player, huntId, hunt);
+			return m_seed.BuildRecord("RocHunt", hunt);
+		}
+
+		/// <summary>
+		/// The movie of hunt_id's ground (RocMoviePlay: its URL), and the ground without its movie offer (RocHunt). A ground
+		/// offering no movie now, or one the player has watched: a hunt request error.
+		/// </summary>
+		private ApiReply HuntMoviePlay(Player player, ApiRequest request)
+		{
+			int huntId = (int)request.GetLong("hunt_id");
+			JsonElement ground;
+			JsonElement url;
+			long now = UnixNow();
+			if (!TryGetHuntSection("grounds", huntId, out ground) || !TryGetHuntSection("movies", huntId, out url)
+				|| ground.GetProperty("IsSetMovie").GetInt32() == 0 || now < ground.GetProperty("MovieDatetimeStart").GetInt64()
+				|| now > ground.GetProperty("MovieDatetimeEnd").GetInt64() || !player.HuntMoviesWatched.Add(huntId))
+			{
+				return new ApiReply(ResultCode.ERR_HUNT_BADREQUEST, player.PlayerId, player.SessionId);
+			}
+			ApiReply reply = Reply(player);
+			reply.Add("RocMoviePlay", m_seed.BuildRecord("RocMoviePlay", new Dictionary<string, object> { { "MovieUrl", url.GetString() } }));
+			reply.Add("RocHunt", BuildHunt(player, huntId));
+			return reply;
 		}
 
 		/// <summary>
@@ -327,9 +375,16 @@ namespace GameServer
 
 		private bool TryGetHuntLot(int huntId, out JsonElement lot)
 		{
-			lot = default(JsonElement);
+			return TryGetHuntSection("lots", huntId, out lot);
+		}
+
+		/// <summary>The entry of a hunt template id in a part (lots, grounds, movies) of the seed's hunt section.</summary>
+		private bool TryGetHuntSection(string part, int huntId, out JsonElement entry)
+		{
+			entry = default(JsonElement);
 			JsonElement hunt;
-			return m_seed.TryGetSection("hunt", out hunt) && hunt.GetProperty("lots").TryGetProperty(huntId.ToString(), out lot);
+			JsonElement entries;
+			return m_seed.TryGetSection("hunt", out hunt) && hunt.TryGetProperty(part, out entries) && entries.TryGetProperty(huntId.ToString(), out entry);
 		}
 
 		private long RetryLimit(Player.PendingHunt hunt)

@@ -21,6 +21,9 @@ namespace GameServer
 		/// </summary>
 		public Dictionary<int, SortedSet<int>> HuntWonCards { get; } = new Dictionary<int, SortedSet<int>>();
 
+		/// <summary>The hunt template ids of the grounds whose movie the player has watched (hunt_movie_play).</summary>
+		public HashSet<int> HuntMoviesWatched { get; } = new HashSet<int>();
+
 		/// <summary>
 		/// A started hunt: its template id, course (use_type), start time, retry token and the cards of its lot, each
 		/// with its RocHuntCard values (the last one is the charity card, given when nothing is killed).

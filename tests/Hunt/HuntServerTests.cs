@@ -107,6 +107,19 @@ namespace Tests.Hunt
 			Assert.Equal(ResultCode.ERR_PLAYER_BADREQUEST, Call("friend_present_hunt", "target_player_id=" + FRIEND + "&hunt_template_id=1&hunt_card_index=0").ResultCode);
 		}
 
+		[Fact]
+		public void AGroundsMovieIsShownOnceAndTheGroundThenOffersNone()
+		{
+			Assert.Equal(ResultCode.ERR_HUNT_BADREQUEST, Call("hunt_movie_play", "hunt_id=1").ResultCode);
+			ApiReply movie = Call("hunt_movie_play", "hunt_id=2");
+
+			Assert.Equal("https://movie.invalid/hunt_00000002.mp4", (string)Record(movie, "RocMoviePlay")[1]);
+			Assert.Equal(0, Int(Record(movie, "RocHunt")[9]));
+			Assert.Equal(ResultCode.ERR_HUNT_BADREQUEST, Call("hunt_movie_play", "hunt_id=2").ResultCode);
+			List<object> grounds = (List<object>)Record(Call("hunt_get_list", ""), "RocHuntList")[1];
+			Assert.Equal(0, Int(((List<object>)grounds[1])[9]));
+		}
+
 		/// <summary>A call of the logged-in player.</summary>
 		private ApiReply Call(string api, string form)
 		{

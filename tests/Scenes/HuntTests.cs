@@ -1,6 +1,7 @@
 // The hunt of 003: Home's hunt button leads to the hunting-ground selection, a ground's normal course starts the hunt on
 // the server, the hunt is played (shots at the enemy in the sight, the won card put away) until its time is up, the
-// server gives the cards (hunt_end) and the result shows them; a hunt left unfinished is offered again at the next start.
+// server gives the cards (hunt_end) and the result shows them; a hunt left unfinished is offered again at the next start; an
+// event ground's movie is watched (hunt_movie_play) before its courses.
 using System;
 using Player;
 using Tests.TestSupport;
@@ -19,6 +20,7 @@ namespace Tests.Scenes
 		private const string RESULT = "UI_HuntResult/Camera/";
 		private const string AUTO_SELL = RESULT + "Anchor/Panel/Button_CardAutoSell_R_SP/Button_CardAutoSell_SP";
 		private const string BACK = RESULT + "InfoBar(Clone)/Right_Anchor_Battery/Button_Back";
+		private const string MOVIE = "UICoursePopup_Event_Ver2(Clone)/Window/Button_Movie";
 		private const string LOGIN_BONUS_OK = GameSession.TITLE_PANEL + "TUI_LoginBonus(Clone)/Bonus/Button_OK";
 
 		[Fact]
@@ -27,8 +29,9 @@ namespace Tests.Scenes
 			using var game = new GameSession();
 			game.RegisterToHome("Hunter");
 			int before = ToCourse(game);
-			HuntStageInfo ground = Assert.Single(GameMng.Inst.HuntInfo.GetValidFieldInfo());
-			Assert.Equal(1, ground.HuntID);
+			// The seed's two grounds: the one in the centre, and an event ground.
+			Assert.Equal(new[] { 1, 2 }, GameMng.Inst.HuntInfo.GetValidFieldInfo().ConvertAll(ground => ground.HuntID));
+			Assert.True(GameMng.Inst.HuntInfo.FindHuntStageInfo(2).isLimited);
 			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
 			game.RunUntil(() => Application.loadedLevelName == "Hunt");
 
@@ -149,9 +152,31 @@ namespace Tests.Scenes
 			Assert.DoesNotContain("[Exception]", log);
 		}
 
-		/// <summary>From Home to the confirmation of the first ground's normal course; returns the log's length before it.</summary>
-		private static int ToCourse(GameSession game)
+		[Fact]
+		public void AnEventGroundsMovieIsWatchedOnceAndItsCoursesComeInstead()
 		{
+			using var game = new GameSession();
+			game.RegisterToHome("Watcher");
+			ToSelector(game);
+			// The event ground is next to the centre one; turned to the centre, it opens its course window with the movie.
+			PlayerHost.Execute("press UIRevolverHuntField(Clone)/Revolver/_Center_n1");
+			game.RunUntil(() => UnityEngine.Object.FindObjectOfType<UIHuntFieldSelectModel>().GetInfoByFocus(0).HuntID == 2);
+			PlayerHost.Execute("press " + CENTRE);
+			game.RunUntil(() => GameObject.Find(MOVIE) is GameObject button && button.GetComponent<UIButton>().isEnabled);
+			PlayerHost.Execute("press " + MOVIE);
+			game.RunUntil(() => GameObject.Find(MOVIE) == null);
+
+			Assert.Contains("[API] hunt_movie_play", game.Log.ToString());
+			Assert.Equal("https://movie.invalid/hunt_00000002.mp4", Application.lastOpenedURL);
+			Assert.False(GameMng.Inst.HuntInfo.FindHuntStageInfo(2).isSetMovie);
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		/// <summary>From Home to the hunting-ground selector, open on the server's grounds.</summary>
+		private static void ToSelector(GameSession game)
+		{
+			// As in a new run of the app, no ground has been chosen before (the selector opens on the first).
+			SceneHuntSelect.ResetSelectedHuntAreaIndex();
 			PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_hunt");
 			ArriveAt(game, "HuntSelectV2");
 			// The greeting talks until touched; then the ground selector opens on the server's grounds.
@@ -160,6 +185,12 @@ namespace Tests.Scenes
 				PlayerHost.Execute("click 10 10");
 				return GameObject.Find(CENTRE) != null;
 			});
+		}
+
+		/// <summary>From Home to the confirmation of the first ground's normal course; returns the log's length before it.</summary>
+		private static int ToCourse(GameSession game)
+		{
+			ToSelector(game);
 			PlayerHost.Execute("press " + CENTRE);
 			game.RunUntil(() => GameObject.Find(NORMAL).GetComponent<UIButton>().isEnabled);
 			PlayerHost.Execute("press " + NORMAL);
