@@ -1,4 +1,5 @@
-// Game server stand-in: the hunt's calls (the grounds, starting and ending a hunt, the retry of an unfinished one).
+// Game server stand-in: the hunt's calls (the grounds and their movies, starting and ending a hunt, the retry of an unfinished
+// one, the result screen's sale and present of won cards).
 using System;
 using System.Collections.Generic;
 using System.Text.Json;

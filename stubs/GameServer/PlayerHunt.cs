@@ -1,4 +1,5 @@
-// Game server stand-in: a player's hunt state (the hunt started and not yet ended, the cards won in each hunt).
+// Game server stand-in: a player's hunt state (the hunt started and not yet ended, the last one ended, the cards won in each
+// hunt, the grounds' movies watched).
 using System.Collections.Generic;
 using System.Text.Json;
 
