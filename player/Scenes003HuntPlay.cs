@@ -15,7 +15,7 @@ namespace Player
 	/// buttons, timer, count, sight, marks, black and red panels, touch panel, tutorial, directions, card get) and
 	/// "UIEffect" (the card-get effects UICardGet finds). "Hunt_AssetGrave": the graveyard gimmick's scene, with no object
 	/// the code finds. Placeholder prefabs: the walk spawn point (tagged for the emitter), the shot, the hit spark, the
-	/// model "en00.prefab" of the model pack (its animation clips, the gauge and shadow points, and the body collider
+	/// model "en00.prefab" of the model pack (its animation clips, the gauge and shadow points, its body mesh, and the body collider
 	/// tagged EnemyColi that the sight's ray meets), the flame thrower "eJungleFlame.prefab" and the graveyard's screen.
 	/// </summary>
 	internal static class Scenes003HuntPlay
@@ -60,6 +60,8 @@ namespace Player
 			anim.clip = anim.GetClip("idle01");
 			Placeholders.Child(root, "HP_Gauge").transform.localPosition = new Vector3(0f, 2.2f, 0f);
 			Placeholders.Child(root, "kage");
+			// The body mesh: HEnemyModelConfig hides it when the enemy dies, and the enemy leaves the emitter then.
+			Placeholders.Build(root, "Body:SkinnedMeshRenderer");
 			GameObject body = Placeholders.Child(root, "Coli_Body");
 			body.tag = "EnemyColi";
 			BoxCollider box = body.AddComponent<BoxCollider>();

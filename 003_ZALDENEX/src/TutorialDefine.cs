@@ -6,66 +6,72 @@
 public static class TutorialDefine
 {
 	/// <summary>
-	/// Tutorial events in the order they are played; the value is the step number.
+	/// Tutorial events in the order they are played (the order of the home footer's button rules); the value is the
+	/// step number. The comment before each chapter names what the server counts at its end (ETutorialRivision).
 	/// </summary>
 	public enum ETutorialEvent
 	{
-		// chapter 1: opening and first hunt
+		// chapter 1: opening and the first hunt (counted when its result is left)
 		eOpening1 = 0,
 		eOpening2,
-		eBeforePrologue,
-		ePrologue1,
-		ePrologue2,
-		ePrologue3,
 		eDescriptionHunt1,
 		eHuntResult,
-		// chapter 2: first card battle
-		eCardbattle,
-		// chapter 3: field deck
-		eBeforeFieldDeck,
-		eDeckFieldEdit,
-		// chapter 4: second hunt
+		// chapter 2: the second hunt (counted when it starts)
 		Hunt2Prologue,
 		Hunt2Start,
 		eDescriptionHunt2,
-		// chapter 5: first dungeon
+		// chapter 3: field deck (counted when the deck is sent)
+		eBeforeFieldDeck,
+		eDeckFieldEdit,
+		// chapter 4: practice card battle (counted when it ends)
+		eCardbattle,
+		// chapter 5: the mission quest (counted when it is accepted)
 		eBeforeMission,
 		eStartMission,
+		// chapter 6: the first dungeon (counted at its tutorial door); chapter 7, the quest's reward, has no event
 		eTouchPanel,
 		eFindDoor,
-		// chapter 6: arena
-		eSelectColiseum,
+		// chapter 8: arena and its deck (counted when the deck is sent)
 		eInColiseum,
+		eSelectColiseum,
 		eDeckColEdit,
+		// chapter 9: arena battles (counted after the third)
 		eInLeaguePoint1,
 		eInLeaguePoint2,
 		eEndColiseum,
-		// chapter 7: merge and cocktail
+		// chapter 10: merge (counted when its result is left)
 		eBeforeMerge,
 		eMergeButton,
 		eSacrificeSelect,
 		eMergeExec,
+		// chapter 11: cocktail and the prologue (counted when the quest board's talk ends; the tutorial ends)
 		eBeforeCocktail,
 		eCocktailButton,
 		eCocktailExec,
 		eCocktailEnd,
+		eBeforePrologue,
+		ePrologue1,
+		ePrologue2,
+		ePrologue3,
 		eMax,
 	}
 
 	/// <summary>
-	/// Tutorial revisions: the server's tutorial count once a chapter is complete. Up to 2 the
-	/// deck tutorial is the field one, from 4 to 8 the arena one.
+	/// Tutorial revisions: the server's tutorial count once a chapter is complete. The deck tutorial is the field
+	/// one up to 2, the arena one from 3 to 7 (UIDeckTopModel); after the field deck the count is 3, after the arena
+	/// deck 8 (SceneDeckOrganizeModel). The chapters without a name: 5 the mission quest accepted, 7 its reward
+	/// received, 8 the arena deck, 10 the merge.
 	/// </summary>
 	public enum ETutorialRivision
 	{
 		eNone = 0,
 		eHunt1Complete = 1,
-		eVsOliverComplete = 2,
+		eHunt2Complete = 2,
 		eDeckFieldComplete = 3,
-		eHunt2Complete = 4,
-		eDungeonClear = 5,
-		eAreanaComplete = 8,
-		eBoostComplete = 9,
+		eVsOliverComplete = 4,
+		eDungeonClear = 6,
+		eAreanaComplete = 9,
+		eBoostComplete = 11,
 	}
 
 	/// <summary>

@@ -8,8 +8,10 @@ using TEventScene = TutorialDefine.EEventScene;
 /// <summary>
 /// The first-play tutorial. The server counts finished chapters (the player's tutorial count,
 /// read as a revision); the client walks the events of the current chapter one step at a time
-/// (GetDone / Done) and asks the server to count a chapter when it is played through. The
-/// per-scene parts (home, hunt, mission, arena, merge, friend) follow the same step.
+/// (GetDone / Done) and asks the server to count a chapter when it is played through. Once the
+/// server has counted a chapter the step stands at least at the next chapter's first event, as
+/// the scenes that have it counted move on by themselves. The per-scene parts (home, hunt,
+/// mission, arena, merge, friend) follow the same step.
 /// </summary>
 public class TutorialMng
 {
@@ -20,7 +22,8 @@ public class TutorialMng
 	public const int TUTORIAL_EVENT_ID_BASE = 0x1000;
 
 	TutorialData[] m_EventList = null;
-	int m_DoneStep = 0;
+	int m_Step = 0;
+	int m_FollowedRevision = -1;
 
 	public static TutorialMng Inst { get { return GameMng.Inst.TutorialMng; } }
 
@@ -53,7 +56,8 @@ public class TutorialMng
 			bool isIncrement = (i + 1 == max) || GetRivision((TLogEvent)(i + 1)) != rivision;
 			m_EventList[i] = new TutorialData(GetEventScene(ev), rivision, 0, CalcHexEventID(i), isIncrement);
 		}
-		m_DoneStep = 0;
+		m_Step = 0;
+		m_FollowedRevision = -1;
 		TutorialEventID = CalcHexEventID(0);
 
 		Home = new HomeTutorialMng();
@@ -80,7 +84,7 @@ public class TutorialMng
 	/// </summary>
 	public bool IsExec()
 	{
-		return !IsEnd && m_DoneStep < (int)TLogEvent.eMax;
+		return !IsEnd && DoneStep < (int)TLogEvent.eMax;
 	}
 
 	/// <summary>
@@ -112,7 +116,7 @@ public class TutorialMng
 	/// </summary>
 	public bool IsDone(TLogEvent ev)
 	{
-		return IsEnd || m_DoneStep > (int)ev;
+		return IsEnd || DoneStep > (int)ev;
 	}
 
 	/// <summary>
@@ -128,7 +132,7 @@ public class TutorialMng
 	/// </summary>
 	public int GetDone()
 	{
-		return m_DoneStep;
+		return DoneStep;
 	}
 
 	/// <summary>
@@ -136,7 +140,7 @@ public class TutorialMng
 	/// </summary>
 	public void Done()
 	{
-		Done(m_DoneStep);
+		Done(DoneStep);
 	}
 
 	/// <summary>
@@ -146,24 +150,49 @@ public class TutorialMng
 	{
 		if (step < 0 || step >= (int)TLogEvent.eMax) return;
 		m_EventList[step].DoneEvent();
-		m_DoneStep = step + 1;
+		DoneStep = step + 1;
 	}
 
 	/// <summary>
-	/// Puts the step at the first event of the first chapter the server has not counted yet, e.g.
-	/// after login or registration.
+	/// Puts the step (back) at the first event of the first chapter the server has not counted
+	/// yet, e.g. after login or registration.
 	/// </summary>
 	public void EditDone()
 	{
-		int revision = (int)GetRevision();
-		int step = 0;
-		while (step < (int)TLogEvent.eMax && (int)m_EventList[step].Rivision <= revision)
-		{
-			m_EventList[step].DoneEvent();
-			step++;
-		}
-		m_DoneStep = step;
+		m_Step = 0;
+		m_FollowedRevision = -1;
 		SetNextEvent();
+	}
+
+	/// <summary>
+	/// The step to play, moved on (never back) past the events of the chapters the server has
+	/// counted since it last looked.
+	/// </summary>
+	int DoneStep
+	{
+		get
+		{
+			int revision = (int)GetRevision();
+			if (revision != m_FollowedRevision)
+			{
+				m_FollowedRevision = revision;
+				int step = m_Step;
+				while (m_Step < (int)TLogEvent.eMax && (int)m_EventList[m_Step].Rivision <= revision)
+				{
+					m_EventList[m_Step].DoneEvent();
+					m_Step++;
+				}
+				if (m_Step != step)
+				{
+					TutorialEventID = CalcHexEventID(m_Step);
+				}
+			}
+			return m_Step;
+		}
+		set
+		{
+			m_Step = value;
+		}
 	}
 
 	/// <summary>
@@ -171,7 +200,7 @@ public class TutorialMng
 	/// </summary>
 	public void SetNextEvent()
 	{
-		TutorialEventID = CalcHexEventID(m_DoneStep);
+		TutorialEventID = CalcHexEventID(DoneStep);
 	}
 
 	/// <summary>
@@ -179,7 +208,7 @@ public class TutorialMng
 	/// </summary>
 	public int GetTutorialEventId(uint offset = 0)
 	{
-		return CalcHexEventID(m_DoneStep + (int)offset);
+		return CalcHexEventID(DoneStep + (int)offset);
 	}
 
 	public int CalcHexEventID(int step)
@@ -240,14 +269,21 @@ public class TutorialMng
 		});
 	}
 
+	/// <summary>
+	/// The chapter of an event: the count the server has once it is played through (the
+	/// chapters between the named revisions are one below the next name).
+	/// </summary>
 	static TRivision GetRivision(TLogEvent ev)
 	{
 		if (ev <= TLogEvent.eHuntResult) return TRivision.eHunt1Complete;
-		if (ev <= TLogEvent.eCardbattle) return TRivision.eVsOliverComplete;
-		if (ev <= TLogEvent.eDeckFieldEdit) return TRivision.eDeckFieldComplete;
 		if (ev <= TLogEvent.eDescriptionHunt2) return TRivision.eHunt2Complete;
+		if (ev <= TLogEvent.eDeckFieldEdit) return TRivision.eDeckFieldComplete;
+		if (ev <= TLogEvent.eCardbattle) return TRivision.eVsOliverComplete;
+		if (ev <= TLogEvent.eStartMission) return TRivision.eDungeonClear - 1;
 		if (ev <= TLogEvent.eFindDoor) return TRivision.eDungeonClear;
+		if (ev <= TLogEvent.eDeckColEdit) return TRivision.eAreanaComplete - 1;
 		if (ev <= TLogEvent.eEndColiseum) return TRivision.eAreanaComplete;
+		if (ev <= TLogEvent.eMergeExec) return TRivision.eBoostComplete - 1;
 		return TRivision.eBoostComplete;
 	}
 

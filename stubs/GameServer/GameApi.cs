@@ -65,6 +65,9 @@ namespace GameServer
 		/// <summary>A player was just registered (player_create): the my-room state it starts with.</summary>
 		partial void NewPlayerAzito(Player player);
 
+		/// <summary>A new account's player was just made, with its cards (user_login): the tutorial's starter deck.</summary>
+		partial void NewPlayerTutorial(Player player);
+
 		/// <summary>
 		/// The server's clock (UTC).
 		/// </summary>
@@ -119,8 +122,6 @@ namespace GameServer
 						return request.GetLong("quest_get_list") == 1 ? Reply(player, "RocPlayerAsync", "RocQuestList") : Reply(player, "RocPlayerAsync");
 					case "player_get_sync":
 						return Reply(player, "RocPlayerSync");
-					case "player_increment_tutorial":
-						return PlayerIncrementTutorial(player);
 					case "quest_get_list":
 						return Reply(player, "RocQuestList");
 					case "quest_read":
@@ -163,6 +164,7 @@ namespace GameServer
 				m_accounts[accountId] = player;
 				m_players[player.PlayerId] = player;
 				StartInventory(player);
+				NewPlayerTutorial(player);
 			}
 			player.SessionId = m_random.Next(1, int.MaxValue);
 			Refresh(player);
@@ -172,7 +174,7 @@ namespace GameServer
 				return Reply(player, "RocLogin");
 			}
 			// The quest list comes with the login: the title reads it before any quest call (SceneTitle.NextSceneToNormal).
-			return Reply(player, "RocLogin", "RocPlayerSync", "RocPlayerAsync", "RocPlayerStatus", "RocQuestList");
+			return AddCardsAndDecks(player, Reply(player, "RocLogin", "RocPlayerSync", "RocPlayerAsync", "RocPlayerStatus", "RocQuestList"));
 		}
 
 		private ApiReply PlayerCreate(Player player, ApiRequest request)
@@ -198,7 +200,18 @@ namespace GameServer
 			player.Values["IsCreatePlayer"] = 1;
 			NewPlayerAzito(player);
 			Refresh(player);
-			return Reply(player, "RocLogin", "RocPlayerSync", "RocPlayerAsync", "RocPlayerStatus");
+			return AddCardsAndDecks(player, Reply(player, "RocLogin", "RocPlayerSync", "RocPlayerAsync", "RocPlayerStatus"));
+		}
+
+		/// <summary>
+		/// The player's cards and then its decks (which name their cards) added to a login's reply: the client asks for
+		/// its decks nowhere (deck_get_list has no caller), and the tutorial's first hunt plays its field deck.
+		/// </summary>
+		private ApiReply AddCardsAndDecks(Player player, ApiReply reply)
+		{
+			reply.Add("RocCardList", BuildCardListRecord(player));
+			reply.Add("RocDeckList", BuildDeckListRecord(player));
+			return reply;
 		}
 
 		/// <summary>
@@ -236,14 +249,6 @@ namespace GameServer
 				reply.Add("RocPresentInfo", BuildPresent(present, player.LoginCampaignCount));
 			}
 			return reply;
-		}
-
-		private ApiReply PlayerIncrementTutorial(Player player)
-		{
-			long count = Convert.ToInt64(player.Get("TutorialCount")) + 1;
-			player.Values["TutorialCount"] = count;
-			player.Values["IsTutorialEnd"] = count >= m_seed.TutorialEndCount ? 1 : 0;
-			return Reply(player, "RocPlayerTutorial");
 		}
 
 		/// <summary>

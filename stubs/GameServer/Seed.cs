@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
+using System.Text.Json.Nodes;
 
 namespace GameServer
 {
@@ -27,6 +28,8 @@ namespace GameServer
 	///   present_box           the presents every new player's present box starts with (RocPresentInfo field values)
 	///   messages              the mail every new player starts with (RocMessage field values)
 	///   login_campaign        the same for the login campaign; empty when no campaign runs
+	/// A seed file may instead name another as its "base" (a path from its own folder): it is then that seed with this
+	/// file's sections put over it, an object section one value at a time (e.g. seed-tutorial.json's new_player values).
 	/// </summary>
 	public class Seed
 	{
@@ -44,7 +47,7 @@ namespace GameServer
 
 		public Seed(string path)
 		{
-			m_root = JsonDocument.Parse(File.ReadAllText(path)).RootElement;
+			m_root = JsonSerializer.SerializeToElement(Load(path));
 			foreach (JsonProperty record in m_root.GetProperty("records").EnumerateObject())
 			{
 				RecordTemplate template = new RecordTemplate();
@@ -64,6 +67,41 @@ namespace GameServer
 			{
 				CheckColumns(pack.Value, pack.Name);
 			}
+		}
+
+		/// <summary>
+		/// The seed file's sections, put over those of its base seed when it names one.
+		/// </summary>
+		private static JsonObject Load(string path)
+		{
+			JsonObject seed = JsonNode.Parse(File.ReadAllText(path)).AsObject();
+			JsonNode basePath;
+			if (!seed.TryGetPropertyValue("base", out basePath))
+			{
+				return seed;
+			}
+			JsonObject merged = Load(Path.Combine(Path.GetDirectoryName(Path.GetFullPath(path)), basePath.GetValue<string>()));
+			foreach (KeyValuePair<string, JsonNode> section in seed)
+			{
+				JsonObject values = section.Value as JsonObject;
+				JsonObject target = merged[section.Key] as JsonObject;
+				if (section.Key == "base")
+				{
+					continue;
+				}
+				if (values != null && target != null)
+				{
+					foreach (KeyValuePair<string, JsonNode> value in values)
+					{
+						target[value.Key] = value.Value == null ? null : value.Value.DeepClone();
+					}
+				}
+				else
+				{
+					merged[section.Key] = section.Value == null ? null : section.Value.DeepClone();
+				}
+			}
+			return merged;
 		}
 
 		public string SecretKey { get { return m_root.GetProperty("secret_key").GetString(); } }

@@ -27,13 +27,14 @@ namespace Tests.TestSupport
 		public StringWriter Log { get; private set; }
 
 		/// <param name="editSeed">changes to a copy of the server's seed, or null for the seed as shipped</param>
-		public GameSession(Action<JsonNode> editSeed = null)
+		/// <param name="seedFile">the seed file beside the server to start from (e.g. "seed-tutorial.json")</param>
+		public GameSession(Action<JsonNode> editSeed = null, string seedFile = "seed.json")
 		{
 			m_oldDirectory = Directory.GetCurrentDirectory();
 			m_deviceDirectory = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(m_deviceDirectory);
 			Directory.SetCurrentDirectory(m_deviceDirectory);
-			string seedPath = GameServerHost.DefaultSeedPath;
+			string seedPath = Path.Combine(Path.GetDirectoryName(GameServerHost.DefaultSeedPath), seedFile);
 			if (editSeed != null)
 			{
 				JsonNode seed = JsonNode.Parse(File.ReadAllText(seedPath));

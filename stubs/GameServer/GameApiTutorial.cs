@@ -1,0 +1,49 @@
+// Game server stand-in: the first-play tutorial's calls (player_increment_tutorial) and the starter deck of a player who
+// starts in the tutorial.
+using System;
+using System.Collections.Generic;
+using System.Text.Json;
+
+namespace GameServer
+{
+	/// <summary>
+	/// The tutorial. A player starts in it when the seed's new_player has IsTutorialEnd 0 (seed-tutorial.json, named on
+	/// the server's command line, puts TutorialCount 0 and IsTutorialEnd 0 over seed.json's new player). Seed sections:
+	///   tutorial_end_count       the tutorial count at which player_increment_tutorial ends the tutorial
+	///   new_player_field_deck    the places in new_player_cards of the cards of the field deck (deck 0) a new player
+	///                            starts with; none (seed.json): the player starts with no deck
+	/// player_increment_tutorial counts a chapter of the tutorial played through (TutorialCount) and ends the tutorial
+	/// (IsTutorialEnd) at tutorial_end_count → RocPlayerTutorial.
+	/// </summary>
+	public partial class GameApi
+	{
+		partial void RegisterTutorial()
+		{
+			m_handlers["player_increment_tutorial"] = (player, request) => PlayerIncrementTutorial(player);
+		}
+
+		partial void NewPlayerTutorial(Player player)
+		{
+			JsonElement places;
+			if (!m_seed.TryGetSection("new_player_field_deck", out places))
+			{
+				return;
+			}
+			List<int> cards = new List<int>(player.Cards.Keys);
+			PlayerDeck deck = GetOrAddDeck(player, 0);
+			foreach (JsonElement place in places.EnumerateArray())
+			{
+				deck.CardIndexes.Add(cards[place.GetInt32()]);
+			}
+			player.FieldDeckIndex = deck.Index;
+		}
+
+		private ApiReply PlayerIncrementTutorial(Player player)
+		{
+			long count = Convert.ToInt64(player.Get("TutorialCount")) + 1;
+			player.Values["TutorialCount"] = count;
+			player.Values["IsTutorialEnd"] = count >= m_seed.TutorialEndCount ? 1 : 0;
+			return Reply(player, "RocPlayerTutorial");
+		}
+	}
+}

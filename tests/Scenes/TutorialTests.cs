@@ -1,0 +1,97 @@
+// scratch
+using System;
+using Player;
+using Tests.TestSupport;
+using UnityEngine;
+using Xunit;
+using Xunit.Abstractions;
+
+namespace Tests.Scenes
+{
+	[Collection(EngineCollection.Name)]
+	public class TutorialTests
+	{
+		private readonly ITestOutputHelper m_out;
+		public TutorialTests(ITestOutputHelper output) { m_out = output; }
+
+		private static string Dump(object o, params string[] fields)
+		{
+			if (o == null) return "null";
+			string r = o.GetType().Name + ":";
+			foreach (string f in fields)
+			{
+				System.Reflection.FieldInfo fi = null;
+				for (Type t = o.GetType(); t != null && fi == null; t = t.BaseType) fi = t.GetField(f, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
+				r += " " + f + "=" + (fi == null ? "?" : fi.GetValue(o));
+			}
+			return r;
+		}
+
+		[Fact]
+		public void Scratch()
+		{
+			using var game = new GameSession(null, "seed-tutorial.json");
+			try
+			{
+				game.BootToNameInput();
+				PlayerHost.Execute("send " + GameSession.NAME_INPUT + " Submit Tutee");
+				PlayerHost.Execute("press " + GameSession.NAME_NEXT);
+				game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+				PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+				game.RunUntil(() => Application.loadedLevelName == "Hunt");
+				EngineRuntime.RunFrames(600);
+				for (int i = 0; i < 4; i++)
+				{
+					PlayerHost.Execute("click 480 320");
+					EngineRuntime.RunFrames(100);
+				}
+				for (int i = 0; i < 12 && Application.loadedLevelName == "Hunt"; i++)
+				{
+					const string SHOOT = "UIHunt/UICamera/Anchor/Panel/UI_Main/AnchorR/Button_Shoot";
+					for (int k = 0; k < 8 && !(UnityEngine.Object.FindObjectOfType<UITarget>().IsTarget && GameObject.Find(SHOOT) is GameObject shoot && shoot.GetComponent<UIImageButton>().enabled); k++)
+					{
+						Transform cam = GameObject.Find("First Person Controller/Main Camera").transform;
+						HEnemyBase en = UnityEngine.Object.FindObjectOfType<HEnemyBase>();
+						bool right = en == null || Vector3.Cross(cam.forward, en.transform.position - cam.position).y > 0;
+						PlayerHost.Execute(right ? "swipe 480 320 520 320" : "swipe 520 320 480 320");
+						EngineRuntime.RunFrames(30);
+						m_out.WriteLine(" fwd " + GameObject.Find("First Person Controller/Main Camera").transform.forward + " target " + UnityEngine.Object.FindObjectOfType<UITarget>().IsTarget + " " + SceneHunt.SharedInstance.GetType().GetField("m_Step", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(SceneHunt.SharedInstance));
+						if (false) foreach (GameObject eo in (System.Collections.IList)typeof(HEnemyEmitter).GetField("m_EnemyArray", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(UnityEngine.Object.FindObjectOfType<HEnemyEmitter>())) { HEnemyBase e = eo ? eo.GetComponent<HEnemyBase>() : null; m_out.WriteLine($"  enemy {(bool)eo} {eo?.activeInHierarchy} pos {eo?.transform.position} {Dump(e, "m_State", "m_HuntCount")} dead {e?.Anim?.IsPlayDead()}"); }
+					}
+					PlayerHost.Execute("press " + SHOOT);
+					EngineRuntime.RunFrames(200);
+					PlayerHost.Execute("swipe 480 320 480 320");
+					EngineRuntime.RunFrames(100);
+					PlayerHost.Execute("swipe 480 320 480 320");
+					EngineRuntime.RunFrames(100);
+					PlayerHost.Execute("click 480 320");
+					EngineRuntime.RunFrames(100);
+					m_out.WriteLine($"step {TutorialMng.Inst.GetDone()} hunt {TutorialMng.Inst.Hunt.GetHuntCount()} scene {Application.loadedLevelName} {Dump(SceneHunt.SharedInstance, "m_Step", "m_SubStep", "m_Init")} {Dump(UnityEngine.Object.FindObjectOfType<UIHuntTutorial>(), "m_Step", "m_IsDisp", "m_IsInvalid")} locked {SceneHunt.SharedInstance?.UIManager?.Locked} {Dump(UnityEngine.Object.FindObjectOfType<HEnemyEmitter>(), "m_Stop", "m_Init", "m_InitGimmick", "m_isNowCreatingEnemy", "m_isTutorial_1st", "m_EnemyWalkNum", "m_EnemyIndex")} enemies {UnityEngine.Object.FindObjectsOfType<HEnemyBase>().Length}");
+					foreach (HEnemyBase e in UnityEngine.Object.FindObjectsOfType<HEnemyBase>()) m_out.WriteLine($"  enemy {e.name} {e.GetType().Name} pos {e.transform.position} {Dump(e, "m_State", "m_HuntCount")} target {UnityEngine.Object.FindObjectOfType<UITarget>().IsTarget} cam {GameObject.Find("First Person Controller/Main Camera").transform.position} fwd {GameObject.Find("First Person Controller/Main Camera").transform.forward}");
+					PlayerHost.Execute("click 480 320");
+					EngineRuntime.RunFrames(100);
+				}
+				game.RunUntil(() => Application.loadedLevelName == "HuntResult");
+				for (int i = 0; i < 10; i++)
+				{
+					m_out.WriteLine($"result step {TutorialMng.Inst.GetDone()} {Dump(UnityEngine.Object.FindObjectOfType<SceneHuntResult>(), "m_Step")} ev {EventStage.IsOpenMsgWnd}");
+					PlayerHost.Execute("click 10 10");
+					EngineRuntime.RunFrames(60);
+				}
+				PlayerHost.Execute("press UI_HuntResult/Camera/InfoBar(Clone)/Right_Anchor_Battery/Button_Back");
+				EngineRuntime.RunFrames(300);
+				for (int i = 0; i < 10; i++)
+				{
+					m_out.WriteLine($"after step {(TutorialDefine.ETutorialEvent)TutorialMng.Inst.GetDone()} arrows {string.Join(",", Array.ConvertAll(new[]{"Arrow_Hunt","Arrow_Areana","Arrow_Bar","Arrow_Deadman"}, n => n + "=" + (GameObject.Find("UI_Tutorial_Home(Clone)/" + n) != null)))} count {GameMng.Inst.PlayerInfo.TutorialCount} scene {Application.loadedLevelName} ev {EventStage.IsOpenMsgWnd}");
+					PlayerHost.Execute("click 10 10");
+					EngineRuntime.RunFrames(60);
+				}
+			}
+			finally
+			{
+				string log = game.Log.ToString();
+				m_out.WriteLine(log.Length > 20000 ? log.Substring(log.Length - 20000) : log);
+			}
+		}
+	}
+}
