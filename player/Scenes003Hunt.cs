@@ -105,6 +105,7 @@ namespace Player
 			Placeholders.Wire(view, "_ScalingRoot", window);
 			Placeholders.Wire(view, "_GaugeView", gauge);
 			Placeholders.Wire(root.AddComponent<UICourseWndCtrl>(), "_View", view);
+			Scenes003Tutorial.BuildCourseTutorialView(root);
 		}
 
 		/// <summary>

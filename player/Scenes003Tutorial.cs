@@ -34,6 +34,36 @@ namespace Player
 			}
 		}
 
+		/// <summary>
+		/// The tutorial's window of the hunt's course popup (UICourseWndCtrl._TutoView, used until the tutorial ends):
+		/// UICourseWndView_Tutorial on "Window_Tutorial" with the course sprites, ticket labels and fever gauge the
+		/// course view fills, its three arrows, and the normal ("Button_NomalCourse", the one it leaves on) and special
+		/// course buttons, whose colliders it turns off while it talks; the popup's open/close action.
+		/// </summary>
+		internal static void BuildCourseTutorialView(GameObject root)
+		{
+			string[] sprites = { "_texNTicket", "_sprFree", "_sprNHunt", "_spr1stSpHunt", "_sprSpTicket", "_sprSpHunt", "_texSpTicket", "_texCoin", "_sprFieldTitle", "_sprFieldImage" };
+			GameObject window = Placeholders.Child(root, "Window_Tutorial");
+			Placeholders.Build(window, "Label_NormalTicketNum:UILabel", "Label_SpeciallTicketNum:UILabel", "Gauge/Progress:UISlider",
+				"Gauge/FillLight:UISprite", "Gauge/Text:UISprite", "Gauge/Max", "Gauge/Time:UILabel", "Arrow_Normal", "Arrow_Normalx3",
+				"Arrow_Special", "Button_NomalCourse:BoxCollider", "Button_SpecialCourse:BoxCollider");
+			Placeholders.Button(window, "Button_NomalCourse", root, "OnSelectNormal");
+			Placeholders.Button(window, "Button_SpecialCourse", root, "OnSelectSpecial");
+			UIProbabilityGaugeView gauge = Placeholders.Child(window, "Gauge").AddComponent<UIProbabilityGaugeView>();
+			Scenes003Hunt.WireAll(gauge, window, "_ProgressGage:Gauge/Progress", "_sprGageFillLight:Gauge/FillLight", "_sprTxt_sprProbability:Gauge/Text",
+				"_maxRoot:Gauge/Max", "_lblTimeLimit:Gauge/Time");
+			UICourseWndView_Tutorial view = window.AddComponent<UICourseWndView_Tutorial>();
+			foreach (string sprite in sprites)
+			{
+				Placeholders.Wire(view, sprite, Placeholders.Child(window, sprite.Substring(1)).AddComponent<UISprite>());
+			}
+			Scenes003Hunt.WireAll(view, window, "_arrowNormal:Arrow_Normal", "_arrowNormalx3:Arrow_Normalx3", "_arrowSpecial:Arrow_Special");
+			Placeholders.Wire(view, "_action", root.GetComponent<Dialog_DispAction>());
+			Placeholders.Wire(view, "_ScalingRoot", window);
+			Placeholders.Wire(view, "_GaugeView", gauge);
+			Placeholders.Wire(root.GetComponent<UICourseWndCtrl>(), "_TutoView", view);
+		}
+
 		private static void BuildHomeTutorial(GameObject root)
 		{
 			Placeholders.Build(root, "Arrow_Hunt", "Arrow_Areana", "Arrow_Bar", "Arrow_Deadman", "QuestIconMes", "QuestIconMesVita",

@@ -1,5 +1,6 @@
 // scratch
 using System;
+using System.IO;
 using Player;
 using Tests.TestSupport;
 using UnityEngine;
@@ -25,6 +26,19 @@ namespace Tests.Scenes
 				r += " " + f + "=" + (fi == null ? "?" : fi.GetValue(o));
 			}
 			return r;
+		}
+
+		[Fact]
+		public void ScratchFiles()
+		{
+			StringWriter log = EngineTest.Reset();
+			TutorialBattleMng mng = new TutorialBattleMng();
+			mng.Init();
+			bool? ok = null;
+			mng.LoadPractice(s => ok = s);
+			for (int i = 0; i < 100 && ok == null; i++) EngineRuntime.RunFrame();
+			m_out.WriteLine($"ok {ok} deck {mng.PracBattleDeck?.items.Length} {mng.PracBattleDeck?.items[0].enemy_name} log {mng.PracBattleLog?.items.Length} {mng.PracBattleLog?.items[0].Values[1]}");
+			m_out.WriteLine(log.ToString());
 		}
 
 		[Fact]
@@ -80,12 +94,34 @@ namespace Tests.Scenes
 				}
 				PlayerHost.Execute("press UI_HuntResult/Camera/InfoBar(Clone)/Right_Anchor_Battery/Button_Back");
 				EngineRuntime.RunFrames(300);
-				for (int i = 0; i < 10; i++)
-				{
-					m_out.WriteLine($"after step {(TutorialDefine.ETutorialEvent)TutorialMng.Inst.GetDone()} arrows {string.Join(",", Array.ConvertAll(new[]{"Arrow_Hunt","Arrow_Areana","Arrow_Bar","Arrow_Deadman"}, n => n + "=" + (GameObject.Find("UI_Tutorial_Home(Clone)/" + n) != null)))} count {GameMng.Inst.PlayerInfo.TutorialCount} scene {Application.loadedLevelName} ev {EventStage.IsOpenMsgWnd}");
-					PlayerHost.Execute("click 10 10");
-					EngineRuntime.RunFrames(60);
-				}
+				game.RunUntil(() => Application.loadedLevelName == "Home");
+				EngineRuntime.RunFrames(300);
+				m_out.WriteLine($"home step {(TutorialDefine.ETutorialEvent)TutorialMng.Inst.GetDone()} count {GameMng.Inst.PlayerInfo.TutorialCount}");
+				PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_hunt");
+				EngineRuntime.RunFrames(300);
+				for (int i = 0; i < 4; i++) { PlayerHost.Execute("click 10 10"); EngineRuntime.RunFrames(60); }
+				m_out.WriteLine($"scene {Application.loadedLevelName} step {(TutorialDefine.ETutorialEvent)TutorialMng.Inst.GetDone()}");
+				PlayerHost.Execute("press UIRevolverHuntField(Clone)/Revolver/_Center");
+				EngineRuntime.RunFrames(200);
+				for (int i = 0; i < 6; i++) { PlayerHost.Execute("click 10 10"); EngineRuntime.RunFrames(60); }
+				PlayerHost.Execute("press UICoursePopup(Clone)/Window_Tutorial/Button_NomalCourse");
+				EngineRuntime.RunFrames(100);
+				PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
+				EngineRuntime.RunFrames(600);
+				m_out.WriteLine($"scene {Application.loadedLevelName} step {(TutorialDefine.ETutorialEvent)TutorialMng.Inst.GetDone()} count {GameMng.Inst.PlayerInfo.TutorialCount}");
+				for (int i = 0; i < 4; i++) { PlayerHost.Execute("click 480 320"); EngineRuntime.RunFrames(100); m_out.WriteLine($"h2 {Dump(SceneHunt.SharedInstance, "m_Step")} {Dump(UnityEngine.Object.FindObjectOfType<UIHuntTutorial>(), "m_Step", "m_IsDisp")}"); }
+				PlayerHost.Execute("press UIHunt/UICamera/Anchor/Panel/UI_Main/AnchorR/Button_Shoot");
+				EngineRuntime.RunFrames(200);
+				PlayerHost.Execute("swipe 480 320 480 320");
+				EngineRuntime.RunFrames(100);
+				PlayerHost.Execute("swipe 480 320 480 320");
+				game.RunUntil(() => Application.loadedLevelName == "HuntResult");
+				EngineRuntime.RunFrames(200);
+				for (int i = 0; i < 6; i++) { PlayerHost.Execute("click 10 10"); EngineRuntime.RunFrames(60); }
+				PlayerHost.Execute("press UI_HuntResult/Camera/InfoBar(Clone)/Right_Anchor_Battery/Button_Back");
+				game.RunUntil(() => Application.loadedLevelName == "Home");
+				EngineRuntime.RunFrames(300);
+				for (int i = 0; i < 4; i++) { m_out.WriteLine($"home2 step {(TutorialDefine.ETutorialEvent)TutorialMng.Inst.GetDone()} count {GameMng.Inst.PlayerInfo.TutorialCount} arrows {string.Join(",", Array.ConvertAll(new[]{"Arrow_Hunt","Arrow_Areana","Arrow_Bar","Arrow_Deadman"}, n => n + "=" + (GameObject.Find("UI_Tutorial_Home(Clone)/" + n) != null)))}"); PlayerHost.Execute("click 10 10"); EngineRuntime.RunFrames(60); }
 			}
 			finally
 			{
