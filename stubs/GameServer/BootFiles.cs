@@ -19,6 +19,9 @@ namespace GameServer
 	///                                                         (a bundle holds one asset, "{name}.prefab", e.g. a UI atlas)
 	///   /data/file/{type}/{ver}/.../{name}                    a plain file kept as it comes (CachedDataFile), as UTF-8 text
 	///   /data/asset/abundle_banner/{ver}/.../{name}           a banner bundle kept as it comes (BannerAssetManager), likewise
+	///   /data/asset/abundle_map/{ver}/.../{map}.mbytes        a multiplay map file (MultiPlayMapInfoDownloader): the seed's
+	///                                                         multiplay.maps entry as MsgPackFileRW reads it (a MessagePack
+	///                                                         map of MHMapInfo's fields, zlib, encrypted with multiplay.crypt_key)
 	/// {ver} must be the seed's current version of that type. The first three are packed as
 	/// DataFile does; a pack version list is zlib of an Int32 count, then each row's Int32 values.
 	/// A map pack part is its list row's four Int32s, the map's name, the part's name, then the Int32
@@ -32,6 +35,7 @@ namespace GameServer
 		private const string MAP_PACK_TYPE = "abundle_map";
 		private const string ITEM_ICON_TYPE = "abundle_itemicon";
 		private const string CHARA_ICON_TYPE = "abundle_charaicon";
+		private const string MULTIPLAY_MAP_EXT = ".mbytes";
 
 		private readonly Seed m_seed;
 
@@ -81,6 +85,10 @@ namespace GameServer
 			{
 				return IconPack(type, name.Substring(0, name.Length - 4));
 			}
+			if (parts[2] == "asset" && type == MAP_PACK_TYPE && name.EndsWith(MULTIPLAY_MAP_EXT))
+			{
+				return MultiplayMap(name.Substring(0, name.Length - MULTIPLAY_MAP_EXT.Length));
+			}
 			if (parts[2] == "asset" && type == MAP_PACK_TYPE && name.EndsWith(".dat"))
 			{
 				return MapPack(name.Substring(0, name.Length - 4));
@@ -128,6 +136,20 @@ namespace GameServer
 				}
 			}
 			return null;
+		}
+
+		/// <summary>
+		/// The multiplay map file "{map_object_id}_{wave_index:00}"; null when the seed's multiplay section has no such map.
+		/// </summary>
+		private byte[] MultiplayMap(string name)
+		{
+			JsonElement section;
+			JsonElement map;
+			if (!m_seed.TryGetSection("multiplay", out section) || !section.GetProperty("maps").TryGetProperty(name, out map))
+			{
+				return null;
+			}
+			return DataFile.Encrypt(section.GetProperty("crypt_key").GetString(), ZlibStream.CompressBuffer(WireWriter.Pack(map)));
 		}
 
 		/// <summary>

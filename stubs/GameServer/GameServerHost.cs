@@ -10,13 +10,16 @@ namespace GameServer
 {
 	/// <summary>
 	/// Listens on http://127.0.0.1:{port}/: GET serves BootFiles, POST /game/api/{api}.php answers
-	/// through GameApi; anything else is 404. Each request is logged on standard output.
+	/// through GameApi, GET /photon/auth?user=&amp;pass= answers Photon's custom authentication
+	/// (GameApi.PhotonAuthenticate; the server hands out its own address for Photon); anything else is 404.
+	/// Each request is logged on standard output.
 	/// Tests start it in-process with Start(0) (a free loopback port) and read Url.
 	/// </summary>
 	public class GameServerHost
 	{
 		private const string API_PREFIX = "/game/api/";
 		private const string API_SUFFIX = ".php";
+		private const string PHOTON_AUTH_PATH = "/photon/auth";
 
 		private readonly BootFiles m_files;
 		private HttpListener m_listener;
@@ -53,6 +56,7 @@ namespace GameServer
 		{
 			Port = port != 0 ? port : FreePort();
 			Url = "http://127.0.0.1:" + Port;
+			Api.PhotonAddress = "127.0.0.1:" + Port;
 			m_listener = new HttpListener();
 			m_listener.Prefixes.Add(Url + "/");
 			m_listener.Start();
@@ -132,6 +136,12 @@ namespace GameServer
 				{
 					log = "API " + api + " -> no such api";
 				}
+			}
+			else if (context.Request.HttpMethod == "GET" && path == PHOTON_AUTH_PATH)
+			{
+				string answer = Api.PhotonAuthenticate(context.Request.QueryString["user"], context.Request.QueryString["pass"]);
+				body = Encoding.UTF8.GetBytes(answer);
+				log = "Photon auth user " + context.Request.QueryString["user"] + " -> " + answer;
 			}
 			else
 			{

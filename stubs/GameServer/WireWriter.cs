@@ -10,7 +10,8 @@ namespace GameServer
 	/// <summary>
 	/// Writes a value tree as MessagePack: null as nil, bool as bool, integers as integers,
 	/// strings as UTF-8 str (the client reads them back as byte[]), lists as arrays. Seed values
-	/// (JsonElement) are written the same way, so a record or table row is plain data.
+	/// (JsonElement) are written the same way, so a record or table row is plain data; a seed object is written as a map
+	/// of its properties by name (a file the client unpacks into a typed object, MsgPack.ObjectPacker).
 	/// </summary>
 	public static class WireWriter
 	{
@@ -87,6 +88,19 @@ namespace GameServer
 					foreach (JsonElement item in json.EnumerateArray())
 					{
 						WriteJson(ref writer, item);
+					}
+					return;
+				case JsonValueKind.Object:
+					int count = 0;
+					foreach (JsonProperty property in json.EnumerateObject())
+					{
+						count++;
+					}
+					writer.WriteMapHeader(count);
+					foreach (JsonProperty property in json.EnumerateObject())
+					{
+						writer.Write(property.Name);
+						WriteJson(ref writer, property.Value);
 					}
 					return;
 			}

@@ -90,6 +90,8 @@ public static class PhotonNetwork
 
 	/// <summary>
 	/// Connects to the server on this machine; the address, port and application ID name the server a real client would use.
+	/// With custom authentication (AuthValues) the server first asks the authentication service at that address; a refusal
+	/// is reported by OnCustomAuthenticationFailed, followed by the disconnect.
 	/// </summary>
 	public static bool ConnectToMaster(string masterServerAddress, int port, string appID, string gameVersion)
 	{
@@ -98,8 +100,15 @@ public static class PhotonNetwork
 			Debug.LogWarning("ConnectToMaster: already connected");
 			return false;
 		}
-		connected = true;
 		SendMonoMessage("OnConnectedToPhoton");
+		if (AuthValues != null && AuthValues.AuthType == CustomAuthenticationType.Custom
+			&& !PhotonCustomAuthentication.Authenticate(masterServerAddress, port, AuthValues))
+		{
+			SendMonoMessage("OnCustomAuthenticationFailed", "custom authentication failed");
+			SendMonoMessage("OnDisconnectedFromPhoton");
+			return true;
+		}
+		connected = true;
 		EnterMaster();
 		return true;
 	}
@@ -131,7 +140,7 @@ public static class PhotonNetwork
 	}
 
 	/// <summary>
-	/// Creates a room and joins it as master client; a null name gets a generated one.
+	/// Creates a room and joins it as master client; a null or empty name gets a generated one.
 	/// </summary>
 	public static bool CreateRoom(string roomName, RoomOptions roomOptions, TypedLobby typedLobby)
 	{
@@ -140,7 +149,7 @@ public static class PhotonNetwork
 			Debug.LogError("CreateRoom: not connected to the master server or already in a room");
 			return false;
 		}
-		if (roomName == null)
+		if (string.IsNullOrEmpty(roomName))
 		{
 			roomName = Guid.NewGuid().ToString();
 		}
