@@ -12,7 +12,9 @@ namespace Player
 	/// </summary>
 	internal static class Scenes003MultiHunt
 	{
+		private const string MH = "MultiHunt/";
 		private const string HUNT = "MultiHunt/Hunt/";
+		private const string JINGLE = "MultiHunt/Hunt/Jingle/";
 
 		[ModuleInitializer]
 		internal static void Register()
@@ -27,6 +29,219 @@ namespace Player
 				Placeholders.Wire(hunt, "_StageCtrl", stage);
 				Placeholders.Wire(hunt, "m_PhotonLagSimulation", Placeholders.Find<PhotonLagSimulationGui>(root, "LagSimulation"));
 			});
+			// The player: its 3D camera (the aim; the sight ray goes along its forward) and its 2D (UI) camera.
+			Placeholders.Register(MH + "Player", root =>
+			{
+				Placeholders.Build(root, "Camera3D:Camera", "Camera2D:Camera,UICamera");
+				MHPlayerView view = root.AddComponent<MHPlayerView>();
+				WireAll(view, root, "_3dCamera:Camera3D", "_2dCamera:Camera2D");
+				Placeholders.Wire(root.AddComponent<MHPlayerCtrl>(), "m_View", view);
+			});
+			// The gun: a left- and a right-handed view, each with the shoot button (pressed: one shot a stroke, as its model
+			// says: 10 rounds, one shot a stroke), the reload button and the ammunition labels.
+			Placeholders.Register(MH + "UIMH_Shooter", root =>
+			{
+				Placeholders.Build(root, ":UIAnchor");
+				UIMHShooterCtrl ctrl = root.AddComponent<UIMHShooterCtrl>();
+				foreach (string side in new[] { "L", "R" })
+				{
+					Placeholders.Build(root, side + ":UIPanel", side + "/Ammo/Rest:UILabel", side + "/Ammo/Max:UILabel", side + "/Cover",
+						side + "/Shooter", side + "/Reload", side + "/Reload/Progress:UISprite");
+					GameObject go = root.transform.FindChild(side).gameObject;
+					UIButton shoot = Placeholders.Button(go, "Button_Shoot", root, "OnPressShoot");
+					shoot.GetComponent<UIButtonMessage>().trigger = UIButtonMessage.Trigger.OnPress;
+					shoot.gameObject.AddComponent<UISlicedSprite>();
+					UIButton reload = Placeholders.Button(go, "Button_Reload", root, "OnReload");
+					reload.gameObject.AddComponent<UISprite>();
+					UIMHShooterView view = go.AddComponent<UIMHShooterView>();
+					object ammo = New(view, "_Ammo");
+					WireAll(ammo, go, "_restAMMO:Ammo/Rest", "_maxAMMO:Ammo/Max");
+					Placeholders.Wire(view, "_Ammo", ammo);
+					WireAll(view, go, "_btnMsgReload:Button_Reload", "_btnMsgShooterPress:Button_Shoot", "_ObjectBtnCover:Cover",
+						"_spriteShooter:Button_Shoot", "_spriteReload:Button_Reload", "_ShooterObject:Shooter", "_ReloadObject:Reload",
+						"_ProgressValue:Reload/Progress");
+					Placeholders.Wire(ctrl, "_View" + side, view);
+				}
+				UIMHShooterModel model = new UIMHShooterModel();
+				object ammoData = New(model, "_AmmoData");
+				Placeholders.Wire(ammoData, "_MaxAmmo", 10);
+				Placeholders.Wire(model, "_AmmoData", ammoData);
+				object coolTime = New(model, "_CoolTime");
+				Placeholders.Wire(coolTime, "_ShotPerStroke", 1);
+				Placeholders.Wire(coolTime, "_Interval", 0.1f);
+				Placeholders.Wire(coolTime, "_CoolTime", 0.2f);
+				Placeholders.Wire(model, "_CoolTime", coolTime);
+				Placeholders.Wire(ctrl, "_Model", model);
+			});
+			// The player's sight (its name label, the hit and head-shot marks).
+			Placeholders.Register(MH + "UIMH_Sight", root =>
+			{
+				Placeholders.Build(root, ":UIAnchor", "Sight:UIMHPlayerSightView", "Sight/Label_Name:UILabel", "Hit", "HeadShot");
+				Placeholders.Wire(Placeholders.Find<UIMHPlayerSightView>(root, "Sight"), "_LabelName", Placeholders.Find<UILabel>(root, "Sight/Label_Name"));
+				UIMHPlayerSightCtrl ctrl = root.AddComponent<UIMHPlayerSightCtrl>();
+				WireAll(ctrl, root, "_View:Sight", "_ObjectHit:Hit", "_ObjectHeadSht:HeadShot");
+			});
+			// The members' faces and names (left- and right-handed views of four slots each) and the centre the members' sights
+			// go under.
+			Placeholders.Register(MH + "UIMH_Member", root =>
+			{
+				Placeholders.Build(root, "Center");
+				UIMHMemberCtrl ctrl = root.AddComponent<UIMHMemberCtrl>();
+				foreach (string side in new[] { "L", "R" })
+				{
+					Placeholders.Build(root, side + ":UIAnchor");
+					GameObject go = root.transform.FindChild(side).gameObject;
+					UIMHMemberView view = go.AddComponent<UIMHMemberView>();
+					UIMHMember[] members = new UIMHMember[4];
+					for (int i = 0; i < members.Length; i++)
+					{
+						string slot = "Member" + i + "/";
+						Placeholders.Build(go, slot + "Icon:UISprite,CharaIconLoadApply", slot + "DeathRankBG", slot + "NameParts:UISprite",
+							slot + "Label_Name:UILabel", slot + "NotExist:UISprite", slot + "Disconnect:UISprite", slot + "Chat:TweenScale",
+							slot + "Chat/Label:UILabel", slot + "Chat/Balloon", slot + "Chat/Warning", slot + "Flame0", slot + "Flame1",
+							slot + "Flame2", slot + "Flame3");
+						GameObject member = go.transform.FindChild("Member" + i).gameObject;
+						TweenScale close = member.transform.FindChild("Chat").gameObject.AddComponent<TweenScale>();
+						members[i] = new UIMHMember();
+						WireAll(members[i], member, "_CharaIcon:Icon", "_DeathRankBG:DeathRankBG", "_NameParts:NameParts", "_LabelName:Label_Name",
+							"_NotExistSprite:NotExist", "_DisconnectSprite:Disconnect", "_LabelChat:Chat/Label", "_ChatRoot:Chat", "_Tween:Chat",
+							"_ChatBalloon:Chat/Balloon", "_WarningChatBalloon:Chat/Warning", "_Flame0:Flame0", "_Flame1:Flame1", "_Flame2:Flame2",
+							"_Flame3:Flame3");
+						Placeholders.Wire(members[i], "_TweenClose", close);
+					}
+					Placeholders.Wire(view, "_member", members);
+					Placeholders.Wire(view, "_Anchor", go.GetComponent<UIAnchor>());
+					Placeholders.Wire(ctrl, "_View" + side, view);
+				}
+				Placeholders.Wire(ctrl, "_CenterRoot", root.transform.FindChild("Center").gameObject);
+			});
+			// A member's sight, made by each client in the room (PhotonNetwork.Instantiate): the sight, its colour and name, the
+			// hit marks; its PhotonExtraView carries where the member aims.
+			Placeholders.Register("MultiPlay/Target_Member", root =>
+			{
+				Placeholders.Build(root, ":PhotonView,PhotonExtraView", "Sight:TweenScale", "Sight/Target:UISprite", "Sight/Label_Name:UILabel", "Hit", "HeadShot");
+				UIMHMemberSightView sight = root.AddComponent<UIMHMemberSightView>();
+				WireAll(sight, root, "_ObjectSight:Sight", "_TweenSight:Sight", "_TargetSprite:Sight/Target", "_LabelName:Sight/Label_Name",
+					"_ObjectHit:Hit", "_ObjectHeadSht:HeadShot");
+			});
+			// The wave number and the wave's progress (left- and right-handed views).
+			Placeholders.Register(MH + "UIMH_Wave", root =>
+			{
+				UIMHWaveCtrl ctrl = root.AddComponent<UIMHWaveCtrl>();
+				foreach (string side in new[] { "L", "R" })
+				{
+					Placeholders.Build(root, side + ":UIPanel,UIAnchor,TweenPosition", side + "/Label_Wave:UILabel", side + "/Label_MaxWave:UILabel",
+						side + "/IconFlash", side + "/DispPosition", side + "/HidePosition", side + "/Progress:UISlider");
+					GameObject go = root.transform.FindChild(side).gameObject;
+					UIMHWaveView view = go.AddComponent<UIMHWaveView>();
+					WireAll(view, go, "_Anchor:", "_WAVENum:Label_Wave", "_maxWAVE:Label_MaxWave", "_ObjIconFlash:IconFlash",
+						"m_DispPosition:DispPosition", "m_HidePosition:HidePosition", "_HideTween:", "m_SliderProgress:Progress");
+					Placeholders.Wire(ctrl, "_View" + side, view);
+				}
+			});
+			// The treasure boxes got, by grade (left- and right-handed views).
+			Placeholders.Register(MH + "UIMH_Reward", root =>
+			{
+				UIMHRewardCtrl ctrl = root.AddComponent<UIMHRewardCtrl>();
+				foreach (string side in new[] { "L", "R" })
+				{
+					Placeholders.Build(root, side + ":UIPanel,UIAnchor", side + "/Label_High:UILabel", side + "/Label_Middle:UILabel", side + "/Label_Low:UILabel",
+						side + "/BoxHigh", side + "/BoxMiddle", side + "/BoxLow");
+					GameObject go = root.transform.FindChild(side).gameObject;
+					UIMHRewardView view = go.AddComponent<UIMHRewardView>();
+					WireAll(view, go, "_Anchor:", "_LabelBoxNumHigh:Label_High", "_LabelBoxNumMiddle:Label_Middle", "_LabelBoxNumLow:Label_Low",
+						"_ObjectBoxHighPosition:BoxHigh", "_ObjectBoxMiddlePosition:BoxMiddle", "_ObjectBoxLowPosition:BoxLow");
+					Placeholders.Wire(ctrl, "_View" + side, view);
+				}
+			});
+			// The screen effects: the red damage overlay (the jingles come on their own).
+			Placeholders.Register(MH + "UIMH_ViewEffect", root =>
+			{
+				Placeholders.Build(root, "View:UIMHViewEffectView", "View/Damage:UIRed");
+				UIMHViewEffectView view = Placeholders.Find<UIMHViewEffectView>(root, "View");
+				Placeholders.Wire(view, "_DamageEffect", Placeholders.Find<UIRed>(root, "View/Damage"));
+				Placeholders.Wire(root.AddComponent<UIMHViewEffectCtrl>(), "_View", view);
+			});
+			// The jingles: an animator whose states (a second each) the scripts step through, the loading markers, and the
+			// wave jingle's digits (waves 2 to 9).
+			Placeholders.Register(JINGLE + "MultiHunt_Start", root => Jingle<MHJingleStart>(root, "m_ObjectLoadingMarker", "m_ObjectLoadingMarkerEng"));
+			Placeholders.Register(JINGLE + "MultiHunt_Complate", root => Jingle<MHJingleComplate>(root, "m_ObjectLoadingMarker", "m_ObjectLoadingMarkerEng"));
+			Placeholders.Register(JINGLE + "MultiHunt_Failed", root => Jingle<MHJingleFailed>(root, "m_ObjectLoadMrk", "m_ObjectLoadMrkEng"));
+			Placeholders.Register(JINGLE + "MultiHunt_WAVE", root =>
+			{
+				MHJingleWave wave = Jingle<MHJingleWave>(root, "m_ObjectLoadingMarker", "m_ObjectLoadingMarkerEng");
+				GameObject[] high = new GameObject[8];
+				GameObject[] low = new GameObject[8];
+				for (int i = 0; i < high.Length; i++)
+				{
+					high[i] = Placeholders.Child(root, "High/" + (i + 2));
+					low[i] = Placeholders.Child(root, "Low/" + (i + 2));
+				}
+				Placeholders.Wire(wave, "m_NumbersHigh", high);
+				Placeholders.Wire(wave, "m_NumbersLow", low);
+			});
+			// The enemies' HP gauges: their root and one gauge (a slider) each enemy.
+			Placeholders.Register(MH + "UIMH_Gauge", ":UIMHGaugeCtrl");
+			Placeholders.Register(MH + "UIMH_EnemyGauge", ":UISlider");
+			// What the stage and the shots put in the world: the hit mark, the enemy's shadow.
+			Placeholders.Register(MH + "Hit", root => { });
+			Placeholders.Register(MH + "Hit_Effect", root => { });
+			Placeholders.Register(MH + "EnemyShadow", root => { });
+			// The hunt's time (its slider, the labels MCView finds by name, the damage bar and digits, the hide positions).
+			Placeholders.Register(MH + "UIMH_Timer", root =>
+			{
+				Placeholders.Build(root, ":UIAnchor", "View:TweenPosition", "View/Slider:UISlider", "View/Text_Time:UILabel", "View/Text_Time_s:UILabel",
+					"View/DamageBar:UIFilledSprite", "View/DamageDigit:TweenPosition,TweenAlpha", "View/DamageDigit/Text_DamageTime:UILabel",
+					"View/DispPosition", "View/HidePosition");
+				GameObject view = root.transform.FindChild("View").gameObject;
+				UIMHTimerView timer = view.AddComponent<UIMHTimerView>();
+				WireAll(timer, view, "_TimeProgSlider:Slider", "_damageBarObj:DamageBar", "_damageDigitObj:DamageDigit", "m_DispPosition:DispPosition",
+					"m_HidePosition:HidePosition", "_HideTween:");
+				UIMHTimerCtrl ctrl = root.AddComponent<UIMHTimerCtrl>();
+				WireAll(ctrl, root, "_Anchor:", "_View:View");
+			});
+		}
+
+		/// <summary>A jingle: its script T with the root's animator and the two loading markers.</summary>
+		private static T Jingle<T>(GameObject root, string markerField, string englishMarkerField) where T : MonoBehaviour
+		{
+			Placeholders.Build(root, ":Animator", "LoadingMarker", "LoadingMarkerEng");
+			T jingle = root.AddComponent<T>();
+			WireAll(jingle, root, "m_Animator:", markerField + ":LoadingMarker", englishMarkerField + ":LoadingMarkerEng");
+			return jingle;
+		}
+
+		/// <summary>A new value of a script's field type (a serialized struct or class), set on the field.</summary>
+		private static object New(object script, string field)
+		{
+			System.Reflection.FieldInfo info = null;
+			for (System.Type t = script.GetType(); t != null && info == null; t = t.BaseType)
+			{
+				info = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+			}
+			object value = System.Activator.CreateInstance(info.FieldType, true);
+			info.SetValue(script, value);
+			return value;
+		}
+
+		/// <summary>
+		/// Sets script's fields ("field:path") to the object at path under root ("" the root itself), or to its component of the
+		/// field's type.
+		/// </summary>
+		private static void WireAll(object script, GameObject root, params string[] fieldPaths)
+		{
+			foreach (string fieldPath in fieldPaths)
+			{
+				string[] parts = fieldPath.Split(':');
+				System.Type type = null;
+				for (System.Type t = script.GetType(); t != null && type == null; t = t.BaseType)
+				{
+					System.Reflection.FieldInfo field = t.GetField(parts[0], System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+					type = field != null ? field.FieldType : null;
+				}
+				GameObject go = parts[1].Length == 0 ? root : root.transform.FindChild(parts[1]).gameObject;
+				Placeholders.Wire(script, parts[0], type == typeof(GameObject) ? go : type == typeof(Transform) ? go.transform : (object)go.GetComponent(type));
+			}
 		}
 	}
 }

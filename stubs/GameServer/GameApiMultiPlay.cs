@@ -37,6 +37,17 @@ namespace GameServer
 		private const uint ERR_MULTIPLAY_OPERATION_CLOSED = 0x80ae;
 		private const uint ERR_MULTIPLAY_INVALID_AMMUNITION = 0x80af;
 		private const uint ERR_MULTIPLAY_INVALID_PASSWORD = 0x80b1;
+		// The reward groups of RocMultiplayResultReward (the client's MultiPlayInfo.EMultiPacketRewardType).
+		private const int REWARD_LEADER = 0;
+		private const int REWARD_LEADER_CLEAR = 1;
+		private const int REWARD_CLEAR = 2;
+		private const int REWARD_FIRST_CLEAR = 3;
+		private const int REWARD_DROP = 4;
+		// The present types the rewards give (_ZALDENEXPresentType).
+		private const int PRESENT_CARD = 1;
+		private const int PRESENT_ITEM = 2;
+		private const int PRESENT_GEM = 3;
+		private const int PRESENT_EQUIP = 12;
 
 		/// <summary>The rooms by leader player id.</summary>
 		private readonly Dictionary<int, MultiplayRoom> m_multiplayRooms = new Dictionary<int, MultiplayRoom>();
@@ -63,6 +74,8 @@ namespace GameServer
 			m_handlers["multiplay_room_join_check"] = MultiplayRoomJoinCheck;
 			m_handlers["multiplay_room_join_or_remove"] = MultiplayRoomJoinOrRemove;
 			m_handlers["multiplay_start"] = MultiplayStart;
+			m_handlers["multiplay_result"] = MultiplayResult;
+			m_handlers["multiplay_network_qa"] = MultiplayNetworkQa;
 		}
 
 		/// <summary>
@@ -331,6 +344,156 @@ namespace GameServer
 			ApiReply reply = Reply(player, "RocMultiplayPlayerSync");
 			reply.Add("RocMultiplayStart", m_seed.BuildRecord("RocMultiplayStart", new Dictionary<string, object> { { "WaveInfo", room.Hunt.Waves } }));
 			return reply;
+		}
+
+		/// <summary>
+		/// Ends the player's hunt: the rewards of the result are drawn and given, and sent with the party and whether the clear
+		/// was the first or a best time. The leader gets the operation's base lot (ptl_base_rwd) and, on a clear, its leader
+		/// lots (ptl_clr_rwd_A/B); on a clear everyone gets the clear lots (clr_rwd_A/B/C), and the first lots (first_rwd_A/B/C)
+		/// the first time; the drops of the waves cleared (all on a clear, those before failed_wave_index otherwise) are drawn
+		/// from their item groups. A lot is one row of its Tm_multiplay_lot_reward group, drawn at random.
+		/// </summary>
+		private ApiReply MultiplayResult(Player player, ApiRequest request)
+		{
+			MultiplayHunt hunt = player.Hunt;
+			int operation = (int)request.GetLong("operation_template_id");
+			if (hunt == null || hunt.LeaderPlayerId != request.GetLong("leader_player_id") || hunt.OperationTemplateId != operation)
+			{
+				return new ApiReply(ERR_MULTIPLAY_BADREQUEST, player.PlayerId, player.SessionId);
+			}
+			player.Hunt = null;
+			bool isClear = request.GetLong("result_clear_flg") == 1;
+			bool isLeader = player.PlayerId == hunt.LeaderPlayerId;
+			bool isFirstClear = isClear && player.ClearedOperations.Add(operation);
+			int clearTime = (int)request.GetLong("result_clear_time");
+			int bestTime;
+			bool isRecord = isClear && (!player.BestClearTimes.TryGetValue(operation, out bestTime) || clearTime < bestTime);
+			if (isRecord)
+			{
+				player.BestClearTimes[operation] = clearTime;
+			}
+
+			List<object> rewards = new List<object>();
+			if (isLeader)
+			{
+				AddLots(player, rewards, REWARD_LEADER, operation, "ptl_base_rwd");
+			}
+			if (isLeader && isClear)
+			{
+				AddLots(player, rewards, REWARD_LEADER_CLEAR, operation, "ptl_clr_rwd_A", "ptl_clr_rwd_B");
+			}
+			if (isClear)
+			{
+				AddLots(player, rewards, REWARD_CLEAR, operation, "clr_rwd_A", "clr_rwd_B", "clr_rwd_C");
+			}
+			if (isFirstClear)
+			{
+				AddLots(player, rewards, REWARD_FIRST_CLEAR, operation, "first_rwd_A", "first_rwd_B", "first_rwd_C");
+			}
+			int wavesCleared = isClear ? int.MaxValue : (int)request.GetLong("failed_wave_index");
+			foreach (MultiplayHunt.Drop drop in hunt.Drops)
+			{
+				if (drop.WaveIndex < wavesCleared)
+				{
+					AddLot(player, rewards, REWARD_DROP, drop.RewardIndex, drop.Rarity, drop.ItemGroupId);
+				}
+			}
+
+			List<object> members = new List<object>();
+			foreach (int memberId in hunt.PartyPlayerIds)
+			{
+				Player member;
+				if (m_players.TryGetValue(memberId, out member))
+				{
+					members.Add(m_seed.BuildRecord("RocMultiplayResultPlayer", new Dictionary<string, object>
+					{
+						{ "PlayerId", memberId }, { "IconId", member.Get("PlayerIcon") }, { "PlayerName", Convert.ToBase64String(Encoding.UTF8.GetBytes(member.Name)) },
+						{ "PlayerLevel", member.Get("Level") },
+						{ "FriendLimitFlg", Convert.ToInt64(member.Get("NowFriend")) >= Convert.ToInt64(member.Get("MaxFriend")) ? 1 : 0 }
+					}));
+				}
+			}
+			ApiReply reply = Reply(player, "RocPlayerSync");
+			reply.Add("RocMultiplayResult", m_seed.BuildRecord("RocMultiplayResult", new Dictionary<string, object>
+			{
+				{ "ClearTimeRecordFlg", isRecord ? 1 : 0 }, { "MultiplayResultRewardList", rewards }, { "MultiplayResultPlayerList", members },
+				{ "MultiplayResultFriendLimitCnt", Convert.ToInt64(player.Get("MaxFriend")) - Convert.ToInt64(player.Get("NowFriend")) },
+				{ "MultiplayResultFirstClearFlg", isFirstClear ? 1 : 0 }
+			}));
+			reply.Add("RocCardList", BuildCardListRecord(player));
+			return reply;
+		}
+
+		/// <summary>
+		/// Keeps the network report the client sends after a hunt whose connection was slow or lost.
+		/// </summary>
+		private ApiReply MultiplayNetworkQa(Player player, ApiRequest request)
+		{
+			Dictionary<string, string> report = new Dictionary<string, string>();
+			foreach (string field in new[] { "operation_template_id", "leader_player_id", "start_datetime", "ping_ave", "ping_max", "info_network_delay", "info_network_loss" })
+			{
+				report[field] = request[field];
+			}
+			player.NetworkReports.Add(report);
+			return Reply(player);
+		}
+
+		/// <summary>
+		/// Draws and gives one lot of each of the operation's lot columns that names a group (0: none), as rewards of a group.
+		/// </summary>
+		private void AddLots(Player player, List<object> rewards, int rewardType, int operation, params string[] columns)
+		{
+			foreach (string column in columns)
+			{
+				int group = (int)OperationValue(operation, column);
+				if (group != 0)
+				{
+					AddLot(player, rewards, rewardType, rewards.Count, 0, group);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Draws one row of a Tm_multiplay_lot_reward group, gives it to the player (a card, item, equip or gems) and adds it to
+		/// the rewards; a group without rows gives nothing.
+		/// </summary>
+		private void AddLot(Player player, List<object> rewards, int rewardType, int rewardIndex, int rarity, int itemGroupId)
+		{
+			List<JsonElement> rows = TableRows("Tm_multiplay_lot_reward", "item_group_id", itemGroupId);
+			if (rows.Count == 0)
+			{
+				return;
+			}
+			JsonElement row = rows[m_random.Next(rows.Count)];
+			int type = Column(row, "Tm_multiplay_lot_reward", "type");
+			int templateId = Column(row, "Tm_multiplay_lot_reward", "template_id");
+			int value = Column(row, "Tm_multiplay_lot_reward", "value");
+			switch (type)
+			{
+				case PRESENT_CARD:
+					for (int i = 0; i < value; i++)
+					{
+						AddCard(player, templateId, 0);
+					}
+					break;
+				case PRESENT_ITEM:
+					AddItem(player, templateId, value);
+					break;
+				case PRESENT_GEM:
+					player.Values["Gp"] = Convert.ToInt64(player.Get("Gp")) + value;
+					break;
+				case PRESENT_EQUIP:
+					for (int i = 0; i < value; i++)
+					{
+						AddEquip(player, templateId);
+					}
+					break;
+			}
+			rewards.Add(m_seed.BuildRecord("RocMultiplayResultReward", new Dictionary<string, object>
+			{
+				{ "RewardType", rewardType }, { "RewardIndex", rewardIndex }, { "Rarity", rarity }, { "Type", type }, { "TemplateId", templateId },
+				{ "Value", value }
+			}));
 		}
 
 		/// <summary>

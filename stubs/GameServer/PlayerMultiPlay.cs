@@ -17,5 +17,11 @@ namespace GameServer
 
 		/// <summary>The hunt multiplay_start began and multiplay_result has not ended yet; null when none.</summary>
 		public MultiplayHunt Hunt { get; set; }
+
+		/// <summary>The best clear time (milliseconds) of each operation the player has cleared.</summary>
+		public Dictionary<int, int> BestClearTimes { get; } = new Dictionary<int, int>();
+
+		/// <summary>The network reports (multiplay_network_qa) the player sent, each its fields by name.</summary>
+		public List<Dictionary<string, string>> NetworkReports { get; } = new List<Dictionary<string, string>>();
 	}
 }
