@@ -15,6 +15,7 @@ namespace Player
 		private const string MH = "MultiHunt/";
 		private const string HUNT = "MultiHunt/Hunt/";
 		private const string JINGLE = "MultiHunt/Hunt/Jingle/";
+		private const string RESULT = "MultiHunt/Result/";
 
 		[ModuleInitializer]
 		internal static void Register()
@@ -187,6 +188,18 @@ namespace Player
 			Placeholders.Register(MH + "Hit", root => { });
 			Placeholders.Register(MH + "Hit_Effect", root => { });
 			Placeholders.Register(MH + "EnemyShadow", root => { });
+			Placeholders.Register(RESULT + "UI_MultiHuntResult", BuildResult);
+			// One reward of the result: its back and front (opened), the rarity frames (None, Low, Middle, High, Item), the line
+			// frames, its name and quantity.
+			Placeholders.Register(RESULT + "UIMHR_RewardItem", root =>
+			{
+				Placeholders.Build(root, "Back", "Front", "Front/Label_Name:UILabel", "Front/Label_Quantity:UILabel", "Front:TweenScale");
+				UIMHRRewardItemParts item = root.AddComponent<UIMHRRewardItemParts>();
+				WireAll(item, root, "m_Back:Back", "m_Front:Front", "m_LabelName:Front/Label_Name", "m_LabelQuantity:Front/Label_Quantity", "m_TweenOpen:Front");
+				string[] frames = { "None", "Low", "Middle", "High", "Item" };
+				Placeholders.Wire(item, "m_BackFrame", System.Array.ConvertAll(frames, name => Placeholders.Child(root, "Back/Frame_" + name)));
+				Placeholders.Wire(item, "m_LineFrame", new[] { Placeholders.Child(root, "Line0"), Placeholders.Child(root, "Line1") });
+			});
 			// The hunt's time (its slider, the labels MCView finds by name, the damage bar and digits, the hide positions).
 			Placeholders.Register(MH + "UIMH_Timer", root =>
 			{
@@ -200,6 +213,58 @@ namespace Player
 				UIMHTimerCtrl ctrl = root.AddComponent<UIMHTimerCtrl>();
 				WireAll(ctrl, root, "_Anchor:", "_View:View");
 			});
+		}
+
+		/// <summary>
+		/// The result: "Common" (the next and skip buttons, the result animations), "ButtleResult" (the operation's name, the clear
+		/// time, shots, hit rate and head shots sliding in, the last telling the result onTweenEnd; new record and failed marks)
+		/// and "RewardResult" (the reward grids of the leader, the leader's clear, everyone's clear and the drops; the leader's and
+		/// members' captions; the drop scroll bar; the view sliding in).
+		/// </summary>
+		private static void BuildResult(GameObject root)
+		{
+			Placeholders.Build(root, "Common:UIAnchor", "Common/AnimResultLine:Animation", "Common/AnimLabelResult:Animation");
+			GameObject commonGo = root.transform.FindChild("Common").gameObject;
+			UIMHRCommon common = commonGo.AddComponent<UIMHRCommon>();
+			WireAll(common, commonGo, "m_Anchor:", "m_AnimResultLine:AnimResultLine", "m_AnimLabelResult:AnimLabelResult");
+			Placeholders.Wire(common, "m_ButtonNext", Placeholders.Button(commonGo, "Button_Next", commonGo, "onButtonNext").gameObject);
+			Placeholders.Wire(common, "m_ButtonMsgAllView", Placeholders.Button(commonGo, "Button_Skip", commonGo, "onSkipDirection").gameObject);
+
+			string[] labels = { "MissionName", "ClearTime", "ShootCount", "HitRate", "HeadShot", "HeadShotHit", "HeadShotHits" };
+			Placeholders.Build(root, "ButtleResult:UIAnchor", "ButtleResult/Result", "ButtleResult/Result/NewRecord:UISprite,TweenAlpha,TweenScale",
+				"ButtleResult/Result/Failed:UISprite,TweenAlpha");
+			GameObject battleGo = root.transform.FindChild("ButtleResult").gameObject;
+			foreach (string label in labels)
+			{
+				Placeholders.Build(battleGo, "Result/Label_" + label + ":UILabel" + (label.StartsWith("HeadShotHit") ? "" : label == "MissionName" ? ",TweenAlpha" : ",TweenPosition"));
+			}
+			UIMHRButtleResult battle = battleGo.AddComponent<UIMHRButtleResult>();
+			WireAll(battle, battleGo, "m_Anchor:", "m_LableMissionName:Result/Label_MissionName", "m_ObjButtleResult:Result",
+				"m_LabelClearTime:Result/Label_ClearTime", "m_LabelShootCount:Result/Label_ShootCount", "m_LabelHitRate:Result/Label_HitRate",
+				"m_LabelHeadShot:Result/Label_HeadShot", "m_LabelHeadShotHit:Result/Label_HeadShotHit", "m_LabelHeadShotHits:Result/Label_HeadShotHits",
+				"m_TwnAlphaMissionName:Result/Label_MissionName", "m_TwnPosClearTime:Result/Label_ClearTime", "m_TwnPosShootCount:Result/Label_ShootCount",
+				"m_TwnPosHitRate:Result/Label_HitRate", "m_TwnPosHeadShot:Result/Label_HeadShot", "m_TwnAlphaNewRecord:Result/NewRecord",
+				"m_TwnScaleNewRecord:Result/NewRecord", "m_TwnAlphaFailed:Result/Failed", "m_SpriteNewRecord:Result/NewRecord", "m_SpriteFailed:Result/Failed");
+			TweenPosition last = Placeholders.Find<TweenPosition>(battleGo, "Result/Label_HeadShot");
+			last.eventReceiver = battleGo;
+			last.callWhenFinished = "onTweenEnd";
+
+			Placeholders.Build(root, "RewardResult:UIAnchor,TweenPosition", "RewardResult/HostBasic:UIGrid", "RewardResult/HostSuccess:UIGrid",
+				"RewardResult/AllSuccess:UIGrid", "RewardResult/DropList:UIPanel,UIDraggablePanel", "RewardResult/DropList/Drop:UIGrid",
+				"RewardResult/ScrollDrop:UIScrollBar", "RewardResult/BaseRewardLeader", "RewardResult/BaseClearRewardLeader",
+				"RewardResult/BaseRewardMember", "RewardResult/BaseClearRewardMember", "RewardResult/LeaderOnly", "RewardResult/Tint:UISprite");
+			GameObject rewardGo = root.transform.FindChild("RewardResult").gameObject;
+			UIMHRRewardResult reward = rewardGo.AddComponent<UIMHRRewardResult>();
+			WireAll(reward, rewardGo, "m_Anchor:", "m_GridHostBasic:HostBasic", "m_GridHostSuccess:HostSuccess", "m_GridAllSuccess:AllSuccess",
+				"m_GridDrop:DropList/Drop", "m_SpriteBaseRewardLeader:BaseRewardLeader", "m_SpriteBaseClearRewardLeader:BaseClearRewardLeader",
+				"m_SpriteBaseRewardMember:BaseRewardMember", "m_SpriteBaseClearRewardMember:BaseClearRewardMember", "m_SpriteLeaderOnly:LeaderOnly",
+				"m_ScrollDrop:ScrollDrop", "m_TwnRewardView:");
+			Placeholders.Wire(reward, "m_ArrSpriteBaseRewardTint", new[] { Placeholders.Find<UISprite>(rewardGo, "Tint") });
+
+			SceneMultiHuntResult result = root.AddComponent<SceneMultiHuntResult>();
+			Placeholders.Wire(result, "m_UIMHRCommon", common);
+			Placeholders.Wire(result, "m_UIMHRButtleResult", battle);
+			Placeholders.Wire(result, "m_UIMHRRewardResult", reward);
 		}
 
 		/// <summary>A jingle: its script T with the root's animator and the two loading markers.</summary>

@@ -499,7 +499,8 @@ namespace GameServer
 		/// <summary>
 		/// A hunt of the operation: a wave for each of its Tm_multiplay_wave rows, with its pattern's enemy count of enemies
 		/// (ids from the seed's wave_enemies, in turn); when the wave has a drop rarity group, each enemy carries a reward
-		/// whose rarity is a row of the group (in turn) and whose lot is that row's item group.
+		/// whose rarity is a row of the group (in turn: the rows are rarities 1 (low), 2 and 3 (high)) and whose lot is that
+		/// row's item group.
 		/// </summary>
 		private MultiplayHunt NewHunt(int leaderId, int operation, List<int> party)
 		{
@@ -529,8 +530,8 @@ namespace GameServer
 						MultiplayHunt.Drop drop = new MultiplayHunt.Drop();
 						drop.WaveIndex = waveIndex;
 						drop.RewardIndex = i;
-						drop.Rarity = i % rarities.Count;
-						drop.ItemGroupId = Column(rarities[drop.Rarity], "Tm_multiplay_lot_container_rarity", "item_group_id");
+						drop.Rarity = i % rarities.Count + 1;
+						drop.ItemGroupId = Column(rarities[drop.Rarity - 1], "Tm_multiplay_lot_container_rarity", "item_group_id");
 						hunt.Drops.Add(drop);
 						rewards.Add(m_seed.BuildRecord("RocMultiplayReward", new Dictionary<string, object> { { "RewardIndex", i }, { "Rarity", drop.Rarity } }));
 					}
