@@ -19,6 +19,9 @@ public static class PhotonNetwork
 
 	private static int s_LastViewID;
 
+	/// <summary>The objects the local player instantiated in its room; leaving the room destroys them, as PUN cleans up.</summary>
+	private static List<GameObject> s_Instantiated = new List<GameObject>();
+
 	static PhotonNetwork()
 	{
 		Clear();
@@ -31,6 +34,7 @@ public static class PhotonNetwork
 	static void Clear()
 	{
 		s_Messages.Clear();
+		s_Instantiated.Clear();
 		s_Handler = null;
 		s_InLobby = false;
 		PhotonLocalServer.Rooms.Clear();
@@ -249,7 +253,8 @@ public static class PhotonNetwork
 	}
 
 	/// <summary>
-	/// Instantiates a prefab from Resources and gives its PhotonViews to the local player.
+	/// Instantiates a prefab from Resources and gives its PhotonViews to the local player; the object is destroyed when the
+	/// local player leaves the room.
 	/// </summary>
 	public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, int group)
 	{
@@ -270,6 +275,7 @@ public static class PhotonNetwork
 			view.viewID = ++s_LastViewID;
 			view.owner = player;
 		}
+		s_Instantiated.Add(go);
 		return go;
 	}
 
@@ -373,10 +379,18 @@ public static class PhotonNetwork
 	}
 
 	/// <summary>
-	/// Takes the local player out of its room; an empty room is closed.
+	/// Takes the local player out of its room, destroying the objects it instantiated there; an empty room is closed.
 	/// </summary>
 	static void ExitRoom()
 	{
+		foreach (GameObject go in s_Instantiated)
+		{
+			if (go != null)
+			{
+				UnityEngine.Object.Destroy(go);
+			}
+		}
+		s_Instantiated.Clear();
 		Room left = room;
 		room = null;
 		left.RemovePlayer(player);
