@@ -47,6 +47,50 @@ namespace Player
 				Placeholders.Wire(row, "m_Sprite", new[] { Placeholders.Find<UISprite>(root, "Icon"), Placeholders.Find<UISprite>(root, "Icon_Limit") });
 				Placeholders.Wire(row, "m_Label", new[] { Placeholders.Find<UILabel>(root, "Label_Name"), Placeholders.Find<UILabel>(root, "Label_Vitality") });
 			});
+			// One room of the search list: its leader's name and face, trend, members, friend and password marks; pressing it
+			// chooses the room.
+			Placeholders.Register(PREPARE + "Parts/List_room", root =>
+			{
+				Placeholders.Build(root, "Label_Name:UILabel", "Label_Trend:UILabel", "Label_Member:UILabel", "Icon:UISprite,CharaIconLoadApply",
+					"Icon_Friend", "Icon_Pass", "DeathBG", "SelectedMarker", ":BoxCollider,UIButtonMessage,UIButton");
+				UIButtonMessage message = root.GetComponent<UIButtonMessage>();
+				message.target = root;
+				message.functionName = "onClick";
+				MultiHuntListRoom row = root.AddComponent<MultiHuntListRoom>();
+				WireAll(row, root, "m_LabelPlayerName:Label_Name", "m_LabelTrend:Label_Trend", "m_LabelMemberNum:Label_Member", "m_CILACharaIcon:Icon",
+					"m_ObjIconFriend:Icon_Friend", "m_ObjIcon_Pass:Icon_Pass", "m_ObjDeathBG:DeathBG", "m_SelectedMarker:SelectedMarker");
+				Placeholders.Wire(row, "m_Sprite", new[] { Placeholders.Find<UISprite>(root, "Icon") });
+				Placeholders.Wire(row, "m_Label", new[] { Placeholders.Find<UILabel>(root, "Label_Name"), Placeholders.Find<UILabel>(root, "Label_Trend") });
+			});
+			// The search conditions: the room-search and leader-search tabs, the leader's name, the friend, trend, friend-limit
+			// and password lists; OK searches.
+			Placeholders.Register(DIALOG + "Dialog_Search", root =>
+			{
+				Placeholders.Build(root, ":Dialog_DispAction", "Scale", "Name:UIInput", "Name/Label:UILabel", "Label_Operation:UILabel", "TabReader", "TabRoom",
+					"Label_OperationTitle:UILabel", "Label_Friend:UILabel", "Label_PlayerName:UILabel", "Label_Trend:UILabel", "Label_FriendLimit:UILabel",
+					"Label_Password:UILabel");
+				MultiHuntDialogSearch dialog = root.AddComponent<MultiHuntDialogSearch>();
+				foreach (string popup in new[] { "Friend", "Trend", "FriendLimit", "Password" })
+				{
+					Placeholders.Build(root, "List_" + popup + ":UIPopupList,FixedMessageApply", "List_" + popup + "/Label:UILabel");
+					UIPopupList list = Placeholders.Find<UIPopupList>(root, "List_" + popup);
+					list.textLabel = Placeholders.Find<UILabel>(root, "List_" + popup + "/Label");
+					Placeholders.Find<FixedMessageApply>(root, "List_" + popup)._PopupList = list;
+				}
+				Placeholders.Find<UIInput>(root, "Name").label = Placeholders.Find<UILabel>(root, "Name/Label");
+				UIButton ok = Placeholders.Button(root, "Button_Search", root, "onSearch");
+				Placeholders.Build(ok.gameObject, "Back:UISprite", "Text:UISprite");
+				WireAll(dialog, root, "m_DialogDispAction:", "m_ObjRootScale:Scale", "m_OKButtonMessage:Button_Search", "m_OKButtonBackSprite:Button_Search/Back",
+					"m_OKButtonTextSprite:Button_Search/Text", "m_InputName:Name", "m_UILabelName:Name/Label", "m_UILabelOperationName:Label_Operation",
+					"m_ObjTabReaderSearch:TabReader", "m_ObjTabRoomSearch:TabRoom", "m_FriendFixedMessageApply:List_Friend",
+					"m_TrendFixedMessageApply:List_Trend", "m_FriendLimitFixedMessageApply:List_FriendLimit", "m_PasswordCheckFixedMessageApply:List_Password",
+					"m_FriendPopupList:List_Friend", "m_TrendPopupList:List_Trend", "m_FriendLimitPopupList:List_FriendLimit", "m_PasswordPopupList:List_Password",
+					"m_UILabelOperation:Label_OperationTitle", "m_UILabelFriend:Label_Friend", "m_UILabelPlayerName:Label_PlayerName", "m_UILabelTrend:Label_Trend",
+					"m_UILabelFriendLimit:Label_FriendLimit", "m_UILabelPassword:Label_Password");
+				Placeholders.Button(root, "Button_TabRoom", root, "onTabRoomSearch");
+				Placeholders.Button(root, "Button_TabReader", root, "onTabReaderSearch");
+				Placeholders.Button(root, "Button_Close", root, "onClose");
+			});
 			// One member slot of the matching room: name, face, leader/member text, sight colour (the fifth sprite), chat balloon.
 			Placeholders.Register(PREPARE + "Parts/List_member", root =>
 			{

@@ -44,6 +44,37 @@ namespace Tests.Scenes
 			EngineRuntime.RunFrames(30);
 		}
 
+		/// <summary>
+		/// Another player, registered on the same server, opens a room of the seed's operation (trend 1) through the server's
+		/// own calls, as its client would; returns its login (its player id and session).
+		/// </summary>
+		private static ApiReply OpenOthersRoom(GameSession game, string name, string password)
+		{
+			ApiReply login = Call(game, "user_login", 0, 0, "account_id=other-" + name);
+			int id = login.PlayerId;
+			Call(game, "player_create", id, login.SessionId, "player_name=" + System.Convert.ToBase64String(Encoding.UTF8.GetBytes(name)));
+			Call(game, "multiplay_room_open_check", id, login.SessionId, "operation_template_id=1&trend=1&target=1&password=" + password);
+			Assert.Equal(ResultCode.SUCCESS, Call(game, "multiplay_room_open", id, login.SessionId, "photon_index=1&photon_room_id=room-" + name).ResultCode);
+			return login;
+		}
+
+		/// <summary>A call of another client straight to the server (the client's debug form, signed with the plain key).</summary>
+		private static ApiReply Call(GameSession game, string api, int playerId, int sessionId, string form)
+		{
+			string key = new Seed(GameServerHost.DefaultSeedPath).SecretKey;
+			string body = "debug=1&player_id=" + playerId + "&session_id=" + sessionId + "&" + form + "&secret_key=" + key;
+			return game.Server.Api.Handle(new ApiRequest(api, body));
+		}
+
+		/// <summary>Runs one of the client's multiplay requests until the server has answered; whether it succeeded.</summary>
+		private static bool Request(GameSession game, System.Action<System.Action<bool>> send)
+		{
+			bool? result = null;
+			send(success => result = success);
+			game.RunUntil(() => result != null);
+			return result.Value;
+		}
+
 		[Fact]
 		public void MultiButtonLeadsToTheOperationsWithTheMapFilesDownloaded()
 		{
@@ -82,6 +113,124 @@ namespace Tests.Scenes
 			Assert.Contains("[API] multiplay_room_open_check", log);
 			Assert.Contains("[API] multiplay_room_open", log);
 			Assert.DoesNotContain("[Exception]", log);
+		}
+
+		[Fact]
+		public void TheMatchingRoomsConditionsChangeItIsKeptAliveAndClosed()
+		{
+			using var game = new GameSession();
+			ToMultiPlay(game, "Cid");
+			OpenRoom(game);
+
+			// New conditions with a password (room_update_info), a minute in the room (room_keepalive), then the room closed.
+			PlayerHost.Execute("press " + ROOM + "Button_ChangeCondition");
+			game.RunUntil(() => GameObject.Find("Dialog_Recruitment(Clone)/Button_OK") != null);
+			EngineRuntime.RunFrames(30);
+			PlayerHost.Execute("send Dialog_Recruitment(Clone)/Pass Submit 12345");
+			PlayerHost.Execute("press Dialog_Recruitment(Clone)/Button_OK");
+			game.RunUntil(() => game.Log.ToString().Contains("[API] multiplay_room_update_info"));
+			EngineRuntime.RunFrames(3000);
+			Assert.Contains("[API] multiplay_room_keepalive", game.Log.ToString());
+			Assert.Equal("12345", GameMng.Inst.MultiPlayInfo.RoomInfo.RecruitmentChangeRoomPassword);
+			PlayerHost.Execute("press " + ROOM + "Button_Close");
+			game.RunUntil(() => GameObject.Find(YES_NO) != null);
+			PlayerHost.Execute("send " + YES_NO + " onYes");
+			game.RunUntil(() => GameObject.Find(PREPARE + "SelectOperation/List/Grid/Operation0000") != null);
+
+			// The room is gone from the server and from Photon, and the operations show again with the notice that the room
+			// was closed.
+			Assert.Contains("[API] multiplay_room_close", game.Log.ToString());
+			Assert.False(PhotonNetwork.connected);
+			Assert.NotNull(GameObject.Find(GameSession.DIALOG_OK));
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void SearchingListsAnotherLeadersRoomByConditionsAndByItsLeader()
+		{
+			using var game = new GameSession();
+			OpenOthersRoom(game, "Mia", "");
+			ToMultiPlay(game, "Dan");
+
+			// Join, by the room list: the other leader's room is listed (room_search).
+			PlayerHost.Execute("press " + PREPARE + "SelectOperation/Button_Join");
+			game.RunUntil(() => GameObject.Find("Dialog_Join(Clone)/Button_Search") != null);
+			EngineRuntime.RunFrames(30);
+			PlayerHost.Execute("press Dialog_Join(Clone)/Button_Search");
+			game.RunUntil(() => GameObject.Find(PREPARE + "RoomSelect/List/Grid/Room0000") != null);
+			Assert.Equal("Mia", GameMng.Inst.MultiPlayInfo.RoomInfo.RoomList[0].LeaderPlayerName);
+
+			// By its leader's name (room_search_by_host): a name it does not hold finds nothing, a part of it finds the room.
+			SearchByLeader(game, "Zed", true, 0);
+			SearchByLeader(game, "Mi", false, 1);
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void RandomJoinWithoutRoomsSaysThereIsNone()
+		{
+			using var game = new GameSession();
+			ToMultiPlay(game, "Eve");
+
+			PlayerHost.Execute("press " + PREPARE + "SelectOperation/Button_Join");
+			game.RunUntil(() => GameObject.Find("Dialog_Join(Clone)/Button_Random") != null);
+			EngineRuntime.RunFrames(30);
+			PlayerHost.Execute("press Dialog_Join(Clone)/Button_Random");
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+
+			Assert.Contains("[API] multiplay_room_search_random", game.Log.ToString());
+			Assert.Empty(GameMng.Inst.MultiPlayInfo.RoomInfo.RoomList);
+			Assert.False(PhotonNetwork.connected);
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void JoinCheckTakesTheRightPasswordAndRefusesAWrongOneOrAStartedRoom()
+		{
+			using var game = new GameSession();
+			ApiReply other = OpenOthersRoom(game, "Kai", "24680");
+			int leader = other.PlayerId;
+			ToMultiPlay(game, "Fay");
+			ZALDENEXNetAPIMultiPlay api = ZALDENEXNetManager.SharedInstance.NetAPI.MultiPlay;
+			Assert.True(Request(game, done => api.RequestMultiplayRoomSearch(1, 0, 0, 0, done)));
+			MultiPlaySearchRoomInfo room = GameMng.Inst.MultiPlayInfo.RoomInfo.RoomList[0];
+			Assert.True(room.NeedPassword);
+
+			// A wrong password is refused with its code; the right one gets the room's Photon server and room.
+			ZALDENEX.Net.ServerResultCode refused = ZALDENEX.Net.ServerResultCode.SUCCESS;
+			Assert.True(Request(game, done => api.RequestMultiplayRoomJoinCheck(leader, room.OpenDateTime, "11111", null, res => { refused = res.ResultCode; done(!res.IsError); })) == false);
+			Assert.Equal(ZALDENEX.Net.ServerResultCode.ERR_MULTIPLAY_INVALID_PASSWORD, refused);
+			Assert.True(Request(game, done => api.RequestMultiplayRoomJoinCheck(leader, room.OpenDateTime, "24680", done)));
+			Assert.Equal("room-Kai", GameMng.Inst.MultiPlayInfo.RoomInfo.RoomJoinCheck.PhotonRoomID);
+			Assert.Equal("127.0.0.1", GameMng.Inst.MultiPlayInfo.RoomInfo.RoomJoinCheck.PhotonUrl);
+
+			// Once its leader has started the hunt, the room takes nobody and is no longer listed.
+			Call(game, "multiplay_start", leader, other.SessionId, "leader_player_id=" + leader + "&operation_template_id=1&player_id_list_csv=" + leader);
+			Assert.True(Request(game, done => api.RequestMultiplayRoomJoinCheck(leader, room.OpenDateTime, "24680", null, res => { refused = res.ResultCode; done(!res.IsError); })) == false);
+			Assert.Equal(ZALDENEX.Net.ServerResultCode.ERR_MULTIPLAY_ROOM_STARTED, refused);
+			Assert.True(Request(game, done => api.RequestMultiplayRoomSearch(1, 0, 0, 0, done)));
+			Assert.Empty(GameMng.Inst.MultiPlayInfo.RoomInfo.RoomList);
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		/// <summary>
+		/// The room list's search window: its leader-search tab (switching to it the first time), the leader's name, search; waits
+		/// for the list of the rooms found.
+		/// </summary>
+		private static void SearchByLeader(GameSession game, string leader, bool switchTab, int found)
+		{
+			EngineRuntime.RunFrames(30);
+			PlayerHost.Execute("press " + PREPARE + "RoomSelect/Button_SearchWindow");
+			game.RunUntil(() => GameObject.Find("Dialog_Search(Clone)/Button_Search") != null);
+			EngineRuntime.RunFrames(30);
+			if (switchTab)
+			{
+				PlayerHost.Execute("press Dialog_Search(Clone)/Button_TabReader");
+			}
+			PlayerHost.Execute("send Dialog_Search(Clone)/Name Submit " + leader);
+			PlayerHost.Execute("press Dialog_Search(Clone)/Button_Search");
+			game.RunUntil(() => GameMng.Inst.MultiPlayInfo.RoomInfo.RoomList.Length == found);
+			Assert.Contains("[API] multiplay_room_search_by_host", game.Log.ToString());
 		}
 	}
 }
