@@ -30,10 +30,12 @@ namespace Player
 				Placeholders.Wire(hunt, "_StageCtrl", stage);
 				Placeholders.Wire(hunt, "m_PhotonLagSimulation", Placeholders.Find<PhotonLagSimulationGui>(root, "LagSimulation"));
 			});
-			// The player: its 3D camera (the aim; the sight ray goes along its forward) and its 2D (UI) camera.
+			// The player: its 3D camera (the aim; the sight ray goes along its forward), a metre up and four back from the map's
+			// centre, looking down the map, and its 2D (UI) camera.
 			Placeholders.Register(MH + "Player", root =>
 			{
 				Placeholders.Build(root, "Camera3D:Camera", "Camera2D:Camera,UICamera");
+				root.transform.FindChild("Camera3D").localPosition = new Vector3(0f, 1f, -4f);
 				MHPlayerView view = root.AddComponent<MHPlayerView>();
 				WireAll(view, root, "_3dCamera:Camera3D", "_2dCamera:Camera2D");
 				Placeholders.Wire(root.AddComponent<MHPlayerCtrl>(), "m_View", view);
@@ -199,6 +201,14 @@ namespace Player
 				string[] frames = { "None", "Low", "Middle", "High", "Item" };
 				Placeholders.Wire(item, "m_BackFrame", System.Array.ConvertAll(frames, name => Placeholders.Child(root, "Back/Frame_" + name)));
 				Placeholders.Wire(item, "m_LineFrame", new[] { Placeholders.Child(root, "Line0"), Placeholders.Child(root, "Line1") });
+			});
+			// The enemy (silhouette 1) of the server's model pack: its animation, the effect point, the shadow's anchor, and its
+			// body and head, each a collider (regions 1 and 2) a metre apart.
+			Placeholders.Register("men01.prefab", root =>
+			{
+				Placeholders.Build(root, ":Animation", "effect_point", "kage", "body1:BoxCollider", "head2:BoxCollider");
+				root.transform.FindChild("body1").localPosition = new Vector3(0f, 1f, 0f);
+				root.transform.FindChild("head2").localPosition = new Vector3(0f, 2f, 0f);
 			});
 			// The hunt's time (its slider, the labels MCView finds by name, the damage bar and digits, the hide positions).
 			Placeholders.Register(MH + "UIMH_Timer", root =>
