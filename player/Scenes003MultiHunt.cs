@@ -186,10 +186,13 @@ namespace Player
 			// The enemies' HP gauges: their root and one gauge (a slider) each enemy.
 			Placeholders.Register(MH + "UIMH_Gauge", ":UIMHGaugeCtrl");
 			Placeholders.Register(MH + "UIMH_EnemyGauge", ":UISlider");
-			// What the stage and the shots put in the world: the hit mark, the enemy's shadow.
+			// What the stage and the shots put in the world: the hit marks, the enemy's shadow, a missed shot's line, the head-shot
+			// mark.
 			Placeholders.Register(MH + "Hit", root => { });
 			Placeholders.Register(MH + "Hit_Effect", root => { });
 			Placeholders.Register(MH + "EnemyShadow", root => { });
+			Placeholders.Register(MH + "ShootLine", root => { });
+			Placeholders.Register(MH + "HeadShot", root => { });
 			Placeholders.Register(RESULT + "UI_MultiHuntResult", BuildResult);
 			// One reward of the result: its back and front (opened), the rarity frames (None, Low, Middle, High, Item), the line
 			// frames, its name and quantity.
@@ -210,6 +213,13 @@ namespace Player
 				root.transform.FindChild("body1").localPosition = new Vector3(0f, 1f, 0f);
 				root.transform.FindChild("head2").localPosition = new Vector3(0f, 2f, 0f);
 			});
+			// A treasure box dropped by an enemy, flying to the reward display (a tween of a second that ends it), one for each
+			// grade, and the box arriving there.
+			foreach (string grade in new[] { "Gold", "Silver", "Bronze" })
+			{
+				Placeholders.Register(HUNT + "Tresure/Direction_Treasure_" + grade, root => Tweened<UIMHTresure>(root));
+			}
+			Placeholders.Register(HUNT + "Tresure/Icon_Box_Direction", root => Tweened<UIMHGetTresureInReward>(root));
 			// The hunt's time (its slider, the labels MCView finds by name, the damage bar and digits, the hide positions).
 			Placeholders.Register(MH + "UIMH_Timer", root =>
 			{
@@ -275,6 +285,15 @@ namespace Player
 			Placeholders.Wire(result, "m_UIMHRCommon", common);
 			Placeholders.Wire(result, "m_UIMHRButtleResult", battle);
 			Placeholders.Wire(result, "m_UIMHRRewardResult", reward);
+		}
+
+		/// <summary>A script T on the root with a one-second scale tween that tells it OnTweenEnd.</summary>
+		private static void Tweened<T>(GameObject root) where T : MonoBehaviour
+		{
+			root.AddComponent<T>();
+			TweenScale tween = root.AddComponent<TweenScale>();
+			tween.eventReceiver = root;
+			tween.callWhenFinished = "OnTweenEnd";
 		}
 
 		/// <summary>A jingle: its script T with the root's animator and the two loading markers.</summary>

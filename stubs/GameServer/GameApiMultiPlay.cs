@@ -351,7 +351,8 @@ namespace GameServer
 		/// was the first or a best time. The leader gets the operation's base lot (ptl_base_rwd) and, on a clear, its leader
 		/// lots (ptl_clr_rwd_A/B); on a clear everyone gets the clear lots (clr_rwd_A/B/C), and the first lots (first_rwd_A/B/C)
 		/// the first time; the drops of the waves cleared (all on a clear, those before failed_wave_index otherwise) are drawn
-		/// from their item groups. A lot is one row of its Tm_multiplay_lot_reward group, drawn at random.
+		/// from their item groups. A lot is one row of its Tm_multiplay_lot_reward group, drawn at random. The reply carries the
+		/// player's values, cards and items as they are after the rewards.
 		/// </summary>
 		private ApiReply MultiplayResult(Player player, ApiRequest request)
 		{
@@ -421,6 +422,12 @@ namespace GameServer
 				{ "MultiplayResultFirstClearFlg", isFirstClear ? 1 : 0 }
 			}));
 			reply.Add("RocCardList", BuildCardListRecord(player));
+			List<object> items = new List<object>();
+			foreach (PlayerItem item in player.Items.Values)
+			{
+				items.Add(BuildItemRecord(item));
+			}
+			reply.Add("RocItemList", m_seed.BuildRecord("RocItemList", new Dictionary<string, object> { { "ItemList", items } }));
 			return reply;
 		}
 

@@ -18,6 +18,8 @@ namespace Tests.Scenes
 		private const string PREPARE = "SceneMultiHuntPrepare(Clone)/";
 		private const string ROOM = PREPARE + "MatchingRoom/";
 		private const string YES_NO = "Dialog_SystemYesNo(Clone)";
+		private const string SHOOT = "UIMH_Shooter(Clone)/R/Button_Shoot";
+		private const string RESULT_NEXT = "UI_MultiHuntResult/Common/Button_Next";
 
 		/// <summary>
 		/// Home's multi button (token, ammunition, operations, map files) leads to MultiPlay; the guide shown the first time is
@@ -211,6 +213,72 @@ namespace Tests.Scenes
 			Assert.True(Request(game, done => api.RequestMultiplayRoomSearch(1, 0, 0, 0, done)));
 			Assert.Empty(GameMng.Inst.MultiPlayInfo.RoomInfo.RoomList);
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void TheHuntsWavesAreShotAndItsResultRewardsThePlayer()
+		{
+			using var game = new GameSession();
+			ToMultiPlay(game, "Gus");
+			OpenRoom(game);
+
+			// Start (multiplay_start); the first wave comes more than ten seconds later, as on a slow connection.
+			PlayerHost.Execute("press " + ROOM + "Button_Start");
+			game.RunUntil(() => GameObject.Find(YES_NO) != null);
+			PlayerHost.Execute("send " + YES_NO + " onYes");
+			game.RunUntil(() => GameObject.Find("SceneMultiHunt(Clone)") != null);
+			Assert.Equal(2, GameMng.Inst.MultiPlayInfo.AmmunitionNow);
+			System.Threading.Thread.Sleep(10500);
+
+			// Both waves' enemies walk up and are shot (the gun fires at what its sight looks at) until the result is sent.
+			int frames = 0;
+			game.RunUntil(() =>
+			{
+				if (++frames % 50 == 0 && GameObject.Find(SHOOT) != null)
+				{
+					PlayerHost.Execute("press " + SHOOT);
+				}
+				return ResultView() == SceneMultiHuntResult.EMultiResultViewMode.eButtleResultView;
+			});
+			Assert.Equal(2, GameMng.Inst.MultiPlayInfo.HuntInfo.WaveCounter);
+			Assert.True(GameMng.Inst.MultiPlayInfo.PlayData.IsClear);
+			Assert.Equal(2, GameMng.Inst.MultiPlayInfo.PlayData.HitCount);
+
+			// The result: the battle, the rewards, the first clear's notice, then the operations again and Home.
+			PlayerHost.Execute("press " + RESULT_NEXT);
+			game.RunUntil(() => ResultView() == SceneMultiHuntResult.EMultiResultViewMode.eRewardView);
+			// The leader's lot, the leader's clear lot, the clear lot, the first clear's lot and the two enemies' drops; a new
+			// best time.
+			MultiPlayResultInfo result = GameMng.Inst.MultiPlayInfo.ResultInfo;
+			Assert.Equal(new[] { 1, 1, 1, 1, 2 }, System.Array.ConvertAll(result.Reward, rewards => rewards.Count));
+			Assert.True(result.FirstClear);
+			Assert.True(result.IsClearTimeNewRecord);
+			PlayerHost.Execute("press " + RESULT_NEXT);
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+			game.RunUntil(() => GameObject.Find(PREPARE + "SelectOperation/List/Grid/Operation0000") != null);
+			Assert.True(GameMng.Inst.MultiPlayInfo.OperationInfo[0].Cleared);
+			EngineRuntime.RunFrames(30);
+			PlayerHost.Execute("press " + PREPARE + "Common/InfobarRoot/Infobar(Clone)/Right_Anchor_Battery/Button_Back");
+			game.RunUntil(() => Application.loadedLevelName == "Home");
+
+			// The leader's lots (100 and 200 GP), the clear's two medicines, the first clear's card and the two enemies' drops
+			// (10 GP each) are the player's; the slow start was reported.
+			Assert.Equal(1320, GameMng.Inst.PlayerInfo.Value.GP);
+			Assert.Equal(5, GameMng.Inst.PlayerInfo.Value.Item.Medicine_Count);
+			Assert.Equal(6, GameMng.Inst.PlayerInfo.Card.GetCardAry().Length);
+			string log = game.Log.ToString();
+			Assert.Contains("[API] multiplay_start", log);
+			Assert.Contains("[API] multiplay_result", log);
+			Assert.Contains("[API] multiplay_network_qa", log);
+			Assert.DoesNotContain("[Exception]", log);
+		}
+
+		/// <summary>What the result shows now; none before it opens.</summary>
+		private static SceneMultiHuntResult.EMultiResultViewMode ResultView()
+		{
+			SceneMultiHuntResult result = (SceneMultiHuntResult)Object.FindObjectOfType(typeof(SceneMultiHuntResult));
+			return result == null ? 0 : result.ViewMode;
 		}
 
 		/// <summary>
