@@ -63,7 +63,7 @@ public class SceneMultiCommon : SceneBase {
 	}
 
 	// 破棄時
-	void Destory (){
+	void OnDestroy (){
 
 		if (_CommonView != null){
 			// 描画破棄
