@@ -52,12 +52,46 @@ namespace Tests.Scenes
 		/// </summary>
 		private static ApiReply OpenOthersRoom(GameSession game, string name, string password)
 		{
-			ApiReply login = Call(game, "user_login", 0, 0, "account_id=other-" + name);
-			int id = login.PlayerId;
-			Call(game, "player_create", id, login.SessionId, "player_name=" + System.Convert.ToBase64String(Encoding.UTF8.GetBytes(name)));
-			Call(game, "multiplay_room_open_check", id, login.SessionId, "operation_template_id=1&trend=1&target=1&password=" + password);
-			Assert.Equal(ResultCode.SUCCESS, Call(game, "multiplay_room_open", id, login.SessionId, "photon_index=1&photon_room_id=room-" + name).ResultCode);
+			ApiReply login = RegisterOther(game, name);
+			OpenRoomOf(game, login, name, password);
 			return login;
+		}
+
+		/// <summary>Another player registered on the same server by its client's calls; its login (player id and session).</summary>
+		private static ApiReply RegisterOther(GameSession game, string name)
+		{
+			ApiReply login = Call(game, "user_login", 0, 0, "account_id=other-" + name);
+			Call(game, "player_create", login.PlayerId, login.SessionId, "player_name=" + System.Convert.ToBase64String(Encoding.UTF8.GetBytes(name)));
+			return login;
+		}
+
+		/// <summary>The other player opens a room of the seed's operation (trend 1, the given password).</summary>
+		private static void OpenRoomOf(GameSession game, ApiReply other, string name, string password)
+		{
+			Call(game, "multiplay_room_open_check", other.PlayerId, other.SessionId, "operation_template_id=1&trend=1&target=1&password=" + password);
+			Assert.Equal(ResultCode.SUCCESS, Call(game, "multiplay_room_open", other.PlayerId, other.SessionId, "photon_index=1&photon_room_id=room-" + name).ResultCode);
+		}
+
+		/// <summary>The other player opens a room alone and starts its hunt; the server's answer to the start.</summary>
+		private static ApiReply StartOthersHunt(GameSession game, ApiReply other, string name)
+		{
+			OpenRoomOf(game, other, name, "");
+			return Call(game, "multiplay_start", other.PlayerId, other.SessionId, "leader_player_id=" + other.PlayerId + "&operation_template_id=1&player_id_list_csv=" + other.PlayerId);
+		}
+
+		/// <summary>The other player's result of its hunt (cleared, or failed at a wave); the reward groups of RocMultiplayResult and its first-clear flag.</summary>
+		private static List<int> ResultOf(GameSession game, ApiReply other, bool clear, int failedWave, out bool firstClear)
+		{
+			ApiReply reply = Call(game, "multiplay_result", other.PlayerId, other.SessionId, "leader_player_id=" + other.PlayerId + "&operation_template_id=1&result_clear_flg="
+				+ (clear ? 1 : 0) + "&result_clear_time=60000&player_id_list_csv=" + other.PlayerId + "&failed_wave_index=" + failedWave);
+			List<object> result = (List<object>)reply.Records[reply.RecordNames.IndexOf("RocMultiplayResult")];
+			List<int> groups = new List<int>();
+			foreach (List<object> reward in (List<object>)result[2])
+			{
+				groups.Add((int)reward[1]);
+			}
+			firstClear = (int)result[5] == 1;
+			return groups;
 		}
 
 		/// <summary>A call of another client straight to the server (the client's debug form, signed with the plain key).</summary>
@@ -272,6 +306,100 @@ namespace Tests.Scenes
 			Assert.Contains("[API] multiplay_result", log);
 			Assert.Contains("[API] multiplay_network_qa", log);
 			Assert.DoesNotContain("[Exception]", log);
+		}
+
+		[Fact]
+		public void PhotonLetsInOnlyTheTokenTheServerGave()
+		{
+			using var game = new GameSession();
+			ToMultiPlay(game, "Hal");
+			PhotonConnectCtrl photon = PhotonConnectCtrl.GetInstance();
+			int refused = 0;
+			bool inLobby = false;
+			photon.DidConnectToServerFailed = code => refused = code;
+			photon.DidJoinLobby = () => inLobby = true;
+
+			// Another token is refused (the client's custom authentication failure); the one the server gave lets the player in.
+			foreach (string token in new[] { "not-the-token", GameMng.Inst.MultiPlayInfo.CumstomTokenKey })
+			{
+				refused = 0;
+				PhotonNetwork.AuthValues = new AuthenticationValues();
+				PhotonNetwork.AuthValues.AuthType = CustomAuthenticationType.Custom;
+				PhotonNetwork.AuthValues.AddAuthParameter("user", GameMng.Inst.PlayerInfo.PlayerID.ToString());
+				PhotonNetwork.AuthValues.AddAuthParameter("pass", token);
+				photon.ConnectToServer("127.0.0.1", game.Server.Port, string.Empty, "2.0.0", true);
+				EngineRuntime.RunFrames(5);
+				Assert.Equal(token != GameMng.Inst.MultiPlayInfo.CumstomTokenKey, refused == 32755);
+				Assert.Equal(token == GameMng.Inst.MultiPlayInfo.CumstomTokenKey, PhotonNetwork.connected && inLobby);
+			}
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void APlayerComingIntoAndLeavingTheRoomIsToldTheServer()
+		{
+			using var game = new GameSession();
+			ApiReply other = RegisterOther(game, "Ivy");
+			ToMultiPlay(game, "Jon");
+			OpenRoom(game);
+
+			// Another client joins the Photon room with its player's properties: the host gives it the second slot and tells
+			// the server the party (room_join_or_remove); it leaves again and the party is told once more.
+			ExitGames.Client.Photon.Hashtable properties = new ExitGames.Client.Photon.Hashtable();
+			foreach (KeyValuePair<object, object> property in PhotonNetwork.player.customProperties)
+			{
+				properties[property.Key] = property.Value;
+			}
+			properties["GamePlayerID"] = other.PlayerId;
+			properties["PlayerName"] = "Ivy";
+			PhotonPlayer guest = PhotonLocalServer.AddPlayer(PhotonNetwork.room.name, properties);
+			game.RunUntil(() => game.Log.ToString().Contains("[API] multiplay_room_join_or_remove"));
+			Assert.Equal(2, GameMng.Inst.MultiPlayInfo.RoomInfo.GetRoomPlayerCount);
+			Assert.Equal("Ivy", GameMng.Inst.MultiPlayInfo.RoomInfo.RoomPlayerInfo[1].MemberName);
+			EngineRuntime.RunFrames(30);
+			PhotonLocalServer.RemovePlayer(guest);
+			game.RunUntil(() => GameMng.Inst.MultiPlayInfo.RoomInfo.GetRoomPlayerCount == 1);
+			EngineRuntime.RunFrames(30);
+			Assert.Equal(2, game.Log.ToString().Split("[API] multiplay_room_join_or_remove").Length - 1);
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void AStartSpendsTheOperationsAmmunitionWhichComesBackWithTime()
+		{
+			using var game = new GameSession();
+			ApiReply other = RegisterOther(game, "Kim");
+			game.Server.Api.Clock = () => new System.DateTime(2026, 12, 13, 0, 0, 0, System.DateTimeKind.Utc);
+
+			// Three starts spend the three rounds the player starts with; a fourth is refused, until 540 seconds bring one back.
+			for (int i = 0; i < 3; i++)
+			{
+				Assert.Equal(ResultCode.SUCCESS, StartOthersHunt(game, other, "Kim").ResultCode);
+			}
+			Assert.Equal(0x80afu, StartOthersHunt(game, other, "Kim").ResultCode);
+			game.Server.Api.Clock = () => new System.DateTime(2026, 12, 13, 0, 9, 0, System.DateTimeKind.Utc);
+			Assert.Equal(ResultCode.SUCCESS, StartOthersHunt(game, other, "Kim").ResultCode);
+		}
+
+		[Fact]
+		public void TheFirstClearAloneGetsTheFirstLotAndAFailureOnlyTheDropsOfTheWavesCleared()
+		{
+			using var game = new GameSession();
+			ApiReply other = RegisterOther(game, "Lou");
+			bool firstClear;
+
+			// Groups: 0 the leader's lot, 1 the leader's clear lot, 2 the clear lot, 3 the first clear's lot, 4 a drop.
+			StartOthersHunt(game, other, "Lou");
+			Assert.Equal(new List<int> { 0, 1, 2, 3, 4, 4 }, ResultOf(game, other, true, 0, out firstClear));
+			Assert.True(firstClear);
+			StartOthersHunt(game, other, "Lou");
+			Assert.Equal(new List<int> { 0, 1, 2, 4, 4 }, ResultOf(game, other, true, 0, out firstClear));
+			Assert.False(firstClear);
+			// Failed at the second wave: the leader's lot and the first wave's drop.
+			StartOthersHunt(game, other, "Lou");
+			Assert.Equal(new List<int> { 0, 4 }, ResultOf(game, other, false, 1, out firstClear));
+			// A result without a hunt under way is refused.
+			Assert.Equal(0x80a7u, Call(game, "multiplay_result", other.PlayerId, other.SessionId, "leader_player_id=" + other.PlayerId + "&operation_template_id=1&result_clear_flg=1").ResultCode);
 		}
 
 		/// <summary>What the result shows now; none before it opens.</summary>
