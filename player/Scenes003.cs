@@ -5,7 +5,8 @@ using UnityEngine;
 namespace Player
 {
 	/// <summary>
-	/// 003's scenes and placeholder prefabs, holding only what its scripts look up. "Title": the "App" object that
+	/// 003's scenes and placeholder prefabs, holding only what its scripts look up. "Title": the "SmartBeat" object
+	/// (SmartBeatBehaviour, which SmartBeatBehaviour.Init finds), the "App" object that
 	/// AppMng.BootInit finds (AppMng, ButtonControl, DialogControl, a SoundMng child and a "Net" child), the SceneTitle
 	/// object (INFO_BAR = the info bar placeholder) and "UI_Title" (UIRoot, its UI camera and panel, the title view
 	/// Screen02_Title and the registration view Screen03_User with the parts their fields name). "Home": "UI_Home" (its UI
@@ -81,11 +82,16 @@ namespace Player
 				Placeholders.Wire(root.AddComponent<UIFooter>(), "_View", view);
 			});
 			Placeholders.Register("Common/UIChannel", "Anchor:UIAnchor");
-			Placeholders.Register("Common/UI/UIHeader",
-				"Left_Anchor_Mony/num_money:UILabel", "Coin/num_coin:UILabel",
-				"Right_Anchor_energy/energy/num_energy:UILabel", "Right_Anchor_energy/energy/num_energy_max:UILabel",
-				"Right_Anchor_energy/energy/num_recover_time:UILabel", "Right_Anchor_energy/energy/Icon_ApOver",
-				"Right_Anchor_energy/UseEnergy/num_usepower", "Right_Anchor_energy/Button_recover:UIButtonMessage,UIButton");
+			Placeholders.Register("Common/UI/UIHeader", root =>
+			{
+				Placeholders.Build(root, "Left_Anchor_Mony/num_money:UILabel", "Coin/num_coin:UILabel",
+					"Right_Anchor_energy/energy/num_energy:UILabel", "Right_Anchor_energy/energy/num_energy_max:UILabel",
+					"Right_Anchor_energy/energy/num_recover_time:UILabel", "Right_Anchor_energy/energy/Icon_ApOver",
+					"Right_Anchor_energy/UseEnergy/num_usepower");
+				// The coin shop and recovery buttons send to the header (UIHeader goes on the root).
+				Placeholders.Button(root, "Coin/Button_pay", root, "DidTapPay");
+				Placeholders.Button(root, "Right_Anchor_energy/Button_recover", root, "DidTapRecover");
+			});
 			Placeholders.Register("Home/Mission_Marker", root =>
 			{
 				Placeholders.Build(root, "QuestMarker:HUIMissionCursor", "QuestMarker/Text_m_quest:UISprite",
@@ -105,6 +111,8 @@ namespace Player
 
 		private static void BuildTitle()
 		{
+			// The crash reporter's object, which AppMng.BootInit finds through SmartBeatBehaviour.Init.
+			SceneTable.Root("SmartBeat", typeof(SmartBeat.SmartBeatBehaviour));
 			GameObject app = new GameObject("App");
 			app.AddComponent<AppMng>();
 			app.AddComponent<ButtonControl>();
