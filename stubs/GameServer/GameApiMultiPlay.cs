@@ -126,7 +126,8 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Rooms of an operation (0: any) and trend (0: any).
+		/// Rooms of an operation (0: any) and trend (0: any). The friend-only and password display choices are not applied:
+		/// the stand-in keeps no friendships, and the list's choices have no meaning the client shows.
 		/// </summary>
 		private ApiReply MultiplayRoomSearch(Player player, ApiRequest request)
 		{
