@@ -341,7 +341,7 @@ namespace GameServer
 				room.IsStarted = true;
 				room.Hunt = NewHunt(leaderId, operation, party);
 			}
-			player.Hunt = room.Hunt;
+			player.MultiHunt = room.Hunt;
 			ApiReply reply = Reply(player, "RocMultiplayPlayerSync");
 			reply.Add("RocMultiplayStart", m_seed.BuildRecord("RocMultiplayStart", new Dictionary<string, object> { { "WaveInfo", room.Hunt.Waves } }));
 			return reply;
@@ -357,13 +357,13 @@ namespace GameServer
 		/// </summary>
 		private ApiReply MultiplayResult(Player player, ApiRequest request)
 		{
-			MultiplayHunt hunt = player.Hunt;
+			MultiplayHunt hunt = player.MultiHunt;
 			int operation = (int)request.GetLong("operation_template_id");
 			if (hunt == null || hunt.LeaderPlayerId != request.GetLong("leader_player_id") || hunt.OperationTemplateId != operation)
 			{
 				return new ApiReply(ERR_MULTIPLAY_BADREQUEST, player.PlayerId, player.SessionId);
 			}
-			player.Hunt = null;
+			player.MultiHunt = null;
 			bool isClear = request.GetLong("result_clear_flg") == 1;
 			bool isLeader = player.PlayerId == hunt.LeaderPlayerId;
 			bool isFirstClear = isClear && player.ClearedOperations.Add(operation);

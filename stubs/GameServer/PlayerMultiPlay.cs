@@ -16,7 +16,7 @@ namespace GameServer
 		public HashSet<int> ClearedOperations { get; } = new HashSet<int>();
 
 		/// <summary>The hunt multiplay_start began and multiplay_result has not ended yet; null when none.</summary>
-		public MultiplayHunt Hunt { get; set; }
+		public MultiplayHunt MultiHunt { get; set; }
 
 		/// <summary>The best clear time (milliseconds) of each operation the player has cleared.</summary>
 		public Dictionary<int, int> BestClearTimes { get; } = new Dictionary<int, int>();

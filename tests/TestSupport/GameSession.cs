@@ -60,14 +60,26 @@ namespace Tests.TestSupport
 			Log = EngineTest.Start("Title");
 		}
 
-		/// <summary>Starts Title and runs the boot, the title button and "new game" up to the name input.</summary>
-		public void BootToNameInput()
+		/// <summary>Starts Title and runs the boot up to the title's buttons.</summary>
+		public void BootToTitle()
 		{
 			Log = EngineTest.Start("Title");
 			RunUntil(() => ZALDENEXApp.SharedInstance.IsStartEnd);
 			EngineRuntime.RunFrames(30);
+		}
+
+		/// <summary>Starts Title and runs the boot and the title button up to the start mode select (new game or change device).</summary>
+		public void BootToStartmodeSelect()
+		{
+			BootToTitle();
 			PlayerHost.Execute("press " + TITLE_PANEL + "Screen02_Title/Button_GameStart");
 			RunUntil(() => GameObject.Find("TUI_StartmodeSelect(Clone)/Anchor/Panel/btn_NewGame") != null);
+		}
+
+		/// <summary>Starts Title and runs the boot, the title button and "new game" up to the name input.</summary>
+		public void BootToNameInput()
+		{
+			BootToStartmodeSelect();
 			PlayerHost.Execute("press TUI_StartmodeSelect(Clone)/Anchor/Panel/btn_NewGame");
 			RunUntil(() => ((SceneTitle)GameMng.Inst.Scene).Step == SceneTitle.EStep.eNewRegister);
 			EngineRuntime.RunFrames(30);
@@ -84,6 +96,14 @@ namespace Tests.TestSupport
 			RunUntil(() => Application.loadedLevelName == "Home");
 			EngineRuntime.RunFrames(300);
 			PlayerHost.Execute("send " + DIALOG_OK + " onOk");
+			EngineRuntime.RunFrames(30);
+		}
+
+		/// <summary>The player's next start: Title again on the same device and server, its boot run up to the title button.</summary>
+		public void Restart()
+		{
+			Log = EngineTest.Start("Title");
+			RunUntil(() => ZALDENEXApp.SharedInstance.IsStartEnd);
 			EngineRuntime.RunFrames(30);
 		}
 
