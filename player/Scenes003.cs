@@ -157,6 +157,8 @@ namespace Player
 			scene.SetActive(false);
 			SceneHome sceneHome = scene.AddComponent<SceneHome>();
 			sceneHome.INFO_BAR = Placeholders.Load("Scene/InfoBar");
+			sceneHome.MISSION_ARROW = Placeholders.Load("Home/MissionArrow");
+			sceneHome.MISSION_ARROW_EN = Placeholders.Load("Home/MissionArrow");
 			scene.SetActive(true);
 		}
 

@@ -200,7 +200,11 @@ public class MissionInfo
 			: GameMng.Inst.QuestMng.QuestInfoMng.GetQuestInfo(QuestInfo.ID);
 		if (latest == null) return;
 		QuestInfo = latest;
-		FloorMng.UpdateQuestInfo();
+		// The floors hold the quest only once the mission scene has set the mission up (InitMission).
+		if (FloorMng.GetQuestInfo() != null)
+		{
+			FloorMng.UpdateQuestInfo();
+		}
 	}
 
 	#endregion

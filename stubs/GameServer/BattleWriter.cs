@@ -1,0 +1,124 @@
+// Game server stand-in: the card battle the server fights between two decks, written as the battle log the client replays (RocBattle).
+using System;
+using System.Collections.Generic;
+
+namespace GameServer
+{
+	/// <summary>
+	/// Fights two decks by a plain rule and writes the battle log lines the client's
+	/// BattleLogAnalyzer reads. Each side puts its first card on the field; every turn the card with
+	/// the higher speed hits first (the first side on a tie), then the other hits back if it still
+	/// stands; a hit takes the attacker's attack less the target's defence, at least 1, from the
+	/// target's HP. A card at 0 HP is replaced by its side's next card; the side whose cards are all
+	/// beaten loses. After MAX_TURNS turns the battle is over (turn over) and the second side wins.
+	/// Lines: card in (BATTLE_EVENT_SET_FIELD: side, card index), attack (BATTLE_EVENT_ATTACK: the
+	/// attacking side), its damage (RESULT_DAMAGE: the hit side, hit kind 0, HP before, HP after) and
+	/// the turn over (BATTLE_EVENT_RESULT_TURNOVER).
+	/// </summary>
+	public static class BattleWriter
+	{
+		/// <summary>The first deck's side (the player's: RocBattle.WinnerSide 0 is the player's win).</summary>
+		public const int SIDE_FIRST = 0;
+
+		public const int SIDE_SECOND = 1;
+
+		/// <summary>Turns fought before the battle is called off.</summary>
+		public const int MAX_TURNS = 30;
+
+		public const int EVENT_SET_FIELD = 1;
+		public const int EVENT_ATTACK = 2;
+
+		/// <summary>The damage result the client plays as a plain hit (BattleLogInfoResult: Damage).</summary>
+		public const int EVENT_RESULT_DAMAGE = 13;
+
+		public const int EVENT_RESULT_TURNOVER = 52;
+
+		/// <summary>One card of a deck as it fights.</summary>
+		public class Fighter
+		{
+			public Fighter(int hp, int atk, int def, int spd)
+			{
+				Hp = hp;
+				Atk = atk;
+				Def = def;
+				Spd = spd;
+			}
+
+			public int Hp { get; }
+			public int Atk { get; }
+			public int Def { get; }
+			public int Spd { get; }
+		}
+
+		/// <summary>One battle log line (RocBattleLog: turn, event code, values).</summary>
+		public class Line
+		{
+			public Line(int turn, int battleEvent, params int[] values)
+			{
+				Turn = turn;
+				Event = battleEvent;
+				Values = values;
+			}
+
+			public int Turn { get; }
+			public int Event { get; }
+			public int[] Values { get; }
+		}
+
+		/// <summary>The winning side and the log.</summary>
+		public class Result
+		{
+			public int WinnerSide { get; set; }
+			public List<Line> Lines { get; } = new List<Line>();
+		}
+
+		/// <summary>
+		/// Fights first (side 0) against second (side 1). A side with no cards loses at once (the
+		/// first side when both have none).
+		/// </summary>
+		public static Result Write(IList<Fighter> first, IList<Fighter> second)
+		{
+			Result result = new Result();
+			IList<Fighter>[] decks = { first, second };
+			if (first.Count == 0 || second.Count == 0)
+			{
+				result.WinnerSide = first.Count == 0 ? SIDE_SECOND : SIDE_FIRST;
+				return result;
+			}
+			int[] index = { 0, 0 };
+			int[] hp = { first[0].Hp, second[0].Hp };
+			result.Lines.Add(new Line(0, EVENT_SET_FIELD, SIDE_FIRST, 0));
+			result.Lines.Add(new Line(0, EVENT_SET_FIELD, SIDE_SECOND, 0));
+			for (int turn = 1; turn <= MAX_TURNS; turn++)
+			{
+				int opener = decks[SIDE_SECOND][index[SIDE_SECOND]].Spd > decks[SIDE_FIRST][index[SIDE_FIRST]].Spd ? SIDE_SECOND : SIDE_FIRST;
+				foreach (int side in new[] { opener, 1 - opener })
+				{
+					int target = 1 - side;
+					Fighter attacker = decks[side][index[side]];
+					Fighter defender = decks[target][index[target]];
+					int before = hp[target];
+					hp[target] = Math.Max(0, before - Math.Max(1, attacker.Atk - defender.Def));
+					result.Lines.Add(new Line(turn, EVENT_ATTACK, side));
+					result.Lines.Add(new Line(turn, EVENT_RESULT_DAMAGE, target, 0, before, hp[target]));
+					if (hp[target] > 0)
+					{
+						continue;
+					}
+					if (++index[target] >= decks[target].Count)
+					{
+						result.WinnerSide = side;
+						return result;
+					}
+					hp[target] = decks[target][index[target]].Hp;
+					result.Lines.Add(new Line(turn, EVENT_SET_FIELD, target, index[target]));
+					// The new card comes in after this exchange: it does not hit back this turn.
+					break;
+				}
+			}
+			result.Lines.Add(new Line(MAX_TURNS, EVENT_RESULT_TURNOVER));
+			result.WinnerSide = SIDE_SECOND;
+			return result;
+		}
+	}
+}

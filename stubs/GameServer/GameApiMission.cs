@@ -1,0 +1,505 @@
+// Game server stand-in: the Mission area's calls (walking a started mission quest's dungeon, its events and rooms, giving the quest up).
+using System;
+using System.Collections.Generic;
+using System.Text.Json;
+
+namespace GameServer
+{
+	/// <summary>
+	/// The mission calls. A mission quest (Tm_quest type 1) in the exec state is walked on the map of
+	/// its scenario (seanario_id), the seed section "missions": by scenario id, the floor and its
+	/// hexes in order, each with the hex's event (RocMissionHex.Event), its value (EventValue), the
+	/// hexes a step leads to ("next": one, or left and right at a branch), a treasure's "gp" and a
+	/// room's "room" index (a Tm_mission_event_room row of the scenario and floor). A step costs the
+	/// scenario's move_hp and gives its move_exp (Tm_mission); a treasure gives its gp once; entering a
+	/// room with an enemy fights the player's field deck against the enemy (BattleWriter) and a win
+	/// counts for the quest's clear enemies; entering the last room clears the mission when the quest's
+	/// clear enemies are beaten (the quest is then cleared and its reward_0_0 GP and reward_exp_0 are
+	/// given) and fails it otherwise. quest_giveup puts a started quest back to be taken again.
+	/// </summary>
+	public partial class GameApi
+	{
+		// RocQuest fields (wire positions of the stored quest arrays) and the quest states the mission sets.
+		private const int QUEST_CLEAR_ENEMY_COUNT_0 = 18;
+		private const int QUEST_CLEAR = 4;
+		private const int QUEST_FAILED = 6;
+		private const int QUEST_TYPE_MISSION = 1;
+		private const int CLEAR_ENEMY_SLOTS = 8;
+		// Hex events (MissionFloorArea.EType) the server acts on.
+		private const int HEX_LAST_ROOM = 1;
+		private const int HEX_BRANCH = 4;
+		private const int HEX_TREASURE = 6;
+		// Player value types of RocValueInfo (GameDefine.EValue).
+		private const int VALUE_GP = 6;
+
+		partial void RegisterMission()
+		{
+			m_handlers["mission_get_lastinfo"] = MissionGetLastInfo;
+			m_handlers["mission_step"] = MissionStep;
+			m_handlers["mission_process"] = MissionProcess;
+			m_handlers["mission_enter"] = MissionEnter;
+			m_handlers["quest_giveup"] = QuestGiveUp;
+		}
+
+		/// <summary>
+		/// Where the player stands in the mission of mission_scenario_id: a started mission quest of
+		/// the scenario begins at the first hex of its floor, one under way goes on where it was.
+		/// </summary>
+		private ApiReply MissionGetLastInfo(Player player, ApiRequest request)
+		{
+			int scenario = (int)request.GetLong("mission_scenario_id");
+			JsonElement map;
+			int questId = FindMissionQuest(player, scenario);
+			if (questId == 0 || !TryGetMissionMap(scenario, out map))
+			{
+				return BadRequest(player);
+			}
+			MissionRun run;
+			if (!player.Missions.TryGetValue(scenario, out run) || run.QuestId != questId)
+			{
+				run = new MissionRun(scenario, questId, map.GetProperty("floor").GetInt32());
+				player.Missions[scenario] = run;
+			}
+			return MissionReply(player, run, null);
+		}
+
+		/// <summary>
+		/// One step on: to the hex the current one leads to (at a branch, the side of junction: 0 left,
+		/// 1 right), for the scenario's move_hp, giving its move_exp. A branch left behind is done.
+		/// </summary>
+		private ApiReply MissionStep(Player player, ApiRequest request)
+		{
+			MissionRun run;
+			JsonElement hex;
+			if (!TryGetRunHex(player, request, out run, out hex))
+			{
+				return BadRequest(player);
+			}
+			JsonElement next = hex.GetProperty("next");
+			int moveHp = MissionColumn(run.ScenarioId, "move_hp");
+			if (next.GetArrayLength() == 0 || PlayerValue(player, "NowHp") < moveHp)
+			{
+				return BadRequest(player);
+			}
+			int side = next.GetArrayLength() > 1 && request.GetLong("junction") == 1 ? 1 : 0;
+			Dictionary<string, object> step = NewMissionStep(player);
+			player.Values["NowHp"] = PlayerValue(player, "NowHp") - moveHp;
+			AddExp(player, step, MissionColumn(run.ScenarioId, "move_exp"));
+			if (hex.GetProperty("event").GetInt32() == HEX_BRANCH)
+			{
+				run.DoneHexes.Add(run.HexIndex);
+			}
+			run.HexIndex = next[side].GetInt32();
+			return MissionReply(player, run, EndMissionStep(player, step));
+		}
+
+		/// <summary>
+		/// The outcome of the current hex's event (success 1): its event is done; a treasure gives its
+		/// gp the first time.
+		/// </summary>
+		private ApiReply MissionProcess(Player player, ApiRequest request)
+		{
+			MissionRun run;
+			JsonElement hex;
+			if (!TryGetRunHex(player, request, out run, out hex))
+			{
+				return BadRequest(player);
+			}
+			Dictionary<string, object> step = NewMissionStep(player);
+			JsonElement gp;
+			if (request.GetLong("success") == 1 && run.DoneHexes.Add(run.HexIndex)
+				&& hex.GetProperty("event").GetInt32() == HEX_TREASURE && hex.TryGetProperty("gp", out gp))
+			{
+				AddGp(player, step, gp.GetInt32());
+			}
+			return MissionReply(player, run, EndMissionStep(player, step));
+		}
+
+		/// <summary>
+		/// Enters the current hex's room (room_index): a room with an enemy is fought (RocBattle); the
+		/// last room clears the mission or, with the quest's clear enemies not all beaten, fails it.
+		/// </summary>
+		private ApiReply MissionEnter(Player player, ApiRequest request)
+		{
+			MissionRun run;
+			JsonElement hex;
+			JsonElement room;
+			int roomIndex = (int)request.GetLong("room_index");
+			if (!TryGetRunHex(player, request, out run, out hex) || !hex.TryGetProperty("room", out room) || room.GetInt32() != roomIndex)
+			{
+				return BadRequest(player);
+			}
+			Dictionary<string, object> step = NewMissionStep(player);
+			List<object> battle = null;
+			int enemyId = RoomEnemy(run, roomIndex);
+			if (hex.GetProperty("event").GetInt32() == HEX_LAST_ROOM)
+			{
+				if (IsMissionCleared(player, run))
+				{
+					run.State = MissionRun.STATE_CLEAR;
+					GiveQuestReward(player, run.QuestId, step);
+					UpdateQuest(player, run.QuestId, fields => fields[QUEST_STATE] = QUEST_CLEAR);
+				}
+				else
+				{
+					UpdateQuest(player, run.QuestId, fields => fields[QUEST_STATE] = QUEST_FAILED);
+				}
+				player.Missions.Remove(run.ScenarioId);
+			}
+			else if (enemyId != 0)
+			{
+				int count;
+				run.RoomCounts.TryGetValue(roomIndex, out count);
+				run.RoomCounts[roomIndex] = count + 1;
+				int winner;
+				battle = MissionBattle(player, enemyId, out winner);
+				if (winner == BattleWriter.SIDE_FIRST)
+				{
+					run.WonRooms.Add(roomIndex);
+					CountClearEnemy(player, run, enemyId);
+				}
+			}
+			ApiReply reply = MissionReply(player, run, EndMissionStep(player, step));
+			if (battle != null)
+			{
+				reply.Add("RocBattle", battle);
+			}
+			return reply;
+		}
+
+		/// <summary>
+		/// Gives up a started quest (quest_id): it can be taken again, and its mission is left.
+		/// </summary>
+		private ApiReply QuestGiveUp(Player player, ApiRequest request)
+		{
+			int questId = (int)request.GetLong("quest_id");
+			List<object> quest = FindQuest(player, questId);
+			if (quest == null || Convert.ToInt32(JsonValue(quest[QUEST_STATE])) != QUEST_EXEC)
+			{
+				return BadRequest(player);
+			}
+			UpdateQuest(player, questId, fields => fields[QUEST_STATE] = QUEST_CHECK);
+			foreach (MissionRun run in new List<MissionRun>(player.Missions.Values))
+			{
+				if (run.QuestId == questId)
+				{
+					player.Missions.Remove(run.ScenarioId);
+				}
+			}
+			return Reply(player, "RocQuestList");
+		}
+
+		/// <summary>
+		/// The mission records after a call: RocMission, RocMissionHexinfo (the hex stood on and the
+		/// one ahead), the step's RocMissionStep when the call made one, and the quest as it stands.
+		/// </summary>
+		private ApiReply MissionReply(Player player, MissionRun run, List<object> step)
+		{
+			JsonElement map;
+			TryGetMissionMap(run.ScenarioId, out map);
+			JsonElement hexes = map.GetProperty("hexes");
+			JsonElement next = hexes[run.HexIndex].GetProperty("next");
+			List<object> ahead = new List<object>();
+			if (next.GetArrayLength() > 0)
+			{
+				ahead.Add(BuildHex(run, hexes, next[0].GetInt32()));
+			}
+
+			ApiReply reply = new ApiReply(ResultCode.SUCCESS, player.PlayerId, player.SessionId);
+			reply.Add("RocMission", BuildMission(run));
+			reply.Add("RocMissionHexinfo", m_seed.BuildRecord("RocMissionHexinfo", new Dictionary<string, object>
+			{
+				{ "Current", new List<object> { BuildHex(run, hexes, run.HexIndex) } }, { "Next", ahead }
+			}));
+			if (step != null)
+			{
+				reply.Add("RocMissionStep", step);
+			}
+			List<object> quest = FindQuest(player, run.QuestId);
+			if (quest != null)
+			{
+				reply.Add("RocQuest", quest);
+			}
+			return reply;
+		}
+
+		private List<object> BuildMission(MissionRun run)
+		{
+			return m_seed.BuildRecord("RocMission", new Dictionary<string, object>
+			{
+				{ "MissionScenarioId", run.ScenarioId }, { "QuestTemplateId", run.QuestId }, { "Floor", run.Floor },
+				{ "HexIndex", run.HexIndex }, { "State", run.State }
+			});
+		}
+
+		/// <summary>A hex of the map as RocMissionHex: its event done or not, and its room with how often it was fought and whether won.</summary>
+		private List<object> BuildHex(MissionRun run, JsonElement hexes, int index)
+		{
+			JsonElement hex = hexes[index];
+			List<object> rooms = new List<object>();
+			JsonElement room;
+			if (hex.TryGetProperty("room", out room))
+			{
+				int count;
+				run.RoomCounts.TryGetValue(room.GetInt32(), out count);
+				rooms.Add(m_seed.BuildRecord("RocMissionRoom", new Dictionary<string, object>
+				{
+					{ "RoomIndex", room.GetInt32() }, { "Count", count }, { "State", run.WonRooms.Contains(room.GetInt32()) ? MissionRun.ROOM_WON : 0 }
+				}));
+			}
+			return m_seed.BuildRecord("RocMissionHex", new Dictionary<string, object>
+			{
+				{ "HexIndex", index }, { "Event", hex.GetProperty("event") }, { "EventCount", run.DoneHexes.Contains(index) ? 1 : 0 },
+				{ "EventValue", hex.GetProperty("value") }, { "RoomList", rooms }
+			});
+		}
+
+		/// <summary>The RocMissionStep values before a call changes the player (HP, exp, level, caps).</summary>
+		private Dictionary<string, object> NewMissionStep(Player player)
+		{
+			return new Dictionary<string, object>
+			{
+				{ "OldHp", PlayerValue(player, "NowHp") }, { "OldMaxHp", PlayerValue(player, "MaxHp") }, { "OldExp", PlayerValue(player, "Exp") },
+				{ "OldLevel", PlayerValue(player, "Level") }, { "OldMaxCard", PlayerValue(player, "MaxCard") },
+				{ "OldMaxFriend", PlayerValue(player, "MaxFriend") }, { "AddExp", 0 }, { "ValueList", new List<object>() }
+			};
+		}
+
+		/// <summary>The RocMissionStep of a call: the values before it and the player's values after it.</summary>
+		private List<object> EndMissionStep(Player player, Dictionary<string, object> step)
+		{
+			step["NowHp"] = PlayerValue(player, "NowHp");
+			step["NowMaxHp"] = PlayerValue(player, "MaxHp");
+			step["NowExp"] = PlayerValue(player, "Exp");
+			step["NowLevel"] = PlayerValue(player, "Level");
+			step["NowMaxCard"] = PlayerValue(player, "MaxCard");
+			step["NowMaxFriend"] = PlayerValue(player, "MaxFriend");
+			return m_seed.BuildRecord("RocMissionStep", step);
+		}
+
+		private void AddExp(Player player, Dictionary<string, object> step, int exp)
+		{
+			player.Values["Exp"] = PlayerValue(player, "Exp") + exp;
+			step["AddExp"] = (int)step["AddExp"] + exp;
+		}
+
+		/// <summary>Gives GP and lists the change in the step's ValueList.</summary>
+		private void AddGp(Player player, Dictionary<string, object> step, int gp)
+		{
+			long old = PlayerValue(player, "Gp");
+			player.Values["Gp"] = old + gp;
+			((List<object>)step["ValueList"]).Add(m_seed.BuildRecord("RocValueInfo", new Dictionary<string, object>
+			{
+				{ "Type", VALUE_GP }, { "NowValue", old + gp }, { "OldValue", old }
+			}));
+		}
+
+		/// <summary>The cleared quest's reward: its reward_0_0 when that is GP (type 3), and its reward_exp_0.</summary>
+		private void GiveQuestReward(Player player, int questId, Dictionary<string, object> step)
+		{
+			JsonElement row;
+			if (!TryGetRow("Tm_quest", "quest_template_id", questId, out row))
+			{
+				return;
+			}
+			if (row[m_seed.GetColumn("Tm_quest", "reward_0_0_type")].GetInt32() == REWARD_GP)
+			{
+				AddGp(player, step, row[m_seed.GetColumn("Tm_quest", "reward_0_0_value")].GetInt32());
+			}
+			AddExp(player, step, row[m_seed.GetColumn("Tm_quest", "reward_exp_0")].GetInt32());
+		}
+
+		/// <summary>QuestDefine.EReward.eMoney: a quest reward of GP.</summary>
+		private const int REWARD_GP = 3;
+
+		/// <summary>
+		/// Every clear enemy of the scenario (Tm_mission clear_enemy_id_N with a count) is beaten as
+		/// often as its clear_enemy_count_N in the quest's progress.
+		/// </summary>
+		private bool IsMissionCleared(Player player, MissionRun run)
+		{
+			List<object> quest = FindQuest(player, run.QuestId);
+			for (int slot = 0; slot < CLEAR_ENEMY_SLOTS; slot++)
+			{
+				int need = MissionColumn(run.ScenarioId, "clear_enemy_count_" + slot);
+				if (need > 0 && Convert.ToInt32(JsonValue(quest[QUEST_CLEAR_ENEMY_COUNT_0 + slot])) < need)
+				{
+					return false;
+				}
+			}
+			return true;
+		}
+
+		/// <summary>A beaten enemy counts in the quest's progress slot of the scenario's clear enemy it is.</summary>
+		private void CountClearEnemy(Player player, MissionRun run, int enemyId)
+		{
+			for (int slot = 0; slot < CLEAR_ENEMY_SLOTS; slot++)
+			{
+				if (MissionColumn(run.ScenarioId, "clear_enemy_id_" + slot) == enemyId)
+				{
+					int at = QUEST_CLEAR_ENEMY_COUNT_0 + slot;
+					UpdateQuest(player, run.QuestId, fields => fields[at] = Convert.ToInt32(JsonValue(fields[at])) + 1);
+				}
+			}
+		}
+
+		/// <summary>
+		/// The battle of a room: the player's field deck (first, side 0) against the enemy's cards,
+		/// written by BattleWriter; the RocBattle record and the winning side.
+		/// </summary>
+		private List<object> MissionBattle(Player player, int enemyId, out int winner)
+		{
+			BattleWriter.Result result = BattleWriter.Write(new List<BattleWriter.Fighter>(), new List<BattleWriter.Fighter>());
+			winner = result.WinnerSide;
+			List<object> logs = new List<object>();
+			foreach (BattleWriter.Line line in result.Lines)
+			{
+				logs.Add(m_seed.BuildRecord("RocBattleLog", new Dictionary<string, object>
+				{
+					{ "TurnCount", line.Turn }, { "Event", line.Event }, { "Values", new List<object>(Array.ConvertAll(line.Values, v => (object)v)) }
+				}));
+			}
+			return m_seed.BuildRecord("RocBattle", new Dictionary<string, object> { { "WinnerSide", result.WinnerSide }, { "BattleLog", logs } });
+		}
+
+		/// <summary>The enemy of a room of the scenario's floor (Tm_mission_event_room enemy_id); 0 when it has none.</summary>
+		private int RoomEnemy(MissionRun run, int roomIndex)
+		{
+			JsonElement rows;
+			if (!m_seed.TryGetTable("Tm_mission_event_room", out rows))
+			{
+				return 0;
+			}
+			int scenario = m_seed.GetColumn("Tm_mission_event_room", "mission_scenario_id");
+			int floor = m_seed.GetColumn("Tm_mission_event_room", "floor");
+			int index = m_seed.GetColumn("Tm_mission_event_room", "room_index");
+			foreach (JsonElement row in rows.EnumerateArray())
+			{
+				if (row[scenario].GetInt32() == run.ScenarioId && row[floor].GetInt32() == run.Floor && row[index].GetInt32() == roomIndex)
+				{
+					return row[m_seed.GetColumn("Tm_mission_event_room", "enemy_id")].GetInt32();
+				}
+			}
+			return 0;
+		}
+
+		/// <summary>The player's started quest of type mission whose scenario is scenario; 0 when there is none.</summary>
+		private int FindMissionQuest(Player player, int scenario)
+		{
+			foreach (JsonElement quest in ((JsonElement)player.Values["QuestList"]).EnumerateArray())
+			{
+				JsonElement row;
+				int id = quest[QUEST_TEMPLATE_ID].GetInt32();
+				if (quest[QUEST_STATE].GetInt32() == QUEST_EXEC && TryGetRow("Tm_quest", "quest_template_id", id, out row)
+					&& row[m_seed.GetColumn("Tm_quest", "type")].GetInt32() == QUEST_TYPE_MISSION
+					&& row[m_seed.GetColumn("Tm_quest", "seanario_id")].GetInt32() == scenario)
+				{
+					return id;
+				}
+			}
+			return 0;
+		}
+
+		/// <summary>The player's mission of mission_scenario_id (running) and the hex stood on.</summary>
+		private bool TryGetRunHex(Player player, ApiRequest request, out MissionRun run, out JsonElement hex)
+		{
+			hex = default(JsonElement);
+			JsonElement map;
+			if (!player.Missions.TryGetValue((int)request.GetLong("mission_scenario_id"), out run) || run.State != MissionRun.STATE_RUNNING
+				|| !TryGetMissionMap(run.ScenarioId, out map))
+			{
+				return false;
+			}
+			hex = map.GetProperty("hexes")[run.HexIndex];
+			return true;
+		}
+
+		private bool TryGetMissionMap(int scenario, out JsonElement map)
+		{
+			map = default(JsonElement);
+			JsonElement missions;
+			return m_seed.TryGetSection("missions", out missions) && missions.TryGetProperty(scenario.ToString(), out map);
+		}
+
+		/// <summary>A column of the scenario's Tm_mission row; 0 when there is none.</summary>
+		private int MissionColumn(int scenario, string column)
+		{
+			JsonElement row;
+			return TryGetRow("Tm_mission", "mission_scenario_id", scenario, out row) ? row[m_seed.GetColumn("Tm_mission", column)].GetInt32() : 0;
+		}
+
+		/// <summary>The first row of a seed table whose key column holds key.</summary>
+		private bool TryGetRow(string table, string keyColumn, int key, out JsonElement found)
+		{
+			found = default(JsonElement);
+			JsonElement rows;
+			int column = m_seed.GetColumn(table, keyColumn);
+			if (column < 0 || !m_seed.TryGetTable(table, out rows))
+			{
+				return false;
+			}
+			foreach (JsonElement row in rows.EnumerateArray())
+			{
+				if (row[column].GetInt32() == key)
+				{
+					found = row;
+					return true;
+				}
+			}
+			return false;
+		}
+
+		/// <summary>The player's quest of the template id as its wire fields; null when the player has none.</summary>
+		private List<object> FindQuest(Player player, int questId)
+		{
+			foreach (JsonElement quest in ((JsonElement)player.Values["QuestList"]).EnumerateArray())
+			{
+				if (quest[QUEST_TEMPLATE_ID].GetInt32() == questId)
+				{
+					List<object> fields = new List<object>();
+					foreach (JsonElement field in quest.EnumerateArray())
+					{
+						fields.Add(field);
+					}
+					return fields;
+				}
+			}
+			return null;
+		}
+
+		/// <summary>Changes the fields of the player's quest of the template id.</summary>
+		private void UpdateQuest(Player player, int questId, Action<List<object>> change)
+		{
+			List<object> quests = new List<object>();
+			foreach (JsonElement quest in ((JsonElement)player.Values["QuestList"]).EnumerateArray())
+			{
+				List<object> fields = new List<object>();
+				foreach (JsonElement field in quest.EnumerateArray())
+				{
+					fields.Add(field);
+				}
+				if (quest[QUEST_TEMPLATE_ID].GetInt32() == questId)
+				{
+					change(fields);
+				}
+				quests.Add(fields);
+			}
+			player.Values["QuestList"] = JsonSerializer.SerializeToElement(quests);
+		}
+
+		private static object JsonValue(object value)
+		{
+			return value is JsonElement json ? json.GetInt64() : value;
+		}
+
+		private static long PlayerValue(Player player, string name)
+		{
+			return Convert.ToInt64(player.Get(name));
+		}
+
+		private static ApiReply BadRequest(Player player)
+		{
+			return new ApiReply(ResultCode.ERR_PLAYER_BADREQUEST, player.PlayerId, player.SessionId);
+		}
+	}
+}
