@@ -6,7 +6,7 @@ using UnityEngine;
 namespace Player
 {
 	/// <summary>
-	/// Drives the engine stand-in. Commands (one a line): frames N | click X Y | button LABEL | press PATH | key NAME |
+	/// Drives the engine stand-in. Commands (one a line): frames N | click X Y | touch X Y | button LABEL | press PATH | key NAME |
 	/// send PATH METHOD [VALUE] | quit. Screen points are pixels from the bottom left (y up), as Input.mousePosition;
 	/// GUI rects are from the top left (y down), so GUI point (x, y) is clicked with "click x (Screen.height - y)".
 	/// </summary>
@@ -61,6 +61,9 @@ namespace Player
 					case "click":
 						Click(rest);
 						break;
+					case "touch":
+						Tap(rest);
+						break;
 					case "button":
 						EngineRuntime.PressButton(rest);
 						EngineRuntime.RunFrame();
@@ -82,7 +85,7 @@ namespace Player
 						Send(rest);
 						break;
 					default:
-						EngineRuntime.Output.WriteLine("unknown command: " + verb + " (frames N | click X Y | button LABEL | press PATH | key NAME | send PATH METHOD [VALUE] | quit)");
+						EngineRuntime.Output.WriteLine("unknown command: " + verb + " (frames N | click X Y | touch X Y | button LABEL | press PATH | key NAME | send PATH METHOD [VALUE] | quit)");
 						break;
 				}
 			}
@@ -107,6 +110,27 @@ namespace Player
 			}
 			Input.FeedMousePosition(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
 			Input.FeedMouseButton(0, true);
+			Input.FeedMouseButton(0, false);
+			EngineRuntime.RunFrame();
+		}
+
+		/// <summary>
+		/// A finger's tap at a screen point, as a phone reports it: the touch begins (with mouse button 0 it stands for) in
+		/// one frame and ends (button released) in the next.
+		/// </summary>
+		private static void Tap(string args)
+		{
+			string[] xy = args.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+			if (xy.Length != 2)
+			{
+				throw new FormatException("usage: touch X Y");
+			}
+			Vector2 point = new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
+			Input.FeedMousePosition(point.x, point.y);
+			Input.FeedTouches(new Touch { fingerId = 0, position = point, phase = TouchPhase.Began, tapCount = 1 });
+			Input.FeedMouseButton(0, true);
+			EngineRuntime.RunFrame();
+			Input.FeedTouches(new Touch { fingerId = 0, position = point, phase = TouchPhase.Ended, tapCount = 1 });
 			Input.FeedMouseButton(0, false);
 			EngineRuntime.RunFrame();
 		}

@@ -28,9 +28,66 @@ namespace Player
 			SceneTable.Register("Mission", BuildMission);
 
 			// Home's arrow over a building with a started mission quest (Home3DArrow adds its collider and button).
-			Placeholders.Register("Home/MissionArrow", "quest_arrow:Animation", "champaign_arrow:Animation");
+			Placeholders.Register("Home/MissionArrow", root =>
+			{
+				Clips(Placeholders.Child(root, "quest_arrow"), "Quest_arrow_anim_active", "Quest_arrow_anim_grayout");
+				Clips(Placeholders.Child(root, "champaign_arrow"), "Champaign_arrow_anim_active", "Champaign_arrow_anim_gryout");
+			});
 			// The map of the ruins: one corridor block with the parts the field controllers switch on and off.
-			Placeholders.Register("Mission000.prefab", "d_junction", "d_dead_end", "d_goal", "d_stair_down", "d_stair_up", "d_passage");
+			Placeholders.Register("Mission000.prefab", "d_junction", "d_dead_end", "d_goal", "d_stair_down", "d_stair_up", "d_passage/door_L",
+				"d_passage/door_R", "d_passage/door_L_mark1", "d_passage/door_R_mark1", "d_passage/door_L_mark2", "d_passage/door_R_mark2",
+				"d_passage/variation01", "d_passage/variation02", "d_passage/variation03", "d_passage/variation04");
+			// The room background atlas of the ruins (map pack "At_Mission_room00"): one sprite, the room.
+			Placeholders.Register("At_Mission_room00.prefab", root =>
+			{
+				root.AddComponent<UIAtlas>().spriteList.Add(new UIAtlas.Sprite { name = "m_bg01_room00" });
+			});
+			// The models of the model pack: the zombie of the rooms (its appearing clips) and the treasure chest (under its root).
+			Placeholders.Register("en01_mission.prefab", root => Clips(root, "en01_mission02", "en01_mission06", "en01_mission03", "en01_mission04"));
+			Placeholders.Register("TreasureV2.prefab", root => Clips(Placeholders.Child(root, "treasure"), "treasure", "treasure_touch", "treasure_open"));
+			// The floor progress (MUIFloorProgress is added when it opens): its labels, and the tweened root its rows go under.
+			Placeholders.Register("Mission/UIMissionProgress", "Anchor:UIAnchor", "Anchor/Root:TweenPosition", "Anchor/Root/Label_DungeonName:UILabel",
+				"Anchor/Root/Label_FloorMax:UILabel", "Anchor/Root/Label_QuestName:UILabel", "Anchor/Root/Label_FloorNum:UILabel",
+				"Anchor/Root/Label_percentage:UILabel");
+			Placeholders.Register("Mission/Parts/TimeLimit", ":MUITimeLimit", "Label_Hour:UILabel", "Label_Minute:UILabel", "Text_TimeLimit_Comma:UISprite");
+			Placeholders.Register("Mission/Parts/target", "Label_Norma:UILabel", "Label_Name:UILabel", "Label_Count:UILabel", "Text_Sla:UISprite",
+				"Text_hyphen:UISprite");
+			// The invisible button over the screen (MUICommonBtn is added when it opens; a press sends it onEnter).
+			Placeholders.Register("Mission/UIMDummyBtn", root =>
+			{
+				Placeholders.Build(root, "Button:BoxCollider");
+				Placeholders.Button(root, "Button", root, "onEnter");
+			});
+			// The treasure's reward icon flying out of the chest: its sprite, turning, fading in and rising.
+			Placeholders.Register("Mission/UITreasureItemIcon", root =>
+			{
+				Placeholders.Build(root, "Icon:UISprite,YRotAnimation,TweenAlpha,TweenPosition");
+				MTreasureItemIcon icon = root.AddComponent<MTreasureItemIcon>();
+				YRotAnimation turn = Placeholders.Find<YRotAnimation>(root, "Icon");
+				turn._AnimTime = 0.5f;
+				Placeholders.Wire(icon, "m_Anim", turn);
+				Placeholders.Wire(icon, "m_twAlpha", Placeholders.Find<TweenAlpha>(root, "Icon"));
+				Placeholders.Wire(icon, "m_twPosition", Placeholders.Find<TweenPosition>(root, "Icon"));
+			});
+			// The treasure's text (MUITextTreasure is added when it opens).
+			Placeholders.Register("Mission/UITextTreasure", "Label:UILabel");
+			// The HP a step used (UIAddEnergy is added when it opens and fades it out).
+			Placeholders.Register("Common/UIUseEnergy", ":UIPanel", "Label:UILabel");
+			// The exp and GP a step or a reward gave (MUIExp is added when it opens): a row for each, and the fade that ends it.
+			Placeholders.Register("Mission/Effect/MUIExp", root =>
+			{
+				Placeholders.Build(root, "Panel:UIPanel,TweenAlpha", "Panel/Exp/Label_Exp:UILabel", "Panel/Bolt/Label_Bolt:UILabel");
+				TweenAlpha fade = Placeholders.Find<TweenAlpha>(root, "Panel");
+				fade.duration = 0.5f;
+				fade.eventReceiver = root;
+				fade.callWhenFinished = "onEnd";
+			});
+			// The message window (MUIWnd is added when it opens): its text, and the button that sends onTap to it.
+			Placeholders.Register("Mission/MUIWnd", root =>
+			{
+				Placeholders.Build(root, "Label:UILabel", "Button:BoxCollider");
+				Placeholders.Button(root, "Button", root, "onTap");
+			});
 		}
 
 		/// <summary>"Mission": the UI root, the field, the 2D enemy, the system window and the Scene_Mission object.</summary>
@@ -59,12 +116,19 @@ namespace Player
 				"Mdl_Btn/door_R", "Mdl_Btn/arrow_rootL", "Mdl_Btn/arrow_rootR", "Mdl_Btn/arrow_up", "Mdl_Enemy/Shadow");
 			field.AddComponent<MissionFieldMng>();
 			MEnemyAnimMng enemy = Placeholders.Child(field, "Mdl_Enemy").AddComponent<MEnemyAnimMng>();
-			Placeholders.Build(SceneTable.Root("RoomScr"), "Mdl_Enemy:MEnemyAnim2DMng");
+			Placeholders.Build(SceneTable.Root("RoomScr"), "Mdl_Enemy:MEnemyAnim2DMng", "Mdl_Enemy/en01_mission", "Mdl_Enemy/en02_mission");
 			SceneTable.Root("UI_Mission_SystemWindow");
 
 			GameObject scene = new GameObject("Scene_Mission");
 			scene.SetActive(false);
 			SceneMission sceneMission = scene.AddComponent<SceneMission>();
+			// The walk buttons also tell the scene to walk on (before the 3D buttons' own message, which MUI3DBtnMng adds).
+			foreach (string walk in new[] { "Btn_Walk", "Btn_WalkStair", "Btn_WalkStraight" })
+			{
+				UIButtonMessage message = Placeholders.Child(panel, "UI_3DBtn/" + walk).AddComponent<UIButtonMessage>();
+				message.target = scene;
+				message.functionName = "BtnWalk";
+			}
 			sceneMission.INFO_BAR = Placeholders.Load("Scene/InfoBar");
 			MUIEffectMng effects = sceneMission.EffectMng;
 			Placeholders.Wire(effects, "m_Direction", scene.AddComponent<MUIDirectionMng>());
@@ -72,6 +136,19 @@ namespace Player
 			Placeholders.Wire(direction3D, "_enmAnimMng", enemy);
 			Placeholders.Wire(effects, "m_Direction3D", direction3D);
 			scene.SetActive(true);
+		}
+
+		/// <summary>An Animation on go holding a clip (half a second, played once) of each name.</summary>
+		private static void Clips(GameObject go, params string[] names)
+		{
+			Animation animation = go.AddComponent<Animation>();
+			foreach (string name in names)
+			{
+				AnimationClip clip = new AnimationClip();
+				clip.name = name;
+				clip.length = 0.5f;
+				animation.AddClip(clip, name);
+			}
 		}
 	}
 }

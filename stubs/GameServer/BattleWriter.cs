@@ -74,12 +74,20 @@ namespace GameServer
 
 		/// <summary>
 		/// Fights first (side 0) against second (side 1). A side with no cards loses at once (the
-		/// first side when both have none).
+		/// first side when both have none); the other side's first card is still put on the field.
 		/// </summary>
 		public static Result Write(IList<Fighter> first, IList<Fighter> second)
 		{
 			Result result = new Result();
 			IList<Fighter>[] decks = { first, second };
+			// Each side with cards puts its first one on the field; a side with none has lost.
+			for (int side = SIDE_FIRST; side <= SIDE_SECOND; side++)
+			{
+				if (decks[side].Count > 0)
+				{
+					result.Lines.Add(new Line(0, EVENT_SET_FIELD, side, 0));
+				}
+			}
 			if (first.Count == 0 || second.Count == 0)
 			{
 				result.WinnerSide = first.Count == 0 ? SIDE_SECOND : SIDE_FIRST;
@@ -87,8 +95,6 @@ namespace GameServer
 			}
 			int[] index = { 0, 0 };
 			int[] hp = { first[0].Hp, second[0].Hp };
-			result.Lines.Add(new Line(0, EVENT_SET_FIELD, SIDE_FIRST, 0));
-			result.Lines.Add(new Line(0, EVENT_SET_FIELD, SIDE_SECOND, 0));
 			for (int turn = 1; turn <= MAX_TURNS; turn++)
 			{
 				int opener = decks[SIDE_SECOND][index[SIDE_SECOND]].Spd > decks[SIDE_FIRST][index[SIDE_FIRST]].Spd ? SIDE_SECOND : SIDE_FIRST;
