@@ -88,6 +88,7 @@ public class CBUIAtkCard
         CBUIGageRoot gage_root = GameObject.FindObjectOfType(typeof(CBUIGageRoot)) as CBUIGageRoot;
         m_Gage = gage_root.GetGage(isLeft);
         m_Gear = gage_root.GetGear(isLeft);
+        m_Gear.Init();
 
         m_Card = m_CardUI.Action;
 

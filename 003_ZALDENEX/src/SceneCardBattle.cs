@@ -165,7 +165,7 @@ public class SceneCardBattle : SceneBase
 		// スキップ済みではない場合はアセットをバトル用へ切替えます。
 		if (!this.isSkip)
 		{
-			yield return StartCoroutine(AppMng.Inst.LoadLevelAdditiveAsync(Define.SCENE_NAME[(int)Define.EScene.eCardBattle]));
+			yield return StartCoroutine(AppMng.Inst.LoadLevelAdditiveAsync(Define.SCENE_NAME[(int)Define.EScene.eCardBattle_Asset]));
 		}
 
 		BattleLogAnalyzer btlLog = new BattleLogAnalyzer();
