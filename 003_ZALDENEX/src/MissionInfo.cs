@@ -136,10 +136,13 @@ public class MissionInfo
 	}
 
 	/// <summary>
-	/// Leaves the mission scene for the result; the mission keeps running.
+	/// Leaves the mission scene for Home (retreat, or the end of a timed-out quest): the mission no
+	/// longer runs here, so Home is not sent back to it, while the floor kept by the mission scene
+	/// stays for entering the quest again.
 	/// </summary>
 	public void Pause()
 	{
+		ExecMission = false;
 		FinishMissionBattle();
 		isEvent = false;
 		SaveExecMission();

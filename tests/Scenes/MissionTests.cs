@@ -59,6 +59,38 @@ namespace Tests.Scenes
 			Assert.True(false, "see log " + GameMng.Inst.CurrentCardBattleWin + " " + QuestInfoMng.Inst.GetQuestInfo(2).QuestState + " gp " + GameMng.Inst.PlayerInfo.Value.GP + " scene " + Application.loadedLevelName + " exec " + GameMng.Inst.MissionInfo.ExecMission);
 		}
 
+		[Fact]
+		public void RetireProbe()
+		{
+			using var game = new GameSession();
+			game.RegisterToHome("Retirer");
+			StartMissionQuest(game);
+			PlayerHost.Execute("press " + ARROW);
+			game.RunUntil(() => Application.loadedLevelName == "Mission");
+			EngineRuntime.RunFrames(600);
+			PlayerHost.Execute("press " + BUTTONS + "Btn_Walk");
+			EngineRuntime.RunFrames(600);
+			PlayerHost.Execute("press UI_ShortCutR(Clone)/Anchor/Offset/Button_Exit");
+			EngineRuntime.RunFrames(60);
+			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
+			game.RunUntil(() => Application.loadedLevelName == "Home");
+			EngineRuntime.RunFrames(300);
+			PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_bar");
+			game.RunUntil(() => Application.loadedLevelName == "Quest");
+			EngineRuntime.RunFrames(300);
+			PlayerHost.Execute("press " + QUEST_PANEL + "Front/Button_Quest");
+			EngineRuntime.RunFrames(120);
+			PlayerHost.Execute("press " + QUEST_PANEL + "List/Quest_List_Quest/Quest_Grid/exec_No0002");
+			EngineRuntime.RunFrames(120);
+			PlayerHost.Execute("press UIQuestDetail(Clone)/Anchor/Panel/QuestDitail/scale/Button_Annulement");
+			EngineRuntime.RunFrames(60);
+			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
+			EngineRuntime.RunFrames(600);
+			string log = game.Log.ToString();
+			System.IO.File.WriteAllText("/tmp/mrun/player.log", log);
+			Assert.True(false, "see log scene " + Application.loadedLevelName + " exec " + GameMng.Inst.MissionInfo.ExecMission + " " + QuestInfoMng.Inst.GetQuestInfo(2).QuestState);
+		}
+
 		/// <summary>Takes the seed's mission quest (No. 2) on the quest board and goes back Home.</summary>
 		private static void StartMissionQuest(GameSession game)
 		{
