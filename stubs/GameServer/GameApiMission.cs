@@ -11,7 +11,8 @@ namespace GameServer
 	/// hexes in order, each with the hex's event (RocMissionHex.Event), its value (EventValue), the
 	/// hexes a step leads to ("next": one, or left and right at a branch), a treasure's "gp" and a
 	/// room's "room" index (a Tm_mission_event_room row of the scenario and floor). A step costs the
-	/// scenario's move_hp and gives its move_exp (Tm_mission); a treasure gives its gp once; entering a
+	/// scenario's move_hp of the energy (which comes back a point each 180 s, as the client counts it) and gives
+	/// its move_exp (Tm_mission); a treasure gives its gp once; entering a
 	/// room with an enemy fights the player's field deck against the enemy (BattleWriter) and a win
 	/// counts for the quest's clear enemies; entering the last room clears the mission when the quest's
 	/// clear enemies are beaten (the quest is then cleared and its reward_0_0 GP and reward_exp_0 are
@@ -37,6 +38,8 @@ namespace GameServer
 		private const int ENEMY_CARD_EXT_SPD = 10;
 		private const int ENEMY_CARD_LEVEL = 11;
 		private const int ENEMY_CARD_TYPE = 12;
+		/// <summary>Seconds for a point of energy to come back (the client's RocPlayerSync.ActionPointWithRecovery).</summary>
+		private const long MISSION_HP_RECOVERY_SECONDS = 180;
 		// Player value types of RocValueInfo (GameDefine.EValue).
 		private const int VALUE_GP = 6;
 
@@ -85,13 +88,16 @@ namespace GameServer
 			}
 			JsonElement next = hex.GetProperty("next");
 			int moveHp = MissionColumn(run.ScenarioId, "move_hp");
-			if (next.GetArrayLength() == 0 || PlayerValue(player, "NowHp") < moveHp)
+			long hp = EnergyNow(player);
+			if (next.GetArrayLength() == 0 || hp < moveHp)
 			{
 				return BadRequest(player);
 			}
 			int side = next.GetArrayLength() > 1 && request.GetLong("junction") == 1 ? 1 : 0;
+			player.Values["NowHp"] = hp;
 			Dictionary<string, object> step = NewMissionStep(player);
-			player.Values["NowHp"] = PlayerValue(player, "NowHp") - moveHp;
+			player.Values["NowHp"] = hp - moveHp;
+			player.Values["HealingHpDate"] = UnixNow();
 			AddExp(player, step, MissionColumn(run.ScenarioId, "move_exp"));
 			if (hex.GetProperty("event").GetInt32() == HEX_BRANCH)
 			{
@@ -262,6 +268,21 @@ namespace GameServer
 			});
 		}
 
+		/// <summary>
+		/// The player's energy now, as the client counts it (RocPlayerSync.ActionPointWithRecovery): NowHp and a point each
+		/// MISSION_HP_RECOVERY_SECONDS since HealingHpDate, up to MaxHp (more than MaxHp stays as it is).
+		/// </summary>
+		private long EnergyNow(Player player)
+		{
+			long hp = PlayerValue(player, "NowHp");
+			long maxHp = PlayerValue(player, "MaxHp");
+			if (hp > maxHp)
+			{
+				return hp;
+			}
+			return Math.Min(maxHp, hp + (UnixNow() - PlayerValue(player, "HealingHpDate")) / MISSION_HP_RECOVERY_SECONDS);
+		}
+
 		/// <summary>The RocMissionStep values before a call changes the player (HP, exp, level, caps).</summary>
 		private Dictionary<string, object> NewMissionStep(Player player)
 		{
@@ -277,6 +298,7 @@ namespace GameServer
 		private List<object> EndMissionStep(Player player, Dictionary<string, object> step)
 		{
 			step["NowHp"] = PlayerValue(player, "NowHp");
+			step["HealingHpDate"] = PlayerValue(player, "HealingHpDate");
 			step["NowMaxHp"] = PlayerValue(player, "MaxHp");
 			step["NowExp"] = PlayerValue(player, "Exp");
 			step["NowLevel"] = PlayerValue(player, "Level");
@@ -478,27 +500,6 @@ namespace GameServer
 		{
 			JsonElement row;
 			return TryGetRow("Tm_mission", "mission_scenario_id", scenario, out row) ? row[m_seed.GetColumn("Tm_mission", column)].GetInt32() : 0;
-		}
-
-		/// <summary>The first row of a seed table whose key column holds key.</summary>
-		private bool TryGetRow(string table, string keyColumn, int key, out JsonElement found)
-		{
-			found = default(JsonElement);
-			JsonElement rows;
-			int column = m_seed.GetColumn(table, keyColumn);
-			if (column < 0 || !m_seed.TryGetTable(table, out rows))
-			{
-				return false;
-			}
-			foreach (JsonElement row in rows.EnumerateArray())
-			{
-				if (row[column].GetInt32() == key)
-				{
-					found = row;
-					return true;
-				}
-			}
-			return false;
 		}
 
 		/// <summary>The player's quest of the template id as its wire fields; null when the player has none.</summary>
