@@ -1,5 +1,6 @@
 // The mission jobs of 003: a started mission quest is walked from Home's quest building (junction, treasure, battle room, exit),
-// the battle room's card battle is replayed and returns to the mission, and the mission ends as the code ends it.
+// the battle room's card battle is replayed and returns to the mission, the title goes back into a mission left open, and a
+// mission is left (retreat) and its quest given up.
 using System;
 using System.Linq;
 using Player;
@@ -13,8 +14,11 @@ namespace Tests.Scenes
 	public class MissionTests
 	{
 		private const string QUEST_PANEL = "UI_Quest/Camera/Anchor/Panel/";
+		private const string QUEST_DETAIL = "UIQuestDetail(Clone)/Anchor/Panel/QuestDitail/scale/";
 		private const string BUTTONS = "UI_MissionVer2/Camera/Panel/UI_3DBtn/";
 		private const string ARROW = "Home_3DMap/Map/Building/MissionArrow(Clone)";
+		private const string RESULT = "UI_BattleResult/Camera_Result/Anchor/";
+		private const int MISSION_QUEST = 2;
 
 		[Fact]
 		public void TheQuestBuildingLeadsThroughTheMissionAndItsCardBattle()
@@ -23,93 +27,121 @@ namespace Tests.Scenes
 			game.RegisterToHome("Walker");
 			StartMissionQuest(game);
 			GiveFieldDeck(game);
+			int atHome = game.Log.ToString().Length;
 
+			// The quest building's arrow enters the mission; a step leads to the junction, whose left way leads to the treasure.
 			PlayerHost.Execute("press " + ARROW);
 			game.RunUntil(() => Application.loadedLevelName == "Mission");
-			EngineRuntime.RunFrames(600);
-			PlayerHost.Execute("press " + BUTTONS + "Btn_Walk");
-			EngineRuntime.RunFrames(600);
-			PlayerHost.Execute("press " + BUTTONS + "Btn_JunctionL");
-			EngineRuntime.RunFrames(600);
-			PlayerHost.Execute("press UIMDummyBtn(Clone)/Button");
-			EngineRuntime.RunFrames(300);
+			Press(game, BUTTONS + "Btn_Walk");
+			Press(game, BUTTONS + "Btn_JunctionL");
+			Press(game, "UIMDummyBtn(Clone)/Button");
+			game.RunUntil(() => GameObject.Find("UITextTreasure(Clone)") != null);
+			EngineRuntime.RunFrames(60);
 			PlayerHost.Execute("touch 480 320");
-			EngineRuntime.RunFrames(300);
 			PlayerHost.Execute("touch 480 320");
-			EngineRuntime.RunFrames(300);
-			PlayerHost.Execute("press MUIWnd(Clone)/Button");
-			EngineRuntime.RunFrames(300);
-			PlayerHost.Execute("press " + BUTTONS + "Btn_Walk");
-			EngineRuntime.RunFrames(600);
-			PlayerHost.Execute("press " + BUTTONS + "Btn_DoorR");
-			EngineRuntime.RunFrames(600);
-			PlayerHost.Execute("touch 480 320");
-			game.RunUntil(() => GameObject.Find("UI_BattleResult/Camera_Result/Anchor/Button_Next") != null);
-			EngineRuntime.RunFrames(300);
-			PlayerHost.Execute("press UI_BattleResult/Camera_Result/Anchor/Sprite_OverAll");
-			game.RunUntil(() => Application.loadedLevelName == "Mission");
-			EngineRuntime.RunFrames(600);
-			PlayerHost.Execute("press " + BUTTONS + "Btn_Walk");
-			EngineRuntime.RunFrames(600);
-			PlayerHost.Execute("press " + BUTTONS + "Btn_Walk");
-			EngineRuntime.RunFrames(1200);
+			Press(game, "MUIWnd(Clone)/Button");
+			Assert.Equal(1100, GameMng.Inst.PlayerInfo.Value.GP);
 
-			string log = game.Log.ToString();
-			System.IO.File.WriteAllText("/tmp/mrun/player.log", log);
-			Assert.True(false, "see log " + GameMng.Inst.CurrentCardBattleWin + " " + QuestInfoMng.Inst.GetQuestInfo(2).QuestState + " gp " + GameMng.Inst.PlayerInfo.Value.GP + " scene " + Application.loadedLevelName + " exec " + GameMng.Inst.MissionInfo.ExecMission);
+			// The battle room's door: the server fights the field deck against the room's zombies and the battle is replayed.
+			Press(game, BUTTONS + "Btn_Walk");
+			Press(game, BUTTONS + "Btn_DoorR");
+			game.RunUntil(() => GameObject.Find("RoomScr/Mdl_Enemy") != null);
+			EngineRuntime.RunFrames(60);
+			PlayerHost.Execute("touch 480 320");
+			game.RunUntil(() => Application.loadedLevelName == "CardBattle");
+			Press(game, RESULT + "Button_Next");
+			Assert.True(GameMng.Inst.CurrentCardBattleWin);
+			PlayerHost.Execute("press " + RESULT + "Sprite_OverAll");
+			game.RunUntil(() => Application.loadedLevelName == "Mission");
+
+			// On to the exit, which clears the mission: the quest is cleared with its reward, and the player is back Home.
+			Press(game, BUTTONS + "Btn_Walk");
+			Press(game, BUTTONS + "Btn_Walk");
+			game.RunUntil(() => Application.loadedLevelName == "Home");
+			Assert.Equal(QuestDefine.EState.eClear, QuestInfoMng.Inst.GetQuestInfo(MISSION_QUEST).QuestState);
+			Assert.Equal(1200, GameMng.Inst.PlayerInfo.Value.GP);
+			Assert.False(GameMng.Inst.MissionInfo.ExecMission);
+
+			string log = game.Log.ToString().Substring(atHome);
+			AssertInOrder(log, "[Scene] Mission", "[API] mission_get_lastinfo", "[API] mission_step", "[API] mission_step", "[API] mission_process",
+				"[API] mission_step", "[API] mission_enter", "[Scene] CardBattle", "[Scene] CardBattle_Asset (additive)", "[Scene] Mission",
+				"[API] mission_step", "[API] mission_enter", "[Scene] Home");
+			AssertNoFaults(log);
 		}
 
 		[Fact]
-		public void RetireProbe()
+		public void TheTitleGoesBackIntoAMissionLeftOpen()
+		{
+			using var game = new GameSession();
+			game.RegisterToHome("Returner");
+			StartMissionQuest(game);
+			// The client keeps its quest save once it has read it at a start: the second start enters the mission from Home.
+			Restart(game);
+			game.RunUntil(() => Application.loadedLevelName == "Home" && GameObject.Find(ARROW) != null);
+			EngineRuntime.RunFrames(100);
+			PlayerHost.Execute("press " + ARROW);
+			game.RunUntil(() => Application.loadedLevelName == "Mission");
+			Press(game, BUTTONS + "Btn_Walk");
+			game.RunUntil(() => Shown(BUTTONS + "Btn_JunctionL"));
+
+			// Closed while the mission runs, the game starts again straight into it, where it was left (the junction).
+			System.IO.StringWriter restart = Restart(game);
+			game.RunUntil(() => Application.loadedLevelName == "Mission");
+			game.RunUntil(() => Shown(BUTTONS + "Btn_JunctionL"));
+			string log = restart.ToString();
+			Assert.DoesNotContain("[Scene] Home", log);
+			AssertInOrder(log, "[Scene] Mission", "[API] mission_get_lastinfo", "hex:1 type:eBranch");
+			AssertNoFaults(log.Substring(log.IndexOf("[Scene] Mission", StringComparison.Ordinal)));
+		}
+
+		[Fact]
+		public void LeavingTheMissionGoesHomeAndGivingUpItsQuestEndsIt()
 		{
 			using var game = new GameSession();
 			game.RegisterToHome("Retirer");
 			StartMissionQuest(game);
+			int atHome = game.Log.ToString().Length;
 			PlayerHost.Execute("press " + ARROW);
 			game.RunUntil(() => Application.loadedLevelName == "Mission");
-			EngineRuntime.RunFrames(600);
-			PlayerHost.Execute("press " + BUTTONS + "Btn_Walk");
-			EngineRuntime.RunFrames(600);
-			PlayerHost.Execute("press UI_ShortCutR(Clone)/Anchor/Offset/Button_Exit");
-			EngineRuntime.RunFrames(60);
+			Press(game, BUTTONS + "Btn_Walk");
+
+			// The shortcut panel's exit leaves the mission for Home; the quest still runs.
+			Press(game, "UI_ShortCutR(Clone)/Anchor/Offset/Button_Exit");
 			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
 			game.RunUntil(() => Application.loadedLevelName == "Home");
+			Assert.False(GameMng.Inst.MissionInfo.ExecMission);
+			Assert.Equal(QuestDefine.EState.eExec, QuestInfoMng.Inst.GetQuestInfo(MISSION_QUEST).QuestState);
+
+			// Its detail on the quest board gives it up: quest_giveup, and the quest can be taken again.
 			EngineRuntime.RunFrames(300);
 			PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_bar");
 			game.RunUntil(() => Application.loadedLevelName == "Quest");
 			EngineRuntime.RunFrames(300);
 			PlayerHost.Execute("press " + QUEST_PANEL + "Front/Button_Quest");
-			EngineRuntime.RunFrames(120);
-			PlayerHost.Execute("press " + QUEST_PANEL + "List/Quest_List_Quest/Quest_Grid/exec_No0002");
-			EngineRuntime.RunFrames(120);
-			PlayerHost.Execute("press UIQuestDetail(Clone)/Anchor/Panel/QuestDitail/scale/Button_Annulement");
-			EngineRuntime.RunFrames(60);
+			Press(game, QUEST_PANEL + "List/Quest_List_Quest/Quest_Grid/exec_No0002");
+			Press(game, QUEST_DETAIL + "Button_Annulement");
 			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
-			EngineRuntime.RunFrames(600);
-			string log = game.Log.ToString();
-			System.IO.File.WriteAllText("/tmp/mrun/player.log", log);
-			Assert.True(false, "see log scene " + Application.loadedLevelName + " exec " + GameMng.Inst.MissionInfo.ExecMission + " " + QuestInfoMng.Inst.GetQuestInfo(2).QuestState);
+			game.RunUntil(() => QuestInfoMng.Inst.GetQuestInfo(MISSION_QUEST).QuestState == QuestDefine.EState.eCheck);
+
+			string log = game.Log.ToString().Substring(atHome);
+			AssertInOrder(log, "[Scene] Mission", "[API] mission_step", "[Scene] Home", "[Scene] Quest", "[API] quest_giveup");
+			AssertNoFaults(log);
 		}
 
-		/// <summary>Takes the seed's mission quest (No. 2) on the quest board and goes back Home.</summary>
+		/// <summary>Takes the seed's mission quest (No. 2) on the quest board and goes back Home, where its building shows the arrow.</summary>
 		private static void StartMissionQuest(GameSession game)
 		{
 			PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_bar");
 			game.RunUntil(() => Application.loadedLevelName == "Quest");
 			EngineRuntime.RunFrames(300);
 			PlayerHost.Execute("press " + QUEST_PANEL + "Front/Button_Quest");
-			EngineRuntime.RunFrames(120);
-			PlayerHost.Execute("press " + QUEST_PANEL + "List/Quest_List_Quest/Quest_Grid/uncheck_No0002");
-			game.RunUntil(() => GameObject.Find("UIQuestDetail(Clone)/Anchor/Panel/QuestDitail/scale/Button_ReceiveOrder") != null);
-			EngineRuntime.RunFrames(60);
-			PlayerHost.Execute("press UIQuestDetail(Clone)/Anchor/Panel/QuestDitail/scale/Button_ReceiveOrder");
+			Press(game, QUEST_PANEL + "List/Quest_List_Quest/Quest_Grid/uncheck_No0002");
+			Press(game, QUEST_DETAIL + "Button_ReceiveOrder");
 			game.RunUntil(() => GameObject.Find("Dialog_SystemYesNo(Clone)") != null);
 			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
 			game.RunUntil(() => GameObject.Find(QUEST_PANEL + "List/Quest_List_Quest/Quest_Grid/exec_No0002") != null);
-			EngineRuntime.RunFrames(60);
-			PlayerHost.Execute("press " + QUEST_PANEL + "InfoBar(Clone)/Right_Anchor_Battery/Button_Back");
-			EngineRuntime.RunFrames(100);
-			PlayerHost.Execute("press " + QUEST_PANEL + "InfoBar(Clone)/Right_Anchor_Battery/Button_Back");
+			Press(game, QUEST_PANEL + "InfoBar(Clone)/Right_Anchor_Battery/Button_Back");
+			Press(game, QUEST_PANEL + "InfoBar(Clone)/Right_Anchor_Battery/Button_Back");
 			game.RunUntil(() => Application.loadedLevelName == "Home" && GameObject.Find(ARROW) != null);
 			EngineRuntime.RunFrames(100);
 		}
@@ -123,10 +155,67 @@ namespace Tests.Scenes
 			bool listed = false;
 			ZALDENEXNetManager.SharedInstance.NetAPI.Card.RequestCardGetList(success => listed = success);
 			game.RunUntil(() => listed);
-			CardInfo[] cards = GameMng.Inst.PlayerInfo.Card.GetCardAry().OrderByDescending(card => card.BaseCard.TemplateID).Take(3).ToArray();
+			CardInfo[] cards = GameMng.Inst.PlayerInfo.Card.GetCardAry().OrderByDescending(card => card.BaseCardID).Take(3).ToArray();
 			bool stored = false;
 			ZALDENEXNetManager.SharedInstance.NetAPI.Deck.RequestDeckUpdate(new DeckInfo(cards, 0).Clone(0, true, false, "Field"), success => stored = success);
 			game.RunUntil(() => stored);
+		}
+
+		/// <summary>
+		/// Starts the game again on the same device and server, past the title (and the day's login bonus, if offered); what the
+		/// engine logs from then on.
+		/// </summary>
+		private static System.IO.StringWriter Restart(GameSession game)
+		{
+			System.IO.StringWriter log = EngineTest.Start("Title");
+			game.RunUntil(() => ZALDENEXApp.SharedInstance != null && ZALDENEXApp.SharedInstance.IsStartEnd);
+			EngineRuntime.RunFrames(30);
+			PlayerHost.Execute("press " + GameSession.TITLE_PANEL + "Screen02_Title/Button_GameStart");
+			game.RunUntil(() => Application.loadedLevelName != "Title" || GameObject.Find(GameSession.TITLE_PANEL + "TUI_LoginBonus(Clone)/Bonus/Button_OK") != null);
+			if (Application.loadedLevelName == "Title")
+			{
+				PlayerHost.Execute("press " + GameSession.TITLE_PANEL + "TUI_LoginBonus(Clone)/Bonus/Button_OK");
+			}
+			return log;
+		}
+
+		/// <summary>
+		/// Waits until the object at path is shown (a 3D button of the mission once the scene has set its buttons up) and the
+		/// footer's two-second tap guard is over, then presses it.
+		/// </summary>
+		private static void Press(GameSession game, string path)
+		{
+			game.RunUntil(() => GameObject.Find(path) != null && (!path.StartsWith(BUTTONS) || Shown(path)));
+			EngineRuntime.RunFrames(150);
+			PlayerHost.Execute("press " + path);
+		}
+
+		/// <summary>A 3D button of the mission is shown: the scene has set its buttons up and this one is on.</summary>
+		private static bool Shown(string button)
+		{
+			GameObject buttons = GameObject.Find("MBG01/Mdl_Btn");
+			return buttons != null && buttons.GetComponent<MUI3DBtnMng>() != null && GameObject.Find(button) != null;
+		}
+
+		private static void AssertInOrder(string log, params string[] lines)
+		{
+			int at = 0;
+			foreach (string line in lines)
+			{
+				int found = log.IndexOf(line, at, StringComparison.Ordinal);
+				Assert.True(found >= 0, "missing in order: " + line);
+				at = found + line.Length;
+			}
+		}
+
+		/// <summary>No exception, and no error but the missing art of the cards' attribute icons (no attribute icon pack).</summary>
+		private static void AssertNoFaults(string log)
+		{
+			Assert.DoesNotContain("[Exception]", log);
+			foreach (string line in log.Split('\n'))
+			{
+				Assert.True(!line.StartsWith("[Error]") || line.StartsWith("[Error] [AttributeIconAtlasManager] No File!! : At_Attribute"), line);
+			}
 		}
 	}
 }
