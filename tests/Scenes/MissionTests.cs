@@ -50,6 +50,7 @@ namespace Tests.Scenes
 			PlayerHost.Execute("touch 480 320");
 			game.RunUntil(() => Application.loadedLevelName == "CardBattle");
 			Press(game, RESULT + "Button_Next");
+			Assert.Equal("Ruins zombies", GameObject.Find("Face_R/Name_Anchor_R/Battle_Name").GetComponent<UILabel>().text);
 			Assert.True(GameMng.Inst.CurrentCardBattleWin);
 			PlayerHost.Execute("press " + RESULT + "Sprite_OverAll");
 			game.RunUntil(() => Application.loadedLevelName == "Mission");

@@ -25,7 +25,7 @@ namespace ZALDENEX.Net
 		{
 			mission_enemy_id = Convert.ToInt32(obj[0]);
 			silhouette = obj.Length > 1 ? Convert.ToInt32(obj[1]) : 0;
-			name = obj.Length > 2 && obj[2] != null ? Convert.ToString(obj[2]) : string.Empty;
+			name = obj.Length > 2 && obj[2] is byte[] text ? System.Text.Encoding.UTF8.GetString(text) : string.Empty;
 			level = obj.Length > 3 ? Convert.ToInt32(obj[3]) : 0;
 			icon_id = obj.Length > 4 ? Convert.ToInt32(obj[4]) : 0;
 			is_skip = obj.Length > 5 ? Convert.ToInt32(obj[5]) : 0;
