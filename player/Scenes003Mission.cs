@@ -6,10 +6,13 @@ namespace Player
 {
 	/// <summary>
 	/// The mission scene and its placeholder prefabs, holding only what its scripts look up. "Mission": "UI_MissionVer2" (UIRoot,
-	/// its UI camera and panel with the 3D buttons' colliders, the event UI "UI_Event2D" and the room background), "MBG01" (the
-	/// field: MissionFieldMng with its light, camera and enemy camera, the 3D button models, the enemy), "RoomScr" (the 2D
-	/// enemy), "UI_Mission_SystemWindow" and the Scene_Mission object. Placeholder prefabs: Home's mission arrow and the map
-	/// "Mission000" (the corridor block the field copies, with the children each block kind switches).
+	/// its UI camera and panel with the 3D buttons' colliders (the walk buttons also tell Scene_Mission to walk), the event UI
+	/// "UI_Event2D" and the room background), "MBG01" (the field: MissionFieldMng with its light, camera and enemy camera, the 3D
+	/// button models, the enemy), "RoomScr" (the 2D enemy), "UI_Mission_SystemWindow" and the Scene_Mission object.
+	/// Placeholder prefabs: Home's mission arrow; the map pack's ruins "Mission000" (the corridor block the field copies, with
+	/// the parts each block kind switches) and room atlas; the model pack's room zombie and treasure chest; the floor progress
+	/// with its rows; the message window, the invisible screen button, the treasure's icon and text, the energy used and the
+	/// exp and GP gained.
 	/// </summary>
 	internal static class Scenes003Mission
 	{
