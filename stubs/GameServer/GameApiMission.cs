@@ -22,9 +22,9 @@ namespace GameServer
 	{
 		// RocQuest fields (wire positions of the stored quest arrays) and the quest states the mission sets.
 		private const int QUEST_CLEAR_ENEMY_COUNT_0 = 18;
-		private const int QUEST_CLEAR = 4;
-		private const int QUEST_FAILED = 6;
-		private const int QUEST_TYPE_MISSION = 1;
+		private const int MISSION_QUEST_CLEAR = 4;
+		private const int MISSION_QUEST_FAILED = 6;
+		private const int MISSION_QUEST_TYPE = 1;
 		private const int CLEAR_ENEMY_SLOTS = 8;
 		// Hex events (MissionFloorArea.EType) the server acts on.
 		private const int HEX_LAST_ROOM = 1;
@@ -41,7 +41,7 @@ namespace GameServer
 		/// <summary>Seconds for a point of energy to come back (the client's RocPlayerSync.ActionPointWithRecovery).</summary>
 		private const long MISSION_HP_RECOVERY_SECONDS = 180;
 		// Player value types of RocValueInfo (GameDefine.EValue).
-		private const int VALUE_GP = 6;
+		private const int MISSION_VALUE_GP = 6;
 
 		partial void RegisterMission()
 		{
@@ -63,7 +63,7 @@ namespace GameServer
 			int questId = FindMissionQuest(player, scenario);
 			if (questId == 0 || !TryGetMissionMap(scenario, out map))
 			{
-				return BadRequest(player);
+				return MissionBadRequest(player);
 			}
 			MissionRun run;
 			if (!player.Missions.TryGetValue(scenario, out run) || run.QuestId != questId)
@@ -84,21 +84,21 @@ namespace GameServer
 			JsonElement hex;
 			if (!TryGetRunHex(player, request, out run, out hex))
 			{
-				return BadRequest(player);
+				return MissionBadRequest(player);
 			}
 			JsonElement next = hex.GetProperty("next");
 			int moveHp = MissionColumn(run.ScenarioId, "move_hp");
 			long hp = EnergyNow(player);
 			if (next.GetArrayLength() == 0 || hp < moveHp)
 			{
-				return BadRequest(player);
+				return MissionBadRequest(player);
 			}
 			int side = next.GetArrayLength() > 1 && request.GetLong("junction") == 1 ? 1 : 0;
 			player.Values["NowHp"] = hp;
 			Dictionary<string, object> step = NewMissionStep(player);
 			player.Values["NowHp"] = hp - moveHp;
 			player.Values["HealingHpDate"] = UnixNow();
-			AddExp(player, step, MissionColumn(run.ScenarioId, "move_exp"));
+			MissionAddExp(player, step, MissionColumn(run.ScenarioId, "move_exp"));
 			if (hex.GetProperty("event").GetInt32() == HEX_BRANCH)
 			{
 				run.DoneHexes.Add(run.HexIndex);
@@ -117,14 +117,14 @@ namespace GameServer
 			JsonElement hex;
 			if (!TryGetRunHex(player, request, out run, out hex))
 			{
-				return BadRequest(player);
+				return MissionBadRequest(player);
 			}
 			Dictionary<string, object> step = NewMissionStep(player);
 			JsonElement gp;
 			if (request.GetLong("success") == 1 && run.DoneHexes.Add(run.HexIndex)
 				&& hex.GetProperty("event").GetInt32() == HEX_TREASURE && hex.TryGetProperty("gp", out gp))
 			{
-				AddGp(player, step, gp.GetInt32());
+				MissionAddGp(player, step, gp.GetInt32());
 			}
 			return MissionReply(player, run, EndMissionStep(player, step));
 		}
@@ -141,7 +141,7 @@ namespace GameServer
 			int roomIndex = (int)request.GetLong("room_index");
 			if (!TryGetRunHex(player, request, out run, out hex) || !hex.TryGetProperty("room", out room) || room.GetInt32() != roomIndex)
 			{
-				return BadRequest(player);
+				return MissionBadRequest(player);
 			}
 			Dictionary<string, object> step = NewMissionStep(player);
 			List<object> battle = null;
@@ -152,11 +152,11 @@ namespace GameServer
 				{
 					run.State = MissionRun.STATE_CLEAR;
 					GiveQuestReward(player, run.QuestId, step);
-					UpdateQuest(player, run.QuestId, fields => fields[QUEST_STATE] = QUEST_CLEAR);
+					UpdateMissionQuest(player, run.QuestId, fields => fields[QUEST_STATE] = MISSION_QUEST_CLEAR);
 				}
 				else
 				{
-					UpdateQuest(player, run.QuestId, fields => fields[QUEST_STATE] = QUEST_FAILED);
+					UpdateMissionQuest(player, run.QuestId, fields => fields[QUEST_STATE] = MISSION_QUEST_FAILED);
 				}
 				player.Missions.Remove(run.ScenarioId);
 			}
@@ -187,12 +187,12 @@ namespace GameServer
 		private ApiReply QuestGiveUp(Player player, ApiRequest request)
 		{
 			int questId = (int)request.GetLong("quest_id");
-			List<object> quest = FindQuest(player, questId);
-			if (quest == null || Convert.ToInt32(JsonValue(quest[QUEST_STATE])) != QUEST_EXEC)
+			List<object> quest = FindMissionQuestFields(player, questId);
+			if (quest == null || Convert.ToInt32(MissionNumber(quest[QUEST_STATE])) != QUEST_EXEC)
 			{
-				return BadRequest(player);
+				return MissionBadRequest(player);
 			}
-			UpdateQuest(player, questId, fields => fields[QUEST_STATE] = QUEST_CHECK);
+			UpdateMissionQuest(player, questId, fields => fields[QUEST_STATE] = QUEST_CHECK);
 			foreach (MissionRun run in new List<MissionRun>(player.Missions.Values))
 			{
 				if (run.QuestId == questId)
@@ -229,7 +229,7 @@ namespace GameServer
 			{
 				reply.Add("RocMissionStep", step);
 			}
-			List<object> quest = FindQuest(player, run.QuestId);
+			List<object> quest = FindMissionQuestFields(player, run.QuestId);
 			if (quest != null)
 			{
 				reply.Add("RocQuest", quest);
@@ -274,13 +274,13 @@ namespace GameServer
 		/// </summary>
 		private long EnergyNow(Player player)
 		{
-			long hp = PlayerValue(player, "NowHp");
-			long maxHp = PlayerValue(player, "MaxHp");
+			long hp = MissionPlayerValue(player, "NowHp");
+			long maxHp = MissionPlayerValue(player, "MaxHp");
 			if (hp > maxHp)
 			{
 				return hp;
 			}
-			return Math.Min(maxHp, hp + (UnixNow() - PlayerValue(player, "HealingHpDate")) / MISSION_HP_RECOVERY_SECONDS);
+			return Math.Min(maxHp, hp + (UnixNow() - MissionPlayerValue(player, "HealingHpDate")) / MISSION_HP_RECOVERY_SECONDS);
 		}
 
 		/// <summary>The RocMissionStep values before a call changes the player (HP, exp, level, caps).</summary>
@@ -288,39 +288,39 @@ namespace GameServer
 		{
 			return new Dictionary<string, object>
 			{
-				{ "OldHp", PlayerValue(player, "NowHp") }, { "OldMaxHp", PlayerValue(player, "MaxHp") }, { "OldExp", PlayerValue(player, "Exp") },
-				{ "OldLevel", PlayerValue(player, "Level") }, { "OldMaxCard", PlayerValue(player, "MaxCard") },
-				{ "OldMaxFriend", PlayerValue(player, "MaxFriend") }, { "AddExp", 0 }, { "ValueList", new List<object>() }
+				{ "OldHp", MissionPlayerValue(player, "NowHp") }, { "OldMaxHp", MissionPlayerValue(player, "MaxHp") }, { "OldExp", MissionPlayerValue(player, "Exp") },
+				{ "OldLevel", MissionPlayerValue(player, "Level") }, { "OldMaxCard", MissionPlayerValue(player, "MaxCard") },
+				{ "OldMaxFriend", MissionPlayerValue(player, "MaxFriend") }, { "MissionAddExp", 0 }, { "ValueList", new List<object>() }
 			};
 		}
 
 		/// <summary>The RocMissionStep of a call: the values before it and the player's values after it.</summary>
 		private List<object> EndMissionStep(Player player, Dictionary<string, object> step)
 		{
-			step["NowHp"] = PlayerValue(player, "NowHp");
-			step["HealingHpDate"] = PlayerValue(player, "HealingHpDate");
-			step["NowMaxHp"] = PlayerValue(player, "MaxHp");
-			step["NowExp"] = PlayerValue(player, "Exp");
-			step["NowLevel"] = PlayerValue(player, "Level");
-			step["NowMaxCard"] = PlayerValue(player, "MaxCard");
-			step["NowMaxFriend"] = PlayerValue(player, "MaxFriend");
+			step["NowHp"] = MissionPlayerValue(player, "NowHp");
+			step["HealingHpDate"] = MissionPlayerValue(player, "HealingHpDate");
+			step["NowMaxHp"] = MissionPlayerValue(player, "MaxHp");
+			step["NowExp"] = MissionPlayerValue(player, "Exp");
+			step["NowLevel"] = MissionPlayerValue(player, "Level");
+			step["NowMaxCard"] = MissionPlayerValue(player, "MaxCard");
+			step["NowMaxFriend"] = MissionPlayerValue(player, "MaxFriend");
 			return m_seed.BuildRecord("RocMissionStep", step);
 		}
 
-		private void AddExp(Player player, Dictionary<string, object> step, int exp)
+		private void MissionAddExp(Player player, Dictionary<string, object> step, int exp)
 		{
-			player.Values["Exp"] = PlayerValue(player, "Exp") + exp;
-			step["AddExp"] = (int)step["AddExp"] + exp;
+			player.Values["Exp"] = MissionPlayerValue(player, "Exp") + exp;
+			step["MissionAddExp"] = (int)step["MissionAddExp"] + exp;
 		}
 
 		/// <summary>Gives GP and lists the change in the step's ValueList.</summary>
-		private void AddGp(Player player, Dictionary<string, object> step, int gp)
+		private void MissionAddGp(Player player, Dictionary<string, object> step, int gp)
 		{
-			long old = PlayerValue(player, "Gp");
+			long old = MissionPlayerValue(player, "Gp");
 			player.Values["Gp"] = old + gp;
 			((List<object>)step["ValueList"]).Add(m_seed.BuildRecord("RocValueInfo", new Dictionary<string, object>
 			{
-				{ "Type", VALUE_GP }, { "NowValue", old + gp }, { "OldValue", old }
+				{ "Type", MISSION_VALUE_GP }, { "NowValue", old + gp }, { "OldValue", old }
 			}));
 		}
 
@@ -332,15 +332,15 @@ namespace GameServer
 			{
 				return;
 			}
-			if (row[m_seed.GetColumn("Tm_quest", "reward_0_0_type")].GetInt32() == REWARD_GP)
+			if (row[m_seed.GetColumn("Tm_quest", "reward_0_0_type")].GetInt32() == MISSION_REWARD_GP)
 			{
-				AddGp(player, step, row[m_seed.GetColumn("Tm_quest", "reward_0_0_value")].GetInt32());
+				MissionAddGp(player, step, row[m_seed.GetColumn("Tm_quest", "reward_0_0_value")].GetInt32());
 			}
-			AddExp(player, step, row[m_seed.GetColumn("Tm_quest", "reward_exp_0")].GetInt32());
+			MissionAddExp(player, step, row[m_seed.GetColumn("Tm_quest", "reward_exp_0")].GetInt32());
 		}
 
 		/// <summary>QuestDefine.EReward.eMoney: a quest reward of GP.</summary>
-		private const int REWARD_GP = 3;
+		private const int MISSION_REWARD_GP = 3;
 
 		/// <summary>
 		/// Every clear enemy of the scenario (Tm_mission clear_enemy_id_N with a count) is beaten as
@@ -348,11 +348,11 @@ namespace GameServer
 		/// </summary>
 		private bool IsMissionCleared(Player player, MissionRun run)
 		{
-			List<object> quest = FindQuest(player, run.QuestId);
+			List<object> quest = FindMissionQuestFields(player, run.QuestId);
 			for (int slot = 0; slot < CLEAR_ENEMY_SLOTS; slot++)
 			{
 				int need = MissionColumn(run.ScenarioId, "clear_enemy_count_" + slot);
-				if (need > 0 && Convert.ToInt32(JsonValue(quest[QUEST_CLEAR_ENEMY_COUNT_0 + slot])) < need)
+				if (need > 0 && Convert.ToInt32(MissionNumber(quest[QUEST_CLEAR_ENEMY_COUNT_0 + slot])) < need)
 				{
 					return false;
 				}
@@ -368,7 +368,7 @@ namespace GameServer
 				if (MissionColumn(run.ScenarioId, "clear_enemy_id_" + slot) == enemyId)
 				{
 					int at = QUEST_CLEAR_ENEMY_COUNT_0 + slot;
-					UpdateQuest(player, run.QuestId, fields => fields[at] = Convert.ToInt32(JsonValue(fields[at])) + 1);
+					UpdateMissionQuest(player, run.QuestId, fields => fields[at] = Convert.ToInt32(MissionNumber(fields[at])) + 1);
 				}
 			}
 		}
@@ -465,7 +465,7 @@ namespace GameServer
 				JsonElement row;
 				int id = quest[QUEST_TEMPLATE_ID].GetInt32();
 				if (quest[QUEST_STATE].GetInt32() == QUEST_EXEC && TryGetRow("Tm_quest", "quest_template_id", id, out row)
-					&& row[m_seed.GetColumn("Tm_quest", "type")].GetInt32() == QUEST_TYPE_MISSION
+					&& row[m_seed.GetColumn("Tm_quest", "type")].GetInt32() == MISSION_QUEST_TYPE
 					&& row[m_seed.GetColumn("Tm_quest", "seanario_id")].GetInt32() == scenario)
 				{
 					return id;
@@ -503,7 +503,7 @@ namespace GameServer
 		}
 
 		/// <summary>The player's quest of the template id as its wire fields; null when the player has none.</summary>
-		private List<object> FindQuest(Player player, int questId)
+		private List<object> FindMissionQuestFields(Player player, int questId)
 		{
 			foreach (JsonElement quest in ((JsonElement)player.Values["QuestList"]).EnumerateArray())
 			{
@@ -521,7 +521,7 @@ namespace GameServer
 		}
 
 		/// <summary>Changes the fields of the player's quest of the template id.</summary>
-		private void UpdateQuest(Player player, int questId, Action<List<object>> change)
+		private void UpdateMissionQuest(Player player, int questId, Action<List<object>> change)
 		{
 			List<object> quests = new List<object>();
 			foreach (JsonElement quest in ((JsonElement)player.Values["QuestList"]).EnumerateArray())
@@ -540,17 +540,17 @@ namespace GameServer
 			player.Values["QuestList"] = JsonSerializer.SerializeToElement(quests);
 		}
 
-		private static object JsonValue(object value)
+		private static object MissionNumber(object value)
 		{
 			return value is JsonElement json ? json.GetInt64() : value;
 		}
 
-		private static long PlayerValue(Player player, string name)
+		private static long MissionPlayerValue(Player player, string name)
 		{
 			return Convert.ToInt64(player.Get(name));
 		}
 
-		private static ApiReply BadRequest(Player player)
+		private static ApiReply MissionBadRequest(Player player)
 		{
 			return new ApiReply(ResultCode.ERR_PLAYER_BADREQUEST, player.PlayerId, player.SessionId);
 		}
