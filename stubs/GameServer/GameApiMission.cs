@@ -290,7 +290,7 @@ namespace GameServer
 			{
 				{ "OldHp", MissionPlayerValue(player, "NowHp") }, { "OldMaxHp", MissionPlayerValue(player, "MaxHp") }, { "OldExp", MissionPlayerValue(player, "Exp") },
 				{ "OldLevel", MissionPlayerValue(player, "Level") }, { "OldMaxCard", MissionPlayerValue(player, "MaxCard") },
-				{ "OldMaxFriend", MissionPlayerValue(player, "MaxFriend") }, { "MissionAddExp", 0 }, { "ValueList", new List<object>() }
+				{ "OldMaxFriend", MissionPlayerValue(player, "MaxFriend") }, { "AddExp", 0 }, { "ValueList", new List<object>() }
 			};
 		}
 
@@ -310,7 +310,7 @@ namespace GameServer
 		private void MissionAddExp(Player player, Dictionary<string, object> step, int exp)
 		{
 			player.Values["Exp"] = MissionPlayerValue(player, "Exp") + exp;
-			step["MissionAddExp"] = (int)step["MissionAddExp"] + exp;
+			step["AddExp"] = (int)step["AddExp"] + exp;
 		}
 
 		/// <summary>Gives GP and lists the change in the step's ValueList.</summary>
