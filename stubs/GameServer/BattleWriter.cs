@@ -1,6 +1,7 @@
 // Game server stand-in: the card battle the server fights between two decks, written as the battle log the client replays (RocBattle).
 using System;
 using System.Collections.Generic;
+using System.Text.Json;
 
 namespace GameServer
 {
@@ -13,7 +14,8 @@ namespace GameServer
 	/// beaten loses. After MAX_TURNS turns the battle is over (turn over) and the second side wins.
 	/// Lines: card in (BATTLE_EVENT_SET_FIELD: side, card index), attack (BATTLE_EVENT_ATTACK: the
 	/// attacking side), its damage (RESULT_DAMAGE: the hit side, hit kind 0, HP before, HP after) and
-	/// the turn over (BATTLE_EVENT_RESULT_TURNOVER).
+	/// the turn over (BATTLE_EVENT_RESULT_TURNOVER). Fight gives the battle as the RocBattle record (for a mission room, the
+	/// arena or a practice battle: two decks in, the record out); CardFighter makes a deck's card from the seed's card tables.
 	/// </summary>
 	public static class BattleWriter
 	{
@@ -125,6 +127,75 @@ namespace GameServer
 			result.Lines.Add(new Line(MAX_TURNS, EVENT_RESULT_TURNOVER));
 			result.WinnerSide = SIDE_SECOND;
 			return result;
+		}
+
+		/// <summary>
+		/// Fights first (side 0) against second (side 1) and gives the battle as the client reads it: the RocBattle record
+		/// (the winning side and the RocBattleLog lines) built from the seed's record layouts.
+		/// </summary>
+		public static List<object> Fight(Seed seed, IList<Fighter> first, IList<Fighter> second, out int winnerSide)
+		{
+			Result result = Write(first, second);
+			winnerSide = result.WinnerSide;
+			List<object> logs = new List<object>();
+			foreach (Line line in result.Lines)
+			{
+				logs.Add(seed.BuildRecord("RocBattleLog", new Dictionary<string, object>
+				{
+					{ "TurnCount", line.Turn }, { "Event", line.Event }, { "Values", new List<object>(Array.ConvertAll(line.Values, v => (object)v)) }
+				}));
+			}
+			return seed.BuildRecord("RocBattle", new Dictionary<string, object> { { "WinnerSide", result.WinnerSide }, { "BattleLog", logs } });
+		}
+
+		/// <summary>
+		/// A card as it fights: HP, attack, defence and speed as the client works them out (CardInfo.GetStatusVal: the seed's
+		/// Tm_card min at level 1 up to its max at the rarity's level_max_before, times the personality's ratio, rounded
+		/// down), with the gem points added. A card the seed lacks fights with 1 HP and its gem points.
+		/// </summary>
+		public static Fighter CardFighter(Seed seed, int templateId, int personality, int level, int extHp, int extAtk, int extDef, int extSpd)
+		{
+			JsonElement card;
+			JsonElement character;
+			JsonElement rarity;
+			if (!TryGetRow(seed, "Tm_card", "card_template_id", templateId, out card)
+				|| !TryGetRow(seed, "Tm_card_personality", "personality", personality, out character)
+				|| !TryGetRow(seed, "Tm_card_rarity", "rarity", card[seed.GetColumn("Tm_card", "rarity")].GetInt32(), out rarity))
+			{
+				return new Fighter(1 + extHp, extAtk, extDef, extSpd);
+			}
+			int levelMax = rarity[seed.GetColumn("Tm_card_rarity", "level_max_before")].GetInt32();
+			Func<string, int> stat = name => StatusValue(character[seed.GetColumn("Tm_card_personality", "ratio_" + name)].GetInt32(),
+				card[seed.GetColumn("Tm_card", name + "_min")].GetInt32(), card[seed.GetColumn("Tm_card", name + "_max")].GetInt32(), levelMax, level);
+			return new Fighter(stat("hp") + extHp, stat("atk") + extAtk, stat("def") + extDef, stat("spd") + extSpd);
+		}
+
+		/// <summary>The client's CardInfo.GetStatusVal: min at level 1 rising evenly to max at levelMax, times ratio percent, rounded down.</summary>
+		private static int StatusValue(int ratio, int min, int max, int levelMax, int level)
+		{
+			float value = min + (float)(max - min) / (levelMax - 1) * (level - 1);
+			return (int)Math.Floor(value * (ratio / 100.0f));
+		}
+
+		/// <summary>The first row of a seed table whose key column holds key.</summary>
+		private static bool TryGetRow(Seed seed, string table, string keyColumn, int key, out JsonElement found)
+		{
+			found = default(JsonElement);
+			JsonElement rows;
+			int column = seed.GetColumn(table, keyColumn);
+			if (column < 0 || !seed.TryGetTable(table, out rows))
+			{
+				return false;
+			}
+			foreach (JsonElement row in rows.EnumerateArray())
+			{
+				if (row[column].GetInt32() == key)
+				{
+					found = row;
+					return true;
+				}
+			}
+			return false;
 		}
 	}
 }

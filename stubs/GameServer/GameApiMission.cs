@@ -382,7 +382,7 @@ namespace GameServer
 			List<BattleWriter.Fighter> deck = new List<BattleWriter.Fighter>();
 			foreach (PlayerCard card in FieldDeckCards(player))
 			{
-				deck.Add(CardFighter(card.TemplateId, card.Personality, card.Level, card.ExtHp, card.ExtAtk, card.ExtDef, card.ExtSpd));
+				deck.Add(BattleWriter.CardFighter(m_seed, card.TemplateId, card.Personality, card.Level, card.ExtHp, card.ExtAtk, card.ExtDef, card.ExtSpd));
 			}
 			List<BattleWriter.Fighter> enemies = new List<BattleWriter.Fighter>();
 			JsonElement enemy;
@@ -390,50 +390,11 @@ namespace GameServer
 			{
 				foreach (JsonElement card in enemy[m_seed.GetColumn("Tm_mission_enemy", "cards")].EnumerateArray())
 				{
-					enemies.Add(CardFighter(card[ENEMY_CARD_TEMPLATE].GetInt32(), card[ENEMY_CARD_TYPE].GetInt32(), card[ENEMY_CARD_LEVEL].GetInt32(),
+					enemies.Add(BattleWriter.CardFighter(m_seed, card[ENEMY_CARD_TEMPLATE].GetInt32(), card[ENEMY_CARD_TYPE].GetInt32(), card[ENEMY_CARD_LEVEL].GetInt32(),
 						card[ENEMY_CARD_EXT_HP].GetInt32(), card[ENEMY_CARD_EXT_ATK].GetInt32(), card[ENEMY_CARD_EXT_DEF].GetInt32(), card[ENEMY_CARD_EXT_SPD].GetInt32()));
 				}
 			}
-			BattleWriter.Result result = BattleWriter.Write(deck, enemies);
-			winner = result.WinnerSide;
-			List<object> logs = new List<object>();
-			foreach (BattleWriter.Line line in result.Lines)
-			{
-				logs.Add(m_seed.BuildRecord("RocBattleLog", new Dictionary<string, object>
-				{
-					{ "TurnCount", line.Turn }, { "Event", line.Event }, { "Values", new List<object>(Array.ConvertAll(line.Values, v => (object)v)) }
-				}));
-			}
-			return m_seed.BuildRecord("RocBattle", new Dictionary<string, object> { { "WinnerSide", result.WinnerSide }, { "BattleLog", logs } });
-		}
-
-		/// <summary>
-		/// A card as it fights: HP, attack, defence and speed as the client works them out
-		/// (CardInfo.GetStatusVal: Tm_card's min at level 1 up to its max at the rarity's level_max_before,
-		/// times the personality's ratio, rounded down), with the gem points added.
-		/// </summary>
-		private BattleWriter.Fighter CardFighter(int templateId, int personality, int level, int extHp, int extAtk, int extDef, int extSpd)
-		{
-			JsonElement card;
-			JsonElement character;
-			JsonElement rarity;
-			if (!TryGetRow("Tm_card", "card_template_id", templateId, out card)
-				|| !TryGetRow("Tm_card_personality", "personality", personality, out character)
-				|| !TryGetRow("Tm_card_rarity", "rarity", card[m_seed.GetColumn("Tm_card", "rarity")].GetInt32(), out rarity))
-			{
-				return new BattleWriter.Fighter(1 + extHp, extAtk, extDef, extSpd);
-			}
-			int levelMax = rarity[m_seed.GetColumn("Tm_card_rarity", "level_max_before")].GetInt32();
-			Func<string, int> stat = name => StatusValue(character[m_seed.GetColumn("Tm_card_personality", "ratio_" + name)].GetInt32(),
-				card[m_seed.GetColumn("Tm_card", name + "_min")].GetInt32(), card[m_seed.GetColumn("Tm_card", name + "_max")].GetInt32(), levelMax, level);
-			return new BattleWriter.Fighter(stat("hp") + extHp, stat("atk") + extAtk, stat("def") + extDef, stat("spd") + extSpd);
-		}
-
-		/// <summary>The client's CardInfo.GetStatusVal: min at level 1 rising evenly to max at levelMax, times ratio percent, rounded down.</summary>
-		private static int StatusValue(int ratio, int min, int max, int levelMax, int level)
-		{
-			float value = min + (float)(max - min) / (levelMax - 1) * (level - 1);
-			return (int)Math.Floor(value * (ratio / 100.0f));
+			return BattleWriter.Fight(m_seed, deck, enemies, out winner);
 		}
 
 		/// <summary>The enemy of a room of the scenario's floor (Tm_mission_event_room enemy_id); 0 when it has none.</summary>
