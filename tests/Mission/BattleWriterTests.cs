@@ -66,6 +66,5 @@ namespace Tests.Mission
 			Assert.Equal(BattleWriter.MAX_TURNS, last.Turn);
 			Assert.Equal(2 + BattleWriter.MAX_TURNS * 4 + 1, drawn.Lines.Count);
 		}
-
 	}
 }
