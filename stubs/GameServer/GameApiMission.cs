@@ -6,17 +6,15 @@ using System.Text.Json;
 namespace GameServer
 {
 	/// <summary>
-	/// The mission calls. A mission quest (Tm_quest type 1) in the exec state is walked on the map of
-	/// its scenario (seanario_id), the seed section "missions": by scenario id, the floor and its
-	/// hexes in order, each with the hex's event (RocMissionHex.Event), its value (EventValue), the
-	/// hexes a step leads to ("next": one, or left and right at a branch), a treasure's "gp" and a
-	/// room's "room" index (a Tm_mission_event_room row of the scenario and floor). A step costs the
-	/// scenario's move_hp of the energy (which comes back a point each 180 s, as the client counts it) and gives
-	/// its move_exp (Tm_mission); a treasure gives its gp once; entering a
-	/// room with an enemy fights the player's field deck against the enemy (BattleWriter) and a win
-	/// counts for the quest's clear enemies; entering the last room clears the mission when the quest's
-	/// clear enemies are beaten (the quest is then cleared and its reward_0_0 GP and reward_exp_0 are
-	/// given) and fails it otherwise. quest_giveup puts a started quest back to be taken again.
+	/// The mission calls. A mission quest (Tm_quest type 1) in the exec state is walked on the map of its scenario
+	/// (seanario_id), the seed section "missions": by scenario id, the floor and its hexes in order, each with the hex's event
+	/// (RocMissionHex.Event), its value (EventValue), the hexes a step leads to ("next": one, or left and right at a branch),
+	/// a treasure's "gp" and a room's "room" index (a Tm_mission_event_room row of the scenario and floor). A step costs the
+	/// scenario's move_hp of the energy (which comes back a point each 180 s, as the client counts it) and gives its move_exp
+	/// (Tm_mission); a treasure gives its gp once; entering a room with an enemy fights the player's field deck against the
+	/// enemy's cards (Tm_mission_enemy, BattleWriter) and a win counts for the quest's clear enemies; entering the last room
+	/// clears the mission when the quest's clear enemies are beaten (the quest is then cleared and its reward_0_0 GP and
+	/// reward_exp_0 are given) and fails it otherwise. quest_giveup puts a started quest back to be taken again.
 	/// </summary>
 	public partial class GameApi
 	{
@@ -42,6 +40,8 @@ namespace GameServer
 		private const long MISSION_HP_RECOVERY_SECONDS = 180;
 		// Player value types of RocValueInfo (GameDefine.EValue).
 		private const int MISSION_VALUE_GP = 6;
+		/// <summary>QuestDefine.EReward.eMoney: a quest reward of GP.</summary>
+		private const int MISSION_REWARD_GP = 3;
 
 		partial void RegisterMission()
 		{
@@ -338,9 +338,6 @@ namespace GameServer
 			}
 			MissionAddExp(player, step, row[m_seed.GetColumn("Tm_quest", "reward_exp_0")].GetInt32());
 		}
-
-		/// <summary>QuestDefine.EReward.eMoney: a quest reward of GP.</summary>
-		private const int MISSION_REWARD_GP = 3;
 
 		/// <summary>
 		/// Every clear enemy of the scenario (Tm_mission clear_enemy_id_N with a count) is beaten as
