@@ -14,7 +14,9 @@ namespace GameServer
 	/// (Tm_mission); a treasure gives its gp once; entering a room with an enemy fights the player's field deck against the
 	/// enemy's cards (Tm_mission_enemy, BattleWriter) and a win counts for the quest's clear enemies; entering the last room
 	/// clears the mission when the quest's clear enemies are beaten (the quest is then cleared and its reward_0_0 GP and
-	/// reward_exp_0 are given) and fails it otherwise. quest_giveup puts a started quest back to be taken again.
+	/// reward_exp_0 are given) and fails it otherwise. A quest whose time (LeastTime seconds from its start date) runs out
+	/// is over time (eTimerOver) in the next mission reply. quest_giveup puts a started (or over time) quest back to be taken
+	/// again.
 	/// </summary>
 	public partial class GameApi
 	{
@@ -22,6 +24,8 @@ namespace GameServer
 		private const int QUEST_CLEAR_ENEMY_COUNT_0 = 18;
 		private const int MISSION_QUEST_CLEAR = 4;
 		private const int MISSION_QUEST_FAILED = 6;
+		private const int MISSION_QUEST_TIMER_OVER = 7;
+		private const int QUEST_LEAST_TIME = 3;
 		private const int MISSION_QUEST_TYPE = 1;
 		private const int CLEAR_ENEMY_SLOTS = 8;
 		// Hex events (MissionFloorArea.EType) the server acts on.
@@ -188,7 +192,7 @@ namespace GameServer
 		{
 			int questId = (int)request.GetLong("quest_id");
 			List<object> quest = FindMissionQuestFields(player, questId);
-			if (quest == null || Convert.ToInt32(MissionNumber(quest[QUEST_STATE])) != QUEST_EXEC)
+			if (quest == null || !IsMissionQuestStarted(Convert.ToInt32(MissionNumber(quest[QUEST_STATE]))))
 			{
 				return MissionBadRequest(player);
 			}
@@ -229,6 +233,7 @@ namespace GameServer
 			{
 				reply.Add("RocMissionStep", step);
 			}
+			CheckMissionQuestTime(player, run.QuestId);
 			List<object> quest = FindMissionQuestFields(player, run.QuestId);
 			if (quest != null)
 			{
@@ -415,6 +420,23 @@ namespace GameServer
 			return 0;
 		}
 
+		/// <summary>A quest taken and not ended: under way, or with its time run out (not yet given up).</summary>
+		private static bool IsMissionQuestStarted(int state)
+		{
+			return state == QUEST_EXEC || state == MISSION_QUEST_TIMER_OVER;
+		}
+
+		/// <summary>A quest under way whose time has run out (LeastTime seconds from its start date) is over time.</summary>
+		private void CheckMissionQuestTime(Player player, int questId)
+		{
+			List<object> quest = FindMissionQuestFields(player, questId);
+			if (quest != null && Convert.ToInt32(MissionNumber(quest[QUEST_STATE])) == QUEST_EXEC
+				&& UnixNow() >= Convert.ToInt64(MissionNumber(quest[QUEST_START_DATE])) + Convert.ToInt64(MissionNumber(quest[QUEST_LEAST_TIME])))
+			{
+				UpdateMissionQuest(player, questId, fields => fields[QUEST_STATE] = MISSION_QUEST_TIMER_OVER);
+			}
+		}
+
 		/// <summary>The player's started quest of type mission whose scenario is scenario; 0 when there is none.</summary>
 		private int FindMissionQuest(Player player, int scenario)
 		{
@@ -422,7 +444,7 @@ namespace GameServer
 			{
 				JsonElement row;
 				int id = quest[QUEST_TEMPLATE_ID].GetInt32();
-				if (quest[QUEST_STATE].GetInt32() == QUEST_EXEC && TryGetRow("Tm_quest", "quest_template_id", id, out row)
+				if (IsMissionQuestStarted(quest[QUEST_STATE].GetInt32()) && TryGetRow("Tm_quest", "quest_template_id", id, out row)
 					&& row[m_seed.GetColumn("Tm_quest", "type")].GetInt32() == MISSION_QUEST_TYPE
 					&& row[m_seed.GetColumn("Tm_quest", "seanario_id")].GetInt32() == scenario)
 				{

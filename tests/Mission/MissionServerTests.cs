@@ -197,5 +197,20 @@ namespace Tests.Mission
 			client.Call("quest_start", ("start_quest_id", 2));
 			Assert.Equal((0L, (long)NONE), Place(client.Call("mission_get_lastinfo", ("mission_scenario_id", 1))));
 		}
+
+		[Fact]
+		public void AQuestOutOfTimeIsOverTimeInTheNextReplyAndCanStillBeGivenUp()
+		{
+			Seed seed = new Seed(GameServerHost.DefaultSeedPath);
+			GameApi api = new GameApi(seed);
+			Client client = new Client(api, seed.SecretKey, "Late");
+			Assert.Equal(2, Number(client.Call("mission_get_lastinfo", ("mission_scenario_id", 1)), "RocQuest", 4));
+
+			// The seed's quest has a week (LeastTime) from its start.
+			DateTime later = DateTime.UtcNow.AddDays(8);
+			api.Clock = () => later;
+			Assert.Equal(7, Number(client.Step(), "RocQuest", 4));
+			Assert.Equal(SUCCESS, client.Call("quest_giveup", ("quest_id", 2)).ResultCode);
+		}
 	}
 }

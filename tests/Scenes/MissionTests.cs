@@ -129,6 +129,29 @@ namespace Tests.Scenes
 			AssertNoFaults(log);
 		}
 
+		[Fact]
+		public void AMissionWhoseQuestRanOutOfTimeGivesItUpAndGoesHome()
+		{
+			using var game = new GameSession();
+			game.RegisterToHome("Late");
+			StartMissionQuest(game);
+			int atHome = game.Log.ToString().Length;
+			PlayerHost.Execute("press " + ARROW);
+			game.RunUntil(() => Application.loadedLevelName == "Mission");
+			game.RunUntil(() => Shown(BUTTONS + "Btn_Walk"));
+
+			// A week and a day later the quest's time is over: the next step's reply says so, and the mission retires.
+			DateTime later = DateTime.UtcNow.AddDays(8);
+			game.Server.Api.Clock = () => later;
+			Press(game, BUTTONS + "Btn_Walk");
+			game.RunUntil(() => Application.loadedLevelName == "Home");
+			Assert.Equal(QuestDefine.EState.eCheck, QuestInfoMng.Inst.GetQuestInfo(MISSION_QUEST).QuestState);
+			Assert.False(GameMng.Inst.MissionInfo.ExecMission);
+			string log = game.Log.ToString().Substring(atHome);
+			AssertInOrder(log, "[Scene] Mission", "[API] mission_step", "[API] quest_giveup", "[Scene] Home");
+			AssertNoFaults(log);
+		}
+
 		/// <summary>Takes the seed's mission quest (No. 2) on the quest board and goes back Home, where its building shows the arrow.</summary>
 		private static void StartMissionQuest(GameSession game)
 		{
