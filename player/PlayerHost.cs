@@ -6,7 +6,7 @@ using UnityEngine;
 namespace Player
 {
 	/// <summary>
-	/// Drives the engine stand-in. Commands (one a line): frames N | click X Y | touch X Y | swipe X1 Y1 X2 Y2 | button LABEL | press PATH |
+	/// Drives the engine stand-in. Commands (one a line): frames N | click X Y | swipe X1 Y1 X2 Y2 | button LABEL | press PATH |
 	/// key NAME | send PATH METHOD [VALUE] | children [PATH] | show PATH | quit. children and show only print (no frame runs).
 	/// Screen points are pixels from the bottom left (y up), as Input.mousePosition;
 	/// GUI rects are from the top left (y down), so GUI point (x, y) is clicked with "click x (Screen.height - y)".
@@ -65,9 +65,6 @@ namespace Player
 					case "click":
 						Click(rest);
 						break;
-					case "touch":
-						Tap(rest);
-						break;
 					case "button":
 						EngineRuntime.PressButton(rest);
 						EngineRuntime.RunFrame();
@@ -98,7 +95,7 @@ namespace Player
 						Show(rest);
 						break;
 					default:
-						EngineRuntime.Output.WriteLine("unknown command: " + verb + " (frames N | click X Y | touch X Y | swipe X1 Y1 X2 Y2 | button LABEL | press PATH | key NAME | send PATH METHOD [VALUE] | children [PATH] | show PATH | quit)");
+						EngineRuntime.Output.WriteLine("unknown command: " + verb + " (frames N | click X Y | swipe X1 Y1 X2 Y2 | button LABEL | press PATH | key NAME | send PATH METHOD [VALUE] | children [PATH] | show PATH | quit)");
 						break;
 				}
 			}
@@ -123,27 +120,6 @@ namespace Player
 			}
 			Input.FeedMousePosition(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
 			Input.FeedMouseButton(0, true);
-			Input.FeedMouseButton(0, false);
-			EngineRuntime.RunFrame();
-		}
-
-		/// <summary>
-		/// A finger's tap at a screen point, as a phone reports it: the touch begins (with mouse button 0 it stands for) in
-		/// one frame and ends (button released) in the next.
-		/// </summary>
-		private static void Tap(string args)
-		{
-			string[] xy = args.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-			if (xy.Length != 2)
-			{
-				throw new FormatException("usage: touch X Y");
-			}
-			Vector2 point = new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
-			Input.FeedMousePosition(point.x, point.y);
-			Input.FeedTouches(new Touch { fingerId = 0, position = point, phase = TouchPhase.Began, tapCount = 1 });
-			Input.FeedMouseButton(0, true);
-			EngineRuntime.RunFrame();
-			Input.FeedTouches(new Touch { fingerId = 0, position = point, phase = TouchPhase.Ended, tapCount = 1 });
 			Input.FeedMouseButton(0, false);
 			EngineRuntime.RunFrame();
 		}

@@ -37,8 +37,8 @@ namespace Tests.Scenes
 			Press(game, "UIMDummyBtn(Clone)/Button");
 			game.RunUntil(() => GameObject.Find("UITextTreasure(Clone)") != null);
 			EngineRuntime.RunFrames(60);
-			PlayerHost.Execute("touch 480 320");
-			PlayerHost.Execute("touch 480 320");
+			PlayerHost.Execute("swipe 480 320 480 320");
+			PlayerHost.Execute("swipe 480 320 480 320");
 			Press(game, "MUIWnd(Clone)/Button");
 			Assert.Equal(1100, GameMng.Inst.PlayerInfo.Value.GP);
 
@@ -47,7 +47,7 @@ namespace Tests.Scenes
 			Press(game, BUTTONS + "Btn_DoorR");
 			game.RunUntil(() => GameObject.Find("RoomScr/Mdl_Enemy") != null);
 			EngineRuntime.RunFrames(60);
-			PlayerHost.Execute("touch 480 320");
+			PlayerHost.Execute("swipe 480 320 480 320");
 			game.RunUntil(() => Application.loadedLevelName == "CardBattle");
 			Press(game, RESULT + "Button_Next");
 			Assert.Equal("Ruins zombies", GameObject.Find("Face_R/Name_Anchor_R/Battle_Name").GetComponent<UILabel>().text);
