@@ -19,6 +19,9 @@ public static class PhotonNetwork
 
 	private static int s_LastViewID;
 
+	/// <summary>The objects the local player instantiated in its room; leaving the room destroys them, as PUN cleans up.</summary>
+	private static List<GameObject> s_Instantiated = new List<GameObject>();
+
 	static PhotonNetwork()
 	{
 		Clear();
@@ -31,6 +34,7 @@ public static class PhotonNetwork
 	static void Clear()
 	{
 		s_Messages.Clear();
+		s_Instantiated.Clear();
 		s_Handler = null;
 		s_InLobby = false;
 		PhotonLocalServer.Rooms.Clear();
@@ -90,6 +94,8 @@ public static class PhotonNetwork
 
 	/// <summary>
 	/// Connects to the server on this machine; the address, port and application ID name the server a real client would use.
+	/// With custom authentication (AuthValues) the server first asks the authentication service at that address; a refusal
+	/// is reported by OnCustomAuthenticationFailed, followed by the disconnect.
 	/// </summary>
 	public static bool ConnectToMaster(string masterServerAddress, int port, string appID, string gameVersion)
 	{
@@ -98,8 +104,15 @@ public static class PhotonNetwork
 			Debug.LogWarning("ConnectToMaster: already connected");
 			return false;
 		}
-		connected = true;
 		SendMonoMessage("OnConnectedToPhoton");
+		if (AuthValues != null && AuthValues.AuthType == CustomAuthenticationType.Custom
+			&& !PhotonCustomAuthentication.Authenticate(masterServerAddress, port, AuthValues))
+		{
+			SendMonoMessage("OnCustomAuthenticationFailed", "custom authentication failed");
+			SendMonoMessage("OnDisconnectedFromPhoton");
+			return true;
+		}
+		connected = true;
 		EnterMaster();
 		return true;
 	}
@@ -131,7 +144,7 @@ public static class PhotonNetwork
 	}
 
 	/// <summary>
-	/// Creates a room and joins it as master client; a null name gets a generated one.
+	/// Creates a room and joins it as master client; a null or empty name gets a generated one.
 	/// </summary>
 	public static bool CreateRoom(string roomName, RoomOptions roomOptions, TypedLobby typedLobby)
 	{
@@ -140,7 +153,7 @@ public static class PhotonNetwork
 			Debug.LogError("CreateRoom: not connected to the master server or already in a room");
 			return false;
 		}
-		if (roomName == null)
+		if (string.IsNullOrEmpty(roomName))
 		{
 			roomName = Guid.NewGuid().ToString();
 		}
@@ -240,7 +253,8 @@ public static class PhotonNetwork
 	}
 
 	/// <summary>
-	/// Instantiates a prefab from Resources and gives its PhotonViews to the local player.
+	/// Instantiates a prefab from Resources and gives its PhotonViews to the local player; the object is destroyed when the
+	/// local player leaves the room.
 	/// </summary>
 	public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, int group)
 	{
@@ -261,6 +275,7 @@ public static class PhotonNetwork
 			view.viewID = ++s_LastViewID;
 			view.owner = player;
 		}
+		s_Instantiated.Add(go);
 		return go;
 	}
 
@@ -364,10 +379,18 @@ public static class PhotonNetwork
 	}
 
 	/// <summary>
-	/// Takes the local player out of its room; an empty room is closed.
+	/// Takes the local player out of its room, destroying the objects it instantiated there; an empty room is closed.
 	/// </summary>
 	static void ExitRoom()
 	{
+		foreach (GameObject go in s_Instantiated)
+		{
+			if (go != null)
+			{
+				UnityEngine.Object.Destroy(go);
+			}
+		}
+		s_Instantiated.Clear();
 		Room left = room;
 		room = null;
 		left.RemovePlayer(player);

@@ -1,0 +1,157 @@
+// Scene table of 003_ZALDENEX's missions: "Mission" (walking a started mission quest's dungeon) and Home's mission arrow.
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+namespace Player
+{
+	/// <summary>
+	/// The mission scene and its placeholder prefabs, holding only what its scripts look up. "Mission": "UI_MissionVer2" (UIRoot,
+	/// its UI camera and panel with the 3D buttons' colliders (the walk buttons also tell Scene_Mission to walk), the event UI
+	/// "UI_Event2D" and the room background), "MBG01" (the field: MissionFieldMng with its light, camera and enemy camera, the 3D
+	/// button models, the enemy), "RoomScr" (the 2D enemy), "UI_Mission_SystemWindow" and the Scene_Mission object.
+	/// Placeholder prefabs: Home's mission arrow; the map pack's ruins "Mission000" (the corridor block the field copies, with
+	/// the parts each block kind switches) and room atlas; the model pack's room zombie and treasure chest; the floor progress
+	/// with its rows; the message window, the invisible screen button, the treasure's icon and text, the energy used and the
+	/// exp and GP gained.
+	/// </summary>
+	internal static class Scenes003Mission
+	{
+		private const string PANEL = "Camera/Panel";
+
+		/// <summary>The 3D button colliders MUI3DBtnMng.Init looks up under the panel's UI_3DBtn, in its order.</summary>
+		private static readonly string[] BUTTONS =
+		{
+			"Btn_Walk", "Btn_WalkStair", "Btn_WalkStraight", "Btn_DoorL", "Btn_DoorLB", "Btn_DoorR", "Btn_DoorRB",
+			"Btn_JunctionL", "Btn_JunctionLArrow", "Btn_JunctionR", "Btn_JunctionRArrow"
+		};
+
+		[ModuleInitializer]
+		internal static void Register()
+		{
+			SceneTable.Register("Mission", BuildMission);
+
+			// Home's arrow over a building with a started mission quest (Home3DArrow adds its collider and button).
+			Placeholders.Register("Home/MissionArrow", root =>
+			{
+				Clips(Placeholders.Child(root, "quest_arrow"), "Quest_arrow_anim_active", "Quest_arrow_anim_grayout");
+				Clips(Placeholders.Child(root, "champaign_arrow"), "Champaign_arrow_anim_active", "Champaign_arrow_anim_gryout");
+			});
+			// The map of the ruins: one corridor block with the parts the field controllers switch on and off.
+			Placeholders.Register("Mission000.prefab", "d_junction", "d_dead_end", "d_goal", "d_stair_down", "d_stair_up", "d_passage/door_L",
+				"d_passage/door_R", "d_passage/door_L_mark1", "d_passage/door_R_mark1", "d_passage/door_L_mark2", "d_passage/door_R_mark2",
+				"d_passage/variation01", "d_passage/variation02", "d_passage/variation03", "d_passage/variation04");
+			// The room background atlas of the ruins (map pack "At_Mission_room00"): one sprite, the room.
+			Placeholders.Register("At_Mission_room00.prefab", root =>
+			{
+				root.AddComponent<UIAtlas>().spriteList.Add(new UIAtlas.Sprite { name = "m_bg01_room00" });
+			});
+			// The models of the model pack: the zombie of the rooms (its appearing clips) and the treasure chest (under its root).
+			Placeholders.Register("en01_mission.prefab", root => Clips(root, "en01_mission02", "en01_mission06", "en01_mission03", "en01_mission04"));
+			Placeholders.Register("TreasureV2.prefab", root => Clips(Placeholders.Child(root, "treasure"), "treasure", "treasure_touch", "treasure_open"));
+			// The floor progress (MUIFloorProgress is added when it opens): its labels, and the tweened root its rows go under.
+			Placeholders.Register("Mission/UIMissionProgress", "Anchor:UIAnchor", "Anchor/Root:TweenPosition", "Anchor/Root/Label_DungeonName:UILabel",
+				"Anchor/Root/Label_FloorMax:UILabel", "Anchor/Root/Label_QuestName:UILabel", "Anchor/Root/Label_FloorNum:UILabel",
+				"Anchor/Root/Label_percentage:UILabel");
+			Placeholders.Register("Mission/Parts/TimeLimit", ":MUITimeLimit", "Label_Hour:UILabel", "Label_Minute:UILabel", "Text_TimeLimit_Comma:UISprite");
+			Placeholders.Register("Mission/Parts/target", "Label_Norma:UILabel", "Label_Name:UILabel", "Label_Count:UILabel", "Text_Sla:UISprite",
+				"Text_hyphen:UISprite");
+			// The invisible button over the screen (MUICommonBtn is added when it opens; a press sends it onEnter).
+			Placeholders.Register("Mission/UIMDummyBtn", root =>
+			{
+				Placeholders.Build(root, "Button:BoxCollider");
+				Placeholders.Button(root, "Button", root, "onEnter");
+			});
+			// The treasure's reward icon flying out of the chest: its sprite, turning, fading in and rising.
+			Placeholders.Register("Mission/UITreasureItemIcon", root =>
+			{
+				Placeholders.Build(root, "Icon:UISprite,YRotAnimation,TweenAlpha,TweenPosition");
+				MTreasureItemIcon icon = root.AddComponent<MTreasureItemIcon>();
+				YRotAnimation turn = Placeholders.Find<YRotAnimation>(root, "Icon");
+				turn._AnimTime = 0.5f;
+				Placeholders.Wire(icon, "m_Anim", turn);
+				Placeholders.Wire(icon, "m_twAlpha", Placeholders.Find<TweenAlpha>(root, "Icon"));
+				Placeholders.Wire(icon, "m_twPosition", Placeholders.Find<TweenPosition>(root, "Icon"));
+			});
+			// The treasure's text (MUITextTreasure is added when it opens).
+			Placeholders.Register("Mission/UITextTreasure", "Label:UILabel");
+			// The HP a step used (UIAddEnergy is added when it opens and fades it out).
+			Placeholders.Register("Common/UIUseEnergy", ":UIPanel", "Label:UILabel");
+			// The exp and GP a step or a reward gave (MUIExp is added when it opens): a row for each, and the fade that ends it.
+			Placeholders.Register("Mission/Effect/MUIExp", root =>
+			{
+				Placeholders.Build(root, "Panel:UIPanel,TweenAlpha", "Panel/Exp/Label_Exp:UILabel", "Panel/Bolt/Label_Bolt:UILabel");
+				TweenAlpha fade = Placeholders.Find<TweenAlpha>(root, "Panel");
+				fade.duration = 0.5f;
+				fade.eventReceiver = root;
+				fade.callWhenFinished = "onEnd";
+			});
+			// The message window (MUIWnd is added when it opens): its text, and the button that sends onTap to it.
+			Placeholders.Register("Mission/MUIWnd", root =>
+			{
+				Placeholders.Build(root, "Label:UILabel", "Button:BoxCollider");
+				Placeholders.Button(root, "Button", root, "onTap");
+			});
+		}
+
+		/// <summary>"Mission": the UI root, the field, the 2D enemy, the system window and the Scene_Mission object.</summary>
+		private static void BuildMission()
+		{
+			GameObject ui = SceneTable.Root("UI_MissionVer2", typeof(UIRoot));
+			Placeholders.Build(ui, "Camera:Camera,UICamera", PANEL + ":UIPanel,BoxCollider");
+			GameObject panel = Placeholders.Child(ui, PANEL);
+			foreach (string button in BUTTONS)
+			{
+				Placeholders.Build(panel, "UI_3DBtn/" + button + ":BoxCollider");
+			}
+			Placeholders.Build(panel, "UI_Event2D/ItemCoin", "UI_Event2D/ItemEvGimmick", "UI_Event2D/BtnCoin",
+				"UI_Event2D/SkipBattle:UIPanel", "UI_Event2D/CoinTossEnd:UIPanel", "RoomBG:UIPanel", "RoomBG/m_bg01_room00:UISprite");
+			GameObject event2D = Placeholders.Child(panel, "UI_Event2D");
+			MEventUIMng eventUI = event2D.AddComponent<MEventUIMng>();
+			Placeholders.Wire(eventUI, "_ItemCoinObj", Placeholders.Child(event2D, "ItemCoin"));
+			Placeholders.Wire(eventUI, "_ItemEvGimmickObj", Placeholders.Child(event2D, "ItemEvGimmick"));
+			Placeholders.Wire(eventUI, "_BtnCoinObj", Placeholders.Child(event2D, "BtnCoin"));
+			Placeholders.Wire(eventUI, "_SkipBattleObj", Placeholders.Find<UIPanel>(event2D, "SkipBattle"));
+			Placeholders.Wire(eventUI, "_CoinTossEndObj", Placeholders.Find<UIPanel>(event2D, "CoinTossEnd"));
+			Placeholders.Child(panel, "RoomBG").AddComponent<MUIRoomBGMng>();
+
+			GameObject field = SceneTable.Root("MBG01");
+			Placeholders.Build(field, "BGLight:Light", "Camera:Camera", "Camera/EnemyCamera:Camera", "Mdl_Btn/arrow_rootC", "Mdl_Btn/door_L",
+				"Mdl_Btn/door_R", "Mdl_Btn/arrow_rootL", "Mdl_Btn/arrow_rootR", "Mdl_Btn/arrow_up", "Mdl_Enemy/Shadow");
+			field.AddComponent<MissionFieldMng>();
+			MEnemyAnimMng enemy = Placeholders.Child(field, "Mdl_Enemy").AddComponent<MEnemyAnimMng>();
+			Placeholders.Build(SceneTable.Root("RoomScr"), "Mdl_Enemy:MEnemyAnim2DMng", "Mdl_Enemy/en01_mission", "Mdl_Enemy/en02_mission");
+			SceneTable.Root("UI_Mission_SystemWindow");
+
+			GameObject scene = new GameObject("Scene_Mission");
+			scene.SetActive(false);
+			SceneMission sceneMission = scene.AddComponent<SceneMission>();
+			// The walk buttons also tell the scene to walk on (before the 3D buttons' own message, which MUI3DBtnMng adds).
+			foreach (string walk in new[] { "Btn_Walk", "Btn_WalkStair", "Btn_WalkStraight" })
+			{
+				UIButtonMessage message = Placeholders.Child(panel, "UI_3DBtn/" + walk).AddComponent<UIButtonMessage>();
+				message.target = scene;
+				message.functionName = "BtnWalk";
+			}
+			sceneMission.INFO_BAR = Placeholders.Load("Scene/InfoBar");
+			MUIEffectMng effects = sceneMission.EffectMng;
+			Placeholders.Wire(effects, "m_Direction", scene.AddComponent<MUIDirectionMng>());
+			M3DDirectionMng direction3D = new M3DDirectionMng();
+			Placeholders.Wire(direction3D, "_enmAnimMng", enemy);
+			Placeholders.Wire(effects, "m_Direction3D", direction3D);
+			scene.SetActive(true);
+		}
+
+		/// <summary>An Animation on go holding a clip (half a second, played once) of each name.</summary>
+		private static void Clips(GameObject go, params string[] names)
+		{
+			Animation animation = go.AddComponent<Animation>();
+			foreach (string name in names)
+			{
+				AnimationClip clip = new AnimationClip();
+				clip.name = name;
+				clip.length = 0.5f;
+				animation.AddClip(clip, name);
+			}
+		}
+	}
+}
