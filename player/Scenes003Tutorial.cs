@@ -8,7 +8,8 @@ namespace Player
 	/// <summary>
 	/// "Home/UI_Tutorial_Home": HomeUITutorial with its four footer arrows (hunt, arena, bar, card menu), the quest icon's
 	/// message and the three backgrounds (black, the character's, the opening's) wired. "Hunt000.prefab": the first
-	/// ground's map with its roof spawn points.
+	/// ground's map with its roof spawn points. "CardBattle/UI_Tutorial_Battle": CBUITutorial's fast-forward mark. "Quest/UI_Tutorial_Quest": the
+	/// quest board's tutorial; "Quest/Icon_Triangle_Quest": its arrow at the front's quest button.
 	/// </summary>
 	internal static class Scenes003Tutorial
 	{
@@ -17,6 +18,11 @@ namespace Player
 		{
 			Placeholders.Register("Home/UI_Tutorial_Home", BuildHomeTutorial);
 			Placeholders.Register("Hunt000.prefab", BuildHuntMap);
+			Placeholders.Register("Quest/UI_Tutorial_Quest", BuildQuestTutorial);
+			Placeholders.Register("Quest/Icon_Triangle_Quest");
+			// The card battle's tutorial mark (the fast-forward arrow and text), under an anchor given the battle's 2D camera.
+			Placeholders.Register("CardBattle/UI_Tutorial_Battle", "Anchor:UIAnchor", "Anchor/Panel:CBUITutorial", "Anchor/Panel/Icon_Triangle_Hayaokuri",
+				"Anchor/Panel/Text_Fast:UISprite");
 		}
 
 		/// <summary>
@@ -62,6 +68,18 @@ namespace Player
 			Placeholders.Wire(view, "_ScalingRoot", window);
 			Placeholders.Wire(view, "_GaugeView", gauge);
 			Placeholders.Wire(root.GetComponent<UICourseWndCtrl>(), "_TutoView", view);
+		}
+
+		/// <summary>
+		/// The quest board's tutorial (QUITutorial on "Panel"): the arrows at the order and detail buttons and the
+		/// blinking "touch the quest" sprite (and its Vita twin), wired.
+		/// </summary>
+		private static void BuildQuestTutorial(GameObject root)
+		{
+			Placeholders.Build(root, "Panel/Icon_Triangle_jutyu", "Panel/Icon_Triangle_Detail", "Panel/TouchQuest:UISprite", "Panel/TouchQuestVita");
+			GameObject panel = root.transform.FindChild("Panel").gameObject;
+			QUITutorial tutorial = panel.AddComponent<QUITutorial>();
+			Scenes003Hunt.WireAll(tutorial, panel, "m_TouchQuest:TouchQuest", "TouchQuestVita:TouchQuestVita");
 		}
 
 		private static void BuildHomeTutorial(GameObject root)

@@ -38,7 +38,54 @@ namespace Tests.Scenes
 			mng.LoadPractice(s => ok = s);
 			for (int i = 0; i < 100 && ok == null; i++) EngineRuntime.RunFrame();
 			m_out.WriteLine($"ok {ok} deck {mng.PracBattleDeck?.items.Length} {mng.PracBattleDeck?.items[0].enemy_name} log {mng.PracBattleLog?.items.Length} {mng.PracBattleLog?.items[0].Values[1]}");
+			foreach (var it in mng.PracBattleLog.items) m_out.WriteLine($"{it.ClassCode} {it.TurnCount} {it.Event} [{string.Join(",", it.Values)}]");
 			m_out.WriteLine(log.ToString());
+		}
+
+		[Fact]
+		public void ScratchPractice()
+		{
+			using var game = new GameSession(seed => seed["new_player"]["TutorialCount"] = 3, "seed-tutorial.json");
+			try
+			{
+				game.BootToNameInput();
+				PlayerHost.Execute("send " + GameSession.NAME_INPUT + " Submit Tutee");
+				PlayerHost.Execute("press " + GameSession.NAME_NEXT);
+				game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+				PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+				game.RunUntil(() => Application.loadedLevelName == "Home");
+				m_out.WriteLine($"home step {(TutorialDefine.ETutorialEvent)TutorialMng.Inst.GetDone()} count {GameMng.Inst.PlayerInfo.TutorialCount}");
+				for (int i = 0; i < 300 && Application.loadedLevelName == "Home"; i++) EngineRuntime.RunFrames(10);
+				m_out.WriteLine($"scene {Application.loadedLevelName} step {(TutorialDefine.ETutorialEvent)TutorialMng.Inst.GetDone()} count {GameMng.Inst.PlayerInfo.TutorialCount}");
+				for (int i = 0; i < 40 && Application.loadedLevelName != "Home"; i++)
+				{
+					PlayerHost.Execute("swipe 480 320 480 320");
+					EngineRuntime.RunFrames(300);
+					PlayerHost.Execute("press UI_BattleResult/Camera_Result/Anchor/Sprite_OverAll");
+					m_out.WriteLine($"scene {Application.loadedLevelName} count {GameMng.Inst.PlayerInfo.TutorialCount}");
+				}
+				EngineRuntime.RunFrames(300);
+				m_out.WriteLine($"scene {Application.loadedLevelName} step {(TutorialDefine.ETutorialEvent)TutorialMng.Inst.GetDone()} count {GameMng.Inst.PlayerInfo.TutorialCount} {GameObject.Find("UI_Tutorial_Home(Clone)/QuestIconMes") != null}");
+				PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_bar");
+				EngineRuntime.RunFrames(300);
+				PlayerHost.Execute("press UI_Quest/Camera/Anchor/Panel/Front/Button_Quest");
+				EngineRuntime.RunFrames(100);
+				PlayerHost.Execute("children UI_Quest/Camera/Anchor/Panel/List/Quest_List_Quest/Quest_Grid");
+				PlayerHost.Execute("press UI_Quest/Camera/Anchor/Panel/List/Quest_List_Quest/Quest_Grid/uncheck_No0002");
+				EngineRuntime.RunFrames(100);
+				PlayerHost.Execute("press UIQuestDetail(Clone)/Anchor/Panel/QuestDitail/scale/Button_ReceiveOrder");
+				EngineRuntime.RunFrames(30);
+				PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
+				EngineRuntime.RunFrames(300);
+				m_out.WriteLine($"scene {Application.loadedLevelName} step {(TutorialDefine.ETutorialEvent)TutorialMng.Inst.GetDone()} count {GameMng.Inst.PlayerInfo.TutorialCount} ms {TutorialMng.Inst.Mission.GetMissionState()}");
+				for (int i = 0; i < 10; i++) { PlayerHost.Execute("click 10 10"); EngineRuntime.RunFrames(60); }
+				m_out.WriteLine($"scene {Application.loadedLevelName} step {(TutorialDefine.ETutorialEvent)TutorialMng.Inst.GetDone()} count {GameMng.Inst.PlayerInfo.TutorialCount} ms {TutorialMng.Inst.Mission.GetMissionState()}");
+			}
+			finally
+			{
+				string log = game.Log.ToString();
+				m_out.WriteLine(log.Length > 20000 ? log.Substring(0, 20000) : log);
+			}
 		}
 
 		[Fact]
@@ -126,7 +173,7 @@ namespace Tests.Scenes
 			finally
 			{
 				string log = game.Log.ToString();
-				m_out.WriteLine(log.Length > 20000 ? log.Substring(log.Length - 20000) : log);
+				m_out.WriteLine(log.Length > 20000 ? log.Substring(0, 20000) : log);
 			}
 		}
 	}

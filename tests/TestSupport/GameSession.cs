@@ -38,6 +38,11 @@ namespace Tests.TestSupport
 			if (editSeed != null)
 			{
 				JsonNode seed = JsonNode.Parse(File.ReadAllText(seedPath));
+				if (seed["base"] != null)
+				{
+					// A seed put over another names it from its own folder.
+					seed["base"] = Path.Combine(Path.GetDirectoryName(seedPath), (string)seed["base"]);
+				}
 				editSeed(seed);
 				seedPath = Path.Combine(m_deviceDirectory, "seed.json");
 				File.WriteAllText(seedPath, seed.ToJsonString());
