@@ -6,7 +6,8 @@ using ZALDENEX.Net;
 
 /// <summary>
 /// Logs the device in with its saved account (user_login) and registers new players
-/// (player_create). The replies reach LocalData.Login and PlayerInfo through NetCaches.
+/// (player_create); a registered player's data (player sync, cards, items, decks) is fetched
+/// after either. The replies reach LocalData.Login and PlayerInfo through NetCaches.
 /// </summary>
 public class LoginControl
 {
@@ -28,7 +29,14 @@ public class LoginControl
 		req.devicetoken = SystemInfo.deviceUniqueIdentifier;
 		req.ConnectToServer((res) =>
 		{
-			didEnd(res.IsError);
+			// A registered player's data (cards, items, decks) comes before the game goes on; a new
+			// account gets it once player_create has registered it.
+			if (res.IsError || !localData.Login.IsCreatePlayer)
+			{
+				didEnd(res.IsError);
+				return;
+			}
+			RequestPlayerData((success) => didEnd(!success));
 		});
 	}
 
@@ -65,11 +73,30 @@ public class LoginControl
 			{
 				title.m_registPlayerSController.setServerResultCode(res.ResultCode);
 			}
-			if (!res.IsError)
+			if (res.IsError)
 			{
-				ZALDENEXApp.SharedInstance.LocalData.SavePlayerData();
+				didEnd(false);
+				return;
 			}
-			didEnd(!res.IsError);
+			ZALDENEXApp.SharedInstance.LocalData.SavePlayerData();
+			RequestPlayerData(didEnd);
+		});
+	}
+
+	/// <summary>
+	/// The player's data that the screens after the title read from PlayerInfo: the player sync,
+	/// cards and items (AccessMng.RequestSynchroPlayerData), then the decks. didEnd(true) on success.
+	/// </summary>
+	static void RequestPlayerData(Action<bool> didEnd)
+	{
+		AccessMng.RequestSynchroPlayerData((success) =>
+		{
+			if (!success)
+			{
+				didEnd(false);
+				return;
+			}
+			ZALDENEXNetManager.SharedInstance.NetAPI.Deck.RequestDeckGetList(didEnd);
 		});
 	}
 }

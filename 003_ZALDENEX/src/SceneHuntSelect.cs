@@ -40,8 +40,8 @@ public class SceneHuntSelect : SceneHomeBase
 			() => ScenePay.GoToScenePay( null ),
 			() => SetNextScene( Define.EScene.eZombieSelect ),
 			() => SetNextScene( Define.EScene.eZombieSelect ),
-			() => GameMng.Inst.PlayerInfo.Equip.ReqEquipGetList( ( bool success ) => { if( success ) SetNextScene( Define.EScene.eEquip ); } ),
-			() => GameMng.Inst.PlayerInfo.Equip.ReqEquipGetList( ( bool success ) => { if( success ) SetNextScene( Define.EScene.eScrap ); } ),
+			() => GameMng.Inst.PlayerInfo.Equip.ReqEquipGetList( ( bool success ) => { if( success ) { GameMng.Inst.isScrapScene = false; SetNextScene( Define.EScene.eEquip ); } } ),
+			() => GameMng.Inst.PlayerInfo.Equip.ReqEquipGetList( ( bool success ) => { if( success ) { GameMng.Inst.isEquipScrapScene = true; SetNextScene( Define.EScene.eEquip ); } } ),
 			() => ScenePay.GoToScenePay( null ),
 			( QuestInfo quest ) => SetNextScene( Define.EScene.eQuest ) );
 		m_View.StartMonitorQuest( () => SetNextScene( Define.EScene.eHome ) );

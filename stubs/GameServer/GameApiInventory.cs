@@ -11,7 +11,8 @@ namespace GameServer
 	/// The player's cards, items, equips and decks (PlayerInventory.cs).
 	///
 	/// Seed sections (a new player starts with them; no deck):
-	///   new_player_cards   [{"template": card_template_id, "personality": n}, ...]
+	///   new_player_cards   [{"template": card_template_id, "personality": n, "level": n (optional: at that level, with its
+	///                      Tm_card_levelup total_exp; else level 1)}, ...]
 	///   new_player_items   [{"template": item_template_id, "count": n}, ...]
 	///   new_player_equips  [{"template": equip_template_id}, ...]
 	/// The templates are rows of the seed's Tm_card, Tm_item and Tm_equip.
@@ -162,7 +163,13 @@ namespace GameServer
 			{
 				foreach (JsonElement card in section.EnumerateArray())
 				{
-					AddCard(player, card.GetProperty("template").GetInt32(), card.GetProperty("personality").GetInt32());
+					PlayerCard added = AddCard(player, card.GetProperty("template").GetInt32(), card.GetProperty("personality").GetInt32());
+					JsonElement level;
+					if (card.TryGetProperty("level", out level))
+					{
+						added.Level = level.GetInt32();
+						added.Exp = TotalExp(added.Level);
+					}
 				}
 			}
 			if (m_seed.TryGetSection("new_player_items", out section))

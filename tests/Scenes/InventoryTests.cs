@@ -33,9 +33,9 @@ namespace Tests.Scenes
 			LoadCardsAndItems(game);
 			Assert.True(Request(game, GameMng.Inst.PlayerInfo.Equip.ReqEquipGetList));
 
-			// The seed's five cards, each at level 1 with its stats worked out from the seed's Tm_card, rarity and personality.
+			// The seed's six cards (the last at level 20), each with its stats worked out from the seed's Tm_card, rarity and personality.
 			PlayerCardInfo cards = GameMng.Inst.PlayerInfo.Card;
-			Assert.Equal(new[] { 101, 102, 103, 104, 105 }, cards.GetCardAry().Select(card => card.BaseCardID));
+			Assert.Equal(new[] { 101, 102, 103, 104, 105, 106 }, cards.GetCardAry().Select(card => card.BaseCardID));
 			CardInfo first = cards.GetCardByIdx(0);
 			Assert.Equal(1, first.Level);
 			Assert.Equal(5, first.LevelMax);
