@@ -3,12 +3,17 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// View of the gear list: shows the gear it is given, marks the picked gear and the gear in
-/// focus, and reports taps (pick, sort, filter) to its controller. With cursor-link callbacks it
-/// is driven by the PS Vita cursor.
+/// View of the gear list: shows the gear it is given, one panel each (named "Equip" and the gear
+/// index) in its grid, marks the picked gear and the gear in focus, and reports taps (a panel
+/// pressed picks its gear; sort, filter) to its controller. With cursor-link callbacks it is
+/// driven by the PS Vita cursor.
 /// </summary>
 public class UIEquipListView : MonoBehaviour
 {
+	/// <summary>The panel of one gear, copied into the grid for each gear shown.</summary>
+	[SerializeField] private GameObject _PanelPrefab;
+	[SerializeField] private UIGrid _Grid;
+
 	private Action<int, bool> m_DidSelect;
 	private Action<int> m_DidSort;
 	private Action<int> m_DidFilter;
@@ -59,6 +64,32 @@ public class UIEquipListView : MonoBehaviour
 		if( CursorIndex != uint.MaxValue && CursorIndex >= m_Equips.Count )
 		{
 			CursorIndex = ( m_Equips.Count > 0 ) ? (uint)( m_Equips.Count - 1 ) : uint.MaxValue;
+		}
+		foreach( Transform panel in _Grid.transform )
+		{
+			Destroy( panel.gameObject );
+		}
+		_Grid.transform.DetachChildren();
+		foreach( EquipInfo equip in m_Equips )
+		{
+			GameObject panel = (GameObject)Instantiate( _PanelPrefab );
+			panel.name = "Equip" + equip.EquipIndex;
+			panel.transform.parent = _Grid.transform;
+			panel.transform.localScale = Vector3.one;
+			UIButtonMessage message = panel.GetComponent<UIButtonMessage>();
+			message.target = gameObject;
+			message.functionName = "OnPanel";
+		}
+		_Grid.repositionNow = true;
+	}
+
+	/// <summary>A gear panel was pressed: its gear is picked (a tap decides, as the cursor's button does).</summary>
+	private void OnPanel( GameObject panel )
+	{
+		EquipInfo equip = m_Equips.Find( e => "Equip" + e.EquipIndex == panel.name );
+		if( equip != null )
+		{
+			OnSelect( equip.EquipIndex, true );
 		}
 	}
 

@@ -41,12 +41,12 @@ namespace Tests.Scenes
 			Assert.Equal(5, first.LevelMax);
 			Assert.Equal(30, first.Atk);
 			Assert.Equal(1, first.CardAbility.GetAbilityNum());
-			// The medicine, the gems and the two equips.
+			// The medicine, the gems and the three equips.
 			PlayerItemInfo items = GameMng.Inst.PlayerInfo.Value.Item;
 			Assert.Equal(3, items.Medicine_Count);
 			Assert.Equal(2, items.GetCnt(2));
 			Assert.Equal(1, items.GetCnt(3));
-			Assert.Equal(new[] { 1, 2 }, GameMng.Inst.PlayerInfo.Equip.EquipItems.Select(equip => equip.EquipTemplateID));
+			Assert.Equal(new[] { 1, 2, 2 }, GameMng.Inst.PlayerInfo.Equip.EquipItems.Select(equip => equip.EquipTemplateID));
 			// No deck yet.
 			Assert.Null(GameMng.Inst.PlayerInfo.Deck.FieldDeck);
 			string log = game.Log.ToString();
