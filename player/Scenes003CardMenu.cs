@@ -18,10 +18,34 @@ namespace Player
 		[ModuleInitializer]
 		internal static void Register()
 		{
+			SceneTable.Register("DeckOrganize", BuildDeckOrganize);
 			SceneTable.Register("Equip", BuildEquip);
 			SceneTable.Register("Zukan", BuildZukan);
 
 			Placeholders.Register("Accessory/UIEquipListPanel", ":BoxCollider,UIButton,UIButtonMessage");
+			Placeholders.Register("Common/UICardScroll", BuildCardScroll);
+			Placeholders.Register("Azito/CardSelect/UICard", BuildScrollCard);
+			Placeholders.Register("Merge/UIScrollbar", "Panel:UIPanel", "Panel/Scrollbar:UIScrollBar", "Panel/Arrow_L:UISprite", "Panel/Arrow_R:UISprite");
+			Placeholders.Register("Merge/CardStatus/MUICardStatusL", root => BuildStatus(root, 3));
+			Placeholders.Register("Merge/CardStatus/MUICardStatusS", root => BuildStatus(root, 0));
+			Placeholders.Register("Merge/CardStatus/MUICardStatusCocktail", root =>
+			{
+				Placeholders.Child(root, "Anchor/Panel/Status_Empower").AddComponent<UISprite>();
+				BuildStatus(root, 3);
+			});
+			Placeholders.Register("DeckOrganize/Item/DeckListItem", BuildDeckPanel);
+			Placeholders.Register("DeckOrganize/UI_DeckTopMenu", BuildDeckTopMenu);
+			Placeholders.Register("DeckOrganize/Eng/UI_DeckTopMenu", BuildDeckTopMenu);
+			// The auto-edit window: its popup (the stats before and after) with the OK and cancel buttons, sent to the window.
+			Placeholders.Register("DeckOrganize/AutoEdit/UIAutoEdit", root =>
+			{
+				Placeholders.Build(root, "Anchor/Panel:UIPanel", "Anchor/Panel/AutoEditPopup:AutoEditPopup",
+					"Anchor/Panel/AutoEditPopup/prev_params:UILabel", "Anchor/Panel/AutoEditPopup/new_params:UILabel",
+					"Anchor/Panel/AutoEditPopup/Ok:BoxCollider", "Anchor/Panel/AutoEditPopup/Cancel:BoxCollider");
+				root.AddComponent<UIAutoEdit>();
+				Placeholders.Button(root, "Anchor/Panel/AutoEditPopup/Ok", root, "OnOk");
+				Placeholders.Button(root, "Anchor/Panel/AutoEditPopup/Cancel", root, "OnNo");
+			});
 			Placeholders.Register("Accessory/UIEquipItemList_Merge", BuildMixingSelect);
 			Placeholders.Register("Accessory/UIEquipItemSelectedList_Merge", BuildMixingList);
 			Placeholders.Register("Accessory/UIEquipItemList_dispose", root =>
@@ -56,6 +80,273 @@ namespace Player
 			Placeholders.Register("Equip/UIEquipItemEffect_Sub/Text_LvInfo", "Label_BeforeLv:UILabel", "Label_AfterLv:UILabel");
 			// The mixing machine, the asset of the map pack "Gear000": its animator and the places the effect's parts go.
 			Placeholders.Register("Gear000.prefab", ":Animator", "BG", "EquipItem", "SacrificeItem", "Text_LvInfo");
+		}
+
+		/// <summary>
+		/// "DeckOrganize": the info bar's root, the deck top (the deck pages' list with its grid, centring and arrows; the deck's
+		/// name and attack with the name button and its input; the tweens) and the card edit with its equipment icon under the
+		/// UI root, and the SceneDeckOrganize object with its view (on the same object) wired to them. Built inactive, wired, then woken.
+		/// </summary>
+		private static void BuildDeckOrganize()
+		{
+			GameObject ui = UiRoot("UI_DeckOrganize");
+			GameObject panel = Placeholders.Child(ui, "Camera/Anchor/Panel");
+			panel.SetActive(false);
+			Placeholders.Build(panel, "Infobar");
+
+			GameObject top = Placeholders.Child(panel, "DeckTop");
+			UIDeckTop deckTop = top.AddComponent<UIDeckTop>();
+			GameObject list = Placeholders.Child(top, "List");
+			Placeholders.Build(list, ":UIPanel", "Grid:UIGrid,UICenterOnChild", "Arrows/Arrow_L:UISprite,TweenAlpha", "Arrows/Arrow_R:UISprite,TweenAlpha");
+			UIDeckTopView topView = list.AddComponent<UIDeckTopView>();
+			Placeholders.Wire(topView, "m_ListBase", list.AddComponent<UIDraggablePanel>());
+			Placeholders.Wire(topView, "m_Grid", Placeholders.Find<UIGrid>(list, "Grid"));
+			Placeholders.Wire(topView, "m_CenterOnChild", Placeholders.Find<UICenterOnChild>(list, "Grid"));
+			UIDeckScrollArrow arrow = Placeholders.Child(list, "Arrows").AddComponent<UIDeckScrollArrow>();
+			Placeholders.Wire(arrow, "_UISpriteArrow", new[] { Placeholders.Find<UISprite>(list, "Arrows/Arrow_L"), Placeholders.Find<UISprite>(list, "Arrows/Arrow_R") });
+			Placeholders.Wire(arrow, "_TweenAlpha", new[] { Placeholders.Find<TweenAlpha>(list, "Arrows/Arrow_L"), Placeholders.Find<TweenAlpha>(list, "Arrows/Arrow_R") });
+			Placeholders.Wire(topView, "_ScrollArrow", arrow);
+			GameObject info = Placeholders.Child(top, "Info");
+			Placeholders.Build(info, "Label_DeckName:UILabel", "Label_HeikinAP:UILabel", "Input", "Button_Name:BoxCollider");
+			UIDeckTopInfoView infoView = info.AddComponent<UIDeckTopInfoView>();
+			Placeholders.Wire(infoView, "_InputObject", Placeholders.Child(info, "Input"));
+			Placeholders.Wire(infoView, "_UIButtonName", Placeholders.Button(info, "Button_Name", info, "OnClick_DeckNameEdit"));
+			Placeholders.Wire(deckTop, "_View", topView);
+			Placeholders.Wire(deckTop, "_InfoView", infoView);
+			Placeholders.Wire(deckTop, "_TweenPos", top.AddComponent<TweenPosition>());
+			Placeholders.Wire(deckTop, "_TweenAlpha", new[] { top.AddComponent<TweenAlpha>() });
+
+			GameObject edit = Placeholders.Child(panel, "DeckEdit");
+			UIDeckEditCard deckEdit = edit.AddComponent<UIDeckEditCard>();
+			GameObject equipView = Placeholders.Child(edit, "EquipView");
+			UIDeckEquipView deckEquipView = equipView.AddComponent<UIDeckEquipView>();
+			Placeholders.Wire(deckEquipView, "_DeckEquipIcon", DeckEquipIcon(equipView, "Icon"));
+			Placeholders.Wire(deckEquipView, "_PSP2EquippedText", Placeholders.Child(equipView, "EquippedText"));
+			Placeholders.Button(equipView, "Button_Equip", equipView, "onEditEquipButton");
+			Placeholders.Build(equipView, "Button_Equip:BoxCollider");
+			Placeholders.Wire(deckEdit, "_DeckEquipView", deckEquipView);
+
+			GameObject scene = new GameObject("SceneDeckOrganize");
+			scene.SetActive(false);
+			SceneDeckOrganize sceneDeck = scene.AddComponent<SceneDeckOrganize>();
+			sceneDeck.INFO_BAR = Placeholders.Load("Scene/InfoBar");
+			// The view sends the info bar's return to its own object: the scene's (OnReturn).
+			SceneDeckOrganizeView view = scene.AddComponent<SceneDeckOrganizeView>();
+			Placeholders.Wire(view, "_InfobarRoot", Placeholders.Child(panel, "Infobar"));
+			Placeholders.Wire(view, "_DeckTopCtrl", deckTop);
+			Placeholders.Wire(view, "_DeckEditCtrl", deckEdit);
+			Placeholders.Wire(sceneDeck, "_View", view);
+			panel.SetActive(true);
+			scene.SetActive(true);
+		}
+
+		/// <summary>
+		/// A deck page: a card item for each of the deck's places (DeckInfo.Capacity), named "Card" and the place (two digits).
+		/// Each item: its number and select sprites, the card (pressed: selected for a swap; released after a drag up: taken
+		/// out), the card and equipment edit buttons, the card picture, the card's parameters and its equipment icon.
+		/// </summary>
+		private static void BuildDeckPanel(GameObject root)
+		{
+			UIDeckTopCardItem[] items = new UIDeckTopCardItem[DeckInfo.Capacity];
+			for (int i = 0; i < items.Length; i++)
+			{
+				GameObject item = Placeholders.Child(root, "Card" + i.ToString("00"));
+				Placeholders.Build(item, "tx_number:UISprite", "Select:UISlicedSprite", "Card:BoxCollider", "CardTex/Background:UISprite",
+					"CardBase", "EquipBase", "CardButton:BoxCollider", "EquipButton:BoxCollider",
+					"Param/param_num:UILabel", "Param/param_sub:UILabel", "Param/mask:UISprite");
+				UIDeckTopCardItem cardItem = item.AddComponent<UIDeckTopCardItem>();
+				UIButton card = Placeholders.Button(item, "Card", item, "OnClick_SelectCard");
+				UIButtonMessage release = card.gameObject.AddComponent<UIButtonMessage>();
+				release.target = item;
+				release.functionName = "OnRelease_DragUpCard";
+				release.trigger = UIButtonMessage.Trigger.OnRelease;
+				UIButton cardButton = Placeholders.Button(item, "CardButton", item, "OnClick_CardEdit");
+				UIButton equipButton = Placeholders.Button(item, "EquipButton", item, "OnClick_EquipEdit");
+				Placeholders.Wire(cardItem, "_SpriteCardSelect", Placeholders.Find<UISlicedSprite>(item, "Select"));
+				Placeholders.Wire(cardItem, "_Button", card);
+				Placeholders.Wire(cardItem, "_ButtonCard", cardButton);
+				Placeholders.Wire(cardItem, "_CardTex", Placeholders.Child(item, "CardTex").AddComponent<EditCardTex>());
+				Placeholders.Wire(cardItem, "_EditTopCardParam", Placeholders.Child(item, "Param").AddComponent<EditTopCardParam>());
+				EditTopChangeAnim anim = item.AddComponent<EditTopChangeAnim>();
+				WireObjects(anim, item, "_CardBase:CardBase", "_EquipBase:EquipBase", "_CardButton:CardButton", "_EquipButton:EquipButton");
+				Placeholders.Wire(anim, "_CardButtonCollider", Placeholders.Find<BoxCollider>(item, "CardButton"));
+				Placeholders.Wire(anim, "_EquipButtonCollider", Placeholders.Find<BoxCollider>(item, "EquipButton"));
+				Placeholders.Wire(anim, "_CardBaseTween", Placeholders.Child(item, "CardBase").AddComponent<PopupAlpTween>());
+				Placeholders.Wire(anim, "_EquipBaseTween", Placeholders.Child(item, "EquipBase").AddComponent<PopupAlpTween>());
+				Placeholders.Wire(anim, "_CardButtonTween", new PopupAlpTween[0]);
+				Placeholders.Wire(anim, "_EquipButtonTween", new PopupAlpTween[0]);
+				Placeholders.Wire(anim, "_EquipUIButton", equipButton);
+				Placeholders.Wire(cardItem, "_EditTopChangeAnim", anim);
+				Placeholders.Wire(cardItem, "_DeckEquipIcon", DeckEquipIcon(item, "GearIcon"));
+				items[i] = cardItem;
+			}
+			Placeholders.Wire(root.AddComponent<UIDeckTopCardPanel>(), "_Items", items);
+		}
+
+		/// <summary>The equipment icon of a deck card at path under root: its base, icon, favourite mark, level and text.</summary>
+		private static UIDeckEquipIcon DeckEquipIcon(GameObject root, string path)
+		{
+			GameObject go = Placeholders.Child(root, path);
+			Placeholders.Build(go, "GearBase2:UISprite", "GearIcon:UISprite", "Mark_Favorite:UISprite", "Label_LV:UILabel", "Text_GearEquip:UISprite");
+			UIDeckEquipIcon icon = go.AddComponent<UIDeckEquipIcon>();
+			Placeholders.Wire(icon, "_TextGearEquip", Placeholders.Find<UISprite>(go, "Text_GearEquip"));
+			Placeholders.Wire(icon, "_IconAnimTween", go.AddComponent<TweenScale>());
+			return icon;
+		}
+
+		/// <summary>
+		/// The deck top's menu: the field and arena deck buttons (each with its active form and tween), the status, equipment
+		/// mode and auto-edit buttons, and its tweens.
+		/// </summary>
+		private static void BuildDeckTopMenu(GameObject root)
+		{
+			UIDeckTopMenu menu = root.AddComponent<UIDeckTopMenu>();
+			GameObject decks = Placeholders.Child(root, "Decks");
+			UIDeckTopMenuDeckView deckView = decks.AddComponent<UIDeckTopMenuDeckView>();
+			string[] kinds = { "Field", "Arena" };
+			foreach (string kind in kinds)
+			{
+				GameObject button = Placeholders.Child(decks, "Button_" + kind);
+				Placeholders.Build(button, ":BoxCollider,UIImageButton", "Background:UISprite");
+				Placeholders.Button(decks, "Button_" + kind, decks, "OnClick_" + kind);
+				Placeholders.Wire(deckView, "_" + kind + "Button", button);
+				Placeholders.Wire(deckView, "_UIButton" + kind, button.GetComponent<UIImageButton>());
+				GameObject active = Placeholders.Child(decks, "Active" + kind);
+				Placeholders.Wire(deckView, "_Active" + kind + "Button", active);
+				Placeholders.Wire(deckView, "_Active" + kind + "Tween", active.AddComponent<TweenScale>());
+			}
+			GameObject others = Placeholders.Child(root, "Others");
+			UIDeckTopMenuOtherView otherView = others.AddComponent<UIDeckTopMenuOtherView>();
+			Placeholders.Wire(otherView, "_DeckEditButton", Placeholders.Child(others, "DeckEdit"));
+			Placeholders.Wire(otherView, "_EquipChangeButton", Placeholders.Child(others, "EquipChange"));
+			string[] buttons = { "Status:OnClick_Status", "Equip:OnClick_ModeChange", "Auto:OnClick_AutoEdit" };
+			foreach (string entry in buttons)
+			{
+				string[] parts = entry.Split(':');
+				Placeholders.Build(others, "Button_" + parts[0] + ":BoxCollider");
+				Placeholders.Wire(otherView, "_UIButton" + parts[0], Placeholders.Button(others, "Button_" + parts[0], others, parts[1]));
+			}
+			Placeholders.Wire(menu, "_DeckView", deckView);
+			Placeholders.Wire(menu, "_OtherView", otherView);
+			Placeholders.Wire(menu, "_TweenPos", root.AddComponent<TweenPosition>());
+			Placeholders.Wire(menu, "_TweenAlpha", root.AddComponent<TweenAlpha>());
+		}
+
+		/// <summary>
+		/// The card scroll (AJUICardScroll): the card count, the heading sprites, the rarity and attribute sort buttons and the
+		/// cards' root "ScrollList/grid/Items" (the scroll puts its cards there).
+		/// </summary>
+		private static void BuildCardScroll(GameObject root)
+		{
+			Placeholders.Build(root, "ScrollList/grid/Items", "tx_cardNum:UILabel", "Sprite_subject:UISprite", "tx_select:UISprite",
+				"Label_status:UISprite,UILocalize", "Label_attr:UISprite", "Button_Sort_Rare:BoxCollider,UIButton", "Button_Sort_attribute:BoxCollider,UIButton");
+			root.AddComponent<UICardScroll>();
+			root.AddComponent<AJUICardScroll>();
+			Placeholders.Button(root, "Button_Sort_Rare", root, "onSortOrder");
+			Placeholders.Button(root, "Button_Sort_attribute", root, "onSortAttribute");
+		}
+
+		/// <summary>
+		/// A card of the card scroll (EditScrCardSelect): pressed, it is picked; its loading sprite, picture and marks (the
+		/// selected and not-for-trade texts, the re-death mark, the deck icons, the equipment).
+		/// </summary>
+		private static void BuildScrollCard(GameObject root)
+		{
+			Placeholders.Build(root, ":BoxCollider", "Loading:UISprite", "CardTex/Background:UISprite", "Mark/Selected:UISprite", "Mark/NoTrade:UISprite",
+				"Mark/ReDeath:UISprite", "Mark/Deck/Field:UISprite", "Mark/Deck/Colosseum:UISprite", "Mark/Deck/Deck:UISprite", "Mark/Deck/Num:UISprite",
+				"Mark/Gear/Base:UISprite", "Mark/Gear/Base2:UISprite", "Mark/Gear/Icon:UISprite", "Mark/Gear/LV:UILabel", "Mark/Gear/Favorite:UISprite");
+			EditScrCardSelect card = root.AddComponent<EditScrCardSelect>();
+			UIButtonMessage click = root.AddComponent<UIButtonMessage>();
+			click.target = root;
+			click.functionName = "Card_OnClick";
+			GameObject mark = Placeholders.Child(root, "Mark");
+			MarkScaing marks = mark.AddComponent<MarkScaing>();
+			MarkScaingText selected = Placeholders.Child(mark, "Selected").AddComponent<MarkScaingText>();
+			Placeholders.Wire(selected, "m_Sprite", Placeholders.Find<UISprite>(mark, "Selected"));
+			MarkScaingText noTrade = Placeholders.Child(mark, "NoTrade").AddComponent<MarkScaingText>();
+			Placeholders.Wire(noTrade, "m_Sprite", Placeholders.Find<UISprite>(mark, "NoTrade"));
+			Placeholders.Wire(marks, "m_SpriteSelectedScript", selected);
+			Placeholders.Wire(marks, "m_SpriteNoTradeScript", noTrade);
+			Placeholders.Wire(marks, "m_SpriteReDeathMark", Placeholders.Find<UISprite>(mark, "ReDeath"));
+			MarkScaingDeckIcon deckIcon = Placeholders.Child(mark, "Deck").AddComponent<MarkScaingDeckIcon>();
+			WireAll(deckIcon, mark, "m_IconField:Deck/Field", "m_IconColosseum:Deck/Colosseum", "m_IconDeck:Deck/Deck", "m_MarkNum:Deck/Num");
+			Placeholders.Wire(marks, "m_DeckIcon", deckIcon);
+			MarkScaingGear gear = Placeholders.Child(mark, "Gear").AddComponent<MarkScaingGear>();
+			WireAll(gear, mark, "m_GearBase:Gear/Base", "m_GearBase2:Gear/Base2", "m_GearIcon:Gear/Icon", "m_LavelLV:Gear/LV", "m_MarkFavorite:Gear/Favorite");
+			Placeholders.Wire(marks, "m_Gear", gear);
+			Placeholders.Wire(card, "m_LoadingBG", Placeholders.Child(root, "Loading"));
+			Placeholders.Wire(card, "m_CardTexture", Placeholders.Child(root, "CardTex").AddComponent<EditCardTex>());
+			Placeholders.Wire(card, "m_Mark", marks);
+		}
+
+		/// <summary>
+		/// A card status window (MUIStatus) under "Anchor/Panel": the level, stats, boosts, personality, profile, rarity stars,
+		/// attribute and equipment labels and sprites, the level and re-death bars, the slide and fade tweens, and with
+		/// abilities that many ability buttons ("Ability" 1..n, each sending DispAbility n to the window).
+		/// </summary>
+		private static void BuildStatus(GameObject root, int abilities)
+		{
+			string panelPath = "Anchor/Panel/";
+			string[] labels = { "Num_NowLevel", "Num_MaxLevel", "Num_Hp", "Num_Mp", "Num_Attack", "Num_Defence", "Num_Speed", "Num_Int", "Label_Type_Name",
+				"Num_Hp_Boost", "Num_Mp_Boost", "Num_Attack_Boost", "Num_Defence_Boost", "Num_Speed_Boost", "Num_Int_Boost", "Num_RedeathProgress",
+				"tx_Attribute", "Name", "Label_EquipName_Status", "Label_EquipLV_Status" };
+			foreach (string label in labels)
+			{
+				Placeholders.Build(root, panelPath + label + ":UILabel");
+			}
+			string[] sprites = { "Label_Level", "Label_Type", "Label_Hp", "Label_Mp", "Label_Attack", "Label_Defence", "Label_Speed", "Label_Int",
+				"face2_dummy", "RareStar1", "RareStar2", "RareStar3", "RareStar4", "RareStar5", "attribute_icon", "Item_Equip_Status" };
+			foreach (string sprite in sprites)
+			{
+				Placeholders.Build(root, panelPath + sprite + ":UISprite");
+			}
+			Placeholders.Build(root, "Anchor/Panel:UIPanel,TweenPosition", panelPath + "LevelProgress:UISlider", panelPath + "RedeathProgress:UISlider");
+			MUIStatus status = root.AddComponent<MUIStatus>();
+			Placeholders.Wire(status, "_TweenAlpha", root.AddComponent<TweenAlpha>());
+			Placeholders.Wire(status, "LevelProgressBar", Placeholders.Find<UISlider>(root, panelPath + "LevelProgress"));
+			Placeholders.Wire(status, "RedeathProgressBar", Placeholders.Find<UISlider>(root, panelPath + "RedeathProgress"));
+			AbilityInfoBtn[] buttons = new AbilityInfoBtn[abilities];
+			for (int i = 0; i < abilities; i++)
+			{
+				buttons[i] = AbilityButton(root, panelPath + "Ability" + (i + 1), root, "DispAbility" + (i + 1));
+			}
+			Placeholders.Wire(status, "m_dispAbilityButton", buttons);
+		}
+
+		/// <summary>An ability button at path under root: its name label, backgrounds and button (sending function to target).</summary>
+		private static AbilityInfoBtn AbilityButton(GameObject root, string path, GameObject target, string function)
+		{
+			GameObject go = Placeholders.Child(root, path);
+			Placeholders.Build(go, ":BoxCollider", "Label:UILabel", "Background:UISprite", "BackgroundNoAbility:UISprite", "BackgroundSprite:UISprite");
+			Placeholders.Button(root, path, target, function);
+			AbilityInfoBtn button = go.AddComponent<AbilityInfoBtn>();
+			Placeholders.Wire(button, "label", Placeholders.Find<UILabel>(go, "Label"));
+			Placeholders.Wire(button, "Button", go.GetComponent<UIButtonMessage>());
+			Placeholders.Wire(button, "Background", Placeholders.Find<UISprite>(go, "Background"));
+			Placeholders.Wire(button, "BackgroundNoAbility", Placeholders.Find<UISprite>(go, "BackgroundNoAbility"));
+			Placeholders.Wire(button, "BackgroundSprite", Placeholders.Find<UISprite>(go, "BackgroundSprite"));
+			return button;
+		}
+
+		/// <summary>Sets script's GameObject fields ("field:path") to the objects at path under root.</summary>
+		private static void WireObjects(object script, GameObject root, params string[] fieldPaths)
+		{
+			foreach (string fieldPath in fieldPaths)
+			{
+				string[] parts = fieldPath.Split(':');
+				Placeholders.Wire(script, parts[0], Placeholders.Child(root, parts[1]));
+			}
+		}
+
+		/// <summary>Sets script's component fields ("field:path") to the component of the field's type at path under root.</summary>
+		private static void WireAll(object script, GameObject root, params string[] fieldPaths)
+		{
+			foreach (string fieldPath in fieldPaths)
+			{
+				string[] parts = fieldPath.Split(':');
+				System.Reflection.FieldInfo info = script.GetType().GetField(parts[0], System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+				Placeholders.Wire(script, parts[0], root.transform.FindChild(parts[1]).GetComponent(info.FieldType));
+			}
 		}
 
 		/// <summary>
