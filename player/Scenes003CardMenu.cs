@@ -20,13 +20,22 @@ namespace Player
 		{
 			SceneTable.Register("DeckOrganize", BuildDeckOrganize);
 			SceneTable.Register("Equip", BuildEquip);
+			SceneTable.Register("ZombieMergeEmpower", BuildMergeEmpower);
 			SceneTable.Register("Zukan", BuildZukan);
 
 			Placeholders.Register("Accessory/UIEquipListPanel", ":BoxCollider,UIButton,UIButtonMessage");
 			Placeholders.Register("Common/UICardScroll", BuildCardScroll);
 			Placeholders.Register("Azito/CardSelect/UICard", BuildScrollCard);
+			Placeholders.Register("Azito/CardSelect/UISortParamator", root => BuildSortWindow(root, typeof(CardSort.ESortOrder)));
+			Placeholders.Register("Azito/CardSelect/UISortType", root => BuildSortWindow(root, typeof(CardSort.ESortAttr)));
 			Placeholders.Register("Merge/UIScrollbar", "Panel:UIPanel", "Panel/Scrollbar:UIScrollBar", "Panel/Arrow_L:UISprite", "Panel/Arrow_R:UISprite");
-			Placeholders.Register("Merge/CardStatus/MUICardStatusL", root => BuildStatus(root, 3));
+			// The large status also has the ability reset button (shown when the merge screen opens it with the reset on).
+			Placeholders.Register("Merge/CardStatus/MUICardStatusL", root =>
+			{
+				BuildStatus(root, 3);
+				Placeholders.Build(root, "Anchor/Panel/Button_AbilityReset:BoxCollider");
+				Placeholders.Wire(root.GetComponent<MUIStatus>(), "m_AbilityReset", Placeholders.Button(root, "Anchor/Panel/Button_AbilityReset", root, "OnAbilityReset").gameObject);
+			});
 			Placeholders.Register("Merge/CardStatus/MUICardStatusS", root => BuildStatus(root, 0));
 			Placeholders.Register("Merge/CardStatus/MUICardStatusCocktail", root =>
 			{
@@ -34,6 +43,50 @@ namespace Player
 				BuildStatus(root, 3);
 			});
 			Placeholders.Register("DeckOrganize/Item/DeckListItem", BuildDeckPanel);
+			Placeholders.Register("Merge/UI/UI_Tutorial_Gousei", root =>
+			{
+				Placeholders.Build(root, "Icon_Scrollarrow", "Scale/Icon_Triangle_Gousei", "Scale/Icon_Triangle_Kettei", "Scale/Icon_Triangle_Cocktail",
+					"Cost/Icon_Triangle_OK", "Text_Pick", "PanelColi:BoxCollider");
+				ZMEUITutorial tutorial = root.AddComponent<ZMEUITutorial>();
+				WireObjects(tutorial, root, "m_uiTextSelectCard:TextSelectCard", "m_uiTextConfirm:TextConfirm", "m_uiScrollArrow:ScrollArrow",
+					"m_PSP2ScrollArrowAnchor:ScrollArrowAnchor", "PSP2InfoDialog:InfoDialog");
+			});
+			Placeholders.Register("ZombieMerge/MergeList", "Name:UILabel", "sort_window:UISlicedSprite");
+			// The gem panel of the empower's cocktail list (a press calls its reaction).
+			Placeholders.Register("Merge/UI/UICocktailPanel", ":BoxCollider,UIButton,UIButtonMessage,ButtonMessageReaction");
+			Placeholders.Register("Merge/UI/UICocktail", root =>
+			{
+				Placeholders.Build(root, ":ZMEUICocktail", "Anchor/Panel/Label_Num:UILabel");
+				string[] buttons = { "Btn_Plus", "Btn_Minus", "Btn_OK", "Btn_Cancel" };
+				foreach (string button in buttons)
+				{
+					Placeholders.Build(root, "Anchor/Panel/" + button + ":BoxCollider");
+					Placeholders.Button(root, "Anchor/Panel/" + button, root, button);
+				}
+			});
+			Placeholders.Register("Merge/Sell/UISellConfirm", root =>
+			{
+				Placeholders.Build(root, "Anchor/Panel/UI_Sell:UIPanel,UIDraggablePanel", "Anchor/Panel/UI_Sell/Label_Sum:UILabel", "Anchor/Panel/UI_Sell/Grid:UIGrid",
+					"Anchor/Panel/UI_Sell/Button_OK:BoxCollider", "Anchor/Panel/UI_Sell/Button_Cancel:BoxCollider");
+				Placeholders.Button(root, "Anchor/Panel/UI_Sell/Button_OK", root, "onOk");
+				Placeholders.Button(root, "Anchor/Panel/UI_Sell/Button_Cancel", root, "onCnacel");
+			});
+			Placeholders.Register("Merge/Sell/SellCardList", "Name:UILabel", "Money:UILabel");
+			Placeholders.Register("MergeEmpower/UI_AbilityReset", BuildAbilityReset);
+			Placeholders.Register("MergeEmpower/UI_AbilityResetConfirmWnd", root =>
+			{
+				Placeholders.Build(root, "Anchor/Panel:UIPanel", "Anchor/Panel/Label_Main:UILabel", "Anchor/Panel/Button_OK:BoxCollider", "Anchor/Panel/Button_Cancel:BoxCollider");
+				ZMEUIAbilityResetConfirmWnd window = root.AddComponent<ZMEUIAbilityResetConfirmWnd>();
+				Placeholders.Wire(window, "m_mainText", Placeholders.Find<UILabel>(root, "Anchor/Panel/Label_Main"));
+				AbilityInfoBtn[] abilities = new AbilityInfoBtn[3];
+				for (int i = 0; i < abilities.Length; i++)
+				{
+					abilities[i] = AbilityButton(root, "Anchor/Panel/Ability" + (i + 1), root, "onAbility" + (i + 1));
+				}
+				Placeholders.Wire(window, "m_detailAbilityButton", abilities);
+				Placeholders.Button(root, "Anchor/Panel/Button_OK", root, "onOk");
+				Placeholders.Button(root, "Anchor/Panel/Button_Cancel", root, "onCancel");
+			});
 			Placeholders.Register("DeckOrganize/UI_DeckTopMenu", BuildDeckTopMenu);
 			Placeholders.Register("DeckOrganize/Eng/UI_DeckTopMenu", BuildDeckTopMenu);
 			// The auto-edit window: its popup (the stats before and after) with the OK and cancel buttons, sent to the window.
@@ -80,6 +133,101 @@ namespace Player
 			Placeholders.Register("Equip/UIEquipItemEffect_Sub/Text_LvInfo", "Label_BeforeLv:UILabel", "Label_AfterLv:UILabel");
 			// The mixing machine, the asset of the map pack "Gear000": its animator and the places the effect's parts go.
 			Placeholders.Register("Gear000.prefab", ":Animator", "BG", "EquipItem", "SacrificeItem", "Text_LvInfo");
+		}
+
+		/// <summary>
+		/// "ZombieMergeEmpower": "UI_ZombieMergeEmpower" with ZMEUIMng (the info bar goes under it) and, under its panel, the
+		/// material list (the single and multiple pick buttons, its labels), the card buttons (merge, re-death, empower, sent to
+		/// the scene), the cost panel (select and exec buttons), the sell panel (its OK button, sent to the scene), the outlines
+		/// and the cocktail list; the anchor's re-death tutorial object. The SceneZombieMergeEmpower object, wired to them.
+		/// </summary>
+		private static void BuildMergeEmpower()
+		{
+			GameObject ui = SceneTable.Root("UI_ZombieMergeEmpower", typeof(UIRoot));
+			Placeholders.Build(ui, "Camera:Camera,UICamera", "Camera/Panel:UIPanel", "Camera/Anchor:UIAnchor", "Camera/Anchor/ZMEtutorial");
+			ui.SetActive(false);
+			GameObject panel = Placeholders.Child(ui, "Camera/Panel");
+			GameObject scene = new GameObject("SceneZombieMergeEmpower");
+			scene.SetActive(false);
+
+			GameObject sacrifice = Placeholders.Child(panel, "SacrificeList");
+			Placeholders.Build(sacrifice, "Single:BoxCollider,UIButton,ZMEUISacrificeBtn", "Multi:BoxCollider,UIButton,ZMEUISacrificeBtn", "Select", "Card",
+				"Label_Number:UILabel", "Label_CardName:UILabel", "Label_BaseName:UILabel", ":ZMEUISacrificeList");
+
+			GameObject buttons = Placeholders.Child(panel, "Buttons");
+			ZMEUIButton cardButtons = buttons.AddComponent<ZMEUIButton>();
+			string[] cardActions = { "Button_Merge:BtnMerge_OnClick", "Button_ReDeath:BtnTransfer_OnClick", "Button_Empower:BtnEmpower_OnClick" };
+			foreach (string entry in cardActions)
+			{
+				string[] parts = entry.Split(':');
+				Placeholders.Build(buttons, parts[0] + ":BoxCollider");
+				Placeholders.Button(buttons, parts[0], scene, parts[1]);
+			}
+
+			GameObject cost = Placeholders.Child(panel, "Mergecost");
+			ZMEUIMergecost mergecost = cost.AddComponent<ZMEUIMergecost>();
+			Placeholders.Build(cost, "Label_Cost:UILabel", "Button_Select:BoxCollider", "Button_Exec:BoxCollider");
+			Placeholders.Button(cost, "Button_Select", cost, "OnSelect");
+			Placeholders.Button(cost, "Button_Exec", cost, "OnExec");
+
+			GameObject sell = Placeholders.Child(panel, "Sell");
+			ZMEUISell sellPanel = sell.AddComponent<ZMEUISell>();
+			Placeholders.Build(sell, "Button_Sell:BoxCollider");
+			Placeholders.Button(sell, "Button_Sell", scene, "BtnSellOK_OnClick");
+
+			GameObject outline = Placeholders.Child(panel, "Outline");
+			Placeholders.Build(outline, "All:ZMEUIOutline_All", "All/LabelAllCard:UILabel", "Select:ZMEUIOutline_Select", "Select/LabelSelect:UILabel",
+				"Base:ZMEUIOutline_Base", "Base/Num:UILabel", "Base/Gauge:UISlider", "ReDeath:ZMEUIOutline_ReDeath", "ReDeath/LabelReDeathNum:UILabel",
+				"ReDeath/LabelReDeathPer:UILabel", "ReDeath/Gauge:UISlider");
+			Placeholders.Wire(Placeholders.Find<ZMEUIOutline_Base>(outline, "Base"), "m_UISlider_ExpGauge", Placeholders.Find<UISlider>(outline, "Base/Gauge"));
+			Placeholders.Wire(Placeholders.Find<ZMEUIOutline_ReDeath>(outline, "ReDeath"), "m_UISlider_ExpGauge", Placeholders.Find<UISlider>(outline, "ReDeath/Gauge"));
+			ZMEUIOutlineMng outlines = outline.AddComponent<ZMEUIOutlineMng>();
+			WireAll(outlines, outline, "m_Outline_All:All", "m_Outline_Select:Select", "m_Outline_Base:Base", "m_Outline_ReDeath:ReDeath");
+			Placeholders.Child(panel, "CocktailList");
+
+			ZMEUIMng mng = ui.AddComponent<ZMEUIMng>();
+			Placeholders.Wire(mng, "m_UIOutlineMng", outlines);
+			Placeholders.Wire(mng, "m_UIButton", cardButtons);
+			Placeholders.Wire(mng, "m_UIMergecost", mergecost);
+			Placeholders.Wire(mng, "m_UISell", sellPanel);
+
+			SceneZombieMergeEmpower sceneMerge = scene.AddComponent<SceneZombieMergeEmpower>();
+			sceneMerge.INFO_BAR = Placeholders.Load("Scene/InfoBar");
+			Placeholders.Wire(sceneMerge, "m_UIMng", mng);
+			Placeholders.Wire(sceneMerge, "m_TutorialObject", Placeholders.Child(ui, "Camera/Anchor/ZMEtutorial"));
+			ui.SetActive(true);
+			scene.SetActive(true);
+		}
+
+		/// <summary>
+		/// The ability reset window: the card's status with its six ability buttons (a press picks or unpicks the slot), their
+		/// detail buttons and selected texts, the ticket count and coins, the notice, and the ticket and coin reset buttons.
+		/// </summary>
+		private static void BuildAbilityReset(GameObject root)
+		{
+			GameObject status = Placeholders.Child(root, "Status");
+			BuildStatus(status, 0);
+			AbilityInfoBtn[] abilities = new AbilityInfoBtn[6];
+			UIButton[] details = new UIButton[6];
+			GameObject[] selected = new GameObject[6];
+			for (int i = 0; i < abilities.Length; i++)
+			{
+				abilities[i] = AbilityButton(status, "Anchor/Panel/Ability" + i, root, "onAbility" + i);
+				Placeholders.Build(root, "Detail" + i + ":BoxCollider");
+				details[i] = Placeholders.Button(root, "Detail" + i, root, "DispAbility" + i);
+				selected[i] = Placeholders.Child(root, "Selected" + i);
+			}
+			Placeholders.Wire(status.GetComponent<MUIStatus>(), "m_dispAbilityButton", abilities);
+			Placeholders.Build(root, "Label_ItemNum:UILabel", "Label_Coin:UILabel", "Label_Notice:UILabel", "Button_Item:BoxCollider", "Button_Coin:BoxCollider");
+			ZMEUIAbilityReset reset = root.AddComponent<ZMEUIAbilityReset>();
+			Placeholders.Wire(reset, "m_status", status.GetComponent<MUIStatus>());
+			Placeholders.Wire(reset, "m_detailAbilityButton", details);
+			Placeholders.Wire(reset, "m_textSelected", selected);
+			Placeholders.Wire(reset, "m_labelItemnum", Placeholders.Find<UILabel>(root, "Label_ItemNum"));
+			Placeholders.Wire(reset, "m_labelCoin", Placeholders.Find<UILabel>(root, "Label_Coin"));
+			Placeholders.Wire(reset, "m_retrainNotice", Placeholders.Find<UILabel>(root, "Label_Notice"));
+			Placeholders.Wire(reset, "m_btnItem", Placeholders.Button(root, "Button_Item", root, "onAbilityReset").gameObject);
+			Placeholders.Wire(reset, "m_btnCoin", Placeholders.Button(root, "Button_Coin", root, "onAbilityReset").gameObject);
 		}
 
 		/// <summary>
@@ -244,6 +392,28 @@ namespace Player
 			root.AddComponent<AJUICardScroll>();
 			Placeholders.Button(root, "Button_Sort_Rare", root, "onSortOrder");
 			Placeholders.Button(root, "Button_Sort_attribute", root, "onSortAttribute");
+		}
+
+		/// <summary>
+		/// A sort window of the card scroll: its close button and, in its popup, a panel for each sort (an order or an
+		/// attribute of sorts, named "{value}_{name}" without its "e", with its sprite) that picks it.
+		/// </summary>
+		private static void BuildSortWindow(GameObject root, System.Type sorts)
+		{
+			GameObject popup = Placeholders.Child(root, "Anchor/Panel/Popup_SortList");
+			foreach (object sort in System.Enum.GetValues(sorts))
+			{
+				string name = sort.ToString();
+				if (name == "eMax")
+				{
+					continue;
+				}
+				GameObject panel = Placeholders.Child(popup, (int)sort + "_" + name.Substring(1));
+				Placeholders.Build(panel, ":BoxCollider", "Sprite:UISprite", ":ZMEUISortPanel");
+				Placeholders.Button(popup, panel.name, panel, "onSelect");
+			}
+			Placeholders.Build(root, "Anchor/Panel/Button_Close:BoxCollider");
+			Placeholders.Button(root, "Anchor/Panel/Button_Close", root, "onClose");
 		}
 
 		/// <summary>

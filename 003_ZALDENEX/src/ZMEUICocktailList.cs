@@ -3,15 +3,18 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Cocktail list of the empower: the cocktails the player holds for the focused card; picking one
-/// opens the window for how many to give (its OK sends them through the scene), and the result
-/// (how much the status rose) is shown after the request.
+/// Cocktail list of the empower: the cocktails the player holds for the focused card, one panel
+/// each under the list (named "Cocktail" and its item template id); picking a stat cocktail
+/// opens the window for how many to give (its OK sends them through the scene), picking an
+/// ability cocktail sends it through the scene, and the result (how much the status rose) is
+/// shown after the request.
 /// </summary>
 public class ZMEUICocktailList
 {
 	private GameObject m_Root;
 	private ZMEUICocktail m_Window;
 	private List<CocktailInfo> m_Items = new List<CocktailInfo>();
+	private List<GameObject> m_Rows = new List<GameObject>();
 	private CardInfo m_Card;
 	private int m_UseNum;
 
@@ -43,12 +46,53 @@ public class ZMEUICocktailList
 		m_Card		= card;
 		IsEnable	= isEnable;
 		m_Items		= GameMng.Inst.PlayerInfo.Value.Item.GetCocktailList();
+		CreateRows();
 	}
 
 	/// <summary>After a use: the held counts are read again.</summary>
 	public void UpdateList( CocktailInfo used )
 	{
 		m_Items = GameMng.Inst.PlayerInfo.Value.Item.GetCocktailList();
+		CreateRows();
+	}
+
+	/// <summary>A panel for each cocktail held, under the list; pressed, it picks its cocktail.</summary>
+	private void CreateRows()
+	{
+		foreach( GameObject row in m_Rows )
+		{
+			GameObject.Destroy( row );
+		}
+		m_Rows.Clear();
+		GameObject prefab = MCSceneAssets.Load( "Merge/UI/UICocktailPanel" ) as GameObject;
+		foreach( CocktailInfo item in m_Items )
+		{
+			CocktailInfo info = item;
+			GameObject row = (GameObject)GameObject.Instantiate( prefab );
+			row.name = "Cocktail" + info.TemplateID;
+			row.transform.parent = m_Root.transform;
+			row.transform.localScale = Vector3.one;
+			row.GetComponent<ButtonMessageReaction>().DidCall = () => Select( info );
+			m_Rows.Add( row );
+		}
+	}
+
+	/// <summary>
+	/// A cocktail picked: a stat cocktail opens its window; an ability cocktail goes to the scene
+	/// (which asks for the slot to replace when the card's three are taken).
+	/// </summary>
+	private void Select( CocktailInfo info )
+	{
+		if( !IsEnable )
+		{
+			return;
+		}
+		if( info.Status == CocktailDefine.EStatus.eAbility )
+		{
+			GameMng.Inst.ThisScene<SceneZombieMergeEmpower>().onCocktailAbiSend( m_Card.CardAbility.GetAbilityNum() >= 3, info );
+			return;
+		}
+		SetPopup( true, info, CreateRows );
 	}
 
 	/// <summary>How many cocktails the last send used.</summary>

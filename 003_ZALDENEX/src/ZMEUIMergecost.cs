@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Cost panel of the merge screen: the money a merge (or rebirth) of the picked cards costs,
-/// with the select button (pick sacrifices) and the execute button.
+/// with the select button (confirm the picked sacrifices) and the execute button, each sent to
+/// the scene's merge or rebirth handler as the panel shows one or the other.
 /// </summary>
 public class ZMEUIMergecost : MonoBehaviour
 {
@@ -57,5 +58,33 @@ public class ZMEUIMergecost : MonoBehaviour
 	public void SetEnableExecBtn( bool isEnable )
 	{
 		if( m_ExecBtn != null ) { UIButtonExtension.SetEnable( m_ExecBtn, isEnable ); }
+	}
+
+	/// <summary>Select button: the chosen material is confirmed for the merge or the rebirth shown.</summary>
+	private void OnSelect()
+	{
+		SceneZombieMergeEmpower scene = GameMng.Inst.ThisScene<SceneZombieMergeEmpower>();
+		if( Type == ZombieMergeDefine.EType.eReDeath )
+		{
+			scene.BtnReDeathSelectOK_OnClick();
+		}
+		else
+		{
+			scene.BtnMergeSelectOK_OnClick();
+		}
+	}
+
+	/// <summary>Exec button: the merge or the rebirth shown is carried out.</summary>
+	private void OnExec()
+	{
+		SceneZombieMergeEmpower scene = GameMng.Inst.ThisScene<SceneZombieMergeEmpower>();
+		if( Type == ZombieMergeDefine.EType.eReDeath )
+		{
+			scene.BtnReDeathOK_OnClick();
+		}
+		else
+		{
+			scene.BtnMergeOK_OnClick();
+		}
 	}
 }

@@ -18,7 +18,7 @@ namespace GameServer
 	/// The templates are rows of the seed's Tm_card, Tm_item and Tm_equip.
 	///
 	/// Calls: card_get_list → RocCardList; item_get_list → RocItemList; equip_get_list → RocEquipList;
-	/// deck_get_list → RocDeckList; deck_update (deck_index, deck_name, deck_field, deck_colosseum,
+	/// deck_get_list → RocDeckList (every deck slot, empty until made); deck_update (deck_index, deck_name, deck_field, deck_colosseum,
 	/// position_index_csv, card_index_csv) stores the deck's cards by position, a deck_field or deck_colosseum of 1
 	/// makes it the field or arena deck, an empty name keeps the stored one → RocDeckList, RocCardList;
 	/// deck_name_update (deck_index, deck_name) → RocDeckName.
@@ -446,18 +446,26 @@ namespace GameServer
 			return cards;
 		}
 
-		/// <summary>The RocDeckList of the decks the player has made, each marked when it is the field or arena deck.</summary>
+		/// <summary>
+		/// The RocDeckList of the player's deck slots (a slot not made yet is empty: the client always has a field and an
+		/// arena deck, as its deck marks read them), each marked when it is the field or arena deck.
+		/// </summary>
 		private List<object> BuildDeckListRecord(Player player)
 		{
 			List<object> decks = new List<object>();
-			foreach (PlayerDeck deck in player.Decks.Values)
+			for (int index = 0; index < DECK_MAX; index++)
 			{
+				PlayerDeck deck;
+				if (!player.Decks.TryGetValue(index, out deck))
+				{
+					deck = new PlayerDeck { Index = index };
+				}
 				decks.Add(m_seed.BuildRecord("RocDeck", new Dictionary<string, object>
 				{
 					{ "Index", deck.Index }, { "DeckName", deck.Name },
 					{ "DeckField", deck.Index == player.FieldDeckIndex ? 1 : 0 },
 					{ "DeckColosseum", deck.Index == player.ColosseumDeckIndex ? 1 : 0 },
-					{ "CardIndexList", new List<object>(deck.CardIndexes.ConvertAll(index => (object)index)) },
+					{ "CardIndexList", new List<object>(deck.CardIndexes.ConvertAll(card => (object)card)) },
 					{ "SupportCardIndexList", new List<object>() },
 				}));
 			}

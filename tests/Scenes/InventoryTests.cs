@@ -47,8 +47,8 @@ namespace Tests.Scenes
 			Assert.Equal(2, items.GetCnt(2));
 			Assert.Equal(1, items.GetCnt(3));
 			Assert.Equal(new[] { 1, 2, 2 }, GameMng.Inst.PlayerInfo.Equip.EquipItems.Select(equip => equip.EquipTemplateID));
-			// No deck yet.
-			Assert.Null(GameMng.Inst.PlayerInfo.Deck.FieldDeck);
+			// No deck made yet: the field deck is empty.
+			Assert.Equal(0, GameMng.Inst.PlayerInfo.Deck.FieldDeck.DeckNum);
 			string log = game.Log.ToString();
 			Assert.Contains("[API] card_get_list", log);
 			Assert.Contains("[API] item_get_list", log);
@@ -94,7 +94,7 @@ namespace Tests.Scenes
 
 			Assert.False(Request(game, done => ZALDENEXNetManager.SharedInstance.NetAPI.Deck.RequestDeckUpdate(PlayerDeckInfo.EDeckType.eField, new[] { 999 }, done)));
 			Assert.True(Request(game, ZALDENEXNetManager.SharedInstance.NetAPI.Deck.RequestDeckGetList));
-			Assert.Null(GameMng.Inst.PlayerInfo.Deck.FieldDeck);
+			Assert.Equal(0, GameMng.Inst.PlayerInfo.Deck.FieldDeck.DeckNum);
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}
 	}
