@@ -11,7 +11,8 @@ namespace Player
 	/// CardScrap) and the SceneEquip object. "Zukan": "UI_Zukan" (UIRoot, camera, panel and the return button, sent to the
 	/// scene's BtnReturn) and the SceneZukan object (the first commit has no collection view). Placeholder prefabs: the gear
 	/// panel of the gear lists, the mixing (level-up) and disposal screens with their selected lists, the mixing effect and its
-	/// machine (the map "Gear000").
+	/// machine (the map "Gear000"), the card scroll and its cards, sort windows and status windows, the deck pages and menus, the
+	/// merge screen's windows, the merge result's maps and the card pack's atlases.
 	/// </summary>
 	internal static class Scenes003CardMenu
 	{
@@ -21,6 +22,7 @@ namespace Player
 			SceneTable.Register("DeckOrganize", BuildDeckOrganize);
 			SceneTable.Register("Equip", BuildEquip);
 			SceneTable.Register("ZombieMergeEmpower", BuildMergeEmpower);
+			SceneTable.Register("ZombieMergeResult", BuildMergeResult);
 			SceneTable.Register("Zukan", BuildZukan);
 
 			Placeholders.Register("Accessory/UIEquipListPanel", ":BoxCollider,UIButton,UIButtonMessage");
@@ -131,6 +133,25 @@ namespace Player
 			Placeholders.Register("Equip/UIEquipItemEffect_Sub/EquipItem", "Icon_Item:UISprite");
 			Placeholders.Register("Equip/UIEquipItemEffect_Sub/SacrificeItem", "Icon_Item:UISprite");
 			Placeholders.Register("Equip/UIEquipItemEffect_Sub/Text_LvInfo", "Label_BeforeLv:UILabel", "Label_AfterLv:UILabel");
+			// The card atlases of the card pack (the seed's cards 0x65 to 0x6a): the card's sprite on a 512-pixel texture.
+			for (int card = 0x65; card <= 0x6a; card++)
+			{
+				string file = CardResources.MakeFileName(card);
+				Placeholders.Register(file + ".prefab", root =>
+				{
+					UIAtlas atlas = root.AddComponent<UIAtlas>();
+					atlas.spriteMaterial = new Material((Shader)null);
+					atlas.spriteMaterial.mainTexture = new Texture2D(512, 512);
+					UIAtlas.Sprite sprite = new UIAtlas.Sprite();
+					sprite.name = file;
+					sprite.outer = new Rect(0f, 0f, 512f, 512f);
+					atlas.spriteList.Add(sprite);
+				});
+			}
+			// The merge result's backgrounds, the assets of the map packs "Merge000" (merge) and "Merge001" (re-death, with the
+			// animator its door opens with).
+			Placeholders.Register("Merge000.prefab");
+			Placeholders.Register("Merge001.prefab", "Door:Animator");
 			// The mixing machine, the asset of the map pack "Gear000": its animator and the places the effect's parts go.
 			Placeholders.Register("Gear000.prefab", ":Animator", "BG", "EquipItem", "SacrificeItem", "Text_LvInfo");
 		}
@@ -197,6 +218,102 @@ namespace Player
 			Placeholders.Wire(sceneMerge, "m_TutorialObject", Placeholders.Child(ui, "Camera/Anchor/ZMEtutorial"));
 			ui.SetActive(true);
 			scene.SetActive(true);
+		}
+
+		/// <summary>
+		/// "ZombieMergeResult": "UI_ZombieMergeResult" with ZMRUIMng (the 2D and 3D tween objects, the merge result gauge and
+		/// texts, the merge card, the result parameters, the new abilities, the re-death result and card, and the touch panel
+		/// sent to the scene) and the SceneMergeResult object with the map's base (where the map is put; the re-death card's
+		/// door animator is found there).
+		/// </summary>
+		private static void BuildMergeResult()
+		{
+			GameObject ui = SceneTable.Root("UI_ZombieMergeResult", typeof(UIRoot));
+			Placeholders.Build(ui, "Camera:Camera,UICamera", "Camera/Panel:UIPanel");
+			ui.SetActive(false);
+			GameObject panel = Placeholders.Child(ui, "Camera/Panel");
+			GameObject scene = new GameObject("SceneMergeResult");
+			scene.SetActive(false);
+			GameObject mapBase = Placeholders.Child(scene, "Map3DBase");
+
+			GameObject result = Placeholders.Child(panel, "MergeResult");
+			Placeholders.Build(result, "TxtExp", "TxtLv", "GaugeExp", "GaugeExp/Ground");
+			ZMRUIMergeResult mergeResult = result.AddComponent<ZMRUIMergeResult>();
+			WireObjects(mergeResult, result, "m_objTxtExp:TxtExp", "m_objTxtLv:TxtLv", "m_objGaugeExp:GaugeExp", "m_objGaugeExpGround:GaugeExp/Ground");
+
+			GameObject card = Placeholders.Child(panel, "MergeCard");
+			Placeholders.Build(card, "eff_kira", "Card:TweenScale,TweenPosition", "Card/Mesh:MeshRenderer");
+			ZMRUIMergeCard mergeCard = card.AddComponent<ZMRUIMergeCard>();
+			Placeholders.Wire(mergeCard, "m_SacrificeCardAnim", CardInAnimation(card, "white_card"));
+			Placeholders.Wire(mergeCard, "m_TweenObj", Placeholders.Child(card, "Card"));
+			Placeholders.Wire(mergeCard, "m_MeshCard", Placeholders.Find<MeshRenderer>(card, "Card/Mesh"));
+
+			GameObject parameters = Placeholders.Child(panel, "ResultParams");
+			Placeholders.Build(parameters, ":TweenPosition,TweenAlpha", "Slider:UISlider", "Title_Merge:UISprite", "Title_ReDeath:UISprite");
+			string[] stats = { "lv", "type", "hp", "mp", "atk", "def", "spd", "int" };
+			foreach (string stat in stats)
+			{
+				Placeholders.Build(parameters, "Before_" + stat + ":UILabel", "After_" + stat + ":UILabel", "Arrow_" + stat + ":UISprite");
+				if (stat != "lv" && stat != "type")
+				{
+					Placeholders.Build(parameters, "Text_Boost_" + stat + ":UILabel");
+				}
+			}
+			ZMRUIResultParams resultParams = parameters.AddComponent<ZMRUIResultParams>();
+			Placeholders.Wire(resultParams, "m_Slider", Placeholders.Find<UISlider>(parameters, "Slider"));
+
+			GameObject ability = Placeholders.Child(panel, "NewAbility");
+			Placeholders.Build(ability, ":TweenPosition,TweenAlpha", "Label_NewAbilityName_1:UILabel", "Label_NewAbilityName_2:UILabel", ":ZMRUINewAbility");
+
+			GameObject reDeath = Placeholders.Child(panel, "ReDeathResult");
+			Placeholders.Build(reDeath, "PointStatus", "PointGain", "PointReDeath", "ReDeath", "Kira:ParticleSystem", "PointBar:UISlider",
+				"Label_Before:UILabel", "Label_After:UILabel");
+			ZMRUIReDeathResult reDeathResult = reDeath.AddComponent<ZMRUIReDeathResult>();
+			WireObjects(reDeathResult, reDeath, "m_PointStatusObj:PointStatus", "m_PointGainObj:PointGain", "m_PointReDeathObj:PointReDeath", "m_ReDeathObj:ReDeath");
+			Placeholders.Wire(reDeathResult, "m_KiraEffect", Placeholders.Find<ParticleSystem>(reDeath, "Kira"));
+			Placeholders.Wire(reDeathResult, "m_PointBar", Placeholders.Find<UISlider>(reDeath, "PointBar"));
+
+			GameObject reDeathCardObject = Placeholders.Child(panel, "ReDeathCard");
+			Placeholders.Build(reDeathCardObject, "Card:TweenScale,TweenPosition", "Card/Mesh:MeshRenderer", "PointEffect", "ReDeathEffect", "Particle:ParticleSystem");
+			ZMRUIReDeathCard reDeathCard = reDeathCardObject.AddComponent<ZMRUIReDeathCard>();
+			Placeholders.Wire(reDeathCard, "m_SacrificeCardAnim", CardInAnimation(reDeathCardObject, "white_card"));
+			Placeholders.Wire(reDeathCard, "m_MapBaseObj", mapBase);
+			Placeholders.Wire(reDeathCard, "m_TweenObj", Placeholders.Child(reDeathCardObject, "Card"));
+			WireObjects(reDeathCard, reDeathCardObject, "m_CardPointEffectObj:PointEffect", "m_CardReDeathEffectObj:ReDeathEffect");
+			Placeholders.Wire(reDeathCard, "m_MeshCard", Placeholders.Find<MeshRenderer>(reDeathCardObject, "Card/Mesh"));
+			Placeholders.Wire(reDeathCard, "m_CardPs", Placeholders.Find<ParticleSystem>(reDeathCardObject, "Particle"));
+
+			Placeholders.Build(panel, "Tween2D", "Tween3D", "PanelTouch:BoxCollider");
+			Placeholders.Button(panel, "PanelTouch", scene, "PanelTouch_OnClick");
+			ZMRUIMng mng = ui.AddComponent<ZMRUIMng>();
+			WireObjects(mng, panel, "m_Tween2DObj:Tween2D", "m_Tween3DObj:Tween3D");
+			Placeholders.Wire(mng, "m_MergeResult", mergeResult);
+			Placeholders.Wire(mng, "m_MergeCard", mergeCard);
+			Placeholders.Wire(mng, "m_UIResultParams", resultParams);
+			Placeholders.Wire(mng, "m_UINewAbility", ability.GetComponent<ZMRUINewAbility>());
+			Placeholders.Wire(mng, "m_ReDeathResult", reDeathResult);
+			Placeholders.Wire(mng, "m_ReDeathCard", reDeathCard);
+			Placeholders.Wire(mng, "m_Panel", Placeholders.Find<BoxCollider>(panel, "PanelTouch"));
+
+			SceneMergeResult sceneResult = scene.AddComponent<SceneMergeResult>();
+			Placeholders.Wire(sceneResult, "m_UIMng", mng);
+			Placeholders.Wire(sceneResult, "m_Map3DBase", mapBase);
+			ui.SetActive(true);
+			scene.SetActive(true);
+		}
+
+		/// <summary>The card going into the machine at path under root: its animation with the one-second clip "Take 001".</summary>
+		private static Animation CardInAnimation(GameObject root, string path)
+		{
+			GameObject go = Placeholders.Child(root, path);
+			Animation anim = go.AddComponent<Animation>();
+			AnimationClip clip = new AnimationClip();
+			clip.name = "Take 001";
+			clip.length = 1f;
+			anim.AddClip(clip, clip.name);
+			anim.clip = clip;
+			anim.playAutomatically = false;
+			return anim;
 		}
 
 		/// <summary>

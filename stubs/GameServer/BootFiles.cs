@@ -15,7 +15,7 @@ namespace GameServer
 	///   /data/file/localize/{ver}/{ja|en}/localize.dat        the text table (Localization)
 	///   /data/asset/{type}/{ver}/.../0_v_v_0.dat              a pack kind's version list (*PackLocalStorage)
 	///   /data/asset/abundle_map/{ver}/.../{ID}_{SplitID}.dat  a map pack part (MapPackLocalStorage)
-	///   /data/asset/{abundle_itemicon|abundle_charaicon}/{ver}/.../{ID}.dat  an icon pack (*IconPackLocalStorage): its row's two
+	///   /data/asset/{abundle_itemicon|abundle_charaicon|abundle_card}/{ver}/.../{ID}.dat  an icon or card pack (*PackLocalStorage): its row's two
 	///                                                         Int32s, an Int32 count, then each bundle's name, Int32 length and bytes
 	///                                                         (a bundle holds one asset, "{name}.prefab", e.g. a UI atlas)
 	///   /data/file/{type}/{ver}/.../{name}                    a plain file kept as it comes (CachedDataFile), as UTF-8 text
@@ -33,6 +33,8 @@ namespace GameServer
 		private const string MAP_PACK_TYPE = "abundle_map";
 		private const string ITEM_ICON_TYPE = "abundle_itemicon";
 		private const string CHARA_ICON_TYPE = "abundle_charaicon";
+		/// <summary>Card packs (CardPackLocalStorage) have the icon packs' form: each bundle a card's atlas.</summary>
+		private const string CARD_TYPE = "abundle_card";
 
 		private readonly Seed m_seed;
 
@@ -83,7 +85,7 @@ namespace GameServer
 			{
 				return m_seed.TryGetPacks(type, out rows) ? PackList(rows) : null;
 			}
-			if (parts[2] == "asset" && (type == ITEM_ICON_TYPE || type == CHARA_ICON_TYPE) && name.EndsWith(".dat"))
+			if (parts[2] == "asset" && (type == ITEM_ICON_TYPE || type == CHARA_ICON_TYPE || type == CARD_TYPE) && name.EndsWith(".dat"))
 			{
 				return IconPack(type, name.Substring(0, name.Length - 4));
 			}

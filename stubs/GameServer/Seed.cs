@@ -14,7 +14,8 @@ namespace GameServer
 	///   version_list          version.dat: columns, and one row per client version
 	///   tables                each master-data table: columns (as the Tm_*_list class reads them) and rows
 	///   packs                 each pack kind's version list (0_v_v_0.dat): Int32 columns and rows
-	///   icon_packs            by pack kind (abundle_itemicon, abundle_charaicon), each icon pack (by ID): its bundles' names
+	///   icon_packs            by pack kind (abundle_itemicon, abundle_charaicon, abundle_card), each icon or card pack (by ID):
+	///                         its bundles' names
 	///   map_packs             each map pack part ("{ID}_{SplitID}", a row of packs.abundle_map): the map it
 	///                         holds and the names of the blank assets in its bundle
 	///   text_files            per version type: file name → text of a plain file (effect_config.dat, homeicon.dat)
