@@ -36,12 +36,14 @@ public class ZMEUIButton : MonoBehaviour
 		}
 	}
 
-	/// <summary>The buttons work for the card unless it is at its level cap.</summary>
+	/// <summary>The buttons work for the card; merging not when the card is at its level cap.</summary>
 	public void SetEnableCardBtn( MergeCardInfo card )
 	{
-		bool isEnable = card != null && !card.IsLevelMax;
 		foreach( UIButton button in m_Buttons )
 		{
+			// A card at its level cap takes no more merging, while the re-death (shown for such
+			// cards) and the empower take it.
+			bool isEnable = card != null && ( !button.name.Contains( "Merge" ) || !card.IsLevelMax );
 			UIButtonExtension.SetEnable( button, isEnable );
 		}
 	}

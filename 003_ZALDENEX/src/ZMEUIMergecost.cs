@@ -1,9 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// Cost panel of the merge screen: the money a merge (or rebirth) of the picked cards costs,
-/// with the select button (confirm the picked sacrifices) and the execute button, each sent to
-/// the scene's merge or rebirth handler as the panel shows one or the other.
+/// Cost panel of the merge screen: the money a merge (or rebirth) of the picked cards costs
+/// (worked out as they are picked), with the select button (confirm the picked sacrifices) and
+/// the execute button, each sent to the scene's merge or rebirth handler as the panel shows one
+/// or the other.
 /// </summary>
 public class ZMEUIMergecost : MonoBehaviour
 {
@@ -58,6 +59,31 @@ public class ZMEUIMergecost : MonoBehaviour
 	public void SetEnableExecBtn( bool isEnable )
 	{
 		if( m_ExecBtn != null ) { UIButtonExtension.SetEnable( m_ExecBtn, isEnable ); }
+	}
+
+	/// <summary>
+	/// The deck's estimate of the merge or rebirth shown follows the picked cards as they change
+	/// (what the exec button then carries out), and the cost shown with it.
+	/// </summary>
+	private void Update()
+	{
+		if( Type == ZombieMergeDefine.EType.eNone )
+		{
+			return;
+		}
+		MergeCardDeck deck = GameMng.Inst.ThisScene<SceneZombieMergeEmpower>().GetMergeCardDeck();
+		if( Type == ZombieMergeDefine.EType.eReDeath )
+		{
+			deck.ReDeathEstimate();
+		}
+		else
+		{
+			deck.MergeEstimate();
+		}
+		if( m_Cost != null && m_Cost.gameObject.activeSelf )
+		{
+			m_Cost.text = deck.GetTotalCost().ToString();
+		}
 	}
 
 	/// <summary>Select button: the chosen material is confirmed for the merge or the rebirth shown.</summary>
