@@ -75,6 +75,21 @@ namespace Player
 			});
 			Placeholders.Register("Merge/Sell/SellCardList", "Name:UILabel", "Money:UILabel");
 			Placeholders.Register("MergeEmpower/UI_AbilityReset", BuildAbilityReset);
+			// The slot choice when a new ability comes to a card with three: a button per slot (picks it), OK and cancel.
+			Placeholders.Register("Merge/MUINewAbilityWnd", root =>
+			{
+				Placeholders.Build(root, "Anchor:UIAnchor", "Anchor/Panel:UIPanel", "Anchor/Panel/lbl_NAName:UILabel",
+					"Anchor/Panel/Button_Ok:BoxCollider", "Anchor/Panel/Button_Cancel:BoxCollider");
+				for (int i = 1; i <= 3; i++)
+				{
+					GameObject select = Placeholders.Child(root, "Anchor/Panel/Button_Select" + i);
+					Placeholders.Build(select, ":BoxCollider", "Label:UILabel");
+					Placeholders.Button(root, "Anchor/Panel/Button_Select" + i, select, "onSelect");
+				}
+				Placeholders.Button(root, "Anchor/Panel/Button_Ok", root, "onOk");
+				Placeholders.Button(root, "Anchor/Panel/Button_Cancel", root, "onCancel");
+			});
+			Placeholders.Register("Equip/UIEquipment", BuildEquipment);
 			Placeholders.Register("MergeEmpower/UI_AbilityResetConfirmWnd", root =>
 			{
 				Placeholders.Build(root, "Anchor/Panel:UIPanel", "Anchor/Panel/Label_Main:UILabel", "Anchor/Panel/Button_OK:BoxCollider", "Anchor/Panel/Button_Cancel:BoxCollider");
@@ -317,6 +332,34 @@ namespace Player
 		}
 
 		/// <summary>
+		/// The equipment of a card (opened from the deck edit): the card's status, the gear list (a gear panel pressed shows
+		/// the gear in the detail) and the detail with its equip button (puts the gear on the card or takes it off).
+		/// </summary>
+		private static void BuildEquipment(GameObject root)
+		{
+			UIEquipmentController controller = root.AddComponent<UIEquipmentController>();
+			GameObject status = Placeholders.Child(root, "Status");
+			BuildStatus(status, 3);
+			GameObject window = Placeholders.Child(root, "Window");
+			GameObject detail = Placeholders.Child(window, "Detail");
+			Placeholders.Build(detail, "Label_EquipName:UILabel", "Label_EquipLV:UILabel", "Label_EquipInfo:UILabel", "Item_Equip_EquipList:UISprite",
+				"Text_Equip:UISprite", "Mark_Equip_Favorite:UISprite", "Mark_Equip_other:UISprite", "Mark_Equip_selected:UISprite", "Button_Equip:BoxCollider");
+			UIEquipmentDetail equipDetail = detail.AddComponent<UIEquipmentDetail>();
+			Placeholders.Button(detail, "Button_Equip", detail, "OnEquipExec");
+			UIEquipmentWindow equipWindow = window.AddComponent<UIEquipmentWindow>();
+			Placeholders.Wire(equipWindow, "_EquipController", EquipList(window, "List", EquipDefine.ESelectedMode.eSingle));
+			Placeholders.Wire(equipWindow, "_EquipDetail", equipDetail);
+			Placeholders.Wire(controller, "_UIStatus", status.GetComponent<MUIStatus>());
+			Placeholders.Wire(controller, "_EquipWnd", equipWindow);
+			PSP2CursorBase[] cursors = new PSP2CursorBase[3];
+			for (int i = 0; i < cursors.Length; i++)
+			{
+				cursors[i] = Placeholders.Child(status, "Anchor/Panel/Ability" + (i + 1)).AddComponent<PSP2CursorBase>();
+			}
+			Placeholders.Wire(controller, "_AbirityCursorList", cursors);
+		}
+
+		/// <summary>
 		/// The ability reset window: the card's status with its six ability buttons (a press picks or unpicks the slot), their
 		/// detail buttons and selected texts, the ticket count and coins, the notice, and the ticket and coin reset buttons.
 		/// </summary>
@@ -438,8 +481,8 @@ namespace Player
 				Placeholders.Wire(anim, "_EquipButtonCollider", Placeholders.Find<BoxCollider>(item, "EquipButton"));
 				Placeholders.Wire(anim, "_CardBaseTween", Placeholders.Child(item, "CardBase").AddComponent<PopupAlpTween>());
 				Placeholders.Wire(anim, "_EquipBaseTween", Placeholders.Child(item, "EquipBase").AddComponent<PopupAlpTween>());
-				Placeholders.Wire(anim, "_CardButtonTween", new PopupAlpTween[0]);
-				Placeholders.Wire(anim, "_EquipButtonTween", new PopupAlpTween[0]);
+				Placeholders.Wire(anim, "_CardButtonTween", new[] { cardButton.gameObject.AddComponent<PopupAlpTween>() });
+				Placeholders.Wire(anim, "_EquipButtonTween", new[] { equipButton.gameObject.AddComponent<PopupAlpTween>() });
 				Placeholders.Wire(anim, "_EquipUIButton", equipButton);
 				Placeholders.Wire(cardItem, "_EditTopChangeAnim", anim);
 				Placeholders.Wire(cardItem, "_DeckEquipIcon", DeckEquipIcon(item, "GearIcon"));

@@ -1,0 +1,375 @@
+// The card menu jobs of 003, from Home's card button (ZombieSelect): merge (fusion, re-death, ability reset, gems, sell and their
+// result screen), deck organise, equipment (mixing, favourite, disposal, equipping a card), card scrap and the collection.
+using System;
+using System.Linq;
+using Player;
+using Tests.TestSupport;
+using UnityEngine;
+using Xunit;
+
+namespace Tests.Scenes
+{
+	[Collection(EngineCollection.Name)]
+	public class CardMenuTests
+	{
+		private const string MENU = "UI_ZombieSelect/Camera/Anchor/Panel/";
+		private const string MERGE = "UI_ZombieMergeEmpower/Camera/Panel/";
+		private const string CARDS = "UICardScroll(Clone)/ScrollList/grid/Items/";
+		private const string EQUIP = "UI_Equip/Camera/Anchor/Panel/";
+		private const string DECK = "UI_DeckOrganize/Camera/Anchor/Panel/";
+		private const string DECK_CARDS = DECK + "DeckTop/List/Grid/DeckPanel001/";
+		private const string YES_NO = "Dialog_SystemYesNo(Clone)";
+		private const string OK = "Dialog_SystemOk(Clone)";
+
+		/// <summary>A press (or send), then frames to let it work.</summary>
+		private static void Do(string command, int frames = 60)
+		{
+			PlayerHost.Execute(command);
+			EngineRuntime.RunFrames(frames);
+		}
+
+		/// <summary>A new player from Title to Home, then Home's card button to the card menu; the log's length at Home.</summary>
+		private static int ToCardMenu(GameSession game, string name)
+		{
+			game.RegisterToHome(name);
+			int atHome = game.Log.ToString().Length;
+			Do("press UIFooter(Clone)/Anchor/Offset/Button_deadman", 0);
+			game.RunUntil(() => Application.loadedLevelName == "ZombieSelect");
+			EngineRuntime.RunFrames(300);
+			return atHome;
+		}
+
+		/// <summary>A return button, then the card menu loaded and started again.</summary>
+		private static void BackToCardMenu(GameSession game, string button)
+		{
+			Do("press " + button, 0);
+			game.RunUntil(() => Application.loadedLevelName == "ZombieSelect");
+			EngineRuntime.RunFrames(300);
+		}
+
+		/// <summary>A card menu button, then its scene loaded and started.</summary>
+		private static void Open(GameSession game, string button, string scene)
+		{
+			Do("press " + MENU + button, 0);
+			game.RunUntil(() => Application.loadedLevelName == scene);
+			EngineRuntime.RunFrames(300);
+		}
+
+		/// <summary>The merge screen's card list sorted by rarity, lowest first (its first card, 102, in focus).</summary>
+		private static void SortByRarityLow()
+		{
+			Do("press UICardScroll(Clone)/Button_Sort_Rare", 30);
+			Do("press UISortParamator(Clone)/Anchor/Panel/Popup_SortList/1_Rare_Low");
+		}
+
+		/// <summary>The focused card's action (merge or re-death) with the list's first two cards as material, carried out.</summary>
+		private static void MergeWithTwoCards(string action)
+		{
+			Do("press " + MERGE + "Buttons/" + action, 120);
+			Do("press " + MERGE + "SacrificeList/Multi", 120);
+			Do("press " + CARDS + "SelCard0", 30);
+			Do("press " + CARDS + "SelCard1", 30);
+			Do("press " + MERGE + "Mergecost/Button_Select", 120);
+			Do("press " + MERGE + "Mergecost/Button_Exec");
+		}
+
+		/// <summary>Touches the result screen (answering its questions) until it goes back to the merge screen.</summary>
+		private static void TouchThroughResult(GameSession game)
+		{
+			game.RunUntil(() => Application.loadedLevelName == "ZombieMergeResult");
+			EngineRuntime.RunFrames(300);
+			while (Application.loadedLevelName == "ZombieMergeResult")
+			{
+				Do(GameObject.Find(YES_NO) != null ? "send " + YES_NO + " onYes" : "press UI_ZombieMergeResult/Camera/Panel/PanelTouch", 100);
+			}
+			EngineRuntime.RunFrames(300);
+		}
+
+		/// <summary>No exception, and errors only of missing art (a file the server has no pack for).</summary>
+		private static void AssertRanClean(string log)
+		{
+			Assert.DoesNotContain("[Exception]", log);
+			foreach (string line in log.Split('\n').Where(line => line.StartsWith("[Error]")))
+			{
+				Assert.Contains("No File!!", line);
+			}
+		}
+
+		private static CardInfo Card(int index)
+		{
+			return GameMng.Inst.PlayerInfo.Card.GetCardByID(index);
+		}
+
+		[Fact]
+		public void MergingTwoCardsIntoOneRaisesItsLevelForGp()
+		{
+			using var game = new GameSession();
+			int atHome = ToCardMenu(game, "Merger");
+			Open(game, "Button_Merge", "ZombieMergeEmpower");
+			SortByRarityLow();
+			MergeWithTwoCards("Button_Merge");
+			TouchThroughResult(game);
+
+			// Card 2 (102) took cards 1 (101, add_exp 10) and 4 (104, add_exp 20): 30 exp is level 3; (1+1)*5 + (2+1)*5 gp.
+			Assert.Equal(3, Card(2).Level);
+			Assert.Null(Card(1));
+			Assert.Null(Card(4));
+			Assert.Equal(4, GameMng.Inst.PlayerInfo.Card.Num);
+			Assert.Equal(975, GameMng.Inst.PlayerInfo.Value.GP);
+			string log = game.Log.ToString().Substring(atHome);
+			Assert.Contains("[Scene] ZombieMergeResult", log);
+			Assert.Contains("[API] card_fusion", log);
+			AssertRanClean(log);
+		}
+
+		[Fact]
+		public void ReDeathFillsTheCardsPointsThenBearsItAgain()
+		{
+			using var game = new GameSession();
+			int atHome = ToCardMenu(game, "Reborn");
+			Open(game, "Button_Merge", "ZombieMergeEmpower");
+			// Card 6 (106, rarity 3 at its level cap 20) is in focus; two rarity-0 cards give its 100 points for 200 gp.
+			MergeWithTwoCards("Button_ReDeath");
+			Do("send " + YES_NO + " onYes");
+			TouchThroughResult(game);
+
+			Assert.Equal(1, Card(6).ReincarnateCount);
+			Assert.Equal(1, Card(6).Level);
+			Assert.Equal(25, Card(6).LevelMax);
+			Assert.Equal(4, GameMng.Inst.PlayerInfo.Card.Num);
+			Assert.Equal(800, GameMng.Inst.PlayerInfo.Value.GP);
+			string log = game.Log.ToString().Substring(atHome);
+			Assert.True(log.IndexOf("[API] card_reincarnat_prepare") < log.IndexOf("[API] card_reincarnat\n"), log);
+			AssertRanClean(log);
+		}
+
+		[Fact]
+		public void AbilityResetKeepsTheThreeAbilitiesChosenForATicket()
+		{
+			using var game = new GameSession();
+			int atHome = ToCardMenu(game, "Retrainer");
+			Open(game, "Button_Merge", "ZombieMergeEmpower");
+			// Card 6 holds 1, 2, 3; slot 1 (ability 1, again) is dropped and slot 4 (ability 4, open at level 15) taken.
+			Do("press MUICardStatusL(Clone)/Anchor/Panel/Button_AbilityReset", 120);
+			Do("press UI_AbilityReset(Clone)/Status/Anchor/Panel/Ability1", 10);
+			Do("press UI_AbilityReset(Clone)/Status/Anchor/Panel/Ability4", 10);
+			Do("press UI_AbilityReset(Clone)/Button_Item");
+			Do("press UI_AbilityResetConfirmWnd(Clone)/Anchor/Panel/Button_OK", 100);
+			Do("send " + OK + " onOk");
+
+			Assert.Equal(new[] { 1, 2, 4 }, Card(6).CardAbility.GetAbilityTempIdAry());
+			Assert.Equal(0, GameMng.Inst.PlayerInfo.Value.Item.GetCnt(5));
+			string log = game.Log.ToString().Substring(atHome);
+			Assert.Contains("[API] card_ability_reset", log);
+			AssertRanClean(log);
+		}
+
+		[Fact]
+		public void GemsRaiseAStatAndTeachAnAbility()
+		{
+			using var game = new GameSession();
+			int atHome = ToCardMenu(game, "Jeweller");
+			Open(game, "Button_Merge", "ZombieMergeEmpower");
+			SortByRarityLow();
+			Do("press " + MERGE + "Buttons/Button_Empower", 200);
+			Do("press " + MERGE + "CocktailList/Cocktail2", 30);
+			Do("press UICocktail(Clone)/Anchor/Panel/Btn_OK", 100);
+			Do("send " + OK + " onOk", 30);
+			Do("press " + MERGE + "CocktailList/Cocktail3", 100);
+			Do("send " + OK + " onOk");
+
+			// Card 2 (102, ability 2): the attack gem's 5, and the ability gem's ability 1 in its free slot.
+			Assert.Equal(5, Card(2).ExtAtk);
+			Assert.Equal(new[] { 2, 1 }, Card(2).CardAbility.GetAbilityTempIdAry());
+			Assert.Equal(1, GameMng.Inst.PlayerInfo.Value.Item.GetCnt(2));
+			Assert.Equal(0, GameMng.Inst.PlayerInfo.Value.Item.GetCnt(3));
+			string log = game.Log.ToString().Substring(atHome);
+			Assert.Contains("[API] item_consume_gem_param", log);
+			Assert.Contains("[API] item_consume_gem_ability", log);
+			AssertRanClean(log);
+		}
+
+		[Fact]
+		public void SellingACardGivesItsRaritysGp()
+		{
+			using var game = new GameSession();
+			int atHome = ToCardMenu(game, "Seller");
+			Open(game, "Button_Sell", "ZombieMergeEmpower");
+			Do("press " + CARDS + "SelCard0", 30);
+			Do("press " + MERGE + "Sell/Button_Sell");
+			Do("press UISellConfirm(Clone)/Anchor/Panel/UI_Sell/Button_OK", 200);
+
+			Assert.Equal(5, GameMng.Inst.PlayerInfo.Card.Num);
+			Assert.Equal(1100, GameMng.Inst.PlayerInfo.Value.GP);
+			string log = game.Log.ToString().Substring(atHome);
+			Assert.True(log.IndexOf("[API] card_sell") < log.LastIndexOf("[API] card_get_list"), log);
+			AssertRanClean(log);
+		}
+
+		/// <summary>Runs one of the client's card requests (it reports success or not) until the server has answered.</summary>
+		private static bool Request(GameSession game, Action<Action<bool>> send)
+		{
+			bool? result = null;
+			send(success => result = success);
+			game.RunUntil(() => result != null);
+			EngineRuntime.RunFrames(30);
+			return result.Value;
+		}
+
+		[Fact]
+		public void TheServerRefusesWhatTheRulesForbid()
+		{
+			using var game = new GameSession();
+			game.RegisterToHome("Cheat");
+			ZALDENEXNetAPICard api = ZALDENEXNetManager.SharedInstance.NetAPI.Card;
+
+			// Re-death before the card's points are full, a card the player lacks sold, a card merged into itself.
+			Assert.False(Request(game, done => api.RequestCardReincarnat(6, done)));
+			Assert.False(Request(game, done => api.RequestCardSell(new[] { 99 }, done)));
+			Assert.False(Request(game, done => api.RequestCardFusion(2, new[] { 2 }, (success, error) => done(success))));
+			Assert.True(Request(game, ZALDENEXNetManager.SharedInstance.NetAPI.Card.RequestCardGetList));
+			Assert.Equal(6, GameMng.Inst.PlayerInfo.Card.Num);
+			Assert.Equal(0, Card(6).ReincarnateCount);
+			Assert.Equal(1000, GameMng.Inst.PlayerInfo.Value.GP);
+		}
+
+		[Fact]
+		public void DeckOrganiseMakesTheFieldDeckThatHomeThenTakes()
+		{
+			using var game = new GameSession();
+			int atHome = ToCardMenu(game, "Captain");
+			// A card placed in the first deck, which also becomes the arena deck; leaving stores it.
+			Open(game, "Button_Deck", "DeckOrganize");
+			Do("press " + DECK_CARDS + "Card00/CardButton", 200);
+			Do("press " + CARDS + "SelCard0", 200);
+			Do("press UI_DeckTopMenu(Clone)/Decks/Button_Arena", 30);
+			BackToCardMenu(game, DECK + "Infobar/Infobar(Clone)/Right_Anchor_Battery/Button_Back");
+			Assert.Equal(new[] { 6 }, GameMng.Inst.PlayerInfo.Deck.FieldDeck.GetCardIDAry());
+
+			// The auto edit fills it; the second card is dragged up and out; leaving stores it; then it is renamed.
+			Open(game, "Button_Deck", "DeckOrganize");
+			Do("press UI_DeckTopMenu(Clone)/Others/Button_Auto");
+			Do("press UIAutoEdit(Clone)/Anchor/Panel/AutoEditPopup/Ok");
+			for (int frame = 0; frame < 8; frame++)
+			{
+				Input.FeedTouches(new Touch { fingerId = 1, position = new Vector2(300, 100 + 20 * frame), phase = frame == 0 ? TouchPhase.Began : TouchPhase.Moved });
+				EngineRuntime.RunFrame();
+			}
+			Do("press " + DECK_CARDS + "Card01/Card", 0);
+			Input.FeedTouches();
+			EngineRuntime.RunFrames(60);
+			BackToCardMenu(game, DECK + "Infobar/Infobar(Clone)/Right_Anchor_Battery/Button_Back");
+			Assert.Equal(new[] { 6, 4, 3, 2, 1 }, GameMng.Inst.PlayerInfo.Deck.FieldDeck.GetCardIDAry());
+
+			// Back at Home the field deck stands: no notice to make one. Then the deck is renamed.
+			Do("press " + MENU + "Button_Back", 0);
+			game.RunUntil(() => Application.loadedLevelName == "Home");
+			EngineRuntime.RunFrames(300);
+			Assert.Null(GameObject.Find(OK));
+			Do("press UIFooter(Clone)/Anchor/Offset/Button_deadman", 0);
+			game.RunUntil(() => Application.loadedLevelName == "ZombieSelect");
+			EngineRuntime.RunFrames(300);
+			Open(game, "Button_Deck", "DeckOrganize");
+			Do("press " + DECK + "DeckTop/Info/Button_Name", 10);
+			Do("send " + DECK + "DeckTop/Info/Input Submit Front", 100);
+			Assert.Equal("Front", GameMng.Inst.PlayerInfo.Deck.FieldDeck.DeckName);
+			string log = game.Log.ToString().Substring(atHome);
+			Assert.Contains("[API] deck_update", log);
+			Assert.Contains("[API] deck_name_update", log);
+			AssertRanClean(log);
+		}
+
+		[Fact]
+		public void GearIsMixedMarkedReadFavouredAndThrownAway()
+		{
+			using var game = new GameSession();
+			int atHome = ToCardMenu(game, "Smith");
+			// Gear 1 favoured, then mixed with gear 2 (gear 3 looked at and put back): level 2 for a kit and 100 gp.
+			Open(game, "Button_Gear", "Equip");
+			Do("press " + EQUIP + "Menu/List/Grid/Equip1", 30);
+			Do("press " + EQUIP + "Menu/InfoView/Button_Favorite", 30);
+			Do("press " + EQUIP + "Menu/Buttons/Button_Mixing", 200);
+			Do("press UIEquipItemList_Merge(Clone)/View/List/Grid/Equip2");
+			Do("press UIEquipItemList_Merge(Clone)/View/List/Grid/Equip3");
+			Do("press UIEquipItemList_Merge(Clone)/View/List/Grid/Equip3");
+			Do("press UIEquipItemSelectedList_Merge(Clone)/Cost/Button_OK", 300);
+			Do("press UIEquipItemEffect(Clone)/Camera/Anchor/Panel/Button_Screen", 100);
+			Do("press UIEquipItemEffect(Clone)/Camera/Anchor/Panel/Button_Screen", 200);
+			Do("press " + EQUIP + "Infobar/InfoBar(Clone)/Right_Anchor_Battery/Button_Back", 200);
+			BackToCardMenu(game, EQUIP + "Infobar/InfoBar(Clone)/Right_Anchor_Battery/Button_Back");
+			EquipInfo gear = GameMng.Inst.PlayerInfo.Equip.GetEquipByIndex(1);
+			Assert.Equal(2, gear.Level);
+			Assert.True(gear.IsFavorite);
+			Assert.Null(GameMng.Inst.PlayerInfo.Equip.GetEquipByIndex(2));
+			Assert.False(GameMng.Inst.PlayerInfo.Equip.GetEquipByIndex(3).IsNew);
+			Assert.Equal(900, GameMng.Inst.PlayerInfo.Value.GP);
+
+			// Gear 3 thrown away from the gear menu's disposal.
+			Open(game, "Button_Gear", "Equip");
+			Do("press " + EQUIP + "Menu/Buttons/Button_Scrap", 200);
+			Do("press UIEquipItemList_dispose(Clone)/List/Grid/Equip3");
+			Do("press UIEquipItemSelectedList_dispose(Clone)/Button_Enter");
+			Do("send " + YES_NO + " onYes", 200);
+			Assert.Equal(new[] { 1 }, GameMng.Inst.PlayerInfo.Equip.EquipItems.Select(equip => equip.EquipIndex));
+			string log = game.Log.ToString().Substring(atHome);
+			string[] calls = { "equip_get_list", "equip_favorite", "equip_levelup", "equip_is_new", "equip_dispose" };
+			Assert.True(calls.All(call => log.Contains("[API] " + call)), log);
+			AssertRanClean(log);
+		}
+
+		[Fact]
+		public void TheGearMenuLeadsToTheDeckWhereACardPutsGearOn()
+		{
+			using var game = new GameSession();
+			int atHome = ToCardMenu(game, "Outfitter");
+			// The gear menu's equip button opens the deck; the auto edit fills the first deck; gear mode, the first card's gear.
+			Open(game, "Button_Gear", "Equip");
+			Do("press " + EQUIP + "Menu/Buttons/Button_Equip", 0);
+			game.RunUntil(() => Application.loadedLevelName == "DeckOrganize");
+			EngineRuntime.RunFrames(300);
+			Do("press UI_DeckTopMenu(Clone)/Others/Button_Auto");
+			Do("press UIAutoEdit(Clone)/Anchor/Panel/AutoEditPopup/Ok");
+			Do("press UI_DeckTopMenu(Clone)/Others/Button_Equip");
+			Do("press " + DECK_CARDS + "Card00/EquipButton", 200);
+			Do("press UIEquipment(Clone)/Window/List/Grid/Equip1");
+			Do("press UIEquipment(Clone)/Window/Detail/Button_Equip");
+
+			// The auto edit put card 6 (the strongest) first.
+			Assert.Equal(1, Card(6).EquippedIndex);
+			Assert.Equal(6, GameMng.Inst.PlayerInfo.Equip.GetEquipByIndex(1).EquippedCardIndex);
+			string log = game.Log.ToString().Substring(atHome);
+			Assert.Contains("[API] card_equip", log);
+			AssertRanClean(log);
+		}
+
+		[Fact]
+		public void ScrapOpensTheEquipSceneAsTheCardScrap()
+		{
+			using var game = new GameSession();
+			int atHome = ToCardMenu(game, "Scrapper");
+			Open(game, "Button_Scrap", "Equip");
+			Assert.True(UnityEngine.Object.FindObjectOfType<CardScrap>().gameObject.activeSelf);
+			Assert.Null(GameObject.Find(EQUIP + "Menu"));
+
+			BackToCardMenu(game, EQUIP + "Infobar/InfoBar(Clone)/Right_Anchor_Battery/Button_Back");
+			string log = game.Log.ToString().Substring(atHome);
+			Assert.Contains("[API] equip_get_list", log);
+			AssertRanClean(log);
+		}
+
+		[Fact]
+		public void TheCollectionHoldsThePlayersCardsAndItsReturnGoesBack()
+		{
+			using var game = new GameSession();
+			int atHome = ToCardMenu(game, "Collector");
+			Open(game, "Button_Zukan", "Zukan");
+			Assert.Equal(6, GameMng.Inst.PlayerInfo.Collection.CollectionNum);
+
+			Do("press UI_Zukan/Camera/Anchor/Panel/Button_Back", 0);
+			game.RunUntil(() => Application.loadedLevelName == "ZombieSelect");
+			string log = game.Log.ToString().Substring(atHome);
+			Assert.Contains("[API] collection_get_cardlist_all", log);
+			AssertRanClean(log);
+		}
+	}
+}
