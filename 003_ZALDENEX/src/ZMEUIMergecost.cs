@@ -71,7 +71,13 @@ public class ZMEUIMergecost : MonoBehaviour
 		{
 			return;
 		}
-		MergeCardDeck deck = GameMng.Inst.ThisScene<SceneZombieMergeEmpower>().GetMergeCardDeck();
+		// Another scene (this one being left) or no base card: nothing to work out.
+		SceneZombieMergeEmpower scene = GameMng.Inst.Scene as SceneZombieMergeEmpower;
+		MergeCardDeck deck = scene != null ? scene.GetMergeCardDeck() : null;
+		if( deck == null || deck.MergeBase == null )
+		{
+			return;
+		}
 		if( Type == ZombieMergeDefine.EType.eReDeath )
 		{
 			deck.ReDeathEstimate();
