@@ -40,16 +40,7 @@ namespace GameServer
 	/// </summary>
 	public partial class GameApi
 	{
-		private const uint ERR_CARD_BADREQUEST = 0x802d;
-		private const uint ERR_CARD_INSUFFICIENT_GP = 0x8032;
-		private const uint ERR_ITEM_USE_ITEM = 0x8025;
-		private const uint ERR_EQUIP_BADREQUEST = 0x809b;
-		private const uint ERR_EQUIP_INSUFFICIENT_GP = 0x80a0;
-		private const uint ERR_EQUIP_LEVELUP_KIT = 0x80a1;
-
-		/// <summary>RocValueInfo types (the client's GameDefine.EValue).</summary>
-		private const int VALUE_ITEM = 0;
-		private const int VALUE_GP = 6;
+		/// <summary>RocValueInfo type of coins (the client's GameDefine.EValue; VALUE_ITEM and VALUE_GP are GameApiAzito.cs's).</summary>
 		private const int VALUE_COIN = 7;
 
 		/// <summary>Tm_item types: the stat gems (HP .. INT, the client's CocktailDefine.EStatus), the ability gem, the ability reset ticket.</summary>
@@ -88,7 +79,7 @@ namespace GameServer
 			List<int> deletes = ParseIndexes(request["ability_index_csv"]);
 			if (!FindBaseAndSacrifices(player, request, out baseCard, out sacrifices) || sacrifices.Count == 0 || deletes == null)
 			{
-				return Error(player, ERR_CARD_BADREQUEST);
+				return Error(player, ResultCode.ERR_CARD_BADREQUEST);
 			}
 
 			// As the client's MergeCardDeck estimate: the sacrifices by their exp, each costing (level so far + its level) * 5.
@@ -103,7 +94,7 @@ namespace GameServer
 			}
 			if (GetGp(player) < cost)
 			{
-				return Error(player, ERR_CARD_INSUFFICIENT_GP);
+				return Error(player, ResultCode.ERR_CARD_INSUFFICIENT_GP);
 			}
 
 			int oldLevel = baseCard.Level;
@@ -132,12 +123,12 @@ namespace GameServer
 			List<PlayerCard> sacrifices;
 			if (!FindBaseAndSacrifices(player, request, out baseCard, out sacrifices) || sacrifices.Count == 0)
 			{
-				return Error(player, ERR_CARD_BADREQUEST);
+				return Error(player, ResultCode.ERR_CARD_BADREQUEST);
 			}
 			JsonElement levelup;
 			if (!TryGetReincarnateLevelup(baseCard, out levelup))
 			{
-				return Error(player, ERR_CARD_BADREQUEST);
+				return Error(player, ResultCode.ERR_CARD_BADREQUEST);
 			}
 			int maxPoint = GetInt("Tm_reincarnate_levelup", levelup, "point");
 			int restMoney = (maxPoint - baseCard.ReincarnatePoint) * GetInt("Tm_reincarnate_levelup", levelup, "gp");
@@ -161,7 +152,7 @@ namespace GameServer
 				JsonElement gpRow;
 				if (!TryGetReincarnateRow("Tm_reincarnate_point", baseCard, sacrifice, out pointRow) || !TryGetReincarnateRow("Tm_reincarnate_gp", baseCard, sacrifice, out gpRow))
 				{
-					return Error(player, ERR_CARD_BADREQUEST);
+					return Error(player, ResultCode.ERR_CARD_BADREQUEST);
 				}
 				point += GetInt("Tm_reincarnate_point", pointRow, "point");
 				cost += Math.Min(restMoney, GetInt("Tm_reincarnate_gp", gpRow, "gp"));
@@ -170,7 +161,7 @@ namespace GameServer
 			long oldGp = GetGp(player);
 			if (oldGp < cost)
 			{
-				return Error(player, ERR_CARD_INSUFFICIENT_GP);
+				return Error(player, ResultCode.ERR_CARD_INSUFFICIENT_GP);
 			}
 
 			baseCard.ReincarnatePoint = Math.Min(point, maxPoint);
@@ -192,7 +183,7 @@ namespace GameServer
 			if (!player.Cards.TryGetValue((int)request.GetLong("base_card_index"), out baseCard) || !TryGetReincarnateLevelup(baseCard, out levelup)
 				|| baseCard.ReincarnatePoint < GetInt("Tm_reincarnate_levelup", levelup, "point"))
 			{
-				return Error(player, ERR_CARD_BADREQUEST);
+				return Error(player, ResultCode.ERR_CARD_BADREQUEST);
 			}
 			baseCard.ReincarnateCount++;
 			baseCard.ReincarnatePoint = 0;
@@ -213,7 +204,7 @@ namespace GameServer
 			List<int> chosen = ParseIndexes(request["reset_ability_index_csv"]);
 			if (!player.Cards.TryGetValue((int)request.GetLong("base_card_index"), out card) || chosen == null || chosen.Count != 3)
 			{
-				return Error(player, ERR_CARD_BADREQUEST);
+				return Error(player, ResultCode.ERR_CARD_BADREQUEST);
 			}
 			JsonElement row = CardRow(card);
 			int[] abilities = new int[3];
@@ -222,7 +213,7 @@ namespace GameServer
 				string column = chosen[i] < 0 ? "ability" : "ability_" + chosen[i];
 				if (chosen[i] < -1 || chosen[i] > 4 || GetInt("Tm_card", row, column) <= 0)
 				{
-					return Error(player, ERR_CARD_BADREQUEST);
+					return Error(player, ResultCode.ERR_CARD_BADREQUEST);
 				}
 				abilities[i] = GetInt("Tm_card", row, column);
 			}
@@ -233,7 +224,7 @@ namespace GameServer
 				PlayerItem ticket = FindItemByIndex(player, (int)request.GetLong("item_index"));
 				if (ticket == null || ItemType(ticket.TemplateId) != ITEM_ABILITY_RESET || !ConsumeItem(player, ticket.TemplateId, 1))
 				{
-					return Error(player, ERR_ITEM_USE_ITEM);
+					return Error(player, ResultCode.ERR_ITEM_USE_ITEM);
 				}
 				used = BuildValueInfo(VALUE_ITEM, ticket.TemplateId, ticket.Index, ticket.Count, ticket.Count + 1);
 			}
@@ -243,7 +234,7 @@ namespace GameServer
 				long coin = Convert.ToInt64(player.Get("Coin"));
 				if (!TryGetCoinShopRow(ITEM_ABILITY_RESET, out shop) || coin < GetInt("Tm_coin_shop_list", shop, "coin"))
 				{
-					return Error(player, ERR_CARD_BADREQUEST);
+					return Error(player, ResultCode.ERR_CARD_BADREQUEST);
 				}
 				player.Values["Coin"] = coin - GetInt("Tm_coin_shop_list", shop, "coin");
 				used = BuildValueInfo(VALUE_COIN, 0, 0, Convert.ToInt64(player.Get("Coin")), coin);
@@ -270,12 +261,12 @@ namespace GameServer
 			int count = (int)request.GetLong("target_item_count");
 			if (!player.Cards.TryGetValue((int)request.GetLong("target_card_index"), out card) || gem == null || count <= 0)
 			{
-				return Error(player, ERR_CARD_BADREQUEST);
+				return Error(player, ResultCode.ERR_CARD_BADREQUEST);
 			}
 			int type = ItemType(gem.TemplateId);
 			if (type < ITEM_GEM_HP || type > ITEM_GEM_INT || !ConsumeItem(player, gem.TemplateId, count))
 			{
-				return Error(player, ERR_ITEM_USE_ITEM);
+				return Error(player, ResultCode.ERR_ITEM_USE_ITEM);
 			}
 			int rise = GetInt("Tm_item", GetTableRow("Tm_item", "item_template_id", gem.TemplateId), "value") * count;
 			int limit = GemLimit(card, GEM_STATS[type]);
@@ -301,11 +292,11 @@ namespace GameServer
 			int slot = (int)request.GetLong("target_ability_index");
 			if (!player.Cards.TryGetValue((int)request.GetLong("target_card_index"), out card) || gem == null || slot < 0 || slot > 2)
 			{
-				return Error(player, ERR_CARD_BADREQUEST);
+				return Error(player, ResultCode.ERR_CARD_BADREQUEST);
 			}
 			if (ItemType(gem.TemplateId) != ITEM_GEM_ABILITY || !ConsumeItem(player, gem.TemplateId, 1))
 			{
-				return Error(player, ERR_ITEM_USE_ITEM);
+				return Error(player, ResultCode.ERR_ITEM_USE_ITEM);
 			}
 			int[] abilities = { card.Ability0, card.Ability1, card.Ability2 };
 			int free = Array.IndexOf(abilities, 0);
@@ -317,14 +308,16 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Sells the cards for their rarity's sell_value.
+		/// Sells the cards for their rarity's sell_value (the card menu's sale and the hunt result's). A card not held, named
+		/// twice or not sellable (Tm_card disable_sell): a bad request, nothing sold.
 		/// </summary>
 		private ApiReply CardSell(Player player, ApiRequest request)
 		{
 			List<int> indexes = ParseIndexes(request["target_index_csv"]);
-			if (indexes == null || indexes.Count == 0 || indexes.Any(index => !player.Cards.ContainsKey(index)) || indexes.Distinct().Count() != indexes.Count)
+			if (indexes == null || indexes.Count == 0 || indexes.Any(index => !player.Cards.ContainsKey(index)) || indexes.Distinct().Count() != indexes.Count
+				|| indexes.Any(index => GetInt("Tm_card", GetTableRow("Tm_card", "card_template_id", player.Cards[index].TemplateId), "disable_sell") != 0))
 			{
-				return Error(player, ERR_CARD_BADREQUEST);
+				return Error(player, ResultCode.ERR_CARD_BADREQUEST);
 			}
 			long oldGp = GetGp(player);
 			long money = indexes.Sum(index => (long)GetInt("Tm_card_rarity", RarityRow(player.Cards[index]), "sell_value"));
@@ -367,7 +360,7 @@ namespace GameServer
 				|| baseEquip.Level >= baseEquip.LevelMax || materials.Distinct().Count() != materials.Count
 				|| materials.Any(index => index == baseEquip.Index || !player.Equips.ContainsKey(index) || player.Equips[index].CardIndex >= 0))
 			{
-				return Error(player, ERR_EQUIP_BADREQUEST);
+				return Error(player, ResultCode.ERR_EQUIP_BADREQUEST);
 			}
 			JsonElement row = GetTableRow("Tm_equip_levelup", "level", baseEquip.Level);
 			int kitId = GetInt("Tm_equip_levelup", row, "equip_levelup_kit_id");
@@ -376,14 +369,14 @@ namespace GameServer
 			long oldGp = GetGp(player);
 			if (oldGp < money)
 			{
-				return Error(player, ERR_EQUIP_INSUFFICIENT_GP);
+				return Error(player, ResultCode.ERR_EQUIP_INSUFFICIENT_GP);
 			}
 			PlayerItem kit;
 			player.Items.TryGetValue(kitId, out kit);
 			int kitIndex = kit != null ? kit.Index : 0;
 			if (!ConsumeItem(player, kitId, kits))
 			{
-				return Error(player, ERR_EQUIP_LEVELUP_KIT);
+				return Error(player, ResultCode.ERR_EQUIP_LEVELUP_KIT);
 			}
 
 			int oldLevel = baseEquip.Level;
@@ -410,7 +403,7 @@ namespace GameServer
 			List<int> indexes = ParseIndexes(request["equip_index_csv"]);
 			if (indexes == null || indexes.Count == 0 || indexes.Any(index => !player.Equips.ContainsKey(index)))
 			{
-				return Error(player, ERR_EQUIP_BADREQUEST);
+				return Error(player, ResultCode.ERR_EQUIP_BADREQUEST);
 			}
 			List<PlayerEquip> removed = RemoveEquips(player, indexes);
 			ApiReply reply = Reply(player);
@@ -440,7 +433,7 @@ namespace GameServer
 			PlayerEquip equip;
 			if (!player.Cards.TryGetValue((int)request.GetLong("card_index"), out card) || !player.Equips.TryGetValue((int)request.GetLong("equip_index"), out equip))
 			{
-				return Error(player, ERR_CARD_BADREQUEST);
+				return Error(player, ResultCode.ERR_CARD_BADREQUEST);
 			}
 			List<object> otherCards = new List<object>();
 			List<object> otherEquips = new List<object>();
@@ -481,7 +474,7 @@ namespace GameServer
 			List<int> indexes = ParseIndexes(request["equip_index_csv"]);
 			if (indexes == null || indexes.Count == 0 || indexes.Any(index => !player.Equips.ContainsKey(index)))
 			{
-				return Error(player, ERR_EQUIP_BADREQUEST);
+				return Error(player, ResultCode.ERR_EQUIP_BADREQUEST);
 			}
 			ApiReply reply = Reply(player);
 			foreach (int index in indexes.Distinct())
