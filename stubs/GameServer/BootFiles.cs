@@ -21,6 +21,9 @@ namespace GameServer
 	///                                                         (a bundle holds one asset, "{name}.prefab", e.g. a UI atlas)
 	///   /data/file/{type}/{ver}/.../{name}                    a plain file kept as it comes (CachedDataFile), as UTF-8 text
 	///   /data/asset/abundle_banner/{ver}/.../{name}           a banner bundle kept as it comes (BannerAssetManager), likewise
+	///   /data/asset/abundle_map/{ver}/.../{map}.mbytes        a multiplay map file (MultiPlayMapInfoDownloader): the seed's
+	///                                                         multiplay.maps entry as MsgPackFileRW reads it (a MessagePack
+	///                                                         map of MHMapInfo's fields, zlib, encrypted with multiplay.crypt_key)
 	/// {ver} must be the seed's current version of that type. The first three are packed as
 	/// DataFile does; a pack version list is zlib of an Int32 count, then each row's Int32 values.
 	/// A map pack part is its list row's four Int32s, the map's name, the part's name, then the Int32
@@ -36,6 +39,7 @@ namespace GameServer
 		private const string CHARA_ICON_TYPE = "abundle_charaicon";
 		/// <summary>Card packs (CardPackLocalStorage) have the icon packs' form: each bundle a card's atlas.</summary>
 		private const string CARD_TYPE = "abundle_card";
+		private const string MULTIPLAY_MAP_EXT = ".mbytes";
 		private const string MODEL_PACK_TYPE = "abundle_model";
 
 		private readonly Seed m_seed;
@@ -91,6 +95,10 @@ namespace GameServer
 			{
 				return IconPack(type, name.Substring(0, name.Length - 4));
 			}
+			if (parts[2] == "asset" && type == MAP_PACK_TYPE && name.EndsWith(MULTIPLAY_MAP_EXT))
+			{
+				return MultiplayMap(name.Substring(0, name.Length - MULTIPLAY_MAP_EXT.Length));
+			}
 			if (parts[2] == "asset" && type == MAP_PACK_TYPE && name.EndsWith(".dat"))
 			{
 				return MapPack(name.Substring(0, name.Length - 4));
@@ -138,6 +146,20 @@ namespace GameServer
 				}
 			}
 			return null;
+		}
+
+		/// <summary>
+		/// The multiplay map file "{map_object_id}_{wave_index:00}"; null when the seed's multiplay section has no such map.
+		/// </summary>
+		private byte[] MultiplayMap(string name)
+		{
+			JsonElement section;
+			JsonElement map;
+			if (!m_seed.TryGetSection("multiplay", out section) || !section.GetProperty("maps").TryGetProperty(name, out map))
+			{
+				return null;
+			}
+			return DataFile.Encrypt(section.GetProperty("crypt_key").GetString(), ZlibStream.CompressBuffer(WireWriter.Pack(map)));
 		}
 
 		/// <summary>

@@ -1,0 +1,432 @@
+// The multiplay jobs of 003 (MultiPlay): Home's multi button leads to the co-op hunt's prepare scene (token, ammunition,
+// operations, map files); a room is opened on the server and in the Photon stand-in after Photon's custom authentication,
+// changed, kept alive and closed; rooms are searched; the hunt is started, its waves shot and its result rewarded.
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using GameServer;
+using Player;
+using Tests.TestSupport;
+using UnityEngine;
+using Xunit;
+
+namespace Tests.Scenes
+{
+	[Collection(EngineCollection.Name)]
+	public class MultiPlayTests
+	{
+		private const string PREPARE = "SceneMultiHuntPrepare(Clone)/";
+		private const string ROOM = PREPARE + "MatchingRoom/";
+		private const string YES_NO = "Dialog_SystemYesNo(Clone)";
+		private const string SHOOT = "UIMH_Shooter(Clone)/R/Button_Shoot";
+		private const string RESULT_NEXT = "UI_MultiHuntResult/Common/Button_Next";
+
+		/// <summary>
+		/// Home's multi button (token, ammunition, operations, map files) leads to MultiPlay; the guide shown the first time is
+		/// closed.
+		/// </summary>
+		private static void ToMultiPlay(GameSession game, string name)
+		{
+			game.RegisterToHome(name);
+			PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_multi");
+			game.RunUntil(() => GameObject.Find("UIMultiHuntGuide(Clone)") != null);
+			EngineRuntime.RunFrames(30);
+			PlayerHost.Execute("press UIMultiHuntGuide(Clone)/Button_Close");
+			EngineRuntime.RunFrames(30);
+		}
+
+		/// <summary>Opens a room for the chosen operation with the recruitment dialog's conditions, up to the matching room.</summary>
+		private static void OpenRoom(GameSession game)
+		{
+			PlayerHost.Execute("press " + PREPARE + "SelectOperation/Button_CreateRoom");
+			game.RunUntil(() => GameObject.Find("Dialog_Recruitment(Clone)/Button_OK") != null);
+			EngineRuntime.RunFrames(30);
+			PlayerHost.Execute("press Dialog_Recruitment(Clone)/Button_OK");
+			game.RunUntil(() => GameObject.Find(ROOM + "Button_Start") != null && GameObject.Find("ZALDENEXPhotonRPCCtrl(Clone)") != null);
+			EngineRuntime.RunFrames(30);
+		}
+
+		/// <summary>
+		/// Another player, registered on the same server, opens a room of the seed's operation (trend 1) through the server's
+		/// own calls, as its client would; returns its login (its player id and session).
+		/// </summary>
+		private static ApiReply OpenOthersRoom(GameSession game, string name, string password)
+		{
+			ApiReply login = RegisterOther(game, name);
+			OpenRoomOf(game, login, name, password);
+			return login;
+		}
+
+		/// <summary>Another player registered on the same server by its client's calls; its login (player id and session).</summary>
+		private static ApiReply RegisterOther(GameSession game, string name)
+		{
+			ApiReply login = Call(game, "user_login", 0, 0, "account_id=other-" + name);
+			Call(game, "player_create", login.PlayerId, login.SessionId, "player_name=" + System.Convert.ToBase64String(Encoding.UTF8.GetBytes(name)));
+			return login;
+		}
+
+		/// <summary>The other player opens a room of the seed's operation (trend 1, the given password).</summary>
+		private static void OpenRoomOf(GameSession game, ApiReply other, string name, string password)
+		{
+			Call(game, "multiplay_room_open_check", other.PlayerId, other.SessionId, "operation_template_id=1&trend=1&target=1&password=" + password);
+			Assert.Equal(ResultCode.SUCCESS, Call(game, "multiplay_room_open", other.PlayerId, other.SessionId, "photon_index=1&photon_room_id=room-" + name).ResultCode);
+		}
+
+		/// <summary>The other player opens a room alone and starts its hunt; the server's answer to the start.</summary>
+		private static ApiReply StartOthersHunt(GameSession game, ApiReply other, string name)
+		{
+			OpenRoomOf(game, other, name, "");
+			return Call(game, "multiplay_start", other.PlayerId, other.SessionId, "leader_player_id=" + other.PlayerId + "&operation_template_id=1&player_id_list_csv=" + other.PlayerId);
+		}
+
+		/// <summary>The other player's result of its hunt (cleared, or failed at a wave); the reward groups of RocMultiplayResult and its first-clear flag.</summary>
+		private static List<int> ResultOf(GameSession game, ApiReply other, bool clear, int failedWave, out bool firstClear)
+		{
+			ApiReply reply = Call(game, "multiplay_result", other.PlayerId, other.SessionId, "leader_player_id=" + other.PlayerId + "&operation_template_id=1&result_clear_flg="
+				+ (clear ? 1 : 0) + "&result_clear_time=60000&player_id_list_csv=" + other.PlayerId + "&failed_wave_index=" + failedWave);
+			List<object> result = (List<object>)reply.Records[reply.RecordNames.IndexOf("RocMultiplayResult")];
+			List<int> groups = new List<int>();
+			foreach (List<object> reward in (List<object>)result[2])
+			{
+				groups.Add((int)reward[1]);
+			}
+			firstClear = (int)result[5] == 1;
+			return groups;
+		}
+
+		/// <summary>A call of another client straight to the server (the client's debug form, signed with the plain key).</summary>
+		private static ApiReply Call(GameSession game, string api, int playerId, int sessionId, string form)
+		{
+			string key = new Seed(GameServerHost.DefaultSeedPath).SecretKey;
+			string body = "debug=1&player_id=" + playerId + "&session_id=" + sessionId + "&" + form + "&secret_key=" + key;
+			return game.Server.Api.Handle(new ApiRequest(api, body));
+		}
+
+		/// <summary>Runs one of the client's multiplay requests until the server has answered; whether it succeeded.</summary>
+		private static bool Request(GameSession game, System.Action<System.Action<bool>> send)
+		{
+			bool? result = null;
+			send(success => result = success);
+			game.RunUntil(() => result != null);
+			return result.Value;
+		}
+
+		[Fact]
+		public void MultiButtonLeadsToTheOperationsWithTheMapFilesDownloaded()
+		{
+			using var game = new GameSession();
+			ToMultiPlay(game, "Ann");
+
+			// The seed's operation is listed and chosen; its two waves' map files were downloaded and kept.
+			Assert.Equal("MultiPlay", Application.loadedLevelName);
+			Assert.NotNull(GameObject.Find(PREPARE + "SelectOperation/List/Grid/Operation0000"));
+			Assert.Equal(1, GameMng.Inst.MultiPlayInfo.RoomInfo.OperationID);
+			Assert.True(File.Exists(ClientDefine.MapDirectoryPath + "1_00.mbytes"));
+			Assert.True(File.Exists(ClientDefine.MapDirectoryPath + "1_01.mbytes"));
+			// The Photon token and the ammunition the new player starts with.
+			Assert.False(string.IsNullOrEmpty(GameMng.Inst.MultiPlayInfo.CumstomTokenKey));
+			Assert.Equal(3, GameMng.Inst.MultiPlayInfo.AmmunitionNow);
+			string log = game.Log.ToString();
+			Assert.Contains("[API] multiplay_token_generate", log);
+			Assert.Contains("[API] multiplay_player_get_sync", log);
+			Assert.Contains("[API] multiplay_mainmenu", log);
+			Assert.DoesNotContain("[Exception]", log);
+		}
+
+		[Fact]
+		public void OpeningARoomCreatesItOnTheServerAndInPhoton()
+		{
+			using var game = new GameSession();
+			ToMultiPlay(game, "Ben");
+			OpenRoom(game);
+
+			// Photon let the player in with the server's token and the player is the master client of the room the server
+			// registered; the host's slot holds the player.
+			Assert.True(PhotonNetwork.isMasterClient);
+			Assert.True(GameMng.Inst.MultiPlayInfo.RoomInfo.IsRoomHost);
+			Assert.Equal("Ben", GameMng.Inst.MultiPlayInfo.RoomInfo.RoomPlayerInfo[0].MemberName);
+			string log = game.Log.ToString();
+			Assert.Contains("[API] multiplay_room_open_check", log);
+			Assert.Contains("[API] multiplay_room_open", log);
+			Assert.DoesNotContain("[Exception]", log);
+		}
+
+		[Fact]
+		public void TheMatchingRoomsConditionsChangeItIsKeptAliveAndClosed()
+		{
+			using var game = new GameSession();
+			ToMultiPlay(game, "Cid");
+			OpenRoom(game);
+
+			// New conditions with a password (room_update_info), a minute in the room (room_keepalive), then the room closed.
+			PlayerHost.Execute("press " + ROOM + "Button_ChangeCondition");
+			game.RunUntil(() => GameObject.Find("Dialog_Recruitment(Clone)/Button_OK") != null);
+			EngineRuntime.RunFrames(30);
+			PlayerHost.Execute("send Dialog_Recruitment(Clone)/Pass Submit 12345");
+			PlayerHost.Execute("press Dialog_Recruitment(Clone)/Button_OK");
+			game.RunUntil(() => game.Log.ToString().Contains("[API] multiplay_room_update_info"));
+			EngineRuntime.RunFrames(3000);
+			Assert.Contains("[API] multiplay_room_keepalive", game.Log.ToString());
+			Assert.Equal("12345", GameMng.Inst.MultiPlayInfo.RoomInfo.RecruitmentChangeRoomPassword);
+			PlayerHost.Execute("press " + ROOM + "Button_Close");
+			game.RunUntil(() => GameObject.Find(YES_NO) != null);
+			PlayerHost.Execute("send " + YES_NO + " onYes");
+			game.RunUntil(() => GameObject.Find(PREPARE + "SelectOperation/List/Grid/Operation0000") != null);
+
+			// The room is gone from the server and from Photon, and the operations show again with the notice that the room
+			// was closed.
+			Assert.Contains("[API] multiplay_room_close", game.Log.ToString());
+			Assert.False(PhotonNetwork.connected);
+			Assert.NotNull(GameObject.Find(GameSession.DIALOG_OK));
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void SearchingListsAnotherLeadersRoomByConditionsAndByItsLeader()
+		{
+			using var game = new GameSession();
+			OpenOthersRoom(game, "Mia", "");
+			ToMultiPlay(game, "Dan");
+
+			// Join, by the room list: the other leader's room is listed (room_search).
+			PlayerHost.Execute("press " + PREPARE + "SelectOperation/Button_Join");
+			game.RunUntil(() => GameObject.Find("Dialog_Join(Clone)/Button_Search") != null);
+			EngineRuntime.RunFrames(30);
+			PlayerHost.Execute("press Dialog_Join(Clone)/Button_Search");
+			game.RunUntil(() => GameObject.Find(PREPARE + "RoomSelect/List/Grid/Room0000") != null);
+			Assert.Equal("Mia", GameMng.Inst.MultiPlayInfo.RoomInfo.RoomList[0].LeaderPlayerName);
+
+			// By its leader's name (room_search_by_host): a name it does not hold finds nothing, a part of it finds the room.
+			SearchByLeader(game, "Zed", true, 0);
+			SearchByLeader(game, "Mi", false, 1);
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void RandomJoinWithoutRoomsSaysThereIsNone()
+		{
+			using var game = new GameSession();
+			ToMultiPlay(game, "Eve");
+
+			PlayerHost.Execute("press " + PREPARE + "SelectOperation/Button_Join");
+			game.RunUntil(() => GameObject.Find("Dialog_Join(Clone)/Button_Random") != null);
+			EngineRuntime.RunFrames(30);
+			PlayerHost.Execute("press Dialog_Join(Clone)/Button_Random");
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+
+			Assert.Contains("[API] multiplay_room_search_random", game.Log.ToString());
+			Assert.Empty(GameMng.Inst.MultiPlayInfo.RoomInfo.RoomList);
+			Assert.False(PhotonNetwork.connected);
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void JoinCheckTakesTheRightPasswordAndRefusesAWrongOneOrAStartedRoom()
+		{
+			using var game = new GameSession();
+			ApiReply other = OpenOthersRoom(game, "Kai", "24680");
+			int leader = other.PlayerId;
+			ToMultiPlay(game, "Fay");
+			ZALDENEXNetAPIMultiPlay api = ZALDENEXNetManager.SharedInstance.NetAPI.MultiPlay;
+			Assert.True(Request(game, done => api.RequestMultiplayRoomSearch(1, 0, 0, 0, done)));
+			MultiPlaySearchRoomInfo room = GameMng.Inst.MultiPlayInfo.RoomInfo.RoomList[0];
+			Assert.True(room.NeedPassword);
+
+			// A wrong password is refused with its code; the right one gets the room's Photon server and room.
+			ZALDENEX.Net.ServerResultCode refused = ZALDENEX.Net.ServerResultCode.SUCCESS;
+			Assert.True(Request(game, done => api.RequestMultiplayRoomJoinCheck(leader, room.OpenDateTime, "11111", null, res => { refused = res.ResultCode; done(!res.IsError); })) == false);
+			Assert.Equal(ZALDENEX.Net.ServerResultCode.ERR_MULTIPLAY_INVALID_PASSWORD, refused);
+			Assert.True(Request(game, done => api.RequestMultiplayRoomJoinCheck(leader, room.OpenDateTime, "24680", done)));
+			Assert.Equal("room-Kai", GameMng.Inst.MultiPlayInfo.RoomInfo.RoomJoinCheck.PhotonRoomID);
+			Assert.Equal("127.0.0.1", GameMng.Inst.MultiPlayInfo.RoomInfo.RoomJoinCheck.PhotonUrl);
+
+			// Once its leader has started the hunt, the room takes nobody and is no longer listed.
+			Call(game, "multiplay_start", leader, other.SessionId, "leader_player_id=" + leader + "&operation_template_id=1&player_id_list_csv=" + leader);
+			Assert.True(Request(game, done => api.RequestMultiplayRoomJoinCheck(leader, room.OpenDateTime, "24680", null, res => { refused = res.ResultCode; done(!res.IsError); })) == false);
+			Assert.Equal(ZALDENEX.Net.ServerResultCode.ERR_MULTIPLAY_ROOM_STARTED, refused);
+			Assert.True(Request(game, done => api.RequestMultiplayRoomSearch(1, 0, 0, 0, done)));
+			Assert.Empty(GameMng.Inst.MultiPlayInfo.RoomInfo.RoomList);
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void TheHuntsWavesAreShotAndItsResultRewardsThePlayer()
+		{
+			using var game = new GameSession();
+			ToMultiPlay(game, "Gus");
+			OpenRoom(game);
+
+			// Start (multiplay_start); the first wave comes more than ten seconds later, as on a slow connection.
+			PlayerHost.Execute("press " + ROOM + "Button_Start");
+			game.RunUntil(() => GameObject.Find(YES_NO) != null);
+			PlayerHost.Execute("send " + YES_NO + " onYes");
+			game.RunUntil(() => GameObject.Find("SceneMultiHunt(Clone)") != null);
+			Assert.Equal(2, GameMng.Inst.MultiPlayInfo.AmmunitionNow);
+			System.Threading.Thread.Sleep(10500);
+
+			// Both waves' enemies walk up and are shot (the gun fires at what its sight looks at) until the result is sent.
+			int frames = 0;
+			game.RunUntil(() =>
+			{
+				if (++frames % 50 == 0 && GameObject.Find(SHOOT) != null)
+				{
+					PlayerHost.Execute("press " + SHOOT);
+				}
+				return ResultView() == SceneMultiHuntResult.EMultiResultViewMode.eButtleResultView;
+			});
+			Assert.Equal(2, GameMng.Inst.MultiPlayInfo.HuntInfo.WaveCounter);
+			Assert.True(GameMng.Inst.MultiPlayInfo.PlayData.IsClear);
+			Assert.Equal(2, GameMng.Inst.MultiPlayInfo.PlayData.HitCount);
+
+			// The result: the battle, the rewards, the first clear's notice, then the operations again and Home.
+			PlayerHost.Execute("press " + RESULT_NEXT);
+			game.RunUntil(() => ResultView() == SceneMultiHuntResult.EMultiResultViewMode.eRewardView);
+			// The leader's lot, the leader's clear lot, the clear lot, the first clear's lot and the two enemies' drops; a new
+			// best time.
+			MultiPlayResultInfo result = GameMng.Inst.MultiPlayInfo.ResultInfo;
+			Assert.Equal(new[] { 1, 1, 1, 1, 2 }, System.Array.ConvertAll(result.Reward, rewards => rewards.Count));
+			Assert.True(result.FirstClear);
+			Assert.True(result.IsClearTimeNewRecord);
+			PlayerHost.Execute("press " + RESULT_NEXT);
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+			game.RunUntil(() => GameObject.Find(PREPARE + "SelectOperation/List/Grid/Operation0000") != null);
+			Assert.True(GameMng.Inst.MultiPlayInfo.OperationInfo[0].Cleared);
+			EngineRuntime.RunFrames(30);
+			PlayerHost.Execute("press " + PREPARE + "Common/InfobarRoot/Infobar(Clone)/Right_Anchor_Battery/Button_Back");
+			game.RunUntil(() => Application.loadedLevelName == "Home");
+
+			// The leader's lots (100 and 200 GP), the clear's two medicines, the first clear's card (a seventh, after a new
+			// player's six) and the two enemies' drops (10 GP each) are the player's; the slow start was reported.
+			Assert.Equal(1320, GameMng.Inst.PlayerInfo.Value.GP);
+			Assert.Equal(5, GameMng.Inst.PlayerInfo.Value.Item.Medicine_Count);
+			Assert.Equal(7, GameMng.Inst.PlayerInfo.Card.GetCardAry().Length);
+			string log = game.Log.ToString();
+			Assert.Contains("[API] multiplay_start", log);
+			Assert.Contains("[API] multiplay_result", log);
+			Assert.Contains("[API] multiplay_network_qa", log);
+			Assert.DoesNotContain("[Exception]", log);
+		}
+
+		[Fact]
+		public void PhotonLetsInOnlyTheTokenTheServerGave()
+		{
+			using var game = new GameSession();
+			ToMultiPlay(game, "Hal");
+			PhotonConnectCtrl photon = PhotonConnectCtrl.GetInstance();
+			int refused = 0;
+			bool inLobby = false;
+			photon.DidConnectToServerFailed = code => refused = code;
+			photon.DidJoinLobby = () => inLobby = true;
+
+			// Another token is refused (the client's custom authentication failure); the one the server gave lets the player in.
+			foreach (string token in new[] { "not-the-token", GameMng.Inst.MultiPlayInfo.CumstomTokenKey })
+			{
+				refused = 0;
+				PhotonNetwork.AuthValues = new AuthenticationValues();
+				PhotonNetwork.AuthValues.AuthType = CustomAuthenticationType.Custom;
+				PhotonNetwork.AuthValues.AddAuthParameter("user", GameMng.Inst.PlayerInfo.PlayerID.ToString());
+				PhotonNetwork.AuthValues.AddAuthParameter("pass", token);
+				photon.ConnectToServer("127.0.0.1", game.Server.Port, string.Empty, "2.0.0", true);
+				EngineRuntime.RunFrames(5);
+				Assert.Equal(token != GameMng.Inst.MultiPlayInfo.CumstomTokenKey, refused == 32755);
+				Assert.Equal(token == GameMng.Inst.MultiPlayInfo.CumstomTokenKey, PhotonNetwork.connected && inLobby);
+			}
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void APlayerComingIntoAndLeavingTheRoomIsToldTheServer()
+		{
+			using var game = new GameSession();
+			ApiReply other = RegisterOther(game, "Ivy");
+			ToMultiPlay(game, "Jon");
+			OpenRoom(game);
+
+			// Another client joins the Photon room with its player's properties: the host gives it the second slot and tells
+			// the server the party (room_join_or_remove); it leaves again and the party is told once more.
+			ExitGames.Client.Photon.Hashtable properties = new ExitGames.Client.Photon.Hashtable();
+			foreach (KeyValuePair<object, object> property in PhotonNetwork.player.customProperties)
+			{
+				properties[property.Key] = property.Value;
+			}
+			properties["GamePlayerID"] = other.PlayerId;
+			properties["PlayerName"] = "Ivy";
+			PhotonPlayer guest = PhotonLocalServer.AddPlayer(PhotonNetwork.room.name, properties);
+			game.RunUntil(() => game.Log.ToString().Contains("[API] multiplay_room_join_or_remove"));
+			Assert.Equal(2, GameMng.Inst.MultiPlayInfo.RoomInfo.GetRoomPlayerCount);
+			Assert.Equal("Ivy", GameMng.Inst.MultiPlayInfo.RoomInfo.RoomPlayerInfo[1].MemberName);
+			EngineRuntime.RunFrames(30);
+			PhotonLocalServer.RemovePlayer(guest);
+			game.RunUntil(() => GameMng.Inst.MultiPlayInfo.RoomInfo.GetRoomPlayerCount == 1);
+			EngineRuntime.RunFrames(30);
+			Assert.Equal(2, game.Log.ToString().Split("[API] multiplay_room_join_or_remove").Length - 1);
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void AStartSpendsTheOperationsAmmunitionWhichComesBackWithTime()
+		{
+			using var game = new GameSession();
+			ApiReply other = RegisterOther(game, "Kim");
+			game.Server.Api.Clock = () => new System.DateTime(2026, 12, 13, 0, 0, 0, System.DateTimeKind.Utc);
+
+			// Three starts spend the three rounds the player starts with; a fourth is refused, until 540 seconds bring one back.
+			for (int i = 0; i < 3; i++)
+			{
+				Assert.Equal(ResultCode.SUCCESS, StartOthersHunt(game, other, "Kim").ResultCode);
+			}
+			Assert.Equal(0x80afu, StartOthersHunt(game, other, "Kim").ResultCode);
+			game.Server.Api.Clock = () => new System.DateTime(2026, 12, 13, 0, 9, 0, System.DateTimeKind.Utc);
+			Assert.Equal(ResultCode.SUCCESS, StartOthersHunt(game, other, "Kim").ResultCode);
+		}
+
+		[Fact]
+		public void TheFirstClearAloneGetsTheFirstLotAndAFailureOnlyTheDropsOfTheWavesCleared()
+		{
+			using var game = new GameSession();
+			ApiReply other = RegisterOther(game, "Lou");
+			bool firstClear;
+
+			// Groups: 0 the leader's lot, 1 the leader's clear lot, 2 the clear lot, 3 the first clear's lot, 4 a drop.
+			StartOthersHunt(game, other, "Lou");
+			Assert.Equal(new List<int> { 0, 1, 2, 3, 4, 4 }, ResultOf(game, other, true, 0, out firstClear));
+			Assert.True(firstClear);
+			StartOthersHunt(game, other, "Lou");
+			Assert.Equal(new List<int> { 0, 1, 2, 4, 4 }, ResultOf(game, other, true, 0, out firstClear));
+			Assert.False(firstClear);
+			// Failed at the second wave: the leader's lot and the first wave's drop.
+			StartOthersHunt(game, other, "Lou");
+			Assert.Equal(new List<int> { 0, 4 }, ResultOf(game, other, false, 1, out firstClear));
+			// A result without a hunt under way is refused.
+			Assert.Equal(0x80a7u, Call(game, "multiplay_result", other.PlayerId, other.SessionId, "leader_player_id=" + other.PlayerId + "&operation_template_id=1&result_clear_flg=1").ResultCode);
+		}
+
+		/// <summary>What the result shows now; none before it opens.</summary>
+		private static SceneMultiHuntResult.EMultiResultViewMode ResultView()
+		{
+			SceneMultiHuntResult result = (SceneMultiHuntResult)Object.FindObjectOfType(typeof(SceneMultiHuntResult));
+			return result == null ? 0 : result.ViewMode;
+		}
+
+		/// <summary>
+		/// The room list's search window: its leader-search tab (switching to it the first time), the leader's name, search; waits
+		/// for the list of the rooms found.
+		/// </summary>
+		private static void SearchByLeader(GameSession game, string leader, bool switchTab, int found)
+		{
+			EngineRuntime.RunFrames(30);
+			PlayerHost.Execute("press " + PREPARE + "RoomSelect/Button_SearchWindow");
+			game.RunUntil(() => GameObject.Find("Dialog_Search(Clone)/Button_Search") != null);
+			EngineRuntime.RunFrames(30);
+			if (switchTab)
+			{
+				PlayerHost.Execute("press Dialog_Search(Clone)/Button_TabReader");
+			}
+			PlayerHost.Execute("send Dialog_Search(Clone)/Name Submit " + leader);
+			PlayerHost.Execute("press Dialog_Search(Clone)/Button_Search");
+			game.RunUntil(() => GameMng.Inst.MultiPlayInfo.RoomInfo.RoomList.Length == found);
+			Assert.Contains("[API] multiplay_room_search_by_host", game.Log.ToString());
+		}
+	}
+}
