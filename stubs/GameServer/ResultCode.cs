@@ -18,6 +18,18 @@ namespace GameServer
 		public const uint ERR_PLAYER_00 = 0x800d;
 		public const uint ERR_PLAYER_BADREQUEST = 0x8013;
 		public const uint ERR_PLAYER_DUPLICATE_NAME = 0x8014;
+		/// <summary>A card call named a card the player does not hold, or one the rules refuse (card menu, hunt result sale).</summary>
+		public const uint ERR_CARD_BADREQUEST = 0x802d;
+		/// <summary>Too little gp for a merge or re-death.</summary>
+		public const uint ERR_CARD_INSUFFICIENT_GP = 0x8032;
+		/// <summary>A gem or ticket the player does not hold, or one the card cannot take.</summary>
+		public const uint ERR_ITEM_USE_ITEM = 0x8025;
+		/// <summary>An equip call named an equip the player does not hold, or one the rules refuse.</summary>
+		public const uint ERR_EQUIP_BADREQUEST = 0x809b;
+		/// <summary>Too little gp for an equip mix.</summary>
+		public const uint ERR_EQUIP_INSUFFICIENT_GP = 0x80a0;
+		/// <summary>Too few gear kits for an equip mix.</summary>
+		public const uint ERR_EQUIP_LEVELUP_KIT = 0x80a1;
 		/// <summary>A deck call named a deck or card the player does not have.</summary>
 		public const uint ERR_DECK_BADREQUEST = 0x8033;
 		public const uint ERR_LOGINBONUS_BADREQUEST = 0x8035;

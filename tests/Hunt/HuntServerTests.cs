@@ -87,10 +87,10 @@ namespace Tests.Hunt
 			Call("hunt_start", "hunt_id=1&use_type=1");
 			int index = Int(((List<object>)((List<object>)Record(Call("hunt_end", "hunt_id=1&card_index_list_csv=3"), "RocHuntEnd")[1])[0])[2]);
 
-			Assert.Equal(ResultCode.ERR_PLAYER_BADREQUEST, Call("card_sell", "target_index_csv=" + index + ",999").ResultCode);
+			Assert.Equal(ResultCode.ERR_CARD_BADREQUEST, Call("card_sell", "target_index_csv=" + index + ",999").ResultCode);
 			List<object> sold = Record(Call("card_sell", "target_index_csv=" + index), "RocCardSell");
 			Assert.Equal(Int(sold[2]) + 300, Int(sold[1]));
-			Assert.Equal(ResultCode.ERR_PLAYER_BADREQUEST, Call("card_sell", "target_index_csv=" + index).ResultCode);
+			Assert.Equal(ResultCode.ERR_CARD_BADREQUEST, Call("card_sell", "target_index_csv=" + index).ResultCode);
 		}
 
 		[Fact]

@@ -28,6 +28,10 @@ namespace Tests.Net003
 				System.DateTime serverNow = new System.DateTime(2026, 12, 13, 12, 0, 0, System.DateTimeKind.Utc);
 				client.Server.Api.Clock = () => serverNow;
 				client.LoadVersion();
+				// The master data first, as the boot chain loads it: a made player's cards are synced, each read with its row.
+				bool? paramError = null;
+				client.App.ParamManager.BootLoad(new ZALDENEX.Net.DownloadingProgessData(), e => paramError = e);
+				client.RunUntil(() => paramError.HasValue, 20000);
 				bool? loggedIn = null;
 				bool? created = null;
 				client.App.LoginControl.StartAutoLogin(error => loggedIn = !error);

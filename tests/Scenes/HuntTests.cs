@@ -118,8 +118,8 @@ namespace Tests.Scenes
 			string log = game.Log.ToString().Substring(sold);
 			Assert.True(log.IndexOf("[API] card_sell") < log.IndexOf("[API] card_get_list"));
 			Assert.Equal(gp + 300, GameMng.Inst.PlayerInfo.Value.GP);
-			// The list the client read again is the server's: the five cards a new player has (one a 103), the won one sold.
-			Assert.Equal(5, GameMng.Inst.PlayerInfo.Card.Num);
+			// The list the client read again is the server's: the six cards a new player has (one a 103), the won one sold.
+			Assert.Equal(6, GameMng.Inst.PlayerInfo.Card.Num);
 			Assert.Single(GameMng.Inst.PlayerInfo.Card.GetCardAry(), card => card.BaseCardID == 103);
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}

@@ -33,22 +33,22 @@ namespace Tests.Scenes
 			LoadCardsAndItems(game);
 			Assert.True(Request(game, GameMng.Inst.PlayerInfo.Equip.ReqEquipGetList));
 
-			// The seed's five cards, each at level 1 with its stats worked out from the seed's Tm_card, rarity and personality.
+			// The seed's six cards (the last at level 20), each with its stats worked out from the seed's Tm_card, rarity and personality.
 			PlayerCardInfo cards = GameMng.Inst.PlayerInfo.Card;
-			Assert.Equal(new[] { 101, 102, 103, 104, 105 }, cards.GetCardAry().Select(card => card.BaseCardID));
+			Assert.Equal(new[] { 101, 102, 103, 104, 105, 106 }, cards.GetCardAry().Select(card => card.BaseCardID));
 			CardInfo first = cards.GetCardByIdx(0);
 			Assert.Equal(1, first.Level);
 			Assert.Equal(5, first.LevelMax);
 			Assert.Equal(30, first.Atk);
 			Assert.Equal(1, first.CardAbility.GetAbilityNum());
-			// The medicine, the gems and the two equips.
+			// The medicine, the gems and the three equips.
 			PlayerItemInfo items = GameMng.Inst.PlayerInfo.Value.Item;
 			Assert.Equal(3, items.Medicine_Count);
 			Assert.Equal(2, items.GetCnt(2));
 			Assert.Equal(1, items.GetCnt(3));
-			Assert.Equal(new[] { 1, 2 }, GameMng.Inst.PlayerInfo.Equip.EquipItems.Select(equip => equip.EquipTemplateID));
-			// No deck yet.
-			Assert.Null(GameMng.Inst.PlayerInfo.Deck.FieldDeck);
+			Assert.Equal(new[] { 1, 2, 2 }, GameMng.Inst.PlayerInfo.Equip.EquipItems.Select(equip => equip.EquipTemplateID));
+			// No deck made yet: the field deck is empty.
+			Assert.Equal(0, GameMng.Inst.PlayerInfo.Deck.FieldDeck.DeckNum);
 			string log = game.Log.ToString();
 			Assert.Contains("[API] card_get_list", log);
 			Assert.Contains("[API] item_get_list", log);
@@ -94,7 +94,7 @@ namespace Tests.Scenes
 
 			Assert.False(Request(game, done => ZALDENEXNetManager.SharedInstance.NetAPI.Deck.RequestDeckUpdate(PlayerDeckInfo.EDeckType.eField, new[] { 999 }, done)));
 			Assert.True(Request(game, ZALDENEXNetManager.SharedInstance.NetAPI.Deck.RequestDeckGetList));
-			Assert.Null(GameMng.Inst.PlayerInfo.Deck.FieldDeck);
+			Assert.Equal(0, GameMng.Inst.PlayerInfo.Deck.FieldDeck.DeckNum);
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}
 	}

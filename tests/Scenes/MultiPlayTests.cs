@@ -296,11 +296,11 @@ namespace Tests.Scenes
 			PlayerHost.Execute("press " + PREPARE + "Common/InfobarRoot/Infobar(Clone)/Right_Anchor_Battery/Button_Back");
 			game.RunUntil(() => Application.loadedLevelName == "Home");
 
-			// The leader's lots (100 and 200 GP), the clear's two medicines, the first clear's card and the two enemies' drops
-			// (10 GP each) are the player's; the slow start was reported.
+			// The leader's lots (100 and 200 GP), the clear's two medicines, the first clear's card (a seventh, after a new
+			// player's six) and the two enemies' drops (10 GP each) are the player's; the slow start was reported.
 			Assert.Equal(1320, GameMng.Inst.PlayerInfo.Value.GP);
 			Assert.Equal(5, GameMng.Inst.PlayerInfo.Value.Item.Medicine_Count);
-			Assert.Equal(6, GameMng.Inst.PlayerInfo.Card.GetCardAry().Length);
+			Assert.Equal(7, GameMng.Inst.PlayerInfo.Card.GetCardAry().Length);
 			string log = game.Log.ToString();
 			Assert.Contains("[API] multiplay_start", log);
 			Assert.Contains("[API] multiplay_result", log);
