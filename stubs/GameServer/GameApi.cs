@@ -204,11 +204,16 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The player's cards and then its decks (which name their cards) added to a login's reply: the client asks for
-		/// its decks nowhere (deck_get_list has no caller), and the tutorial's first hunt plays its field deck.
+		/// For a player who has a deck (the tutorial's starter deck, or one made), its cards and then its decks (which name
+		/// their cards) added to a login's reply: the client asks for its decks nowhere (deck_get_list has no caller), and
+		/// the tutorial's first hunt plays its field deck.
 		/// </summary>
 		private ApiReply AddCardsAndDecks(Player player, ApiReply reply)
 		{
+			if (player.Decks.Count == 0)
+			{
+				return reply;
+			}
 			reply.Add("RocCardList", BuildCardListRecord(player));
 			reply.Add("RocDeckList", BuildDeckListRecord(player));
 			return reply;
