@@ -17,13 +17,18 @@ namespace Player
 		{
 			SceneTable.Register("HuntSelectV2", BuildHuntSelect);
 
-			Placeholders.Register("Common/Infobar",
-				":UIInfobar,UIInfobarScroll",
-				"Right_Anchor_Battery:UIAnchor", "Right_Anchor_Battery/Button_Back:UIButtonMessage,UIButton",
-				"Right_Anchor_Battery/battery/icon_battery_1", "Right_Anchor_Battery/battery/icon_battery_2",
-				"Right_Anchor_Battery/battery/icon_battery_3",
-				"Right_Anchor_Battery/text_line name:UILabel", "Right_Anchor_Battery/time_connect time:UILabel",
-				"Left_Anchor_Recent:UIAnchor", "Left_Anchor_Recent/Panel:UIPanel", "Left_Anchor_Recent/Panel/Label:UILabel");
+			Placeholders.Register("Common/Infobar", root =>
+			{
+				Placeholders.Build(root, ":UIInfobar,UIInfobarScroll",
+					"Right_Anchor_Battery:UIAnchor", "Right_Anchor_Battery/Button_Back:UIButtonMessage,UIButton,UISprite",
+					"Right_Anchor_Battery/battery/icon_battery_1", "Right_Anchor_Battery/battery/icon_battery_2",
+					"Right_Anchor_Battery/battery/icon_battery_3",
+					"Right_Anchor_Battery/text_line name:UILabel", "Right_Anchor_Battery/time_connect time:UILabel",
+					"Left_Anchor_Recent:UIAnchor", "Left_Anchor_Recent/Panel:UIPanel", "Left_Anchor_Recent/Panel/Label:UILabel");
+				// The back button's sprite, greyed and whitened with the button (UIInfobar.DisableReturn / EnableReturn).
+				Placeholders.Wire(root.GetComponent<UIInfobar>(), "_UISpriteReturn",
+					new[] { Placeholders.Find<UISprite>(root, "Right_Anchor_Battery/Button_Back") });
+			});
 			Placeholders.Register("HuntSelectV2/UIRevolverHuntField", BuildFieldSelector);
 			Placeholders.Register("HuntSelectV2/UIHuntFieldHeader", root =>
 			{

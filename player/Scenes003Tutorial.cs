@@ -10,6 +10,7 @@ namespace Player
 	/// message and the three backgrounds (black, the character's, the opening's) wired. "Hunt000.prefab": the first
 	/// ground's map with its roof spawn points. "CardBattle/UI_Tutorial_Battle": CBUITutorial's fast-forward mark. "Quest/UI_Tutorial_Quest": the
 	/// quest board's tutorial; "Quest/Icon_Triangle_Quest": its arrow at the front's quest button.
+	/// "DeckOrganize/Tutorial/*": the deck screen's tutorial arrows.
 	/// </summary>
 	internal static class Scenes003Tutorial
 	{
@@ -20,6 +21,11 @@ namespace Player
 			Placeholders.Register("Hunt000.prefab", BuildHuntMap);
 			Placeholders.Register("Quest/UI_Tutorial_Quest", BuildQuestTutorial);
 			Placeholders.Register("Quest/Icon_Triangle_Quest");
+			// The deck screen's tutorial arrows: at the arena deck button, at the auto edit button, and the slide arrow.
+			Placeholders.Register("DeckOrganize/Tutorial/Icon_Triangle_ArenaButton");
+			Placeholders.Register("DeckOrganize/Tutorial/Icon_Triangle_AutoButton");
+			Placeholders.Register("DeckOrganize/Tutorial/Icon_SlideArrow");
+			Placeholders.Register("DeckOrganize/Tutorial/Icon_Triangle_AutoEdit");
 			// The card battle's tutorial mark (the fast-forward arrow and text), under an anchor given the battle's 2D camera.
 			Placeholders.Register("CardBattle/UI_Tutorial_Battle", "Anchor:UIAnchor", "Anchor/Panel:CBUITutorial", "Anchor/Panel/Icon_Triangle_Hayaokuri",
 				"Anchor/Panel/Text_Fast:UISprite");

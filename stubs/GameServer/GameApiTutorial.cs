@@ -10,8 +10,9 @@ namespace GameServer
 	/// The tutorial. A player starts in it when the seed's new_player has IsTutorialEnd 0 (seed-tutorial.json, named on
 	/// the server's command line, puts TutorialCount 0 and IsTutorialEnd 0 over seed.json's new player). Seed sections:
 	///   tutorial_end_count       the tutorial count at which player_increment_tutorial ends the tutorial
-	///   new_player_field_deck    the places in new_player_cards of the cards of the field deck (deck 0) a new player
-	///                            starts with; none (seed.json): the player starts with no deck
+	///   new_player_decks         the decks a new player starts with, by deck index (0 the field deck, 1 the arena deck):
+	///                            the places in new_player_cards of their cards; none (seed.json): the player starts with
+	///                            no deck
 	/// player_increment_tutorial counts a chapter of the tutorial played through (TutorialCount) and ends the tutorial
 	/// (IsTutorialEnd) at tutorial_end_count → RocPlayerTutorial.
 	/// </summary>
@@ -24,18 +25,21 @@ namespace GameServer
 
 		partial void NewPlayerTutorial(Player player)
 		{
-			JsonElement places;
-			if (!m_seed.TryGetSection("new_player_field_deck", out places))
+			JsonElement decks;
+			if (!m_seed.TryGetSection("new_player_decks", out decks))
 			{
 				return;
 			}
 			List<int> cards = new List<int>(player.Cards.Keys);
-			PlayerDeck deck = GetOrAddDeck(player, 0);
-			foreach (JsonElement place in places.EnumerateArray())
+			int index = 0;
+			foreach (JsonElement places in decks.EnumerateArray())
 			{
-				deck.CardIndexes.Add(cards[place.GetInt32()]);
+				PlayerDeck deck = GetOrAddDeck(player, index++);
+				foreach (JsonElement place in places.EnumerateArray())
+				{
+					deck.CardIndexes.Add(cards[place.GetInt32()]);
+				}
 			}
-			player.FieldDeckIndex = deck.Index;
 		}
 
 		private ApiReply PlayerIncrementTutorial(Player player)

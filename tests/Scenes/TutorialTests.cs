@@ -43,6 +43,44 @@ namespace Tests.Scenes
 		}
 
 		[Fact]
+		public void ScratchDeck()
+		{
+			using var game = new GameSession(seed => seed["new_player"]["TutorialCount"] = 2, "seed-tutorial.json");
+			try
+			{
+				game.BootToNameInput();
+				PlayerHost.Execute("send " + GameSession.NAME_INPUT + " Submit Tutee");
+				PlayerHost.Execute("press " + GameSession.NAME_NEXT);
+				game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+				PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+				game.RunUntil(() => Application.loadedLevelName == "Home");
+				EngineRuntime.RunFrames(300);
+				m_out.WriteLine($"home step {(TutorialDefine.ETutorialEvent)TutorialMng.Inst.GetDone()} count {GameMng.Inst.PlayerInfo.TutorialCount}");
+				PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_deadman");
+				EngineRuntime.RunFrames(300);
+				PlayerHost.Execute("press UI_ZombieSelect/Camera/Anchor/Panel/Button_Deck");
+				EngineRuntime.RunFrames(300);
+				m_out.WriteLine($"scene {Application.loadedLevelName} step {(TutorialDefine.ETutorialEvent)TutorialMng.Inst.GetDone()} count {GameMng.Inst.PlayerInfo.TutorialCount}");
+				PlayerHost.Execute("children UI_DeckOrganize/Camera/Anchor/Panel/DeckTop/List/Grid");
+				m_out.WriteLine($"auto {GameObject.Find("UI_DeckTopMenu(Clone)/Others/Button_Auto")?.GetComponent<Collider>()?.enabled} {Dump(UnityEngine.Object.FindObjectOfType<UIDeckTop>(), "m_IsEvent")}");
+				PlayerHost.Execute("press UI_DeckTopMenu(Clone)/Others/Button_Auto");
+				EngineRuntime.RunFrames(60);
+				m_out.WriteLine($"autoedit {GameObject.Find("UIAutoEdit(Clone)") != null} {Dump(UnityEngine.Object.FindObjectOfType<UIDeckTop>(), "m_IsEvent")}");
+				PlayerHost.Execute("press UIAutoEdit(Clone)/Anchor/Panel/AutoEditPopup/Ok");
+				EngineRuntime.RunFrames(60);
+				m_out.WriteLine($"ok {GameObject.Find("UIAutoEdit(Clone)") != null} {Dump(UnityEngine.Object.FindObjectOfType<UIDeckTop>(), "m_IsEvent")} back {GameObject.Find("UI_DeckOrganize/Camera/Anchor/Panel/Infobar/Infobar(Clone)/Right_Anchor_Battery/Button_Back")?.GetComponent<UIButton>()?.isEnabled}");
+				PlayerHost.Execute("press UI_DeckOrganize/Camera/Anchor/Panel/Infobar/Infobar(Clone)/Right_Anchor_Battery/Button_Back");
+				EngineRuntime.RunFrames(300);
+				m_out.WriteLine($"scene {Application.loadedLevelName} step {(TutorialDefine.ETutorialEvent)TutorialMng.Inst.GetDone()} count {GameMng.Inst.PlayerInfo.TutorialCount}");
+			}
+			finally
+			{
+				string log = game.Log.ToString();
+				m_out.WriteLine(log.Length > 20000 ? log.Substring(0, 20000) : log);
+			}
+		}
+
+		[Fact]
 		public void ScratchPractice()
 		{
 			using var game = new GameSession(seed => seed["new_player"]["TutorialCount"] = 3, "seed-tutorial.json");
