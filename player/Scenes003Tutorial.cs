@@ -10,7 +10,8 @@ namespace Player
 	/// message and the three backgrounds (black, the character's, the opening's) wired. "Hunt000.prefab": the first
 	/// ground's map with its roof spawn points. "CardBattle/UI_Tutorial_Battle": CBUITutorial's fast-forward mark. "Quest/UI_Tutorial_Quest": the
 	/// quest board's tutorial; "Quest/Icon_Triangle_Quest": its arrow at the front's quest button.
-	/// "DeckOrganize/Tutorial/*": the deck screen's tutorial arrows.
+	/// "DeckOrganize/Tutorial/*": the deck screen's tutorial arrows. "Mission/Tutorial/UI_Tutorial_Mission": the dungeon's
+	/// tutorial highlight.
 	/// </summary>
 	internal static class Scenes003Tutorial
 	{
@@ -26,6 +27,8 @@ namespace Player
 			Placeholders.Register("DeckOrganize/Tutorial/Icon_Triangle_AutoButton");
 			Placeholders.Register("DeckOrganize/Tutorial/Icon_SlideArrow");
 			Placeholders.Register("DeckOrganize/Tutorial/Icon_Triangle_AutoEdit");
+			// The dungeon's tutorial highlight (MUITutorial puts it under the header's energy gauge).
+			Placeholders.Register("Mission/Tutorial/UI_Tutorial_Mission");
 			// The card battle's tutorial mark (the fast-forward arrow and text), under an anchor given the battle's 2D camera.
 			Placeholders.Register("CardBattle/UI_Tutorial_Battle", "Anchor:UIAnchor", "Anchor/Panel:CBUITutorial", "Anchor/Panel/Icon_Triangle_Hayaokuri",
 				"Anchor/Panel/Text_Fast:UISprite");

@@ -80,6 +80,68 @@ namespace Tests.Scenes
 			}
 		}
 
+		private void St(GameSession game, string what)
+		{
+			m_out.WriteLine($"{what}: scene {Application.loadedLevelName} step {(TutorialDefine.ETutorialEvent)TutorialMng.Inst.GetDone()} count {GameMng.Inst.PlayerInfo.TutorialCount} end {GameMng.Inst.PlayerInfo.IsTutorialEnd} ok {GameObject.Find(GameSession.DIALOG_OK) != null}");
+		}
+
+		[Fact]
+		public void ScratchMission()
+		{
+			using var game = new GameSession(seed => seed["new_player"]["TutorialCount"] = 4, "seed-tutorial.json");
+			try
+			{
+				game.BootToNameInput();
+				PlayerHost.Execute("send " + GameSession.NAME_INPUT + " Submit Tutee");
+				PlayerHost.Execute("press " + GameSession.NAME_NEXT);
+				game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+				PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+				game.RunUntil(() => Application.loadedLevelName == "Home");
+				EngineRuntime.RunFrames(300);
+				St(game, "home");
+				PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_bar");
+				EngineRuntime.RunFrames(300);
+				PlayerHost.Execute("press UI_Quest/Camera/Anchor/Panel/Front/Button_Quest");
+				EngineRuntime.RunFrames(100);
+				PlayerHost.Execute("press UI_Quest/Camera/Anchor/Panel/List/Quest_List_Quest/Quest_Grid/uncheck_No0002");
+				EngineRuntime.RunFrames(100);
+				PlayerHost.Execute("press UIQuestDetail(Clone)/Anchor/Panel/QuestDitail/scale/Button_ReceiveOrder");
+				EngineRuntime.RunFrames(30);
+				PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
+				EngineRuntime.RunFrames(400);
+				St(game, "accepted");
+				PlayerHost.Execute("press Home_3DMap/Map/Building/MissionArrow(Clone)");
+				EngineRuntime.RunFrames(600);
+				St(game, "mission");
+				for (int i = 0; i < 3; i++) { PlayerHost.Execute("send Dialog_SystemOk(Clone) onOk"); EngineRuntime.RunFrames(100); }
+				St(game, "start done");
+				PlayerHost.Execute("press UI_MissionVer2/Camera/Panel/UI_3DBtn/Btn_Walk");
+				EngineRuntime.RunFrames(600);
+				St(game, "at door");
+				for (int i = 0; i < 2; i++) { PlayerHost.Execute("send Dialog_SystemOk(Clone) onOk"); EngineRuntime.RunFrames(100); }
+				St(game, "door talk");
+				PlayerHost.Execute("children UI_MissionVer2/Camera/Panel/UI_3DBtn");
+				PlayerHost.Execute("press UI_MissionVer2/Camera/Panel/UI_3DBtn/Btn_DoorR");
+				EngineRuntime.RunFrames(600);
+				for (int i = 0; i < 3; i++) { PlayerHost.Execute("swipe 480 320 480 320"); EngineRuntime.RunFrames(100); }
+				St(game, "room");
+				PlayerHost.Execute("children UI_MissionVer2/Camera/Panel/UI_3DBtn");
+				PlayerHost.Execute("press UI_MissionVer2/Camera/Panel/UI_3DBtn/Btn_Walk");
+				EngineRuntime.RunFrames(600);
+				St(game, "exit");
+				PlayerHost.Execute("children UI_MissionVer2/Camera/Panel/UI_3DBtn");
+				PlayerHost.Execute("press UI_MissionVer2/Camera/Panel/UI_3DBtn/Btn_Walk");
+				EngineRuntime.RunFrames(600);
+				for (int i = 0; i < 3; i++) { PlayerHost.Execute("swipe 480 320 480 320"); EngineRuntime.RunFrames(200); }
+				St(game, "after");
+			}
+			finally
+			{
+				string log = game.Log.ToString();
+				m_out.WriteLine(log.Length > 20000 ? log.Substring(0, 20000) : log);
+			}
+		}
+
 		[Fact]
 		public void ScratchPractice()
 		{
