@@ -9,7 +9,8 @@ namespace Player
 	/// "Home/UI_Tutorial_Home": HomeUITutorial with its four footer arrows (hunt, arena, bar, card menu), the quest icon's
 	/// message and the three backgrounds (black, the character's, the opening's) wired. "Hunt000.prefab": the first
 	/// ground's map with its roof spawn points. "CardBattle/UI_Tutorial_Battle": CBUITutorial's fast-forward mark. "Quest/UI_Tutorial_Quest": the
-	/// quest board's tutorial; "Quest/Icon_Triangle_Quest": its arrow at the front's quest button.
+	/// quest board's tutorial; "Quest/Icon_Triangle_Quest": its arrow at the front's quest button; "Quest/UIQuestComplete": the
+	/// quest board's clear screen.
 	/// "DeckOrganize/Tutorial/*": the deck screen's tutorial arrows. "Mission/Tutorial/UI_Tutorial_Mission": the dungeon's
 	/// tutorial highlight.
 	/// </summary>
@@ -22,6 +23,8 @@ namespace Player
 			Placeholders.Register("Hunt000.prefab", BuildHuntMap);
 			Placeholders.Register("Quest/UI_Tutorial_Quest", BuildQuestTutorial);
 			Placeholders.Register("Quest/Icon_Triangle_Quest");
+			// The quest board's clear screen (UIQuestComplete), which the tutorial's dungeon reward passes through.
+			Placeholders.Register("Quest/UIQuestComplete");
 			// The deck screen's tutorial arrows: at the arena deck button, at the auto edit button, and the slide arrow.
 			Placeholders.Register("DeckOrganize/Tutorial/Icon_Triangle_ArenaButton");
 			Placeholders.Register("DeckOrganize/Tutorial/Icon_Triangle_AutoButton");

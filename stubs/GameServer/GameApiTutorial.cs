@@ -1,5 +1,5 @@
-// Game server stand-in: the first-play tutorial's calls (player_increment_tutorial) and the starter deck of a player who
-// starts in the tutorial.
+// Game server stand-in: the first-play tutorial's calls (player_increment_tutorial, and quest_gain_bonus, the quest board's
+// reward that its dungeon chapter ends with) and the starter decks of a player who starts in the tutorial.
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
@@ -14,13 +14,16 @@ namespace GameServer
 	///                            the places in new_player_cards of their cards; none (seed.json): the player starts with
 	///                            no deck
 	/// player_increment_tutorial counts a chapter of the tutorial played through (TutorialCount) and ends the tutorial
-	/// (IsTutorialEnd) at tutorial_end_count → RocPlayerTutorial.
+	/// (IsTutorialEnd) at tutorial_end_count → RocPlayerTutorial. quest_gain_bonus (quest_id) takes the reward of a
+	/// cleared quest (its GP and exp were given when the mission cleared it): the quest is complete → RocQuestList; a quest
+	/// not cleared is a bad request.
 	/// </summary>
 	public partial class GameApi
 	{
 		partial void RegisterTutorial()
 		{
 			m_handlers["player_increment_tutorial"] = (player, request) => PlayerIncrementTutorial(player);
+			m_handlers["quest_gain_bonus"] = QuestGainBonus;
 		}
 
 		partial void NewPlayerTutorial(Player player)
@@ -40,6 +43,22 @@ namespace GameServer
 					deck.CardIndexes.Add(cards[place.GetInt32()]);
 				}
 			}
+		}
+
+		/// <summary>The quest state after its reward is taken (QuestDefine.EState.eComplete).</summary>
+		private const int QUEST_COMPLETE = 5;
+
+		private ApiReply QuestGainBonus(Player player, ApiRequest request)
+		{
+			string id = request["quest_id"];
+			foreach (JsonElement quest in ((JsonElement)player.Values["QuestList"]).EnumerateArray())
+			{
+				if (quest[QUEST_TEMPLATE_ID].GetInt64().ToString() == id && quest[QUEST_STATE].GetInt32() == MISSION_QUEST_CLEAR)
+				{
+					return SetQuestState(player, new[] { id }, QUEST_COMPLETE);
+				}
+			}
+			return new ApiReply(ResultCode.ERR_PLAYER_BADREQUEST, player.PlayerId, player.SessionId);
 		}
 
 		private ApiReply PlayerIncrementTutorial(Player player)

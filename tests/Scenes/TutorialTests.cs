@@ -134,6 +134,19 @@ namespace Tests.Scenes
 				EngineRuntime.RunFrames(600);
 				for (int i = 0; i < 3; i++) { PlayerHost.Execute("swipe 480 320 480 320"); EngineRuntime.RunFrames(200); }
 				St(game, "after");
+				PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_bar");
+				EngineRuntime.RunFrames(300);
+				PlayerHost.Execute("press UI_Quest/Camera/Anchor/Panel/Front/Button_Quest");
+				EngineRuntime.RunFrames(100);
+				PlayerHost.Execute("children UI_Quest/Camera/Anchor/Panel/List/Quest_List_Quest/Quest_Grid");
+				foreach (Transform t in GameObject.Find("UI_Quest/Camera/Anchor/Panel/List/Quest_List_Quest/Quest_Grid").transform) if (t.name.EndsWith("0002")) PlayerHost.Execute("press UI_Quest/Camera/Anchor/Panel/List/Quest_List_Quest/Quest_Grid/" + t.name);
+				EngineRuntime.RunFrames(100);
+				PlayerHost.Execute("press UIQuestDetail(Clone)/Anchor/Panel/QuestDitail/scale/Button_ReceiveReward");
+				EngineRuntime.RunFrames(30);
+				PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
+				EngineRuntime.RunFrames(300);
+				for (int i = 0; i < 4; i++) { PlayerHost.Execute("click 10 10"); EngineRuntime.RunFrames(100); }
+				St(game, "reward");
 			}
 			finally
 			{
