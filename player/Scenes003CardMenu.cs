@@ -48,7 +48,7 @@ namespace Player
 			Placeholders.Register("Merge/UI/UI_Tutorial_Gousei", root =>
 			{
 				Placeholders.Build(root, "Icon_Scrollarrow", "Scale/Icon_Triangle_Gousei", "Scale/Icon_Triangle_Kettei", "Scale/Icon_Triangle_Cocktail",
-					"Cost/Icon_Triangle_OK", "Text_Pick", "PanelColi:BoxCollider");
+					"Cost/Icon_Triangle_OK", "Text_Pick:UISprite", "PanelColi:BoxCollider");
 				ZMEUITutorial tutorial = root.AddComponent<ZMEUITutorial>();
 				WireObjects(tutorial, root, "m_uiTextSelectCard:TextSelectCard", "m_uiTextConfirm:TextConfirm", "m_uiScrollArrow:ScrollArrow",
 					"m_PSP2ScrollArrowAnchor:ScrollArrowAnchor", "PSP2InfoDialog:InfoDialog");

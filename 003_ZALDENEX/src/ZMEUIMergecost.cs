@@ -90,6 +90,18 @@ public class ZMEUIMergecost : MonoBehaviour
 		{
 			m_Cost.text = deck.GetTotalCost().ToString();
 		}
+		// In the tutorial's pick of several materials the select button is held off (ZMEUIMng) until a card is
+		// picked; it then comes on, and the tutorial's arrow moves onto it.
+		if( !TutorialMng.Inst.IsEnd && m_SelectBtn != null && m_SelectBtn.gameObject.activeSelf
+			&& scene.GetSubMode() == ZombieMergeDefine.ESubMode.eSelectSacrifice_Multi )
+		{
+			bool picked = scene.GetSelectCount() > 0;
+			if( m_SelectBtn.isEnabled != picked )
+			{
+				SetEnableSelectBtn( picked );
+				scene.DispIconMergeOK( picked );
+			}
+		}
 	}
 
 	/// <summary>Select button: the chosen material is confirmed for the merge or the rebirth shown.</summary>

@@ -86,6 +86,43 @@ namespace Tests.Scenes
 		}
 
 		[Fact]
+		public void ScratchMerge()
+		{
+			using var game = new GameSession(seed => seed["new_player"]["TutorialCount"] = 9, "seed-tutorial.json");
+			try
+			{
+				game.BootToNameInput();
+				PlayerHost.Execute("send " + GameSession.NAME_INPUT + " Submit Tutee");
+				PlayerHost.Execute("press " + GameSession.NAME_NEXT);
+				game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+				PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+				game.RunUntil(() => Application.loadedLevelName == "Home");
+				EngineRuntime.RunFrames(300);
+				St(game, "home");
+				PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_deadman");
+				EngineRuntime.RunFrames(300);
+				PlayerHost.Execute("press UI_ZombieSelect/Camera/Anchor/Panel/Button_Merge");
+				EngineRuntime.RunFrames(300);
+				St(game, "merge");
+				Action z = () => m_out.WriteLine(Dump(UnityEngine.Object.FindObjectOfType<ZMEUITutorial>(), "m_Step", "m_IsEnd") + " " + Dump(UnityEngine.Object.FindObjectOfType<SceneZombieMergeEmpower>(), "m_Step", "m_SubMode") + $" sel {UnityEngine.Object.FindObjectOfType<SceneZombieMergeEmpower>()?.GetSelectCount()} valid {UnityEngine.Object.FindObjectOfType<AJUICardScroll>()?.cardScrollVailed}" + $" gstep {(TutorialDefine.ETutorialEvent)TutorialMng.Inst.GetDone()} scene {Application.loadedLevelName} count {GameMng.Inst.PlayerInfo.TutorialCount}");
+				z();
+				foreach (string c in new[] { "press UI_ZombieMergeEmpower/Camera/Panel/Buttons/Button_Merge", "press UI_ZombieMergeEmpower/Camera/Panel/SacrificeList/Multi", "press UICardScroll(Clone)/ScrollList/grid/Items/SelCard0", "press UI_ZombieMergeEmpower/Camera/Panel/Mergecost/Button_Select", "press UI_ZombieMergeEmpower/Camera/Panel/Mergecost/Button_Exec", "press UI_ZombieMergeResult/Camera/Panel/PanelTouch", "press UI_ZombieMergeResult/Camera/Panel/PanelTouch" })
+				{
+					PlayerHost.Execute(c);
+					EngineRuntime.RunFrames(200);
+					m_out.WriteLine(c);
+					z();
+					PlayerHost.Execute("children UICardScroll(Clone)/ScrollList/grid/Items");
+				}
+			}
+			finally
+			{
+				string log = game.Log.ToString();
+				m_out.WriteLine(log.Length > 20000 ? log.Substring(0, 20000) : log);
+			}
+		}
+
+		[Fact]
 		public void ScratchMission()
 		{
 			using var game = new GameSession(seed => seed["new_player"]["TutorialCount"] = 4, "seed-tutorial.json");
