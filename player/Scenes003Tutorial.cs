@@ -12,7 +12,7 @@ namespace Player
 	/// quest board's tutorial; "Quest/Icon_Triangle_Quest": its arrow at the front's quest button; "Quest/UIQuestComplete": the
 	/// quest board's clear screen.
 	/// "DeckOrganize/Tutorial/*": the deck screen's tutorial arrows. "Mission/Tutorial/UI_Tutorial_Mission": the dungeon's
-	/// tutorial highlight.
+	/// tutorial highlight. "Merge/UI/Icon_Triangle_CocktailList": the cocktail tutorial's arrow.
 	/// </summary>
 	internal static class Scenes003Tutorial
 	{
@@ -30,6 +30,8 @@ namespace Player
 			Placeholders.Register("DeckOrganize/Tutorial/Icon_Triangle_AutoButton");
 			Placeholders.Register("DeckOrganize/Tutorial/Icon_SlideArrow");
 			Placeholders.Register("DeckOrganize/Tutorial/Icon_Triangle_AutoEdit");
+			// The merge screen's tutorial arrow at the cocktail window's gem list.
+			Placeholders.Register("Merge/UI/Icon_Triangle_CocktailList");
 			// The dungeon's tutorial highlight (MUITutorial puts it under the header's energy gauge).
 			Placeholders.Register("Mission/Tutorial/UI_Tutorial_Mission");
 			// The card battle's tutorial mark (the fast-forward arrow and text), under an anchor given the battle's 2D camera.

@@ -48,12 +48,16 @@ public class ZMEUIButton : MonoBehaviour
 		}
 	}
 
-	/// <summary>During the tutorial only the merge button works.</summary>
+	/// <summary>
+	/// During the tutorial only the button its step points at works: the merge button, and from the cocktail steps on
+	/// the empower one (the cocktail).
+	/// </summary>
 	public void SetEnableBtnTutorial( MergeCardInfo card )
 	{
+		bool isCocktail = TutorialMng.Inst.Merge.TutorialStep >= (int)TutorialDefine.ETutorialEvent.eCocktailButton;
 		foreach( UIButton button in m_Buttons )
 		{
-			UIButtonExtension.SetEnable( button, card != null && button.name.Contains( "Merge" ) );
+			UIButtonExtension.SetEnable( button, card != null && button.name.Contains( isCocktail ? "Empower" : "Merge" ) );
 		}
 	}
 

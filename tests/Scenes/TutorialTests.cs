@@ -114,6 +114,14 @@ namespace Tests.Scenes
 					z();
 					PlayerHost.Execute("children UICardScroll(Clone)/ScrollList/grid/Items");
 				}
+				EngineRuntime.RunFrames(300);
+				foreach (string c in new[] { "press UIFooter(Clone)/Anchor/Offset/Button_deadman", "press UI_ZombieSelect/Camera/Anchor/Panel/Button_Merge", "press UI_ZombieMergeEmpower/Camera/Panel/Buttons/Button_Empower", "press UI_ZombieMergeEmpower/Camera/Panel/CocktailList/Cocktail2", "press UICocktail(Clone)/Anchor/Panel/Btn_OK", "send Dialog_SystemOk(Clone) onOk", "click 10 10", "press InfoBar(Clone)/Right_Anchor_Battery/Button_Back", "press InfoBar(Clone)/Right_Anchor_Battery/Button_Back" })
+				{
+					PlayerHost.Execute(c);
+					EngineRuntime.RunFrames(300);
+					m_out.WriteLine(c);
+					z();
+				}
 			}
 			finally
 			{
