@@ -59,14 +59,33 @@ namespace Player
 			{
 				Placeholders.Build(root, "Anchor:UIAnchor", "Anchor/Label_Ticket:UILabel");
 				Placeholders.Button(root, "Anchor/Button_Rule", root, "Btn_Rule");
+				foreach (string button in new[] { "Btn_Chara", "Btn_Edit", "Btn_Ticket" })
+				{
+					Placeholders.Button(root, "Anchor/" + button, root, button);
+				}
 			});
-			Placeholders.Register("Colosseum/UI_ArenaRanking", root =>
+			Placeholders.Register("Colosseum/UIColGrade", root =>
 			{
-				Placeholders.Build(root, "Root/scale/Grid:UIGrid", "Root/scale/Label_League:UILabel");
-				RankingWnd window = root.AddComponent<RankingWnd>();
-				Placeholders.Wire(window, "grid", root.transform.FindChild("Root/scale/Grid").GetComponent<UIGrid>());
-				Placeholders.Wire(window, "lableLeagueSelect", root.transform.FindChild("Root/scale/Label_League").GetComponent<UILabel>());
+				Placeholders.Build(root, "Anchor:UIAnchor", "Anchor/Label_Rank:UILabel", "Anchor/Label_Point:UILabel", "Anchor/Label_Win:UILabel",
+					"Anchor/Label_Lose:UILabel");
+				Placeholders.Button(root, "Anchor/Btn_Deck", null, "Btn_Deck");
 			});
+			Placeholders.Register("Colosseum/UIColDeckSelect", BuildDeckSelect);
+			Placeholders.Register("Colosseum/UIColDeckSelectPanel", BuildDeckSelectPanel);
+			Placeholders.Register("Colosseum/UIColRivalList", root =>
+			{
+				Placeholders.Build(root, "Anchor/Panel/Popup_MatuhingList/BG:UISprite", "Anchor/Panel/Popup_MatuhingList/Rank_Label/coliseum_List_LankLow:UISprite",
+					"Anchor/Panel/Popup_MatuhingList/Rank_Label/Text_Lank_Low:UISprite", "Anchor/Panel/Popup_MatuhingList/Chain/Label_Battle:UILabel",
+					"Anchor/Panel/Popup_MatuhingList/Scroll/Grid:UIGrid");
+				UIColMatchingList list = root.AddComponent<UIColMatchingList>();
+				Placeholders.Wire(list, "_BgSprite", root.transform.FindChild("Anchor/Panel/Popup_MatuhingList/BG").GetComponent<UISprite>());
+				AtlasLoader loader = Placeholders.Child(root, "Anchor/Panel/Popup_MatuhingList/Rank_Label").AddComponent<AtlasLoader>();
+				loader._Widgets = new[] { new AtlasLoader.Widget(), new AtlasLoader.Widget() };
+				Placeholders.Wire(list, "_AtlasLoader", loader);
+			});
+			Placeholders.Register("Colosseum/UIColRivalPanel", BuildRivalPanel);
+			Placeholders.Register("Colosseum/UIColShop", BuildTicketShop);
+			Placeholders.Register("Colosseum/UI_ArenaRanking", BuildRanking);
 			Placeholders.Register("Colosseum/List_Ranking_Panel", root =>
 			{
 				string[] parts = { "TextPosition1st", "TextPosition2nd", "TextPosition3rd", "MyFrame", "spriteTextPosition:UISprite",
@@ -74,6 +93,7 @@ namespace Player
 					"labelPlayerName:UILabel", "labelRankingNum:UILabel", "iconFrame:IconFrameApply" };
 				Placeholders.Build(root, "iconFrame:UISprite");
 				Placeholders.Build(root, parts);
+				Placeholders.Build(root, "spritePlayerIcon:CharaIconLoadApply");
 				RankingListPanel row = root.AddComponent<RankingListPanel>();
 				foreach (string part in parts)
 				{
@@ -84,6 +104,116 @@ namespace Player
 			});
 		}
 
+		/// <summary>
+		/// The ranking window (RankingWnd): its list (panel, draggable panel, grid), the league, tips and closed-message labels,
+		/// and its buttons (close, own rank, league choice, this and the last colosseum's tabs, each with its "Background").
+		/// </summary>
+		private static void BuildRanking(GameObject root)
+		{
+			Placeholders.Build(root, "Root/scale/List:UIPanel,UIDraggablePanel", "Root/scale/List/Grid:UIGrid", "Root/scale/Label_League:UILabel",
+				"Root/scale/Label_Tips:UILabel", "Root/scale/CloseMessage/Label_CloseMessage:UILabel",
+				"Root/scale/Button_Current/Background:UISprite", "Root/scale/Button_Before/Background:UISprite");
+			RankingWnd window = root.AddComponent<RankingWnd>();
+			string[] buttons = { "buttonClose:Button_Close:onClose", "buttonMyRank:Button_MyRank:OnMyRankClick",
+				"buttonLeagueSelect:Button_League:OnLeagueSelectClick", "buttonCurrentRanking:Button_Current:OnDisplayModeChangeClick",
+				"buttonBeforeRanking:Button_Before:OnDisplayModeChangeClick" };
+			foreach (string entry in buttons)
+			{
+				string[] parts = entry.Split(':');
+				UIButton button = Placeholders.Button(root, "Root/scale/" + parts[1], root, parts[2]);
+				Placeholders.Wire(window, parts[0], parts[0].StartsWith("buttonCurrent") || parts[0].StartsWith("buttonBefore")
+					? (object)button.gameObject : button.GetComponent<UIButtonMessage>());
+			}
+			Transform scale = root.transform.FindChild("Root/scale");
+			Placeholders.Wire(window, "grid", scale.FindChild("List/Grid").GetComponent<UIGrid>());
+			Placeholders.Wire(window, "rankingListPanel", scale.FindChild("List").GetComponent<UIPanel>());
+			Placeholders.Wire(window, "draggablePanel", scale.FindChild("List").GetComponent<UIDraggablePanel>());
+			Placeholders.Wire(window, "panelCloseMessage", scale.FindChild("CloseMessage").gameObject);
+			Placeholders.Wire(window, "labelUpdataTips", scale.FindChild("Label_Tips").GetComponent<UILabel>());
+			Placeholders.Wire(window, "labelCloseMessage", scale.FindChild("CloseMessage/Label_CloseMessage").GetComponent<UILabel>());
+			Placeholders.Wire(window, "lableLeagueSelect", scale.FindChild("Label_League").GetComponent<UILabel>());
+		}
+
+		/// <summary>
+		/// The arena deck choice (UIColDeckSelect): its opening scale root, the scrolled deck list (panel, draggable panel, grid),
+		/// the deck row prefab and a close button.
+		/// </summary>
+		private static void BuildDeckSelect(GameObject root)
+		{
+			Placeholders.Build(root, "Root/Scroll:UIPanel,UIDraggablePanel", "Root/Scroll/Grid:UIGrid");
+			UIColDeckSelect select = root.AddComponent<UIColDeckSelect>();
+			Transform scroll = root.transform.FindChild("Root/Scroll");
+			Placeholders.Wire(select, "m_grid", scroll.FindChild("Grid").GetComponent<UIGrid>());
+			Placeholders.Wire(select, "m_drag", scroll.GetComponent<UIDraggablePanel>());
+			Placeholders.Wire(select, "m_panel", scroll.GetComponent<UIPanel>());
+			Placeholders.Wire(select, "m_panelPrefab", Placeholders.Load("Colosseum/UIColDeckSelectPanel"));
+			Placeholders.Wire(select, "m_dispAction", root.AddComponent<Dialog_DispAction>());
+			Placeholders.Wire(select, "m_RootScaleObject", root.transform.FindChild("Root").gameObject);
+			Placeholders.Button(root, "Root/Button_Close", root, "onClickClose");
+		}
+
+		/// <summary>
+		/// One deck row of the deck choice (UIColDeckSelectPanel): ten card places (icon and frame), the "in use" and "unusable"
+		/// marks, the deck name and the use button (a press sends OnSelectDeck to the row).
+		/// </summary>
+		private static void BuildDeckSelectPanel(GameObject root)
+		{
+			Placeholders.Build(root, "Use", "Unusable", "Label_DeckName:UILabel", "Button_Use:BoxCollider");
+			UIColDeckSelectPanel panel = root.AddComponent<UIColDeckSelectPanel>();
+			UISprite[] icons = new UISprite[10];
+			UISprite[] frames = new UISprite[10];
+			for (int i = 0; i < icons.Length; i++)
+			{
+				Placeholders.Build(root, "Card" + i + "/Icon:UISprite", "Card" + i + "/Frame:UISprite");
+				icons[i] = root.transform.FindChild("Card" + i + "/Icon").GetComponent<UISprite>();
+				frames[i] = root.transform.FindChild("Card" + i + "/Frame").GetComponent<UISprite>();
+			}
+			Placeholders.Wire(panel, "m_cardIcon", icons);
+			Placeholders.Wire(panel, "m_frameSprite", frames);
+			Placeholders.Wire(panel, "m_ObjForUse", root.transform.FindChild("Use").gameObject);
+			Placeholders.Wire(panel, "m_ObjForUnusable", root.transform.FindChild("Unusable").gameObject);
+			Placeholders.Wire(panel, "m_DeckNameLabel", root.transform.FindChild("Label_DeckName").GetComponent<UILabel>());
+			Placeholders.Wire(panel, "m_useButton", Placeholders.Button(root, "Button_Use", root, "OnSelectDeck"));
+		}
+
+		/// <summary>
+		/// One rival row (UIColRivalPnl): face, frame, rank, name and attack labels, the official marks, the bonus labels and
+		/// icon, the result text and the battle button (its background and its localized "fight" text).
+		/// </summary>
+		private static void BuildRivalPanel(GameObject root)
+		{
+			Placeholders.Build(root, "Player_Face:UISprite", "ArenaRanker_BG:UISprite,IconFrameApply", "Label_Attack:UILabel", "Label_Rank:UILabel",
+				"Label_Name:UILabel", "Label_NameOfficial:UILabel", "Tex_Official", "Window_Official", "Window_Official_bg", "Tex_Result:UISprite",
+				"Bonus/Icon_Bonus:UISprite", "Button_Battle:BoxCollider", "Button_Battle/Background:UISlicedSprite", "Button_Battle/Text:UISprite");
+			for (int i = 1; i <= 5; i++)
+			{
+				Placeholders.Build(root, "Bonus/Label_Bonus_" + i + ":UILabel");
+			}
+			Placeholders.Button(root, "Button_Battle", null, "BtnBattle");
+			Placeholders.Child(root, "Button_Battle/Text").AddComponent<UILocalize>().key = "TEX_COLISEUM_SB_002";
+			root.AddComponent<UIColRivalPnl>();
+		}
+
+		/// <summary>
+		/// The ticket shop (UIColTicketShop): its view (coin, purchase limit and limit text labels, the opening action) with the
+		/// product list (one product place: its button, price and name labels) and a close button.
+		/// </summary>
+		private static void BuildTicketShop(GameObject root)
+		{
+			Placeholders.Build(root, "Anchor/Label_num:UILabel", "Anchor/Label_Limit:UILabel", "Anchor/Label_LimitWord:UILabel",
+				"Anchor/List/Item0/Label_Price:UILabel", "Anchor/List/Item0/Label_Name:UILabel");
+			GameObject list = Placeholders.Child(root, "Anchor/List");
+			UIRecoverShopList shopList = list.AddComponent<UIRecoverShopList>();
+			Placeholders.Wire(shopList, "m_Buttons", new[] { Placeholders.Button(root, "Anchor/List/Item0", list, "onClickItem") });
+			Placeholders.Wire(shopList, "m_PriceLabels", new[] { list.transform.FindChild("Item0/Label_Price").GetComponent<UILabel>() });
+			Placeholders.Wire(shopList, "m_NameLabels", new[] { list.transform.FindChild("Item0/Label_Name").GetComponent<UILabel>() });
+			UIColTicketShopView view = root.AddComponent<UIColTicketShopView>();
+			Placeholders.Wire(view, "_Action", root.AddComponent<Dialog_DispAction>());
+			Placeholders.Wire(view, "_ShopList", shopList);
+			Placeholders.Wire(root.AddComponent<UIColTicketShop>(), "_View", view);
+			Placeholders.Button(root, "Anchor/Button_Close", root, "onClickClose");
+		}
+
 		private static void BuildColosseum()
 		{
 			GameObject ui = SceneTable.Root("UI Colosseum", typeof(UIRoot));
@@ -91,6 +221,13 @@ namespace Player
 				PANEL + "/TweenBase", PANEL + "/LeaguePanel:ColosseumPanelRoot", PANEL + "/Cover:BoxCollider",
 				PANEL + "/Button_Ranking/Text_Ranking:UISprite", PANEL + "/Chara_Anchor/chara01:TweenPosition");
 			UIButton ranking = Placeholders.Button(ui, PANEL + "/Button_Ranking", null, "OnRankingWindowOpen");
+			// The league list's panels (as many as the closed colosseum shows): a tap enters the league at that place.
+			for (int i = 0; i < ColosseumDefine.CLOSE_LEAGUE_NUM; i++)
+			{
+				GameObject league = Placeholders.Child(ui, PANEL + "/LeaguePanel/League_" + i);
+				league.AddComponent<BoxCollider>();
+				league.AddComponent<UIColosseumLeaguePnl>().Index = i;
+			}
 
 			GameObject scene = new GameObject("SceneColosseum");
 			scene.SetActive(false);
@@ -99,6 +236,8 @@ namespace Player
 			Placeholders.Wire(sceneColosseum, "UIGameObject", ui);
 			Placeholders.Wire(sceneColosseum, "m_TweenBase", Find(ui, "TweenBase").gameObject);
 			Placeholders.Wire(sceneColosseum, "m_PanelBase", Find(ui, "LeaguePanel").GetComponent<ColosseumPanelRoot>());
+			// The cover blocks input only while an entry is checked (EntryLeague turns it on).
+			Find(ui, "Cover").GetComponent<BoxCollider>().enabled = false;
 			Placeholders.Wire(sceneColosseum, "coverCollider", Find(ui, "Cover").GetComponent<BoxCollider>());
 			Placeholders.Wire(sceneColosseum, "m_AtlasLoader", scene.AddComponent<AtlasLoader>());
 			Placeholders.Wire(sceneColosseum, "m_ButtonRanking", ranking.GetComponent<UIButtonMessage>());

@@ -1,4 +1,5 @@
 // Game server stand-in: the downloadable files of the boot (version list, master-data tables, localisation, pack version lists, map packs).
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
@@ -41,6 +42,11 @@ namespace GameServer
 		}
 
 		/// <summary>
+		/// The rows a master-data table is served with, from its name and the seed's rows; unset, the seed's rows.
+		/// </summary>
+		public Func<string, JsonElement, object> TableRows { get; set; }
+
+		/// <summary>
 		/// The file at path (no query); null when there is none.
 		/// </summary>
 		public byte[] Get(string path)
@@ -71,7 +77,12 @@ namespace GameServer
 			}
 			if (parts[2] == "file" && parts.Length == 6 && name.EndsWith(".dat"))
 			{
-				return m_seed.TryGetTable(name.Substring(0, name.Length - 4), out rows) ? DataFile.Pack(rows) : null;
+				string table = name.Substring(0, name.Length - 4);
+				if (!m_seed.TryGetTable(table, out rows))
+				{
+					return null;
+				}
+				return DataFile.Pack(TableRows != null ? TableRows(table, rows) : rows);
 			}
 			if (parts[2] == "asset" && name == PACK_LIST_FILE)
 			{

@@ -62,6 +62,9 @@ namespace GameServer
 		partial void RegisterSystem();
 		partial void RegisterTutorial();
 
+		/// <summary>Puts the player's arena values that follow from the clock into the player's values (GameApiColosseum.cs).</summary>
+		partial void RefreshColosseum(Player player);
+
 		/// <summary>
 		/// The server's clock (UTC).
 		/// </summary>
@@ -147,9 +150,6 @@ namespace GameServer
 					case "campaign_get_activity_list":
 					case "campaign_get_activity_log":
 						return Reply(player, "RocCampaignActivityList");
-					// No colosseum is running: a success with no RocColosseum (the client's closed state).
-					case "colosseum_get":
-						return Reply(player);
 					// The medal shop: the seed's Tm_medal_shop_list offers, none exchanged yet.
 					case "medal_get_medal_shop_list":
 						return Reply(player, "RocMedalShopList");
@@ -456,6 +456,7 @@ namespace GameServer
 		{
 			player.Values["ServerTime"] = UnixNow();
 			player.Values["IsLoginBonus"] = IsLoginBonusDue(player) ? 1 : 0;
+			RefreshColosseum(player);
 		}
 
 		private bool IsLoginBonusDue(Player player)

@@ -27,6 +27,7 @@ namespace GameServer
 			Seed seed = new Seed(seedPath);
 			m_files = new BootFiles(seed);
 			Api = new GameApi(seed);
+			m_files.TableRows = Api.ServedTableRows;
 		}
 
 		/// <summary>
