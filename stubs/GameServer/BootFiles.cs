@@ -47,13 +47,18 @@ namespace GameServer
 		public Func<string, JsonElement, object> TableRows { get; set; }
 
 		/// <summary>
+		/// Whether version.dat lists a row of the seed's version list; all rows are listed while unset.
+		/// </summary>
+		public Predicate<JsonElement> IsVersionListed { get; set; }
+
+		/// <summary>
 		/// The file at path (no query); null when there is none.
 		/// </summary>
 		public byte[] Get(string path)
 		{
 			if (path == VERSION_FILE)
 			{
-				return DataFile.Pack(m_seed.VersionRows);
+				return DataFile.Pack(ListedVersions());
 			}
 
 			// "", "data", file kind, version type, version, rest...
@@ -177,6 +182,22 @@ namespace GameServer
 				}
 			}
 			return null;
+		}
+
+		/// <summary>
+		/// The rows of the seed's version list that version.dat lists.
+		/// </summary>
+		private List<object> ListedVersions()
+		{
+			List<object> rows = new List<object>();
+			foreach (JsonElement row in m_seed.VersionRows.EnumerateArray())
+			{
+				if (IsVersionListed == null || IsVersionListed(row))
+				{
+					rows.Add(row);
+				}
+			}
+			return rows;
 		}
 
 		private static byte[] PackList(JsonElement rows)

@@ -28,6 +28,7 @@ namespace GameServer
 			m_files = new BootFiles(seed);
 			Api = new GameApi(seed);
 			m_files.TableRows = Api.ServedTableRows;
+			m_files.IsVersionListed = Api.IsVersionListed;
 		}
 
 		/// <summary>
