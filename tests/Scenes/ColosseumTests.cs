@@ -1,4 +1,7 @@
-// The Colosseum job of 003: Home's footer asks the server for the running colosseum and opens the arena screen with what it sent.
+// The Colosseum jobs of 003: the arena that Home's footer opens on the server's running colosseum, joining a league, the arena
+// deck, the rivals, the ranking, the ticket shop, the option panel's buttons and the character select.
+using System;
+using System.Linq;
 using Player;
 using Tests.TestSupport;
 using UnityEngine;
@@ -10,28 +13,269 @@ namespace Tests.Scenes
 	public class ColosseumTests
 	{
 		private const string TITLE_BAR = "UIColTitle(Clone)/Panel/";
+		private const string LEAGUE = "UI Colosseum/Camera/Anchor/Panel/LeaguePanel/League_";
+		private const string DECKS = "UIColDeckSelect(Clone)/Root/Scroll/Grid/UIColDeckSelectPanel(Clone)_";
+		private const string ICONS = "UI_CharSelect/Camera/Anchor/Panel/Grid/Icon_";
+		private const string YES_NO = "Dialog_SystemYesNo(Clone)";
+
+		/// <summary>Runs one of the client's requests (it reports success or not) until the server has answered.</summary>
+		private static bool Request(GameSession game, Action<Action<bool>> send)
+		{
+			bool? result = null;
+			send(success => result = success);
+			game.RunUntil(() => result != null);
+			return result.Value;
+		}
+
+		/// <summary>
+		/// A new player at Home who has made decks as the deck editor sends them (deck_update): deck 1, the arena deck until
+		/// another is chosen, of the cards at arenaCards, and the other decks given (index → cards).
+		/// </summary>
+		private static GameSession PlayerWithDecks(string name, int[] arenaCards, params (int Index, int[] Cards)[] others)
+		{
+			GameSession game = new GameSession();
+			game.RegisterToHome(name);
+			Assert.True(Request(game, AccessMng.RequestSynchroPlayerData));
+			foreach ((int index, int[] cards) in new[] { (1, arenaCards) }.Concat(others))
+			{
+				DeckInfo deck = DeckInfo.NewData(cards).Clone(index, false, index == 1, "Deck" + index);
+				Assert.True(Request(game, done => ZALDENEXNetManager.SharedInstance.NetAPI.Deck.RequestDeckUpdate(deck, done)));
+			}
+			return game;
+		}
+
+		/// <summary>Home's footer arena button, run until the arena has opened its option panel and settled.</summary>
+		private static void OpenArena(GameSession game)
+		{
+			PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_colosseum");
+			game.RunUntil(() => Application.loadedLevelName == "Colosseum" && GameObject.Find("UIColOption(Clone)") != null);
+			EngineRuntime.RunFrames(100);
+		}
+
+		/// <summary>Taps the league panel at place index and answers the first entry's question with yes, until the rivals show.</summary>
+		private static void JoinLeague(GameSession game, int index)
+		{
+			PlayerHost.Execute("press " + LEAGUE + index);
+			game.RunUntil(() => GameObject.Find(YES_NO) != null);
+			PlayerHost.Execute("send " + YES_NO + " onYes");
+			game.RunUntil(() => GameObject.Find("UIColRivalList(Clone)") != null);
+			EngineRuntime.RunFrames(30);
+		}
+
+		private static string Since(GameSession game, int at)
+		{
+			return game.Log.ToString().Substring(at);
+		}
 
 		[Fact]
-		public void TheFooterOpensTheArenaInTheStateTheServerSent()
+		public void TheFooterOpensTheArenaOnTheServersRunningColosseum()
 		{
 			using var game = new GameSession();
 			game.RegisterToHome("Arena");
 			int atHome = game.Log.ToString().Length;
 
-			PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_colosseum");
-			game.RunUntil(() => Application.loadedLevelName == "Colosseum");
-			game.RunUntil(() => GameObject.Find("UIColOption(Clone)") != null);
-			EngineRuntime.RunFrames(100);
+			OpenArena(game);
 
-			// The server runs no colosseum: the arena opens closed (the tally sign, no end countdown) with the player's tickets.
-			string log = game.Log.ToString().Substring(atHome);
+			// The seed's colosseum started a day ago: its first half runs, with its two leagues open to the player.
+			string log = Since(game, atHome);
 			Assert.Contains("[API] colosseum_get", log);
-			Assert.Equal(ColosseumDefine.EState.eClose, GameMng.Inst.ColosseumMng.State);
-			Assert.True(GameObject.Find(TITLE_BAR + "State/Syuukeityu_BG").GetComponent<UISprite>().enabled);
-			Assert.False(GameObject.Find(TITLE_BAR + "TimeLimit_Anchor/End/Label_End_Dey").GetComponent<UILabel>().enabled);
+			ColosseumDataMng colosseum = GameMng.Inst.ColosseumMng;
+			Assert.Equal(ColosseumDefine.EState.eFirst, colosseum.State);
+			Assert.Equal(1, colosseum.TemplateID);
+			Assert.Equal(2, colosseum.ActiveInfo.LeagueNum);
+			Assert.True(colosseum.GetLeagueInfoByIdx(1).IsEntryEnable());
+			Assert.False(GameObject.Find(TITLE_BAR + "State/Syuukeityu_BG").GetComponent<UISprite>().enabled);
 			Assert.Equal("1", GameObject.Find("UIColOption(Clone)/Anchor/Label_Ticket").GetComponent<UILabel>().text);
 			Assert.DoesNotContain("[Error]", log);
 			Assert.DoesNotContain("[Exception]", log);
+		}
+
+		[Fact]
+		public void ALeaguePanelJoinsTheLeagueForATicketAndListsItsRivals()
+		{
+			using GameSession game = PlayerWithDecks("Joiner", new[] { 0, 1, 2 });
+			OpenArena(game);
+			int atArena = game.Log.ToString().Length;
+
+			JoinLeague(game, 0);
+
+			// colosseum_join took the ticket; the league's three seed rivals are listed, with the player's standing beside them.
+			string log = Since(game, atArena);
+			Assert.Contains("[API] colosseum_join", log);
+			Assert.Equal(0, GameMng.Inst.PlayerInfo.Value.ColosseumTicket);
+			ColosseumLeagueInfo joined = GameMng.Inst.ColosseumMng.GetJoinLeagueInfo();
+			Assert.Equal(0, joined.Index);
+			Assert.Equal(2, joined.Least);
+			Assert.Equal(3, GameObject.Find("UIColRivalList(Clone)").GetComponentsInChildren<UIColRivalPnl>().Length);
+			Assert.Equal("3", GameObject.Find("UIColGrade(Clone)/Anchor/Label_Rank").GetComponent<UILabel>().text);
+			Assert.Null(GameObject.Find("UIColOption(Clone)"));
+			Assert.DoesNotContain("[Exception]", log);
+		}
+
+		[Fact]
+		public void TheEntryChecksRefuseADeckTheLeaguesRulesForbidAndAnotherLeagueWithoutATicket()
+		{
+			// League 1 takes at most three cards: the four-card deck is refused (an OK dialog), nothing is sent.
+			using GameSession game = PlayerWithDecks("Checked", new[] { 0, 1, 2, 3 });
+			OpenArena(game);
+			int atArena = game.Log.ToString().Length;
+			PlayerHost.Execute("press " + LEAGUE + 1);
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+			Assert.DoesNotContain("[API] colosseum_join", Since(game, atArena));
+			Assert.False(GameObject.FindObjectOfType<SceneColosseum>().getCoverColliderEnabled());
+
+			// League 0 takes it, and the only ticket.
+			JoinLeague(game, 0);
+
+			// Back at the league list (Home, then the arena again): another league needs a ticket, so the client offers the
+			// ticket shop instead; the joined league's session goes on without one (and without the first entry's question).
+			PlayerHost.Execute("press UI Colosseum/Camera/Anchor/Panel/InfoBar(Clone)/Right_Anchor_Battery/Button_Back");
+			game.RunUntil(() => Application.loadedLevelName == "Home");
+			EngineRuntime.RunFrames(300);
+			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+			OpenArena(game);
+			int atList = game.Log.ToString().Length;
+			PlayerHost.Execute("press " + LEAGUE + 1);
+			game.RunUntil(() => GameObject.Find(YES_NO) != null);
+			PlayerHost.Execute("send " + YES_NO + " onNo");
+			Assert.DoesNotContain("[API] colosseum_join", Since(game, atList));
+			PlayerHost.Execute("press " + LEAGUE + 0);
+			game.RunUntil(() => GameObject.Find("UIColRivalList(Clone)") != null);
+			Assert.Contains("[API] colosseum_join", Since(game, atList));
+			Assert.Equal(0, GameMng.Inst.PlayerInfo.Value.ColosseumTicket);
+			Assert.DoesNotContain("[Exception]", Since(game, atArena));
+		}
+
+		[Fact]
+		public void TheDeckChoiceOffersTheDecksTheLeaguesRulesAllowAndSelectsOne()
+		{
+			// Deck 2 breaks league 1's rules (more than three cards), deck 3 keeps them.
+			using GameSession game = PlayerWithDecks("Chooser", new[] { 0, 1, 2 }, (2, new[] { 0, 1, 2, 3, 4 }), (3, new[] { 3, 4 }));
+			OpenArena(game);
+			JoinLeague(game, 1);
+			int atRivals = game.Log.ToString().Length;
+
+			PlayerHost.Execute("press UIColGrade(Clone)/Anchor/Btn_Deck");
+			game.RunUntil(() => GameObject.Find(DECKS + 3) != null);
+			Assert.True(GameObject.Find(DECKS + 1 + "/Use") != null);
+			Assert.True(GameObject.Find(DECKS + 2 + "/Unusable") != null);
+			Assert.False(GameObject.Find(DECKS + 2 + "/Button_Use").GetComponent<UIButton>().isEnabled);
+			PlayerHost.Execute("press " + DECKS + 3 + "/Button_Use");
+			game.RunUntil(() => GameObject.Find("UIColDeckSelect(Clone)") == null);
+
+			// colosseum_select_deck made deck 3 the arena deck on the server, as the reply's deck list tells the client.
+			string log = Since(game, atRivals);
+			Assert.Contains("[API] colosseum_select_deck", log);
+			Assert.Equal(3, GameMng.Inst.PlayerInfo.Deck.ArenaDeckIndex);
+			Assert.True(Request(game, ZALDENEXNetManager.SharedInstance.NetAPI.Deck.RequestDeckGetList));
+			Assert.Equal(3, GameMng.Inst.PlayerInfo.Deck.ArenaDeckIndex);
+			Assert.DoesNotContain("[Exception]", log);
+		}
+
+		[Fact]
+		public void TheRankingButtonShowsTheLeaguesContendersByPoints()
+		{
+			using GameSession game = PlayerWithDecks("Ranked", new[] { 0, 1, 2 });
+			OpenArena(game);
+			JoinLeague(game, 0);
+			int atRivals = game.Log.ToString().Length;
+
+			PlayerHost.Execute("press UI Colosseum/Camera/Anchor/Panel/Button_Ranking");
+			game.RunUntil(() => GameMng.Inst.ColosseumMng.RankingList != null);
+			EngineRuntime.RunFrames(30);
+
+			// The seed's two players of league 0 (40 and 15 points) above the player, who has none yet.
+			string row = "UI_ArenaRanking(Clone)/Root/scale/List/Grid/Ranking_List_00";
+			Assert.Contains("[API] colosseum_ranking", Since(game, atRivals));
+			Assert.Equal(new[] { "Kai", "Ron", "Ranked" }, Enumerable.Range(0, 3)
+				.Select(i => GameObject.Find(row + i + "/labelPlayerName").GetComponent<UILabel>().text));
+			Assert.True(GameObject.Find(row + "2/MyFrame") != null);
+			Assert.Equal(3, GameMng.Inst.ColosseumMng.RankingList.PlayerRank);
+			PlayerHost.Execute("press UI_ArenaRanking(Clone)/Root/scale/Button_Close");
+			game.RunUntil(() => GameObject.Find("UI_ArenaRanking(Clone)") == null);
+			Assert.DoesNotContain("[Exception]", Since(game, atRivals));
+		}
+
+		[Fact]
+		public void TheTicketShopListsTheTicketAndRefusesAPlayerWithoutCoins()
+		{
+			using var game = new GameSession();
+			game.RegisterToHome("Shopper");
+			OpenArena(game);
+			int atArena = game.Log.ToString().Length;
+
+			PlayerHost.Execute("press UIColOption(Clone)/Anchor/Btn_Ticket");
+			game.RunUntil(() => GameObject.Find("UIColShop(Clone)/Anchor/List/Item0") != null);
+			EngineRuntime.RunFrames(30);
+			Assert.Equal("10", GameObject.Find("UIColShop(Clone)/Anchor/List/Item0/Label_Price").GetComponent<UILabel>().text);
+			Assert.Equal("0", GameObject.Find("UIColShop(Clone)/Anchor/Label_num").GetComponent<UILabel>().text);
+
+			// Ten coins a ticket, and the player has none: the client offers the coin shop (no coin_consume).
+			PlayerHost.Execute("press UIColShop(Clone)/Anchor/List/Item0");
+			game.RunUntil(() => GameObject.Find(YES_NO) != null);
+			PlayerHost.Execute("send " + YES_NO + " onNo");
+			PlayerHost.Execute("press UIColShop(Clone)/Anchor/Button_Close");
+			game.RunUntil(() => GameObject.Find("UIColShop(Clone)") == null);
+			string log = Since(game, atArena);
+			Assert.DoesNotContain("[API] coin_consume", log);
+			Assert.DoesNotContain("[Exception]", log);
+		}
+
+		[Fact]
+		public void TheOptionPanelsDeckEditButtonFetchesTheEquipsForTheDeckEditor()
+		{
+			using var game = new GameSession();
+			game.RegisterToHome("Editor");
+			OpenArena(game);
+			int atArena = game.Log.ToString().Length;
+
+			PlayerHost.Execute("press UIColOption(Clone)/Anchor/Btn_Edit");
+			game.RunUntil(() => Since(game, atArena).Contains("DeckOrganize"));
+
+			string log = Since(game, atArena);
+			Assert.Contains("[API] equip_get_list", log);
+			Assert.DoesNotContain("[Exception]", log);
+		}
+
+		[Fact]
+		public void TheCharacterSelectSetsAnUnlockedIconAndRefusesALockedOne()
+		{
+			using var game = new GameSession();
+			game.RegisterToHome("Chara");
+			OpenArena(game);
+			int atArena = game.Log.ToString().Length;
+
+			PlayerHost.Execute("press UIColOption(Clone)/Anchor/Btn_Chara");
+			game.RunUntil(() => Application.loadedLevelName == "CharSelect" && GameObject.Find(ICONS + 3) != null);
+			EngineRuntime.RunFrames(30);
+			Func<int, float> frame = id => GameObject.Find(ICONS + id + "/Frame").GetComponent<UISprite>().alpha;
+			Assert.Contains("[API] icon_get_list", Since(game, atArena));
+			Assert.Equal(1f, frame(1));
+			Assert.True(GameObject.Find(ICONS + 3 + "/Lock") != null);
+			Assert.Null(GameObject.Find(ICONS + 2 + "/Lock"));
+
+			// The seed unlocks icons 1 and 2: icon 3 is refused, icon 2 is picked and set.
+			PlayerHost.Execute("press " + ICONS + 3);
+			Assert.Equal(1f, frame(1));
+			Assert.Equal(0f, frame(3));
+			PlayerHost.Execute("press " + ICONS + 2);
+			Assert.Equal(1f, frame(2));
+			Assert.Equal(0f, frame(1));
+			PlayerHost.Execute("press UI_CharSelect/Camera/Anchor/Panel/Button_Decide");
+			OpenedArenaAgain(game);
+
+			string log = Since(game, atArena);
+			Assert.Contains("[API] icon_set", log);
+			Assert.Equal(2, GameMng.Inst.PlayerInfo.PlayerIcon);
+			Assert.DoesNotContain("[Exception]", log);
+		}
+
+		/// <summary>Runs until the arena has opened again (colosseum_get) and shows its option panel.</summary>
+		private static void OpenedArenaAgain(GameSession game)
+		{
+			game.RunUntil(() => Application.loadedLevelName == "Colosseum" && GameObject.Find("UIColOption(Clone)") != null);
+			EngineRuntime.RunFrames(30);
 		}
 
 		[Fact]
@@ -39,9 +283,7 @@ namespace Tests.Scenes
 		{
 			using var game = new GameSession();
 			game.RegisterToHome("Medal");
-			PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_colosseum");
-			game.RunUntil(() => GameObject.Find("UIColOption(Clone)") != null);
-			EngineRuntime.RunFrames(100);
+			OpenArena(game);
 			int atArena = game.Log.ToString().Length;
 
 			PlayerHost.Execute("press UIColOption(Clone)/Anchor/Button_Rule");
