@@ -198,9 +198,9 @@ namespace Tests.Scenes
 		}
 
 		[Fact]
-		public void TheTicketShopListsTheTicketAndRefusesAPlayerWithoutCoins()
+		public void TheTicketShopSellsATicketForCoinsAndRefusesAPlayerWithoutThem()
 		{
-			using var game = new GameSession();
+			using var game = new GameSession(seed => seed["new_player"]["Coin"] = 10);
 			game.RegisterToHome("Shopper");
 			OpenArena(game);
 			int atArena = game.Log.ToString().Length;
@@ -209,17 +209,30 @@ namespace Tests.Scenes
 			game.RunUntil(() => GameObject.Find("UIColShop(Clone)/Anchor/List/Item0") != null);
 			EngineRuntime.RunFrames(30);
 			Assert.Equal("10", GameObject.Find("UIColShop(Clone)/Anchor/List/Item0/Label_Price").GetComponent<UILabel>().text);
+			Assert.Equal("10", GameObject.Find("UIColShop(Clone)/Anchor/Label_num").GetComponent<UILabel>().text);
+
+			// A ticket for the player's ten coins (coin_consume): two tickets, no coins.
+			PlayerHost.Execute("press UIColShop(Clone)/Anchor/List/Item0");
+			game.RunUntil(() => GameObject.Find(YES_NO) != null);
+			PlayerHost.Execute("send " + YES_NO + " onYes");
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+			EngineRuntime.RunFrames(30);
+			Assert.Contains("[API] coin_consume", Since(game, atArena));
+			Assert.Equal("2", GameObject.Find("UIColOption(Clone)/Anchor/Label_Ticket").GetComponent<UILabel>().text);
 			Assert.Equal("0", GameObject.Find("UIColShop(Clone)/Anchor/Label_num").GetComponent<UILabel>().text);
 
-			// Ten coins a ticket, and the player has none: the client offers the coin shop (no coin_consume).
+			// Without coins the client offers the coin shop instead, and the server refuses a coin_consume sent all the same.
+			int atEmpty = game.Log.ToString().Length;
 			PlayerHost.Execute("press UIColShop(Clone)/Anchor/List/Item0");
 			game.RunUntil(() => GameObject.Find(YES_NO) != null);
 			PlayerHost.Execute("send " + YES_NO + " onNo");
+			Assert.DoesNotContain("[API] coin_consume", Since(game, atEmpty));
+			Assert.False(Request(game, done => ZALDENEXNetManager.SharedInstance.NetAPI.Coin.ReqestCoinConsume(1, done)));
+			Assert.Equal(2, GameMng.Inst.PlayerInfo.Value.ColosseumTicket);
 			PlayerHost.Execute("press UIColShop(Clone)/Anchor/Button_Close");
 			game.RunUntil(() => GameObject.Find("UIColShop(Clone)") == null);
-			string log = Since(game, atArena);
-			Assert.DoesNotContain("[API] coin_consume", log);
-			Assert.DoesNotContain("[Exception]", log);
+			Assert.DoesNotContain("[Exception]", Since(game, atArena));
 		}
 
 		[Fact]
