@@ -91,6 +91,23 @@ namespace Tests.Scenes
 		}
 
 		[Fact]
+		public void AfterItsSecondHalfTheColosseumIsOverAndTheArenaShowsItClosed()
+		{
+			using var game = new GameSession();
+			game.RegisterToHome("Late");
+
+			// A week and a day on (the seed's colosseum ends a week after the server first served it): no colosseum runs.
+			game.Server.Api.Clock = () => DateTime.UtcNow.AddDays(8);
+			OpenArena(game);
+
+			Assert.Equal(ColosseumDefine.EState.eClose, GameMng.Inst.ColosseumMng.State);
+			Assert.False(GameMng.Inst.ColosseumMng.isRuleActive);
+			Assert.True(GameObject.Find(TITLE_BAR + "State/Syuukeityu_BG").GetComponent<UISprite>().enabled);
+			Assert.False(GameObject.Find(TITLE_BAR + "TimeLimit_Anchor/End/Label_End_Dey").GetComponent<UILabel>().enabled);
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
 		public void ALeaguePanelJoinsTheLeagueForATicketAndListsItsRivals()
 		{
 			using GameSession game = PlayerWithDecks("Joiner", new[] { 0, 1, 2 });
