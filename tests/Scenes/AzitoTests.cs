@@ -29,6 +29,378 @@ namespace Tests.Scenes
 			return (T)Object.FindObjectsOfType(typeof(T))[0];
 		}
 
+		/// <summary>The hierarchy path of an object, as press and send take it.</summary>
+		private static string PathOf(Component component)
+		{
+			string path = component.name;
+			for (Transform parent = component.transform.parent; parent != null; parent = parent.parent)
+			{
+				path = parent.name + "/" + path;
+			}
+			return path;
+		}
+
+		/// <summary>Presses the object of component and waits until done holds.</summary>
+		private static void PressAndWait(GameSession game, Component component, System.Func<bool> done)
+		{
+			PlayerHost.Execute("press " + PathOf(component));
+			game.RunUntil(done);
+			EngineRuntime.RunFrames(30);
+		}
+
+		/// <summary>Presses the button at path and waits until done holds.</summary>
+		private static void PressAndWait(GameSession game, string path, System.Func<bool> done)
+		{
+			PlayerHost.Execute("press " + path);
+			game.RunUntil(done);
+			EngineRuntime.RunFrames(30);
+		}
+
+		/// <summary>The first active component T, null when there is none.</summary>
+		private static T Find<T>() where T : Component
+		{
+			Object[] found = Object.FindObjectsOfType(typeof(T));
+			return found.Length > 0 ? (T)found[0] : null;
+		}
+
+		[Fact]
+		public void AnsweringARequestMakesAFriend()
+		{
+			using var game = new GameSession();
+			ToAzito(game);
+			OpenTab<AcPanelFriendF>(game, "btn_friend");
+			PressAndWait(game, "UIFriend(Clone)/Tab_Notice", () => Find<AcPanelFriendR>() != null);
+			AcPanelFriendR request = Find<AcPanelFriendR>();
+			Assert.Equal("Ren", request.Info.PlayerName);
+			PressAndWait(game, request, () => GameObject.Find("UIFriend_WndR(Clone)") != null);
+			PressAndWait(game, "UIFriend_WndR(Clone)/Anchor/Panel/Button_Enter", () => GameObject.Find(GameSession.DIALOG_OK) != null);
+			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+			game.RunUntil(() => GameObject.Find("UIFriend(Clone)") != null && GameObject.Find("UIFriend_WndR(Clone)") == null);
+			EngineRuntime.RunFrames(60);
+			PressAndWait(game, "UIFriend(Clone)/Tab_Friend", () => Object.FindObjectsOfType(typeof(AcPanelFriendF)).Length == 2);
+			Assert.Contains("[API] friend_answer", game.Log.ToString());
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void AskingAPlayerFoundByNameSendsTheRequest()
+		{
+			using var game = new GameSession();
+			ToAzito(game);
+			OpenTab<AcPanelFriendF>(game, "btn_friend");
+			PlayerHost.Execute("press UIFriend(Clone)/Tab_Search");
+			EngineRuntime.RunFrames(30);
+			PlayerHost.Execute("send UIFriend(Clone)/Input/Input Submit Sor");
+			PressAndWait(game, "UIFriend(Clone)/Button_Search", () => Find<AcPanelFriendS>() != null);
+			AcPanelFriendS found = Find<AcPanelFriendS>();
+			Assert.Equal("Sora", found.Info.PlayerName);
+
+			// Its profile (player_get_status) asks to be friends: the request window sends friend_send with the chosen message.
+			PressAndWait(game, found, () => GameObject.Find("UIProfile(Clone)/btn_friendRequest") != null);
+			PressAndWait(game, "UIProfile(Clone)/btn_friendRequest", () => GameObject.Find("UIFriend_WndS(Clone)") != null);
+			UIPopupList message = Find<UIPopupList>();
+			PlayerHost.Execute("press " + PathOf(message));
+			PlayerHost.Execute("press " + PathOf(message) + "/Drop-down List/" + message.items[1]);
+			PressAndWait(game, "UIFriend_WndS(Clone)/Anchor/Panel/Button_Enter", () => GameObject.Find("Dialog_SystemYesNo(Clone)") != null);
+			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+			EngineRuntime.RunFrames(60);
+
+			// Sora holds the request (received), and the player's sent-requests tab lists it.
+			Assert.Equal(2, game.Server.Api.FindPlayer(1003).FriendLinks[GameMng.Inst.PlayerInfo.PlayerID]["State"]);
+			PressAndWait(game, "UIFriend(Clone)/Tab_Request", () => Find<AcPanelFriendA>() != null);
+			Assert.Equal("Sora", Find<AcPanelFriendA>().Info.PlayerName);
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void RecommendedListsThePlayersNotLinkedYet()
+		{
+			using var game = new GameSession();
+			ToAzito(game);
+			OpenTab<AcPanelFriendF>(game, "btn_friend");
+			PlayerHost.Execute("press UIFriend(Clone)/Tab_Search");
+			EngineRuntime.RunFrames(30);
+			PressAndWait(game, "UIFriend(Clone)/Button_AutoSearch", () => Find<AcPanelFriendS>() != null);
+
+			// Mika (a friend) and Ren (who asked) are linked already: Sora is the one recommended.
+			AcPanelFriendS found = (AcPanelFriendS)Assert.Single(Object.FindObjectsOfType(typeof(AcPanelFriendS)));
+			Assert.Equal("Sora", found.Info.PlayerName);
+			Assert.Contains("[API] friend_search_recommended", game.Log.ToString());
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void RemovingAFriendFromTheProfileEndsTheFriendship()
+		{
+			using var game = new GameSession();
+			ToAzito(game);
+			AcPanelFriendF friend = OpenTab<AcPanelFriendF>(game, "btn_friend");
+			PressAndWait(game, friend, () => GameObject.Find("UIProfile(Clone)/btn_friendRemove") != null);
+			Assert.Equal("Mika", GameObject.Find("UIProfile(Clone)/Label_Name").GetComponent<UILabel>().text);
+			PressAndWait(game, "UIProfile(Clone)/btn_friendRemove", () => GameObject.Find("Dialog_SystemYesNo(Clone)") != null);
+			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+			game.RunUntil(() => GameObject.Find("UIFriend(Clone)") != null);
+			EngineRuntime.RunFrames(60);
+
+			// friend_dispose ended it on both sides; the friend list that comes back is empty.
+			Assert.False(game.Server.Api.FindPlayer(1001).FriendLinks.ContainsKey(GameMng.Inst.PlayerInfo.PlayerID));
+			Assert.Null(Find<AcPanelFriendF>());
+			Assert.True(GameObject.Find("UIFriend(Clone)/_label_emptyMsg").activeSelf);
+			Assert.Contains("[API] friend_dispose", game.Log.ToString());
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void CheeringAFriendGivesACheerPoint()
+		{
+			using var game = new GameSession();
+			ToAzito(game);
+			AcPanelFriendF friend = OpenTab<AcPanelFriendF>(game, "btn_friend");
+			PressAndWait(game, PathOf(friend) + "/Button_Cheer", () => GameObject.Find(GameSession.DIALOG_OK) != null);
+			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+			EngineRuntime.RunFrames(30);
+
+			// The seed's 10 points and one for the cheer; the button is off until tomorrow.
+			Assert.Equal(11, GameMng.Inst.PlayerInfo.Value.CheerPoint);
+			Assert.Equal(1, GameMng.Inst.PlayerInfo.Value.CheerCount);
+			Assert.Equal("11/20", GameObject.Find("UIFriend(Clone)/Cheer/Label_CheerPoint").GetComponent<UILabel>().text);
+			Assert.True(friend.Info.isCheer);
+			Assert.Contains("[API] friend_cheer", game.Log.ToString());
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void TheCheerPointDrawPutsItsPrizeInThePresentBox()
+		{
+			using var game = new GameSession();
+			ToAzito(game);
+			OpenTab<AcPanelFriendF>(game, "btn_friend");
+			PressAndWait(game, "UIFriend(Clone)/Button_Lot", () => GameObject.Find("UILot(Clone)/Button_Lot") != null);
+			PressAndWait(game, "UILot(Clone)/Button_Lot", () => GameObject.Find("Dialog_SystemYesNo(Clone)") != null);
+			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
+			game.RunUntil(() => Find<UIAcLotDirection>() != null);
+			UIAcLotDirection draw = Find<UIAcLotDirection>();
+
+			// Ten points spent; the prize shown is a row of Tm_cheer_gacha, and it waits in the present box.
+			Assert.Equal(0, GameMng.Inst.PlayerInfo.Value.CheerPoint);
+			Assert.Equal(draw.Type, GameMng.Inst.PlayerInfo.Present.LotResult.EntryList[0].Type);
+			GameServer.Player player = game.Server.Api.FindPlayer(GameMng.Inst.PlayerInfo.PlayerID);
+			Assert.Equal(2, player.Presents.Count);
+			Assert.Equal(20, player.Presents[2]["Type"]);
+			game.RunUntil(() => Find<UIAcLotDirection>() == null && GameObject.Find("UILot(Clone)") != null);
+			Assert.Equal("0/20", GameObject.Find("UILot(Clone)/Label_CheerPoint").GetComponent<UILabel>().text);
+			Assert.Contains("[API] friend_consume_point", game.Log.ToString());
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		private const string CONV = "TUI_CHangeDevice(Clone)/Anchor/Panel/Screen03b_Conv/";
+
+		/// <summary>A new device: the title's start mode select, "change device", and the name and password typed in.</summary>
+		private static void BootToTransfer(GameSession game, string name, string password)
+		{
+			game.BootToStartmodeSelect();
+			PressAndWait(game, "TUI_StartmodeSelect(Clone)/Anchor/Panel/btn_ConvStart", () => GameObject.Find(CONV + "Button_ConvStart") != null);
+			PlayerHost.Execute("send " + CONV + "Input01_Name Submit " + name);
+			PlayerHost.Execute("send " + CONV + "Input02_Code Submit " + password);
+			PressAndWait(game, CONV + "Button_ConvStart", () => GameObject.Find(GameSession.DIALOG_OK) != null);
+		}
+
+		[Fact]
+		public void TransferTakesOverASeedPlayer()
+		{
+			using var game = new GameSession();
+			BootToTransfer(game, "Mika", "mika2026");
+			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+			game.RunUntil(() => GameObject.Find("UI_Title/Camera/Anchor/Panel/TUI_LoginBonus(Clone)/Bonus/Button_OK") != null);
+			EngineRuntime.RunFrames(30);
+			PlayerHost.Execute("press UI_Title/Camera/Anchor/Panel/TUI_LoginBonus(Clone)/Bonus/Button_OK");
+			game.RunUntil(() => Application.loadedLevelName == "Home");
+
+			// The device logged in as Mika (her account saved); the transfer password is used up.
+			Assert.Equal("seed-mika", ZALDENEXApp.SharedInstance.LocalData.Login.AccountID);
+			Assert.Equal(1001, GameMng.Inst.PlayerInfo.PlayerID);
+			Assert.Null(game.Server.Api.FindPlayer(1001).TransferPassword);
+			string log = game.Log.ToString();
+			Assert.True(log.IndexOf("[API] player_transfer") < log.LastIndexOf("[API] user_login"));
+			Assert.True(log.LastIndexOf("[API] user_login") < log.IndexOf("[API] player_transfer_finish"));
+			Assert.DoesNotContain("[Exception]", log);
+		}
+
+		[Fact]
+		public void TransferWithAWrongPasswordIsRefused()
+		{
+			using var game = new GameSession();
+			BootToTransfer(game, "Mika", "wrong123");
+
+			// The server refused it: the client's dialog is up, no login followed, the input is back for another try.
+			Assert.Equal(1, CountOf(game.Log.ToString(), "[API] user_login"));
+			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+			EngineRuntime.RunFrames(30);
+			Assert.NotNull(GameObject.Find(CONV + "Button_ConvStart"));
+			Assert.Equal("mika2026", game.Server.Api.FindPlayer(1001).TransferPassword);
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		/// <summary>
+		/// A new device takes over Mika (level 25: the present sending and the trades are open to her) and goes to her room.
+		/// </summary>
+		private static void ToAzitoAsMika(GameSession game)
+		{
+			BootToTransfer(game, "Mika", "mika2026");
+			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+			game.RunUntil(() => GameObject.Find("UI_Title/Camera/Anchor/Panel/TUI_LoginBonus(Clone)/Bonus/Button_OK") != null);
+			EngineRuntime.RunFrames(30);
+			PlayerHost.Execute("press UI_Title/Camera/Anchor/Panel/TUI_LoginBonus(Clone)/Bonus/Button_OK");
+			game.RunUntil(() => Application.loadedLevelName == "Home");
+			EngineRuntime.RunFrames(300);
+			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+			EngineRuntime.RunFrames(30);
+			PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_access");
+			game.RunUntil(() => Application.loadedLevelName == "Azito" && GameObject.Find("UIDevice(Clone)") != null);
+			game.RunUntil(() => game.Log.ToString().Contains("[API] item_get_list"));
+			EngineRuntime.RunFrames(30);
+		}
+
+		[Fact]
+		public void FinishingTheSeedTradeMovesItsGoods()
+		{
+			using var game = new GameSession();
+			ToAzitoAsMika(game);
+			UIAcPanelTrade offer = OpenTab<UIAcPanelTrade>(game, "btn_trade");
+			Assert.Equal(TradeListInfo.EState.eRecieve, offer.Info.State);
+			PressAndWait(game, offer, () => GameObject.Find("UITradeWndReceive(Clone)/listL/Grid/obj_0") != null);
+			PressAndWait(game, "UITradeWndReceive(Clone)/Button_Completion", () => GameObject.Find("Dialog_SystemYesNo(Clone)") != null);
+			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+			game.RunUntil(() => Find<UIAcPanelTrade>() != null && Find<UIAcPanelTrade>().Info.State == TradeListInfo.EState.eEnd);
+			EngineRuntime.RunFrames(30);
+
+			// trade_end: Mika's medicine went in; the trade is done. trade_gain then brings Ren's card to her present box.
+			GameServer.Player mika = game.Server.Api.FindPlayer(1001);
+			Assert.Equal(2, mika.Items[1].Count);
+			PressAndWait(game, Find<UIAcPanelTrade>(), () => GameObject.Find("UITradeWndComplete(Clone)/Button_Enter") != null);
+			PressAndWait(game, "UITradeWndComplete(Clone)/Button_Enter", () => GameObject.Find(GameSession.DIALOG_OK) != null);
+			System.Collections.Generic.List<System.Collections.Generic.Dictionary<string, object>> goods =
+				(System.Collections.Generic.List<System.Collections.Generic.Dictionary<string, object>>)System.Linq.Enumerable.Last(mika.Presents.Values)["Entries"];
+			Assert.Equal(101, goods[0]["TemplateId"]);
+			Assert.False(game.Server.Api.FindPlayer(1002).Cards.ContainsKey(1));
+			string log = game.Log.ToString();
+			foreach (string api in new[] { "trade_get_list", "trade_set_read", "trade_get_info", "trade_end", "trade_gain" })
+			{
+				Assert.Contains("[API] " + api, log);
+			}
+			Assert.DoesNotContain("[Exception]", log);
+		}
+
+		[Fact]
+		public void ANewTradeToAPlayerFoundByNameReachesTheirList()
+		{
+			using var game = new GameSession();
+			ToAzitoAsMika(game);
+			PressAndWait(game, DEVICE + "btn_trade", () => GameObject.Find("UITradeBehaving(Clone)/Button_New") != null);
+			PressAndWait(game, "UITradeBehaving(Clone)/Button_New", () => GameObject.Find("UITradeRequest(Clone)/Tab_Search") != null);
+			PlayerHost.Execute("press UITradeRequest(Clone)/Tab_Search");
+			EngineRuntime.RunFrames(30);
+			PlayerHost.Execute("send UITradeRequest(Clone)/Input/Input Submit Ren");
+			PressAndWait(game, "UITradeRequest(Clone)/Button_Search", () => Find<AcPanelTradeF>() != null);
+			PressAndWait(game, Find<AcPanelTradeF>(), () => GameObject.Find("UITradeWndRequest(Clone)/Button_AddR") != null);
+
+			// Mika offers her first card (the card picker) and asks for one of the seed's item 2 (the item request page).
+			PressAndWait(game, "UITradeWndRequest(Clone)/Button_AddR", () => GameObject.Find("UIAcWnd_Select(Clone)/Panel/scale/Button_Card") != null);
+			PressAndWait(game, "UIAcWnd_Select(Clone)/Panel/scale/Button_Card", () => GameObject.Find("AJUICardSelect") != null);
+			PlayerHost.Execute("send AJUICardSelect Select");
+			game.RunUntil(() => GameObject.Find("UITradeWndRequest(Clone)/listR/Grid/obj_0") != null);
+			PressAndWait(game, "UITradeWndRequest(Clone)/Button_AddL", () => GameObject.Find("UIAcWnd_Select(Clone)/Panel/scale/Button_Item") != null);
+			PressAndWait(game, "UIAcWnd_Select(Clone)/Panel/scale/Button_Item", () => GameObject.Find("UIItemRequest(Clone)/Item_List/Grid/500_2") != null);
+			PlayerHost.Execute("press UIItemRequest(Clone)/Item_List/Grid/500_2");
+			PlayerHost.Execute("press UIItemRequest(Clone)/Button_R");
+			PressAndWait(game, "UIItemRequest(Clone)/Button_Decision", () => GameObject.Find("UITradeWndRequest(Clone)/listL/Grid/obj_0") != null);
+			PressAndWait(game, "UITradeWndRequest(Clone)/Button_Request", () => GameObject.Find("Dialog_SystemYesNo(Clone)") != null);
+			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+
+			// trade_send: the card left Mika; the server holds the offer, received on Ren's side.
+			Assert.False(game.Server.Api.FindPlayer(1001).Cards.ContainsKey(1));
+			Assert.Equal(1, game.Server.Api.FindPlayer(1002).Values["TradeRequestCount"]);
+			string log = game.Log.ToString();
+			Assert.Contains("[API] trade_search", log);
+			Assert.Contains("[API] trade_send", log);
+			Assert.DoesNotContain("[Exception]", log);
+		}
+
+		[Fact]
+		public void APresentToAFriendTakesTheCardToTheirBox()
+		{
+			using var game = new GameSession();
+			ToAzitoAsMika(game);
+			PressAndWait(game, DEVICE + "btn_present", () => GameObject.Find("UIPresentRecieve(Clone)/Button_Send") != null);
+			PressAndWait(game, "UIPresentRecieve(Clone)/Button_Send", () => Find<AcPanelPresentF>() != null);
+			AcPanelPresentF ren = Find<AcPanelPresentF>();
+			Assert.Equal("Ren", ren.Info.PlayerName);
+			PressAndWait(game, ren, () => GameObject.Find("UIPresentWndSF(Clone)/Button_Add") != null);
+			PressAndWait(game, "UIPresentWndSF(Clone)/Button_Add", () => GameObject.Find("UIAcWnd_Select(Clone)/Panel/scale/Button_Card") != null);
+			PressAndWait(game, "UIAcWnd_Select(Clone)/Panel/scale/Button_Card", () => GameObject.Find("AJUICardSelect") != null);
+			// The card picker's first card (Mika's card 1, in no deck).
+			PlayerHost.Execute("send AJUICardSelect Select");
+			game.RunUntil(() => GameObject.Find("UIPresentWndSF(Clone)/Item_List/Grid/item_0") != null);
+			PlayerHost.Execute("send UIPresentWndSF(Clone)/Input Submit For you");
+			PressAndWait(game, "UIPresentWndSF(Clone)/Button_Enter", () => GameObject.Find(GameSession.DIALOG_OK) != null);
+
+			// present_send: the card left Mika (on the server and in the client's list) and waits in Ren's box with the message.
+			Assert.False(game.Server.Api.FindPlayer(1001).Cards.ContainsKey(1));
+			Assert.Null(GameMng.Inst.PlayerInfo.Card.GetCardByID(1));
+			System.Collections.Generic.Dictionary<string, object> present = System.Linq.Enumerable.Last(game.Server.Api.FindPlayer(1002).Presents.Values);
+			Assert.Equal("For you", present["Message"]);
+			Assert.Equal(101, ((System.Collections.Generic.List<System.Collections.Generic.Dictionary<string, object>>)present["Entries"])[0]["TemplateId"]);
+			Assert.Contains("[API] present_send", game.Log.ToString());
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		private static int CountOf(string text, string part)
+		{
+			int count = 0;
+			for (int at = text.IndexOf(part); at >= 0; at = text.IndexOf(part, at + 1))
+			{
+				count++;
+			}
+			return count;
+		}
+
+		[Fact]
+		public void InfoTabShowsTheWebPageAndClosingItOpensTheProfile()
+		{
+			using var game = new GameSession();
+			ToAzito(game);
+			PressAndWait(game, DEVICE + "btn_info", () => Find<WebViewWindow>() != null);
+			WebViewWindow page = Find<WebViewWindow>();
+
+			// The page of ZALDENEXWebAPI on the server's host; the close button takes it down and the profile comes back.
+			Assert.StartsWith("http://127.0.0.1:" + game.Server.Port + "/", page.URL);
+			Assert.Contains("[WebView] " + page.URL, game.Log.ToString());
+			PressAndWait(game, "UIWebView(Clone)/Anchor/Panel/webview/CloseButton", () => GameObject.Find("UIWebView(Clone)") == null);
+			Assert.NotNull(Find<UIAcProfile>());
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void TitleHelpShowsTheWebPage()
+		{
+			using var game = new GameSession();
+			game.BootToTitle();
+			PressAndWait(game, GameSession.TITLE_PANEL + "Screen02_Title/Button_Help", () => Find<WebViewWindow>() != null);
+
+			// The help page (the site's index) is shown; closed, the title takes its buttons again.
+			Assert.Contains("[WebView] http://127.0.0.1:" + game.Server.Port + "/", game.Log.ToString());
+			PressAndWait(game, "UIWebView(Clone)/Anchor/Panel/webview/CloseButton", () => GameObject.Find("UIWebView(Clone)") == null);
+			PressAndWait(game, GameSession.TITLE_PANEL + "Screen02_Title/Button_GameStart", () => GameObject.Find("TUI_StartmodeSelect(Clone)") != null);
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
 		[Fact]
 		public void PresentTabListsThePresents()
 		{
@@ -92,6 +464,104 @@ namespace Tests.Scenes
 		}
 	
 		[Fact]
+		public void ReadingAMailMarksItRead()
+		{
+			using var game = new GameSession();
+			ToAzito(game);
+			UIAcPanelMailR mail = OpenTab<UIAcPanelMailR>(game, "btn_mail");
+			PressAndWait(game, mail, () => GameObject.Find("UIMail_WndR(Clone)") != null);
+
+			// message_set_read: the server keeps it read, the window shows its text.
+			Assert.Equal("Welcome to the room.", GameObject.Find("UIMail_WndR(Clone)/Label_Message").GetComponent<UILabel>().text);
+			Assert.Equal(0L, System.Convert.ToInt64(game.Server.Api.FindPlayer(GameMng.Inst.PlayerInfo.PlayerID).Mail[0]["IsNew"]));
+			Assert.Contains("[API] message_set_read", game.Log.ToString());
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void DeletingAMailEmptiesTheInbox()
+		{
+			using var game = new GameSession();
+			ToAzito(game);
+			UIAcPanelMailR mail = OpenTab<UIAcPanelMailR>(game, "btn_mail");
+			PressAndWait(game, mail, () => GameObject.Find("UIMail_WndR(Clone)") != null);
+			PressAndWait(game, "UIMail_WndR(Clone)/Button_Remove", () => GameObject.Find("Dialog_SystemYesNo(Clone)") != null);
+			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+			game.RunUntil(() => GameObject.Find("UIMailRecieve(Clone)/_label_emptyMsg") != null);
+
+			// message_delete: the inbox that comes back is empty.
+			Assert.Empty(game.Server.Api.FindPlayer(GameMng.Inst.PlayerInfo.PlayerID).Mail);
+			Assert.Null(Find<UIAcPanelMailR>());
+			Assert.Contains("[API] message_delete", game.Log.ToString());
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void AMailToAFriendReachesTheirInbox()
+		{
+			using var game = new GameSession();
+			ToAzito(game);
+			OpenTab<UIAcPanelMailR>(game, "btn_mail");
+			PressAndWait(game, "UIMailRecieve(Clone)/Button_New", () => Find<AcPanelMailF>() != null);
+			PressAndWait(game, Find<AcPanelMailF>(), () => GameObject.Find("UIMail_WndF(Clone)") != null);
+			PlayerHost.Execute("send UIMail_WndF(Clone)/Input Submit See you at the bar");
+			PressAndWait(game, "UIMail_WndF(Clone)/Button_Send", () => GameObject.Find("Dialog_SystemYesNo(Clone)") != null);
+			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+			game.RunUntil(() => Find<UIAcMailSend>() != null);
+
+			// message_send: Mika's inbox holds the new mail from the player.
+			System.Collections.Generic.Dictionary<string, object> sent = game.Server.Api.FindPlayer(1001).Mail[0];
+			Assert.Equal("See you at the bar", sent["Text"]);
+			Assert.Equal(GameMng.Inst.PlayerInfo.PlayerID, sent["TargetPlayerId"]);
+			Assert.Contains("[API] message_send", game.Log.ToString());
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void AMailToAPlayerFoundByNameSendsAFixedMessage()
+		{
+			using var game = new GameSession();
+			ToAzito(game);
+			OpenTab<UIAcPanelMailR>(game, "btn_mail");
+			PressAndWait(game, "UIMailRecieve(Clone)/Button_New", () => Find<UIAcMailSend>() != null);
+			PlayerHost.Execute("press UIMailSend(Clone)/Tab_Search");
+			EngineRuntime.RunFrames(30);
+			PlayerHost.Execute("send UIMailSend(Clone)/Input/Input Submit Sora");
+			PressAndWait(game, "UIMailSend(Clone)/Button_Search", () => Find<AcPanelMailF>() != null);
+			PressAndWait(game, Find<AcPanelMailF>(), () => GameObject.Find("UIMail_WndS(Clone)") != null);
+			UIPopupList message = Find<UIPopupList>();
+			PlayerHost.Execute("press " + PathOf(message));
+			PlayerHost.Execute("press " + PathOf(message) + "/Drop-down List/" + message.items[2]);
+			PressAndWait(game, "UIMail_WndS(Clone)/Button_Send", () => GameObject.Find("Dialog_SystemYesNo(Clone)") != null);
+			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+
+			// message_search found Sora (no friend: the fixed-message window); her inbox holds the message picked.
+			Assert.Equal(message.items[2], game.Server.Api.FindPlayer(1003).Mail[0]["Text"]);
+			Assert.Contains("[API] message_search", game.Log.ToString());
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void ProfileTabShowsThePlayersOwnData()
+		{
+			using var game = new GameSession();
+			ToAzito(game);
+			PressAndWait(game, DEVICE + "btn_config", () => Find<UIAcConfig>() != null);
+			PressAndWait(game, DEVICE + "btn_profile", () => Find<UIAcProfile>() != null);
+
+			// The player's own profile: name and level, no friend buttons.
+			Assert.Equal("Azito", GameObject.Find("UIProfile(Clone)/Label_Name").GetComponent<UILabel>().text);
+			Assert.Equal("1", GameObject.Find("UIProfile(Clone)/Label_Lavel").GetComponent<UILabel>().text);
+			Assert.Null(GameObject.Find("UIProfile(Clone)/btn_friendRequest"));
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
 		public void ConfigTabSavesTheChosenScopeWhenTheNextTabOpens()
 		{
 			using var game = new GameSession();
@@ -105,6 +575,12 @@ namespace Tests.Scenes
 			EngineRuntime.RunFrames(30);
 			Assert.Equal(GameDefine.EConfigScope.eRare, ZALDENEXApp.SharedInstance.LocalData.Config.Scope);
 			Assert.Null(GameObject.Find("UIConfig(Clone)"));
+
+			// It is in the device's save: read again from the file, the settings hold the scope chosen.
+			ZALDENEX.LocalData saved = new ZALDENEX.LocalData();
+			saved.Init();
+			saved.ReadFromFile();
+			Assert.Equal(GameDefine.EConfigScope.eRare, saved.Config.Scope);
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}
 	}
