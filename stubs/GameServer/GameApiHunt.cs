@@ -1,0 +1,397 @@
+// Game server stand-in: the hunt's calls (the grounds and their movies, starting and ending a hunt, the retry of an unfinished
+// one, the result screen's sale and present of won cards).
+using System;
+using System.Collections.Generic;
+using System.Text.Json;
+
+namespace GameServer
+{
+	/// <summary>
+	/// The hunt's calls. Seed section "hunt":
+	///   retry_seconds  how long after its start an unfinished hunt may be started again (hunt_retry_start)
+	///   grounds        by hunt template id, the ground's RocHunt values (an event ground's period, its movie offer)
+	///   movies         by hunt template id, the URL of the movie its ground offers (hunt_movie_play)
+	///   lots           by hunt template id, the hunt's lot: "cards" (RocHuntCard values, HuntCardIndex = the place in
+	///                  the list), "charity" (the card given when nothing is killed; its index follows the cards) and
+	///                  "gimmick_count" (how many gimmick icons may appear)
+	/// hunt_start starts the ground's hunt with its lot; hunt_end gives the lot's cards whose indexes it sends (each once,
+	/// the charity card only alone) as new cards, and a card's equip (IsEquipped0, IsEquipped0TemplateId) as a new equip,
+	/// and ends the hunt. A hunt started and not ended is offered by hunt_retry_get and started again with the same lot by
+	/// hunt_retry_start until retry_seconds have passed. The result screen's calls: card_sell sells cards for their
+	/// rarity's sell_value; friend_present_hunt sends a rare card (rarity 2 or more, enable_hunt_present, tradable) won in
+	/// the last hunt to one of the player's friends, once a card. hunt_movie_play shows a ground's movie once: its URL, and
+	/// the ground no longer offers it to that player.
+	/// </summary>
+	public partial class GameApi
+	{
+		// Use types of the upper (special) courses (ServerDefine.HUNT_USETYPE_SPECIAL, _COIN_FIRST, _COIN, _EVENTSPECIALTICKET,
+		// _EVENTCOIN): RocHuntEnd.Course and RocHuntRetryGet.Course are 1 for them, 0 for the normal courses.
+		private static readonly int[] SPECIAL_USE_TYPES = { 2, 3, 4, 7, 8 };
+
+		/// <summary>The lowest Tm_card rarity a hunt card may be presented to a friend with (★★★, the result's silver).</summary>
+		private const int PRESENT_RARITY_MIN = 2;
+
+		partial void RegisterHunt()
+		{
+			m_handlers["hunt_get_list"] = (player, request) => HuntGetList(player);
+			m_handlers["hunt_start"] = HuntStart;
+			m_handlers["hunt_end"] = HuntEnd;
+			m_handlers["hunt_retry_get"] = HuntRetryGet;
+			m_handlers["hunt_retry_start"] = HuntRetryStart;
+			m_handlers["card_sell"] = CardSell;
+			m_handlers["friend_present_hunt"] = FriendPresentHunt;
+			m_handlers["hunt_movie_play"] = HuntMoviePlay;
+		}
+
+		/// <summary>
+		/// The hunting grounds: a RocHunt for each row of the seed's Tm_hunt (with the cards the player has won there), in
+		/// the player's RocHuntList.
+		/// </summary>
+		private ApiReply HuntGetList(Player player)
+		{
+			ApiReply reply = Reply(player);
+			reply.Add("RocHuntList", BuildHuntList(player));
+			return reply;
+		}
+
+		/// <summary>The player's RocHuntList: a RocHunt for each Tm_hunt row, with the cards won there.</summary>
+		private List<object> BuildHuntList(Player player)
+		{
+			List<object> hunts = new List<object>();
+			JsonElement rows;
+			int id = m_seed.GetColumn("Tm_hunt", "hunt_template_id");
+			if (m_seed.TryGetTable("Tm_hunt", out rows))
+			{
+				foreach (JsonElement row in rows.EnumerateArray())
+				{
+					hunts.Add(BuildHunt(player, row[id].GetInt32()));
+				}
+			}
+			Dictionary<string, object> values = new Dictionary<string, object>(player.Values);
+			values["HuntList"] = hunts;
+			return m_seed.BuildRecord("RocHuntList", values);
+		}
+
+		/// <summary>
+		/// A ground's RocHunt: its seed values (grounds), the cards the player has won there, and no movie offer once the
+		/// player has watched it.
+		/// </summary>
+		private List<object> BuildHunt(Player player, int huntId)
+		{
+			Dictionary<string, object> hunt = new Dictionary<string, object>();
+			JsonElement ground;
+			if (TryGetHuntSection("grounds", huntId, out ground))
+			{
+				foreach (JsonProperty value in ground.EnumerateObject())
+				{
+					hunt[value.Name] = value.Value;
+				}
+			}
+			hunt["HuntId"] = huntId;
+			if (player.HuntMoviesWatched.Contains(huntId))
+			{
+				hunt["IsSetMovie"] = 0;
+			}
+			AddCompleteCards(player, huntId, hunt);
+			return m_seed.BuildRecord("RocHunt", hunt);
+		}
+
+		/// <summary>
+		/// The movie of hunt_id's ground (RocMoviePlay: its URL), and the ground without its movie offer (RocHunt). A ground
+		/// offering no movie now, or one the player has watched: a hunt request error.
+		/// </summary>
+		private ApiReply HuntMoviePlay(Player player, ApiRequest request)
+		{
+			int huntId = (int)request.GetLong("hunt_id");
+			JsonElement ground;
+			JsonElement url;
+			long now = UnixNow();
+			if (!TryGetHuntSection("grounds", huntId, out ground) || !TryGetHuntSection("movies", huntId, out url)
+				|| ground.GetProperty("IsSetMovie").GetInt32() == 0 || now < ground.GetProperty("MovieDatetimeStart").GetInt64()
+				|| now > ground.GetProperty("MovieDatetimeEnd").GetInt64() || !player.HuntMoviesWatched.Add(huntId))
+			{
+				return new ApiReply(ResultCode.ERR_HUNT_BADREQUEST, player.PlayerId, player.SessionId);
+			}
+			ApiReply reply = Reply(player);
+			reply.Add("RocMoviePlay", m_seed.BuildRecord("RocMoviePlay", new Dictionary<string, object> { { "MovieUrl", url.GetString() } }));
+			reply.Add("RocHunt", BuildHunt(player, huntId));
+			return reply;
+		}
+
+		/// <summary>
+		/// Starts the hunt of hunt_id (a Tm_hunt row with a lot) with the course use_type: the player's pending hunt, and
+		/// its lot in RocHuntStart.
+		/// </summary>
+		private ApiReply HuntStart(Player player, ApiRequest request)
+		{
+			int huntId = (int)request.GetLong("hunt_id");
+			JsonElement lot;
+			if (!TryGetHuntLot(huntId, out lot))
+			{
+				return new ApiReply(ResultCode.ERR_HUNT_BADREQUEST, player.PlayerId, player.SessionId);
+			}
+			Player.PendingHunt hunt = new Player.PendingHunt();
+			hunt.HuntId = huntId;
+			hunt.UseType = (int)request.GetLong("use_type");
+			hunt.StartTime = UnixNow();
+			hunt.RetryToken = m_random.Next().ToString("x8");
+			foreach (JsonElement card in lot.GetProperty("cards").EnumerateArray())
+			{
+				hunt.Cards.Add(card);
+			}
+			hunt.Cards.Add(lot.GetProperty("charity"));
+			player.Hunt = hunt;
+			ApiReply reply = Reply(player);
+			reply.Add("RocHuntStart", BuildHuntStart(player, lot));
+			return reply;
+		}
+
+		/// <summary>
+		/// Ends the pending hunt of hunt_id: the cards of card_index_list_csv are won (RocHuntEnd), and the hunt is no
+		/// longer pending. No such hunt: a hunt request error; an index not in the lot, sent twice, or the charity card
+		/// with others: an invalid index.
+		/// </summary>
+		private ApiReply HuntEnd(Player player, ApiRequest request)
+		{
+			Player.PendingHunt hunt = player.Hunt;
+			if (hunt == null || hunt.HuntId != request.GetLong("hunt_id"))
+			{
+				return new ApiReply(ResultCode.ERR_HUNT_BADREQUEST, player.PlayerId, player.SessionId);
+			}
+			List<int> won = WonHuntCards(hunt, request["card_index_list_csv"]);
+			if (won == null)
+			{
+				return new ApiReply(ResultCode.ERR_HUNT_END_INVALID_INDEX, player.PlayerId, player.SessionId);
+			}
+			player.Hunt = null;
+			player.LastHunt = hunt;
+			SortedSet<int> complete;
+			if (!player.HuntWonCards.TryGetValue(hunt.HuntId, out complete))
+			{
+				complete = new SortedSet<int>();
+				player.HuntWonCards[hunt.HuntId] = complete;
+			}
+			List<object> cards = new List<object>();
+			List<object> equips = new List<object>();
+			foreach (int index in won)
+			{
+				JsonElement card = hunt.Cards[index];
+				int templateId = card.GetProperty("CardTemplateId").GetInt32();
+				JsonElement value;
+				int personality = card.TryGetProperty("Personality", out value) ? value.GetInt32() : 0;
+				cards.Add(BuildCardRecord(player, AddCard(player, templateId, personality)));
+				if (card.TryGetProperty("IsEquipped0", out value) && value.GetInt32() == 1)
+				{
+					equips.Add(BuildEquipRecord(AddEquip(player, card.GetProperty("IsEquipped0TemplateId").GetInt32())));
+				}
+				complete.Add(templateId);
+				hunt.Won.Add(index);
+			}
+
+			Dictionary<string, object> values = new Dictionary<string, object>();
+			values["CardList"] = cards;
+			values["EquipList"] = equips;
+			values["Course"] = Course(hunt.UseType);
+			AddCompleteCards(player, hunt.HuntId, values);
+			ApiReply reply = Reply(player, "RocPlayerSync");
+			reply.Add("RocHuntEnd", m_seed.BuildRecord("RocHuntEnd", values));
+			return reply;
+		}
+
+		/// <summary>
+		/// The player's unfinished hunt (RocHuntRetryGet: its template id, course, retry limit and token); a success
+		/// without it when there is none.
+		/// </summary>
+		private ApiReply HuntRetryGet(Player player, ApiRequest request)
+		{
+			ApiReply reply = Reply(player);
+			if (player.Hunt != null)
+			{
+				reply.Add("RocHuntRetryGet", m_seed.BuildRecord("RocHuntRetryGet", new Dictionary<string, object>
+				{
+					{ "HuntTemplateId", player.Hunt.HuntId }, { "Course", Course(player.Hunt.UseType) },
+					{ "RetryLimitDatetime", RetryLimit(player.Hunt) }, { "RetryToken", player.Hunt.RetryToken }
+				}));
+			}
+			return reply;
+		}
+
+		/// <summary>
+		/// Starts the unfinished hunt of hunt_id and retry_token again with its lot (RocHuntStart, after the grounds'
+		/// RocHuntList, which a client coming from the title has not loaded yet). Another hunt or token:
+		/// a hunt request error; past its retry limit: the retry time-over error, and the hunt is dropped.
+		/// </summary>
+		private ApiReply HuntRetryStart(Player player, ApiRequest request)
+		{
+			Player.PendingHunt hunt = player.Hunt;
+			JsonElement lot;
+			if (hunt == null || hunt.HuntId != request.GetLong("hunt_id") || hunt.RetryToken != request["retry_token"] || !TryGetHuntLot(hunt.HuntId, out lot))
+			{
+				return new ApiReply(ResultCode.ERR_HUNT_BADREQUEST, player.PlayerId, player.SessionId);
+			}
+			if (UnixNow() > RetryLimit(hunt))
+			{
+				player.Hunt = null;
+				return new ApiReply(ResultCode.ERR_HUNT_RETRY_TIME_OVER, player.PlayerId, player.SessionId);
+			}
+			ApiReply reply = Reply(player);
+			reply.Add("RocHuntList", BuildHuntList(player));
+			reply.Add("RocHuntStart", BuildHuntStart(player, lot));
+			return reply;
+		}
+
+		/// <summary>RocHuntStart of a lot: its cards (indexed by place), the charity card, the gimmick count, the won cards.</summary>
+		private List<object> BuildHuntStart(Player player, JsonElement lot)
+		{
+			List<object> cards = new List<object>();
+			for (int i = 0; i < player.Hunt.Cards.Count; i++)
+			{
+				Dictionary<string, object> card = new Dictionary<string, object>();
+				foreach (JsonProperty value in player.Hunt.Cards[i].EnumerateObject())
+				{
+					card[value.Name] = value.Value;
+				}
+				card["HuntCardIndex"] = i;
+				cards.Add(m_seed.BuildRecord("RocHuntCard", card));
+			}
+			Dictionary<string, object> values = new Dictionary<string, object>();
+			values["CardList"] = cards.GetRange(0, cards.Count - 1);
+			values["CardCharity"] = cards.GetRange(cards.Count - 1, 1);
+			values["GimmickCount"] = lot.GetProperty("gimmick_count");
+			AddCompleteCards(player, player.Hunt.HuntId, values);
+			return m_seed.BuildRecord("RocHuntStart", values);
+		}
+
+		/// <summary>
+		/// The lot's card indexes in csv; null when an index is not in the lot, comes twice, or is the charity card (the
+		/// last) among others.
+		/// </summary>
+		private static List<int> WonHuntCards(Player.PendingHunt hunt, string csv)
+		{
+			List<int> won = new List<int>();
+			HashSet<int> seen = new HashSet<int>();
+			string[] indexes = csv.Split(',', StringSplitOptions.RemoveEmptyEntries);
+			foreach (string text in indexes)
+			{
+				int index;
+				if (!int.TryParse(text, out index) || index < 0 || index >= hunt.Cards.Count || !seen.Add(index)
+					|| (index == hunt.Cards.Count - 1 && indexes.Length > 1))
+				{
+					return null;
+				}
+				won.Add(index);
+			}
+			return won;
+		}
+
+		/// <summary>
+		/// Sells the player's cards of target_index_csv: each brings its rarity's sell_value to the player's Gp (RocCardSell:
+		/// the money after and before) and is removed. A card not held or not sellable (disable_sell): a bad request,
+		/// nothing sold.
+		/// </summary>
+		private ApiReply CardSell(Player player, ApiRequest request)
+		{
+			List<int> indexes = new List<int>();
+			int money = 0;
+			foreach (string text in request["target_index_csv"].Split(',', StringSplitOptions.RemoveEmptyEntries))
+			{
+				int index;
+				PlayerCard card;
+				if (!int.TryParse(text, out index) || indexes.Contains(index) || !player.Cards.TryGetValue(index, out card))
+				{
+					return new ApiReply(ResultCode.ERR_PLAYER_BADREQUEST, player.PlayerId, player.SessionId);
+				}
+				JsonElement template = GetTableRow("Tm_card", "card_template_id", card.TemplateId);
+				if (GetInt("Tm_card", template, "disable_sell") != 0)
+				{
+					return new ApiReply(ResultCode.ERR_PLAYER_BADREQUEST, player.PlayerId, player.SessionId);
+				}
+				money += GetInt("Tm_card_rarity", GetTableRow("Tm_card_rarity", "rarity", GetInt("Tm_card", template, "rarity")), "sell_value");
+				indexes.Add(index);
+			}
+			if (indexes.Count == 0)
+			{
+				return new ApiReply(ResultCode.ERR_PLAYER_BADREQUEST, player.PlayerId, player.SessionId);
+			}
+			long before = Convert.ToInt64(player.Get("Gp"));
+			player.Values["Gp"] = before + money;
+			RemoveCards(player, indexes);
+			ApiReply reply = Reply(player);
+			reply.Add("RocCardSell", m_seed.BuildRecord("RocCardSell", new Dictionary<string, object> { { "NewMoney", before + money }, { "OldMoney", before } }));
+			return reply;
+		}
+
+		/// <summary>
+		/// Sends the card of hunt_card_index won in the last hunt (hunt_template_id) to the friend target_player_id: the
+		/// card must be rare enough (PRESENT_RARITY_MIN), enable_hunt_present and tradable, and each card goes once. Else
+		/// a bad request.
+		/// </summary>
+		private ApiReply FriendPresentHunt(Player player, ApiRequest request)
+		{
+			Player.PendingHunt hunt = player.LastHunt;
+			int index = (int)request.GetLong("hunt_card_index");
+			if (hunt == null || hunt.HuntId != request.GetLong("hunt_template_id") || !hunt.Won.Contains(index) || hunt.Presented.Contains(index)
+				|| !IsFriend(player, (int)request.GetLong("target_player_id")))
+			{
+				return new ApiReply(ResultCode.ERR_PLAYER_BADREQUEST, player.PlayerId, player.SessionId);
+			}
+			JsonElement template = GetTableRow("Tm_card", "card_template_id", hunt.Cards[index].GetProperty("CardTemplateId").GetInt32());
+			if (GetInt("Tm_card", template, "rarity") < PRESENT_RARITY_MIN || GetInt("Tm_card", template, "enable_hunt_present") == 0
+				|| GetInt("Tm_card", template, "disable_trade") != 0)
+			{
+				return new ApiReply(ResultCode.ERR_PLAYER_BADREQUEST, player.PlayerId, player.SessionId);
+			}
+			hunt.Presented.Add(index);
+			return Reply(player);
+		}
+
+		/// <summary>Whether the player id is one of the player's friends (a friend link in the friend state).</summary>
+		private static bool IsFriend(Player player, int playerId)
+		{
+			Dictionary<string, object> link;
+			return player.FriendLinks.TryGetValue(playerId, out link) && Convert.ToInt32(link["State"]) == FRIEND_FRIEND;
+		}
+
+		/// <summary>The card template ids won in the hunt (CompleteCardIdList) and their count, into values.</summary>
+		private static void AddCompleteCards(Player player, int huntId, Dictionary<string, object> values)
+		{
+			SortedSet<int> complete;
+			List<object> ids = player.HuntWonCards.TryGetValue(huntId, out complete) ? new List<object>(complete.Count) : new List<object>();
+			if (complete != null)
+			{
+				foreach (int id in complete)
+				{
+					ids.Add(id);
+				}
+			}
+			values["CompleteCardIdList"] = ids;
+			values["CompleteCardTotal"] = ids.Count;
+		}
+
+		private bool TryGetHuntLot(int huntId, out JsonElement lot)
+		{
+			return TryGetHuntSection("lots", huntId, out lot);
+		}
+
+		/// <summary>The entry of a hunt template id in a part (lots, grounds, movies) of the seed's hunt section.</summary>
+		private bool TryGetHuntSection(string part, int huntId, out JsonElement entry)
+		{
+			entry = default(JsonElement);
+			JsonElement hunt;
+			JsonElement entries;
+			return m_seed.TryGetSection("hunt", out hunt) && hunt.TryGetProperty(part, out entries) && entries.TryGetProperty(huntId.ToString(), out entry);
+		}
+
+		private long RetryLimit(Player.PendingHunt hunt)
+		{
+			JsonElement section;
+			m_seed.TryGetSection("hunt", out section);
+			return hunt.StartTime + section.GetProperty("retry_seconds").GetInt64();
+		}
+
+		private static int Course(int useType)
+		{
+			return Array.IndexOf(SPECIAL_USE_TYPES, useType) >= 0 ? 1 : 0;
+		}
+	}
+}
