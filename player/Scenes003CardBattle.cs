@@ -145,6 +145,12 @@ namespace Player
 				RESULT + "TotalWin", RESULT + "GetGold/Text_PT:UILabel", RESULT + "GetEP_NextLV/Label_GetEP:UILabel",
 				RESULT + "GetEP_NextLV/Label_NextLV:UILabel", RESULT + "Label_Name:UILabel", RESULT + "Label_Official_Name:UILabel",
 				RESULT + "Label_Official_VS:UILabel");
+			// The arena's record of the session (wins and losses, battles left) and the digits of the wins in a row.
+			Placeholders.Build(root, RESULT + "Senseki01/Text_senseki2:UILabel", RESULT + "Senseki01/Text_senseki3:UILabel");
+			for (int i = 1; i <= 5; i++)
+			{
+				Placeholders.Build(root, RESULT + "TotalWin/Text_" + i + ":UISprite");
+			}
 			for (int i = 0; i < 4; i++)
 			{
 				Placeholders.Build(root, RESULT + "GetItem/Item" + i + "/icon_Item" + i + ":UISprite", RESULT + "GetItem/Item" + i + "/icon_card" + i + ":UISprite",

@@ -34,6 +34,12 @@ namespace GameServer
 	///   colosseum_select_deck (colosseum_template_id, league_index, deck_index): a deck the player has made and the joined
 	///       league's rules allow (card count, one card a template when card_same, card levels) becomes the arena deck
 	///       → RocDeckList, RocCardList.
+	///   colosseum_battle (colosseum_template_id, league_index, session_index): the arena deck (first side) fights the
+	///       session's rival at session_index (its Tm_colosseum_rival_card cards) as BattleWriter writes it; a win gains win_point
+	///       and the rival's bonus (rival_points), a loss lose_point; the session has a battle less → RocColosseumBattle, RocBattle
+	///       (the log the client replays), and once the session's battles are fought RocColosseumSession (its points by bonus
+	///       type, the league's points and the player's new rank). A rival fought already, no battles left or another league:
+	///       ERR_COLOSSEUM_BADREQUEST.
 	///   colosseum_ranking (colosseum_template_id, league_index, page_index): the league's contenders (the seed's players and
 	///       the players who joined it) by points, 50 a page; league -1 is the player's league (else the last), page 0 the
 	///       page with the player → RocColosseumRankingList.
@@ -61,6 +67,17 @@ namespace GameServer
 
 		// A session's rival (RocColosseumRival.State, ColosseumDefine.ERivalState).
 		private const int RIVAL_NO_BATTLE = 0;
+		private const int RIVAL_WIN = 1;
+		private const int RIVAL_LOSE = 2;
+
+		// A battle's result (RocColosseumBattle.Result, ColosseumDefine.EBattleResult).
+		private const int BATTLE_RESULT_WIN = 1;
+		private const int BATTLE_RESULT_LOSE = 2;
+
+		// The bonus types of a session's points (RocColosseumPoint.Type, ServerDefine.COLOSSEUM_BONUSTYPE_*): the win/loss
+		// points and the bonus for the rivals beaten.
+		private const int BONUS_TYPE_WIN = 0;
+		private const int BONUS_TYPE_RIVAL = 4;
 
 		/// <summary>Rows of a ranking page (ColosseumDefine.RANKING_ITEM_NUM).</summary>
 		private const int RANKING_PAGE_ROWS = 50;
@@ -75,6 +92,7 @@ namespace GameServer
 			m_handlers["colosseum_get"] = ColosseumGet;
 			m_handlers["colosseum_join"] = ColosseumJoin;
 			m_handlers["colosseum_select_deck"] = ColosseumSelectDeck;
+			m_handlers["colosseum_battle"] = ColosseumBattle;
 			m_handlers["colosseum_ranking"] = ColosseumRanking;
 			m_handlers["icon_get_list"] = IconGetList;
 			m_handlers["icon_set"] = IconSet;
@@ -218,6 +236,65 @@ namespace GameServer
 			return reply;
 		}
 
+		private ApiReply ColosseumBattle(Player player, ApiRequest request)
+		{
+			JsonElement colosseum;
+			uint refused = CheckColosseumOpen(player, request, out colosseum);
+			if (refused != ResultCode.SUCCESS)
+			{
+				return new ApiReply(refused, player.PlayerId, player.SessionId);
+			}
+			int templateId = ColosseumInt(colosseum, "colosseum_template_id");
+			PlayerLeague league = JoinedLeague(player, templateId);
+			int session = (int)request.GetLong("session_index");
+			if (league == null || league.Index != request.GetLong("league_index") || league.Least <= 0
+				|| session < 0 || session >= league.Rivals.Count || league.RivalStates[session] != RIVAL_NO_BATTLE)
+			{
+				return new ApiReply(ERR_COLOSSEUM_BADREQUEST, player.PlayerId, player.SessionId);
+			}
+
+			List<BattleWriter.Fighter> deck = new List<BattleWriter.Fighter>();
+			foreach (PlayerCard card in ColosseumDeckCards(player))
+			{
+				deck.Add(CardFighter(card.TemplateId, card.Personality, card.Level, card.ExtHp, card.ExtAtk, card.ExtDef, card.ExtSpd));
+			}
+			BattleWriter.Result battle = BattleWriter.Write(deck, RivalFighters(templateId, league.Index, league.Rivals[session]));
+			bool won = battle.WinnerSide == BattleWriter.SIDE_FIRST;
+			if (won)
+			{
+				JsonElement bonus = ColosseumSection().GetProperty("rival_points");
+				league.Win++;
+				league.Chain++;
+				player.ColosseumTotalWin++;
+				AddSessionPoint(league, BONUS_TYPE_WIN, ColosseumSetting("win_point"), 1);
+				AddSessionPoint(league, BONUS_TYPE_RIVAL, session < bonus.GetArrayLength() ? bonus[session].GetInt32() : 0, 1);
+			}
+			else
+			{
+				league.Lose++;
+				league.Chain = 0;
+				player.ColosseumTotalLose++;
+				AddSessionPoint(league, BONUS_TYPE_WIN, ColosseumSetting("lose_point"), 0);
+			}
+			league.RivalStates[session] = won ? RIVAL_WIN : RIVAL_LOSE;
+			league.Least--;
+			Refresh(player);
+
+			ApiReply reply = Reply(player);
+			reply.Add("RocColosseumBattle", m_seed.BuildRecord("RocColosseumBattle", new Dictionary<string, object>
+			{
+				{ "Win", league.Win }, { "Lose", league.Lose }, { "Chain", league.Chain }, { "Least", league.Least },
+				{ "Result", won ? BATTLE_RESULT_WIN : BATTLE_RESULT_LOSE },
+				{ "TotalWinCount", player.ColosseumTotalWin }, { "TotalLoseCount", player.ColosseumTotalLose },
+			}));
+			if (league.Least == 0)
+			{
+				reply.Add("RocColosseumSession", BuildSessionRecord(player, templateId, league));
+			}
+			reply.Add("RocBattle", BuildBattleRecord(battle));
+			return reply;
+		}
+
 		private ApiReply ColosseumRanking(Player player, ApiRequest request)
 		{
 			int templateId = (int)request.GetLong("colosseum_template_id");
@@ -276,6 +353,48 @@ namespace GameServer
 			}
 			player.Values["PlayerIcon"] = icon;
 			return Reply(player, "RocPlayerSync", "RocPlayerStatus");
+		}
+
+		/// <summary>Adds a battle's points of a bonus type to the session (and the league), and value to the wins behind them.</summary>
+		private static void AddSessionPoint(PlayerLeague league, int type, int point, int value)
+		{
+			int had;
+			league.SessionPoints[type] = (league.SessionPoints.TryGetValue(type, out had) ? had : 0) + point;
+			league.SessionValues[type] = (league.SessionValues.TryGetValue(type, out had) ? had : 0) + value;
+			league.Point += point;
+		}
+
+		/// <summary>The RocColosseumSession of a session that is over: its points by bonus type, the league's points, the new rank.</summary>
+		private List<object> BuildSessionRecord(Player player, int templateId, PlayerLeague league)
+		{
+			List<object> points = new List<object>();
+			int gained = 0;
+			foreach (KeyValuePair<int, int> point in league.SessionPoints)
+			{
+				gained += point.Value;
+				points.Add(m_seed.BuildRecord("RocColosseumPoint", new Dictionary<string, object>
+				{
+					{ "Type", point.Key }, { "Value", league.SessionValues[point.Key] }, { "Point", point.Value },
+				}));
+			}
+			return m_seed.BuildRecord("RocColosseumSession", new Dictionary<string, object>
+			{
+				{ "GainPoint", gained }, { "TotalGainPoint", league.Point }, { "PointList", points }, { "Rank", LeagueRank(templateId, league.Index, player) },
+			});
+		}
+
+		/// <summary>The RocBattle of a battle BattleWriter wrote: the winning side and the log lines (RocBattleLog).</summary>
+		private List<object> BuildBattleRecord(BattleWriter.Result battle)
+		{
+			List<object> lines = new List<object>();
+			foreach (BattleWriter.Line line in battle.Lines)
+			{
+				lines.Add(m_seed.BuildRecord("RocBattleLog", new Dictionary<string, object>
+				{
+					{ "TurnCount", line.Turn }, { "Event", line.Event }, { "Values", new List<object>(Array.ConvertAll(line.Values, value => (object)value)) },
+				}));
+			}
+			return m_seed.BuildRecord("RocBattle", new Dictionary<string, object> { { "WinnerSide", battle.WinnerSide }, { "BattleLog", lines } });
 		}
 
 		/// <summary>
@@ -424,61 +543,29 @@ namespace GameServer
 		/// <summary>The average attack of a rival's cards (RocColosseumRival.Average, shown beside the rival).</summary>
 		private int RivalAttackAverage(int templateId, int leagueIndex, int rivalIndex)
 		{
-			List<BattleCard> cards = RivalCards(templateId, leagueIndex, rivalIndex);
+			List<BattleWriter.Fighter> cards = RivalFighters(templateId, leagueIndex, rivalIndex);
 			int total = 0;
-			foreach (BattleCard card in cards)
+			foreach (BattleWriter.Fighter card in cards)
 			{
 				total += card.Atk;
 			}
 			return cards.Count > 0 ? total / cards.Count : 0;
 		}
 
-		/// <summary>A card as it fights: its stats as the client works them out (CardInfo.GetStatusVal) plus its gem points.</summary>
-		private class BattleCard
-		{
-			public int Hp;
-			public int Atk;
-			public int Def;
-			public int Spd;
-		}
-
-		/// <summary>The cards of a template rival (its Tm_colosseum_rival_card rows, the type column being the personality).</summary>
-		private List<BattleCard> RivalCards(int templateId, int leagueIndex, int rivalIndex)
+		/// <summary>The cards of a template rival as they fight (its Tm_colosseum_rival_card rows; the type column is the personality; CardFighter).</summary>
+		private List<BattleWriter.Fighter> RivalFighters(int templateId, int leagueIndex, int rivalIndex)
 		{
 			const string TABLE = "Tm_colosseum_rival_card";
-			List<BattleCard> cards = new List<BattleCard>();
+			List<BattleWriter.Fighter> fighters = new List<BattleWriter.Fighter>();
 			foreach (JsonElement row in TableRows(TABLE))
 			{
 				if (GetInt(TABLE, row, "colosseum_template_id") == templateId && GetInt(TABLE, row, "league_index") == leagueIndex
 					&& GetInt(TABLE, row, "rival_index") == rivalIndex)
 				{
-					cards.Add(BuildBattleCard(GetInt(TABLE, row, "card_template_id"), GetInt(TABLE, row, "type"), GetInt(TABLE, row, "level"), new PlayerCard()));
+					fighters.Add(CardFighter(GetInt(TABLE, row, "card_template_id"), GetInt(TABLE, row, "type"), GetInt(TABLE, row, "level"), 0, 0, 0, 0));
 				}
 			}
-			return cards;
-		}
-
-		/// <summary>
-		/// A card's battle stats at a level: the Tm_card minimum at level 1 rising evenly to its maximum at the rarity's
-		/// level_max_before, times the personality's ratio (Tm_card_personality, in hundredths), rounded down; then the
-		/// gem points of ext (ExtHp ... ExtSpd).
-		/// </summary>
-		private BattleCard BuildBattleCard(int cardTemplateId, int personality, int level, PlayerCard ext)
-		{
-			JsonElement card = GetTableRow("Tm_card", "card_template_id", cardTemplateId);
-			JsonElement ratios = GetTableRow("Tm_card_personality", "personality", personality);
-			int levelMax = GetInt("Tm_card_rarity", GetTableRow("Tm_card_rarity", "rarity", GetInt("Tm_card", card, "rarity")), "level_max_before");
-			Func<string, int> stat = name =>
-			{
-				int min = GetInt("Tm_card", card, name + "_min");
-				float increase = (float)(GetInt("Tm_card", card, name + "_max") - min) / (levelMax - 1);
-				float ratio = GetInt("Tm_card_personality", ratios, "ratio_" + name) / 100.0f;
-				return (int)Math.Floor((min + increase * (level - 1)) * ratio);
-			};
-			return new BattleCard
-			{
-				Hp = stat("hp") + ext.ExtHp, Atk = stat("atk") + ext.ExtAtk, Def = stat("def") + ext.ExtDef, Spd = stat("spd") + ext.ExtSpd,
-			};
+			return fighters;
 		}
 
 		/// <summary>One of the ranking's contenders: a seed player or a player of the server.</summary>

@@ -2,6 +2,7 @@
 // deck, the rivals, the ranking, the ticket shop, the option panel's buttons and the character select.
 using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Player;
 using Tests.TestSupport;
 using UnityEngine;
@@ -17,6 +18,7 @@ namespace Tests.Scenes
 		private const string DECKS = "UIColDeckSelect(Clone)/Root/Scroll/Grid/UIColDeckSelectPanel(Clone)_";
 		private const string ICONS = "UI_CharSelect/Camera/Anchor/Panel/Grid/Icon_";
 		private const string YES_NO = "Dialog_SystemYesNo(Clone)";
+		private const string RIVALS = "UIColRivalList(Clone)/Anchor/Panel/Popup_MatuhingList/Scroll/Grid/";
 
 		/// <summary>Runs one of the client's requests (it reports success or not) until the server has answered.</summary>
 		private static bool Request(GameSession game, Action<Action<bool>> send)
@@ -188,6 +190,68 @@ namespace Tests.Scenes
 			Assert.True(Request(game, ZALDENEXNetManager.SharedInstance.NetAPI.Deck.RequestDeckGetList));
 			Assert.Equal(3, GameMng.Inst.PlayerInfo.Deck.ArenaDeckIndex);
 			Assert.DoesNotContain("[Exception]", log);
+		}
+
+		[Fact]
+		public void ARivalsBattleIsReplayedAndTheSessionsResultGivesThePointsAndRank()
+		{
+			using GameSession game = PlayerWithDecks("Fighter", new[] { 0, 1, 2 });
+			OpenArena(game);
+			JoinLeague(game, 0);
+			int atRivals = game.Log.ToString().Length;
+
+			// The first rival (one level-1 card) is beaten: the server writes the battle, the card battle replays it, and with a
+			// battle left the client joins again and the rival list shows the win.
+			Battle(game, 0);
+			game.RunUntil(() => Application.loadedLevelName == "Colosseum" && GameObject.Find(RIVALS + "r_00000") != null);
+			Assert.True(GameMng.Inst.CurrentCardBattleWin);
+			Assert.Equal("text_WIN", GameObject.Find(RIVALS + "r_00000/Tex_Result").GetComponent<UISprite>().spriteName);
+			Assert.Equal(1, GameMng.Inst.ColosseumMng.GetJoinLeagueInfo().Least);
+
+			// The second (level-20 and level-15 cards) wins; that was the session's last battle: its result.
+			Battle(game, 1);
+			game.RunUntil(() => Application.loadedLevelName == "ColosseumResult");
+			game.RunUntil(() => GameObject.Find("WinLoseObj/Point").GetComponent<UILabel>().text != "");
+			EngineRuntime.RunFrames(300);
+			Assert.Equal("1", GameObject.Find("WinLoseObj/WinCount").GetComponent<UILabel>().text);
+			Assert.Equal("1", GameObject.Find("WinLoseObj/LoseCount").GetComponent<UILabel>().text);
+			Assert.Equal("20", GameObject.Find("VSWin/VSWinPoint").GetComponent<UILabel>().text);
+			Assert.Equal("31", GameObject.Find("TotalPointObj/TotalPointNum").GetComponent<UILabel>().text);
+			// The next button leads to the second page (the league's points, the rank and its tier, raised from B to A with the
+			// rank-up effect), then back to the arena.
+			string rank = null;
+			string tier = null;
+			for (int i = 0; i < 10 && Application.loadedLevelName == "ColosseumResult"; i++)
+			{
+				PlayerHost.Execute("press UI_ColosseumResult/Camera/Anchor/Panel/NextButton");
+				EngineRuntime.RunFrames(300);
+				rank = GameObject.Find("CurrentRankObj/CurrentRankNum")?.GetComponent<UILabel>().text ?? rank;
+				tier = GameObject.Find("JudgeObj/Rank")?.GetComponent<UISprite>().spriteName ?? tier;
+			}
+			OpenedArenaAgain(game);
+			Assert.Equal("2", rank);
+			Assert.Equal("Rank_A", tier);
+
+			// 10 + 1 points for the win and the loss, 20 for beating the first rival: 31, between the seed's 40 and 15 (rank 2,
+			// up from 3), as colosseum_get tells back in the arena.
+			string log = Since(game, atRivals);
+			Assert.Equal(2, Regex.Matches(log, @"\[API\] colosseum_battle").Count);
+			Assert.Contains("[API] colosseum_get", log);
+			ColosseumLeagueInfo league = GameMng.Inst.ColosseumMng.GetJoinLeagueInfo();
+			Assert.Equal(31, league.Point);
+			Assert.Equal(2, league.Rank);
+			Assert.Equal(0, league.Least);
+			Assert.DoesNotContain("[Exception]", log);
+		}
+
+		/// <summary>Presses the battle button of the rival at session index and runs the card battle until its result's next button.</summary>
+		private static void Battle(GameSession game, int session)
+		{
+			PlayerHost.Execute("press " + RIVALS + "r_0000" + session + "/Button_Battle");
+			game.RunUntil(() => Application.loadedLevelName == "CardBattle");
+			game.RunUntil(() => GameObject.Find("UI_BattleResult/Camera_Result/Anchor/Button_Next") != null);
+			EngineRuntime.RunFrames(30);
+			PlayerHost.Execute("press UI_BattleResult/Camera_Result/Anchor/Button_Next");
 		}
 
 		[Fact]
