@@ -256,10 +256,11 @@ namespace GameServer
 			List<BattleWriter.Fighter> deck = new List<BattleWriter.Fighter>();
 			foreach (PlayerCard card in ColosseumDeckCards(player))
 			{
-				deck.Add(CardFighter(card.TemplateId, card.Personality, card.Level, card.ExtHp, card.ExtAtk, card.ExtDef, card.ExtSpd));
+				deck.Add(BattleWriter.CardFighter(m_seed, card.TemplateId, card.Personality, card.Level, card.ExtHp, card.ExtAtk, card.ExtDef, card.ExtSpd));
 			}
-			BattleWriter.Result battle = BattleWriter.Write(deck, RivalFighters(templateId, league.Index, league.Rivals[session]));
-			bool won = battle.WinnerSide == BattleWriter.SIDE_FIRST;
+			int winner;
+			List<object> battle = BattleWriter.Fight(m_seed, deck, RivalFighters(templateId, league.Index, league.Rivals[session]), out winner);
+			bool won = winner == BattleWriter.SIDE_FIRST;
 			if (won)
 			{
 				JsonElement bonus = ColosseumSection().GetProperty("rival_points");
@@ -291,7 +292,7 @@ namespace GameServer
 			{
 				reply.Add("RocColosseumSession", BuildSessionRecord(player, templateId, league));
 			}
-			reply.Add("RocBattle", BuildBattleRecord(battle));
+			reply.Add("RocBattle", battle);
 			return reply;
 		}
 
@@ -381,20 +382,6 @@ namespace GameServer
 			{
 				{ "GainPoint", gained }, { "TotalGainPoint", league.Point }, { "PointList", points }, { "Rank", LeagueRank(templateId, league.Index, player) },
 			});
-		}
-
-		/// <summary>The RocBattle of a battle BattleWriter wrote: the winning side and the log lines (RocBattleLog).</summary>
-		private List<object> BuildBattleRecord(BattleWriter.Result battle)
-		{
-			List<object> lines = new List<object>();
-			foreach (BattleWriter.Line line in battle.Lines)
-			{
-				lines.Add(m_seed.BuildRecord("RocBattleLog", new Dictionary<string, object>
-				{
-					{ "TurnCount", line.Turn }, { "Event", line.Event }, { "Values", new List<object>(Array.ConvertAll(line.Values, value => (object)value)) },
-				}));
-			}
-			return m_seed.BuildRecord("RocBattle", new Dictionary<string, object> { { "WinnerSide", battle.WinnerSide }, { "BattleLog", lines } });
 		}
 
 		/// <summary>
@@ -552,7 +539,7 @@ namespace GameServer
 			return cards.Count > 0 ? total / cards.Count : 0;
 		}
 
-		/// <summary>The cards of a template rival as they fight (its Tm_colosseum_rival_card rows; the type column is the personality; CardFighter).</summary>
+		/// <summary>The cards of a template rival as they fight (its Tm_colosseum_rival_card rows; the type column is the personality; BattleWriter.CardFighter).</summary>
 		private List<BattleWriter.Fighter> RivalFighters(int templateId, int leagueIndex, int rivalIndex)
 		{
 			const string TABLE = "Tm_colosseum_rival_card";
@@ -562,7 +549,7 @@ namespace GameServer
 				if (GetInt(TABLE, row, "colosseum_template_id") == templateId && GetInt(TABLE, row, "league_index") == leagueIndex
 					&& GetInt(TABLE, row, "rival_index") == rivalIndex)
 				{
-					fighters.Add(CardFighter(GetInt(TABLE, row, "card_template_id"), GetInt(TABLE, row, "type"), GetInt(TABLE, row, "level"), 0, 0, 0, 0));
+					fighters.Add(BattleWriter.CardFighter(m_seed, GetInt(TABLE, row, "card_template_id"), GetInt(TABLE, row, "type"), GetInt(TABLE, row, "level"), 0, 0, 0, 0));
 				}
 			}
 			return fighters;
