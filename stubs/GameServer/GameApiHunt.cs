@@ -17,10 +17,10 @@ namespace GameServer
 	/// hunt_start starts the ground's hunt with its lot; hunt_end gives the lot's cards whose indexes it sends (each once,
 	/// the charity card only alone) as new cards, and a card's equip (IsEquipped0, IsEquipped0TemplateId) as a new equip,
 	/// and ends the hunt. A hunt started and not ended is offered by hunt_retry_get and started again with the same lot by
-	/// hunt_retry_start until retry_seconds have passed. The result screen's calls: card_sell sells cards for their
-	/// rarity's sell_value; friend_present_hunt sends a rare card (rarity 2 or more, enable_hunt_present, tradable) won in
-	/// the last hunt to one of the player's friends, once a card. hunt_movie_play shows a ground's movie once: its URL, and
-	/// the ground no longer offers it to that player.
+	/// hunt_retry_start until retry_seconds have passed. The result screen's calls: card_sell (the card menu's, in
+	/// GameApiCardMenu.cs) sells cards for their rarity's sell_value; friend_present_hunt sends a rare card (rarity 2 or
+	/// more, enable_hunt_present, tradable) won in the last hunt to one of the player's friends, once a card.
+	/// hunt_movie_play shows a ground's movie once: its URL, and the ground no longer offers it to that player.
 	/// </summary>
 	public partial class GameApi
 	{
@@ -38,7 +38,6 @@ namespace GameServer
 			m_handlers["hunt_end"] = HuntEnd;
 			m_handlers["hunt_retry_get"] = HuntRetryGet;
 			m_handlers["hunt_retry_start"] = HuntRetryStart;
-			m_handlers["card_sell"] = CardSell;
 			m_handlers["friend_present_hunt"] = FriendPresentHunt;
 			m_handlers["hunt_movie_play"] = HuntMoviePlay;
 		}
@@ -282,43 +281,6 @@ namespace GameServer
 				won.Add(index);
 			}
 			return won;
-		}
-
-		/// <summary>
-		/// Sells the player's cards of target_index_csv: each brings its rarity's sell_value to the player's Gp (RocCardSell:
-		/// the money after and before) and is removed. A card not held or not sellable (disable_sell): a bad request,
-		/// nothing sold.
-		/// </summary>
-		private ApiReply CardSell(Player player, ApiRequest request)
-		{
-			List<int> indexes = new List<int>();
-			int money = 0;
-			foreach (string text in request["target_index_csv"].Split(',', StringSplitOptions.RemoveEmptyEntries))
-			{
-				int index;
-				PlayerCard card;
-				if (!int.TryParse(text, out index) || indexes.Contains(index) || !player.Cards.TryGetValue(index, out card))
-				{
-					return new ApiReply(ResultCode.ERR_PLAYER_BADREQUEST, player.PlayerId, player.SessionId);
-				}
-				JsonElement template = GetTableRow("Tm_card", "card_template_id", card.TemplateId);
-				if (GetInt("Tm_card", template, "disable_sell") != 0)
-				{
-					return new ApiReply(ResultCode.ERR_PLAYER_BADREQUEST, player.PlayerId, player.SessionId);
-				}
-				money += GetInt("Tm_card_rarity", GetTableRow("Tm_card_rarity", "rarity", GetInt("Tm_card", template, "rarity")), "sell_value");
-				indexes.Add(index);
-			}
-			if (indexes.Count == 0)
-			{
-				return new ApiReply(ResultCode.ERR_PLAYER_BADREQUEST, player.PlayerId, player.SessionId);
-			}
-			long before = Convert.ToInt64(player.Get("Gp"));
-			player.Values["Gp"] = before + money;
-			RemoveCards(player, indexes);
-			ApiReply reply = Reply(player);
-			reply.Add("RocCardSell", m_seed.BuildRecord("RocCardSell", new Dictionary<string, object> { { "NewMoney", before + money }, { "OldMoney", before } }));
-			return reply;
 		}
 
 		/// <summary>
