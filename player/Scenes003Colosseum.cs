@@ -85,6 +85,16 @@ namespace Player
 			});
 			Placeholders.Register("Colosseum/UIColRivalPanel", BuildRivalPanel);
 			Placeholders.Register("Colosseum/UIColShop", BuildTicketShop);
+			// The league choice of the running colosseum (the deck editor's arena auto edit, the ranking's league button): a
+			// button a league (its atlas loader's two widgets; a press calls back through ButtonMessageReaction).
+			Placeholders.Register("DeckEdit/EditWnd/UILeagueVariableWnd", BuildLeagueWindow);
+			Placeholders.Register("DeckEdit/EditWnd/UIVariableLeagueBtn", root =>
+			{
+				Placeholders.Build(root, ":BoxCollider,UIButtonMessage,UIButton,ButtonMessageReaction");
+				AtlasLoader loader = root.AddComponent<AtlasLoader>();
+				loader._Widgets = new[] { new AtlasLoader.Widget(), new AtlasLoader.Widget() };
+				Placeholders.Wire(root.AddComponent<UIVariableLeagueBtn>(), "_AtlasLoader", loader);
+			});
 			Placeholders.Register("Colosseum/UI_ArenaRanking", BuildRanking);
 			Placeholders.Register("Colosseum/List_Ranking_Panel", root =>
 			{
@@ -212,6 +222,22 @@ namespace Player
 			Placeholders.Wire(view, "_ShopList", shopList);
 			Placeholders.Wire(root.AddComponent<UIColTicketShop>(), "_View", view);
 			Placeholders.Button(root, "Anchor/Button_Close", root, "onClickClose");
+		}
+
+		/// <summary>
+		/// The league window (UIVariablLeagueWnd): its panel, the opening scale object with the background "bg", the header and
+		/// the grid the league buttons go in, and a close button.
+		/// </summary>
+		private static void BuildLeagueWindow(GameObject root)
+		{
+			const string OBJ = "Anchor/Panel/Obj/";
+			Placeholders.Build(root, "Anchor:UIAnchor", "Anchor/Panel:UIPanel", OBJ + "bg:UISprite", OBJ + "Header", OBJ + "Grid:UIGrid");
+			Placeholders.Button(root, OBJ + "Button_Close", null, "onClose");
+			UIVariablLeagueWnd window = root.AddComponent<UIVariablLeagueWnd>();
+			Placeholders.Wire(window, "_BtnPrefab", Placeholders.Load("DeckEdit/EditWnd/UIVariableLeagueBtn").GetComponent<UIVariableLeagueBtn>());
+			Placeholders.Wire(window, "_Grid", root.transform.FindChild(OBJ + "Grid").GetComponent<UIGrid>());
+			Placeholders.Wire(window, "_Header", root.transform.FindChild(OBJ + "Header").gameObject);
+			Placeholders.Wire(window, "_AtlasLoader", root.AddComponent<AtlasLoader>());
 		}
 
 		private static void BuildColosseum()

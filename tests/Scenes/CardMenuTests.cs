@@ -249,6 +249,8 @@ namespace Tests.Scenes
 			// The auto edit fills it; the second card is dragged up and out; leaving stores it; then it is renamed.
 			Open(game, "Button_Deck", "DeckOrganize");
 			Do("press UI_DeckTopMenu(Clone)/Others/Button_Auto");
+			// An arena deck while a colosseum runs: the auto edit asks for the league first (the first, which has no card limits).
+			Do("press UILeagueVariableWnd(Clone)/Anchor/Panel/Obj/Grid/league_display0");
 			Do("press UIAutoEdit(Clone)/Anchor/Panel/AutoEditPopup/Ok");
 			for (int frame = 0; frame < 8; frame++)
 			{

@@ -317,7 +317,7 @@ namespace Tests.Scenes
 		}
 
 		[Fact]
-		public void TheOptionPanelsDeckEditButtonFetchesTheEquipsForTheDeckEditor()
+		public void TheOptionPanelsDeckEditButtonLeadsToTheDeckEditorAndBack()
 		{
 			using var game = new GameSession();
 			game.RegisterToHome("Editor");
@@ -325,10 +325,26 @@ namespace Tests.Scenes
 			int atArena = game.Log.ToString().Length;
 
 			PlayerHost.Execute("press UIColOption(Clone)/Anchor/Btn_Edit");
-			game.RunUntil(() => Since(game, atArena).Contains("DeckOrganize"));
+			game.RunUntil(() => Application.loadedLevelName == "DeckOrganize");
+			EngineRuntime.RunFrames(300);
+			// The arena deck gets the first card, becomes the field deck too, and is filled by the auto edit, which asks for the
+			// league first; leaving stores the decks and goes back to the arena.
+			foreach (string press in new[] { "UI_DeckOrganize/Camera/Anchor/Panel/DeckTop/List/Grid/DeckPanel001/Card00/CardButton",
+				"UICardScroll(Clone)/ScrollList/grid/Items/SelCard0", "UI_DeckTopMenu(Clone)/Decks/Button_Field",
+				"UI_DeckTopMenu(Clone)/Others/Button_Auto", "UILeagueVariableWnd(Clone)/Anchor/Panel/Obj/Grid/league_display0",
+				"UIAutoEdit(Clone)/Anchor/Panel/AutoEditPopup/Ok", "UI_DeckOrganize/Camera/Anchor/Panel/Infobar/Infobar(Clone)/Right_Anchor_Battery/Button_Back" })
+			{
+				PlayerHost.Execute("press " + press);
+				EngineRuntime.RunFrames(200);
+			}
+			OpenedArenaAgain(game);
 
 			string log = Since(game, atArena);
 			Assert.Contains("[API] equip_get_list", log);
+			Assert.Contains("[API] deck_update", log);
+			// League 0 takes up to ten cards: all six of the player's.
+			Assert.Equal(6, GameMng.Inst.PlayerInfo.Deck.ArenaDeck.DeckNum);
+			Assert.Same(GameMng.Inst.PlayerInfo.Deck.ArenaDeck, GameMng.Inst.PlayerInfo.Deck.FieldDeck);
 			Assert.DoesNotContain("[Exception]", log);
 		}
 
