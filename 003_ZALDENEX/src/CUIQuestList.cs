@@ -3,7 +3,10 @@ using UnityEngine;
 
 /// <summary>
 /// Quest list of the campaign: the quests still open or running (new) or those finished, one
-/// button each; a tap opens the quest's panel (CUIMng.SetQuestInfo).
+/// button each; a tap opens the quest's panel through the scene (SceneCampaign.SetQuestInfo, which
+/// marks a new quest read first). Its tabs show the new and the finished quests again
+/// (SceneCampaign.SetQuestList, SetQuestClose) and its team button opens the team panel
+/// (SceneCampaign.SetTeamInfo).
 /// </summary>
 public class CUIQuestList : CUIBase
 {
@@ -15,7 +18,6 @@ public class CUIQuestList : CUIBase
 
 	private const float ROW_HEIGHT = 80f;
 
-	private CUIMng m_UIMng;
 	private List<GameObject> m_Rows = new List<GameObject>();
 
 	public EMode Mode { get; private set; }
@@ -26,7 +28,9 @@ public class CUIQuestList : CUIBase
 	{
 		CUIQuestList list = PrefabView.Open<CUIQuestList>( "Campaign/New/UI/Campaign_Quest_List" );
 		ParentChild.MakeParentChild( parent, list.gameObject );
-		list.m_UIMng = parent.GetComponent<CUIMng>();
+		UtilBtn.AttachBtnMes( list.transform.FindChild( "Button_New" ).gameObject, list.gameObject, "BtnNew" );
+		UtilBtn.AttachBtnMes( list.transform.FindChild( "Button_Finish" ).gameObject, list.gameObject, "BtnFinish" );
+		UtilBtn.AttachBtnMes( list.transform.FindChild( "Button_Team" ).gameObject, list.gameObject, "BtnTeam" );
 		list.SetMode( mode, true );
 		return list;
 	}
@@ -92,10 +96,25 @@ public class CUIQuestList : CUIBase
 	/// <summary>Opens the panel of the quest at row index.</summary>
 	public void Select( int index )
 	{
-		if( m_UIMng != null && index >= 0 && index < Quests.Length )
+		if( index >= 0 && index < Quests.Length )
 		{
-			m_UIMng.SetQuestInfo( Quests[index] );
+			GameMng.Inst.ThisScene<SceneCampaign>().SetQuestInfo( Quests[index] );
 		}
+	}
+
+	private void BtnNew()
+	{
+		GameMng.Inst.ThisScene<SceneCampaign>().SetQuestList();
+	}
+
+	private void BtnFinish()
+	{
+		GameMng.Inst.ThisScene<SceneCampaign>().SetQuestClose();
+	}
+
+	private void BtnTeam()
+	{
+		GameMng.Inst.ThisScene<SceneCampaign>().SetTeamInfo();
 	}
 
 	/// <summary>NGUI click on a row (the message comes with the row object).</summary>

@@ -20,7 +20,8 @@ public class CampaignActivityInfo
 	public CampaignActivityInfo(RocCampaignActivity roc)
 	{
 		PlayerId = roc.TargetPlayerId;
-		PlayerName = roc.TargetPlayerName;
+		// The server sends the name as UTF-8 in Base64, as in the other players' records.
+		PlayerName = ZALDENEXNetAPI.UTF8Base64ToString(roc.TargetPlayerName);
 		CampaignQuestId = roc.CampaignQuestId;
 		IsClear = roc.IsClear != 0;
 		RegisterDate = roc.RegisterDate;

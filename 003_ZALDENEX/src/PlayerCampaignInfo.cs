@@ -65,6 +65,7 @@ public class PlayerCampaignInfo
 	public const int CAMPAIGN_EVENT_ID_BASE = 0x8000;
 
 	readonly List<CampaignQuestInfo> m_Quests = new List<CampaignQuestInfo>();
+	readonly List<CampaignTeamMemberInfo> m_Members = new List<CampaignTeamMemberInfo>();
 	RocCampaign m_Campaign = null;
 
 	public ActivityInfo Activity { get; private set; }
@@ -118,6 +119,7 @@ public class PlayerCampaignInfo
 	{
 		m_Campaign = null;
 		m_Quests.Clear();
+		m_Members.Clear();
 		Activity.Clear();
 		TeamIndex = 0;
 		IsComplete = false;
@@ -135,6 +137,15 @@ public class PlayerCampaignInfo
 	public string GetTeamName()
 	{
 		return Localization.Localize("CAMPAIGN_TEAM_NAME_" + TeamIndex.ToString("00"));
+	}
+
+	/// <summary>
+	/// The team's members as the last team read (campaign_get_team) sent them, with their counts in
+	/// its quest.
+	/// </summary>
+	public CampaignTeamMemberInfo[] GetTeamMemberList()
+	{
+		return m_Members.ToArray();
 	}
 
 	public CampaignQuestInfo[] GetQuestList()
@@ -225,6 +236,14 @@ public class PlayerCampaignInfo
 	{
 		if (o == null) return;
 		TeamIndex = o.TeamIndex;
+		m_Members.Clear();
+		if (o.MemberList == null) return;
+		foreach (RocCampaignTeamMember roc in o.MemberList)
+		{
+			CampaignTeamMemberInfo member = new CampaignTeamMemberInfo();
+			member.UpdateFrom(roc);
+			m_Members.Add(member);
+		}
 	}
 
 	public void UpdateFrom(bool isLog, RocCampaignActivityList o)

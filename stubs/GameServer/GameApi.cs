@@ -62,6 +62,9 @@ namespace GameServer
 		partial void RegisterSystem();
 		partial void RegisterTutorial();
 
+		/// <summary>Puts the player's campaign values (RocPlayerAsync) in line with the clock (GameApiCampaign.cs).</summary>
+		partial void RefreshCampaign(Player player);
+
 		/// <summary>
 		/// The server's clock (UTC).
 		/// </summary>
@@ -149,9 +152,6 @@ namespace GameServer
 						return FriendGetList(player, (int)request.GetLong("offset"), (int)request.GetLong("count"));
 					case "message_get_list":
 						return MessageGetList(player, (int)request.GetLong("offset"), (int)request.GetLong("count"));
-					case "campaign_get_activity_list":
-					case "campaign_get_activity_log":
-						return Reply(player, "RocCampaignActivityList");
 					// No colosseum is running: a success with no RocColosseum (the client's closed state).
 					case "colosseum_get":
 						return Reply(player);
@@ -462,6 +462,7 @@ namespace GameServer
 		{
 			player.Values["ServerTime"] = UnixNow();
 			player.Values["IsLoginBonus"] = IsLoginBonusDue(player) ? 1 : 0;
+			RefreshCampaign(player);
 		}
 
 		private bool IsLoginBonusDue(Player player)

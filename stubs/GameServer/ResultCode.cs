@@ -21,5 +21,9 @@ namespace GameServer
 		/// <summary>A deck call named a deck or card the player does not have.</summary>
 		public const uint ERR_DECK_BADREQUEST = 0x8033;
 		public const uint ERR_LOGINBONUS_BADREQUEST = 0x8035;
+		/// <summary>A campaign call the player cannot make now (a quest not in that state, a team not the player's).</summary>
+		public const uint ERR_CAMPAIGN_BADREQUEST = 0x806f;
+		/// <summary>No campaign runs (a "continue" code: the client forgets its campaign).</summary>
+		public const uint ERR_CAMPAIGN_CLOSED = 0x8072;
 	}
 }
