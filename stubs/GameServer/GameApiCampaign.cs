@@ -38,7 +38,7 @@ namespace GameServer
 	/// Calls: campaign_get, campaign_register, campaign_join, campaign_set_start_read, campaign_set_close_read → RocCampaign;
 	/// campaign_get_quest_list → RocCampaignQuestList; campaign_set_quest_read, campaign_start_quest,
 	/// campaign_suspend_quest → RocCampaignQuest; campaign_gain_quest_reward → RocCampaignQuest and the reward's RocCard,
-	/// RocItem or RocPlayerSync; campaign_get_team (campaign_quest_id, team_index) → RocCampaignTeam with a
+	/// RocItemList (all the player's items) or RocPlayerSync; campaign_get_team (campaign_quest_id, team_index) → RocCampaignTeam with a
 	/// RocCampaignTeamMember for each member and the member's counts; campaign_get_activity_log (team_index, offset, count)
 	/// and campaign_get_activity_list (the whole log) → RocCampaignActivityList. Every player gets CampaignTemplateId
 	/// (while a campaign exists) and CampaignPlayerstate in RocPlayerAsync.
@@ -344,7 +344,13 @@ namespace GameServer
 					}
 					break;
 				case CAMPAIGN_REWARD_ITEM:
-					reply.Add("RocItem", BuildItemRecord(AddItem(player, templateId, value)));
+					AddItem(player, templateId, value);
+					List<object> items = new List<object>();
+					foreach (PlayerItem item in player.Items.Values)
+					{
+						items.Add(BuildItemRecord(item));
+					}
+					reply.Add("RocItemList", m_seed.BuildRecord("RocItemList", new Dictionary<string, object> { { "ItemList", items } }));
 					break;
 				case CAMPAIGN_REWARD_GP:
 					player.Values["Gp"] = Convert.ToInt64(player.Get("Gp")) + value;
