@@ -9,7 +9,8 @@ namespace Player
 	/// and the campaign's views go) and the SceneCampaign object (INFO_BAR = the info bar placeholder). Placeholder prefabs:
 	/// the top screen "Campaign/New/UI/Campaign_Top", the quest list, the quest panel and the team panel under
 	/// "Campaign/New/UI/", the team-made and campaign-complete directions "Campaign/[Eng/]UI_TeamMake" and
-	/// "Campaign/[Eng/]UICampaignComplete", the campaign banner atlas and the team request "Campaign/UITeamRequest".
+	/// "Campaign/[Eng/]UICampaignComplete", the campaign banner atlas, a team member's profile "Azito/UIAzitoChar" and the
+	/// request to a member "Campaign/UITeamRequest".
 	/// </summary>
 	internal static class Scenes003Campaign
 	{
@@ -66,6 +67,32 @@ namespace Player
 				Placeholders.Register("Campaign/" + language + "UI_TeamMake", "Label_TeamName:UILabel");
 				Placeholders.Register("Campaign/" + language + "UICampaignComplete");
 			}
+			// A team member's profile (UIAzitoChar, added when it opens): the hidden close button, the player's card (AJUIPlayer:
+			// name and level) and the friend buttons (its buttons send to it).
+			Placeholders.Register("Azito/UIAzitoChar", root =>
+			{
+				Placeholders.Build(root, "Anchor/Panel/Player/Label_Name:UILabel", "Anchor/Panel/Player/Label_Level:UILabel");
+				AJUIPlayer player = Placeholders.Child(root, "Anchor/Panel/Player").AddComponent<AJUIPlayer>();
+				Placeholders.Wire(player, "m_NameLabel", Placeholders.Find<UILabel>(root, "Anchor/Panel/Player/Label_Name"));
+				Placeholders.Wire(player, "m_LevelLabel", Placeholders.Find<UILabel>(root, "Anchor/Panel/Player/Label_Level"));
+				Placeholders.Button(root, "Anchor/Panel/Button_X", null, "onClose");
+				Placeholders.Button(root, "Anchor/Panel/Button_FriendBreak", null, "onRemove");
+				Placeholders.Button(root, "Anchor/Panel/Button_FriendRequest", null, "onRequest");
+			});
+			// The request to a team member (CUIRequest): the member's name and face, the fixed message list and the send and close
+			// buttons (the close button at Anchor/Campaign_Mail/Button_X is hidden when it opens).
+			Placeholders.Register("Campaign/UITeamRequest", root =>
+			{
+				Placeholders.Build(root, "Anchor/Campaign_Mail/Label_Name:UILabel", "Anchor/Campaign_Mail/Chara_Face:UISprite,CharaIconLoadApply",
+					"Anchor/Campaign_Mail/Message:FixedMessageApply,UIPopupList", "Anchor/Campaign_Mail/Message/Label:UILabel");
+				UIPopupList popup = Placeholders.Find<UIPopupList>(root, "Anchor/Campaign_Mail/Message");
+				popup.textLabel = Placeholders.Find<UILabel>(root, "Anchor/Campaign_Mail/Message/Label");
+				Placeholders.Wire(Placeholders.Find<FixedMessageApply>(root, "Anchor/Campaign_Mail/Message"), "_PopupList", popup);
+				Placeholders.Button(root, "Anchor/Campaign_Mail/Button_X", root, "onClose");
+				Placeholders.Button(root, "Anchor/Campaign_Mail/Button_Enter", root, "onEnter");
+				Placeholders.Button(root, "Anchor/Campaign_Mail/Button_Close", root, "onClose");
+				root.AddComponent<CUIRequest>();
+			});
 			// The campaign banner's atlas (the server's banner bundle names this prefab).
 			Placeholders.Register("Campaign_00000001.prefab", ":UIAtlas");
 		}

@@ -94,9 +94,14 @@ public class FriendMng
 		return m_IsRequestListSetted;
 	}
 
+	/// <summary>
+	/// The player's entry in the friend list or the request list; a player in neither is the given
+	/// info itself (no link, so a profile offers to send a request).
+	/// </summary>
 	public FriendInfo FindFriend(FriendInfo info)
 	{
-		return (info != null) ? m_FriendList.Find(i => i.PlayerId == info.PlayerId) : null;
+		if (info == null) return null;
+		return m_FriendList.Find(i => i.PlayerId == info.PlayerId) ?? m_RequestList.Find(i => i.PlayerId == info.PlayerId) ?? info;
 	}
 
 	public bool IsFriend(int playerId)

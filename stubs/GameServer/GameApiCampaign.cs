@@ -17,10 +17,12 @@ namespace GameServer
 	///                            before start_register_datetime there is no campaign; then it takes registrations
 	///                            (event state 0) until start_datetime, is open (1) until end_datetime, is tallied (2)
 	///                            until close_datetime and is closed (3) after
-	///   team_mates               the other members the matching puts in each new team of a team campaign
-	///                            (RocCampaignTeamMember values; the name Base64 of UTF-8, as sent); their counts count
-	///                            toward every quest of the team
-	///   activity                 the team's activity log a new team starts with, newest first (RocCampaignActivity values)
+	///   team_mates               the other members the matching puts in each new team of a team campaign: players of
+	///                            the server (the my-room seed's, azito_players) by PlayerId, with their counts
+	///                            (RocCampaignTeamMember values), which count toward every quest of the team; their name,
+	///                            icon and level are the player's
+	///   activity                 the team's activity log a new team starts with, newest first (RocCampaignActivity values;
+	///                            the name is that of the player of TargetPlayerId)
 	///
 	/// The player: campaign_register (registration period) registers (player state 1); once the campaign opens the
 	/// registered player gets a team. campaign_join (open period) puts a player who has not entered in a new team at once
@@ -220,7 +222,15 @@ namespace GameServer
 			members.Add(m_seed.BuildRecord("RocCampaignTeamMember", own));
 			foreach (JsonElement mate in CampaignTeamMates())
 			{
-				members.Add(m_seed.BuildRecord("RocCampaignTeamMember", CampaignSeedValues(mate)));
+				Dictionary<string, object> values = CampaignSeedValues(mate);
+				Player other;
+				if (m_players.TryGetValue(mate.GetProperty("PlayerId").GetInt32(), out other))
+				{
+					values["PlayerName"] = CampaignBase64(other.Name);
+					values["PlayerIcon"] = other.Get("PlayerIcon");
+					values["Level"] = other.Get("Level");
+				}
+				members.Add(m_seed.BuildRecord("RocCampaignTeamMember", values));
 			}
 			ApiReply reply = Reply(player);
 			reply.Add("RocCampaignTeam", m_seed.BuildRecord("RocCampaignTeam", new Dictionary<string, object>
@@ -386,6 +396,11 @@ namespace GameServer
 				{
 					Dictionary<string, object> values = CampaignSeedValues(entry);
 					values["TeamIndex"] = player.CampaignTeamIndex;
+					Player other;
+					if (m_players.TryGetValue(entry.GetProperty("TargetPlayerId").GetInt32(), out other))
+					{
+						values["TargetPlayerName"] = CampaignBase64(other.Name);
+					}
 					player.CampaignActivity.Add(values);
 				}
 			}

@@ -100,8 +100,8 @@ namespace Tests.Scenes
 			Assert.Equal("Hunt 30 zombies as a team", Text(LIST + "quest_000"));
 			Assert.Equal("Hunt 10 zombies as a team", Text(LIST + "quest_001"));
 			Assert.Equal(2, campaign.Activity.TotalLogCount);
-			Assert.Equal("Rina", campaign.Activity.GetInfo(0).PlayerName);
-			Assert.Equal("Bob", campaign.Activity.GetInfo(1).PlayerName);
+			Assert.Equal("Sora", campaign.Activity.GetInfo(0).PlayerName);
+			Assert.Equal("Ren", campaign.Activity.GetInfo(1).PlayerName);
 			AssertRanClean(game, atHome);
 		}
 
@@ -183,6 +183,39 @@ namespace Tests.Scenes
 			Assert.Contains("[API] campaign_gain_quest_reward", log);
 			Assert.Equal(3, GameMng.Inst.PlayerInfo.Value.Item.GetCnt(2));
 			Assert.Equal(CampaignDefine.EQuestState.eArchive, Quest(2).CampaignQuestState);
+			AssertRanClean(game, atHome);
+		}
+
+		[Fact]
+		public void TheTeamPanelListsTheMembersAndAMembersProfileAsksHerToBeFriends()
+		{
+			using var game = new GameSession();
+			int atHome = OpenCampaign(game, "Leader");
+			Join(game);
+			PlayerHost.Execute("press " + LIST + "Button_Team");
+			string team = PANEL + "Campaign_Team_Info(Clone)/Grid/";
+			game.RunUntil(() => GameObject.Find(team + "member_02") != null);
+
+			// The player and the seed's team mates Ren and Sora, each with the zombies of theirs in the first quest.
+			Assert.Contains("[API] campaign_get_team", game.Log.ToString());
+			Assert.Equal(new[] { "Leader", "Ren", "Sora" }, new[] { Text(team + "member_00"), Text(team + "member_01"), Text(team + "member_02") });
+			Assert.Equal("4/10", Text(team + "member_02/Label_Progress"));
+
+			// Sora's profile (not a friend yet): a request, sent with the list's message; the team panel comes back.
+			PlayerHost.Execute("press " + team + "member_02");
+			game.RunUntil(() => GameObject.Find("UIAzitoChar(Clone)/Anchor/Panel/Button_FriendRequest") != null);
+			Assert.Equal("Sora", Text("UIAzitoChar(Clone)/Anchor/Panel/Player/Label_Name"));
+			PlayerHost.Execute("press UIAzitoChar(Clone)/Anchor/Panel/Button_FriendRequest");
+			game.RunUntil(() => GameObject.Find("UITeamRequest(Clone)") != null);
+			PlayerHost.Execute("press UITeamRequest(Clone)/Anchor/Campaign_Mail/Button_Enter");
+			game.RunUntil(() => GameObject.Find(YES_NO) != null);
+			PlayerHost.Execute("send " + YES_NO + " onYes");
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+			game.RunUntil(() => GameObject.Find("UIAzitoChar(Clone)") == null && GameObject.Find(team + "member_02") != null);
+
+			Assert.Contains("[API] player_get_status", game.Log.ToString());
+			Assert.Contains("[API] friend_send", game.Log.ToString());
 			AssertRanClean(game, atHome);
 		}
 
