@@ -23,12 +23,21 @@ namespace GameServer
 	///                            icon and level are the player's
 	///   activity                 the team's activity log a new team starts with, newest first (RocCampaignActivity values;
 	///                            the name is that of the player of TargetPlayerId)
+	///   missions                 the map of each campaign mission (a Tm_campaign_mission campaign_mission_id), in the form
+	///                            of the Mission area's "missions" (its floor and hexes: event, value, next, gp, room)
 	///
 	/// The player: campaign_register (registration period) registers (player state 1); once the campaign opens the
 	/// registered player gets a team. campaign_join (open period) puts a player who has not entered in a new team at once
 	/// (player state 2, team index 1, 2 ... in order). The team's quests start open and new (state 1); a quest's total counts
-	/// are the player's and the team mates'. A running quest (state 2) whose total meets its norm (the first of its norms
-	/// that is set, as the client's progress text counts it) is cleared (3). campaign_set_quest_read marks a quest read;
+	/// are the player's and the team mates'. A running hunt quest (state 2) whose total meets its norm (the first of its
+	/// norms that is set, as the client's progress text counts it) is cleared (3). A mission quest (Tm_campaign_quest type 1)
+	/// is walked on the map of its Tm_campaign_mission row as the Mission area walks a quest's mission (GameApiMission.cs):
+	/// campaign_start_quest puts the player at its first hex (or where the player stands; a suspended quest starts over);
+	/// campaign_mission_step,
+	/// campaign_mission_process and campaign_mission_enter go on (the mission row's move_hp and move_exp, a treasure's gp,
+	/// the battle of a room with an enemy of Tm_campaign_mission_event_room; beating the quest's mission_clear_enemy_id
+	/// counts as the player's MissionEnemyCount). Its last room clears the quest (3) when the norm is met and else suspends
+	/// it (6), which ends the walk; a mission call on a quest already cleared answers ERR_CAMPAIGN_CLEARED. campaign_set_quest_read marks a quest read;
 	/// campaign_start_quest starts an open or suspended quest (its start date, start count and an activity entry; a running
 	/// one is left as it is), campaign_suspend_quest stops a running one (6), campaign_gain_quest_reward takes a cleared
 	/// one's reward (4): in a team campaign the first reward of the Tm_campaign_quest_team_reward band that holds the
@@ -39,7 +48,9 @@ namespace GameServer
 	///
 	/// Calls: campaign_get, campaign_register, campaign_join, campaign_set_start_read, campaign_set_close_read → RocCampaign;
 	/// campaign_get_quest_list → RocCampaignQuestList; campaign_set_quest_read, campaign_start_quest,
-	/// campaign_suspend_quest → RocCampaignQuest; campaign_gain_quest_reward → RocCampaignQuest and the reward's RocCard,
+	/// campaign_suspend_quest → RocCampaignQuest (campaign_start_quest of a mission quest also the mission's RocMission
+	/// and RocMissionHexinfo); campaign_mission_step, _process, _enter → RocMission, RocMissionHexinfo, RocMissionStep
+	/// (RocBattle after a fight), RocCampaignQuest; campaign_gain_quest_reward → RocCampaignQuest and the reward's RocCard,
 	/// RocItemList (all the player's items) or RocPlayerSync; campaign_get_team (campaign_quest_id, team_index) → RocCampaignTeam with a
 	/// RocCampaignTeamMember for each member and the member's counts; campaign_get_activity_log (team_index, offset, count)
 	/// and campaign_get_activity_list (the whole log) → RocCampaignActivityList. Every player gets CampaignTemplateId
@@ -102,6 +113,9 @@ namespace GameServer
 			m_handlers["campaign_start_quest"] = CampaignStartQuest;
 			m_handlers["campaign_suspend_quest"] = CampaignSuspendQuest;
 			m_handlers["campaign_gain_quest_reward"] = CampaignGainQuestReward;
+			m_handlers["campaign_mission_step"] = CampaignMissionStep;
+			m_handlers["campaign_mission_process"] = CampaignMissionProcess;
+			m_handlers["campaign_mission_enter"] = CampaignMissionEnter;
 		}
 
 		/// <summary>
@@ -119,7 +133,7 @@ namespace GameServer
 			{
 				long counted;
 				long norm = CampaignNorm(player, quest, false, out counted);
-				if (quest.State == PlayerCampaignQuest.START && norm > 0 && counted >= norm)
+				if (quest.State == PlayerCampaignQuest.START && norm > 0 && counted >= norm && !IsCampaignMissionQuest(quest.QuestId))
 				{
 					quest.State = PlayerCampaignQuest.CLEAR;
 				}
@@ -265,6 +279,16 @@ namespace GameServer
 				AddCampaignActivity(player, quest, false);
 				RefreshCampaign(player);
 			}
+			JsonElement mission;
+			if (quest.State == PlayerCampaignQuest.START && TryGetCampaignMission(quest.QuestId, out mission))
+			{
+				if (quest.Mission == null)
+				{
+					int missionId = GetInt("Tm_campaign_mission", mission, "campaign_mission_id");
+					quest.Mission = new MissionRun(missionId, quest.QuestId, GetInt("Tm_campaign_mission", mission, "floor"));
+				}
+				return CampaignMissionReply(player, quest, quest.Mission, null);
+			}
 			return CampaignQuestReply(player, quest);
 		}
 
@@ -276,6 +300,7 @@ namespace GameServer
 				return CampaignBadRequest(player);
 			}
 			quest.State = PlayerCampaignQuest.SUSPEND;
+			quest.Mission = null;
 			return CampaignQuestReply(player, quest);
 		}
 
@@ -308,6 +333,229 @@ namespace GameServer
 				}
 			}
 			return reply;
+		}
+
+		/// <summary>
+		/// One step on in the quest's mission (as mission_step): to the hex the current one leads to (junction 1: the right
+		/// way at a branch), for the mission's move_hp, giving its move_exp.
+		/// </summary>
+		private ApiReply CampaignMissionStep(Player player, ApiRequest request)
+		{
+			PlayerCampaignQuest quest;
+			JsonElement hex;
+			ApiReply refused = CampaignMissionHex(player, request, out quest, out hex);
+			if (refused != null)
+			{
+				return refused;
+			}
+			JsonElement mission;
+			TryGetCampaignMission(quest.QuestId, out mission);
+			JsonElement next = hex.GetProperty("next");
+			int moveHp = GetInt("Tm_campaign_mission", mission, "move_hp");
+			long hp = EnergyNow(player);
+			if (next.GetArrayLength() == 0 || hp < moveHp)
+			{
+				return CampaignBadRequest(player);
+			}
+			int side = next.GetArrayLength() > 1 && request.GetLong("junction") == 1 ? 1 : 0;
+			player.Values["NowHp"] = hp;
+			Dictionary<string, object> step = NewMissionStep(player);
+			player.Values["NowHp"] = hp - moveHp;
+			player.Values["HealingHpDate"] = UnixNow();
+			MissionAddExp(player, step, GetInt("Tm_campaign_mission", mission, "move_exp"));
+			if (hex.GetProperty("event").GetInt32() == HEX_BRANCH)
+			{
+				quest.Mission.DoneHexes.Add(quest.Mission.HexIndex);
+			}
+			quest.Mission.HexIndex = next[side].GetInt32();
+			return CampaignMissionReply(player, quest, quest.Mission, EndMissionStep(player, step));
+		}
+
+		/// <summary>The outcome of the current hex's event (as mission_process: success 1 does it; a treasure gives its gp once).</summary>
+		private ApiReply CampaignMissionProcess(Player player, ApiRequest request)
+		{
+			PlayerCampaignQuest quest;
+			JsonElement hex;
+			ApiReply refused = CampaignMissionHex(player, request, out quest, out hex);
+			if (refused != null)
+			{
+				return refused;
+			}
+			Dictionary<string, object> step = NewMissionStep(player);
+			JsonElement gp;
+			if (request.GetLong("success") == 1 && quest.Mission.DoneHexes.Add(quest.Mission.HexIndex)
+				&& hex.GetProperty("event").GetInt32() == HEX_TREASURE && hex.TryGetProperty("gp", out gp))
+			{
+				MissionAddGp(player, step, gp.GetInt32());
+			}
+			return CampaignMissionReply(player, quest, quest.Mission, EndMissionStep(player, step));
+		}
+
+		/// <summary>
+		/// Enters the current hex's room (room_index, as mission_enter): a room with an enemy is fought (RocBattle), a win over
+		/// the quest's clear enemy counts; the last room clears the quest when its norm is met and else suspends it.
+		/// </summary>
+		private ApiReply CampaignMissionEnter(Player player, ApiRequest request)
+		{
+			PlayerCampaignQuest quest;
+			JsonElement hex;
+			JsonElement room;
+			int roomIndex = (int)request.GetLong("room_index");
+			ApiReply refused = CampaignMissionHex(player, request, out quest, out hex);
+			if (refused != null)
+			{
+				return refused;
+			}
+			if (!hex.TryGetProperty("room", out room) || room.GetInt32() != roomIndex)
+			{
+				return CampaignBadRequest(player);
+			}
+			MissionRun run = quest.Mission;
+			Dictionary<string, object> step = NewMissionStep(player);
+			List<object> battle = null;
+			int enemyId = CampaignRoomEnemy(run, roomIndex);
+			if (hex.GetProperty("event").GetInt32() == HEX_LAST_ROOM)
+			{
+				long counted;
+				long norm = CampaignNorm(player, quest, false, out counted);
+				if (norm > 0 && counted >= norm)
+				{
+					run.State = MissionRun.STATE_CLEAR;
+					quest.State = PlayerCampaignQuest.CLEAR;
+				}
+				else
+				{
+					quest.State = PlayerCampaignQuest.SUSPEND;
+				}
+			}
+			else if (enemyId != 0)
+			{
+				int count;
+				run.RoomCounts.TryGetValue(roomIndex, out count);
+				run.RoomCounts[roomIndex] = count + 1;
+				int winner;
+				battle = MissionBattle(player, enemyId, out winner);
+				JsonElement row = GetTableRow("Tm_campaign_quest", "campaign_quest_id", quest.QuestId);
+				if (winner == BattleWriter.SIDE_FIRST)
+				{
+					run.WonRooms.Add(roomIndex);
+					if (GetInt("Tm_campaign_quest", row, "mission_clear_enemy_id") == enemyId)
+					{
+						quest.Counts["MissionEnemyCount"] = CampaignOwnCount(quest, "MissionEnemyCount") + 1;
+					}
+				}
+			}
+			// The walk ends with the last room.
+			quest.Mission = quest.State == PlayerCampaignQuest.START ? run : null;
+			ApiReply reply = CampaignMissionReply(player, quest, run, EndMissionStep(player, step));
+			if (battle != null)
+			{
+				reply.Add("RocBattle", battle);
+			}
+			return reply;
+		}
+
+		/// <summary>
+		/// The running mission quest of campaign_quest_id and the hex the player stands on; else the refusal: a quest the
+		/// team has cleared answers ERR_CAMPAIGN_CLEARED, one without a walk of campaign_mission_id ERR_CAMPAIGN_BADREQUEST.
+		/// </summary>
+		private ApiReply CampaignMissionHex(Player player, ApiRequest request, out PlayerCampaignQuest quest, out JsonElement hex)
+		{
+			hex = default(JsonElement);
+			JsonElement map;
+			if (!player.CampaignQuests.TryGetValue((int)request.GetLong("campaign_quest_id"), out quest))
+			{
+				return CampaignBadRequest(player);
+			}
+			if (quest.State == PlayerCampaignQuest.CLEAR || quest.State == PlayerCampaignQuest.ARCHIVE)
+			{
+				return new ApiReply(ResultCode.ERR_CAMPAIGN_CLEARED, player.PlayerId, player.SessionId);
+			}
+			if (quest.Mission == null || quest.Mission.ScenarioId != request.GetLong("campaign_mission_id") || !TryGetCampaignMissionMap(quest.Mission.ScenarioId, out map))
+			{
+				return CampaignBadRequest(player);
+			}
+			hex = map.GetProperty("hexes")[quest.Mission.HexIndex];
+			return null;
+		}
+
+		/// <summary>
+		/// The mission's records (as the Mission area sends them): RocMission, RocMissionHexinfo (the hex stood on and the one
+		/// ahead), the step's RocMissionStep when the call made one, and the quest as it stands.
+		/// </summary>
+		private ApiReply CampaignMissionReply(Player player, PlayerCampaignQuest quest, MissionRun run, List<object> step)
+		{
+			JsonElement map;
+			TryGetCampaignMissionMap(run.ScenarioId, out map);
+			JsonElement hexes = map.GetProperty("hexes");
+			JsonElement next = hexes[run.HexIndex].GetProperty("next");
+			List<object> ahead = new List<object>();
+			if (next.GetArrayLength() > 0)
+			{
+				ahead.Add(BuildHex(run, hexes, next[0].GetInt32()));
+			}
+			ApiReply reply = Reply(player);
+			reply.Add("RocMission", BuildMission(run));
+			reply.Add("RocMissionHexinfo", m_seed.BuildRecord("RocMissionHexinfo", new Dictionary<string, object>
+			{
+				{ "Current", new List<object> { BuildHex(run, hexes, run.HexIndex) } }, { "Next", ahead }
+			}));
+			if (step != null)
+			{
+				reply.Add("RocMissionStep", step);
+			}
+			reply.Add("RocCampaignQuest", BuildCampaignQuestRecord(player, quest));
+			return reply;
+		}
+
+		/// <summary>The enemy of a room of the mission's floor (Tm_campaign_mission_event_room enemy_id); 0 when it has none.</summary>
+		private int CampaignRoomEnemy(MissionRun run, int roomIndex)
+		{
+			JsonElement rows;
+			string table = "Tm_campaign_mission_event_room";
+			if (m_seed.TryGetTable(table, out rows))
+			{
+				foreach (JsonElement row in rows.EnumerateArray())
+				{
+					if (GetInt(table, row, "campaign_mission_id") == run.ScenarioId && GetInt(table, row, "floor") == run.Floor && GetInt(table, row, "room_index") == roomIndex)
+					{
+						return GetInt(table, row, "enemy_id");
+					}
+				}
+			}
+			return 0;
+		}
+
+		/// <summary>The Tm_campaign_mission row of a mission quest; false for a quest without one.</summary>
+		private bool TryGetCampaignMission(int questId, out JsonElement mission)
+		{
+			mission = default(JsonElement);
+			JsonElement rows;
+			string table = "Tm_campaign_mission";
+			if (m_seed.TryGetTable(table, out rows))
+			{
+				foreach (JsonElement row in rows.EnumerateArray())
+				{
+					if (GetInt(table, row, "campaign_quest_id") == questId)
+					{
+						mission = row;
+						return true;
+					}
+				}
+			}
+			return false;
+		}
+
+		private bool IsCampaignMissionQuest(int questId)
+		{
+			return TryGetCampaignMission(questId, out _);
+		}
+
+		private bool TryGetCampaignMissionMap(int missionId, out JsonElement map)
+		{
+			map = default(JsonElement);
+			JsonElement missions;
+			return m_campaign.TryGetProperty("missions", out missions) && missions.TryGetProperty(missionId.ToString(), out map);
 		}
 
 		/// <summary>The team reward row whose contribution band holds the player's share (percent) of the quest's count; else its rank 0 row.</summary>

@@ -37,5 +37,8 @@ namespace GameServer
 
 		/// <summary>The player's own counts by RocCampaignQuest field name (HuntZombieCount, MissionEventCount ...).</summary>
 		public Dictionary<string, long> Counts { get; } = new Dictionary<string, long>();
+
+		/// <summary>Where the player stands in the quest's mission (a mission quest that runs); null otherwise.</summary>
+		public MissionRun Mission { get; set; }
 	}
 }

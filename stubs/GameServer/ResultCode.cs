@@ -30,5 +30,7 @@ namespace GameServer
 		public const uint ERR_CAMPAIGN_BADREQUEST = 0x806f;
 		/// <summary>No campaign runs (a "continue" code: the client forgets its campaign).</summary>
 		public const uint ERR_CAMPAIGN_CLOSED = 0x8072;
+		/// <summary>The campaign quest was cleared (a "continue" code: the client tells the player so and goes on).</summary>
+		public const uint ERR_CAMPAIGN_CLEARED = 0x8073;
 	}
 }

@@ -1,5 +1,5 @@
-// The rules of the server's team campaign: which calls the campaign's period and the player's quests allow, and the
-// team's activity log (its length bound and its pages).
+// The rules of the server's team campaign: which calls the campaign's period and the player's quests allow, a mission
+// quest's walk, and the team's activity log (its length bound and its pages).
 using System;
 using System.Collections.Generic;
 using GameServer;
@@ -86,6 +86,29 @@ namespace Tests.Campaign
 			// Only the player's own team is read.
 			Assert.Equal(BADREQUEST, Call(player, "campaign_get_team", "campaign_quest_id=1&team_index=2").ResultCode);
 			Assert.Equal(SUCCESS, Call(player, "campaign_get_team", "campaign_quest_id=1&team_index=1").ResultCode);
+		}
+
+		[Fact]
+		public void AMissionQuestsLastRoomWithoutItsEnemyBeatenSuspendsIt()
+		{
+			ApiReply player = Login("walker");
+			Call(player, "campaign_join");
+			string mission = "campaign_quest_id=3&campaign_mission_id=1";
+			// No walk before the quest is started; started, the walk begins at the first hex (RocMission's HexIndex).
+			Assert.Equal(BADREQUEST, Call(player, "campaign_mission_step", mission + "&junction=0").ResultCode);
+			Assert.Equal(0L, Convert.ToInt64(Field(Call(player, "campaign_start_quest", "campaign_quest_id=3"), "RocMission", 4)));
+			Assert.Equal(BADREQUEST, Call(player, "campaign_mission_step", "campaign_quest_id=3&campaign_mission_id=2&junction=0").ResultCode);
+
+			// To the junction, its right way to the battle room, past it to the exit, and into the last room.
+			Call(player, "campaign_mission_step", mission + "&junction=0");
+			Assert.Equal(3L, Convert.ToInt64(Field(Call(player, "campaign_mission_step", mission + "&junction=1"), "RocMission", 4)));
+			Call(player, "campaign_mission_step", mission + "&junction=0");
+			Assert.Equal(BADREQUEST, Call(player, "campaign_mission_enter", mission + "&room_index=0").ResultCode);
+			ApiReply last = Call(player, "campaign_mission_enter", mission + "&room_index=1");
+
+			// The zombie not beaten: the quest is suspended (state 6) and its walk is over.
+			Assert.Equal(6L, Convert.ToInt64(Field(last, "RocCampaignQuest", 2)));
+			Assert.Equal(BADREQUEST, Call(player, "campaign_mission_step", mission + "&junction=0").ResultCode);
 		}
 
 		[Fact]

@@ -1,6 +1,7 @@
 // The team campaign of 003: Home's team button opens the Campaign scene with the server's campaign; joining makes a team, whose
 // quests are listed, read, started, suspended and rewarded, and the campaign's end is read once.
 using System;
+using System.Linq;
 using Player;
 using Tests.TestSupport;
 using UnityEngine;
@@ -16,8 +17,11 @@ namespace Tests.Scenes
 		private const string LIST = PANEL + "Campaign_Quest_List(Clone)/";
 		private const string INFO = PANEL + "Campaign_Quest_Info_Group(Clone)/";
 		private const string YES_NO = "Dialog_SystemYesNo(Clone)";
+		private const string BUTTONS = "UI_MissionVer2/Camera/Panel/UI_3DBtn/";
 		/// <summary>The host character's texture is art the server has no pack for: the texture manager logs it.</summary>
 		private const string MISSING_CHARA = "[Error] [CharaTextureManager] No File!! : TEX_CHARA_00000000";
+		/// <summary>So are the cards' attribute icons of the card battle.</summary>
+		private const string MISSING_ATTRIBUTE = "[Error] [AttributeIconAtlasManager] No File!! : At_Attribute";
 
 		/// <summary>
 		/// Registers a player, goes Home and presses the shortcut panel's team button until the campaign's top shows; the log's
@@ -68,14 +72,14 @@ namespace Tests.Scenes
 			return GameObject.Find(path).GetComponent<UILabel>().text;
 		}
 
-		/// <summary>No exception, and no error but the missing host character, in the log since Home.</summary>
+		/// <summary>No exception, and no error but the missing art, in the log since Home.</summary>
 		private static void AssertRanClean(GameSession game, int atHome)
 		{
 			string log = game.Log.ToString().Substring(atHome);
 			Assert.DoesNotContain("[Exception]", log);
 			foreach (string line in log.Split('\n'))
 			{
-				Assert.True(!line.StartsWith("[Error]") || line.TrimEnd() == MISSING_CHARA, line);
+				Assert.True(!line.StartsWith("[Error]") || line.TrimEnd() == MISSING_CHARA || line.TrimEnd() == MISSING_ATTRIBUTE, line);
 			}
 		}
 
@@ -183,6 +187,78 @@ namespace Tests.Scenes
 			Assert.Contains("[API] campaign_gain_quest_reward", log);
 			Assert.Equal(3, GameMng.Inst.PlayerInfo.Value.Item.GetCnt(2));
 			Assert.Equal(CampaignDefine.EQuestState.eArchive, Quest(2).CampaignQuestState);
+			AssertRanClean(game, atHome);
+		}
+
+		/// <summary>Waits for a button of the mission (its 3D buttons set up) or of the battle and presses it.</summary>
+		private static void PressWhenShown(GameSession game, string path)
+		{
+			game.RunUntil(() => GameObject.Find(path) != null && (!path.StartsWith(BUTTONS) || GameObject.Find("MBG01/Mdl_Btn")?.GetComponent<MUI3DBtnMng>() != null));
+			EngineRuntime.RunFrames(150);
+			PlayerHost.Execute("press " + path);
+		}
+
+		[Fact]
+		public void AMissionQuestIsWalkedFromHomesArrowAndItsWinEarnsTheTopReward()
+		{
+			using var game = new GameSession();
+			int atHome = OpenCampaign(game, "Raider");
+			Join(game);
+			// The field deck the mission's battle is fought with (card_get_list, then deck_update, as the deck screen sends them).
+			bool listed = false;
+			ZALDENEXNetManager.SharedInstance.NetAPI.Card.RequestCardGetList(success => listed = success);
+			game.RunUntil(() => listed);
+			CardInfo[] cards = GameMng.Inst.PlayerInfo.Card.GetCardAry().OrderByDescending(card => card.BaseCardID).Take(3).ToArray();
+			bool stored = false;
+			ZALDENEXNetManager.SharedInstance.NetAPI.Deck.RequestDeckUpdate(new DeckInfo(cards, 0).Clone(0, true, false, "Field"), success => stored = success);
+			game.RunUntil(() => stored);
+
+			// The third quest is a mission: ordered, it puts an arrow over its building at Home, which enters the mission.
+			OpenQuest(game, "quest_002");
+			PressAndConfirm(game, "Button_Order");
+			PlayerHost.Execute("press " + PANEL + "InfoBar(Clone)/Right_Anchor_Battery/Button_Back");
+			game.RunUntil(() => Application.loadedLevelName == "Home" && GameObject.Find("Home_3DMap/Map/Building/MissionArrow(Clone)") != null);
+			EngineRuntime.RunFrames(100);
+			PlayerHost.Execute("press Home_3DMap/Map/Building/MissionArrow(Clone)");
+			game.RunUntil(() => Application.loadedLevelName == "Mission");
+			// The right way at the junction to the battle room; its zombie beaten, on to the exit.
+			PressWhenShown(game, BUTTONS + "Btn_Walk");
+			PressWhenShown(game, BUTTONS + "Btn_JunctionR");
+			PressWhenShown(game, BUTTONS + "Btn_DoorR");
+			game.RunUntil(() => GameObject.Find("RoomScr/Mdl_Enemy") != null);
+			EngineRuntime.RunFrames(60);
+			PlayerHost.Execute("swipe 480 320 480 320");
+			game.RunUntil(() => Application.loadedLevelName == "CardBattle");
+			PressWhenShown(game, "UI_BattleResult/Camera_Result/Anchor/Button_Next");
+			PlayerHost.Execute("press UI_BattleResult/Camera_Result/Anchor/Sprite_OverAll");
+			game.RunUntil(() => Application.loadedLevelName == "Mission");
+			PressWhenShown(game, BUTTONS + "Btn_Walk");
+			PressWhenShown(game, BUTTONS + "Btn_Walk");
+			// The exit clears the quest: the client says so and goes Home.
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+			game.RunUntil(() => Application.loadedLevelName == "Home");
+			Assert.Equal(CampaignDefine.EQuestState.eClear, Quest(3).CampaignQuestState);
+			Assert.Equal(1, Quest(3).MissionEnemyCount);
+
+			// All of the team's one win is the player's: rank A's reward, a Saint card (template 106).
+			EngineRuntime.RunFrames(300);
+			PlayerHost.Execute("press UI_ShortCutR(Clone)/Anchor/Offset/Button_Team");
+			game.RunUntil(() => GameObject.Find(LIST + "Button_Finish") != null);
+			PlayerHost.Execute("press " + LIST + "Button_Finish");
+			game.RunUntil(() => GameObject.Find(LIST + "quest_000") != null && Text(LIST + "quest_000") == "Beat the zombie in the ruins as a team");
+			OpenQuest(game, "quest_000");
+			PlayerHost.Execute("press " + INFO + "scale/Button_Get");
+			game.RunUntil(() => GameObject.Find(INFO) == null);
+			EngineRuntime.RunFrames(100);
+			Assert.Equal(CampaignDefine.EQuestState.eArchive, Quest(3).CampaignQuestState);
+			Assert.Contains(GameMng.Inst.PlayerInfo.Card.GetCardAry(), card => card.BaseCardID == 106);
+
+			string log = game.Log.ToString().Substring(atHome);
+			foreach (string api in new[] { "campaign_mission_step", "campaign_mission_enter", "campaign_gain_quest_reward" })
+			{
+				Assert.Contains("[API] " + api, log);
+			}
 			AssertRanClean(game, atHome);
 		}
 
