@@ -79,7 +79,7 @@ public class CUIQuestList : CUIBase
 		for( int i = 0; i < Quests.Length; i++ )
 		{
 			CampaignQuestInfo quest = Quests[i];
-			GameObject row = new GameObject( "quest_" + i.ToString( "000" ) );
+			GameObject row = new GameObject( "quest_" + quest.ID.ToString( "000" ) );
 			row.transform.parent		= transform;
 			row.transform.localScale	= Vector3.one;
 			row.transform.localPosition	= new Vector3( 0f, -ROW_HEIGHT * i, 0f );

@@ -41,7 +41,7 @@ namespace Tests.Scenes
 		private static void Join(GameSession game)
 		{
 			PlayerHost.Execute("press " + TOP + "Writings/Button");
-			game.RunUntil(() => GameObject.Find(LIST + "quest_001") != null);
+			game.RunUntil(() => GameObject.Find(LIST + "quest_002") != null);
 		}
 
 		/// <summary>Opens the quest panel of a row of the list.</summary>
@@ -101,8 +101,8 @@ namespace Tests.Scenes
 			Assert.Equal(CampaignDefine.EPlayerState.eStart, campaign.PlayerState);
 			Assert.Equal(1, campaign.TeamIndex);
 			Assert.True(campaign.IsStartRead);
-			Assert.Equal("Hunt 30 zombies as a team", Text(LIST + "quest_000"));
-			Assert.Equal("Hunt 10 zombies as a team", Text(LIST + "quest_001"));
+			Assert.Equal("Hunt 30 zombies as a team", Text(LIST + "quest_001"));
+			Assert.Equal("Hunt 10 zombies as a team", Text(LIST + "quest_002"));
 			Assert.Equal(2, campaign.Activity.TotalLogCount);
 			Assert.Equal("Sora", campaign.Activity.GetInfo(0).PlayerName);
 			Assert.Equal("Ren", campaign.Activity.GetInfo(1).PlayerName);
@@ -116,7 +116,7 @@ namespace Tests.Scenes
 			int atHome = OpenCampaign(game, "Reader");
 			Join(game);
 			int atList = game.Log.ToString().Length;
-			OpenQuest(game, "quest_000");
+			OpenQuest(game, "quest_001");
 
 			// The team's 10 of 30 zombies, none of them the player's; only "order" is offered.
 			Assert.Contains("[API] campaign_set_quest_read", game.Log.ToString().Substring(atList));
@@ -130,7 +130,7 @@ namespace Tests.Scenes
 			PlayerHost.Execute("press " + INFO + "Button_X");
 			game.RunUntil(() => GameObject.Find(INFO) == null);
 			int atSecond = game.Log.ToString().Length;
-			OpenQuest(game, "quest_000");
+			OpenQuest(game, "quest_001");
 			Assert.DoesNotContain("[API]", game.Log.ToString().Substring(atSecond));
 			AssertRanClean(game, atHome);
 		}
@@ -141,7 +141,7 @@ namespace Tests.Scenes
 			using var game = new GameSession();
 			int atHome = OpenCampaign(game, "Starter");
 			Join(game);
-			OpenQuest(game, "quest_000");
+			OpenQuest(game, "quest_001");
 			PressAndConfirm(game, "Button_Order");
 
 			Assert.Contains("[API] campaign_start_quest", game.Log.ToString());
@@ -149,7 +149,7 @@ namespace Tests.Scenes
 			Assert.Equal(1, Quest(1).StartCount);
 
 			// Running: the panel offers to break it off; the server suspends it and the stop notice follows.
-			OpenQuest(game, "quest_000");
+			OpenQuest(game, "quest_001");
 			PlayerHost.Execute("press " + INFO + "scale/Button_Break");
 			game.RunUntil(() => GameObject.Find(YES_NO) != null);
 			PlayerHost.Execute("send " + YES_NO + " onYes");
@@ -159,7 +159,7 @@ namespace Tests.Scenes
 
 			Assert.Contains("[API] campaign_suspend_quest", game.Log.ToString());
 			Assert.Equal(CampaignDefine.EQuestState.eSuspend, Quest(1).CampaignQuestState);
-			OpenQuest(game, "quest_000");
+			OpenQuest(game, "quest_001");
 			Assert.NotNull(GameObject.Find(INFO + "scale/Button_ReStart"));
 			AssertRanClean(game, atHome);
 		}
@@ -171,13 +171,13 @@ namespace Tests.Scenes
 			int atHome = OpenCampaign(game, "Winner");
 			Join(game);
 			// The team mates' 10 zombies meet the second quest's norm as soon as it runs.
-			OpenQuest(game, "quest_001");
+			OpenQuest(game, "quest_002");
 			PressAndConfirm(game, "Button_Order");
 			Assert.Equal(CampaignDefine.EQuestState.eClear, Quest(2).CampaignQuestState);
 
 			PlayerHost.Execute("press " + LIST + "Button_Finish");
-			game.RunUntil(() => GameObject.Find(LIST + "quest_000") != null && Text(LIST + "quest_000") == "Hunt 10 zombies as a team");
-			OpenQuest(game, "quest_000");
+			game.RunUntil(() => GameObject.Find(LIST + "quest_002") != null && Text(LIST + "quest_002") == "Hunt 10 zombies as a team");
+			OpenQuest(game, "quest_002");
 			PlayerHost.Execute("press " + INFO + "scale/Button_Get");
 			game.RunUntil(() => GameObject.Find(INFO) == null);
 			EngineRuntime.RunFrames(100);
@@ -214,7 +214,7 @@ namespace Tests.Scenes
 			game.RunUntil(() => stored);
 
 			// The third quest is a mission: ordered, it puts an arrow over its building at Home, which enters the mission.
-			OpenQuest(game, "quest_002");
+			OpenQuest(game, "quest_003");
 			PressAndConfirm(game, "Button_Order");
 			PlayerHost.Execute("press " + PANEL + "InfoBar(Clone)/Right_Anchor_Battery/Button_Back");
 			game.RunUntil(() => Application.loadedLevelName == "Home" && GameObject.Find("Home_3DMap/Map/Building/MissionArrow(Clone)") != null);
@@ -246,8 +246,8 @@ namespace Tests.Scenes
 			PlayerHost.Execute("press UI_ShortCutR(Clone)/Anchor/Offset/Button_Team");
 			game.RunUntil(() => GameObject.Find(LIST + "Button_Finish") != null);
 			PlayerHost.Execute("press " + LIST + "Button_Finish");
-			game.RunUntil(() => GameObject.Find(LIST + "quest_000") != null && Text(LIST + "quest_000") == "Beat the zombie in the ruins as a team");
-			OpenQuest(game, "quest_000");
+			game.RunUntil(() => GameObject.Find(LIST + "quest_003") != null && Text(LIST + "quest_003") == "Beat the zombie in the ruins as a team");
+			OpenQuest(game, "quest_003");
 			PlayerHost.Execute("press " + INFO + "scale/Button_Get");
 			game.RunUntil(() => GameObject.Find(INFO) == null);
 			EngineRuntime.RunFrames(100);
