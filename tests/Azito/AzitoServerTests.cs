@@ -191,7 +191,7 @@ namespace Tests.Azito
 			Assert.Equal(0x801eu, Call(alice, "present_send", "target_player_id=" + SORA + "&message=&" + Goods("1", "1", "1")));
 			Assert.Equal(0x801eu, Call(alice, "present_send", "target_player_id=" + MIKA + "&message=&" + Goods("1,2", "99," + medicine, "1,1")));
 			Assert.Equal(0x801eu, Call(alice, "present_send", "target_player_id=" + MIKA + "&message=&" + Goods("2,2", medicine + "," + medicine, "2,2")));
-			Assert.Equal(5, player.Cards.Count);
+			Assert.Equal(6, player.Cards.Count);
 			Assert.Equal(3, player.Items[1].Count);
 
 			Assert.Equal(SUCCESS, Call(alice, "present_send", "target_player_id=" + MIKA + "&message=&" + Goods("1,2", "1," + medicine, "1,2")));
