@@ -65,6 +65,9 @@ namespace GameServer
 		/// <summary>Puts the player's arena values that follow from the clock into the player's values (GameApiColosseum.cs).</summary>
 		partial void RefreshColosseum(Player player);
 
+		/// <summary>Puts the player's campaign values (RocPlayerAsync) in line with the clock (GameApiCampaign.cs).</summary>
+		partial void RefreshCampaign(Player player);
+
 		/// <summary>A player was just registered (player_create): the my-room state it starts with.</summary>
 		partial void NewPlayerAzito(Player player);
 
@@ -134,9 +137,6 @@ namespace GameServer
 						return Reply(player, "RocRecentList");
 					case "coin_get_coin_shop_list":
 						return Reply(player, "RocCoinShopList");
-					case "campaign_get_activity_list":
-					case "campaign_get_activity_log":
-						return Reply(player, "RocCampaignActivityList");
 				}
 				return null;
 			}
@@ -314,6 +314,7 @@ namespace GameServer
 			player.Values["ServerTime"] = UnixNow();
 			player.Values["IsLoginBonus"] = IsLoginBonusDue(player) ? 1 : 0;
 			RefreshColosseum(player);
+			RefreshCampaign(player);
 		}
 
 		private bool IsLoginBonusDue(Player player)

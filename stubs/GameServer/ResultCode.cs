@@ -38,5 +38,11 @@ namespace GameServer
 		public const uint ERR_HUNT_BADREQUEST = 0x803a;
 		/// <summary>The unfinished hunt may no longer be started again.</summary>
 		public const uint ERR_HUNT_RETRY_TIME_OVER = 0x80a6;
+		/// <summary>A campaign call the player cannot make now (a quest not in that state, a team not the player's).</summary>
+		public const uint ERR_CAMPAIGN_BADREQUEST = 0x806f;
+		/// <summary>No campaign runs (a "continue" code: the client forgets its campaign).</summary>
+		public const uint ERR_CAMPAIGN_CLOSED = 0x8072;
+		/// <summary>The campaign quest was cleared (a "continue" code: the client tells the player so and goes on).</summary>
+		public const uint ERR_CAMPAIGN_CLEARED = 0x8073;
 	}
 }
