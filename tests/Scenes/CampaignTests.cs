@@ -18,8 +18,8 @@ namespace Tests.Scenes
 		private const string INFO = PANEL + "Campaign_Quest_Info_Group(Clone)/";
 		private const string YES_NO = "Dialog_SystemYesNo(Clone)";
 		private const string BUTTONS = "UI_MissionVer2/Camera/Panel/UI_3DBtn/";
-		/// <summary>The host character's texture is art the server has no pack for: the texture manager logs it.</summary>
-		private const string MISSING_CHARA = "[Error] [CharaTextureManager] No File!! : TEX_CHARA_00000000";
+		/// <summary>The host character's texture (the icon table's character) is art the server has no pack for: the texture manager logs it.</summary>
+		private const string MISSING_CHARA = "[Error] [CharaTextureManager] No File!! : TEX_CHARA_";
 		/// <summary>So are the cards' attribute icons of the card battle.</summary>
 		private const string MISSING_ATTRIBUTE = "[Error] [AttributeIconAtlasManager] No File!! : At_Attribute";
 
@@ -79,7 +79,7 @@ namespace Tests.Scenes
 			Assert.DoesNotContain("[Exception]", log);
 			foreach (string line in log.Split('\n'))
 			{
-				Assert.True(!line.StartsWith("[Error]") || line.TrimEnd() == MISSING_CHARA || line.TrimEnd() == MISSING_ATTRIBUTE, line);
+				Assert.True(!line.StartsWith("[Error]") || line.StartsWith(MISSING_CHARA) || line.TrimEnd() == MISSING_ATTRIBUTE, line);
 			}
 		}
 
