@@ -71,6 +71,8 @@ namespace Player
 			// The start direction in both languages (PrefabRoot.QuestLoc): its quest name label; no animations, so it ends at once.
 			Placeholders.Register("Quest/UIQuestStart", "Label_questname:UILabel");
 			Placeholders.Register("Quest/Eng/UIQuestStart", "Label_questname:UILabel");
+			// The completion direction of a received reward: no animations, so it ends at once (a quest with no reward lot).
+			Placeholders.Register("Quest/UIQuestComplete");
 			Placeholders.Register("Quest/UIQuest_Limited", root =>
 			{
 				Placeholders.Build(root,

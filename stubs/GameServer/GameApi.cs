@@ -48,6 +48,7 @@ namespace GameServer
 			RegisterMultiPlay();
 			RegisterSystem();
 			RegisterTutorial();
+			RegisterQuest();
 		}
 
 		partial void RegisterInventory();
@@ -61,6 +62,7 @@ namespace GameServer
 		partial void RegisterMultiPlay();
 		partial void RegisterSystem();
 		partial void RegisterTutorial();
+		partial void RegisterQuest();
 
 		/// <summary>A player was just registered (player_create): the my-room state it starts with.</summary>
 		partial void NewPlayerAzito(Player player);
@@ -121,12 +123,6 @@ namespace GameServer
 						return Reply(player, "RocPlayerSync");
 					case "player_increment_tutorial":
 						return PlayerIncrementTutorial(player);
-					case "quest_get_list":
-						return Reply(player, "RocQuestList");
-					case "quest_read":
-						return SetQuestState(player, request["quest_template_id_list_csv"].Split(','), QUEST_CHECK);
-					case "quest_start":
-						return SetQuestState(player, new[] { request["start_quest_id"] }, QUEST_EXEC);
 					case "recent_get_list":
 						return Reply(player, "RocRecentList");
 					case "coin_get_coin_shop_list":
@@ -244,40 +240,6 @@ namespace GameServer
 			player.Values["TutorialCount"] = count;
 			player.Values["IsTutorialEnd"] = count >= m_seed.TutorialEndCount ? 1 : 0;
 			return Reply(player, "RocPlayerTutorial");
-		}
-
-		/// <summary>
-		/// Puts the player's quests of the given template ids in a state (a started one also gets its start date) and
-		/// replies with the quest list; a request error when the player has no such quest.
-		/// </summary>
-		private ApiReply SetQuestState(Player player, string[] ids, int state)
-		{
-			List<object> quests = new List<object>();
-			int changed = 0;
-			foreach (JsonElement quest in ((JsonElement)player.Values["QuestList"]).EnumerateArray())
-			{
-				List<object> fields = new List<object>();
-				foreach (JsonElement field in quest.EnumerateArray())
-				{
-					fields.Add(field);
-				}
-				if (Array.IndexOf(ids, quest[QUEST_TEMPLATE_ID].GetInt64().ToString()) >= 0)
-				{
-					fields[QUEST_STATE] = state;
-					if (state == QUEST_EXEC)
-					{
-						fields[QUEST_START_DATE] = UnixNow();
-					}
-					changed++;
-				}
-				quests.Add(fields);
-			}
-			if (changed == 0)
-			{
-				return new ApiReply(ResultCode.ERR_PLAYER_BADREQUEST, player.PlayerId, player.SessionId);
-			}
-			player.Values["QuestList"] = JsonSerializer.SerializeToElement(quests);
-			return Reply(player, "RocQuestList");
 		}
 
 		/// <summary>

@@ -13,10 +13,9 @@ namespace GameServer
 	/// scenario's move_hp of the energy (which comes back a point each 180 s, as the client counts it) and gives its move_exp
 	/// (Tm_mission); a treasure gives its gp once; entering a room with an enemy fights the player's field deck against the
 	/// enemy's cards (Tm_mission_enemy, BattleWriter) and a win counts for the quest's clear enemies; entering the last room
-	/// clears the mission when the quest's clear enemies are beaten (the quest is then cleared and its reward_0_0 GP and
-	/// reward_exp_0 are given) and fails it otherwise. A quest whose time (LeastTime seconds from its start date) runs out
-	/// is over time (eTimerOver) in the next mission reply. quest_giveup puts a started (or over time) quest back to be taken
-	/// again.
+	/// clears the mission when the quest's clear enemies are beaten (the quest is then cleared; its reward is received on
+	/// the quest board, quest_gain_bonus in GameApiQuest.cs) and fails it otherwise. A quest whose time (LeastTime seconds
+	/// from its start date) runs out is over time (eTimerOver) in the next mission reply (quest_giveup then gives it up).
 	/// </summary>
 	public partial class GameApi
 	{
@@ -44,8 +43,6 @@ namespace GameServer
 		private const long MISSION_HP_RECOVERY_SECONDS = 180;
 		// Player value types of RocValueInfo (GameDefine.EValue).
 		private const int MISSION_VALUE_GP = 6;
-		/// <summary>QuestDefine.EReward.eMoney: a quest reward of GP.</summary>
-		private const int MISSION_REWARD_GP = 3;
 
 		partial void RegisterMission()
 		{
@@ -53,7 +50,6 @@ namespace GameServer
 			m_handlers["mission_step"] = MissionStep;
 			m_handlers["mission_process"] = MissionProcess;
 			m_handlers["mission_enter"] = MissionEnter;
-			m_handlers["quest_giveup"] = QuestGiveUp;
 		}
 
 		/// <summary>
@@ -155,7 +151,6 @@ namespace GameServer
 				if (IsMissionCleared(player, run))
 				{
 					run.State = MissionRun.STATE_CLEAR;
-					GiveQuestReward(player, run.QuestId, step);
 					UpdateMissionQuest(player, run.QuestId, fields => fields[QUEST_STATE] = MISSION_QUEST_CLEAR);
 				}
 				else
@@ -183,28 +178,6 @@ namespace GameServer
 				reply.Add("RocBattle", battle);
 			}
 			return reply;
-		}
-
-		/// <summary>
-		/// Gives up a started quest (quest_id): it can be taken again, and its mission is left.
-		/// </summary>
-		private ApiReply QuestGiveUp(Player player, ApiRequest request)
-		{
-			int questId = (int)request.GetLong("quest_id");
-			List<object> quest = FindMissionQuestFields(player, questId);
-			if (quest == null || !IsMissionQuestStarted(Convert.ToInt32(MissionNumber(quest[QUEST_STATE]))))
-			{
-				return MissionBadRequest(player);
-			}
-			UpdateMissionQuest(player, questId, fields => fields[QUEST_STATE] = QUEST_CHECK);
-			foreach (MissionRun run in new List<MissionRun>(player.Missions.Values))
-			{
-				if (run.QuestId == questId)
-				{
-					player.Missions.Remove(run.ScenarioId);
-				}
-			}
-			return Reply(player, "RocQuestList");
 		}
 
 		/// <summary>
@@ -327,21 +300,6 @@ namespace GameServer
 			{
 				{ "Type", MISSION_VALUE_GP }, { "NowValue", old + gp }, { "OldValue", old }
 			}));
-		}
-
-		/// <summary>The cleared quest's reward: its reward_0_0 when that is GP (type 3), and its reward_exp_0.</summary>
-		private void GiveQuestReward(Player player, int questId, Dictionary<string, object> step)
-		{
-			JsonElement row;
-			if (!TryGetRow("Tm_quest", "quest_template_id", questId, out row))
-			{
-				return;
-			}
-			if (row[m_seed.GetColumn("Tm_quest", "reward_0_0_type")].GetInt32() == MISSION_REWARD_GP)
-			{
-				MissionAddGp(player, step, row[m_seed.GetColumn("Tm_quest", "reward_0_0_value")].GetInt32());
-			}
-			MissionAddExp(player, step, row[m_seed.GetColumn("Tm_quest", "reward_exp_0")].GetInt32());
 		}
 
 		/// <summary>

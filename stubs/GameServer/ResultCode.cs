@@ -36,6 +36,8 @@ namespace GameServer
 		/// <summary>hunt_end sent a card index that its hunt does not have.</summary>
 		public const uint ERR_HUNT_END_INVALID_INDEX = 0x8037;
 		public const uint ERR_HUNT_BADREQUEST = 0x803a;
+		/// <summary>A quest call named a quest the player does not have in the state it needs.</summary>
+		public const uint ERR_QUEST_BADREQUEST = 0x803e;
 		/// <summary>The unfinished hunt may no longer be started again.</summary>
 		public const uint ERR_HUNT_RETRY_TIME_OVER = 0x80a6;
 	}

@@ -1,5 +1,5 @@
 // The server stand-in's mission calls: the seed mission's map walked by step (junction side), its treasure, battle room and exit,
-// and giving the quest up, answered by the player's state.
+// the cleared quest's reward received, and giving the quest up, answered by the player's state.
 using System;
 using System.Linq;
 using System.Text;
@@ -13,6 +13,7 @@ namespace Tests.Mission
 	{
 		private const uint SUCCESS = 0x1000;
 		private const uint BAD_REQUEST = 0x8013;
+		private const uint QUEST_BAD_REQUEST = 0x803e;
 		// Hex events (RocMissionHex.Event) of the seed mission: start, junction, treasure, battle room, exit.
 		private const int NONE = 0;
 		private const int BRANCH = 4;
@@ -154,11 +155,24 @@ namespace Tests.Mission
 			ApiReply exit = client.Call("mission_enter", ("mission_scenario_id", 1), ("room_index", 1));
 			Assert.Equal(2, Number(exit, "RocMission", 6));
 			Assert.Equal(4, Number(exit, "RocQuest", 4));
-			// The quest's reward: its 100 GP and 10 exp.
-			Assert.Equal(1100, Record(exit, "RocMissionStep")[18][0][4].GetInt64());
-			Assert.Equal(10, Number(exit, "RocMissionStep", 21));
+			// The exit gives no reward: the quest's reward waits for the quest board.
+			Assert.Equal(0, Record(exit, "RocMissionStep")[18].GetArrayLength());
+			Assert.Equal(0, Number(exit, "RocMissionStep", 21));
 			// The mission is over: it cannot be walked again.
 			Assert.Equal(BAD_REQUEST, client.Call("mission_get_lastinfo", ("mission_scenario_id", 1)).ResultCode);
+
+			// The board's receipt (quest_gain_bonus): the quest's 100 GP goes to the present box as a quest present, its 10 fame
+			// exp is added and the quest is complete, once; the present then gives the GP.
+			JsonElement bonus = Record(client.Call("quest_gain_bonus", ("quest_id", 2)), "RocQuestGainBonus");
+			JsonElement present = bonus[1][0];
+			Assert.Equal(6, present[5].GetInt64());
+			Assert.Equal(new long[] { 3, 100 }, new[] { present[14][0][1].GetInt64(), present[14][0][3].GetInt64() });
+			Assert.Equal(new long[] { 0, 10 }, new[] { bonus[5].GetInt64(), bonus[6].GetInt64() });
+			JsonElement quest = bonus[4].EnumerateArray().Single(q => q[1].GetInt64() == 2);
+			Assert.Equal(new long[] { 5, 1 }, new[] { quest[4].GetInt64(), quest[9].GetInt64() });
+			Assert.Equal(QUEST_BAD_REQUEST, client.Call("quest_gain_bonus", ("quest_id", 2)).ResultCode);
+			ApiReply gained = client.Call("present_gain", ("present_index_list_csv", present[1].GetInt64()));
+			Assert.Equal(1100, Record(gained, "RocPresentGain")[5][0][4].GetInt64());
 		}
 
 		[Fact]

@@ -19,6 +19,8 @@ namespace Tests.Scenes
 		private const string ARROW = "Home_3DMap/Map/Building/MissionArrow(Clone)";
 		private const string RESULT = "UI_BattleResult/Camera_Result/Anchor/";
 		private const int MISSION_QUEST = 2;
+		/// <summary>A present of a quest's reward (ServerDefine.PRESENT_SENDTYPE_QUEST).</summary>
+		private const int QUEST_PRESENT = 6;
 
 		[Fact]
 		public void TheQuestBuildingLeadsThroughTheMissionAndItsCardBattle()
@@ -55,18 +57,39 @@ namespace Tests.Scenes
 			PlayerHost.Execute("press " + RESULT + "Sprite_OverAll");
 			game.RunUntil(() => Application.loadedLevelName == "Mission");
 
-			// On to the exit, which clears the mission: the quest is cleared with its reward, and the player is back Home.
+			// On to the exit, which clears the mission: the quest is cleared (its reward not yet given), and the player is back Home.
 			Press(game, BUTTONS + "Btn_Walk");
 			Press(game, BUTTONS + "Btn_Walk");
 			game.RunUntil(() => Application.loadedLevelName == "Home");
 			Assert.Equal(QuestDefine.EState.eClear, QuestInfoMng.Inst.GetQuestInfo(MISSION_QUEST).QuestState);
-			Assert.Equal(1200, GameMng.Inst.PlayerInfo.Value.GP);
+			Assert.Equal(1100, GameMng.Inst.PlayerInfo.Value.GP);
 			Assert.False(GameMng.Inst.MissionInfo.ExecMission);
+
+			// The quest board's cleared quest receives its reward (quest_gain_bonus): the quest is complete and its 100 GP is a
+			// quest present in the box, which gives it once taken.
+			EngineRuntime.RunFrames(300);
+			PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_bar");
+			game.RunUntil(() => Application.loadedLevelName == "Quest");
+			EngineRuntime.RunFrames(300);
+			PlayerHost.Execute("press " + QUEST_PANEL + "Front/Button_Quest");
+			Press(game, QUEST_PANEL + "List/Quest_List_Quest/Quest_Grid/_No0002");
+			Press(game, QUEST_DETAIL + "Button_ReceiveReward");
+			// The completed quest leaves the board's quest list for its cleared list.
+			game.RunUntil(() => QuestInfoMng.Inst.GetQuestInfo(MISSION_QUEST).QuestState == QuestDefine.EState.eComplete
+				&& GameObject.Find(QUEST_PANEL + "List/Quest_List_Quest/Quest_Grid/_No0002") == null);
+			GameServer.Player walker = game.Server.Api.FindPlayer(GameMng.Inst.PlayerInfo.PlayerID);
+			Assert.Equal(1100L, Convert.ToInt64(walker.Values["Gp"]));
+			int present = walker.Presents.Single(box => Convert.ToInt32(box.Value["Type"]) == QUEST_PRESENT).Key;
+			bool taken = false;
+			ZALDENEXNetManager.SharedInstance.NetAPI.Present.RequestPresentGain(new[] { present }, success => taken = success);
+			game.RunUntil(() => taken);
+			Assert.Equal(1200L, Convert.ToInt64(walker.Values["Gp"]));
+			Assert.Equal(1200, GameMng.Inst.PlayerInfo.Value.GP);
 
 			string log = game.Log.ToString().Substring(atHome);
 			AssertInOrder(log, "[Scene] Mission", "[API] mission_get_lastinfo", "[API] mission_step", "[API] mission_step", "[API] mission_process",
 				"[API] mission_step", "[API] mission_enter", "[Scene] CardBattle", "[Scene] CardBattle_Asset (additive)", "[Scene] Mission",
-				"[API] mission_step", "[API] mission_enter", "[Scene] Home");
+				"[API] mission_step", "[API] mission_enter", "[Scene] Home", "[Scene] Quest", "[API] quest_gain_bonus", "[API] quest_get_list");
 			AssertNoFaults(log);
 		}
 

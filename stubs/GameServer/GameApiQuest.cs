@@ -1,0 +1,199 @@
+// Game server stand-in: the Quest area's calls (the quest board's list, reading and taking a quest, giving it up, and receiving a cleared quest's reward).
+using System;
+using System.Collections.Generic;
+using System.Text.Json;
+
+namespace GameServer
+{
+	/// <summary>
+	/// The quest calls. The player's quests are the RocQuest wire arrays under the player's QuestList (a new player's from the
+	/// seed's new_player). quest_read marks quests read (eCheck), quest_start takes one (eExec, from now), quest_giveup puts a
+	/// started (or over time) quest back to be taken again and leaves its mission. A quest cleared (eClear, as the mission's
+	/// last room leaves it) gives its reward on quest_gain_bonus: the Tm_quest reward pair of the slot (reward_0_* before
+	/// the quest's first completion, reward_1_* after it, as the board shows them), and a draw of its reward lot
+	/// (Tm_quest_reward_lot) if it has one, go to the present box as quest presents (the client takes them with
+	/// present_gain); its reward_exp_N is fame exp; the quest is complete (eComplete) and counts a completion (ArchiveCount).
+	/// </summary>
+	public partial class GameApi
+	{
+		// RocQuest: the completions field, and the state a received reward leaves (QuestDefine.EState.eComplete).
+		private const int QUEST_ARCHIVE_COUNT = 9;
+		private const int QUEST_COMPLETE = 5;
+		/// <summary>ServerDefine.PRESENT_SENDTYPE_QUEST: a present of a quest's reward.</summary>
+		private const int PRESENT_SENDTYPE_QUEST = 0x06;
+		/// <summary>The reward pairs of a Tm_quest slot (reward_N_0, reward_N_1) and the goods of a reward lot (type_0 ... type_2).</summary>
+		private const int QUEST_REWARDS = 2;
+		private const int QUEST_LOT_GOODS = 3;
+
+		partial void RegisterQuest()
+		{
+			m_handlers["quest_get_list"] = (player, request) => Reply(player, "RocQuestList");
+			m_handlers["quest_read"] = (player, request) => SetQuestState(player, request["quest_template_id_list_csv"].Split(','), QUEST_CHECK);
+			m_handlers["quest_start"] = (player, request) => SetQuestState(player, new[] { request["start_quest_id"] }, QUEST_EXEC);
+			m_handlers["quest_giveup"] = QuestGiveUp;
+			m_handlers["quest_gain_bonus"] = QuestGainBonus;
+		}
+
+		/// <summary>
+		/// Puts the player's quests of the given template ids in a state (a started one also gets its start date) and
+		/// replies with the quest list; a request error when the player has no such quest.
+		/// </summary>
+		private ApiReply SetQuestState(Player player, string[] ids, int state)
+		{
+			List<object> quests = new List<object>();
+			int changed = 0;
+			foreach (JsonElement quest in ((JsonElement)player.Values["QuestList"]).EnumerateArray())
+			{
+				List<object> fields = new List<object>();
+				foreach (JsonElement field in quest.EnumerateArray())
+				{
+					fields.Add(field);
+				}
+				if (Array.IndexOf(ids, quest[QUEST_TEMPLATE_ID].GetInt64().ToString()) >= 0)
+				{
+					fields[QUEST_STATE] = state;
+					if (state == QUEST_EXEC)
+					{
+						fields[QUEST_START_DATE] = UnixNow();
+					}
+					changed++;
+				}
+				quests.Add(fields);
+			}
+			if (changed == 0)
+			{
+				return new ApiReply(ResultCode.ERR_PLAYER_BADREQUEST, player.PlayerId, player.SessionId);
+			}
+			player.Values["QuestList"] = JsonSerializer.SerializeToElement(quests);
+			return Reply(player, "RocQuestList");
+		}
+
+		/// <summary>
+		/// Gives up a started quest (quest_id): it can be taken again, and its mission is left.
+		/// </summary>
+		private ApiReply QuestGiveUp(Player player, ApiRequest request)
+		{
+			int questId = (int)request.GetLong("quest_id");
+			List<object> quest = FindMissionQuestFields(player, questId);
+			if (quest == null || !IsMissionQuestStarted(Convert.ToInt32(MissionNumber(quest[QUEST_STATE]))))
+			{
+				return MissionBadRequest(player);
+			}
+			UpdateMissionQuest(player, questId, fields => fields[QUEST_STATE] = QUEST_CHECK);
+			foreach (MissionRun run in new List<MissionRun>(player.Missions.Values))
+			{
+				if (run.QuestId == questId)
+				{
+					player.Missions.Remove(run.ScenarioId);
+				}
+			}
+			return Reply(player, "RocQuestList");
+		}
+
+		/// <summary>
+		/// The reward of the cleared quest quest_id (RocQuestGainBonus): its rewards and lot draw as quest presents in the box
+		/// (BonusList, LotBonusList, LotBonusIndex), its fame exp (old and now; the seed has no fame level table, so the level
+		/// stays), the quest list and no card taken. A quest the player has not cleared is a quest request error.
+		/// </summary>
+		private ApiReply QuestGainBonus(Player player, ApiRequest request)
+		{
+			int questId = (int)request.GetLong("quest_id");
+			List<object> quest = FindMissionQuestFields(player, questId);
+			JsonElement row;
+			if (quest == null || Convert.ToInt32(MissionNumber(quest[QUEST_STATE])) != MISSION_QUEST_CLEAR || !TryGetRow("Tm_quest", "quest_template_id", questId, out row))
+			{
+				return new ApiReply(ResultCode.ERR_QUEST_BADREQUEST, player.PlayerId, player.SessionId);
+			}
+			int slot = Convert.ToInt32(MissionNumber(quest[QUEST_ARCHIVE_COUNT])) > 0 ? 1 : 0;
+
+			List<Dictionary<string, object>> rewards = new List<Dictionary<string, object>>();
+			for (int i = 0; i < QUEST_REWARDS; i++)
+			{
+				AddQuestGoods(rewards, row, "Tm_quest", "reward_" + slot + "_" + i + "_type", "reward_" + slot + "_" + i + "_template_id", "reward_" + slot + "_" + i + "_value");
+			}
+			List<object> bonus = new List<object>();
+			if (rewards.Count > 0)
+			{
+				bonus.Add(PutQuestPresent(player, rewards));
+			}
+
+			List<object> lotBonus = new List<object>();
+			int lotIndex = 0;
+			JsonElement lot;
+			if (TryDrawQuestLot(row[m_seed.GetColumn("Tm_quest", "quest_reward_lot_" + slot + "_template_id")].GetInt32(), out lot))
+			{
+				lotIndex = lot[m_seed.GetColumn("Tm_quest_reward_lot", "reward_lot_index")].GetInt32();
+				List<Dictionary<string, object>> goods = new List<Dictionary<string, object>>();
+				for (int i = 0; i < QUEST_LOT_GOODS; i++)
+				{
+					AddQuestGoods(goods, lot, "Tm_quest_reward_lot", "type_" + i, "template_id_" + i, "value_" + i);
+				}
+				lotBonus.Add(PutQuestPresent(player, goods));
+			}
+
+			long oldExp = Convert.ToInt64(player.Get("FameExp"));
+			long nowExp = oldExp + row[m_seed.GetColumn("Tm_quest", "reward_exp_" + slot)].GetInt32();
+			player.Values["FameExp"] = nowExp;
+			UpdateMissionQuest(player, questId, fields =>
+			{
+				fields[QUEST_STATE] = QUEST_COMPLETE;
+				fields[QUEST_ARCHIVE_COUNT] = Convert.ToInt32(MissionNumber(fields[QUEST_ARCHIVE_COUNT])) + 1;
+			});
+
+			ApiReply reply = Reply(player, "RocPlayerAsync");
+			reply.Add("RocQuestGainBonus", m_seed.BuildRecord("RocQuestGainBonus", new Dictionary<string, object>
+			{
+				{ "BonusList", bonus }, { "LotBonusList", lotBonus }, { "LotBonusIndex", lotIndex }, { "Quest", player.Values["QuestList"] },
+				{ "OldExp", oldExp }, { "NowExp", nowExp }, { "OldLevel", player.Get("FameLevel") }, { "NowLevel", player.Get("FameLevel") },
+				{ "DisposeList", new List<object>() }
+			}));
+			return reply;
+		}
+
+		/// <summary>Adds a reward of a table row (its type, template id and value columns) as a present entry; none for type 0.</summary>
+		private void AddQuestGoods(List<Dictionary<string, object>> goods, JsonElement row, string table, string type, string templateId, string value)
+		{
+			int kind = row[m_seed.GetColumn(table, type)].GetInt32();
+			if (kind != 0)
+			{
+				goods.Add(new Dictionary<string, object>
+				{
+					{ "Type", kind }, { "TemplateId", row[m_seed.GetColumn(table, templateId)].GetInt32() }, { "Value", row[m_seed.GetColumn(table, value)].GetInt32() }
+				});
+			}
+		}
+
+		/// <summary>Puts a quest present holding the goods in the player's box; its RocPresentInfo.</summary>
+		private List<object> PutQuestPresent(Player player, List<Dictionary<string, object>> goods)
+		{
+			Dictionary<string, object> present = new Dictionary<string, object> { { "Type", PRESENT_SENDTYPE_QUEST }, { "Entries", goods } };
+			PutPresent(player, present);
+			return m_seed.BuildRecord("RocPresentInfo", present);
+		}
+
+		/// <summary>One of the Tm_quest_reward_lot rows of the lot template id, drawn at random; false when the id has none.</summary>
+		private bool TryDrawQuestLot(int lotId, out JsonElement drawn)
+		{
+			drawn = default(JsonElement);
+			JsonElement rows;
+			List<JsonElement> lots = new List<JsonElement>();
+			if (lotId > 0 && m_seed.TryGetTable("Tm_quest_reward_lot", out rows))
+			{
+				int column = m_seed.GetColumn("Tm_quest_reward_lot", "quest_reward_lot_template_id");
+				foreach (JsonElement row in rows.EnumerateArray())
+				{
+					if (row[column].GetInt32() == lotId)
+					{
+						lots.Add(row);
+					}
+				}
+			}
+			if (lots.Count == 0)
+			{
+				return false;
+			}
+			drawn = lots[m_random.Next(lots.Count)];
+			return true;
+		}
+	}
+}
