@@ -251,6 +251,38 @@ namespace Player
 					Placeholders.Button(root, part[0], null, part[1]).gameObject.AddComponent<BoxCollider>();
 				}
 			});
+			// Asking for a card in a new trade: the rank tabs (Tab_0 ... Tab_4: onRare1 ... onRare5), the personality and level
+			// lists (FixedMessageApply popups), the card list (a grid in a draggable panel; a row, UIRequestPanel, picks its card),
+			// the picked card's stats (UITradeReqWndCardState: its name, stats and stat captions) and the decide and close buttons.
+			Placeholders.Register(ACCESS + "Request/UICardRequest", root =>
+			{
+				Placeholders.Build(root, "Card_List:UIPanel,UIDraggablePanel", "Card_List/Grid:UIGrid", "State:UITradeReqWndCardState");
+				foreach (string label in new[] { "Label_Name", "Label_HP", "Label_MP", "Label_Atk", "Label_Def", "Label_Spd", "Label_Int" })
+				{
+					Placeholders.Build(root, "State/" + label + ":UILabel");
+				}
+				foreach (string caption in new[] { "Text_HP_S", "Text_Mp_S", "Text_Attack_S", "Text_Defense_S", "Text_Speed_S", "Text_Int_S" })
+				{
+					Placeholders.Build(root, "State/" + caption + ":UISprite");
+				}
+				foreach ((string name, FixedMessageApply.EInitMode mode) in new[]
+				{
+					("Popup_List_L", FixedMessageApply.EInitMode.eRequestCardParsonal), ("Popup_List_R", FixedMessageApply.EInitMode.eRequestCardLevel)
+				})
+				{
+					Placeholders.Build(root, name + ":FixedMessageApply,UIPopupList", name + "/Label:UILabel");
+					UIPopupList list = Placeholders.Find<UIPopupList>(root, name);
+					list.textLabel = Placeholders.Find<UILabel>(root, name + "/Label");
+					Placeholders.Wire(Placeholders.Find<FixedMessageApply>(root, name), "_PopupList", list);
+					Placeholders.Wire(Placeholders.Find<FixedMessageApply>(root, name), "_Mode", mode);
+				}
+				string[] buttons = { "Tab_0:onRare1", "Tab_1:onRare2", "Tab_2:onRare3", "Tab_3:onRare4", "Tab_4:onRare5", "Button_Enter:onEnter", "Button_Close:onClose" };
+				foreach (string button in buttons)
+				{
+					string[] part = button.Split(':');
+					Placeholders.Button(root, part[0], null, part[1]).gameObject.AddComponent<BoxCollider>();
+				}
+			});
 			Placeholders.Register(ACCESS + "Request/UIRequestPanel", root =>
 			{
 				Placeholders.Build(root, ":BoxCollider,UIButtonMessage,UIButton,UITradeReqWndPanel", "Label_Name:UILabel", "Item_Dummy:UISprite",

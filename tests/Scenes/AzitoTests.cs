@@ -320,6 +320,12 @@ namespace Tests.Scenes
 			PlayerHost.Execute("press UIItemRequest(Clone)/Item_List/Grid/500_2");
 			PlayerHost.Execute("press UIItemRequest(Clone)/Button_R");
 			PressAndWait(game, "UIItemRequest(Clone)/Button_Decision", () => GameObject.Find("UITradeWndRequest(Clone)/listL/Grid/obj_0") != null);
+			// She asks for a card too (the card request page: the first rank's tradable cards, card 101 picked and decided).
+			PressAndWait(game, "UITradeWndRequest(Clone)/Button_AddL", () => GameObject.Find("UIAcWnd_Select(Clone)/Panel/scale/Button_Card") != null);
+			PressAndWait(game, "UIAcWnd_Select(Clone)/Panel/scale/Button_Card", () => GameObject.Find("UICardRequest(Clone)/Card_List/Grid/500_101") != null);
+			PlayerHost.Execute("press UICardRequest(Clone)/Card_List/Grid/500_101");
+			PressAndWait(game, "UICardRequest(Clone)/Button_Enter", () => GameObject.Find("UITradeWndRequest(Clone)/listL/Grid/obj_1") != null);
+			Assert.Contains(GameMng.Inst.TradeMng.TradeInfo.RequstList.GetInfoArray(), wanted => wanted.isCard && wanted.TemplateId == 101);
 			PressAndWait(game, "UITradeWndRequest(Clone)/Button_Request", () => GameObject.Find("Dialog_SystemYesNo(Clone)") != null);
 			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
 			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
