@@ -64,6 +64,9 @@ namespace GameServer
 		partial void RegisterTutorial();
 		partial void RegisterQuest();
 
+		/// <summary>Puts the player's campaign values (RocPlayerAsync) in line with the clock (GameApiCampaign.cs).</summary>
+		partial void RefreshCampaign(Player player);
+
 		/// <summary>A player was just registered (player_create): the my-room state it starts with.</summary>
 		partial void NewPlayerAzito(Player player);
 
@@ -127,9 +130,6 @@ namespace GameServer
 						return Reply(player, "RocRecentList");
 					case "coin_get_coin_shop_list":
 						return Reply(player, "RocCoinShopList");
-					case "campaign_get_activity_list":
-					case "campaign_get_activity_log":
-						return Reply(player, "RocCampaignActivityList");
 					// No colosseum is running: a success with no RocColosseum (the client's closed state).
 					case "colosseum_get":
 						return Reply(player);
@@ -275,6 +275,7 @@ namespace GameServer
 		{
 			player.Values["ServerTime"] = UnixNow();
 			player.Values["IsLoginBonus"] = IsLoginBonusDue(player) ? 1 : 0;
+			RefreshCampaign(player);
 		}
 
 		private bool IsLoginBonusDue(Player player)
