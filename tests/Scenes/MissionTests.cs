@@ -1,5 +1,6 @@
 // The mission jobs of 003: a started mission quest is walked from Home's quest building (junction, treasure, battle room, exit),
-// the battle room's card battle is replayed and returns to the mission, the title goes back into a mission left open, a
+// the battle room's card battle is replayed and returns to the mission, the cleared quest's reward is received on the quest
+// board (to the present box), the title goes back into a mission left open, a
 // mission is left (retreat) and its quest given up, and a mission whose quest ran out of time gives it up itself.
 using System;
 using System.Linq;
