@@ -50,6 +50,11 @@ namespace GameServer
 		}
 
 		/// <summary>
+		/// The rows a master-data table is served with, from its name and the seed's rows; unset, the seed's rows.
+		/// </summary>
+		public Func<string, JsonElement, object> TableRows { get; set; }
+
+		/// <summary>
 		/// Whether version.dat lists a row of the seed's version list; all rows are listed while unset.
 		/// </summary>
 		public Predicate<JsonElement> IsVersionListed { get; set; }
@@ -85,7 +90,12 @@ namespace GameServer
 			}
 			if (parts[2] == "file" && parts.Length == 6 && name.EndsWith(".dat"))
 			{
-				return m_seed.TryGetTable(name.Substring(0, name.Length - 4), out rows) ? DataFile.Pack(rows) : null;
+				string table = name.Substring(0, name.Length - 4);
+				if (!m_seed.TryGetTable(table, out rows))
+				{
+					return null;
+				}
+				return DataFile.Pack(TableRows != null ? TableRows(table, rows) : rows);
 			}
 			if (parts[2] == "asset" && name == PACK_LIST_FILE)
 			{

@@ -48,6 +48,7 @@ namespace GameServer
 			RegisterMultiPlay();
 			RegisterSystem();
 			RegisterTutorial();
+			RegisterQuest();
 		}
 
 		partial void RegisterInventory();
@@ -61,6 +62,13 @@ namespace GameServer
 		partial void RegisterMultiPlay();
 		partial void RegisterSystem();
 		partial void RegisterTutorial();
+		partial void RegisterQuest();
+
+		/// <summary>Puts the player's arena values that follow from the clock into the player's values (GameApiColosseum.cs).</summary>
+		partial void RefreshColosseum(Player player);
+
+		/// <summary>Puts the player's campaign values (RocPlayerAsync) in line with the clock (GameApiCampaign.cs).</summary>
+		partial void RefreshCampaign(Player player);
 
 		/// <summary>A player was just registered (player_create): the my-room state it starts with.</summary>
 		partial void NewPlayerAzito(Player player);
@@ -122,22 +130,10 @@ namespace GameServer
 						return request.GetLong("quest_get_list") == 1 ? Reply(player, "RocPlayerAsync", "RocQuestList") : Reply(player, "RocPlayerAsync");
 					case "player_get_sync":
 						return Reply(player, "RocPlayerSync");
-					case "quest_get_list":
-						return Reply(player, "RocQuestList");
-					case "quest_read":
-						return SetQuestState(player, request["quest_template_id_list_csv"].Split(','), QUEST_CHECK);
-					case "quest_start":
-						return SetQuestState(player, new[] { request["start_quest_id"] }, QUEST_EXEC);
 					case "recent_get_list":
 						return Reply(player, "RocRecentList");
 					case "coin_get_coin_shop_list":
 						return Reply(player, "RocCoinShopList");
-					case "campaign_get_activity_list":
-					case "campaign_get_activity_log":
-						return Reply(player, "RocCampaignActivityList");
-					// No colosseum is running: a success with no RocColosseum (the client's closed state).
-					case "colosseum_get":
-						return Reply(player);
 				}
 				return null;
 			}
@@ -257,40 +253,6 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Puts the player's quests of the given template ids in a state (a started one also gets its start date) and
-		/// replies with the quest list; a request error when the player has no such quest.
-		/// </summary>
-		private ApiReply SetQuestState(Player player, string[] ids, int state)
-		{
-			List<object> quests = new List<object>();
-			int changed = 0;
-			foreach (JsonElement quest in ((JsonElement)player.Values["QuestList"]).EnumerateArray())
-			{
-				List<object> fields = new List<object>();
-				foreach (JsonElement field in quest.EnumerateArray())
-				{
-					fields.Add(field);
-				}
-				if (Array.IndexOf(ids, quest[QUEST_TEMPLATE_ID].GetInt64().ToString()) >= 0)
-				{
-					fields[QUEST_STATE] = state;
-					if (state == QUEST_EXEC)
-					{
-						fields[QUEST_START_DATE] = UnixNow();
-					}
-					changed++;
-				}
-				quests.Add(fields);
-			}
-			if (changed == 0)
-			{
-				return new ApiReply(ResultCode.ERR_PLAYER_BADREQUEST, player.PlayerId, player.SessionId);
-			}
-			player.Values["QuestList"] = JsonSerializer.SerializeToElement(quests);
-			return Reply(player, "RocQuestList");
-		}
-
-		/// <summary>
 		/// A success reply with the named records built from the player's values.
 		/// </summary>
 		private ApiReply Reply(Player player, params string[] records)
@@ -323,6 +285,8 @@ namespace GameServer
 		{
 			player.Values["ServerTime"] = UnixNow();
 			player.Values["IsLoginBonus"] = IsLoginBonusDue(player) ? 1 : 0;
+			RefreshColosseum(player);
+			RefreshCampaign(player);
 		}
 
 		private bool IsLoginBonusDue(Player player)
