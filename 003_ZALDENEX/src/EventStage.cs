@@ -3,8 +3,9 @@ using UnityEngine;
 
 /// <summary>
 /// The event window of a scene (one a scene, reached by Inst): it plays an event's conversation
-/// over the scene and reports its close through DidClose. The handlers added to DidClose stay on it
-/// and run at every later close of the window.
+/// over the scene and reports its close through DidClose. The handlers added to DidClose run once,
+/// at the next close, and are then dropped (every caller adds its own continuation before each
+/// Open; a handler may open the next event).
 /// </summary>
 public class EventStage : MonoBehaviour
 {
@@ -30,7 +31,7 @@ public class EventStage : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Run at each close of the window.
+	/// Run at the next close of the window.
 	/// </summary>
 	public Action DidClose;
 
@@ -119,11 +120,12 @@ public class EventStage : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Runs the close handlers; those a handler adds wait for the next close.
+	/// Runs the close handlers once; those a handler adds wait for the next close.
 	/// </summary>
 	private void CallDidClose()
 	{
 		Action didClose = DidClose;
+		DidClose = null;
 		if (didClose != null)
 		{
 			didClose();
