@@ -12,6 +12,7 @@ namespace Player
 	/// quest board's tutorial; "Quest/Icon_Triangle_Quest": its arrow at the front's quest button.
 	/// "DeckOrganize/Tutorial/*": the deck screen's tutorial arrows. "Mission/Tutorial/UI_Tutorial_Mission": the dungeon's
 	/// tutorial highlight. "Merge/UI/Icon_Triangle_CocktailList": the cocktail tutorial's arrow.
+	/// "Colosseum/UI_Tutorial_Coliseum" and "Colosseum/Icon_Triangle_Nyuujou": the arena tutorial's overlay and battle arrow.
 	/// </summary>
 	internal static class Scenes003Tutorial
 	{
@@ -29,6 +30,11 @@ namespace Player
 			Placeholders.Register("DeckOrganize/Tutorial/Icon_Triangle_AutoEdit");
 			// The merge screen's tutorial arrow at the cocktail window's gem list.
 			Placeholders.Register("Merge/UI/Icon_Triangle_CocktailList");
+			// The arena's tutorial: the arrows at the deck and character buttons, and the panel over the arena that
+			// UIColosseumTutorial shows and hides; its arrow at a rival's battle button.
+			Placeholders.Register("Colosseum/UI_Tutorial_Coliseum", "Panel/Anchor/Icon/Icon_Triangle_Party", "Panel/Anchor/Icon/Icon_Triangle_Chara",
+				"Panel/ColiPanel");
+			Placeholders.Register("Colosseum/Icon_Triangle_Nyuujou");
 			// The dungeon's tutorial highlight (MUITutorial puts it under the header's energy gauge).
 			Placeholders.Register("Mission/Tutorial/UI_Tutorial_Mission");
 			// The card battle's tutorial mark (the fast-forward arrow and text), under an anchor given the battle's 2D camera.

@@ -33,9 +33,9 @@ public static class TutorialDefine
 		eFindDoor,
 		// chapter 8: arena and its deck (counted when the deck is sent)
 		eInColiseum,
-		eSelectColiseum,
 		eDeckColEdit,
-		// chapter 9: arena battles (counted after the third)
+		// chapter 9: arena league and battles (counted after the third battle; its last event plays after that)
+		eSelectColiseum,
 		eInLeaguePoint1,
 		eInLeaguePoint2,
 		eEndColiseum,

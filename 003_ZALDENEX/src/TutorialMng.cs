@@ -302,7 +302,7 @@ public class TutorialMng
 		case TLogEvent.eFindDoor:
 			return TEventScene.eMission;
 		}
-		if (ev >= TLogEvent.eSelectColiseum && ev <= TLogEvent.eEndColiseum) return TEventScene.eColosseum;
+		if (ev >= TLogEvent.eInColiseum && ev <= TLogEvent.eEndColiseum) return TEventScene.eColosseum;
 		if (ev >= TLogEvent.eBeforeMerge) return TEventScene.eMerge;
 		return TEventScene.eHome;
 	}

@@ -1,9 +1,10 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// Option buttons of the colosseum (rules, character, deck edit, ticket shop) with the ticket count.
-/// During the colosseum tutorial the buttons are locked.
+/// During the colosseum tutorial the buttons are locked, but for the deck edit while the tutorial leads to it.
 /// </summary>
 public class UIColosseumOption : MCView
 {
@@ -44,14 +45,16 @@ public class UIColosseumOption : MCView
 	}
 
 	/// <summary>
-	/// The colosseum tutorial runs: no option may be used until it is over.
+	/// The colosseum tutorial runs: the options are off, but for the deck edit while the tutorial's step leads to the
+	/// arena deck (its first steps point at it).
 	/// </summary>
 	public void TutorialLock( TutorialDefine.ETutorialEvent step )
 	{
-		m_IsLock = true;
-		foreach( UIButtonMessage button in Buttons.Values )
+		bool isDeckStep = step <= TutorialDefine.ETutorialEvent.eDeckColEdit;
+		m_IsLock = !isDeckStep;
+		foreach( KeyValuePair<string, UIButtonMessage> button in Buttons )
 		{
-			UIButtonExtension.SetEnable( button, false );
+			UIButtonExtension.SetEnable( button.Value, isDeckStep && button.Key == "Btn_Edit" );
 		}
 	}
 

@@ -86,6 +86,36 @@ namespace Tests.Scenes
 		}
 
 		[Fact]
+		public void ScratchArena()
+		{
+			using var game = new GameSession(seed => seed["new_player"]["TutorialCount"] = 7, "seed-tutorial.json");
+			try
+			{
+				game.BootToNameInput();
+				PlayerHost.Execute("send " + GameSession.NAME_INPUT + " Submit Tutee");
+				PlayerHost.Execute("press " + GameSession.NAME_NEXT);
+				game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+				PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+				game.RunUntil(() => Application.loadedLevelName == "Home");
+				EngineRuntime.RunFrames(300);
+				St(game, "home");
+				Action z = () => m_out.WriteLine(Dump(UnityEngine.Object.FindObjectOfType<UIDeckTopView>(), "m_Page") + Dump(UIColosseumTutorial.Inst, "m_TutorialStep", "m_IsEnd", "m_IsNext") + " " + Dump(UnityEngine.Object.FindObjectOfType<SceneColosseum>(), "m_Step") + $" cstep {(TutorialDefine.ETutorialEvent)(TutorialMng.Inst.Colosseum?.TutorialStep ?? -1)} gstep {(TutorialDefine.ETutorialEvent)TutorialMng.Inst.GetDone()} scene {Application.loadedLevelName} count {GameMng.Inst.PlayerInfo.TutorialCount}");
+				foreach (string c in new[] { "press UIFooter(Clone)/Anchor/Offset/Button_colosseum", "press UIColOption(Clone)/Anchor/Btn_Edit", "swipe 700 320 200 320", "children" })
+				{
+					PlayerHost.Execute(c);
+					EngineRuntime.RunFrames(300);
+					m_out.WriteLine(c);
+					z();
+				}
+			}
+			finally
+			{
+				string log = game.Log.ToString();
+				m_out.WriteLine(log.Length > 20000 ? log.Substring(0, 20000) : log);
+			}
+		}
+
+		[Fact]
 		public void ScratchMerge()
 		{
 			using var game = new GameSession(seed => seed["new_player"]["TutorialCount"] = 9, "seed-tutorial.json");
