@@ -219,7 +219,9 @@ namespace Player
 			Placeholders.Wire(Placeholders.Find<ZMEUIOutline_ReDeath>(outline, "ReDeath"), "m_UISlider_ExpGauge", Placeholders.Find<UISlider>(outline, "ReDeath/Gauge"));
 			ZMEUIOutlineMng outlines = outline.AddComponent<ZMEUIOutlineMng>();
 			WireAll(outlines, outline, "m_Outline_All:All", "m_Outline_Select:Select", "m_Outline_Base:Base", "m_Outline_ReDeath:ReDeath");
-			Placeholders.Child(panel, "CocktailList");
+			// The cocktail list; the merge tutorial finds it as the ZMEUICocktail shown with the empower and puts its arrow
+			// in its "Anchor/Panel" (ZMEUITutorial.CocktailExec).
+			Placeholders.Build(panel, "CocktailList:ZMEUICocktail", "CocktailList/Anchor/Panel");
 
 			ZMEUIMng mng = ui.AddComponent<ZMEUIMng>();
 			Placeholders.Wire(mng, "m_UIOutlineMng", outlines);

@@ -86,6 +86,44 @@ namespace Tests.Scenes
 		}
 
 		[Fact]
+		public void ScratchPrologue()
+		{
+			using var game = new GameSession(seed => seed["new_player"]["TutorialCount"] = 10, "seed-tutorial.json");
+			try
+			{
+				game.BootToNameInput();
+				PlayerHost.Execute("send " + GameSession.NAME_INPUT + " Submit Tutee");
+				PlayerHost.Execute("press " + GameSession.NAME_NEXT);
+				game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+				PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+				game.RunUntil(() => Application.loadedLevelName == "Home");
+				EngineRuntime.RunFrames(300);
+				St(game, "home");
+				while (TutorialMng.Inst.GetDone() < (int)TutorialDefine.ETutorialEvent.eBeforePrologue) TutorialMng.Inst.Done();
+				TutorialMng.Inst.Home.Init();
+				AppMng.Inst.SetNextScene(Define.EScene.eZombieSelect, 0.3f, 0.1f, 0.3f);
+				game.RunUntil(() => Application.loadedLevelName == "ZombieSelect");
+				EngineRuntime.RunFrames(100);
+				AppMng.Inst.SetNextScene(Define.EScene.eHome, 0.3f, 0.1f, 0.3f);
+				EngineRuntime.RunFrames(100);
+				game.RunUntil(() => Application.loadedLevelName == "Home");
+				for (int i = 0; i < 20 && Application.loadedLevelName != "Quest"; i++) { EngineRuntime.RunFrames(100); St(game, "h"); }
+				EngineRuntime.RunFrames(300);
+				St(game, "quest");
+				for (int i = 0; i < 5; i++) { PlayerHost.Execute("click 10 10"); EngineRuntime.RunFrames(100); }
+				St(game, "talk");
+				PlayerHost.Execute("press UI_Quest/Camera/Anchor/Panel/InfoBar(Clone)/Right_Anchor_Battery/Button_Back");
+				EngineRuntime.RunFrames(400);
+				St(game, "back");
+			}
+			finally
+			{
+				string log = game.Log.ToString();
+				m_out.WriteLine(log.Length > 20000 ? log.Substring(0, 20000) : log);
+			}
+		}
+
+		[Fact]
 		public void ScratchArena()
 		{
 			using var game = new GameSession(seed => seed["new_player"]["TutorialCount"] = 7, "seed-tutorial.json");
