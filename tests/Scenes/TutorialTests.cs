@@ -1,406 +1,286 @@
-// scratch
+// The first-play tutorial of 003, on the server started with seed-tutorial.json: from Title a new player plays the fixed
+// first hunt, whose result counts the chapter; the second hunt is counted when it starts; the field deck is made on the deck
+// screen; the practice card battle replays its shipped log; the mission quest's dungeon (its start talk, the tutorial door)
+// and its reward; and the merge, the cocktail and the prologue end the tutorial, after which Home is the normal one. Each
+// chapter counted sends player_increment_tutorial. A later chapter starts from the seed's count, as a player who played the
+// earlier ones comes back to it.
 using System;
-using System.IO;
+using System.Text.Json.Nodes;
 using Player;
 using Tests.TestSupport;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
+
+using TEvent = TutorialDefine.ETutorialEvent;
 
 namespace Tests.Scenes
 {
 	[Collection(EngineCollection.Name)]
 	public class TutorialTests
 	{
-		private readonly ITestOutputHelper m_out;
-		public TutorialTests(ITestOutputHelper output) { m_out = output; }
+		private const string SEED = "seed-tutorial.json";
+		private const string INCREMENT = "[API] player_increment_tutorial";
+		private const string HOME_TUTORIAL = "UI_Tutorial_Home(Clone)/";
+		private const string SHOOT = "UIHunt/UICamera/Anchor/Panel/UI_Main/AnchorR/Button_Shoot";
+		private const string MERGE = "UI_ZombieMergeEmpower/Camera/Panel/";
+		private const string QUEST_PANEL = "UI_Quest/Camera/Anchor/Panel/";
+		private const string QUEST_DETAIL = "UIQuestDetail(Clone)/Anchor/Panel/QuestDitail/scale/";
+		private const string MISSION_BUTTONS = "UI_MissionVer2/Camera/Panel/UI_3DBtn/";
 
-		private static string Dump(object o, params string[] fields)
+		[Fact]
+		public void ANewPlayerStartsWithTheFixedFirstHuntWhoseResultCountsTheChapter()
 		{
-			if (o == null) return "null";
-			string r = o.GetType().Name + ":";
-			foreach (string f in fields)
+			using var game = new GameSession(null, SEED);
+			Register(game);
+			game.RunUntil(() => Application.loadedLevelName == "Hunt");
+			Assert.Contains("[API] hunt_get_list", game.Log.ToString());
+			EngineRuntime.RunFrames(600);
+			for (int i = 0; i < 4; i++)
 			{
-				System.Reflection.FieldInfo fi = null;
-				for (Type t = o.GetType(); t != null && fi == null; t = t.BaseType) fi = t.GetField(f, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
-				r += " " + f + "=" + (fi == null ? "?" : fi.GetValue(o));
+				Do("click 480 320", 100);
 			}
-			return r;
+			// The starter field deck's five cards are hunted one by one: nine shots (the later cards take two and three hits).
+			for (int shot = 0; shot < 9; shot++)
+			{
+				AimAndShoot();
+			}
+			game.RunUntil(() => Application.loadedLevelName == "HuntResult");
+			Assert.DoesNotContain("[API] hunt_end", game.Log.ToString());
+			EngineRuntime.RunFrames(300);
+			Do("press UI_HuntResult/Camera/InfoBar(Clone)/Right_Anchor_Battery/Button_Back", 0);
+			ArriveHome(game);
+
+			Assert.Contains(INCREMENT, game.Log.ToString());
+			Assert.Equal(1, GameMng.Inst.PlayerInfo.TutorialCount);
+			// Home tells of the second hunt and points at the hunt button, the only footer button on.
+			Assert.Equal((int)TEvent.Hunt2Start, TutorialMng.Inst.GetDone());
+			Assert.NotNull(GameObject.Find(HOME_TUTORIAL + "Arrow_Hunt"));
+			Assert.True(HomeTutorialMng.checkFooterButtonActiveAtTutorial(TutorialDefine.EBtn.eHunt));
+			Assert.False(HomeTutorialMng.checkFooterButtonActiveAtTutorial(TutorialDefine.EBtn.eCard));
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}
 
 		[Fact]
-		public void ScratchFiles()
+		public void TheSecondHuntIsCountedWhenItStartsAndTheFieldDeckWhenItIsSent()
 		{
-			StringWriter log = EngineTest.Reset();
-			TutorialBattleMng mng = new TutorialBattleMng();
-			mng.Init();
-			bool? ok = null;
-			mng.LoadPractice(s => ok = s);
-			for (int i = 0; i < 100 && ok == null; i++) EngineRuntime.RunFrame();
-			m_out.WriteLine($"ok {ok} deck {mng.PracBattleDeck?.items.Length} {mng.PracBattleDeck?.items[0].enemy_name} log {mng.PracBattleLog?.items.Length} {mng.PracBattleLog?.items[0].Values[1]}");
-			foreach (var it in mng.PracBattleLog.items) m_out.WriteLine($"{it.ClassCode} {it.TurnCount} {it.Event} [{string.Join(",", it.Values)}]");
-			m_out.WriteLine(log.ToString());
+			using var game = new GameSession(seed => seed["new_player"]["TutorialCount"] = 1, SEED);
+			Register(game);
+			ArriveHome(game);
+			Do("press UIFooter(Clone)/Anchor/Offset/Button_hunt", 0);
+			game.RunUntil(() => Application.loadedLevelName == "HuntSelectV2");
+			EngineRuntime.RunFrames(300);
+			for (int i = 0; i < 4; i++)
+			{
+				Do("click 10 10", 60);
+			}
+			Do("press UIRevolverHuntField(Clone)/Revolver/_Center", 200);
+			// The course window's tutorial talks, then leaves only the normal course on.
+			Do("press UICoursePopup(Clone)/Window_Tutorial/Button_NomalCourse", 100);
+			Do("send Dialog_SystemYesNo(Clone) onYes", 0);
+			game.RunUntil(() => Application.loadedLevelName == "Hunt");
+			string log = game.Log.ToString();
+			Assert.True(log.IndexOf(INCREMENT) < log.IndexOf("[API] hunt_start"));
+			Assert.Equal(2, GameMng.Inst.PlayerInfo.TutorialCount);
+			// A plain hunt (the guide read on, no kill) up to its time and its result; its return goes Home.
+			EngineRuntime.RunFrames(600);
+			for (int i = 0; i < 4; i++)
+			{
+				Do("click 480 320", 100);
+			}
+			game.RunUntil(() => Application.loadedLevelName == "HuntResult");
+			EngineRuntime.RunFrames(300);
+			Do("press UI_HuntResult/Camera/InfoBar(Clone)/Right_Anchor_Battery/Button_Back", 0);
+			ArriveHome(game);
+
+			// Home's next chapter: the field deck, from the card menu's deck screen.
+			Assert.Equal((int)TEvent.eDeckFieldEdit, TutorialMng.Inst.GetDone());
+			Assert.NotNull(GameObject.Find(HOME_TUTORIAL + "Arrow_Deadman"));
+			Do("press UIFooter(Clone)/Anchor/Offset/Button_deadman", 0);
+			game.RunUntil(() => Application.loadedLevelName == "ZombieSelect");
+			EngineRuntime.RunFrames(300);
+			Do("press UI_ZombieSelect/Camera/Anchor/Panel/Button_Deck", 0);
+			game.RunUntil(() => Application.loadedLevelName == "DeckOrganize");
+			EngineRuntime.RunFrames(300);
+			// The deck tutorial points at the auto edit; its OK lets the screen be left, which sends the deck and the count.
+			Do("press UI_DeckTopMenu(Clone)/Others/Button_Auto", 60);
+			Do("press UIAutoEdit(Clone)/Anchor/Panel/AutoEditPopup/Ok", 60);
+			Do("press UI_DeckOrganize/Camera/Anchor/Panel/Infobar/Infobar(Clone)/Right_Anchor_Battery/Button_Back", 0);
+			game.RunUntil(() => Application.loadedLevelName == "Home");
+			Assert.Contains("[API] deck_update", game.Log.ToString());
+			Assert.Equal(3, GameMng.Inst.PlayerInfo.TutorialCount);
+			// The tutorial auto edit filled the deck to its capacity.
+			Assert.Equal(DeckInfo.Capacity, GameMng.Inst.PlayerInfo.Deck.FieldDeck.DeckNum);
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}
 
 		[Fact]
-		public void ScratchDeck()
+		public void ThePracticeBattleReplaysItsShippedLogAndCountsTheChapter()
 		{
-			using var game = new GameSession(seed => seed["new_player"]["TutorialCount"] = 2, "seed-tutorial.json");
-			try
+			using var game = new GameSession(seed => seed["new_player"]["TutorialCount"] = 3, SEED);
+			Register(game);
+			// Home's talk leads straight to the practice battle.
+			game.RunUntil(() => Application.loadedLevelName == "CardBattle");
+			Assert.Equal("TUTORIAL_PRACTICE_RIVAL_NAME", TutorialMng.Inst.Colosseum.GetPracticeDeckInfo().enemy_name);
+			Assert.Equal(40, TutorialMng.Inst.Colosseum.BattleMng.BattleLog.Length);
+			// Taps play it on up to its result, which a tap on the result closes.
+			for (int i = 0; i < 20 && Application.loadedLevelName == "CardBattle"; i++)
 			{
-				game.BootToNameInput();
-				PlayerHost.Execute("send " + GameSession.NAME_INPUT + " Submit Tutee");
-				PlayerHost.Execute("press " + GameSession.NAME_NEXT);
-				game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
-				PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
-				game.RunUntil(() => Application.loadedLevelName == "Home");
-				EngineRuntime.RunFrames(300);
-				m_out.WriteLine($"home step {(TutorialDefine.ETutorialEvent)TutorialMng.Inst.GetDone()} count {GameMng.Inst.PlayerInfo.TutorialCount}");
-				PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_deadman");
-				EngineRuntime.RunFrames(300);
-				PlayerHost.Execute("press UI_ZombieSelect/Camera/Anchor/Panel/Button_Deck");
-				EngineRuntime.RunFrames(300);
-				m_out.WriteLine($"scene {Application.loadedLevelName} step {(TutorialDefine.ETutorialEvent)TutorialMng.Inst.GetDone()} count {GameMng.Inst.PlayerInfo.TutorialCount}");
-				PlayerHost.Execute("children UI_DeckOrganize/Camera/Anchor/Panel/DeckTop/List/Grid");
-				m_out.WriteLine($"auto {GameObject.Find("UI_DeckTopMenu(Clone)/Others/Button_Auto")?.GetComponent<Collider>()?.enabled} {Dump(UnityEngine.Object.FindObjectOfType<UIDeckTop>(), "m_IsEvent")}");
-				PlayerHost.Execute("press UI_DeckTopMenu(Clone)/Others/Button_Auto");
-				EngineRuntime.RunFrames(60);
-				m_out.WriteLine($"autoedit {GameObject.Find("UIAutoEdit(Clone)") != null} {Dump(UnityEngine.Object.FindObjectOfType<UIDeckTop>(), "m_IsEvent")}");
-				PlayerHost.Execute("press UIAutoEdit(Clone)/Anchor/Panel/AutoEditPopup/Ok");
-				EngineRuntime.RunFrames(60);
-				m_out.WriteLine($"ok {GameObject.Find("UIAutoEdit(Clone)") != null} {Dump(UnityEngine.Object.FindObjectOfType<UIDeckTop>(), "m_IsEvent")} back {GameObject.Find("UI_DeckOrganize/Camera/Anchor/Panel/Infobar/Infobar(Clone)/Right_Anchor_Battery/Button_Back")?.GetComponent<UIButton>()?.isEnabled}");
-				PlayerHost.Execute("press UI_DeckOrganize/Camera/Anchor/Panel/Infobar/Infobar(Clone)/Right_Anchor_Battery/Button_Back");
-				EngineRuntime.RunFrames(300);
-				m_out.WriteLine($"scene {Application.loadedLevelName} step {(TutorialDefine.ETutorialEvent)TutorialMng.Inst.GetDone()} count {GameMng.Inst.PlayerInfo.TutorialCount}");
+				Do("swipe 480 320 480 320", 300);
+				PlayerHost.Execute("press UI_BattleResult/Camera_Result/Anchor/Sprite_OverAll");
 			}
-			finally
-			{
-				string log = game.Log.ToString();
-				m_out.WriteLine(log.Length > 20000 ? log.Substring(0, 20000) : log);
-			}
-		}
-
-		private void St(GameSession game, string what)
-		{
-			m_out.WriteLine($"{what}: scene {Application.loadedLevelName} step {(TutorialDefine.ETutorialEvent)TutorialMng.Inst.GetDone()} count {GameMng.Inst.PlayerInfo.TutorialCount} end {GameMng.Inst.PlayerInfo.IsTutorialEnd} ok {GameObject.Find(GameSession.DIALOG_OK) != null}");
+			ArriveHome(game);
+			Assert.Contains(INCREMENT, game.Log.ToString());
+			Assert.Equal(4, GameMng.Inst.PlayerInfo.TutorialCount);
+			Assert.Equal((int)TEvent.eStartMission, TutorialMng.Inst.GetDone());
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}
 
 		[Fact]
-		public void ScratchPrologue()
+		public void TheMissionQuestItsTutorialDungeonAndItsRewardAreCounted()
 		{
-			using var game = new GameSession(seed => seed["new_player"]["TutorialCount"] = 10, "seed-tutorial.json");
-			try
-			{
-				game.BootToNameInput();
-				PlayerHost.Execute("send " + GameSession.NAME_INPUT + " Submit Tutee");
-				PlayerHost.Execute("press " + GameSession.NAME_NEXT);
-				game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
-				PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
-				game.RunUntil(() => Application.loadedLevelName == "Home");
-				EngineRuntime.RunFrames(300);
-				St(game, "home");
-				while (TutorialMng.Inst.GetDone() < (int)TutorialDefine.ETutorialEvent.eBeforePrologue) TutorialMng.Inst.Done();
-				TutorialMng.Inst.Home.Init();
-				AppMng.Inst.SetNextScene(Define.EScene.eZombieSelect, 0.3f, 0.1f, 0.3f);
-				game.RunUntil(() => Application.loadedLevelName == "ZombieSelect");
-				EngineRuntime.RunFrames(100);
-				AppMng.Inst.SetNextScene(Define.EScene.eHome, 0.3f, 0.1f, 0.3f);
-				EngineRuntime.RunFrames(100);
-				game.RunUntil(() => Application.loadedLevelName == "Home");
-				for (int i = 0; i < 20 && Application.loadedLevelName != "Quest"; i++) { EngineRuntime.RunFrames(100); St(game, "h"); }
-				EngineRuntime.RunFrames(300);
-				St(game, "quest");
-				for (int i = 0; i < 5; i++) { PlayerHost.Execute("click 10 10"); EngineRuntime.RunFrames(100); }
-				St(game, "talk");
-				PlayerHost.Execute("press UI_Quest/Camera/Anchor/Panel/InfoBar(Clone)/Right_Anchor_Battery/Button_Back");
-				EngineRuntime.RunFrames(400);
-				St(game, "back");
-			}
-			finally
-			{
-				string log = game.Log.ToString();
-				m_out.WriteLine(log.Length > 20000 ? log.Substring(0, 20000) : log);
-			}
-		}
+			using var game = new GameSession(seed => seed["new_player"]["TutorialCount"] = 4, SEED);
+			Register(game);
+			ArriveHome(game);
+			Do("press UIFooter(Clone)/Anchor/Offset/Button_bar", 300);
+			Do("press " + QUEST_PANEL + "Front/Button_Quest", 100);
+			Do("press " + QUEST_PANEL + "List/Quest_List_Quest/Quest_Grid/uncheck_No0002", 100);
+			Do("press " + QUEST_DETAIL + "Button_ReceiveOrder", 30);
+			Do("send Dialog_SystemYesNo(Clone) onYes", 0);
+			ArriveHome(game);
+			Assert.Equal(5, GameMng.Inst.PlayerInfo.TutorialCount);
 
-		[Fact]
-		public void ScratchArena()
-		{
-			using var game = new GameSession(seed => seed["new_player"]["TutorialCount"] = 7, "seed-tutorial.json");
-			try
+			// The dungeon: its start talk (two notices), the tutorial door's talk counts the chapter, the room, the exit.
+			Do("press Home_3DMap/Map/Building/MissionArrow(Clone)", 0);
+			game.RunUntil(() => Application.loadedLevelName == "Mission");
+			EngineRuntime.RunFrames(600);
+			Do("send Dialog_SystemOk(Clone) onOk", 100);
+			Do("send Dialog_SystemOk(Clone) onOk", 100);
+			Do("press " + MISSION_BUTTONS + "Btn_Walk", 600);
+			Do("send Dialog_SystemOk(Clone) onOk", 100);
+			Assert.Equal(6, GameMng.Inst.PlayerInfo.TutorialCount);
+			Do("press " + MISSION_BUTTONS + "Btn_DoorR", 600);
+			Do("press " + MISSION_BUTTONS + "Btn_Walk", 600);
+			Do("press " + MISSION_BUTTONS + "Btn_Walk", 0);
+			ArriveHome(game);
+
+			// The cleared quest's reward on the quest board counts the chapter; then Home points at the arena.
+			Do("press UIFooter(Clone)/Anchor/Offset/Button_bar", 300);
+			Do("press " + QUEST_PANEL + "Front/Button_Quest", 100);
+			foreach (Transform row in GameObject.Find(QUEST_PANEL + "List/Quest_List_Quest/Quest_Grid").transform)
 			{
-				game.BootToNameInput();
-				PlayerHost.Execute("send " + GameSession.NAME_INPUT + " Submit Tutee");
-				PlayerHost.Execute("press " + GameSession.NAME_NEXT);
-				game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
-				PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
-				game.RunUntil(() => Application.loadedLevelName == "Home");
-				EngineRuntime.RunFrames(300);
-				St(game, "home");
-				Action z = () => m_out.WriteLine(Dump(UnityEngine.Object.FindObjectOfType<UIDeckTopView>(), "m_Page") + Dump(UIColosseumTutorial.Inst, "m_TutorialStep", "m_IsEnd", "m_IsNext") + " " + Dump(UnityEngine.Object.FindObjectOfType<SceneColosseum>(), "m_Step") + $" cstep {(TutorialDefine.ETutorialEvent)(TutorialMng.Inst.Colosseum?.TutorialStep ?? -1)} gstep {(TutorialDefine.ETutorialEvent)TutorialMng.Inst.GetDone()} scene {Application.loadedLevelName} count {GameMng.Inst.PlayerInfo.TutorialCount}");
-				foreach (string c in new[] { "press UIFooter(Clone)/Anchor/Offset/Button_colosseum", "press UIColOption(Clone)/Anchor/Btn_Edit", "swipe 700 320 200 320", "children" })
+				if (row.name.EndsWith("No0002"))
 				{
-					PlayerHost.Execute(c);
-					EngineRuntime.RunFrames(300);
-					m_out.WriteLine(c);
-					z();
+					Do("press " + QUEST_PANEL + "List/Quest_List_Quest/Quest_Grid/" + row.name, 100);
 				}
 			}
-			finally
-			{
-				string log = game.Log.ToString();
-				m_out.WriteLine(log.Length > 20000 ? log.Substring(0, 20000) : log);
-			}
+			Do("press " + QUEST_DETAIL + "Button_ReceiveReward", 300);
+			ArriveHome(game);
+			Assert.Contains("[API] quest_gain_bonus", game.Log.ToString());
+			Assert.Equal(7, GameMng.Inst.PlayerInfo.TutorialCount);
+			Assert.Equal((int)TEvent.eInColiseum, TutorialMng.Inst.GetDone());
+			Assert.True(HomeTutorialMng.checkFooterButtonActiveAtTutorial(TutorialDefine.EBtn.eColosseum));
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}
 
 		[Fact]
-		public void ScratchMerge()
+		public void TheMergeTheCocktailAndThePrologueEndTheTutorial()
 		{
-			using var game = new GameSession(seed => seed["new_player"]["TutorialCount"] = 9, "seed-tutorial.json");
-			try
-			{
-				game.BootToNameInput();
-				PlayerHost.Execute("send " + GameSession.NAME_INPUT + " Submit Tutee");
-				PlayerHost.Execute("press " + GameSession.NAME_NEXT);
-				game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
-				PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
-				game.RunUntil(() => Application.loadedLevelName == "Home");
-				EngineRuntime.RunFrames(300);
-				St(game, "home");
-				PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_deadman");
-				EngineRuntime.RunFrames(300);
-				PlayerHost.Execute("press UI_ZombieSelect/Camera/Anchor/Panel/Button_Merge");
-				EngineRuntime.RunFrames(300);
-				St(game, "merge");
-				Action z = () => m_out.WriteLine(Dump(UnityEngine.Object.FindObjectOfType<ZMEUITutorial>(), "m_Step", "m_IsEnd") + " " + Dump(UnityEngine.Object.FindObjectOfType<SceneZombieMergeEmpower>(), "m_Step", "m_SubMode") + $" sel {UnityEngine.Object.FindObjectOfType<SceneZombieMergeEmpower>()?.GetSelectCount()} valid {UnityEngine.Object.FindObjectOfType<AJUICardScroll>()?.cardScrollVailed}" + $" gstep {(TutorialDefine.ETutorialEvent)TutorialMng.Inst.GetDone()} scene {Application.loadedLevelName} count {GameMng.Inst.PlayerInfo.TutorialCount}");
-				z();
-				foreach (string c in new[] { "press UI_ZombieMergeEmpower/Camera/Panel/Buttons/Button_Merge", "press UI_ZombieMergeEmpower/Camera/Panel/SacrificeList/Multi", "press UICardScroll(Clone)/ScrollList/grid/Items/SelCard0", "press UI_ZombieMergeEmpower/Camera/Panel/Mergecost/Button_Select", "press UI_ZombieMergeEmpower/Camera/Panel/Mergecost/Button_Exec", "press UI_ZombieMergeResult/Camera/Panel/PanelTouch", "press UI_ZombieMergeResult/Camera/Panel/PanelTouch" })
-				{
-					PlayerHost.Execute(c);
-					EngineRuntime.RunFrames(200);
-					m_out.WriteLine(c);
-					z();
-					PlayerHost.Execute("children UICardScroll(Clone)/ScrollList/grid/Items");
-				}
-				EngineRuntime.RunFrames(300);
-				foreach (string c in new[] { "press UIFooter(Clone)/Anchor/Offset/Button_deadman", "press UI_ZombieSelect/Camera/Anchor/Panel/Button_Merge", "press UI_ZombieMergeEmpower/Camera/Panel/Buttons/Button_Empower", "press UI_ZombieMergeEmpower/Camera/Panel/CocktailList/Cocktail2", "press UICocktail(Clone)/Anchor/Panel/Btn_OK", "send Dialog_SystemOk(Clone) onOk", "click 10 10", "press InfoBar(Clone)/Right_Anchor_Battery/Button_Back", "press InfoBar(Clone)/Right_Anchor_Battery/Button_Back" })
-				{
-					PlayerHost.Execute(c);
-					EngineRuntime.RunFrames(300);
-					m_out.WriteLine(c);
-					z();
-				}
-			}
-			finally
-			{
-				string log = game.Log.ToString();
-				m_out.WriteLine(log.Length > 20000 ? log.Substring(0, 20000) : log);
-			}
+			using var game = new GameSession(seed => seed["new_player"]["TutorialCount"] = 9, SEED);
+			Register(game);
+			ArriveHome(game);
+			ToMergeScreen(game);
+			// The merge: the material picked (the select button comes on with it), the merge carried out and its result left.
+			Do("press " + MERGE + "Buttons/Button_Merge", 200);
+			Do("press " + MERGE + "SacrificeList/Multi", 200);
+			Do("press UICardScroll(Clone)/ScrollList/grid/Items/SelCard0", 200);
+			Do("press " + MERGE + "Mergecost/Button_Select", 200);
+			Do("press " + MERGE + "Mergecost/Button_Exec", 0);
+			game.RunUntil(() => Application.loadedLevelName == "ZombieMergeResult");
+			EngineRuntime.RunFrames(200);
+			Do("press UI_ZombieMergeResult/Camera/Panel/PanelTouch", 200);
+			Do("press UI_ZombieMergeResult/Camera/Panel/PanelTouch", 0);
+			ArriveHome(game);
+			Assert.Contains("[API] card_fusion", game.Log.ToString());
+			Assert.Equal(10, GameMng.Inst.PlayerInfo.TutorialCount);
+
+			// The cocktail: the empower button, an attack gem given.
+			ToMergeScreen(game);
+			Do("press " + MERGE + "Buttons/Button_Empower", 300);
+			Do("press " + MERGE + "CocktailList/Cocktail2", 300);
+			Do("press UICocktail(Clone)/Anchor/Panel/Btn_OK", 300);
+			Do("send Dialog_SystemOk(Clone) onOk", 300);
+			Assert.Equal((int)TEvent.eBeforePrologue, TutorialMng.Inst.GetDone());
+
+			// Home's prologue plays its movie once and leads to the quest board, whose talk ends the tutorial.
+			Do("press InfoBar(Clone)/Right_Anchor_Battery/Button_Back", 0);
+			game.RunUntil(() => Application.loadedLevelName == "Quest");
+			game.RunUntil(() => GameMng.Inst.PlayerInfo.IsTutorialEnd);
+			EngineRuntime.RunFrames(300);
+			Do("press " + QUEST_PANEL + "InfoBar(Clone)/Right_Anchor_Battery/Button_Back", 0);
+			game.RunUntil(() => Application.loadedLevelName == "Home");
+			EngineRuntime.RunFrames(300);
+
+			string log = game.Log.ToString();
+			Assert.Single(log.Split('\n'), line => line.Contains("PlayFullScreenMovie"));
+			Assert.Contains("[Log] [AdXCtrl] TutorialClear", log);
+			Assert.Equal(11, GameMng.Inst.PlayerInfo.TutorialCount);
+			Assert.True(TutorialMng.Inst.IsEnd);
+			// The normal Home: no tutorial overlay, every footer button on.
+			Assert.Null(GameObject.Find("UI_Tutorial_Home(Clone)"));
+			Assert.True(HomeTutorialMng.checkFooterButtonActiveAtTutorial(TutorialDefine.EBtn.eColosseum));
+			Assert.DoesNotContain("[Exception]", log);
 		}
 
-		[Fact]
-		public void ScratchMission()
+		/// <summary>Registers a new player from Title (the tutorial player has its decks: Home asks for none).</summary>
+		private static void Register(GameSession game)
 		{
-			using var game = new GameSession(seed => seed["new_player"]["TutorialCount"] = 4, "seed-tutorial.json");
-			try
-			{
-				game.BootToNameInput();
-				PlayerHost.Execute("send " + GameSession.NAME_INPUT + " Submit Tutee");
-				PlayerHost.Execute("press " + GameSession.NAME_NEXT);
-				game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
-				PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
-				game.RunUntil(() => Application.loadedLevelName == "Home");
-				EngineRuntime.RunFrames(300);
-				St(game, "home");
-				PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_bar");
-				EngineRuntime.RunFrames(300);
-				PlayerHost.Execute("press UI_Quest/Camera/Anchor/Panel/Front/Button_Quest");
-				EngineRuntime.RunFrames(100);
-				PlayerHost.Execute("press UI_Quest/Camera/Anchor/Panel/List/Quest_List_Quest/Quest_Grid/uncheck_No0002");
-				EngineRuntime.RunFrames(100);
-				PlayerHost.Execute("press UIQuestDetail(Clone)/Anchor/Panel/QuestDitail/scale/Button_ReceiveOrder");
-				EngineRuntime.RunFrames(30);
-				PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
-				EngineRuntime.RunFrames(400);
-				St(game, "accepted");
-				PlayerHost.Execute("press Home_3DMap/Map/Building/MissionArrow(Clone)");
-				EngineRuntime.RunFrames(600);
-				St(game, "mission");
-				for (int i = 0; i < 3; i++) { PlayerHost.Execute("send Dialog_SystemOk(Clone) onOk"); EngineRuntime.RunFrames(100); }
-				St(game, "start done");
-				PlayerHost.Execute("press UI_MissionVer2/Camera/Panel/UI_3DBtn/Btn_Walk");
-				EngineRuntime.RunFrames(600);
-				St(game, "at door");
-				for (int i = 0; i < 2; i++) { PlayerHost.Execute("send Dialog_SystemOk(Clone) onOk"); EngineRuntime.RunFrames(100); }
-				St(game, "door talk");
-				PlayerHost.Execute("children UI_MissionVer2/Camera/Panel/UI_3DBtn");
-				PlayerHost.Execute("press UI_MissionVer2/Camera/Panel/UI_3DBtn/Btn_DoorR");
-				EngineRuntime.RunFrames(600);
-				for (int i = 0; i < 3; i++) { PlayerHost.Execute("swipe 480 320 480 320"); EngineRuntime.RunFrames(100); }
-				St(game, "room");
-				PlayerHost.Execute("children UI_MissionVer2/Camera/Panel/UI_3DBtn");
-				PlayerHost.Execute("press UI_MissionVer2/Camera/Panel/UI_3DBtn/Btn_Walk");
-				EngineRuntime.RunFrames(600);
-				St(game, "exit");
-				PlayerHost.Execute("children UI_MissionVer2/Camera/Panel/UI_3DBtn");
-				PlayerHost.Execute("press UI_MissionVer2/Camera/Panel/UI_3DBtn/Btn_Walk");
-				EngineRuntime.RunFrames(600);
-				for (int i = 0; i < 3; i++) { PlayerHost.Execute("swipe 480 320 480 320"); EngineRuntime.RunFrames(200); }
-				St(game, "after");
-				PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_bar");
-				EngineRuntime.RunFrames(300);
-				PlayerHost.Execute("press UI_Quest/Camera/Anchor/Panel/Front/Button_Quest");
-				EngineRuntime.RunFrames(100);
-				PlayerHost.Execute("children UI_Quest/Camera/Anchor/Panel/List/Quest_List_Quest/Quest_Grid");
-				foreach (Transform t in GameObject.Find("UI_Quest/Camera/Anchor/Panel/List/Quest_List_Quest/Quest_Grid").transform) if (t.name.EndsWith("0002")) PlayerHost.Execute("press UI_Quest/Camera/Anchor/Panel/List/Quest_List_Quest/Quest_Grid/" + t.name);
-				EngineRuntime.RunFrames(100);
-				PlayerHost.Execute("press UIQuestDetail(Clone)/Anchor/Panel/QuestDitail/scale/Button_ReceiveReward");
-				EngineRuntime.RunFrames(30);
-				PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
-				EngineRuntime.RunFrames(300);
-				for (int i = 0; i < 4; i++) { PlayerHost.Execute("click 10 10"); EngineRuntime.RunFrames(100); }
-				St(game, "reward");
-			}
-			finally
-			{
-				string log = game.Log.ToString();
-				m_out.WriteLine(log.Length > 20000 ? log.Substring(0, 20000) : log);
-			}
+			game.BootToNameInput();
+			PlayerHost.Execute("send " + GameSession.NAME_INPUT + " Submit Tutee");
+			PlayerHost.Execute("press " + GameSession.NAME_NEXT);
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
 		}
 
-		[Fact]
-		public void ScratchPractice()
+		private static void ArriveHome(GameSession game)
 		{
-			using var game = new GameSession(seed => seed["new_player"]["TutorialCount"] = 3, "seed-tutorial.json");
-			try
-			{
-				game.BootToNameInput();
-				PlayerHost.Execute("send " + GameSession.NAME_INPUT + " Submit Tutee");
-				PlayerHost.Execute("press " + GameSession.NAME_NEXT);
-				game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
-				PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
-				game.RunUntil(() => Application.loadedLevelName == "Home");
-				m_out.WriteLine($"home step {(TutorialDefine.ETutorialEvent)TutorialMng.Inst.GetDone()} count {GameMng.Inst.PlayerInfo.TutorialCount}");
-				for (int i = 0; i < 300 && Application.loadedLevelName == "Home"; i++) EngineRuntime.RunFrames(10);
-				m_out.WriteLine($"scene {Application.loadedLevelName} step {(TutorialDefine.ETutorialEvent)TutorialMng.Inst.GetDone()} count {GameMng.Inst.PlayerInfo.TutorialCount}");
-				for (int i = 0; i < 40 && Application.loadedLevelName != "Home"; i++)
-				{
-					PlayerHost.Execute("swipe 480 320 480 320");
-					EngineRuntime.RunFrames(300);
-					PlayerHost.Execute("press UI_BattleResult/Camera_Result/Anchor/Sprite_OverAll");
-					m_out.WriteLine($"scene {Application.loadedLevelName} count {GameMng.Inst.PlayerInfo.TutorialCount}");
-				}
-				EngineRuntime.RunFrames(300);
-				m_out.WriteLine($"scene {Application.loadedLevelName} step {(TutorialDefine.ETutorialEvent)TutorialMng.Inst.GetDone()} count {GameMng.Inst.PlayerInfo.TutorialCount} {GameObject.Find("UI_Tutorial_Home(Clone)/QuestIconMes") != null}");
-				PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_bar");
-				EngineRuntime.RunFrames(300);
-				PlayerHost.Execute("press UI_Quest/Camera/Anchor/Panel/Front/Button_Quest");
-				EngineRuntime.RunFrames(100);
-				PlayerHost.Execute("children UI_Quest/Camera/Anchor/Panel/List/Quest_List_Quest/Quest_Grid");
-				PlayerHost.Execute("press UI_Quest/Camera/Anchor/Panel/List/Quest_List_Quest/Quest_Grid/uncheck_No0002");
-				EngineRuntime.RunFrames(100);
-				PlayerHost.Execute("press UIQuestDetail(Clone)/Anchor/Panel/QuestDitail/scale/Button_ReceiveOrder");
-				EngineRuntime.RunFrames(30);
-				PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
-				EngineRuntime.RunFrames(300);
-				m_out.WriteLine($"scene {Application.loadedLevelName} step {(TutorialDefine.ETutorialEvent)TutorialMng.Inst.GetDone()} count {GameMng.Inst.PlayerInfo.TutorialCount} ms {TutorialMng.Inst.Mission.GetMissionState()}");
-				for (int i = 0; i < 10; i++) { PlayerHost.Execute("click 10 10"); EngineRuntime.RunFrames(60); }
-				m_out.WriteLine($"scene {Application.loadedLevelName} step {(TutorialDefine.ETutorialEvent)TutorialMng.Inst.GetDone()} count {GameMng.Inst.PlayerInfo.TutorialCount} ms {TutorialMng.Inst.Mission.GetMissionState()}");
-			}
-			finally
-			{
-				string log = game.Log.ToString();
-				m_out.WriteLine(log.Length > 20000 ? log.Substring(0, 20000) : log);
-			}
+			game.RunUntil(() => Application.loadedLevelName == "Home");
+			EngineRuntime.RunFrames(300);
 		}
 
-		[Fact]
-		public void Scratch()
+		private static void ToMergeScreen(GameSession game)
 		{
-			using var game = new GameSession(null, "seed-tutorial.json");
-			try
+			Do("press UIFooter(Clone)/Anchor/Offset/Button_deadman", 0);
+			game.RunUntil(() => Application.loadedLevelName == "ZombieSelect");
+			EngineRuntime.RunFrames(300);
+			Do("press UI_ZombieSelect/Camera/Anchor/Panel/Button_Merge", 0);
+			game.RunUntil(() => Application.loadedLevelName == "ZombieMergeEmpower");
+			EngineRuntime.RunFrames(300);
+		}
+
+		/// <summary>
+		/// Turns the view (a finger dragged across the screen) towards the enemy until it is in the sight, shoots, puts the
+		/// won card away (taps) and reads on (a tap on the guide).
+		/// </summary>
+		private static void AimAndShoot()
+		{
+			for (int turn = 0; turn < 12 && !(UnityEngine.Object.FindObjectOfType<UITarget>().IsTarget && GameObject.Find(SHOOT) is GameObject shoot
+				&& shoot.GetComponent<UIImageButton>().enabled); turn++)
 			{
-				game.BootToNameInput();
-				PlayerHost.Execute("send " + GameSession.NAME_INPUT + " Submit Tutee");
-				PlayerHost.Execute("press " + GameSession.NAME_NEXT);
-				game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
-				PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
-				game.RunUntil(() => Application.loadedLevelName == "Hunt");
-				EngineRuntime.RunFrames(600);
-				for (int i = 0; i < 4; i++)
-				{
-					PlayerHost.Execute("click 480 320");
-					EngineRuntime.RunFrames(100);
-				}
-				for (int i = 0; i < 12 && Application.loadedLevelName == "Hunt"; i++)
-				{
-					const string SHOOT = "UIHunt/UICamera/Anchor/Panel/UI_Main/AnchorR/Button_Shoot";
-					for (int k = 0; k < 8 && !(UnityEngine.Object.FindObjectOfType<UITarget>().IsTarget && GameObject.Find(SHOOT) is GameObject shoot && shoot.GetComponent<UIImageButton>().enabled); k++)
-					{
-						Transform cam = GameObject.Find("First Person Controller/Main Camera").transform;
-						HEnemyBase en = UnityEngine.Object.FindObjectOfType<HEnemyBase>();
-						bool right = en == null || Vector3.Cross(cam.forward, en.transform.position - cam.position).y > 0;
-						PlayerHost.Execute(right ? "swipe 480 320 520 320" : "swipe 520 320 480 320");
-						EngineRuntime.RunFrames(30);
-						m_out.WriteLine(" fwd " + GameObject.Find("First Person Controller/Main Camera").transform.forward + " target " + UnityEngine.Object.FindObjectOfType<UITarget>().IsTarget + " " + SceneHunt.SharedInstance.GetType().GetField("m_Step", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(SceneHunt.SharedInstance));
-						if (false) foreach (GameObject eo in (System.Collections.IList)typeof(HEnemyEmitter).GetField("m_EnemyArray", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(UnityEngine.Object.FindObjectOfType<HEnemyEmitter>())) { HEnemyBase e = eo ? eo.GetComponent<HEnemyBase>() : null; m_out.WriteLine($"  enemy {(bool)eo} {eo?.activeInHierarchy} pos {eo?.transform.position} {Dump(e, "m_State", "m_HuntCount")} dead {e?.Anim?.IsPlayDead()}"); }
-					}
-					PlayerHost.Execute("press " + SHOOT);
-					EngineRuntime.RunFrames(200);
-					PlayerHost.Execute("swipe 480 320 480 320");
-					EngineRuntime.RunFrames(100);
-					PlayerHost.Execute("swipe 480 320 480 320");
-					EngineRuntime.RunFrames(100);
-					PlayerHost.Execute("click 480 320");
-					EngineRuntime.RunFrames(100);
-					m_out.WriteLine($"step {TutorialMng.Inst.GetDone()} hunt {TutorialMng.Inst.Hunt.GetHuntCount()} scene {Application.loadedLevelName} {Dump(SceneHunt.SharedInstance, "m_Step", "m_SubStep", "m_Init")} {Dump(UnityEngine.Object.FindObjectOfType<UIHuntTutorial>(), "m_Step", "m_IsDisp", "m_IsInvalid")} locked {SceneHunt.SharedInstance?.UIManager?.Locked} {Dump(UnityEngine.Object.FindObjectOfType<HEnemyEmitter>(), "m_Stop", "m_Init", "m_InitGimmick", "m_isNowCreatingEnemy", "m_isTutorial_1st", "m_EnemyWalkNum", "m_EnemyIndex")} enemies {UnityEngine.Object.FindObjectsOfType<HEnemyBase>().Length}");
-					foreach (HEnemyBase e in UnityEngine.Object.FindObjectsOfType<HEnemyBase>()) m_out.WriteLine($"  enemy {e.name} {e.GetType().Name} pos {e.transform.position} {Dump(e, "m_State", "m_HuntCount")} target {UnityEngine.Object.FindObjectOfType<UITarget>().IsTarget} cam {GameObject.Find("First Person Controller/Main Camera").transform.position} fwd {GameObject.Find("First Person Controller/Main Camera").transform.forward}");
-					PlayerHost.Execute("click 480 320");
-					EngineRuntime.RunFrames(100);
-				}
-				game.RunUntil(() => Application.loadedLevelName == "HuntResult");
-				for (int i = 0; i < 10; i++)
-				{
-					m_out.WriteLine($"result step {TutorialMng.Inst.GetDone()} {Dump(UnityEngine.Object.FindObjectOfType<SceneHuntResult>(), "m_Step")} ev {EventStage.IsOpenMsgWnd}");
-					PlayerHost.Execute("click 10 10");
-					EngineRuntime.RunFrames(60);
-				}
-				PlayerHost.Execute("press UI_HuntResult/Camera/InfoBar(Clone)/Right_Anchor_Battery/Button_Back");
-				EngineRuntime.RunFrames(300);
-				game.RunUntil(() => Application.loadedLevelName == "Home");
-				EngineRuntime.RunFrames(300);
-				m_out.WriteLine($"home step {(TutorialDefine.ETutorialEvent)TutorialMng.Inst.GetDone()} count {GameMng.Inst.PlayerInfo.TutorialCount}");
-				PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_hunt");
-				EngineRuntime.RunFrames(300);
-				for (int i = 0; i < 4; i++) { PlayerHost.Execute("click 10 10"); EngineRuntime.RunFrames(60); }
-				m_out.WriteLine($"scene {Application.loadedLevelName} step {(TutorialDefine.ETutorialEvent)TutorialMng.Inst.GetDone()}");
-				PlayerHost.Execute("press UIRevolverHuntField(Clone)/Revolver/_Center");
-				EngineRuntime.RunFrames(200);
-				for (int i = 0; i < 6; i++) { PlayerHost.Execute("click 10 10"); EngineRuntime.RunFrames(60); }
-				PlayerHost.Execute("press UICoursePopup(Clone)/Window_Tutorial/Button_NomalCourse");
-				EngineRuntime.RunFrames(100);
-				PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
-				EngineRuntime.RunFrames(600);
-				m_out.WriteLine($"scene {Application.loadedLevelName} step {(TutorialDefine.ETutorialEvent)TutorialMng.Inst.GetDone()} count {GameMng.Inst.PlayerInfo.TutorialCount}");
-				for (int i = 0; i < 4; i++) { PlayerHost.Execute("click 480 320"); EngineRuntime.RunFrames(100); m_out.WriteLine($"h2 {Dump(SceneHunt.SharedInstance, "m_Step")} {Dump(UnityEngine.Object.FindObjectOfType<UIHuntTutorial>(), "m_Step", "m_IsDisp")}"); }
-				PlayerHost.Execute("press UIHunt/UICamera/Anchor/Panel/UI_Main/AnchorR/Button_Shoot");
-				EngineRuntime.RunFrames(200);
-				PlayerHost.Execute("swipe 480 320 480 320");
-				EngineRuntime.RunFrames(100);
-				PlayerHost.Execute("swipe 480 320 480 320");
-				game.RunUntil(() => Application.loadedLevelName == "HuntResult");
-				EngineRuntime.RunFrames(200);
-				for (int i = 0; i < 6; i++) { PlayerHost.Execute("click 10 10"); EngineRuntime.RunFrames(60); }
-				PlayerHost.Execute("press UI_HuntResult/Camera/InfoBar(Clone)/Right_Anchor_Battery/Button_Back");
-				game.RunUntil(() => Application.loadedLevelName == "Home");
-				EngineRuntime.RunFrames(300);
-				for (int i = 0; i < 4; i++) { m_out.WriteLine($"home2 step {(TutorialDefine.ETutorialEvent)TutorialMng.Inst.GetDone()} count {GameMng.Inst.PlayerInfo.TutorialCount} arrows {string.Join(",", Array.ConvertAll(new[]{"Arrow_Hunt","Arrow_Areana","Arrow_Bar","Arrow_Deadman"}, n => n + "=" + (GameObject.Find("UI_Tutorial_Home(Clone)/" + n) != null)))}"); PlayerHost.Execute("click 10 10"); EngineRuntime.RunFrames(60); }
+				Transform eye = GameObject.Find("First Person Controller/Main Camera").transform;
+				HEnemyBase enemy = UnityEngine.Object.FindObjectOfType<HEnemyBase>();
+				bool right = enemy == null || Vector3.Cross(eye.forward, enemy.transform.position - eye.position).y > 0;
+				Do(right ? "swipe 480 320 520 320" : "swipe 520 320 480 320", 30);
 			}
-			finally
-			{
-				string log = game.Log.ToString();
-				m_out.WriteLine(log.Length > 20000 ? log.Substring(0, 20000) : log);
-			}
+			Do("press " + SHOOT, 200);
+			Do("swipe 480 320 480 320", 100);
+			Do("swipe 480 320 480 320", 100);
+			Do("click 480 320", 100);
+		}
+
+		private static void Do(string command, int frames)
+		{
+			PlayerHost.Execute(command);
+			EngineRuntime.RunFrames(frames);
 		}
 	}
 }
