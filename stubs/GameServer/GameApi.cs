@@ -73,7 +73,7 @@ namespace GameServer
 		/// <summary>A player was just registered (player_create): the my-room state it starts with.</summary>
 		partial void NewPlayerAzito(Player player);
 
-		/// <summary>A new account's player was just made, with its cards (user_login): the tutorial's starter deck.</summary>
+		/// <summary>A new account's player was just made, with its cards (user_login): the tutorial's starter decks.</summary>
 		partial void NewPlayerTutorial(Player player);
 
 		/// <summary>
@@ -170,7 +170,7 @@ namespace GameServer
 				return Reply(player, "RocLogin");
 			}
 			// The quest list comes with the login: the title reads it before any quest call (SceneTitle.NextSceneToNormal).
-			return AddCardsAndDecks(player, Reply(player, "RocLogin", "RocPlayerSync", "RocPlayerAsync", "RocPlayerStatus", "RocQuestList"));
+			return Reply(player, "RocLogin", "RocPlayerSync", "RocPlayerAsync", "RocPlayerStatus", "RocQuestList");
 		}
 
 		private ApiReply PlayerCreate(Player player, ApiRequest request)
@@ -196,23 +196,7 @@ namespace GameServer
 			player.Values["IsCreatePlayer"] = 1;
 			NewPlayerAzito(player);
 			Refresh(player);
-			return AddCardsAndDecks(player, Reply(player, "RocLogin", "RocPlayerSync", "RocPlayerAsync", "RocPlayerStatus"));
-		}
-
-		/// <summary>
-		/// For a player who has a deck (the tutorial's starter deck, or one made), its cards and then its decks (which name
-		/// their cards) added to a login's reply: the client asks for its decks nowhere (deck_get_list has no caller), and
-		/// the tutorial's first hunt plays its field deck.
-		/// </summary>
-		private ApiReply AddCardsAndDecks(Player player, ApiReply reply)
-		{
-			if (player.Decks.Count == 0)
-			{
-				return reply;
-			}
-			reply.Add("RocCardList", BuildCardListRecord(player));
-			reply.Add("RocDeckList", BuildDeckListRecord(player));
-			return reply;
+			return Reply(player, "RocLogin", "RocPlayerSync", "RocPlayerAsync", "RocPlayerStatus");
 		}
 
 		/// <summary>

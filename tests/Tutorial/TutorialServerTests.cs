@@ -1,5 +1,5 @@
 // The server stand-in's tutorial: the tutorial seed (seed-tutorial.json put over seed.json) starts a new player in the tutorial
-// with its starter decks, which the login tells the client, and player_increment_tutorial counts the chapters up to the end.
+// with its starter decks, and player_increment_tutorial counts the chapters up to the end.
 using System;
 using System.Linq;
 using System.Text;
@@ -63,21 +63,20 @@ namespace Tests.Tutorial
 		}
 
 		[Fact]
-		public void ANewTutorialPlayerStartsWithItsDecksWhichTheLoginTells()
+		public void ANewTutorialPlayerStartsWithAFieldAndAnArenaDeck()
 		{
 			Client client = new Client("seed-tutorial.json", "Tutee");
-			JsonElement decks = Record(client.Created, "RocDeckList")[1];
-			JsonElement cards = Record(client.Created, "RocCardList")[1];
+			JsonElement decks = Record(client.Call("deck_get_list"), "RocDeckList")[1];
 			// Deck 0 is the field deck of the first five cards, deck 1 the arena deck of the first three.
 			Assert.Equal(1, decks[0][3].GetInt32());
 			Assert.Equal(5, decks[0][5].GetArrayLength());
 			Assert.Equal(1, decks[1][4].GetInt32());
 			Assert.Equal(3, decks[1][5].GetArrayLength());
-			Assert.Equal(10, cards.GetArrayLength());
+			Assert.Equal(10, Record(client.Call("card_get_list"), "RocCardList")[1].GetArrayLength());
 
-			// The seed as shipped: a player with no deck gets no cards or decks with the login.
+			// The seed as shipped: no deck made.
 			Client plain = new Client("seed.json", "Plain");
-			Assert.DoesNotContain("RocDeckList", plain.Created.RecordNames);
+			Assert.Equal(0, Record(plain.Call("deck_get_list"), "RocDeckList")[1][0][5].GetArrayLength());
 		}
 
 		[Fact]
