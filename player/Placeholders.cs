@@ -119,6 +119,12 @@ namespace Player
 		/// </summary>
 		public static void Wire(object script, string field, object value)
 		{
+			FindField(script, field).SetValue(script, value);
+		}
+
+		/// <summary>The instance field of script's type or a base type by name.</summary>
+		private static System.Reflection.FieldInfo FindField(object script, string field)
+		{
 			System.Reflection.FieldInfo info = null;
 			for (Type t = script.GetType(); t != null && info == null; t = t.BaseType)
 			{
@@ -128,7 +134,30 @@ namespace Player
 			{
 				throw new ArgumentException("placeholder: " + script.GetType().Name + " has no field " + field);
 			}
-			info.SetValue(script, value);
+			return info;
+		}
+
+		/// <summary>A new value of a script's serialized plain class field (as the prefab file holds one), set in the field.</summary>
+		public static object New(object script, string field)
+		{
+			object value = Activator.CreateInstance(FindField(script, field).FieldType, true);
+			Wire(script, field, value);
+			return value;
+		}
+
+		/// <summary>
+		/// Sets script's fields ("field:path") to the object at path under root ("" the root itself), or to its transform or
+		/// component of the field's type.
+		/// </summary>
+		public static void WireAll(object script, GameObject root, params string[] fieldPaths)
+		{
+			foreach (string fieldPath in fieldPaths)
+			{
+				string[] parts = fieldPath.Split(':');
+				Type type = FindField(script, parts[0]).FieldType;
+				GameObject go = parts[1].Length == 0 ? root : root.transform.FindChild(parts[1]).gameObject;
+				Wire(script, parts[0], type == typeof(GameObject) ? go : type == typeof(Transform) ? go.transform : (object)go.GetComponent(type));
+			}
 		}
 
 		private static Type FindType(string name)

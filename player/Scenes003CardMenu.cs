@@ -218,7 +218,7 @@ namespace Player
 			Placeholders.Wire(Placeholders.Find<ZMEUIOutline_Base>(outline, "Base"), "m_UISlider_ExpGauge", Placeholders.Find<UISlider>(outline, "Base/Gauge"));
 			Placeholders.Wire(Placeholders.Find<ZMEUIOutline_ReDeath>(outline, "ReDeath"), "m_UISlider_ExpGauge", Placeholders.Find<UISlider>(outline, "ReDeath/Gauge"));
 			ZMEUIOutlineMng outlines = outline.AddComponent<ZMEUIOutlineMng>();
-			WireAll(outlines, outline, "m_Outline_All:All", "m_Outline_Select:Select", "m_Outline_Base:Base", "m_Outline_ReDeath:ReDeath");
+			Placeholders.WireAll(outlines, outline, "m_Outline_All:All", "m_Outline_Select:Select", "m_Outline_Base:Base", "m_Outline_ReDeath:ReDeath");
 			Placeholders.Child(panel, "CocktailList");
 
 			ZMEUIMng mng = ui.AddComponent<ZMEUIMng>();
@@ -599,10 +599,10 @@ namespace Player
 			Placeholders.Wire(marks, "m_SpriteNoTradeScript", noTrade);
 			Placeholders.Wire(marks, "m_SpriteReDeathMark", Placeholders.Find<UISprite>(mark, "ReDeath"));
 			MarkScaingDeckIcon deckIcon = Placeholders.Child(mark, "Deck").AddComponent<MarkScaingDeckIcon>();
-			WireAll(deckIcon, mark, "m_IconField:Deck/Field", "m_IconColosseum:Deck/Colosseum", "m_IconDeck:Deck/Deck", "m_MarkNum:Deck/Num");
+			Placeholders.WireAll(deckIcon, mark, "m_IconField:Deck/Field", "m_IconColosseum:Deck/Colosseum", "m_IconDeck:Deck/Deck", "m_MarkNum:Deck/Num");
 			Placeholders.Wire(marks, "m_DeckIcon", deckIcon);
 			MarkScaingGear gear = Placeholders.Child(mark, "Gear").AddComponent<MarkScaingGear>();
-			WireAll(gear, mark, "m_GearBase:Gear/Base", "m_GearBase2:Gear/Base2", "m_GearIcon:Gear/Icon", "m_LavelLV:Gear/LV", "m_MarkFavorite:Gear/Favorite");
+			Placeholders.WireAll(gear, mark, "m_GearBase:Gear/Base", "m_GearBase2:Gear/Base2", "m_GearIcon:Gear/Icon", "m_LavelLV:Gear/LV", "m_MarkFavorite:Gear/Favorite");
 			Placeholders.Wire(marks, "m_Gear", gear);
 			Placeholders.Wire(card, "m_LoadingBG", Placeholders.Child(root, "Loading"));
 			Placeholders.Wire(card, "m_CardTexture", Placeholders.Child(root, "CardTex").AddComponent<EditCardTex>());
@@ -668,16 +668,6 @@ namespace Player
 			}
 		}
 
-		/// <summary>Sets script's component fields ("field:path") to the component of the field's type at path under root.</summary>
-		private static void WireAll(object script, GameObject root, params string[] fieldPaths)
-		{
-			foreach (string fieldPath in fieldPaths)
-			{
-				string[] parts = fieldPath.Split(':');
-				System.Reflection.FieldInfo info = script.GetType().GetField(parts[0], System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
-				Placeholders.Wire(script, parts[0], root.transform.FindChild(parts[1]).GetComponent(info.FieldType));
-			}
-		}
 
 		/// <summary>
 		/// "Equip": the gear menu (buttons, list, info and effect views), the card scrap and the info bar's panel under the UI

@@ -29,7 +29,7 @@ namespace Player
 			{
 				Placeholders.Build(root, "CardNum:UILabel", "CardLimit:UILabel", "CoinNum:UILabel");
 				UIHuntFieldHeaderView view = root.AddComponent<UIHuntFieldHeaderView>();
-				WireAll(view, root, "_CardNum:CardNum", "_CardLimit:CardLimit", "_CoinNum:CoinNum");
+				Placeholders.WireAll(view, root, "_CardNum:CardNum", "_CardLimit:CardLimit", "_CoinNum:CoinNum");
 				Placeholders.Wire(view, "_BtnPay", Placeholders.Button(root, "Button_Pay", root, "onTapPay").GetComponent<UIButtonMessage>());
 				Placeholders.Wire(root.AddComponent<UIHuntFieldHeader>(), "_View", view);
 			});
@@ -40,7 +40,7 @@ namespace Player
 				Placeholders.Build(root, "Revolver:UIRevolverRootView,UIRevolverRoot", "Arrows:UIPanel", "Revolver/Banner_L:UITexture,UIHuntBannerScroll",
 					"Revolver/Banner_C:UITexture,UIHuntBannerScroll", "Revolver/Banner_R:UITexture,UIHuntBannerScroll", "EndDate:UISprite", "EndDate/Label:UILabel");
 				UIHuntBannerView view = root.AddComponent<UIHuntBannerView>();
-				WireAll(view, root, "_Revolver:Revolver", "_RevolverView:Revolver", "_panelArrows:Arrows", "_Banner_L:Revolver/Banner_L",
+				Placeholders.WireAll(view, root, "_Revolver:Revolver", "_RevolverView:Revolver", "_panelArrows:Arrows", "_Banner_L:Revolver/Banner_L",
 					"_Banner_C:Revolver/Banner_C", "_Banner_R:Revolver/Banner_R", "_lblEndDate:EndDate/Label", "_sprEndDate:EndDate");
 				Placeholders.Wire(root.AddComponent<UIHuntBanner>(), "_View", view);
 			});
@@ -56,8 +56,8 @@ namespace Player
 			UIHuntFieldSelectModel model = root.AddComponent<UIHuntFieldSelectModel>();
 			UIHuntFieldSelectView view = root.AddComponent<UIHuntFieldSelectView>();
 			Placeholders.Wire(view, "_Model", model);
-			WireAll(view, root, "m_Revolver:Revolver", "m_RevolverView:Revolver", "m_SpotLight:SpotLight");
-			object buttons = New(view, "m_Buttons");
+			Placeholders.WireAll(view, root, "m_Revolver:Revolver", "m_RevolverView:Revolver", "m_SpotLight:SpotLight");
+			object buttons = Placeholders.New(view, "m_Buttons");
 			string[] names = { "_Center_p3", "_Center_p2", "_Center_p1", "_Center", "_Center_n1", "_Center_n2", "_Center_n3" };
 			for (int i = 0; i < names.Length; i++)
 			{
@@ -70,9 +70,9 @@ namespace Player
 				Placeholders.Button(root, "Revolver/" + names[i], go, i == 3 ? "OnClick_SelectField" : "OnClick_MoveFocus");
 				UIHuntFieldButton button = go.AddComponent<UIHuntFieldButton>();
 				Placeholders.Wire(button, "_Destination", i - 3);
-				WireAll(button, go, "_FieldTitle:Title", "_Unlock:Unlock", "_icnQuest:Quest", "_icnEvQuest:EvQuest", "_icnTeam:Team",
+				Placeholders.WireAll(button, go, "_FieldTitle:Title", "_Unlock:Unlock", "_icnQuest:Quest", "_icnEvQuest:EvQuest", "_icnTeam:Team",
 					"_bgEvent:EventBg", "_icnEvent:Event", "_bgReccomend:Reccomend", "_scrollInfo:Info");
-				WireAll(New(button, "_probability"), go, "_sprFrame:Fever/Frame", "_sprText:Fever/Text");
+				Placeholders.WireAll(Placeholders.New(button, "_probability"), go, "_sprFrame:Fever/Frame", "_sprText:Fever/Text");
 				Placeholders.Wire(buttons, names[i], button);
 			}
 			UIHuntFieldSelector selector = root.AddComponent<UIHuntFieldSelector>();
@@ -94,7 +94,7 @@ namespace Player
 			Placeholders.Button(root, "Window/Button_Special", root, "OnSelectSpecial");
 			Placeholders.Button(root, "Window/Button_Close", root, "onClose");
 			UIProbabilityGaugeView gauge = Placeholders.Child(window, "Gauge").AddComponent<UIProbabilityGaugeView>();
-			WireAll(gauge, window, "_ProgressGage:Gauge/Progress", "_sprGageFillLight:Gauge/FillLight", "_sprTxt_sprProbability:Gauge/Text",
+			Placeholders.WireAll(gauge, window, "_ProgressGage:Gauge/Progress", "_sprGageFillLight:Gauge/FillLight", "_sprTxt_sprProbability:Gauge/Text",
 				"_maxRoot:Gauge/Max", "_lblTimeLimit:Gauge/Time");
 			UICourseWndView view = window.AddComponent<UICourseWndView>();
 			foreach (string sprite in sprites)
@@ -124,14 +124,14 @@ namespace Player
 			Placeholders.Button(root, "Window/Button_Movie", root, "onPlayMovie");
 			Placeholders.Button(root, "Window/Button_Close", root, "onClose");
 			UIProbabilityGaugeView gauge = Placeholders.Child(window, "Gauge").AddComponent<UIProbabilityGaugeView>();
-			WireAll(gauge, window, "_ProgressGage:Gauge/Progress", "_sprGageFillLight:Gauge/FillLight", "_sprTxt_sprProbability:Gauge/Text",
+			Placeholders.WireAll(gauge, window, "_ProgressGage:Gauge/Progress", "_sprGageFillLight:Gauge/FillLight", "_sprTxt_sprProbability:Gauge/Text",
 				"_maxRoot:Gauge/Max", "_lblTimeLimit:Gauge/Time");
 			UIEvCourseWndView view = window.AddComponent<UIEvCourseWndView>();
 			foreach (string sprite in new[] { "_sprSpCoin", "_sprSpCoinMsg", "_sprSpTicket", "_sprSpTicketMsg", "_sprNTicket", "_sprNTicketMsg", "_icnNTicket", "_icnSpTicket", "_sprFieldName" })
 			{
 				Placeholders.Wire(view, sprite, Placeholders.Child(window, sprite.Substring(1)).AddComponent<UISprite>());
 			}
-			WireAll(view, window, "_grid:Grid", "_btnNormal:Grid/Button_Normal", "_btnSpecial:Grid/Button_Special", "_btnMovie:Button_Movie",
+			Placeholders.WireAll(view, window, "_grid:Grid", "_btnNormal:Grid/Button_Normal", "_btnSpecial:Grid/Button_Special", "_btnMovie:Button_Movie",
 				"_lblNTicket:Label_NormalTicketNum", "_lblSpTicket:Label_SpecialTicketNum", "_lblEvTips:Label_Tips", "_lblTimeLimit:Label_TimeLimit",
 				"_alpTimeLimit:Label_TimeLimit", "_txtTimeLimit:Text_TimeLimit", "_lblNPlayCountLimit:NPlayCount/Label", "_lblSpPlayCountLimit:SpPlayCount/Label");
 			Placeholders.Wire(view, "_action", root.GetComponent<Dialog_DispAction>());
@@ -156,32 +156,6 @@ namespace Player
 			scene.SetActive(true);
 		}
 
-		/// <summary>A new value of a script's serialized plain class field (as the prefab file holds one), set in the field.</summary>
-		internal static object New(object script, string field)
-		{
-			System.Reflection.FieldInfo info = script.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-			object value = System.Activator.CreateInstance(info.FieldType, true);
-			info.SetValue(script, value);
-			return value;
-		}
 
-		/// <summary>
-		/// Sets script's fields ("field:path") to the object at path under root, or to its component of the field's type.
-		/// </summary>
-		internal static void WireAll(object script, GameObject root, params string[] fieldPaths)
-		{
-			foreach (string fieldPath in fieldPaths)
-			{
-				string[] parts = fieldPath.Split(':');
-				System.Type type = null;
-				for (System.Type t = script.GetType(); t != null && type == null; t = t.BaseType)
-				{
-					System.Reflection.FieldInfo info = t.GetField(parts[0], System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
-					type = info != null ? info.FieldType : null;
-				}
-				GameObject go = root.transform.FindChild(parts[1]).gameObject;
-				Placeholders.Wire(script, parts[0], type == typeof(GameObject) ? (object)go : go.GetComponent(type));
-			}
-		}
 	}
 }

@@ -78,16 +78,16 @@ namespace Player
 				"Scoop_main_Flame:UISprite");
 			Clips(Placeholders.Child(root, "WhiteEffect"), "WhiteEffect");
 			UIGimmickGraveyard graveyard = root.AddComponent<UIGimmickGraveyard>();
-			Scenes003Hunt.WireAll(graveyard, root, "m_FlameTextObj:FlameText", "m_SparkObjL:SparkL", "m_SparkObjR:SparkR", "m_EffectObj:Effect",
+			Placeholders.WireAll(graveyard, root, "m_FlameTextObj:FlameText", "m_SparkObjL:SparkL", "m_SparkObjR:SparkR", "m_EffectObj:Effect",
 				"m_BlackFlame:BlackFlame", "m_WhiteEffect:WhiteEffect", "m_UISpriteWhite:White", "m_UISpriteScoopF:Scoop_main_Flame");
 			foreach (string side in new[] { "L", "R" })
 			{
 				Placeholders.Build(root, "Anchor" + side + ":UIAnchor", "Anchor" + side + "/FlameMeter:UIFlameMeter", "Anchor" + side + "/FlameMeter/Button_Shoot_Flame",
 					"Anchor" + side + "/FlameMeter/Tank:UISprite", "Anchor" + side + "/FlameMeter/Gauge:UISlicedSprite");
 				GameObject meter = root.transform.FindChild("Anchor" + side + "/FlameMeter").gameObject;
-				Scenes003Hunt.WireAll(meter.GetComponent<UIFlameMeter>(), meter, "m_Button_Flame:Button_Shoot_Flame", "m_UISprite_Tank:Tank",
+				Placeholders.WireAll(meter.GetComponent<UIFlameMeter>(), meter, "m_Button_Flame:Button_Shoot_Flame", "m_UISprite_Tank:Tank",
 					"m_UISlicedSprite_Gauge:Gauge");
-				Scenes003Hunt.WireAll(graveyard, root, "m_Anchor" + side + ":Anchor" + side, "m_UIFlameMeter" + side + ":Anchor" + side + "/FlameMeter");
+				Placeholders.WireAll(graveyard, root, "m_Anchor" + side + ":Anchor" + side, "m_UIFlameMeter" + side + ":Anchor" + side + "/FlameMeter");
 			}
 		}
 
@@ -152,7 +152,7 @@ namespace Player
 				PANEL + "Tutorial:UIHuntTutorial", PANEL + "CardGet:UICardGet", PANEL + "HPGauge");
 			GameObject main = ui.transform.FindChild(PANEL + "UI_Main").gameObject;
 			UIBulletMng bullets = main.GetComponent<UIBulletMng>();
-			Scenes003Hunt.WireAll(bullets, main, "m_UISprite_Scoop_main:Scoop_main", "m_UISlicedSprite_Reloading:Reloading", "m_Rifle:Rifle",
+			Placeholders.WireAll(bullets, main, "m_UISprite_Scoop_main:Scoop_main", "m_UISlicedSprite_Reloading:Reloading", "m_Rifle:Rifle",
 				"m_ShotEffectObj:ShotEffect");
 			foreach (string side in new[] { "L", "R" })
 			{
@@ -181,8 +181,8 @@ namespace Player
 				marks[i].SetActive(false);
 			}
 			Placeholders.Wire(panel.transform.FindChild("Hit").GetComponent<UIHit>(), "_Disp", marks);
-			Scenes003Hunt.WireAll(main.transform.FindChild("Timer").GetComponent<UIHuntTimer>(), main, "_LabelSec:Timer/Sec", "_LabelMSec:Timer/MSec");
-			Scenes003Hunt.WireAll(main.transform.FindChild("EnemyCount").GetComponent<UIEnemyCount>(), main, "_Label:EnemyCount/Label");
+			Placeholders.WireAll(main.transform.FindChild("Timer").GetComponent<UIHuntTimer>(), main, "_LabelSec:Timer/Sec", "_LabelMSec:Timer/MSec");
+			Placeholders.WireAll(main.transform.FindChild("EnemyCount").GetComponent<UIEnemyCount>(), main, "_Label:EnemyCount/Label");
 			foreach (string direction in new[] { "GameStart", "HuntResult", "BossAppTxt" })
 			{
 				Placeholders.Child(panel, direction).AddComponent<UIHuntDirection>();

@@ -30,8 +30,8 @@ namespace Player
 					"Gear/GearBase:UISprite", "Gear/GearBase2:UISprite", "Gear/GearIcon:UISprite", "Gear/Favorite:UISprite",
 					"Gear/Label_Name:UILabel", "Gear/Label_LV:UILabel");
 				HRUICard card = root.AddComponent<HRUICard>();
-				Scenes003Hunt.WireAll(card, root, "m_UISprite_Card:Sprite_card", "m_UISprite_NewMark:NewMark");
-				Scenes003Hunt.WireAll(Scenes003Hunt.New(card, "m_Gear"), root, "m_GameObject:Gear", "m_UISprite_BG:Gear/BG",
+				Placeholders.WireAll(card, root, "m_UISprite_Card:Sprite_card", "m_UISprite_NewMark:NewMark");
+				Placeholders.WireAll(Placeholders.New(card, "m_Gear"), root, "m_GameObject:Gear", "m_UISprite_BG:Gear/BG",
 					"m_UISprite_GearBase:Gear/GearBase", "m_UISprite_GearBase2:Gear/GearBase2", "m_UISprite_GearIcon:Gear/GearIcon",
 					"m_UISprite_FavoriteMark:Gear/Favorite", "m_UILabel_GearName:Gear/Label_Name", "m_UILabel_LV:Gear/Label_LV");
 			});

@@ -37,7 +37,7 @@ namespace Player
 				Placeholders.Build(root, "Camera3D:Camera", "Camera2D:Camera,UICamera");
 				root.transform.FindChild("Camera3D").localPosition = new Vector3(0f, 1f, -4f);
 				MHPlayerView view = root.AddComponent<MHPlayerView>();
-				WireAll(view, root, "_3dCamera:Camera3D", "_2dCamera:Camera2D");
+				Placeholders.WireAll(view, root, "_3dCamera:Camera3D", "_2dCamera:Camera2D");
 				Placeholders.Wire(root.AddComponent<MHPlayerCtrl>(), "m_View", view);
 			});
 			// The gun: a left- and a right-handed view, each with the shoot button (pressed: one shot a stroke, as its model
@@ -57,19 +57,19 @@ namespace Player
 					UIButton reload = Placeholders.Button(go, "Button_Reload", root, "OnReload");
 					reload.gameObject.AddComponent<UISprite>();
 					UIMHShooterView view = go.AddComponent<UIMHShooterView>();
-					object ammo = New(view, "_Ammo");
-					WireAll(ammo, go, "_restAMMO:Ammo/Rest", "_maxAMMO:Ammo/Max");
+					object ammo = Placeholders.New(view, "_Ammo");
+					Placeholders.WireAll(ammo, go, "_restAMMO:Ammo/Rest", "_maxAMMO:Ammo/Max");
 					Placeholders.Wire(view, "_Ammo", ammo);
-					WireAll(view, go, "_btnMsgReload:Button_Reload", "_btnMsgShooterPress:Button_Shoot", "_ObjectBtnCover:Cover",
+					Placeholders.WireAll(view, go, "_btnMsgReload:Button_Reload", "_btnMsgShooterPress:Button_Shoot", "_ObjectBtnCover:Cover",
 						"_spriteShooter:Button_Shoot", "_spriteReload:Button_Reload", "_ShooterObject:Shooter", "_ReloadObject:Reload",
 						"_ProgressValue:Reload/Progress");
 					Placeholders.Wire(ctrl, "_View" + side, view);
 				}
 				UIMHShooterModel model = new UIMHShooterModel();
-				object ammoData = New(model, "_AmmoData");
+				object ammoData = Placeholders.New(model, "_AmmoData");
 				Placeholders.Wire(ammoData, "_MaxAmmo", 10);
 				Placeholders.Wire(model, "_AmmoData", ammoData);
-				object coolTime = New(model, "_CoolTime");
+				object coolTime = Placeholders.New(model, "_CoolTime");
 				Placeholders.Wire(coolTime, "_ShotPerStroke", 1);
 				Placeholders.Wire(coolTime, "_Interval", 0.1f);
 				Placeholders.Wire(coolTime, "_CoolTime", 0.2f);
@@ -82,7 +82,7 @@ namespace Player
 				Placeholders.Build(root, ":UIAnchor", "Sight:UIMHPlayerSightView", "Sight/Label_Name:UILabel", "Hit", "HeadShot");
 				Placeholders.Wire(Placeholders.Find<UIMHPlayerSightView>(root, "Sight"), "_LabelName", Placeholders.Find<UILabel>(root, "Sight/Label_Name"));
 				UIMHPlayerSightCtrl ctrl = root.AddComponent<UIMHPlayerSightCtrl>();
-				WireAll(ctrl, root, "_View:Sight", "_ObjectHit:Hit", "_ObjectHeadSht:HeadShot");
+				Placeholders.WireAll(ctrl, root, "_View:Sight", "_ObjectHit:Hit", "_ObjectHeadSht:HeadShot");
 			});
 			// The members' faces and names (left- and right-handed views of four slots each) and the centre the members' sights
 			// go under.
@@ -106,7 +106,7 @@ namespace Player
 						GameObject member = go.transform.FindChild("Member" + i).gameObject;
 						TweenScale close = member.transform.FindChild("Chat").gameObject.AddComponent<TweenScale>();
 						members[i] = new UIMHMember();
-						WireAll(members[i], member, "_CharaIcon:Icon", "_DeathRankBG:DeathRankBG", "_NameParts:NameParts", "_LabelName:Label_Name",
+						Placeholders.WireAll(members[i], member, "_CharaIcon:Icon", "_DeathRankBG:DeathRankBG", "_NameParts:NameParts", "_LabelName:Label_Name",
 							"_NotExistSprite:NotExist", "_DisconnectSprite:Disconnect", "_LabelChat:Chat/Label", "_ChatRoot:Chat", "_Tween:Chat",
 							"_ChatBalloon:Chat/Balloon", "_WarningChatBalloon:Chat/Warning", "_Flame0:Flame0", "_Flame1:Flame1", "_Flame2:Flame2",
 							"_Flame3:Flame3");
@@ -124,7 +124,7 @@ namespace Player
 			{
 				Placeholders.Build(root, ":PhotonView,PhotonExtraView", "Sight:TweenScale", "Sight/Target:UISprite", "Sight/Label_Name:UILabel", "Hit", "HeadShot");
 				UIMHMemberSightView sight = root.AddComponent<UIMHMemberSightView>();
-				WireAll(sight, root, "_ObjectSight:Sight", "_TweenSight:Sight", "_TargetSprite:Sight/Target", "_LabelName:Sight/Label_Name",
+				Placeholders.WireAll(sight, root, "_ObjectSight:Sight", "_TweenSight:Sight", "_TargetSprite:Sight/Target", "_LabelName:Sight/Label_Name",
 					"_ObjectHit:Hit", "_ObjectHeadSht:HeadShot");
 			});
 			// The wave number and the wave's progress (left- and right-handed views).
@@ -137,7 +137,7 @@ namespace Player
 						side + "/IconFlash", side + "/DispPosition", side + "/HidePosition", side + "/Progress:UISlider");
 					GameObject go = root.transform.FindChild(side).gameObject;
 					UIMHWaveView view = go.AddComponent<UIMHWaveView>();
-					WireAll(view, go, "_Anchor:", "_WAVENum:Label_Wave", "_maxWAVE:Label_MaxWave", "_ObjIconFlash:IconFlash",
+					Placeholders.WireAll(view, go, "_Anchor:", "_WAVENum:Label_Wave", "_maxWAVE:Label_MaxWave", "_ObjIconFlash:IconFlash",
 						"m_DispPosition:DispPosition", "m_HidePosition:HidePosition", "_HideTween:", "m_SliderProgress:Progress");
 					Placeholders.Wire(ctrl, "_View" + side, view);
 				}
@@ -152,7 +152,7 @@ namespace Player
 						side + "/BoxHigh", side + "/BoxMiddle", side + "/BoxLow");
 					GameObject go = root.transform.FindChild(side).gameObject;
 					UIMHRewardView view = go.AddComponent<UIMHRewardView>();
-					WireAll(view, go, "_Anchor:", "_LabelBoxNumHigh:Label_High", "_LabelBoxNumMiddle:Label_Middle", "_LabelBoxNumLow:Label_Low",
+					Placeholders.WireAll(view, go, "_Anchor:", "_LabelBoxNumHigh:Label_High", "_LabelBoxNumMiddle:Label_Middle", "_LabelBoxNumLow:Label_Low",
 						"_ObjectBoxHighPosition:BoxHigh", "_ObjectBoxMiddlePosition:BoxMiddle", "_ObjectBoxLowPosition:BoxLow");
 					Placeholders.Wire(ctrl, "_View" + side, view);
 				}
@@ -200,7 +200,7 @@ namespace Player
 			{
 				Placeholders.Build(root, "Back", "Front", "Front/Label_Name:UILabel", "Front/Label_Quantity:UILabel", "Front:TweenScale");
 				UIMHRRewardItemParts item = root.AddComponent<UIMHRRewardItemParts>();
-				WireAll(item, root, "m_Back:Back", "m_Front:Front", "m_LabelName:Front/Label_Name", "m_LabelQuantity:Front/Label_Quantity", "m_TweenOpen:Front");
+				Placeholders.WireAll(item, root, "m_Back:Back", "m_Front:Front", "m_LabelName:Front/Label_Name", "m_LabelQuantity:Front/Label_Quantity", "m_TweenOpen:Front");
 				string[] frames = { "None", "Low", "Middle", "High", "Item" };
 				Placeholders.Wire(item, "m_BackFrame", System.Array.ConvertAll(frames, name => Placeholders.Child(root, "Back/Frame_" + name)));
 				Placeholders.Wire(item, "m_LineFrame", new[] { Placeholders.Child(root, "Line0"), Placeholders.Child(root, "Line1") });
@@ -228,10 +228,10 @@ namespace Player
 					"View/DispPosition", "View/HidePosition");
 				GameObject view = root.transform.FindChild("View").gameObject;
 				UIMHTimerView timer = view.AddComponent<UIMHTimerView>();
-				WireAll(timer, view, "_TimeProgSlider:Slider", "_damageBarObj:DamageBar", "_damageDigitObj:DamageDigit", "m_DispPosition:DispPosition",
+				Placeholders.WireAll(timer, view, "_TimeProgSlider:Slider", "_damageBarObj:DamageBar", "_damageDigitObj:DamageDigit", "m_DispPosition:DispPosition",
 					"m_HidePosition:HidePosition", "_HideTween:");
 				UIMHTimerCtrl ctrl = root.AddComponent<UIMHTimerCtrl>();
-				WireAll(ctrl, root, "_Anchor:", "_View:View");
+				Placeholders.WireAll(ctrl, root, "_Anchor:", "_View:View");
 			});
 		}
 
@@ -246,7 +246,7 @@ namespace Player
 			Placeholders.Build(root, "Common:UIAnchor", "Common/AnimResultLine:Animation", "Common/AnimLabelResult:Animation");
 			GameObject commonGo = root.transform.FindChild("Common").gameObject;
 			UIMHRCommon common = commonGo.AddComponent<UIMHRCommon>();
-			WireAll(common, commonGo, "m_Anchor:", "m_AnimResultLine:AnimResultLine", "m_AnimLabelResult:AnimLabelResult");
+			Placeholders.WireAll(common, commonGo, "m_Anchor:", "m_AnimResultLine:AnimResultLine", "m_AnimLabelResult:AnimLabelResult");
 			Placeholders.Wire(common, "m_ButtonNext", Placeholders.Button(commonGo, "Button_Next", commonGo, "onButtonNext").gameObject);
 			Placeholders.Wire(common, "m_ButtonMsgAllView", Placeholders.Button(commonGo, "Button_Skip", commonGo, "onSkipDirection").gameObject);
 
@@ -259,7 +259,7 @@ namespace Player
 				Placeholders.Build(battleGo, "Result/Label_" + label + ":UILabel" + (label.StartsWith("HeadShotHit") ? "" : label == "MissionName" ? ",TweenAlpha" : ",TweenPosition"));
 			}
 			UIMHRButtleResult battle = battleGo.AddComponent<UIMHRButtleResult>();
-			WireAll(battle, battleGo, "m_Anchor:", "m_LableMissionName:Result/Label_MissionName", "m_ObjButtleResult:Result",
+			Placeholders.WireAll(battle, battleGo, "m_Anchor:", "m_LableMissionName:Result/Label_MissionName", "m_ObjButtleResult:Result",
 				"m_LabelClearTime:Result/Label_ClearTime", "m_LabelShootCount:Result/Label_ShootCount", "m_LabelHitRate:Result/Label_HitRate",
 				"m_LabelHeadShot:Result/Label_HeadShot", "m_LabelHeadShotHit:Result/Label_HeadShotHit", "m_LabelHeadShotHits:Result/Label_HeadShotHits",
 				"m_TwnAlphaMissionName:Result/Label_MissionName", "m_TwnPosClearTime:Result/Label_ClearTime", "m_TwnPosShootCount:Result/Label_ShootCount",
@@ -275,7 +275,7 @@ namespace Player
 				"RewardResult/BaseRewardMember", "RewardResult/BaseClearRewardMember", "RewardResult/LeaderOnly", "RewardResult/Tint:UISprite");
 			GameObject rewardGo = root.transform.FindChild("RewardResult").gameObject;
 			UIMHRRewardResult reward = rewardGo.AddComponent<UIMHRRewardResult>();
-			WireAll(reward, rewardGo, "m_Anchor:", "m_GridHostBasic:HostBasic", "m_GridHostSuccess:HostSuccess", "m_GridAllSuccess:AllSuccess",
+			Placeholders.WireAll(reward, rewardGo, "m_Anchor:", "m_GridHostBasic:HostBasic", "m_GridHostSuccess:HostSuccess", "m_GridAllSuccess:AllSuccess",
 				"m_GridDrop:DropList/Drop", "m_SpriteBaseRewardLeader:BaseRewardLeader", "m_SpriteBaseClearRewardLeader:BaseClearRewardLeader",
 				"m_SpriteBaseRewardMember:BaseRewardMember", "m_SpriteBaseClearRewardMember:BaseClearRewardMember", "m_SpriteLeaderOnly:LeaderOnly",
 				"m_ScrollDrop:ScrollDrop", "m_TwnRewardView:");
@@ -301,41 +301,10 @@ namespace Player
 		{
 			Placeholders.Build(root, ":Animator", "LoadingMarker", "LoadingMarkerEng");
 			T jingle = root.AddComponent<T>();
-			WireAll(jingle, root, "m_Animator:", markerField + ":LoadingMarker", englishMarkerField + ":LoadingMarkerEng");
+			Placeholders.WireAll(jingle, root, "m_Animator:", markerField + ":LoadingMarker", englishMarkerField + ":LoadingMarkerEng");
 			return jingle;
 		}
 
-		/// <summary>A new value of a script's field type (a serialized struct or class), set on the field.</summary>
-		private static object New(object script, string field)
-		{
-			System.Reflection.FieldInfo info = null;
-			for (System.Type t = script.GetType(); t != null && info == null; t = t.BaseType)
-			{
-				info = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
-			}
-			object value = System.Activator.CreateInstance(info.FieldType, true);
-			info.SetValue(script, value);
-			return value;
-		}
 
-		/// <summary>
-		/// Sets script's fields ("field:path") to the object at path under root ("" the root itself), or to its component of the
-		/// field's type.
-		/// </summary>
-		private static void WireAll(object script, GameObject root, params string[] fieldPaths)
-		{
-			foreach (string fieldPath in fieldPaths)
-			{
-				string[] parts = fieldPath.Split(':');
-				System.Type type = null;
-				for (System.Type t = script.GetType(); t != null && type == null; t = t.BaseType)
-				{
-					System.Reflection.FieldInfo field = t.GetField(parts[0], System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
-					type = field != null ? field.FieldType : null;
-				}
-				GameObject go = parts[1].Length == 0 ? root : root.transform.FindChild(parts[1]).gameObject;
-				Placeholders.Wire(script, parts[0], type == typeof(GameObject) ? go : type == typeof(Transform) ? go.transform : (object)go.GetComponent(type));
-			}
-		}
 	}
 }

@@ -42,7 +42,7 @@ namespace Player
 				message.target = root;
 				message.functionName = "onClick";
 				MultiHuntOperationListBtn row = root.AddComponent<MultiHuntOperationListBtn>();
-				WireAll(row, root, "m_LabelOperationName:Label_Name", "m_LabelTimeLimit:Label_TimeLimit", "m_LabelVitality:Label_Vitality",
+				Placeholders.WireAll(row, root, "m_LabelOperationName:Label_Name", "m_LabelTimeLimit:Label_TimeLimit", "m_LabelVitality:Label_Vitality",
 					"m_ObjClearMark:ClearMark", "m_SelectedMarker:SelectedMarker", "m_SpriteOperationIcon:Icon", "m_SpriteLimitOperationIcon:Icon_Limit");
 				Placeholders.Wire(row, "m_Sprite", new[] { Placeholders.Find<UISprite>(root, "Icon"), Placeholders.Find<UISprite>(root, "Icon_Limit") });
 				Placeholders.Wire(row, "m_Label", new[] { Placeholders.Find<UILabel>(root, "Label_Name"), Placeholders.Find<UILabel>(root, "Label_Vitality") });
@@ -57,7 +57,7 @@ namespace Player
 				message.target = root;
 				message.functionName = "onClick";
 				MultiHuntListRoom row = root.AddComponent<MultiHuntListRoom>();
-				WireAll(row, root, "m_LabelPlayerName:Label_Name", "m_LabelTrend:Label_Trend", "m_LabelMemberNum:Label_Member", "m_CILACharaIcon:Icon",
+				Placeholders.WireAll(row, root, "m_LabelPlayerName:Label_Name", "m_LabelTrend:Label_Trend", "m_LabelMemberNum:Label_Member", "m_CILACharaIcon:Icon",
 					"m_ObjIconFriend:Icon_Friend", "m_ObjIcon_Pass:Icon_Pass", "m_ObjDeathBG:DeathBG", "m_SelectedMarker:SelectedMarker");
 				Placeholders.Wire(row, "m_Sprite", new[] { Placeholders.Find<UISprite>(root, "Icon") });
 				Placeholders.Wire(row, "m_Label", new[] { Placeholders.Find<UILabel>(root, "Label_Name"), Placeholders.Find<UILabel>(root, "Label_Trend") });
@@ -80,7 +80,7 @@ namespace Player
 				Placeholders.Find<UIInput>(root, "Name").label = Placeholders.Find<UILabel>(root, "Name/Label");
 				UIButton ok = Placeholders.Button(root, "Button_Search", root, "onSearch");
 				Placeholders.Build(ok.gameObject, "Back:UISprite", "Text:UISprite");
-				WireAll(dialog, root, "m_DialogDispAction:", "m_ObjRootScale:Scale", "m_OKButtonMessage:Button_Search", "m_OKButtonBackSprite:Button_Search/Back",
+				Placeholders.WireAll(dialog, root, "m_DialogDispAction:", "m_ObjRootScale:Scale", "m_OKButtonMessage:Button_Search", "m_OKButtonBackSprite:Button_Search/Back",
 					"m_OKButtonTextSprite:Button_Search/Text", "m_InputName:Name", "m_UILabelName:Name/Label", "m_UILabelOperationName:Label_Operation",
 					"m_ObjTabReaderSearch:TabReader", "m_ObjTabRoomSearch:TabRoom", "m_FriendFixedMessageApply:List_Friend",
 					"m_TrendFixedMessageApply:List_Trend", "m_FriendLimitFixedMessageApply:List_FriendLimit", "m_PasswordCheckFixedMessageApply:List_Password",
@@ -98,7 +98,7 @@ namespace Player
 					"Frame:UISprite", "Back:UISprite", "Text_LeaderSprite:UISprite", "Text_MemberSprite:UISprite", "SightColor:UISprite",
 					"Chat:TweenScale", "Chat/Label:UILabel");
 				MultiHuntListMember row = root.AddComponent<MultiHuntListMember>();
-				WireAll(row, root, "m_LabelPlayerName:Label_Name", "m_CILACharaIcon:Icon", "m_ObjIconBG:IconBG", "m_ObjDeathBG:DeathBG",
+				Placeholders.WireAll(row, root, "m_LabelPlayerName:Label_Name", "m_CILACharaIcon:Icon", "m_ObjIconBG:IconBG", "m_ObjDeathBG:DeathBG",
 					"m_ObjTextLeader:Text_Leader", "m_ObjTextMember:Text_Member", "m_ObjectChat:Chat", "m_LabelChat:Chat/Label", "m_Tween:Chat");
 				Placeholders.Wire(row, "m_ObjChatButton", Placeholders.Button(root, "Button_Chat", root, "onChatButton").gameObject);
 				TweenScale close = root.transform.FindChild("Chat").gameObject.AddComponent<TweenScale>();
@@ -123,7 +123,7 @@ namespace Player
 					Placeholders.Find<FixedMessageApply>(root, popup)._PopupList = list;
 				}
 				Placeholders.Find<UIInput>(root, "Pass").label = Placeholders.Find<UILabel>(root, "Pass/Label");
-				WireAll(dialog, root, "m_DialogDispAction:", "m_ObjRootScale:Scale", "m_TargetFixedMessageApply:Target", "m_TrendFixedMessageApply:Trend",
+				Placeholders.WireAll(dialog, root, "m_DialogDispAction:", "m_ObjRootScale:Scale", "m_TargetFixedMessageApply:Target", "m_TrendFixedMessageApply:Trend",
 					"m_LabelPassInput:Pass/Label", "m_InputPass:Pass", "m_TargetPopupList:Target", "m_TrendPopupList:Trend",
 					"m_UILabelTarget:Label_Target", "m_UILabelTrend:Label_Trend", "m_UILabelPassword:Label_Password");
 				Placeholders.Wire(dialog, "m_OKButtonMessage", Placeholders.Button(root, "Button_OK", root, "onRecruitment").GetComponent<UIButtonMessage>());
@@ -134,7 +134,7 @@ namespace Player
 			{
 				Placeholders.Build(root, ":Dialog_DispAction", "Scale");
 				MultiHuntDialogJoin dialog = root.AddComponent<MultiHuntDialogJoin>();
-				WireAll(dialog, root, "m_DialogDispAction:", "m_ObjRootScale:Scale");
+				Placeholders.WireAll(dialog, root, "m_DialogDispAction:", "m_ObjRootScale:Scale");
 				Placeholders.Wire(dialog, "m_RandomButtonMessage", Placeholders.Button(root, "Button_Random", root, "onRandom").GetComponent<UIButtonMessage>());
 				Placeholders.Wire(dialog, "m_SearchButtonMessage", Placeholders.Button(root, "Button_Search", root, "onSearch").GetComponent<UIButtonMessage>());
 				Placeholders.Button(root, "Button_Close", root, "onClose");
@@ -182,7 +182,7 @@ namespace Player
 				"Common/Label_RecoverTime:UILabel", "Common/ApOver");
 			UIMHCommon common = root.transform.FindChild("Common").gameObject.AddComponent<UIMHCommon>();
 			GameObject commonGo = common.gameObject;
-			WireAll(common, commonGo, "m_InfobarRoot:InfobarRoot", "m_UILabelCoin:Label_Coin", "m_UILabelVitarity:Label_Vitality",
+			Placeholders.WireAll(common, commonGo, "m_InfobarRoot:InfobarRoot", "m_UILabelCoin:Label_Coin", "m_UILabelVitarity:Label_Vitality",
 				"m_UILabelVitarityMax:Label_VitalityMax", "m_UILabelVitarityRecoverTime:Label_RecoverTime", "m_IconApOver:ApOver", "m_Anchor:");
 			Placeholders.Wire(common, "m_BtnMessageBuy", Placeholders.Button(commonGo, "Button_Buy", commonGo, "OnPay").GetComponent<UIButtonMessage>());
 			Placeholders.Wire(common, "m_BtnMessageRecover", Placeholders.Button(commonGo, "Button_Recover", commonGo, "OnRecover").GetComponent<UIButtonMessage>());
@@ -200,7 +200,7 @@ namespace Player
 			UIMHMatchingRoom room = ListPart<UIMHMatchingRoom>(root, "MatchingRoom", "m_UIGridMatchingRoom", "m_UIDraggablePanelMatchingRoom");
 			GameObject roomGo = room.gameObject;
 			Placeholders.Build(roomGo, "BG_Host", "BG_Guest");
-			WireAll(room, roomGo, "m_ObjBGForHost:BG_Host", "m_ObjBGForGuest:BG_Guest");
+			Placeholders.WireAll(room, roomGo, "m_ObjBGForHost:BG_Host", "m_ObjBGForGuest:BG_Guest");
 			Placeholders.Wire(room, "m_ObjButtonStartOperation", Placeholders.Button(roomGo, "Button_Start", roomGo, "onStartButton").gameObject);
 			Placeholders.Wire(room, "m_ObjButtonChangeCondition", Placeholders.Button(roomGo, "Button_ChangeCondition", roomGo, "onChangeConditionButton").gameObject);
 			Placeholders.Button(roomGo, "Button_Close", roomGo, "onClose");
@@ -212,7 +212,7 @@ namespace Player
 			MultiHuntImageLoader image = infoGo.transform.FindChild("Image").gameObject.AddComponent<MultiHuntImageLoader>();
 			Placeholders.Wire(image, "m_Texture", image.GetComponent<UITexture>());
 			UIMHOperationInfomationWindow info = infoGo.AddComponent<UIMHOperationInfomationWindow>();
-			WireAll(info, infoGo, "m_LabelOperationName:Label_Name", "m_LabelOperationArea:Label_Area", "m_LabelOperationOverview:Label_Overview",
+			Placeholders.WireAll(info, infoGo, "m_LabelOperationName:Label_Name", "m_LabelOperationArea:Label_Area", "m_LabelOperationOverview:Label_Overview",
 				"m_ObjPassword:Password", "m_LabelPassword:Password/Label", "m_TweenPosition:", "m_TweenAlpha:", "m_RightPosition:RightPosition",
 				"m_LeftPosition:LeftPosition", "m_ImageLoader:Image", "m_Anchor:", "m_ObjectBackCancel:BackCancel");
 			TweenPosition slide = infoGo.GetComponent<TweenPosition>();
@@ -246,29 +246,10 @@ namespace Player
 			fade.eventReceiver = go;
 			fade.callWhenFinished = "OnEndFadeTween";
 			T part = go.AddComponent<T>();
-			WireAll(part, go, gridField + ":List/Grid", panelField + ":List", "m_FadeAlpha:", "m_FadePanel:", "m_Anchor:");
+			Placeholders.WireAll(part, go, gridField + ":List/Grid", panelField + ":List", "m_FadeAlpha:", "m_FadePanel:", "m_Anchor:");
 			go.SetActive(false);
 			return part;
 		}
 
-		/// <summary>
-		/// Sets script's fields ("field:path") to the object at path under root ("" the root itself), or to its component of the
-		/// field's type.
-		/// </summary>
-		private static void WireAll(object script, GameObject root, params string[] fieldPaths)
-		{
-			foreach (string fieldPath in fieldPaths)
-			{
-				string[] parts = fieldPath.Split(':');
-				System.Type type = null;
-				for (System.Type t = script.GetType(); t != null && type == null; t = t.BaseType)
-				{
-					System.Reflection.FieldInfo field = t.GetField(parts[0], System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
-					type = field != null ? field.FieldType : null;
-				}
-				GameObject go = parts[1].Length == 0 ? root : root.transform.FindChild(parts[1]).gameObject;
-				Placeholders.Wire(script, parts[0], type == typeof(GameObject) ? go : type == typeof(Transform) ? go.transform : (object)go.GetComponent(type));
-			}
-		}
 	}
 }
