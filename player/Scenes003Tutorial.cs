@@ -73,14 +73,14 @@ namespace Player
 			Placeholders.Button(window, "Button_NomalCourse", root, "OnSelectNormal");
 			Placeholders.Button(window, "Button_SpecialCourse", root, "OnSelectSpecial");
 			UIProbabilityGaugeView gauge = Placeholders.Child(window, "Gauge").AddComponent<UIProbabilityGaugeView>();
-			Scenes003Hunt.WireAll(gauge, window, "_ProgressGage:Gauge/Progress", "_sprGageFillLight:Gauge/FillLight", "_sprTxt_sprProbability:Gauge/Text",
+			Placeholders.WireAll(gauge, window, "_ProgressGage:Gauge/Progress", "_sprGageFillLight:Gauge/FillLight", "_sprTxt_sprProbability:Gauge/Text",
 				"_maxRoot:Gauge/Max", "_lblTimeLimit:Gauge/Time");
 			UICourseWndView_Tutorial view = window.AddComponent<UICourseWndView_Tutorial>();
 			foreach (string sprite in sprites)
 			{
 				Placeholders.Wire(view, sprite, Placeholders.Child(window, sprite.Substring(1)).AddComponent<UISprite>());
 			}
-			Scenes003Hunt.WireAll(view, window, "_arrowNormal:Arrow_Normal", "_arrowNormalx3:Arrow_Normalx3", "_arrowSpecial:Arrow_Special");
+			Placeholders.WireAll(view, window, "_arrowNormal:Arrow_Normal", "_arrowNormalx3:Arrow_Normalx3", "_arrowSpecial:Arrow_Special");
 			Placeholders.Wire(view, "_action", root.GetComponent<Dialog_DispAction>());
 			Placeholders.Wire(view, "_ScalingRoot", window);
 			Placeholders.Wire(view, "_GaugeView", gauge);
@@ -96,7 +96,7 @@ namespace Player
 			Placeholders.Build(root, "Panel/Icon_Triangle_jutyu", "Panel/Icon_Triangle_Detail", "Panel/TouchQuest:UISprite", "Panel/TouchQuestVita");
 			GameObject panel = root.transform.FindChild("Panel").gameObject;
 			QUITutorial tutorial = panel.AddComponent<QUITutorial>();
-			Scenes003Hunt.WireAll(tutorial, panel, "m_TouchQuest:TouchQuest", "TouchQuestVita:TouchQuestVita");
+			Placeholders.WireAll(tutorial, panel, "m_TouchQuest:TouchQuest", "TouchQuestVita:TouchQuestVita");
 		}
 
 		private static void BuildHomeTutorial(GameObject root)
@@ -104,9 +104,9 @@ namespace Player
 			Placeholders.Build(root, "Arrow_Hunt", "Arrow_Areana", "Arrow_Bar", "Arrow_Deadman", "QuestIconMes", "QuestIconMesVita",
 				"BG_Black:UISprite", "BG_Chara:UISprite", "BG_Opening:UISprite");
 			HomeUITutorial tutorial = root.AddComponent<HomeUITutorial>();
-			Scenes003Hunt.WireAll(Scenes003Hunt.New(tutorial, "m_Arrows"), root, "_Hunt:Arrow_Hunt", "_Areana:Arrow_Areana",
+			Placeholders.WireAll(Placeholders.New(tutorial, "m_Arrows"), root, "_Hunt:Arrow_Hunt", "_Areana:Arrow_Areana",
 				"_Bar:Arrow_Bar", "_Deadman:Arrow_Deadman");
-			Scenes003Hunt.WireAll(tutorial, root, "m_QuestIconMes:QuestIconMes", "m_QuestIconMesVita:QuestIconMesVita",
+			Placeholders.WireAll(tutorial, root, "m_QuestIconMes:QuestIconMes", "m_QuestIconMesVita:QuestIconMesVita",
 				"m_UISprite_Black:BG_Black", "m_UISprite_BG:BG_Chara", "m_UISprite_OpBG:BG_Opening");
 		}
 	}
