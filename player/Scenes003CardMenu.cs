@@ -48,7 +48,7 @@ namespace Player
 			Placeholders.Register("Merge/UI/UI_Tutorial_Gousei", root =>
 			{
 				Placeholders.Build(root, "Icon_Scrollarrow", "Scale/Icon_Triangle_Gousei", "Scale/Icon_Triangle_Kettei", "Scale/Icon_Triangle_Cocktail",
-					"Cost/Icon_Triangle_OK", "Text_Pick", "PanelColi:BoxCollider");
+					"Cost/Icon_Triangle_OK", "Text_Pick:UISprite", "PanelColi:BoxCollider");
 				ZMEUITutorial tutorial = root.AddComponent<ZMEUITutorial>();
 				WireObjects(tutorial, root, "m_uiTextSelectCard:TextSelectCard", "m_uiTextConfirm:TextConfirm", "m_uiScrollArrow:ScrollArrow",
 					"m_PSP2ScrollArrowAnchor:ScrollArrowAnchor", "PSP2InfoDialog:InfoDialog");
@@ -219,7 +219,9 @@ namespace Player
 			Placeholders.Wire(Placeholders.Find<ZMEUIOutline_ReDeath>(outline, "ReDeath"), "m_UISlider_ExpGauge", Placeholders.Find<UISlider>(outline, "ReDeath/Gauge"));
 			ZMEUIOutlineMng outlines = outline.AddComponent<ZMEUIOutlineMng>();
 			Placeholders.WireAll(outlines, outline, "m_Outline_All:All", "m_Outline_Select:Select", "m_Outline_Base:Base", "m_Outline_ReDeath:ReDeath");
-			Placeholders.Child(panel, "CocktailList");
+			// The cocktail list; the merge tutorial finds it as the ZMEUICocktail shown with the empower and puts its arrow
+			// in its "Anchor/Panel" (ZMEUITutorial.CocktailExec).
+			Placeholders.Build(panel, "CocktailList:ZMEUICocktail", "CocktailList/Anchor/Panel");
 
 			ZMEUIMng mng = ui.AddComponent<ZMEUIMng>();
 			Placeholders.Wire(mng, "m_UIOutlineMng", outlines);

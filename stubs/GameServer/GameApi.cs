@@ -73,6 +73,9 @@ namespace GameServer
 		/// <summary>A player was just registered (player_create): the my-room state it starts with.</summary>
 		partial void NewPlayerAzito(Player player);
 
+		/// <summary>A new account's player was just made, with its cards (user_login): the tutorial's starter decks.</summary>
+		partial void NewPlayerTutorial(Player player);
+
 		/// <summary>
 		/// The server's clock (UTC).
 		/// </summary>
@@ -127,8 +130,6 @@ namespace GameServer
 						return request.GetLong("quest_get_list") == 1 ? Reply(player, "RocPlayerAsync", "RocQuestList") : Reply(player, "RocPlayerAsync");
 					case "player_get_sync":
 						return Reply(player, "RocPlayerSync");
-					case "player_increment_tutorial":
-						return PlayerIncrementTutorial(player);
 					case "recent_get_list":
 						return Reply(player, "RocRecentList");
 					case "coin_get_coin_shop_list":
@@ -159,6 +160,7 @@ namespace GameServer
 				m_accounts[accountId] = player;
 				m_players[player.PlayerId] = player;
 				StartInventory(player);
+				NewPlayerTutorial(player);
 			}
 			player.SessionId = m_random.Next(1, int.MaxValue);
 			Refresh(player);
@@ -232,14 +234,6 @@ namespace GameServer
 				reply.Add("RocPresentInfo", BuildPresent(present, player.LoginCampaignCount));
 			}
 			return reply;
-		}
-
-		private ApiReply PlayerIncrementTutorial(Player player)
-		{
-			long count = Convert.ToInt64(player.Get("TutorialCount")) + 1;
-			player.Values["TutorialCount"] = count;
-			player.Values["IsTutorialEnd"] = count >= m_seed.TutorialEndCount ? 1 : 0;
-			return Reply(player, "RocPlayerTutorial");
 		}
 
 		/// <summary>

@@ -1,0 +1,113 @@
+// Placeholder prefabs of 003_ZALDENEX's first-play tutorial: the parts the tutorial's own classes load over the scenes of
+// the other areas (Home's tutorial overlay, ...).
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+namespace Player
+{
+	/// <summary>
+	/// "Home/UI_Tutorial_Home": HomeUITutorial with its four footer arrows (hunt, arena, bar, card menu), the quest icon's
+	/// message and the three backgrounds (black, the character's, the opening's) wired. "Hunt000.prefab": the first
+	/// ground's map with its roof spawn points. "CardBattle/UI_Tutorial_Battle": CBUITutorial's fast-forward mark. "Quest/UI_Tutorial_Quest": the
+	/// quest board's tutorial; "Quest/Icon_Triangle_Quest": its arrow at the front's quest button.
+	/// "DeckOrganize/Tutorial/*": the deck screen's tutorial arrows. "Mission/Tutorial/UI_Tutorial_Mission": the dungeon's
+	/// tutorial highlight. "Merge/UI/Icon_Triangle_CocktailList": the cocktail tutorial's arrow.
+	/// "Colosseum/UI_Tutorial_Coliseum" and "Colosseum/Icon_Triangle_Nyuujou": the arena tutorial's overlay and battle arrow.
+	/// </summary>
+	internal static class Scenes003Tutorial
+	{
+		[ModuleInitializer]
+		internal static void Register()
+		{
+			Placeholders.Register("Home/UI_Tutorial_Home", BuildHomeTutorial);
+			Placeholders.Register("Hunt000.prefab", BuildHuntMap);
+			Placeholders.Register("Quest/UI_Tutorial_Quest", BuildQuestTutorial);
+			Placeholders.Register("Quest/Icon_Triangle_Quest");
+			// The deck screen's tutorial arrows: at the arena deck button, at the auto edit button, and the slide arrow.
+			Placeholders.Register("DeckOrganize/Tutorial/Icon_Triangle_ArenaButton");
+			Placeholders.Register("DeckOrganize/Tutorial/Icon_Triangle_AutoButton");
+			Placeholders.Register("DeckOrganize/Tutorial/Icon_SlideArrow");
+			Placeholders.Register("DeckOrganize/Tutorial/Icon_Triangle_AutoEdit");
+			// The merge screen's tutorial arrow at the cocktail window's gem list.
+			Placeholders.Register("Merge/UI/Icon_Triangle_CocktailList");
+			// The arena's tutorial: the arrows at the deck and character buttons, and the panel over the arena that
+			// UIColosseumTutorial shows and hides; its arrow at a rival's battle button.
+			Placeholders.Register("Colosseum/UI_Tutorial_Coliseum", "Panel/Anchor/Icon/Icon_Triangle_Party", "Panel/Anchor/Icon/Icon_Triangle_Chara",
+				"Panel/ColiPanel");
+			Placeholders.Register("Colosseum/Icon_Triangle_Nyuujou");
+			// The dungeon's tutorial highlight (MUITutorial puts it under the header's energy gauge).
+			Placeholders.Register("Mission/Tutorial/UI_Tutorial_Mission");
+			// The card battle's tutorial mark (the fast-forward arrow and text), under an anchor given the battle's 2D camera.
+			Placeholders.Register("CardBattle/UI_Tutorial_Battle", "Anchor:UIAnchor", "Anchor/Panel:CBUITutorial", "Anchor/Panel/Icon_Triangle_Hayaokuri",
+				"Anchor/Panel/Text_Fast:UISprite");
+		}
+
+		/// <summary>
+		/// The map of the first ground (the tutorial's first hunt plays on it, ParamManager.GetTmHuntList_tutorial): its two
+		/// roof spawn points, the second of which the tutorial's last enemy comes from (HEnemyEmitter.GetCreateTutorialPos),
+		/// on the ground ahead of the player.
+		/// </summary>
+		private static void BuildHuntMap(GameObject root)
+		{
+			for (int i = 0; i < 2; i++)
+			{
+				GameObject roof = Placeholders.Child(root, "EnemyEmitRoofPos" + i);
+				roof.tag = "EnemyEmitRoofPos";
+				roof.transform.localPosition = new Vector3(i == 0 ? -4f : 4f, 0f, 13f);
+			}
+		}
+
+		/// <summary>
+		/// The tutorial's window of the hunt's course popup (UICourseWndCtrl._TutoView, used until the tutorial ends):
+		/// UICourseWndView_Tutorial on "Window_Tutorial" with the course sprites, ticket labels and fever gauge the
+		/// course view fills, its three arrows, and the normal ("Button_NomalCourse", the one it leaves on) and special
+		/// course buttons, whose colliders it turns off while it talks; the popup's open/close action.
+		/// </summary>
+		internal static void BuildCourseTutorialView(GameObject root)
+		{
+			string[] sprites = { "_texNTicket", "_sprFree", "_sprNHunt", "_spr1stSpHunt", "_sprSpTicket", "_sprSpHunt", "_texSpTicket", "_texCoin", "_sprFieldTitle", "_sprFieldImage" };
+			GameObject window = Placeholders.Child(root, "Window_Tutorial");
+			Placeholders.Build(window, "Label_NormalTicketNum:UILabel", "Label_SpeciallTicketNum:UILabel", "Gauge/Progress:UISlider",
+				"Gauge/FillLight:UISprite", "Gauge/Text:UISprite", "Gauge/Max", "Gauge/Time:UILabel", "Arrow_Normal", "Arrow_Normalx3",
+				"Arrow_Special", "Button_NomalCourse:BoxCollider", "Button_SpecialCourse:BoxCollider");
+			Placeholders.Button(window, "Button_NomalCourse", root, "OnSelectNormal");
+			Placeholders.Button(window, "Button_SpecialCourse", root, "OnSelectSpecial");
+			UIProbabilityGaugeView gauge = Placeholders.Child(window, "Gauge").AddComponent<UIProbabilityGaugeView>();
+			Placeholders.WireAll(gauge, window, "_ProgressGage:Gauge/Progress", "_sprGageFillLight:Gauge/FillLight", "_sprTxt_sprProbability:Gauge/Text",
+				"_maxRoot:Gauge/Max", "_lblTimeLimit:Gauge/Time");
+			UICourseWndView_Tutorial view = window.AddComponent<UICourseWndView_Tutorial>();
+			foreach (string sprite in sprites)
+			{
+				Placeholders.Wire(view, sprite, Placeholders.Child(window, sprite.Substring(1)).AddComponent<UISprite>());
+			}
+			Placeholders.WireAll(view, window, "_arrowNormal:Arrow_Normal", "_arrowNormalx3:Arrow_Normalx3", "_arrowSpecial:Arrow_Special");
+			Placeholders.Wire(view, "_action", root.GetComponent<Dialog_DispAction>());
+			Placeholders.Wire(view, "_ScalingRoot", window);
+			Placeholders.Wire(view, "_GaugeView", gauge);
+			Placeholders.Wire(root.GetComponent<UICourseWndCtrl>(), "_TutoView", view);
+		}
+
+		/// <summary>
+		/// The quest board's tutorial (QUITutorial on "Panel"): the arrows at the order and detail buttons and the
+		/// blinking "touch the quest" sprite (and its Vita twin), wired.
+		/// </summary>
+		private static void BuildQuestTutorial(GameObject root)
+		{
+			Placeholders.Build(root, "Panel/Icon_Triangle_jutyu", "Panel/Icon_Triangle_Detail", "Panel/TouchQuest:UISprite", "Panel/TouchQuestVita");
+			GameObject panel = root.transform.FindChild("Panel").gameObject;
+			QUITutorial tutorial = panel.AddComponent<QUITutorial>();
+			Placeholders.WireAll(tutorial, panel, "m_TouchQuest:TouchQuest", "TouchQuestVita:TouchQuestVita");
+		}
+
+		private static void BuildHomeTutorial(GameObject root)
+		{
+			Placeholders.Build(root, "Arrow_Hunt", "Arrow_Areana", "Arrow_Bar", "Arrow_Deadman", "QuestIconMes", "QuestIconMesVita",
+				"BG_Black:UISprite", "BG_Chara:UISprite", "BG_Opening:UISprite");
+			HomeUITutorial tutorial = root.AddComponent<HomeUITutorial>();
+			Placeholders.WireAll(Placeholders.New(tutorial, "m_Arrows"), root, "_Hunt:Arrow_Hunt", "_Areana:Arrow_Areana",
+				"_Bar:Arrow_Bar", "_Deadman:Arrow_Deadman");
+			Placeholders.WireAll(tutorial, root, "m_QuestIconMes:QuestIconMes", "m_QuestIconMesVita:QuestIconMesVita",
+				"m_UISprite_Black:BG_Black", "m_UISprite_BG:BG_Chara", "m_UISprite_OpBG:BG_Opening");
+		}
+	}
+}

@@ -1,0 +1,286 @@
+// The first-play tutorial of 003, on the server started with seed-tutorial.json: from Title a new player plays the fixed
+// first hunt, whose result counts the chapter; the second hunt is counted when it starts; the field deck is made on the deck
+// screen; the practice card battle replays its shipped log; the mission quest's dungeon (its start talk, the tutorial door)
+// and its reward; and the merge, the cocktail and the prologue end the tutorial, after which Home is the normal one. Each
+// chapter counted sends player_increment_tutorial. A later chapter starts from the seed's count, as a player who played the
+// earlier ones comes back to it.
+using System;
+using System.Text.Json.Nodes;
+using Player;
+using Tests.TestSupport;
+using UnityEngine;
+using Xunit;
+
+using TEvent = TutorialDefine.ETutorialEvent;
+
+namespace Tests.Scenes
+{
+	[Collection(EngineCollection.Name)]
+	public class TutorialTests
+	{
+		private const string SEED = "seed-tutorial.json";
+		private const string INCREMENT = "[API] player_increment_tutorial";
+		private const string HOME_TUTORIAL = "UI_Tutorial_Home(Clone)/";
+		private const string SHOOT = "UIHunt/UICamera/Anchor/Panel/UI_Main/AnchorR/Button_Shoot";
+		private const string MERGE = "UI_ZombieMergeEmpower/Camera/Panel/";
+		private const string QUEST_PANEL = "UI_Quest/Camera/Anchor/Panel/";
+		private const string QUEST_DETAIL = "UIQuestDetail(Clone)/Anchor/Panel/QuestDitail/scale/";
+		private const string MISSION_BUTTONS = "UI_MissionVer2/Camera/Panel/UI_3DBtn/";
+
+		[Fact]
+		public void ANewPlayerStartsWithTheFixedFirstHuntWhoseResultCountsTheChapter()
+		{
+			using var game = new GameSession(null, SEED);
+			Register(game);
+			game.RunUntil(() => Application.loadedLevelName == "Hunt");
+			Assert.Contains("[API] hunt_get_list", game.Log.ToString());
+			EngineRuntime.RunFrames(600);
+			for (int i = 0; i < 4; i++)
+			{
+				Do("click 480 320", 100);
+			}
+			// The starter field deck's five cards are hunted one by one: nine shots (the later cards take two and three hits).
+			for (int shot = 0; shot < 9; shot++)
+			{
+				AimAndShoot();
+			}
+			game.RunUntil(() => Application.loadedLevelName == "HuntResult");
+			Assert.DoesNotContain("[API] hunt_end", game.Log.ToString());
+			EngineRuntime.RunFrames(300);
+			Do("press UI_HuntResult/Camera/InfoBar(Clone)/Right_Anchor_Battery/Button_Back", 0);
+			ArriveHome(game);
+
+			Assert.Contains(INCREMENT, game.Log.ToString());
+			Assert.Equal(1, GameMng.Inst.PlayerInfo.TutorialCount);
+			// Home tells of the second hunt and points at the hunt button, the only footer button on.
+			Assert.Equal((int)TEvent.Hunt2Start, TutorialMng.Inst.GetDone());
+			Assert.NotNull(GameObject.Find(HOME_TUTORIAL + "Arrow_Hunt"));
+			Assert.True(HomeTutorialMng.checkFooterButtonActiveAtTutorial(TutorialDefine.EBtn.eHunt));
+			Assert.False(HomeTutorialMng.checkFooterButtonActiveAtTutorial(TutorialDefine.EBtn.eCard));
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void TheSecondHuntIsCountedWhenItStartsAndTheFieldDeckWhenItIsSent()
+		{
+			using var game = new GameSession(seed => seed["new_player"]["TutorialCount"] = 1, SEED);
+			Register(game);
+			ArriveHome(game);
+			Do("press UIFooter(Clone)/Anchor/Offset/Button_hunt", 0);
+			game.RunUntil(() => Application.loadedLevelName == "HuntSelectV2");
+			EngineRuntime.RunFrames(300);
+			for (int i = 0; i < 4; i++)
+			{
+				Do("click 10 10", 60);
+			}
+			Do("press UIRevolverHuntField(Clone)/Revolver/_Center", 200);
+			// The course window's tutorial talks, then leaves only the normal course on.
+			Do("press UICoursePopup(Clone)/Window_Tutorial/Button_NomalCourse", 100);
+			Do("send Dialog_SystemYesNo(Clone) onYes", 0);
+			game.RunUntil(() => Application.loadedLevelName == "Hunt");
+			string log = game.Log.ToString();
+			Assert.True(log.IndexOf(INCREMENT) < log.IndexOf("[API] hunt_start"));
+			Assert.Equal(2, GameMng.Inst.PlayerInfo.TutorialCount);
+			// A plain hunt (the guide read on, no kill) up to its time and its result; its return goes Home.
+			EngineRuntime.RunFrames(600);
+			for (int i = 0; i < 4; i++)
+			{
+				Do("click 480 320", 100);
+			}
+			game.RunUntil(() => Application.loadedLevelName == "HuntResult");
+			EngineRuntime.RunFrames(300);
+			Do("press UI_HuntResult/Camera/InfoBar(Clone)/Right_Anchor_Battery/Button_Back", 0);
+			ArriveHome(game);
+
+			// Home's next chapter: the field deck, from the card menu's deck screen.
+			Assert.Equal((int)TEvent.eDeckFieldEdit, TutorialMng.Inst.GetDone());
+			Assert.NotNull(GameObject.Find(HOME_TUTORIAL + "Arrow_Deadman"));
+			Do("press UIFooter(Clone)/Anchor/Offset/Button_deadman", 0);
+			game.RunUntil(() => Application.loadedLevelName == "ZombieSelect");
+			EngineRuntime.RunFrames(300);
+			Do("press UI_ZombieSelect/Camera/Anchor/Panel/Button_Deck", 0);
+			game.RunUntil(() => Application.loadedLevelName == "DeckOrganize");
+			EngineRuntime.RunFrames(300);
+			// The deck tutorial points at the auto edit; its OK lets the screen be left, which sends the deck and the count.
+			Do("press UI_DeckTopMenu(Clone)/Others/Button_Auto", 60);
+			Do("press UIAutoEdit(Clone)/Anchor/Panel/AutoEditPopup/Ok", 60);
+			Do("press UI_DeckOrganize/Camera/Anchor/Panel/Infobar/Infobar(Clone)/Right_Anchor_Battery/Button_Back", 0);
+			game.RunUntil(() => Application.loadedLevelName == "Home");
+			Assert.Contains("[API] deck_update", game.Log.ToString());
+			Assert.Equal(3, GameMng.Inst.PlayerInfo.TutorialCount);
+			// The tutorial auto edit filled the deck to its capacity.
+			Assert.Equal(DeckInfo.Capacity, GameMng.Inst.PlayerInfo.Deck.FieldDeck.DeckNum);
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void ThePracticeBattleReplaysItsShippedLogAndCountsTheChapter()
+		{
+			using var game = new GameSession(seed => seed["new_player"]["TutorialCount"] = 3, SEED);
+			Register(game);
+			// Home's talk leads straight to the practice battle.
+			game.RunUntil(() => Application.loadedLevelName == "CardBattle");
+			Assert.Equal("TUTORIAL_PRACTICE_RIVAL_NAME", TutorialMng.Inst.Colosseum.GetPracticeDeckInfo().enemy_name);
+			Assert.Equal(40, TutorialMng.Inst.Colosseum.BattleMng.BattleLog.Length);
+			// Taps play it on up to its result, which a tap on the result closes.
+			for (int i = 0; i < 20 && Application.loadedLevelName == "CardBattle"; i++)
+			{
+				Do("swipe 480 320 480 320", 300);
+				PlayerHost.Execute("press UI_BattleResult/Camera_Result/Anchor/Sprite_OverAll");
+			}
+			ArriveHome(game);
+			Assert.Contains(INCREMENT, game.Log.ToString());
+			Assert.Equal(4, GameMng.Inst.PlayerInfo.TutorialCount);
+			Assert.Equal((int)TEvent.eStartMission, TutorialMng.Inst.GetDone());
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void TheMissionQuestItsTutorialDungeonAndItsRewardAreCounted()
+		{
+			using var game = new GameSession(seed => seed["new_player"]["TutorialCount"] = 4, SEED);
+			Register(game);
+			ArriveHome(game);
+			Do("press UIFooter(Clone)/Anchor/Offset/Button_bar", 300);
+			Do("press " + QUEST_PANEL + "Front/Button_Quest", 100);
+			Do("press " + QUEST_PANEL + "List/Quest_List_Quest/Quest_Grid/uncheck_No0002", 100);
+			Do("press " + QUEST_DETAIL + "Button_ReceiveOrder", 30);
+			Do("send Dialog_SystemYesNo(Clone) onYes", 0);
+			ArriveHome(game);
+			Assert.Equal(5, GameMng.Inst.PlayerInfo.TutorialCount);
+
+			// The dungeon: its start talk (two notices), the tutorial door's talk counts the chapter, the room, the exit.
+			Do("press Home_3DMap/Map/Building/MissionArrow(Clone)", 0);
+			game.RunUntil(() => Application.loadedLevelName == "Mission");
+			EngineRuntime.RunFrames(600);
+			Do("send Dialog_SystemOk(Clone) onOk", 100);
+			Do("send Dialog_SystemOk(Clone) onOk", 100);
+			Do("press " + MISSION_BUTTONS + "Btn_Walk", 600);
+			Do("send Dialog_SystemOk(Clone) onOk", 100);
+			Assert.Equal(6, GameMng.Inst.PlayerInfo.TutorialCount);
+			Do("press " + MISSION_BUTTONS + "Btn_DoorR", 600);
+			Do("press " + MISSION_BUTTONS + "Btn_Walk", 600);
+			Do("press " + MISSION_BUTTONS + "Btn_Walk", 0);
+			ArriveHome(game);
+
+			// The cleared quest's reward on the quest board counts the chapter; then Home points at the arena.
+			Do("press UIFooter(Clone)/Anchor/Offset/Button_bar", 300);
+			Do("press " + QUEST_PANEL + "Front/Button_Quest", 100);
+			foreach (Transform row in GameObject.Find(QUEST_PANEL + "List/Quest_List_Quest/Quest_Grid").transform)
+			{
+				if (row.name.EndsWith("No0002"))
+				{
+					Do("press " + QUEST_PANEL + "List/Quest_List_Quest/Quest_Grid/" + row.name, 100);
+				}
+			}
+			Do("press " + QUEST_DETAIL + "Button_ReceiveReward", 300);
+			ArriveHome(game);
+			Assert.Contains("[API] quest_gain_bonus", game.Log.ToString());
+			Assert.Equal(7, GameMng.Inst.PlayerInfo.TutorialCount);
+			Assert.Equal((int)TEvent.eInColiseum, TutorialMng.Inst.GetDone());
+			Assert.True(HomeTutorialMng.checkFooterButtonActiveAtTutorial(TutorialDefine.EBtn.eColosseum));
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void TheMergeTheCocktailAndThePrologueEndTheTutorial()
+		{
+			using var game = new GameSession(seed => seed["new_player"]["TutorialCount"] = 9, SEED);
+			Register(game);
+			ArriveHome(game);
+			ToMergeScreen(game);
+			// The merge: the material picked (the select button comes on with it), the merge carried out and its result left.
+			Do("press " + MERGE + "Buttons/Button_Merge", 200);
+			Do("press " + MERGE + "SacrificeList/Multi", 200);
+			Do("press UICardScroll(Clone)/ScrollList/grid/Items/SelCard0", 200);
+			Do("press " + MERGE + "Mergecost/Button_Select", 200);
+			Do("press " + MERGE + "Mergecost/Button_Exec", 0);
+			game.RunUntil(() => Application.loadedLevelName == "ZombieMergeResult");
+			EngineRuntime.RunFrames(200);
+			Do("press UI_ZombieMergeResult/Camera/Panel/PanelTouch", 200);
+			Do("press UI_ZombieMergeResult/Camera/Panel/PanelTouch", 0);
+			ArriveHome(game);
+			Assert.Contains("[API] card_fusion", game.Log.ToString());
+			Assert.Equal(10, GameMng.Inst.PlayerInfo.TutorialCount);
+
+			// The cocktail: the empower button, an attack gem given.
+			ToMergeScreen(game);
+			Do("press " + MERGE + "Buttons/Button_Empower", 300);
+			Do("press " + MERGE + "CocktailList/Cocktail2", 300);
+			Do("press UICocktail(Clone)/Anchor/Panel/Btn_OK", 300);
+			Do("send Dialog_SystemOk(Clone) onOk", 300);
+			Assert.Equal((int)TEvent.eBeforePrologue, TutorialMng.Inst.GetDone());
+
+			// Home's prologue plays its movie once and leads to the quest board, whose talk ends the tutorial.
+			Do("press InfoBar(Clone)/Right_Anchor_Battery/Button_Back", 0);
+			game.RunUntil(() => Application.loadedLevelName == "Quest");
+			game.RunUntil(() => GameMng.Inst.PlayerInfo.IsTutorialEnd);
+			EngineRuntime.RunFrames(300);
+			Do("press " + QUEST_PANEL + "InfoBar(Clone)/Right_Anchor_Battery/Button_Back", 0);
+			game.RunUntil(() => Application.loadedLevelName == "Home");
+			EngineRuntime.RunFrames(300);
+
+			string log = game.Log.ToString();
+			Assert.Single(log.Split('\n'), line => line.Contains("PlayFullScreenMovie"));
+			Assert.Contains("[Log] [AdXCtrl] TutorialClear", log);
+			Assert.Equal(11, GameMng.Inst.PlayerInfo.TutorialCount);
+			Assert.True(TutorialMng.Inst.IsEnd);
+			// The normal Home: no tutorial overlay, every footer button on.
+			Assert.Null(GameObject.Find("UI_Tutorial_Home(Clone)"));
+			Assert.True(HomeTutorialMng.checkFooterButtonActiveAtTutorial(TutorialDefine.EBtn.eColosseum));
+			Assert.DoesNotContain("[Exception]", log);
+		}
+
+		/// <summary>Registers a new player from Title (the tutorial player has its decks: Home asks for none).</summary>
+		private static void Register(GameSession game)
+		{
+			game.BootToNameInput();
+			PlayerHost.Execute("send " + GameSession.NAME_INPUT + " Submit Tutee");
+			PlayerHost.Execute("press " + GameSession.NAME_NEXT);
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+		}
+
+		private static void ArriveHome(GameSession game)
+		{
+			game.RunUntil(() => Application.loadedLevelName == "Home");
+			EngineRuntime.RunFrames(300);
+		}
+
+		private static void ToMergeScreen(GameSession game)
+		{
+			Do("press UIFooter(Clone)/Anchor/Offset/Button_deadman", 0);
+			game.RunUntil(() => Application.loadedLevelName == "ZombieSelect");
+			EngineRuntime.RunFrames(300);
+			Do("press UI_ZombieSelect/Camera/Anchor/Panel/Button_Merge", 0);
+			game.RunUntil(() => Application.loadedLevelName == "ZombieMergeEmpower");
+			EngineRuntime.RunFrames(300);
+		}
+
+		/// <summary>
+		/// Turns the view (a finger dragged across the screen) towards the enemy until it is in the sight, shoots, puts the
+		/// won card away (taps) and reads on (a tap on the guide).
+		/// </summary>
+		private static void AimAndShoot()
+		{
+			for (int turn = 0; turn < 12 && !(UnityEngine.Object.FindObjectOfType<UITarget>().IsTarget && GameObject.Find(SHOOT) is GameObject shoot
+				&& shoot.GetComponent<UIImageButton>().enabled); turn++)
+			{
+				Transform eye = GameObject.Find("First Person Controller/Main Camera").transform;
+				HEnemyBase enemy = UnityEngine.Object.FindObjectOfType<HEnemyBase>();
+				bool right = enemy == null || Vector3.Cross(eye.forward, enemy.transform.position - eye.position).y > 0;
+				Do(right ? "swipe 480 320 520 320" : "swipe 520 320 480 320", 30);
+			}
+			Do("press " + SHOOT, 200);
+			Do("swipe 480 320 480 320", 100);
+			Do("swipe 480 320 480 320", 100);
+			Do("click 480 320", 100);
+		}
+
+		private static void Do(string command, int frames)
+		{
+			PlayerHost.Execute(command);
+			EngineRuntime.RunFrames(frames);
+		}
+	}
+}
