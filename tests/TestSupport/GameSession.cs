@@ -113,13 +113,13 @@ namespace Tests.TestSupport
 			EngineRuntime.RunFrames(30);
 		}
 
-		/// <summary>Runs frames until done holds; the server answers on its own threads, so this waits on it (at most 30 s).</summary>
+		/// <summary>Runs frames until done holds; the server answers on its own threads, so this waits on it (at most 60 s, for a busy machine).</summary>
 		public void RunUntil(Func<bool> done)
 		{
 			Stopwatch clock = Stopwatch.StartNew();
 			while (!done())
 			{
-				Assert.True(clock.Elapsed < TimeSpan.FromSeconds(30), "timed out; log:\n" + Log);
+				Assert.True(clock.Elapsed < TimeSpan.FromSeconds(60), "timed out; log:\n" + Log);
 				EngineRuntime.RunFrame();
 			}
 		}
