@@ -158,9 +158,9 @@ namespace GameServer
 			JsonElement card;
 			JsonElement character;
 			JsonElement rarity;
-			if (!TryGetRow(seed, "Tm_card", "card_template_id", templateId, out card)
-				|| !TryGetRow(seed, "Tm_card_personality", "personality", personality, out character)
-				|| !TryGetRow(seed, "Tm_card_rarity", "rarity", card[seed.GetColumn("Tm_card", "rarity")].GetInt32(), out rarity))
+			if (!seed.TryGetRow("Tm_card", "card_template_id", templateId, out card)
+				|| !seed.TryGetRow("Tm_card_personality", "personality", personality, out character)
+				|| !seed.TryGetRow("Tm_card_rarity", "rarity", card[seed.GetColumn("Tm_card", "rarity")].GetInt32(), out rarity))
 			{
 				return new Fighter(1 + extHp, extAtk, extDef, extSpd);
 			}
@@ -175,27 +175,6 @@ namespace GameServer
 		{
 			float value = min + (float)(max - min) / (levelMax - 1) * (level - 1);
 			return (int)Math.Floor(value * (ratio / 100.0f));
-		}
-
-		/// <summary>The first row of a seed table whose key column holds key.</summary>
-		private static bool TryGetRow(Seed seed, string table, string keyColumn, int key, out JsonElement found)
-		{
-			found = default(JsonElement);
-			JsonElement rows;
-			int column = seed.GetColumn(table, keyColumn);
-			if (column < 0 || !seed.TryGetTable(table, out rows))
-			{
-				return false;
-			}
-			foreach (JsonElement row in rows.EnumerateArray())
-			{
-				if (row[column].GetInt32() == key)
-				{
-					found = row;
-					return true;
-				}
-			}
-			return false;
 		}
 	}
 }

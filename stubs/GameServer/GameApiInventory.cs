@@ -512,17 +512,10 @@ namespace GameServer
 		/// <summary>The seed row of a master-data table whose id column holds id; a seed without it is an error.</summary>
 		private JsonElement GetTableRow(string table, string idColumn, int id)
 		{
-			JsonElement rows;
-			int column = m_seed.GetColumn(table, idColumn);
-			if (column >= 0 && m_seed.TryGetTable(table, out rows))
+			JsonElement row;
+			if (m_seed.TryGetRow(table, idColumn, id, out row))
 			{
-				foreach (JsonElement row in rows.EnumerateArray())
-				{
-					if (row[column].GetInt32() == id)
-					{
-						return row;
-					}
-				}
+				return row;
 			}
 			throw new InvalidDataException("seed: " + table + " has no row of " + idColumn + " " + id);
 		}

@@ -346,7 +346,7 @@ namespace GameServer
 			}
 			List<BattleWriter.Fighter> enemies = new List<BattleWriter.Fighter>();
 			JsonElement enemy;
-			if (TryGetRow("Tm_mission_enemy", "mission_enemy_id", enemyId, out enemy))
+			if (m_seed.TryGetRow("Tm_mission_enemy", "mission_enemy_id", enemyId, out enemy))
 			{
 				foreach (JsonElement card in enemy[m_seed.GetColumn("Tm_mission_enemy", "cards")].EnumerateArray())
 				{
@@ -402,7 +402,7 @@ namespace GameServer
 			{
 				JsonElement row;
 				int id = quest[QUEST_TEMPLATE_ID].GetInt32();
-				if (IsMissionQuestStarted(quest[QUEST_STATE].GetInt32()) && TryGetRow("Tm_quest", "quest_template_id", id, out row)
+				if (IsMissionQuestStarted(quest[QUEST_STATE].GetInt32()) && m_seed.TryGetRow("Tm_quest", "quest_template_id", id, out row)
 					&& row[m_seed.GetColumn("Tm_quest", "type")].GetInt32() == MISSION_QUEST_TYPE
 					&& row[m_seed.GetColumn("Tm_quest", "seanario_id")].GetInt32() == scenario)
 				{
@@ -437,7 +437,7 @@ namespace GameServer
 		private int MissionColumn(int scenario, string column)
 		{
 			JsonElement row;
-			return TryGetRow("Tm_mission", "mission_scenario_id", scenario, out row) ? row[m_seed.GetColumn("Tm_mission", column)].GetInt32() : 0;
+			return m_seed.TryGetRow("Tm_mission", "mission_scenario_id", scenario, out row) ? row[m_seed.GetColumn("Tm_mission", column)].GetInt32() : 0;
 		}
 
 		/// <summary>The player's quest of the template id as its wire fields; null when the player has none.</summary>

@@ -473,9 +473,9 @@ namespace GameServer
 				return;
 			}
 			JsonElement row = rows[m_random.Next(rows.Count)];
-			int type = Column(row, "Tm_multiplay_lot_reward", "type");
-			int templateId = Column(row, "Tm_multiplay_lot_reward", "template_id");
-			int value = Column(row, "Tm_multiplay_lot_reward", "value");
+			int type = GetInt("Tm_multiplay_lot_reward", row, "type");
+			int templateId = GetInt("Tm_multiplay_lot_reward", row, "template_id");
+			int value = GetInt("Tm_multiplay_lot_reward", row, "value");
 			switch (type)
 			{
 				case PRESENT_CARD:
@@ -518,11 +518,11 @@ namespace GameServer
 			hunt.PartyPlayerIds = party;
 			foreach (JsonElement wave in TableRows("Tm_multiplay_wave", "operation_template_id", operation))
 			{
-				int waveIndex = Column(wave, "Tm_multiplay_wave", "wave_index");
-				int pattern = Column(wave, "Tm_multiplay_wave", "wave_patern_id");
-				int enemyCount = Column(TableRows("Tm_multiplay_wave_patern", "wave_patern_id", pattern)[0], "Tm_multiplay_wave_patern", "enemy_cnt");
+				int waveIndex = GetInt("Tm_multiplay_wave", wave, "wave_index");
+				int pattern = GetInt("Tm_multiplay_wave", wave, "wave_patern_id");
+				int enemyCount = GetInt("Tm_multiplay_wave_patern", TableRows("Tm_multiplay_wave_patern", "wave_patern_id", pattern)[0], "enemy_cnt");
 				List<JsonElement> rarities = TableRows("Tm_multiplay_lot_container_rarity", "drop_reward_rarity_group_id",
-					Column(wave, "Tm_multiplay_wave", "drop_reward_rarity_group_id"));
+					GetInt("Tm_multiplay_wave", wave, "drop_reward_rarity_group_id"));
 				JsonElement enemyIds = MultiplaySection("wave_enemies").GetProperty(pattern.ToString());
 				List<object> enemies = new List<object>();
 				List<object> rewards = new List<object>();
@@ -539,7 +539,7 @@ namespace GameServer
 						drop.WaveIndex = waveIndex;
 						drop.RewardIndex = i;
 						drop.Rarity = i % rarities.Count + 1;
-						drop.ItemGroupId = Column(rarities[drop.Rarity - 1], "Tm_multiplay_lot_container_rarity", "item_group_id");
+						drop.ItemGroupId = GetInt("Tm_multiplay_lot_container_rarity", rarities[drop.Rarity - 1], "item_group_id");
 						hunt.Drops.Add(drop);
 						rewards.Add(m_seed.BuildRecord("RocMultiplayReward", new Dictionary<string, object> { { "RewardIndex", i }, { "Rarity", drop.Rarity } }));
 					}
@@ -584,7 +584,7 @@ namespace GameServer
 		/// <summary>A column's value of the operation's Tm_multiplay_operation row.</summary>
 		private long OperationValue(int operation, string column)
 		{
-			return Column(TableRows("Tm_multiplay_operation", "operation_template_id", operation)[0], "Tm_multiplay_operation", column);
+			return GetInt("Tm_multiplay_operation", TableRows("Tm_multiplay_operation", "operation_template_id", operation)[0], column);
 		}
 
 		/// <summary>The rows of a seed table whose column holds the value.</summary>
@@ -604,12 +604,6 @@ namespace GameServer
 				}
 			}
 			return found;
-		}
-
-		/// <summary>A number column of a seed table row.</summary>
-		private int Column(JsonElement row, string table, string column)
-		{
-			return row[m_seed.GetColumn(table, column)].GetInt32();
 		}
 
 		/// <summary>

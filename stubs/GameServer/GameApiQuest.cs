@@ -100,7 +100,7 @@ namespace GameServer
 			int questId = (int)request.GetLong("quest_id");
 			List<object> quest = FindMissionQuestFields(player, questId);
 			JsonElement row;
-			if (quest == null || Convert.ToInt32(MissionNumber(quest[QUEST_STATE])) != MISSION_QUEST_CLEAR || !TryGetRow("Tm_quest", "quest_template_id", questId, out row))
+			if (quest == null || Convert.ToInt32(MissionNumber(quest[QUEST_STATE])) != MISSION_QUEST_CLEAR || !m_seed.TryGetRow("Tm_quest", "quest_template_id", questId, out row))
 			{
 				return new ApiReply(ResultCode.ERR_QUEST_BADREQUEST, player.PlayerId, player.SessionId);
 			}

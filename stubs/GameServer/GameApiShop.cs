@@ -106,7 +106,7 @@ namespace GameServer
 		{
 			PlayerItem item = FindItemByIndex(player, (int)request.GetLong("item_index"));
 			JsonElement row;
-			if (item == null || !TryGetRow("Tm_item", "item_template_id", item.TemplateId, out row))
+			if (item == null || !m_seed.TryGetRow("Tm_item", "item_template_id", item.TemplateId, out row))
 			{
 				return new ApiReply(ERR_ITEM_GET, player.PlayerId, player.SessionId);
 			}
@@ -130,7 +130,7 @@ namespace GameServer
 		private ApiReply CoinConsume(Player player, ApiRequest request)
 		{
 			JsonElement row;
-			if (!TryGetRow("Tm_coin_shop_list", "item_template_id", (int)request.GetLong("item_template_id"), out row)
+			if (!m_seed.TryGetRow("Tm_coin_shop_list", "item_template_id", (int)request.GetLong("item_template_id"), out row)
 				|| GetInt("Tm_coin_shop_list", row, "draw_flag") <= 0)
 			{
 				return new ApiReply(ERR_BUY_ITEM_NO_ITEM, player.PlayerId, player.SessionId);
@@ -166,7 +166,7 @@ namespace GameServer
 		{
 			int offer = (int)request.GetLong("item_template_id");
 			JsonElement row;
-			if (!TryGetRow("Tm_medal_shop_list", "item_template_id", offer, out row))
+			if (!m_seed.TryGetRow("Tm_medal_shop_list", "item_template_id", offer, out row))
 			{
 				return new ApiReply(ERR_SHOP_BADREQUEST, player.PlayerId, player.SessionId);
 			}
@@ -224,28 +224,6 @@ namespace GameServer
 				reply.Add(name, m_seed.BuildRecord(name, player.Values));
 			}
 			return reply;
-		}
-
-		/// <summary>
-		/// The row of a master-data table whose idColumn is id; false when there is none.
-		/// </summary>
-		private bool TryGetRow(string table, string idColumn, int id, out JsonElement found)
-		{
-			JsonElement rows;
-			int column = m_seed.GetColumn(table, idColumn);
-			if (column >= 0 && m_seed.TryGetTable(table, out rows))
-			{
-				foreach (JsonElement row in rows.EnumerateArray())
-				{
-					if (row[column].GetInt32() == id)
-					{
-						found = row;
-						return true;
-					}
-				}
-			}
-			found = default(JsonElement);
-			return false;
 		}
 
 		/// <summary>

@@ -185,6 +185,28 @@ namespace GameServer
 		}
 
 		/// <summary>
+		/// The first row of a master-data table whose key column holds key; false when there is none.
+		/// </summary>
+		public bool TryGetRow(string table, string keyColumn, int key, out JsonElement found)
+		{
+			JsonElement rows;
+			int column = GetColumn(table, keyColumn);
+			if (column >= 0 && TryGetTable(table, out rows))
+			{
+				foreach (JsonElement row in rows.EnumerateArray())
+				{
+					if (row[column].GetInt32() == key)
+					{
+						found = row;
+						return true;
+					}
+				}
+			}
+			found = default(JsonElement);
+			return false;
+		}
+
+		/// <summary>
 		/// The rows of a pack kind's version list; false when the seed has no such kind.
 		/// </summary>
 		public bool TryGetPacks(string versionType, out JsonElement rows)
