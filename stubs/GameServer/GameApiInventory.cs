@@ -34,6 +34,7 @@ namespace GameServer
 	///   bool ConsumeItem(Player player, int itemTemplateId, int count)   false (and nothing taken) when too few
 	///   PlayerItem FindItemByIndex(Player player, int itemIndex)   null when none (item_use sends the item index)
 	///   List&lt;object&gt; BuildItemRecord(PlayerItem item)   its RocItem
+	///   List&lt;object&gt; BuildItemListRecord(Player player)   the RocItemList of all the player's items
 	///   PlayerEquip AddEquip(Player player, int equipTemplateId)   a new equip index; level 1, LevelMax the highest
 	///       Tm_equip_levelup level + 1
 	///   List&lt;PlayerEquip&gt; RemoveEquips(Player player, IEnumerable&lt;int&gt; equipIndexes)   also off their cards
@@ -65,13 +66,8 @@ namespace GameServer
 
 		private ApiReply ItemGetList(Player player, ApiRequest request)
 		{
-			List<object> items = new List<object>();
-			foreach (PlayerItem item in player.Items.Values)
-			{
-				items.Add(BuildItemRecord(item));
-			}
 			ApiReply reply = Reply(player);
-			reply.Add("RocItemList", m_seed.BuildRecord("RocItemList", new Dictionary<string, object> { { "ItemList", items } }));
+			reply.Add("RocItemList", BuildItemListRecord(player));
 			return reply;
 		}
 
@@ -186,7 +182,6 @@ namespace GameServer
 					AddEquip(player, equip.GetProperty("template").GetInt32());
 				}
 			}
-			SyncCardCount(player);
 		}
 
 		/// <summary>
@@ -270,7 +265,7 @@ namespace GameServer
 				{ "ExtHp", card.ExtHp }, { "ExtMp", card.ExtMp }, { "ExtAtk", card.ExtAtk }, { "ExtDef", card.ExtDef },
 				{ "ExtSpd", card.ExtSpd }, { "ExtInt", card.ExtInt },
 				{ "Ability0", card.Ability0 }, { "Ability1", card.Ability1 }, { "Ability2", card.Ability2 },
-				{ "UsedColosseum", card.UsedColosseum }, { "Reused", card.Reused ? 1 : 0 }, { "IsNew", card.IsNew ? 1 : 0 },
+				{ "UsedColosseum", card.UsedColosseum }, { "IsNew", card.IsNew ? 1 : 0 },
 				{ "RegisterDate", card.RegisterDate },
 				{ "IsEquipped0", card.EquipIndex >= 0 ? 1 : 0 }, { "IsEquipped0Index", card.EquipIndex },
 				{ "CardDeckInfoList", decks },
@@ -344,6 +339,19 @@ namespace GameServer
 				}
 			}
 			return null;
+		}
+
+		/// <summary>
+		/// The RocItemList of all the player's items.
+		/// </summary>
+		internal List<object> BuildItemListRecord(Player player)
+		{
+			List<object> items = new List<object>();
+			foreach (PlayerItem item in player.Items.Values)
+			{
+				items.Add(BuildItemRecord(item));
+			}
+			return m_seed.BuildRecord("RocItemList", new Dictionary<string, object> { { "ItemList", items } });
 		}
 
 		internal List<object> BuildItemRecord(PlayerItem item)
@@ -465,7 +473,7 @@ namespace GameServer
 					{ "Index", deck.Index }, { "DeckName", deck.Name },
 					{ "DeckField", deck.Index == player.FieldDeckIndex ? 1 : 0 },
 					{ "DeckColosseum", deck.Index == player.ColosseumDeckIndex ? 1 : 0 },
-					{ "CardIndexList", new List<object>(deck.CardIndexes.ConvertAll(card => (object)card)) },
+					{ "CardIndexList", deck.CardIndexes.ConvertAll(card => (object)card) },
 					{ "SupportCardIndexList", new List<object>() },
 				}));
 			}

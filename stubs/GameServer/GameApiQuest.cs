@@ -120,9 +120,9 @@ namespace GameServer
 			List<object> lotBonus = new List<object>();
 			int lotIndex = 0;
 			JsonElement lot;
-			if (TryDrawQuestLot(row[m_seed.GetColumn("Tm_quest", "quest_reward_lot_" + slot + "_template_id")].GetInt32(), out lot))
+			if (TryDrawQuestLot(GetInt("Tm_quest", row, "quest_reward_lot_" + slot + "_template_id"), out lot))
 			{
-				lotIndex = lot[m_seed.GetColumn("Tm_quest_reward_lot", "reward_lot_index")].GetInt32();
+				lotIndex = GetInt("Tm_quest_reward_lot", lot, "reward_lot_index");
 				List<Dictionary<string, object>> goods = new List<Dictionary<string, object>>();
 				for (int i = 0; i < QUEST_LOT_GOODS; i++)
 				{
@@ -132,7 +132,7 @@ namespace GameServer
 			}
 
 			long oldExp = Convert.ToInt64(player.Get("FameExp"));
-			long nowExp = oldExp + row[m_seed.GetColumn("Tm_quest", "reward_exp_" + slot)].GetInt32();
+			long nowExp = oldExp + GetInt("Tm_quest", row, "reward_exp_" + slot);
 			player.Values["FameExp"] = nowExp;
 			UpdateMissionQuest(player, questId, fields =>
 			{
@@ -153,12 +153,12 @@ namespace GameServer
 		/// <summary>Adds a reward of a table row (its type, template id and value columns) as a present entry; none for type 0.</summary>
 		private void AddQuestGoods(List<Dictionary<string, object>> goods, JsonElement row, string table, string type, string templateId, string value)
 		{
-			int kind = row[m_seed.GetColumn(table, type)].GetInt32();
+			int kind = GetInt(table, row, type);
 			if (kind != 0)
 			{
 				goods.Add(new Dictionary<string, object>
 				{
-					{ "Type", kind }, { "TemplateId", row[m_seed.GetColumn(table, templateId)].GetInt32() }, { "Value", row[m_seed.GetColumn(table, value)].GetInt32() }
+					{ "Type", kind }, { "TemplateId", GetInt(table, row, templateId) }, { "Value", GetInt(table, row, value) }
 				});
 			}
 		}

@@ -124,7 +124,7 @@ namespace GameServer
 			}
 			player.Values["NowHp"] = Math.Max(hp, Math.Min(maxHp, hp + GetInt("Tm_item", row, "value")));
 			player.Values["HealingHpDate"] = now;
-			return ReplyWithItems(player, request, "RocPlayerHp");
+			return ReplyWithItems(player, "RocPlayerHp");
 		}
 
 		private ApiReply CoinConsume(Player player, ApiRequest request)
@@ -147,7 +147,7 @@ namespace GameServer
 			player.Values["CoinPurchased"] = Convert.ToInt64(player.Get("CoinPurchased")) - Math.Max(0, price - presented);
 			Give(player, GetInt("Tm_coin_shop_list", row, "gain_type"), GetInt("Tm_coin_shop_list", row, "gain_template_id"),
 				GetInt("Tm_coin_shop_list", row, "gain_value"));
-			return ReplyWithItems(player, request, "RocPlayerSync", "RocPlayerAsync");
+			return ReplyWithItems(player, "RocPlayerSync", "RocPlayerAsync");
 		}
 
 		private ApiReply MedalGetMedalShopList(Player player, ApiRequest request)
@@ -187,7 +187,7 @@ namespace GameServer
 			player.MedalExchanges[offer] = count + 1;
 			Give(player, GetInt("Tm_medal_shop_list", row, "type"), GetInt("Tm_medal_shop_list", row, "template_id"),
 				GetInt("Tm_medal_shop_list", row, "gain_value"));
-			ApiReply reply = ReplyWithItems(player, request, "RocPlayerSync");
+			ApiReply reply = ReplyWithItems(player, "RocPlayerSync");
 			reply.Add("RocMedalShop", m_seed.BuildRecord("RocMedalShop", new Dictionary<string, object>
 			{
 				{ "ItemTemplateId", offer }, { "Count", count + 1 }, { "UpdateDate", UnixNow() }
@@ -214,15 +214,12 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// A success reply with the player's items (item_get_list's RocItemList) and the named records of the player's values.
+		/// A success reply with the named records of the player's values and the player's items (RocItemList).
 		/// </summary>
-		private ApiReply ReplyWithItems(Player player, ApiRequest request, params string[] records)
+		private ApiReply ReplyWithItems(Player player, params string[] records)
 		{
-			ApiReply reply = ItemGetList(player, request);
-			foreach (string name in records)
-			{
-				reply.Add(name, m_seed.BuildRecord(name, player.Values));
-			}
+			ApiReply reply = Reply(player, records);
+			reply.Add("RocItemList", BuildItemListRecord(player));
 			return reply;
 		}
 

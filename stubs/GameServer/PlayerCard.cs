@@ -34,7 +34,6 @@ namespace GameServer
 		public int Ability2 { get; set; }
 
 		public int UsedColosseum { get; set; }
-		public bool Reused { get; set; }
 		public bool IsNew { get; set; }
 
 		/// <summary>When the player got it (Unix seconds).</summary>
