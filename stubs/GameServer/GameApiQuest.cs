@@ -175,19 +175,7 @@ namespace GameServer
 		private bool TryDrawQuestLot(int lotId, out JsonElement drawn)
 		{
 			drawn = default(JsonElement);
-			JsonElement rows;
-			List<JsonElement> lots = new List<JsonElement>();
-			if (lotId > 0 && m_seed.TryGetTable("Tm_quest_reward_lot", out rows))
-			{
-				int column = m_seed.GetColumn("Tm_quest_reward_lot", "quest_reward_lot_template_id");
-				foreach (JsonElement row in rows.EnumerateArray())
-				{
-					if (row[column].GetInt32() == lotId)
-					{
-						lots.Add(row);
-					}
-				}
-			}
+			List<JsonElement> lots = lotId > 0 ? TableRows("Tm_quest_reward_lot", "quest_reward_lot_template_id", lotId) : new List<JsonElement>();
 			if (lots.Count == 0)
 			{
 				return false;
