@@ -150,7 +150,7 @@ public class TutorialMng
 	{
 		if (step < 0 || step >= (int)TLogEvent.eMax) return;
 		m_EventList[step].DoneEvent();
-		DoneStep = step + 1;
+		m_Step = step + 1;
 	}
 
 	/// <summary>
@@ -188,10 +188,6 @@ public class TutorialMng
 				}
 			}
 			return m_Step;
-		}
-		set
-		{
-			m_Step = value;
 		}
 	}
 
