@@ -2,6 +2,7 @@
 // seed's rivals, the league ranking — and the character icons (icon_get_list, icon_set).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using System.Text.Json;
 
@@ -197,9 +198,8 @@ namespace GameServer
 				if (league == null)
 				{
 					player.ColosseumTemplateId = templateId;
-					player.Leagues.Clear();
 					league = new PlayerLeague { Index = leagueIndex };
-					player.Leagues[leagueIndex] = league;
+					player.League = league;
 				}
 				StartSession(league, templateId);
 			}
@@ -213,19 +213,15 @@ namespace GameServer
 
 		private ApiReply ColosseumSelectDeck(Player player, ApiRequest request)
 		{
-			JsonElement colosseum;
-			uint refused = CheckColosseumOpen(player, request, out colosseum);
+			PlayerLeague league;
+			uint refused = CheckJoinedLeague(player, request, out league);
 			if (refused != ResultCode.SUCCESS)
 			{
 				return new ApiReply(refused, player.PlayerId, player.SessionId);
 			}
-			int templateId = ColosseumInt(colosseum, "colosseum_template_id");
-			PlayerLeague league = JoinedLeague(player, templateId);
 			int deckIndex = (int)request.GetLong("deck_index");
 			JsonElement leagueRow;
-			PlayerDeck deck;
-			if (league == null || league.Index != request.GetLong("league_index") || !TryGetLeagueRow(templateId, league.Index, out leagueRow)
-				|| !player.Decks.TryGetValue(deckIndex, out deck) || !IsDeckAllowed(DeckCards(player, deckIndex), leagueRow))
+			if (!TryGetLeagueRow(player.ColosseumTemplateId, league.Index, out leagueRow) || !IsDeckAllowed(DeckCards(player, deckIndex), leagueRow))
 			{
 				return new ApiReply(ERR_COLOSSEUM_BADREQUEST, player.PlayerId, player.SessionId);
 			}
@@ -238,17 +234,15 @@ namespace GameServer
 
 		private ApiReply ColosseumBattle(Player player, ApiRequest request)
 		{
-			JsonElement colosseum;
-			uint refused = CheckColosseumOpen(player, request, out colosseum);
+			PlayerLeague league;
+			uint refused = CheckJoinedLeague(player, request, out league);
 			if (refused != ResultCode.SUCCESS)
 			{
 				return new ApiReply(refused, player.PlayerId, player.SessionId);
 			}
-			int templateId = ColosseumInt(colosseum, "colosseum_template_id");
-			PlayerLeague league = JoinedLeague(player, templateId);
+			int templateId = player.ColosseumTemplateId;
 			int session = (int)request.GetLong("session_index");
-			if (league == null || league.Index != request.GetLong("league_index") || league.Least <= 0
-				|| session < 0 || session >= league.Rivals.Count || league.RivalStates[session] != RIVAL_NO_BATTLE)
+			if (league.Least <= 0 || session < 0 || session >= league.Rivals.Count || league.RivalStates[session] != RIVAL_NO_BATTLE)
 			{
 				return new ApiReply(ERR_COLOSSEUM_BADREQUEST, player.PlayerId, player.SessionId);
 			}
@@ -302,7 +296,7 @@ namespace GameServer
 			int leagueIndex = (int)request.GetLong("league_index");
 			if (leagueIndex < 0)
 			{
-				PlayerLeague joined = player.ColosseumTemplateId == templateId ? JoinedLeague(player, templateId) : null;
+				PlayerLeague joined = JoinedLeague(player, templateId);
 				leagueIndex = joined != null ? joined.Index : LastLeagueIndex(templateId);
 			}
 			List<Contender> contenders = LeagueContenders(templateId, leagueIndex);
@@ -397,6 +391,22 @@ namespace GameServer
 			return ColosseumState(colosseum) == COLOSSEUM_HALF_TIME ? ERR_COLOSSEUM_PROCESS : ResultCode.SUCCESS;
 		}
 
+		/// <summary>
+		/// SUCCESS with the player's league when the request's colosseum takes battles (CheckColosseumOpen) and its
+		/// league_index is the league the player has joined; else CheckColosseumOpen's refusal or ERR_COLOSSEUM_BADREQUEST.
+		/// </summary>
+		private uint CheckJoinedLeague(Player player, ApiRequest request, out PlayerLeague league)
+		{
+			JsonElement colosseum;
+			uint refused = CheckColosseumOpen(player, request, out colosseum);
+			league = refused == ResultCode.SUCCESS ? JoinedLeague(player, ColosseumInt(colosseum, "colosseum_template_id")) : null;
+			if (refused == ResultCode.SUCCESS && (league == null || league.Index != request.GetLong("league_index")))
+			{
+				return ERR_COLOSSEUM_BADREQUEST;
+			}
+			return refused;
+		}
+
 		/// <summary>Starts a session of the league: its battles, the league's rivals in Tm_colosseum_rival order, no points yet.</summary>
 		private void StartSession(PlayerLeague league, int templateId)
 		{
@@ -407,9 +417,9 @@ namespace GameServer
 			league.SessionValues.Clear();
 			league.Rivals.Clear();
 			league.RivalStates.Clear();
-			foreach (JsonElement rival in TableRows("Tm_colosseum_rival"))
+			foreach (JsonElement rival in TableRows("Tm_colosseum_rival", "colosseum_template_id", templateId))
 			{
-				if (GetInt("Tm_colosseum_rival", rival, "colosseum_template_id") == templateId && GetInt("Tm_colosseum_rival", rival, "league_index") == league.Index)
+				if (GetInt("Tm_colosseum_rival", rival, "league_index") == league.Index)
 				{
 					league.Rivals.Add(GetInt("Tm_colosseum_rival", rival, "rival_index"));
 					league.RivalStates.Add(RIVAL_NO_BATTLE);
@@ -446,15 +456,7 @@ namespace GameServer
 		/// <summary>The player's league of the colosseum; null when the player has joined none of it.</summary>
 		private static PlayerLeague JoinedLeague(Player player, int templateId)
 		{
-			if (templateId == 0 || player.ColosseumTemplateId != templateId)
-			{
-				return null;
-			}
-			foreach (PlayerLeague league in player.Leagues.Values)
-			{
-				return league;
-			}
-			return null;
+			return player.ColosseumTemplateId == templateId ? player.League : null;
 		}
 
 		/// <summary>
@@ -480,12 +482,8 @@ namespace GameServer
 			int templateId = ColosseumInt(colosseum, "colosseum_template_id");
 			PlayerLeague joined = JoinedLeague(player, templateId);
 			List<object> leagues = new List<object>();
-			foreach (JsonElement row in TableRows("Tm_colosseum_league"))
+			foreach (JsonElement row in TableRows("Tm_colosseum_league", "colosseum_template_id", templateId))
 			{
-				if (LeagueInt(row, "colosseum_template_id") != templateId)
-				{
-					continue;
-				}
 				int index = LeagueInt(row, "league_index");
 				PlayerLeague league = joined != null && joined.Index == index ? joined : null;
 				int rank = league != null ? LeagueRank(templateId, index, player) : 0;
@@ -544,10 +542,9 @@ namespace GameServer
 		{
 			const string TABLE = "Tm_colosseum_rival_card";
 			List<BattleWriter.Fighter> fighters = new List<BattleWriter.Fighter>();
-			foreach (JsonElement row in TableRows(TABLE))
+			foreach (JsonElement row in TableRows(TABLE, "colosseum_template_id", templateId))
 			{
-				if (GetInt(TABLE, row, "colosseum_template_id") == templateId && GetInt(TABLE, row, "league_index") == leagueIndex
-					&& GetInt(TABLE, row, "rival_index") == rivalIndex)
+				if (GetInt(TABLE, row, "league_index") == leagueIndex && GetInt(TABLE, row, "rival_index") == rivalIndex)
 				{
 					fighters.Add(BattleWriter.CardFighter(m_seed, GetInt(TABLE, row, "card_template_id"), GetInt(TABLE, row, "type"), GetInt(TABLE, row, "level"), 0, 0, 0, 0));
 				}
@@ -586,8 +583,8 @@ namespace GameServer
 			}
 			foreach (Player other in m_players.Values)
 			{
-				PlayerLeague league;
-				if (other.ColosseumTemplateId == templateId && other.Leagues.TryGetValue(leagueIndex, out league))
+				PlayerLeague league = JoinedLeague(other, templateId);
+				if (league != null && league.Index == leagueIndex)
 				{
 					contenders.Add(new Contender
 					{
@@ -597,13 +594,7 @@ namespace GameServer
 				}
 			}
 			// A stable sort: equal points keep the order above.
-			List<Contender> sorted = new List<Contender>();
-			foreach (Contender contender in contenders)
-			{
-				int at = sorted.FindIndex(placed => placed.Point < contender.Point);
-				sorted.Insert(at < 0 ? sorted.Count : at, contender);
-			}
-			return sorted;
+			return contenders.OrderByDescending(contender => contender.Point).ToList();
 		}
 
 		/// <summary>The player's rank in a league (1 the most points); 0 when the player is not in it.</summary>
@@ -616,12 +607,9 @@ namespace GameServer
 		private int LastLeagueIndex(int templateId)
 		{
 			int last = -1;
-			foreach (JsonElement row in TableRows("Tm_colosseum_league"))
+			foreach (JsonElement row in TableRows("Tm_colosseum_league", "colosseum_template_id", templateId))
 			{
-				if (LeagueInt(row, "colosseum_template_id") == templateId)
-				{
-					last = Math.Max(last, LeagueInt(row, "league_index"));
-				}
+				last = Math.Max(last, LeagueInt(row, "league_index"));
 			}
 			return last;
 		}
@@ -629,9 +617,9 @@ namespace GameServer
 		/// <summary>The Tm_colosseum_league row of a league; false when the colosseum has no such league.</summary>
 		private bool TryGetLeagueRow(int templateId, int leagueIndex, out JsonElement leagueRow)
 		{
-			foreach (JsonElement row in TableRows("Tm_colosseum_league"))
+			foreach (JsonElement row in TableRows("Tm_colosseum_league", "colosseum_template_id", templateId))
 			{
-				if (LeagueInt(row, "colosseum_template_id") == templateId && LeagueInt(row, "league_index") == leagueIndex)
+				if (LeagueInt(row, "league_index") == leagueIndex)
 				{
 					leagueRow = row;
 					return true;
@@ -645,12 +633,16 @@ namespace GameServer
 		private bool TryGetRunningColosseum(out JsonElement colosseum)
 		{
 			long now = UnixNow();
-			foreach (JsonElement row in TableRows("Tm_colosseum"))
+			JsonElement rows;
+			if (m_seed.TryGetTable("Tm_colosseum", out rows))
 			{
-				if (ColosseumDate(row, "start_datetime") <= now && now < ColosseumDate(row, "second_end_datetime"))
+				foreach (JsonElement row in rows.EnumerateArray())
 				{
-					colosseum = row;
-					return true;
+					if (ColosseumDate(row, "start_datetime") <= now && now < ColosseumDate(row, "second_end_datetime"))
+					{
+						colosseum = row;
+						return true;
+					}
 				}
 			}
 			colosseum = default(JsonElement);
@@ -663,13 +655,17 @@ namespace GameServer
 			long now = UnixNow();
 			long latest = long.MinValue;
 			int templateId = 0;
-			foreach (JsonElement row in TableRows("Tm_colosseum"))
+			JsonElement rows;
+			if (m_seed.TryGetTable("Tm_colosseum", out rows))
 			{
-				long start = ColosseumDate(row, "start_datetime");
-				if (start <= now && start > latest)
+				foreach (JsonElement row in rows.EnumerateArray())
 				{
-					latest = start;
-					templateId = ColosseumInt(row, "colosseum_template_id");
+					long start = ColosseumDate(row, "start_datetime");
+					if (start <= now && start > latest)
+					{
+						latest = start;
+						templateId = ColosseumInt(row, "colosseum_template_id");
+					}
 				}
 			}
 			return templateId;
@@ -740,13 +736,6 @@ namespace GameServer
 				throw new System.IO.InvalidDataException("seed: no colosseum section");
 			}
 			return section;
-		}
-
-		/// <summary>The rows of a master-data table (none when the seed has no such table).</summary>
-		private IEnumerable<JsonElement> TableRows(string table)
-		{
-			JsonElement rows;
-			return m_seed.TryGetTable(table, out rows) ? rows.EnumerateArray() : (IEnumerable<JsonElement>)new JsonElement[0];
 		}
 	}
 }

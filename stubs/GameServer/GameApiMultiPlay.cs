@@ -200,7 +200,7 @@ namespace GameServer
 			{
 				return new ApiReply(ERR_MULTIPLAY_BADREQUEST, player.PlayerId, player.SessionId);
 			}
-			if (!HasPhotonServer(photonIndex))
+			if (PhotonServer(photonIndex).ValueKind != JsonValueKind.Object)
 			{
 				return new ApiReply(ERR_MULTIPLAY_PHOTON_CLOSED, player.PlayerId, player.SessionId);
 			}
@@ -295,7 +295,7 @@ namespace GameServer
 			{
 				return new ApiReply(ERR_MULTIPLAY_PHOTON_CLOSED, player.PlayerId, player.SessionId);
 			}
-			List<int> party = ParseIds(request["party_player_id_csv"]);
+			List<int> party = ParseIndexes(request["party_player_id_csv"]);
 			if (party == null || !party.Contains(player.PlayerId))
 			{
 				return new ApiReply(ERR_MULTIPLAY_BADREQUEST, player.PlayerId, player.SessionId);
@@ -316,7 +316,7 @@ namespace GameServer
 		{
 			int leaderId = (int)request.GetLong("leader_player_id");
 			int operation = (int)request.GetLong("operation_template_id");
-			List<int> party = ParseIds(request["player_id_list_csv"]);
+			List<int> party = ParseIndexes(request["player_id_list_csv"]);
 			MultiplayRoom room;
 			if (party == null || !party.Contains(player.PlayerId) || !m_multiplayRooms.TryGetValue(leaderId, out room) || !room.IsOpen
 				|| room.OperationTemplateId != operation)
@@ -332,7 +332,7 @@ namespace GameServer
 			{
 				return new ApiReply(isLeader ? ERR_MULTIPLAY_ROOM_STARTED : ERR_MULTIPLAY_BADREQUEST, player.PlayerId, player.SessionId);
 			}
-			if (!SpendAmmunition(player, Convert.ToInt32(OperationValue(operation, "cost"))))
+			if (!SpendAmmunition(player, OperationValue(operation, "cost")))
 			{
 				return new ApiReply(ERR_MULTIPLAY_INVALID_AMMUNITION, player.PlayerId, player.SessionId);
 			}
@@ -453,7 +453,7 @@ namespace GameServer
 		{
 			foreach (string column in columns)
 			{
-				int group = (int)OperationValue(operation, column);
+				int group = OperationValue(operation, column);
 				if (group != 0)
 				{
 					AddLot(player, rewards, rewardType, rewards.Count, 0, group);
@@ -520,7 +520,7 @@ namespace GameServer
 			{
 				int waveIndex = GetInt("Tm_multiplay_wave", wave, "wave_index");
 				int pattern = GetInt("Tm_multiplay_wave", wave, "wave_patern_id");
-				int enemyCount = GetInt("Tm_multiplay_wave_patern", TableRows("Tm_multiplay_wave_patern", "wave_patern_id", pattern)[0], "enemy_cnt");
+				int enemyCount = GetInt("Tm_multiplay_wave_patern", GetTableRow("Tm_multiplay_wave_patern", "wave_patern_id", pattern), "enemy_cnt");
 				List<JsonElement> rarities = TableRows("Tm_multiplay_lot_container_rarity", "drop_reward_rarity_group_id",
 					GetInt("Tm_multiplay_wave", wave, "drop_reward_rarity_group_id"));
 				JsonElement enemyIds = MultiplaySection("wave_enemies").GetProperty(pattern.ToString());
@@ -582,12 +582,12 @@ namespace GameServer
 		}
 
 		/// <summary>A column's value of the operation's Tm_multiplay_operation row.</summary>
-		private long OperationValue(int operation, string column)
+		private int OperationValue(int operation, string column)
 		{
-			return GetInt("Tm_multiplay_operation", TableRows("Tm_multiplay_operation", "operation_template_id", operation)[0], column);
+			return GetInt("Tm_multiplay_operation", GetTableRow("Tm_multiplay_operation", "operation_template_id", operation), column);
 		}
 
-		/// <summary>The rows of a seed table whose column holds the value.</summary>
+		/// <summary>The rows of a seed table whose column holds the value (none when the seed has no such table).</summary>
 		private List<JsonElement> TableRows(string table, string column, int value)
 		{
 			List<JsonElement> found = new List<JsonElement>();
@@ -636,8 +636,7 @@ namespace GameServer
 				{ "LeaderPlayerIcon", leader.Get("PlayerIcon") }, { "LeaderPlayerName", Convert.ToBase64String(Encoding.UTF8.GetBytes(leader.Name)) },
 				{ "Trend", room.Trend }, { "Target", room.Target }, { "NeedPassword", room.Password.Length > 0 ? 1 : 0 },
 				{ "PartyPlayerCount", room.PartyPlayerIds.Count }, { "PhotonUrl", PhotonAddress }, { "PhotonRoomId", room.PhotonRoomId },
-				{ "IsValidCustomAuth", PhotonServer(room.PhotonIndex).GetProperty("IsValidCustomAuth").GetInt32() },
-				{ "LeaderIsColosseumLegend", leader.Values.ContainsKey("IsColosseumLegend") ? leader.Get("IsColosseumLegend") : 0 }
+				{ "IsValidCustomAuth", PhotonServer(room.PhotonIndex).GetProperty("IsValidCustomAuth").GetInt32() }
 			};
 			return m_seed.BuildRecord("RocMultiplayRoom", values);
 		}
@@ -657,11 +656,6 @@ namespace GameServer
 				}
 			}
 			return false;
-		}
-
-		private bool HasPhotonServer(int photonIndex)
-		{
-			return PhotonServer(photonIndex).ValueKind == JsonValueKind.Object;
 		}
 
 		/// <summary>The seed's Photon server of that index; an undefined element when there is none.</summary>
@@ -694,22 +688,6 @@ namespace GameServer
 				values[value.Name] = value.Value;
 			}
 			return values;
-		}
-
-		/// <summary>The ids of a CSV list; null when one is not a number.</summary>
-		private static List<int> ParseIds(string csv)
-		{
-			List<int> ids = new List<int>();
-			foreach (string text in csv.Split(','))
-			{
-				int id;
-				if (!int.TryParse(text, out id))
-				{
-					return null;
-				}
-				ids.Add(id);
-			}
-			return ids;
 		}
 	}
 }

@@ -4,15 +4,15 @@ using System.Collections.Generic;
 namespace GameServer
 {
 	/// <summary>
-	/// The player's leagues of the running colosseum (GameApiColosseum.cs) and the icons the player may pick.
+	/// The player's league of the running colosseum (GameApiColosseum.cs) and the icons the player may pick.
 	/// </summary>
 	public partial class Player
 	{
 		/// <summary>The colosseum the leagues belong to (0: none joined yet); another colosseum starts them anew.</summary>
 		public int ColosseumTemplateId { get; set; }
 
-		/// <summary>The leagues the player has joined, by league index (one a colosseum).</summary>
-		public SortedDictionary<int, PlayerLeague> Leagues { get; } = new SortedDictionary<int, PlayerLeague>();
+		/// <summary>The league the player has joined of that colosseum (one a colosseum); null while none.</summary>
+		public PlayerLeague League { get; set; }
 
 		/// <summary>The arena battles won and lost over all colosseums.</summary>
 		public int ColosseumTotalWin { get; set; }
