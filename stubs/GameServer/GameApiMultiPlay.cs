@@ -75,7 +75,8 @@ namespace GameServer
 			m_handlers["multiplay_room_join_or_remove"] = MultiplayRoomJoinOrRemove;
 			m_handlers["multiplay_start"] = MultiplayStart;
 			m_handlers["multiplay_result"] = MultiplayResult;
-			m_handlers["multiplay_network_qa"] = MultiplayNetworkQa;
+			// The network report the client sends after a hunt whose connection was slow or lost: no later call answers from it.
+			m_handlers["multiplay_network_qa"] = (player, request) => Reply(player);
 		}
 
 		/// <summary>
@@ -207,7 +208,6 @@ namespace GameServer
 			room.PhotonIndex = photonIndex;
 			room.PhotonRoomId = request["photon_room_id"];
 			room.OpenDatetime = UnixNow();
-			room.KeepaliveDatetime = room.OpenDatetime;
 			room.PartyPlayerIds.Add(player.PlayerId);
 			room.IsOpen = true;
 			return Reply(player, "RocMultiplayRoomResult");
@@ -234,7 +234,7 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The leader's open room is still there.
+		/// The leader's open room is still there (the stand-in's rooms live until room_close).
 		/// </summary>
 		private ApiReply MultiplayRoomKeepalive(Player player, ApiRequest request)
 		{
@@ -243,7 +243,6 @@ namespace GameServer
 			{
 				return new ApiReply(ERR_MULTIPLAY_PHOTON_CLOSED, player.PlayerId, player.SessionId);
 			}
-			room.KeepaliveDatetime = UnixNow();
 			return Reply(player, "RocMultiplayRoomResult");
 		}
 
@@ -430,20 +429,6 @@ namespace GameServer
 			}
 			reply.Add("RocItemList", m_seed.BuildRecord("RocItemList", new Dictionary<string, object> { { "ItemList", items } }));
 			return reply;
-		}
-
-		/// <summary>
-		/// Keeps the network report the client sends after a hunt whose connection was slow or lost.
-		/// </summary>
-		private ApiReply MultiplayNetworkQa(Player player, ApiRequest request)
-		{
-			Dictionary<string, string> report = new Dictionary<string, string>();
-			foreach (string field in new[] { "operation_template_id", "leader_player_id", "start_datetime", "ping_ave", "ping_max", "info_network_delay", "info_network_loss" })
-			{
-				report[field] = request[field];
-			}
-			player.NetworkReports.Add(report);
-			return Reply(player);
 		}
 
 		/// <summary>

@@ -19,8 +19,6 @@ namespace GameServer
 		public string PhotonRoomId = string.Empty;
 		/// <summary>Unix time (seconds) the room opened; with the leader it names the room to join_check.</summary>
 		public long OpenDatetime;
-		/// <summary>Unix time of the leader's last keepalive.</summary>
-		public long KeepaliveDatetime;
 		/// <summary>True once room_open registered the Photon room (open_check only reserves it).</summary>
 		public bool IsOpen;
 		/// <summary>True once the hunt started: nobody may join any more.</summary>

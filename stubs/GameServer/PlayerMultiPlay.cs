@@ -20,8 +20,5 @@ namespace GameServer
 
 		/// <summary>The best clear time (milliseconds) of each operation the player has cleared.</summary>
 		public Dictionary<int, int> BestClearTimes { get; } = new Dictionary<int, int>();
-
-		/// <summary>The network reports (multiplay_network_qa) the player sent, each its fields by name.</summary>
-		public List<Dictionary<string, string>> NetworkReports { get; } = new List<Dictionary<string, string>>();
 	}
 }
