@@ -68,7 +68,6 @@ namespace GameServer
 
 		private const uint ERR_PLAYER_TRANSFER_PASSWORD = 0x8015;
 		private const uint ERR_PLAYER_INSUFFICIENT_CHEER_POINT = 0x8016;
-		private const uint ERR_PRESENT_GET = 0x801b;
 		private const uint ERR_PRESENT_BADREQUEST = 0x801e;
 		private const uint ERR_PRESENT_LIMIT_ONEDAY = 0x801f;
 		private const uint ERR_TRADE_BADREQUEST = 0x8059;
@@ -361,17 +360,14 @@ namespace GameServer
 				{
 					PlayerCard card = RemoveCards(player, new[] { index })[0];
 					entries.Add(CardEntry(card));
-					dispose.Add(m_seed.BuildRecord("RocValueInfo", new Dictionary<string, object> { { "Type", VALUE_CARD }, { "ItemIndex", index }, { "NowValue", 0 }, { "OldValue", 1 } }));
+					dispose.Add(BuildValueInfo(VALUE_CARD, 0, index, 0, 1));
 				}
 				else
 				{
 					PlayerItem item = FindItemByIndex(player, index);
 					int count = int.Parse(values[i]);
 					entries.Add(new Dictionary<string, object> { { "Type", ENTRY_ITEM }, { "TemplateId", item.TemplateId }, { "Value", count } });
-					dispose.Add(m_seed.BuildRecord("RocValueInfo", new Dictionary<string, object>
-					{
-						{ "Type", VALUE_ITEM }, { "ItemTemplateId", item.TemplateId }, { "ItemIndex", item.Index }, { "NowValue", item.Count - count }, { "OldValue", item.Count }
-					}));
+					dispose.Add(BuildValueInfo(VALUE_ITEM, item.TemplateId, item.Index, item.Count - count, item.Count));
 					ConsumeItem(player, item.TemplateId, count);
 				}
 			}
@@ -425,20 +421,14 @@ namespace GameServer
 				else if (type == ENTRY_ITEM)
 				{
 					PlayerItem item = AddItem(player, Convert.ToInt32(entry["TemplateId"]), value);
-					((List<object>)gained["ItemList"]).Add(m_seed.BuildRecord("RocValueInfo", new Dictionary<string, object>
-					{
-						{ "Type", VALUE_ITEM }, { "ItemTemplateId", item.TemplateId }, { "ItemIndex", item.Index }, { "NowValue", item.Count }, { "OldValue", item.Count - value }
-					}));
+					((List<object>)gained["ItemList"]).Add(BuildValueInfo(VALUE_ITEM, item.TemplateId, item.Index, item.Count, item.Count - value));
 				}
 				else if (type == ENTRY_GP || type == ENTRY_NORMAL_TICKET)
 				{
 					string name = type == ENTRY_GP ? "Gp" : "NormalTicketCount";
 					long old = Convert.ToInt64(player.Get(name));
 					player.Values[name] = old + value;
-					((List<object>)gained["ValueList"]).Add(m_seed.BuildRecord("RocValueInfo", new Dictionary<string, object>
-					{
-						{ "Type", type == ENTRY_GP ? VALUE_GP : VALUE_NORMAL_TICKET }, { "NowValue", old + value }, { "OldValue", old }
-					}));
+					((List<object>)gained["ValueList"]).Add(BuildValueInfo(type == ENTRY_GP ? VALUE_GP : VALUE_NORMAL_TICKET, 0, 0, old + value, old));
 				}
 			}
 		}
@@ -645,9 +635,9 @@ namespace GameServer
 				{ "Type", PRESENT_SENDTYPE_FRIEND_GACHA },
 				{ "Entries", new List<Dictionary<string, object>> { new Dictionary<string, object>
 				{
-					{ "TemplateId", prize[m_seed.GetColumn("Tm_cheer_gacha", "template_id")].GetInt32() },
-					{ "Type", prize[m_seed.GetColumn("Tm_cheer_gacha", "type")].GetInt32() },
-					{ "Value", prize[m_seed.GetColumn("Tm_cheer_gacha", "value")].GetInt32() }
+					{ "TemplateId", GetInt("Tm_cheer_gacha", prize, "template_id") },
+					{ "Type", GetInt("Tm_cheer_gacha", prize, "type") },
+					{ "Value", GetInt("Tm_cheer_gacha", prize, "value") }
 				} } }
 			};
 			PutPresent(player, present);
@@ -730,10 +720,10 @@ namespace GameServer
 			Dictionary<string, object> values = new Dictionary<string, object>(link);
 			values["TargetPlayerId"] = otherId;
 			values["TargetPlayerIcon"] = other.Get("PlayerIcon");
-			values["TargetPlayerName"] = Convert.ToBase64String(Encoding.UTF8.GetBytes(other.Name));
+			values["TargetPlayerName"] = Base64Name(other.Name);
 			values["TargetLevel"] = other.Get("Level");
 			values["TargetNowFriend"] = other.Get("NowFriend");
-			values["Text"] = Convert.ToBase64String(Encoding.UTF8.GetBytes((string)link["Text"]));
+			values["Text"] = Base64Name((string)link["Text"]);
 			return m_seed.BuildRecord("RocFriend", values);
 		}
 
@@ -749,10 +739,7 @@ namespace GameServer
 		/// <summary>The player's cheer point now and before (old) as a RocValueInfo.</summary>
 		private List<object> CheerPointValue(Player player, long old)
 		{
-			return m_seed.BuildRecord("RocValueInfo", new Dictionary<string, object>
-			{
-				{ "Type", VALUE_CHEER_POINT }, { "NowValue", player.Get("FriendCheerPoint") }, { "OldValue", old }
-			});
+			return BuildValueInfo(VALUE_CHEER_POINT, 0, 0, Convert.ToInt64(player.Get("FriendCheerPoint")), old);
 		}
 
 		#endregion
@@ -860,7 +847,7 @@ namespace GameServer
 				list.Add(m_seed.BuildRecord("RocTrade", new Dictionary<string, object>
 				{
 					{ "TargetPlayerId", other.PlayerId }, { "TargetPlayerIcon", other.Get("PlayerIcon") },
-					{ "TargetPlayerName", Convert.ToBase64String(Encoding.UTF8.GetBytes(other.Name)) },
+					{ "TargetPlayerName", Base64Name(other.Name) },
 					{ "RegisterDate", trade.RegisterDate }, { "DeleteDate", trade.DeleteDate }, { "State", trade.State[side] }, { "IsNew", trade.IsNew[side] ? 1 : 0 }
 				}));
 			}
@@ -1212,6 +1199,12 @@ namespace GameServer
 		}
 
 		#endregion
+
+		/// <summary>A name or text as the client reads other players' names: Base64 of UTF-8.</summary>
+		private static string Base64Name(string text)
+		{
+			return Convert.ToBase64String(Encoding.UTF8.GetBytes(text));
+		}
 
 		/// <summary>A seed row's values by field name: numbers and strings as plain values, the rest as they are in the seed.</summary>
 		private static Dictionary<string, object> FieldValues(JsonElement row)

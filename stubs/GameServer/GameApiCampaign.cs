@@ -2,7 +2,6 @@
 // the activity log, starting, suspending and finishing its quests) from the seed's campaign and the player's part in it.
 using System;
 using System.Collections.Generic;
-using System.Text;
 using System.Text.Json;
 
 namespace GameServer
@@ -133,7 +132,7 @@ namespace GameServer
 			{
 				long counted;
 				long norm = CampaignNorm(player, quest, false, out counted);
-				if (quest.State == PlayerCampaignQuest.START && norm > 0 && counted >= norm && !IsCampaignMissionQuest(quest.QuestId))
+				if (quest.State == PlayerCampaignQuest.START && norm > 0 && counted >= norm && !TryGetCampaignMission(quest.QuestId, out _))
 				{
 					quest.State = PlayerCampaignQuest.CLEAR;
 				}
@@ -227,7 +226,7 @@ namespace GameServer
 			List<object> members = new List<object>();
 			Dictionary<string, object> own = new Dictionary<string, object>
 			{
-				{ "PlayerId", player.PlayerId }, { "PlayerName", CampaignBase64(player.Name) }, { "PlayerIcon", player.Get("PlayerIcon") }, { "Level", player.Get("Level") }
+				{ "PlayerId", player.PlayerId }, { "PlayerName", Base64Name(player.Name) }, { "PlayerIcon", player.Get("PlayerIcon") }, { "Level", player.Get("Level") }
 			};
 			foreach (string count in CAMPAIGN_COUNTS)
 			{
@@ -236,11 +235,11 @@ namespace GameServer
 			members.Add(m_seed.BuildRecord("RocCampaignTeamMember", own));
 			foreach (JsonElement mate in CampaignTeamMates())
 			{
-				Dictionary<string, object> values = CampaignSeedValues(mate);
+				Dictionary<string, object> values = FieldValues(mate);
 				Player other;
 				if (m_players.TryGetValue(mate.GetProperty("PlayerId").GetInt32(), out other))
 				{
-					values["PlayerName"] = CampaignBase64(other.Name);
+					values["PlayerName"] = Base64Name(other.Name);
 					values["PlayerIcon"] = other.Get("PlayerIcon");
 					values["Level"] = other.Get("Level");
 				}
@@ -529,26 +528,7 @@ namespace GameServer
 		/// <summary>The Tm_campaign_mission row of a mission quest; false for a quest without one.</summary>
 		private bool TryGetCampaignMission(int questId, out JsonElement mission)
 		{
-			mission = default(JsonElement);
-			JsonElement rows;
-			string table = "Tm_campaign_mission";
-			if (m_seed.TryGetTable(table, out rows))
-			{
-				foreach (JsonElement row in rows.EnumerateArray())
-				{
-					if (GetInt(table, row, "campaign_quest_id") == questId)
-					{
-						mission = row;
-						return true;
-					}
-				}
-			}
-			return false;
-		}
-
-		private bool IsCampaignMissionQuest(int questId)
-		{
-			return TryGetCampaignMission(questId, out _);
+			return m_seed.TryGetRow("Tm_campaign_mission", "campaign_quest_id", questId, out mission);
 		}
 
 		private bool TryGetCampaignMissionMap(int missionId, out JsonElement map)
@@ -642,12 +622,12 @@ namespace GameServer
 			{
 				foreach (JsonElement entry in activity.EnumerateArray())
 				{
-					Dictionary<string, object> values = CampaignSeedValues(entry);
+					Dictionary<string, object> values = FieldValues(entry);
 					values["TeamIndex"] = player.CampaignTeamIndex;
 					Player other;
 					if (m_players.TryGetValue(entry.GetProperty("TargetPlayerId").GetInt32(), out other))
 					{
-						values["TargetPlayerName"] = CampaignBase64(other.Name);
+						values["TargetPlayerName"] = Base64Name(other.Name);
 					}
 					player.CampaignActivity.Add(values);
 				}
@@ -659,7 +639,7 @@ namespace GameServer
 		{
 			Dictionary<string, object> values = new Dictionary<string, object>
 			{
-				{ "TargetPlayerId", player.PlayerId }, { "TargetPlayerName", CampaignBase64(player.Name) }, { "CampaignQuestId", quest.QuestId },
+				{ "TargetPlayerId", player.PlayerId }, { "TargetPlayerName", Base64Name(player.Name) }, { "CampaignQuestId", quest.QuestId },
 				{ "TeamIndex", player.CampaignTeamIndex }, { "IsClear", isClear ? 1 : 0 }, { "RegisterDate", UnixNow() }
 			};
 			foreach (string count in CAMPAIGN_COUNTS)
@@ -822,22 +802,6 @@ namespace GameServer
 		private long CampaignLong(string name)
 		{
 			return m_campaign.GetProperty(name).GetInt64();
-		}
-
-		private static Dictionary<string, object> CampaignSeedValues(JsonElement entry)
-		{
-			Dictionary<string, object> values = new Dictionary<string, object>();
-			foreach (JsonProperty value in entry.EnumerateObject())
-			{
-				values[value.Name] = value.Value;
-			}
-			return values;
-		}
-
-		/// <summary>A name as the client reads other players' names: Base64 of UTF-8.</summary>
-		private static string CampaignBase64(string text)
-		{
-			return Convert.ToBase64String(Encoding.UTF8.GetBytes(text));
 		}
 	}
 }
