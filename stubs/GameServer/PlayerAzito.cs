@@ -28,7 +28,7 @@ namespace GameServer
 		/// </summary>
 		public string TransferPassword { get; set; }
 
-		/// <summary>The game day the daily cheer counts belong to (-1: none yet).</summary>
+		/// <summary>The game day the daily counts (cheers, mails, presents and trades sent) belong to (-1: none yet).</summary>
 		public long CountDay { get; set; } = -1;
 	}
 }

@@ -26,12 +26,6 @@ public class WebViewWindow : MonoBehaviour
 	/// <summary>Whether the window is shown.</summary>
 	public bool IsOpen { get; private set; }
 
-	/// <summary>The page set to show.</summary>
-	public string URL
-	{
-		get { return m_URL; }
-	}
-
 	/// <summary>
 	/// Places the window between the view corners seen by the camera, with its close button between the
 	/// close corners; pages send their messages to onMessage.

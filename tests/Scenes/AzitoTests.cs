@@ -386,8 +386,8 @@ namespace Tests.Scenes
 			WebViewWindow page = Find<WebViewWindow>();
 
 			// The page of ZALDENEXWebAPI on the server's host; the close button takes it down and the profile comes back.
-			Assert.StartsWith("http://127.0.0.1:" + game.Server.Port + "/", page.URL);
-			Assert.Contains("[WebView] " + page.URL, game.Log.ToString());
+			Assert.True(page.IsOpen);
+			Assert.Contains("[WebView] http://127.0.0.1:" + game.Server.Port + "/", game.Log.ToString());
 			PressAndWait(game, "UIWebView(Clone)/Anchor/Panel/webview/CloseButton", () => GameObject.Find("UIWebView(Clone)") == null);
 			Assert.NotNull(Find<UIAcProfile>());
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
