@@ -65,9 +65,6 @@ namespace GameServer
 		private const int CAMPAIGN_TYPE_TEAM = 1;
 		/// <summary>The activity entries a team keeps (the client's ServerDefine.CAMPAIGN_ACTIVITY_MAX).</summary>
 		private const int CAMPAIGN_ACTIVITY_MAX = 20;
-		private const int CAMPAIGN_REWARD_CARD = 1;
-		private const int CAMPAIGN_REWARD_ITEM = 2;
-		private const int CAMPAIGN_REWARD_GP = 3;
 
 		/// <summary>The counts of a quest, by RocCampaignQuest field name (the totals add "Total").</summary>
 		private static readonly string[] CAMPAIGN_COUNTS =
@@ -575,13 +572,13 @@ namespace GameServer
 		{
 			switch (type)
 			{
-				case CAMPAIGN_REWARD_CARD:
+				case ENTRY_CARD:
 					for (int i = 0; i < value; i++)
 					{
 						reply.Add("RocCard", BuildCardRecord(player, AddCard(player, templateId, 0)));
 					}
 					break;
-				case CAMPAIGN_REWARD_ITEM:
+				case ENTRY_ITEM:
 					AddItem(player, templateId, value);
 					List<object> items = new List<object>();
 					foreach (PlayerItem item in player.Items.Values)
@@ -590,7 +587,7 @@ namespace GameServer
 					}
 					reply.Add("RocItemList", m_seed.BuildRecord("RocItemList", new Dictionary<string, object> { { "ItemList", items } }));
 					break;
-				case CAMPAIGN_REWARD_GP:
+				case ENTRY_GP:
 					player.Values["Gp"] = Convert.ToInt64(player.Get("Gp")) + value;
 					reply.Add("RocPlayerSync", m_seed.BuildRecord("RocPlayerSync", player.Values));
 					break;
