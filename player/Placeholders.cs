@@ -96,9 +96,42 @@ namespace Player
 			return go.AddComponent<UIButton>();
 		}
 
-		/// <summary>The object at path under root, made (with its parents) when missing.</summary>
+		/// <summary>
+		/// NGUI buttons under root, one for each "path:function" entry ("" the root itself), sending function to target, each
+		/// with the BoxCollider a disabled button turns off (see Button).
+		/// </summary>
+		public static void Buttons(GameObject root, GameObject target, params string[] buttons)
+		{
+			foreach (string button in buttons)
+			{
+				string[] part = button.Split(':');
+				Button(root, part[0], target, part[1]).gameObject.AddComponent<BoxCollider>();
+			}
+		}
+
+		/// <summary>An NGUI text input at path under root, showing its text on the label "Label" under it (both made).</summary>
+		public static UIInput TextInput(GameObject root, string path)
+		{
+			UIInput input = Child(root, path).AddComponent<UIInput>();
+			input.label = Child(root, path + "/Label").AddComponent<UILabel>();
+			return input;
+		}
+
+		/// <summary>An NGUI popup list at path under root, showing its choice on the label "Label" under it (both made).</summary>
+		public static UIPopupList PopupList(GameObject root, string path)
+		{
+			UIPopupList list = Child(root, path).AddComponent<UIPopupList>();
+			list.textLabel = Child(root, path + "/Label").AddComponent<UILabel>();
+			return list;
+		}
+
+		/// <summary>The object at path under root ("" the root itself), made (with its parents) when missing.</summary>
 		public static GameObject Child(GameObject root, string path)
 		{
+			if (path.Length == 0)
+			{
+				return root;
+			}
 			Transform parent = root.transform;
 			foreach (string name in path.Split('/'))
 			{
@@ -146,8 +179,8 @@ namespace Player
 		}
 
 		/// <summary>
-		/// Sets script's fields ("field:path") to the object at path under root ("" the root itself), or to its transform or
-		/// component of the field's type.
+		/// Sets script's fields ("field:path") to the object at path under root ("" the root itself; made when missing), or to
+		/// its transform or component of the field's type.
 		/// </summary>
 		public static void WireAll(object script, GameObject root, params string[] fieldPaths)
 		{
@@ -155,7 +188,7 @@ namespace Player
 			{
 				string[] parts = fieldPath.Split(':');
 				Type type = FindField(script, parts[0]).FieldType;
-				GameObject go = parts[1].Length == 0 ? root : root.transform.FindChild(parts[1]).gameObject;
+				GameObject go = Child(root, parts[1]);
 				Wire(script, parts[0], type == typeof(GameObject) ? go : type == typeof(Transform) ? go.transform : (object)go.GetComponent(type));
 			}
 		}
@@ -177,6 +210,17 @@ namespace Player
 				}
 			}
 			throw new ArgumentException("placeholder: no component type " + name);
+		}
+
+		/// <summary>
+		/// A scene's NGUI root object (made by the scene table): UIRoot, its UI camera "Camera", the anchor and the root panel
+		/// "Camera/Anchor/Panel".
+		/// </summary>
+		public static GameObject UiRoot(string name)
+		{
+			GameObject ui = SceneTable.Root(name, typeof(UIRoot));
+			Build(ui, "Camera:Camera,UICamera", "Camera/Anchor:UIAnchor", "Camera/Anchor/Panel:UIPanel");
+			return ui;
 		}
 
 		/// <summary>The component T on the object at path under root (a scene object the table wires).</summary>

@@ -1,6 +1,5 @@
 // Scene table of 003_ZALDENEX, the my-room scene "Azito" (SceneAzito), the placeholder prefabs of its device menu tabs and of the
 // title's account transfer.
-using System.Linq;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
@@ -23,12 +22,8 @@ namespace Player
 			Placeholders.Register(ACCESS + "UIDevice", root =>
 			{
 				Placeholders.Build(root, "Anchor/Panel:UIPanel,BoxCollider");
-				string[] buttons = { "btn_profile:onProfile", "btn_mail:onMail", "btn_trade:onTrade", "btn_present:onPresent", "btn_friend:onFriend", "btn_info:onInfo", "btn_config:onConfig" };
-				foreach (string button in buttons)
-				{
-					string[] part = button.Split(':');
-					Placeholders.Button(root, "Anchor/Panel/" + part[0], root, part[1]).gameObject.AddComponent<BoxCollider>();
-				}
+				Placeholders.Buttons(Placeholders.Child(root, "Anchor/Panel"), root, "btn_profile:onProfile", "btn_mail:onMail", "btn_trade:onTrade",
+					"btn_present:onPresent", "btn_friend:onFriend", "btn_info:onInfo", "btn_config:onConfig");
 				root.AddComponent<UIAcDevice>();
 			});
 			// The info tab's own page is empty: it opens the web page window.
@@ -39,7 +34,7 @@ namespace Player
 			{
 				Placeholders.Build(root, "Anchor/Panel:UIPanel", "Anchor/Panel/webview/ViewRightTop", "Anchor/Panel/webview/ViewLeftBottom",
 					"Anchor/Panel/webview/CloseButton/CloseButtonRT", "Anchor/Panel/webview/CloseButton/CloseButtonLB");
-				Placeholders.Button(root, "Anchor/Panel/webview/CloseButton", root, "BtnClose").gameObject.AddComponent<BoxCollider>();
+				Placeholders.Buttons(root, root, "Anchor/Panel/webview/CloseButton:BtnClose");
 			});
 			// The title's account transfer (change device): the name and password inputs, each showing its text on its label
 			// (Label_Name, Label_Code) and read through a message counter under it, the character, and the start button.
@@ -55,7 +50,7 @@ namespace Player
 					field.label = Placeholders.Find<UILabel>(root, path + "/" + part[1]);
 					Placeholders.Wire(Placeholders.Find<AJUIMessageCounter>(root, path + "/Counter"), "m_Input", field);
 				}
-				Placeholders.Button(root, "Anchor/Panel/Screen03b_Conv/Button_ConvStart", root, "onStart").gameObject.AddComponent<BoxCollider>();
+				Placeholders.Buttons(root, root, "Anchor/Panel/Screen03b_Conv/Button_ConvStart:onStart");
 			});
 			// The profile tab (opened on arrival) and other players' profiles: the title sprites SetLayout switches, the labels and
 			// icon parts SetPlayerData fills, and the deck, remove-friend and ask-to-be-friends buttons (the profile takes their
@@ -68,62 +63,46 @@ namespace Player
 					"Label_Name:UILabel", "Label_Lavel:UILabel", "Label_Lavel_Meisei:UILabel", "Label_NextLavel:UILabel",
 					"Label_ColiseumType_Before:UILabel", "Label_ColiseumLank_Before:UILabel", "Label_ColiseumType_Now:UILabel",
 					"Label_ColiseumLank_Now:UILabel", "Label_Coliseumwin:UILabel");
-				foreach (string button in new[] { "btn_deckInfo:onDeck", "btn_friendRemove:onRemove", "btn_friendRequest:onRequest" })
-				{
-					string[] part = button.Split(':');
-					Placeholders.Button(root, part[0], null, part[1]).gameObject.AddComponent<BoxCollider>();
-				}
+				Placeholders.Buttons(root, null, "btn_deckInfo:onDeck", "btn_friendRemove:onRemove", "btn_friendRequest:onRequest");
 			});
 			// The config tab: the message, BGM and SE sliders and the scope/position buttons.
 			Placeholders.Register(ACCESS + "UIConfig", root =>
 			{
 				Placeholders.Build(root, "MsgSlider:UISlider", "BgmSlider:UISlider", "SeSlider:UISlider");
-				foreach (string button in new[] { "btn_scopeN:onScopeN", "btn_scopeR:onScopeR", "btn_L:onBtnPosL", "btn_R:onBtnPosR" })
-				{
-					string[] part = button.Split(':');
-					Placeholders.Button(root, part[0], root, part[1]).gameObject.AddComponent<BoxCollider>();
-				}
+				Placeholders.Buttons(root, root, "btn_scopeN:onScopeN", "btn_scopeR:onScopeR", "btn_L:onBtnPosL", "btn_R:onBtnPosR");
 			});
 			// The present tab: the list (Present_List with its grid), the empty message and the tab, receive-all and send buttons.
 			Placeholders.Register(ACCESS + "Present/UIPresentRecieve", root =>
 			{
 				Placeholders.Build(root, "Present_List:UIPanel,UIDraggablePanel", "Present_List/Grid:UIGrid", "_label_emptyMsg:UILabel");
-				Placeholders.Button(root, "Tab_Present", root, "onPresent").gameObject.AddComponent<BoxCollider>();
-				Placeholders.Button(root, "Button_AllGet", root, "onAllRecieve").gameObject.AddComponent<BoxCollider>();
-				Placeholders.Button(root, "Button_Send", root, "onNewSend").gameObject.AddComponent<BoxCollider>();
+				Placeholders.Buttons(root, root, "Tab_Present:onPresent", "Button_AllGet:onAllRecieve", "Button_Send:onNewSend");
 				Placeholders.Wire(root.AddComponent<UIAcPresentRecieve>(), "Present_List", Placeholders.Find<UIDraggablePanel>(root, "Present_List"));
 			});
 			// One present of the list: pressing it opens the present (onEnter); sender, subject, New mark, time limit, face.
 			Placeholders.Register(ACCESS + "Panel/AcPanel_PresentR", root =>
 			{
-				Placeholders.Build(root, ":BoxCollider,UIButtonMessage,UIButton", "Label_Name:UILabel", "Label_subject:UILabel", "Label_TimeLimit:UILabel",
+				Placeholders.Build(root, "Label_Name:UILabel", "Label_subject:UILabel", "Label_TimeLimit:UILabel",
 				"Mark_New:UISprite", "Face_BG:UISprite", "Chara_Face:UISprite");
-				UIButtonMessage message = root.GetComponent<UIButtonMessage>();
-				message.target = root;
-				message.functionName = "onEnter";
+				Placeholders.Buttons(root, root, ":onEnter");
 			});
 			// The friend tab: its tabs and buttons, the search input, the count labels (localized by key), the cheer block
 			// (Label_CheerPoint's parent) and the two lists, each a draggable panel with its grid under a parent the tabs show.
 			Placeholders.Register(ACCESS + "Friend/UIFriend", root =>
 			{
-				Placeholders.Build(root, "Input:UIAcInputRoot", "Input/Input:UIInput", "Input/Input/Label:UILabel",
-					"Label_NowTradeNum:UILabel,UILocalize", "Label_CollTradeNum:UILabel,UILocalize", "_label_emptyMsg:UILabel",
+				Placeholders.Build(root, "Input:UIAcInputRoot", "Label_NowTradeNum:UILabel,UILocalize", "Label_CollTradeNum:UILabel,UILocalize", "_label_emptyMsg:UILabel",
 					"Cheer/Label_CheerPoint:UILabel", "Cheer/Label_RemainOuen:UILabel",
 					"Friend/SearchFriend_List:UIPanel,UIDraggablePanel", "Friend/SearchFriend_List/Grid:UIGrid",
 					"Notice/Notice_List:UIPanel,UIDraggablePanel", "Notice/Notice_List/Grid:UIGrid");
-				foreach (string button in new[] { "Tab_Friend:onFriend", "Tab_Notice:onNotice", "Tab_Request:onRequest", "Tab_Search:onSearchList", "Button_Lot:onLot", "Button_AutoSearch:onAutoSearch", "Button_Search:onSearch" })
-				{
-					string[] part = button.Split(':');
-					Placeholders.Button(root, part[0], null, part[1]).gameObject.AddComponent<BoxCollider>();
-				}
-				Placeholders.Find<UIInput>(root, "Input/Input").label = Placeholders.Find<UILabel>(root, "Input/Input/Label");
+				Placeholders.Buttons(root, null, "Tab_Friend:onFriend", "Tab_Notice:onNotice", "Tab_Request:onRequest", "Tab_Search:onSearchList",
+					"Button_Lot:onLot", "Button_AutoSearch:onAutoSearch", "Button_Search:onSearch");
+				Placeholders.TextInput(root, "Input/Input");
 			});
 			// One friend of the list: name, face, level, friend and cheer counts; pressing it opens the profile (onEnter), its cheer
 			// button cheers (onCheer).
 			Placeholders.Register(ACCESS + "Panel/AcPanel_Friend", root =>
 			{
 				FriendRow(root, "Label_Level:UILabel", "Label_FriendNum:UILabel", "Label_CheerNum:UILabel", "Label_CheerNum_Today:UILabel");
-				Placeholders.Button(root, "Button_Cheer", root, "onCheer").gameObject.AddComponent<BoxCollider>();
+				Placeholders.Buttons(root, root, "Button_Cheer:onCheer");
 			});
 			// A request received (New mark), a request sent, and a player found (level, friend count, button caption): pressing opens it.
 			Placeholders.Register(ACCESS + "Panel/AcPanel_FriendRequest", root => FriendRow(root, "Mark_New:UISprite"));
@@ -136,10 +115,8 @@ namespace Player
 			Placeholders.Register(ACCESS + "Friend/UIFriend_WndS", root =>
 			{
 				FriendWindow(root);
-				Placeholders.Build(root, "Anchor/Panel/Root", "Anchor/Panel/Message:FixedMessageApply,UIPopupList", "Anchor/Panel/Message/Label:UILabel");
-				UIPopupList popup = Placeholders.Find<UIPopupList>(root, "Anchor/Panel/Message");
-				popup.textLabel = Placeholders.Find<UILabel>(root, "Anchor/Panel/Message/Label");
-				Placeholders.Wire(Placeholders.Find<FixedMessageApply>(root, "Anchor/Panel/Message"), "_PopupList", popup);
+				Placeholders.Build(root, "Anchor/Panel/Root", "Anchor/Panel/Message:FixedMessageApply");
+				Placeholders.Wire(Placeholders.Find<FixedMessageApply>(root, "Anchor/Panel/Message"), "_PopupList", Placeholders.PopupList(root, "Anchor/Panel/Message"));
 			});
 			Placeholders.Register("AzitoV2/Friend/UIFriend_WndTop", "Label_Name:UILabel", "Label_Level:UILabel", "Chara_Face:UISprite");
 			// The cheer-point draw: the point label, the prizes (UIAcLotRoot) and the draw button; the draw's result shows its prize
@@ -147,43 +124,36 @@ namespace Player
 			Placeholders.Register(ACCESS + "Friend/UILot", root =>
 			{
 				Placeholders.Build(root, "Label_CheerPoint:UILabel", "Prizes:UIAcLotRoot");
-				Placeholders.Button(root, "Button_Lot", null, "onLot").gameObject.AddComponent<BoxCollider>();
+				Placeholders.Buttons(root, null, "Button_Lot:onLot");
 			});
 			Placeholders.Register(ACCESS + "Lot/UILotDirection", root =>
 			{
 				Placeholders.Build(root, ":UIAcLotDirection", "Label_Prize:UILabel");
-				Placeholders.Button(root, "Touch", root, "onPanelTouch").gameObject.AddComponent<BoxCollider>();
+				Placeholders.Buttons(root, root, "Touch:onPanelTouch");
 			});
 			// The mail tab: the inbox list (draggable panel and grid), the empty message and the tab/new-mail buttons.
 			Placeholders.Register(ACCESS + "Mail/UIMailRecieve", root =>
 			{
 				Placeholders.Build(root, "Mail_List:UIPanel,UIDraggablePanel", "Mail_List/Grid:UIGrid", "_label_emptyMsg:UILabel");
-				Placeholders.Button(root, "Tab_Present", root, "onRecieve").gameObject.AddComponent<BoxCollider>();
-				Placeholders.Button(root, "Button_New", root, "onNew").gameObject.AddComponent<BoxCollider>();
+				Placeholders.Buttons(root, root, "Tab_Present:onRecieve", "Button_New:onNew");
 				root.AddComponent<UIAcMailRecieve>();
 			});
 			// One mail of the inbox: sender, subject, New mark, face; pressing it opens the mail (onEnter).
 			Placeholders.Register(ACCESS + "Panel/AcPanel_MailR", root =>
 			{
-				Placeholders.Build(root, ":BoxCollider,UIButtonMessage,UIButton", "Label_Name:UILabel", "Label_subject:UILabel", "Mark_New:UISprite",
+				Placeholders.Build(root, "Label_Name:UILabel", "Label_subject:UILabel", "Mark_New:UISprite",
 					"Face_BG:UISprite", "Chara_Face:UISprite");
-				UIButtonMessage message = root.GetComponent<UIButtonMessage>();
-				message.target = root;
-				message.functionName = "onEnter";
+				Placeholders.Buttons(root, root, ":onEnter");
 			});
 			// New mail: the friend and search tabs, the name input with its search button, the empty message and the two lists
 			// (each a draggable panel and grid under a parent the tabs show); a row is a friend or a player found.
 			Placeholders.Register(ACCESS + "Mail/UIMailSend", root =>
 			{
-				Placeholders.Build(root, "Input:UIAcInputRoot", "Input/Input:UIInput", "Input/Input/Label:UILabel", "_label_emptyMsg:UILabel",
+				Placeholders.Build(root, "Input:UIAcInputRoot", "_label_emptyMsg:UILabel",
 					"Friend/SendFriend_List:UIPanel,UIDraggablePanel", "Friend/SendFriend_List/Grid:UIGrid",
 					"Search/SearchFriend_List:UIPanel,UIDraggablePanel", "Search/SearchFriend_List/Grid:UIGrid");
-				foreach (string button in new[] { "Tab_Friend:onFriendList", "Tab_Search:onSearchList", "Button_Search:onSearch" })
-				{
-					string[] part = button.Split(':');
-					Placeholders.Button(root, part[0], null, part[1]).gameObject.AddComponent<BoxCollider>();
-				}
-				Placeholders.Find<UIInput>(root, "Input/Input").label = Placeholders.Find<UILabel>(root, "Input/Input/Label");
+				Placeholders.Buttons(root, null, "Tab_Friend:onFriendList", "Tab_Search:onSearchList", "Button_Search:onSearch");
+				Placeholders.TextInput(root, "Input/Input");
 			});
 			Placeholders.Register(ACCESS + "Panel/AcPanel_MailS", root => FriendRow(root, "Label_PlayerLevel:UILabel", "Label_FriendNum:UILabel", "btn_text:UISprite"));
 			// A mail read (reply, delete), a mail to a friend (typed text) and a mail to another player (a fixed message): sender,
@@ -191,21 +161,19 @@ namespace Player
 			Placeholders.Register(ACCESS + "Mail/UIMail_WndR", root =>
 			{
 				MailWindow(root, "Label_Message:UILabel");
-				Placeholders.Button(root, "Button_Remove", null, "onRemove").gameObject.AddComponent<BoxCollider>();
+				Placeholders.Buttons(root, null, "Button_Remove:onRemove");
 				root.AddComponent<UIAcMailWndR>();
 			});
 			Placeholders.Register(ACCESS + "Mail/UIMail_WndF", root =>
 			{
-				MailWindow(root, "Label_Message:UILabel", "Input:UIInput", "Input/Label:UILabel");
-				Placeholders.Find<UIInput>(root, "Input").label = Placeholders.Find<UILabel>(root, "Input/Label");
+				MailWindow(root, "Label_Message:UILabel");
+				Placeholders.TextInput(root, "Input");
 				root.AddComponent<UIAcMailWndSF>();
 			});
 			Placeholders.Register(ACCESS + "Mail/UIMail_WndS", root =>
 			{
-				MailWindow(root, "Message:FixedMessageApply,UIPopupList", "Message/Label:UILabel");
-				UIPopupList popup = Placeholders.Find<UIPopupList>(root, "Message");
-				popup.textLabel = Placeholders.Find<UILabel>(root, "Message/Label");
-				Placeholders.Wire(Placeholders.Find<FixedMessageApply>(root, "Message"), "_PopupList", popup);
+				MailWindow(root, "Message:FixedMessageApply");
+				Placeholders.Wire(Placeholders.Find<FixedMessageApply>(root, "Message"), "_PopupList", Placeholders.PopupList(root, "Message"));
 				root.AddComponent<UIAcMailWndSO>();
 			});
 			// The trades under way: the day's counts, the empty message, the list (draggable panel and grid) and the tab/new
@@ -214,30 +182,23 @@ namespace Player
 			{
 				Placeholders.Build(root, "Label_NowTradeNum:UILabel,UILocalize", "Label_CollTradeNum:UILabel,UILocalize", "_label_emptyMsg:UILabel",
 					"Trade_List:UIPanel,UIDraggablePanel", "Trade_List/Grid:UIGrid");
-				Placeholders.Button(root, "Tab_Trade", root, "onTrade").gameObject.AddComponent<BoxCollider>();
-				Placeholders.Button(root, "Button_New", root, "onNew").gameObject.AddComponent<BoxCollider>();
+				Placeholders.Buttons(root, root, "Tab_Trade:onTrade", "Button_New:onNew");
 			});
 			Placeholders.Register(ACCESS + "Trade/UITradeB", root =>
 			{
-				Placeholders.Build(root, ":BoxCollider,UIButtonMessage,UIButton,UIAcPanelTrade", "Face:UISprite,CharaIconLoadApply",
+				Placeholders.Build(root, ":UIAcPanelTrade", "Face:UISprite,CharaIconLoadApply",
 					"Mark_Detail:UISprite", "Mark_New:UISprite", "Label_Name:UILabel", "Label_Status:UILabel");
-				UIButtonMessage message = root.GetComponent<UIButtonMessage>();
-				message.target = root;
-				message.functionName = "onEnter";
+				Placeholders.Buttons(root, root, ":onEnter");
 			});
 			// A new trade: the day's counts, the name input and its search button, the friend and search tabs and lists; a row
 			// (AcPanel_TradeF) is a friend or a player found, pressing it opens the new trade's window.
 			Placeholders.Register(ACCESS + "Trade/UITradeRequest", root =>
 			{
 				Placeholders.Build(root, "Label_NowTradeNum:UILabel,UILocalize", "Label_CollTradeNum:UILabel,UILocalize", "_label_emptyMsg:UILabel",
-					"Input:UIAcInputRoot", "Input/Input:UIInput", "Input/Input/Label:UILabel",
-					"Friend/listFriend:UIPanel,UIDraggablePanel", "Friend/listFriend/Grid:UIGrid", "Search/listSearch:UIPanel,UIDraggablePanel", "Search/listSearch/Grid:UIGrid");
-				foreach (string button in new[] { "Tab_Friend:onFriend", "Tab_Search:onSearchList", "Button_Search:onSearch" })
-				{
-					string[] part = button.Split(':');
-					Placeholders.Button(root, part[0], null, part[1]).gameObject.AddComponent<BoxCollider>();
-				}
-				Placeholders.Find<UIInput>(root, "Input/Input").label = Placeholders.Find<UILabel>(root, "Input/Input/Label");
+					"Input:UIAcInputRoot", "Friend/listFriend:UIPanel,UIDraggablePanel", "Friend/listFriend/Grid:UIGrid",
+					"Search/listSearch:UIPanel,UIDraggablePanel", "Search/listSearch/Grid:UIGrid");
+				Placeholders.Buttons(root, null, "Tab_Friend:onFriend", "Tab_Search:onSearchList", "Button_Search:onSearch");
+				Placeholders.TextInput(root, "Input/Input");
 			});
 			Placeholders.Register(ACCESS + "Panel/AcPanel_TradeF", root => FriendRow(root, "Label_PlayerLevel:UILabel", "Label_FriendNum:UILabel"));
 			// Asking for an item in a new trade: the item list (a grid in a draggable panel; a row, UIRequestPanel, picks its item),
@@ -245,11 +206,7 @@ namespace Player
 			Placeholders.Register(ACCESS + "Request/UIItemRequest", root =>
 			{
 				Placeholders.Build(root, "Item_List:UIPanel,UIDraggablePanel", "Item_List/Grid:UIGrid", "Label_ItemName:UILabel", "Label_Num:UILabel");
-				foreach (string button in new[] { "Button_L:onSub", "Button_R:onAdd", "Button_Decision:onEnter", "Button_Close:onClose" })
-				{
-					string[] part = button.Split(':');
-					Placeholders.Button(root, part[0], null, part[1]).gameObject.AddComponent<BoxCollider>();
-				}
+				Placeholders.Buttons(root, null, "Button_L:onSub", "Button_R:onAdd", "Button_Decision:onEnter", "Button_Close:onClose");
 			});
 			// Asking for a card in a new trade: the rank tabs (Tab_0 ... Tab_4: onRare1 ... onRare5), the personality and level
 			// lists (FixedMessageApply popups), the card list (a grid in a draggable panel; a row, UIRequestPanel, picks its card),
@@ -270,26 +227,18 @@ namespace Player
 					("Popup_List_L", FixedMessageApply.EInitMode.eRequestCardParsonal), ("Popup_List_R", FixedMessageApply.EInitMode.eRequestCardLevel)
 				})
 				{
-					Placeholders.Build(root, name + ":FixedMessageApply,UIPopupList", name + "/Label:UILabel");
-					UIPopupList list = Placeholders.Find<UIPopupList>(root, name);
-					list.textLabel = Placeholders.Find<UILabel>(root, name + "/Label");
-					Placeholders.Wire(Placeholders.Find<FixedMessageApply>(root, name), "_PopupList", list);
-					Placeholders.Wire(Placeholders.Find<FixedMessageApply>(root, name), "_Mode", mode);
+					FixedMessageApply messages = Placeholders.Child(root, name).AddComponent<FixedMessageApply>();
+					Placeholders.Wire(messages, "_PopupList", Placeholders.PopupList(root, name));
+					Placeholders.Wire(messages, "_Mode", mode);
 				}
-				string[] buttons = { "Tab_0:onRare1", "Tab_1:onRare2", "Tab_2:onRare3", "Tab_3:onRare4", "Tab_4:onRare5", "Button_Enter:onEnter", "Button_Close:onClose" };
-				foreach (string button in buttons)
-				{
-					string[] part = button.Split(':');
-					Placeholders.Button(root, part[0], null, part[1]).gameObject.AddComponent<BoxCollider>();
-				}
+				Placeholders.Buttons(root, null, "Tab_0:onRare1", "Tab_1:onRare2", "Tab_2:onRare3", "Tab_3:onRare4", "Tab_4:onRare5",
+					"Button_Enter:onEnter", "Button_Close:onClose");
 			});
 			Placeholders.Register(ACCESS + "Request/UIRequestPanel", root =>
 			{
-				Placeholders.Build(root, ":BoxCollider,UIButtonMessage,UIButton,UITradeReqWndPanel", "Label_Name:UILabel", "Item_Dummy:UISprite",
+				Placeholders.Build(root, ":UITradeReqWndPanel", "Label_Name:UILabel", "Item_Dummy:UISprite",
 					"Card_Dummy:UISprite", "Face_Card_BG_S:UISprite");
-				UIButtonMessage message = root.GetComponent<UIButtonMessage>();
-				message.target = root;
-				message.functionName = "onEnter";
+				Placeholders.Buttons(root, root, ":onEnter");
 			});
 			// A trade's window: the other player, the state line, the two lists of goods (listL, listR) with their titles, and
 			// the buttons (the window takes their messages): a new trade (offer it), an offer received (finish, ask back, turn
@@ -312,28 +261,19 @@ namespace Player
 			{
 				Placeholders.Build(root, "Label_Item_Name:UILabel", "Label_Type:UILabel", "Label_Num:UILabel", "Item_Dummy:UISprite",
 					"Card_Dummy:UISprite", "Face_Card_BG_S:UISprite", "Text_Level_S:UISprite", "Text_Type:UISprite", "ReDeath");
-				Placeholders.Button(root, "Button_Delete", null, "onEnter").gameObject.AddComponent<BoxCollider>();
+				Placeholders.Buttons(root, null, "Button_Delete:onEnter");
 				foreach (IUIAcAttachment attachment in new IUIAcAttachment[] { root.AddComponent<UIPanelAttachmentS>(), root.AddComponent<UIPanelAttachmentT>() })
 				{
-					Placeholders.Wire(attachment, "Label_Item_Name", Placeholders.Find<UILabel>(root, "Label_Item_Name"));
-					Placeholders.Wire(attachment, "Item_Dummy", Placeholders.Find<UISprite>(root, "Item_Dummy"));
-					Placeholders.Wire(attachment, "Card_Dummy", Placeholders.Find<UISprite>(root, "Card_Dummy"));
-					Placeholders.Wire(attachment, "Face_Card_BG_S", Placeholders.Find<UISprite>(root, "Face_Card_BG_S"));
-					Placeholders.Wire(attachment, "reDeathMark", root.transform.FindChild("ReDeath").gameObject);
+					Placeholders.WireAll(attachment, root, "Label_Item_Name:Label_Item_Name", "Item_Dummy:Item_Dummy", "Card_Dummy:Card_Dummy",
+						"Face_Card_BG_S:Face_Card_BG_S", "reDeathMark:ReDeath");
 				}
 			});
 			Placeholders.Register(ACCESS + "UIAcAttachment", root =>
 			{
 				Placeholders.Build(root, "Name", "Name/Label_Item_Name:UILabel", "Label_Item_Num:UILabel", "Item_Dummy:UISprite",
 					"Card_Dummy:UISprite", "Face_Card_BG_S:UISprite", "ReDeath");
-				UIAcWndPanel_PresentR panel = root.AddComponent<UIAcWndPanel_PresentR>();
-				Placeholders.Wire(panel, "Item_Name_Scaling", root.transform.FindChild("Name").gameObject);
-				Placeholders.Wire(panel, "Label_Item_Name", Placeholders.Find<UILabel>(root, "Name/Label_Item_Name"));
-				Placeholders.Wire(panel, "Label_Item_Num", Placeholders.Find<UILabel>(root, "Label_Item_Num"));
-				Placeholders.Wire(panel, "Item_Dummy", Placeholders.Find<UISprite>(root, "Item_Dummy"));
-				Placeholders.Wire(panel, "Card_Dummy", Placeholders.Find<UISprite>(root, "Card_Dummy"));
-				Placeholders.Wire(panel, "Face_Card_BG_S", Placeholders.Find<UISprite>(root, "Face_Card_BG_S"));
-				Placeholders.Wire(panel, "reDeathMark", root.transform.FindChild("ReDeath").gameObject);
+				Placeholders.WireAll(root.AddComponent<UIAcWndPanel_PresentR>(), root, "Item_Name_Scaling:Name", "Label_Item_Name:Name/Label_Item_Name",
+					"Label_Item_Num:Label_Item_Num", "Item_Dummy:Item_Dummy", "Card_Dummy:Card_Dummy", "Face_Card_BG_S:Face_Card_BG_S", "reDeathMark:ReDeath");
 			});
 			// Sending a present: the day's counts, the name input and its search button, the friend and search tabs and lists
 			// (under the panel's Root, beside the friend options that the friend tab shows); a row is a friend or a player found.
@@ -341,15 +281,10 @@ namespace Player
 			{
 				Placeholders.Build(root, "Panel:UIPanel", "Panel/Root/root_friendOpt", "Panel/Label_NowTradeNum:UILabel,UILocalize",
 					"Panel/Label_CollTradeNum:UILabel,UILocalize", "Panel/_label_emptyMsg:UILabel",
-					"Panel/Input:UIAcInputRoot", "Panel/Input/Input:UIInput", "Panel/Input/Input/Label:UILabel",
-					"Panel/Root/Friend/SendFriend_List:UIPanel,UIDraggablePanel", "Panel/Root/Friend/SendFriend_List/Grid:UIGrid",
+					"Panel/Input:UIAcInputRoot", "Panel/Root/Friend/SendFriend_List:UIPanel,UIDraggablePanel", "Panel/Root/Friend/SendFriend_List/Grid:UIGrid",
 					"Panel/Root/Search/SearchFriend_List:UIPanel,UIDraggablePanel", "Panel/Root/Search/SearchFriend_List/Grid:UIGrid");
-				foreach (string button in new[] { "Tab_Friend:onFriendList", "Tab_Search:onSearchList", "Button_Search:onSearch" })
-				{
-					string[] part = button.Split(':');
-					Placeholders.Button(root, "Panel/" + part[0], root, part[1]).gameObject.AddComponent<BoxCollider>();
-				}
-				Placeholders.Find<UIInput>(root, "Panel/Input/Input").label = Placeholders.Find<UILabel>(root, "Panel/Input/Input/Label");
+				Placeholders.Buttons(Placeholders.Child(root, "Panel"), root, "Tab_Friend:onFriendList", "Tab_Search:onSearchList", "Button_Search:onSearch");
+				Placeholders.TextInput(root, "Panel/Input/Input");
 				root.AddComponent<UIAcPresentSend>();
 			});
 			// The present being sent: the friend, the subject, the message input, the goods (a grid in a draggable panel) and
@@ -357,23 +292,15 @@ namespace Player
 			Placeholders.Register(ACCESS + "Present/UIPresentWndSF", root =>
 			{
 				Placeholders.Build(root, "Label_Name:UILabel", "Label_Subject:UILabel", "Face:UISprite,CharaIconLoadApply",
-					"Input:UIInput", "Input/Label:UILabel", "Item_List:UIPanel,UIDraggablePanel", "Item_List/Grid:UIGrid");
-				foreach (string button in new[] { "Button_Add:onSelect", "Button_Enter:onEnter", "Button_Close:onClose" })
-				{
-					string[] part = button.Split(':');
-					Placeholders.Button(root, part[0], null, part[1]).gameObject.AddComponent<BoxCollider>();
-				}
-				Placeholders.Find<UIInput>(root, "Input").label = Placeholders.Find<UILabel>(root, "Input/Label");
+					"Item_List:UIPanel,UIDraggablePanel", "Item_List/Grid:UIGrid");
+				Placeholders.Buttons(root, null, "Button_Add:onSelect", "Button_Enter:onEnter", "Button_Close:onClose");
+				Placeholders.TextInput(root, "Input");
 				root.AddComponent<UIAcPresentWndS>();
 			});
 			Placeholders.Register(ACCESS + "UIAcWnd_Select", root =>
 			{
 				Placeholders.Build(root, "Panel:UIPanel", "Panel/scale/Label_Message:UILabel");
-				foreach (string button in new[] { "Button_Card:onCard", "Button_Item:onItem", "Button_Close:onClose" })
-				{
-					string[] part = button.Split(':');
-					Placeholders.Button(root, "Panel/scale/" + part[0], root, part[1]).gameObject.AddComponent<BoxCollider>();
-				}
+				Placeholders.Buttons(Placeholders.Child(root, "Panel/scale"), root, "Button_Card:onCard", "Button_Item:onItem", "Button_Close:onClose");
 			});
 			// The opened present: sender, subject, message and limit, the contents list (Item_List) and the receive button (onEnter).
 			Placeholders.Register(ACCESS + "Present/UIPresentWndR", root =>
@@ -381,8 +308,7 @@ namespace Player
 				Placeholders.Build(root, "Label_Name:UILabel", "Label_Subject:UILabel", "Label_ReceiveLimit:UILabel",
 					"Message:BoxCollider,UIGrid", "Message/Label_Message:UILabel", "Face_BG_S:UISprite", "Chara_Face:UISprite,CharaIconLoadApply",
 					"Item_List:UIPanel,UIDraggablePanel", "Item_List/Grid:UIGrid");
-				Placeholders.Button(root, "Button_Enter", root, "onEnter").gameObject.AddComponent<BoxCollider>();
-				Placeholders.Button(root, "Button_Close", root, "onClose").gameObject.AddComponent<BoxCollider>();
+				Placeholders.Buttons(root, root, "Button_Enter:onEnter", "Button_Close:onClose");
 				UIAcPresentWndR wnd = root.AddComponent<UIAcPresentWndR>();
 				Placeholders.Wire(wnd, "m_MsgGrid", Placeholders.Find<UIGrid>(root, "Message"));
 				Placeholders.Wire(wnd, "m_MsgCollider", Placeholders.Find<BoxCollider>(root, "Message"));
@@ -395,11 +321,9 @@ namespace Player
 		/// </summary>
 		private static void FriendRow(GameObject root, params string[] layout)
 		{
-			Placeholders.Build(root, ":BoxCollider,UIButtonMessage,UIButton", "Label_Name:UILabel", "Chara_Face:UISprite");
+			Placeholders.Build(root, "Label_Name:UILabel", "Chara_Face:UISprite");
 			Placeholders.Build(root, layout);
-			UIButtonMessage message = root.GetComponent<UIButtonMessage>();
-			message.target = root;
-			message.functionName = "onEnter";
+			Placeholders.Buttons(root, root, ":onEnter");
 		}
 
 		/// <summary>
@@ -409,11 +333,8 @@ namespace Player
 		private static void FriendWindow(GameObject root, params string[] buttons)
 		{
 			Placeholders.Build(root, "Anchor/Panel/Label_Name:UILabel", "Anchor/Panel/Label_Level:UILabel");
-			foreach (string button in new[] { "Button_Enter:Btn_Enter", "Button_Close:onClose" }.Concat(buttons))
-			{
-				string[] part = button.Split(':');
-				Placeholders.Button(root, "Anchor/Panel/" + part[0], null, part[1]).gameObject.AddComponent<BoxCollider>();
-			}
+			Placeholders.Buttons(Placeholders.Child(root, "Anchor/Panel"), null, "Button_Enter:Btn_Enter", "Button_Close:onClose");
+			Placeholders.Buttons(Placeholders.Child(root, "Anchor/Panel"), null, buttons);
 		}
 
 		/// <summary>
@@ -424,8 +345,7 @@ namespace Player
 		{
 			Placeholders.Build(root, "Label_Name:UILabel", "Label_SubTitle:UILabel", "Face_BG_S:UISprite", "Chara_Face:UISprite,CharaIconLoadApply");
 			Placeholders.Build(root, layout);
-			Placeholders.Button(root, "Button_Send", null, "onEnter").gameObject.AddComponent<BoxCollider>();
-			Placeholders.Button(root, "Button_Close", null, "onClose").gameObject.AddComponent<BoxCollider>();
+			Placeholders.Buttons(root, null, "Button_Send:onEnter", "Button_Close:onClose");
 		}
 
 		/// <summary>
@@ -437,18 +357,14 @@ namespace Player
 			Placeholders.Build(root, "Label_Name:UILabel", "Label_SubTitle:UILabel", "Face:UISprite,CharaIconLoadApply",
 				"Text_SendItem:UISprite", "Text_RecieveItem:UISprite",
 				"listL:UIPanel,UIDraggablePanel", "listL/Grid:UIGrid", "listR:UIPanel,UIDraggablePanel", "listR/Grid:UIGrid");
-			foreach (string button in new[] { "Button_AddL:onAddL", "Button_AddR:onAddR", "Button_Close:onClose" }.Concat(buttons))
-			{
-				string[] part = button.Split(':');
-				Placeholders.Button(root, part[0], null, part[1]).gameObject.AddComponent<BoxCollider>();
-			}
+			Placeholders.Buttons(root, null, "Button_AddL:onAddL", "Button_AddR:onAddR", "Button_Close:onClose");
+			Placeholders.Buttons(root, null, buttons);
 		}
 
 		/// <summary>"Azito": "UI_Azito" (UIRoot, its UI camera and the panel the scene puts its info bar on), and the SceneAzito object.</summary>
 		private static void BuildAzito()
 		{
-			GameObject ui = SceneTable.Root("UI_Azito", typeof(UIRoot));
-			Placeholders.Build(ui, "Camera:Camera,UICamera", "Camera/Anchor:UIAnchor", "Camera/Anchor/Panel:UIPanel");
+			Placeholders.UiRoot("UI_Azito");
 			GameObject scene = new GameObject("SceneAzito");
 			scene.SetActive(false);
 			SceneAzito sceneAzito = scene.AddComponent<SceneAzito>();

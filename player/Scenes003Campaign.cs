@@ -71,10 +71,9 @@ namespace Player
 			// name and level) and the friend buttons (its buttons send to it).
 			Placeholders.Register("Azito/UIAzitoChar", root =>
 			{
-				Placeholders.Build(root, "Anchor/Panel/Player/Label_Name:UILabel", "Anchor/Panel/Player/Label_Level:UILabel");
-				AJUIPlayer player = Placeholders.Child(root, "Anchor/Panel/Player").AddComponent<AJUIPlayer>();
-				Placeholders.Wire(player, "m_NameLabel", Placeholders.Find<UILabel>(root, "Anchor/Panel/Player/Label_Name"));
-				Placeholders.Wire(player, "m_LevelLabel", Placeholders.Find<UILabel>(root, "Anchor/Panel/Player/Label_Level"));
+				GameObject player = Placeholders.Child(root, "Anchor/Panel/Player");
+				Placeholders.Build(player, "Label_Name:UILabel", "Label_Level:UILabel");
+				Placeholders.WireAll(player.AddComponent<AJUIPlayer>(), player, "m_NameLabel:Label_Name", "m_LevelLabel:Label_Level");
 				Placeholders.Button(root, "Anchor/Panel/Button_X", null, "onClose");
 				Placeholders.Button(root, "Anchor/Panel/Button_FriendBreak", null, "onRemove");
 				Placeholders.Button(root, "Anchor/Panel/Button_FriendRequest", null, "onRequest");
@@ -84,10 +83,9 @@ namespace Player
 			Placeholders.Register("Campaign/UITeamRequest", root =>
 			{
 				Placeholders.Build(root, "Anchor/Campaign_Mail/Label_Name:UILabel", "Anchor/Campaign_Mail/Chara_Face:UISprite,CharaIconLoadApply",
-					"Anchor/Campaign_Mail/Message:FixedMessageApply,UIPopupList", "Anchor/Campaign_Mail/Message/Label:UILabel");
-				UIPopupList popup = Placeholders.Find<UIPopupList>(root, "Anchor/Campaign_Mail/Message");
-				popup.textLabel = Placeholders.Find<UILabel>(root, "Anchor/Campaign_Mail/Message/Label");
-				Placeholders.Wire(Placeholders.Find<FixedMessageApply>(root, "Anchor/Campaign_Mail/Message"), "_PopupList", popup);
+					"Anchor/Campaign_Mail/Message:FixedMessageApply");
+				Placeholders.Wire(Placeholders.Find<FixedMessageApply>(root, "Anchor/Campaign_Mail/Message"), "_PopupList",
+					Placeholders.PopupList(root, "Anchor/Campaign_Mail/Message"));
 				Placeholders.Button(root, "Anchor/Campaign_Mail/Button_X", root, "onClose");
 				Placeholders.Button(root, "Anchor/Campaign_Mail/Button_Enter", root, "onEnter");
 				Placeholders.Button(root, "Anchor/Campaign_Mail/Button_Close", root, "onClose");
@@ -100,9 +98,7 @@ namespace Player
 		/// <summary>"Campaign": "UI_Campaign" with its panel and the SceneCampaign object.</summary>
 		private static void BuildCampaign()
 		{
-			GameObject ui = SceneTable.Root("UI_Campaign", typeof(UIRoot));
-			Placeholders.Build(ui, "Camera:Camera,UICamera", "Camera/Anchor:UIAnchor", "Camera/Anchor/Panel:UIPanel");
-
+			Placeholders.UiRoot("UI_Campaign");
 			GameObject scene = new GameObject("SceneCampaign");
 			scene.SetActive(false);
 			SceneCampaign sceneCampaign = scene.AddComponent<SceneCampaign>();

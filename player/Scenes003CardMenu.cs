@@ -50,7 +50,7 @@ namespace Player
 				Placeholders.Build(root, "Icon_Scrollarrow", "Scale/Icon_Triangle_Gousei", "Scale/Icon_Triangle_Kettei", "Scale/Icon_Triangle_Cocktail",
 					"Cost/Icon_Triangle_OK", "Text_Pick:UISprite", "PanelColi:BoxCollider");
 				ZMEUITutorial tutorial = root.AddComponent<ZMEUITutorial>();
-				WireObjects(tutorial, root, "m_uiTextSelectCard:TextSelectCard", "m_uiTextConfirm:TextConfirm", "m_uiScrollArrow:ScrollArrow",
+				Placeholders.WireAll(tutorial, root, "m_uiTextSelectCard:TextSelectCard", "m_uiTextConfirm:TextConfirm", "m_uiScrollArrow:ScrollArrow",
 					"m_PSP2ScrollArrowAnchor:ScrollArrowAnchor", "PSP2InfoDialog:InfoDialog");
 			});
 			Placeholders.Register("ZombieMerge/MergeList", "Name:UILabel", "sort_window:UISlicedSprite");
@@ -59,40 +59,31 @@ namespace Player
 			Placeholders.Register("Merge/UI/UICocktail", root =>
 			{
 				Placeholders.Build(root, ":ZMEUICocktail", "Anchor/Panel/Label_Num:UILabel");
-				string[] buttons = { "Btn_Plus", "Btn_Minus", "Btn_OK", "Btn_Cancel" };
-				foreach (string button in buttons)
-				{
-					Placeholders.Build(root, "Anchor/Panel/" + button + ":BoxCollider");
-					Placeholders.Button(root, "Anchor/Panel/" + button, root, button);
-				}
+				Placeholders.Buttons(Placeholders.Child(root, "Anchor/Panel"), root, "Btn_Plus:Btn_Plus", "Btn_Minus:Btn_Minus", "Btn_OK:Btn_OK", "Btn_Cancel:Btn_Cancel");
 			});
 			Placeholders.Register("Merge/Sell/UISellConfirm", root =>
 			{
-				Placeholders.Build(root, "Anchor/Panel/UI_Sell:UIPanel,UIDraggablePanel", "Anchor/Panel/UI_Sell/Label_Sum:UILabel", "Anchor/Panel/UI_Sell/Grid:UIGrid",
-					"Anchor/Panel/UI_Sell/Button_OK:BoxCollider", "Anchor/Panel/UI_Sell/Button_Cancel:BoxCollider");
-				Placeholders.Button(root, "Anchor/Panel/UI_Sell/Button_OK", root, "onOk");
-				Placeholders.Button(root, "Anchor/Panel/UI_Sell/Button_Cancel", root, "onCnacel");
+				Placeholders.Build(root, "Anchor/Panel/UI_Sell:UIPanel,UIDraggablePanel", "Anchor/Panel/UI_Sell/Label_Sum:UILabel", "Anchor/Panel/UI_Sell/Grid:UIGrid");
+				Placeholders.Buttons(Placeholders.Child(root, "Anchor/Panel/UI_Sell"), root, "Button_OK:onOk", "Button_Cancel:onCnacel");
 			});
 			Placeholders.Register("Merge/Sell/SellCardList", "Name:UILabel", "Money:UILabel");
 			Placeholders.Register("MergeEmpower/UI_AbilityReset", BuildAbilityReset);
 			// The slot choice when a new ability comes to a card with three: a button per slot (picks it), OK and cancel.
 			Placeholders.Register("Merge/MUINewAbilityWnd", root =>
 			{
-				Placeholders.Build(root, "Anchor:UIAnchor", "Anchor/Panel:UIPanel", "Anchor/Panel/lbl_NAName:UILabel",
-					"Anchor/Panel/Button_Ok:BoxCollider", "Anchor/Panel/Button_Cancel:BoxCollider");
+				Placeholders.Build(root, "Anchor:UIAnchor", "Anchor/Panel:UIPanel", "Anchor/Panel/lbl_NAName:UILabel");
 				for (int i = 1; i <= 3; i++)
 				{
 					GameObject select = Placeholders.Child(root, "Anchor/Panel/Button_Select" + i);
-					Placeholders.Build(select, ":BoxCollider", "Label:UILabel");
-					Placeholders.Button(root, "Anchor/Panel/Button_Select" + i, select, "onSelect");
+					Placeholders.Build(select, "Label:UILabel");
+					Placeholders.Buttons(select, select, ":onSelect");
 				}
-				Placeholders.Button(root, "Anchor/Panel/Button_Ok", root, "onOk");
-				Placeholders.Button(root, "Anchor/Panel/Button_Cancel", root, "onCancel");
+				Placeholders.Buttons(Placeholders.Child(root, "Anchor/Panel"), root, "Button_Ok:onOk", "Button_Cancel:onCancel");
 			});
 			Placeholders.Register("Equip/UIEquipment", BuildEquipment);
 			Placeholders.Register("MergeEmpower/UI_AbilityResetConfirmWnd", root =>
 			{
-				Placeholders.Build(root, "Anchor/Panel:UIPanel", "Anchor/Panel/Label_Main:UILabel", "Anchor/Panel/Button_OK:BoxCollider", "Anchor/Panel/Button_Cancel:BoxCollider");
+				Placeholders.Build(root, "Anchor/Panel:UIPanel", "Anchor/Panel/Label_Main:UILabel");
 				ZMEUIAbilityResetConfirmWnd window = root.AddComponent<ZMEUIAbilityResetConfirmWnd>();
 				Placeholders.Wire(window, "m_mainText", Placeholders.Find<UILabel>(root, "Anchor/Panel/Label_Main"));
 				AbilityInfoBtn[] abilities = new AbilityInfoBtn[3];
@@ -101,8 +92,7 @@ namespace Player
 					abilities[i] = AbilityButton(root, "Anchor/Panel/Ability" + (i + 1), root, "onAbility" + (i + 1));
 				}
 				Placeholders.Wire(window, "m_detailAbilityButton", abilities);
-				Placeholders.Button(root, "Anchor/Panel/Button_OK", root, "onOk");
-				Placeholders.Button(root, "Anchor/Panel/Button_Cancel", root, "onCancel");
+				Placeholders.Buttons(Placeholders.Child(root, "Anchor/Panel"), root, "Button_OK:onOk", "Button_Cancel:onCancel");
 			});
 			Placeholders.Register("DeckOrganize/UI_DeckTopMenu", BuildDeckTopMenu);
 			Placeholders.Register("DeckOrganize/Eng/UI_DeckTopMenu", BuildDeckTopMenu);
@@ -110,11 +100,9 @@ namespace Player
 			Placeholders.Register("DeckOrganize/AutoEdit/UIAutoEdit", root =>
 			{
 				Placeholders.Build(root, "Anchor/Panel:UIPanel", "Anchor/Panel/AutoEditPopup:AutoEditPopup",
-					"Anchor/Panel/AutoEditPopup/prev_params:UILabel", "Anchor/Panel/AutoEditPopup/new_params:UILabel",
-					"Anchor/Panel/AutoEditPopup/Ok:BoxCollider", "Anchor/Panel/AutoEditPopup/Cancel:BoxCollider");
+					"Anchor/Panel/AutoEditPopup/prev_params:UILabel", "Anchor/Panel/AutoEditPopup/new_params:UILabel");
 				root.AddComponent<UIAutoEdit>();
-				Placeholders.Button(root, "Anchor/Panel/AutoEditPopup/Ok", root, "OnOk");
-				Placeholders.Button(root, "Anchor/Panel/AutoEditPopup/Cancel", root, "OnNo");
+				Placeholders.Buttons(Placeholders.Child(root, "Anchor/Panel/AutoEditPopup"), root, "Ok:OnOk", "Cancel:OnNo");
 			});
 			Placeholders.Register("Accessory/UIEquipItemList_Merge", BuildMixingSelect);
 			Placeholders.Register("Accessory/UIEquipItemSelectedList_Merge", BuildMixingList);
@@ -141,8 +129,8 @@ namespace Player
 			Placeholders.Register("Equip/UIEquipItemEffect", root =>
 			{
 				root.AddComponent<UIEquipItemEffect>();
-				Placeholders.Build(root, "Camera:Camera,UICamera", "Camera/Anchor/Panel:UIPanel", "Camera/Anchor/Panel/Button_Screen:BoxCollider");
-				Placeholders.Button(root, "Camera/Anchor/Panel/Button_Screen", root, "OnBtnClick");
+				Placeholders.Build(root, "Camera:Camera,UICamera", "Camera/Anchor/Panel:UIPanel");
+				Placeholders.Buttons(root, root, "Camera/Anchor/Panel/Button_Screen:OnBtnClick");
 			});
 			Placeholders.Register("Equip/UIEquipItemEffect_Sub/BG");
 			Placeholders.Register("Equip/UIEquipItemEffect_Sub/EquipItem", "Icon_Item:UISprite");
@@ -191,25 +179,17 @@ namespace Player
 				"Label_Number:UILabel", "Label_CardName:UILabel", "Label_BaseName:UILabel", ":ZMEUISacrificeList");
 
 			GameObject buttons = Placeholders.Child(panel, "Buttons");
-			ZMEUIButton cardButtons = buttons.AddComponent<ZMEUIButton>();
-			string[] cardActions = { "Button_Merge:BtnMerge_OnClick", "Button_ReDeath:BtnTransfer_OnClick", "Button_Empower:BtnEmpower_OnClick" };
-			foreach (string entry in cardActions)
-			{
-				string[] parts = entry.Split(':');
-				Placeholders.Build(buttons, parts[0] + ":BoxCollider");
-				Placeholders.Button(buttons, parts[0], scene, parts[1]);
-			}
+			buttons.AddComponent<ZMEUIButton>();
+			Placeholders.Buttons(buttons, scene, "Button_Merge:BtnMerge_OnClick", "Button_ReDeath:BtnTransfer_OnClick", "Button_Empower:BtnEmpower_OnClick");
 
 			GameObject cost = Placeholders.Child(panel, "Mergecost");
-			ZMEUIMergecost mergecost = cost.AddComponent<ZMEUIMergecost>();
-			Placeholders.Build(cost, "Label_Cost:UILabel", "Button_Select:BoxCollider", "Button_Exec:BoxCollider");
-			Placeholders.Button(cost, "Button_Select", cost, "OnSelect");
-			Placeholders.Button(cost, "Button_Exec", cost, "OnExec");
+			cost.AddComponent<ZMEUIMergecost>();
+			Placeholders.Build(cost, "Label_Cost:UILabel");
+			Placeholders.Buttons(cost, cost, "Button_Select:OnSelect", "Button_Exec:OnExec");
 
 			GameObject sell = Placeholders.Child(panel, "Sell");
-			ZMEUISell sellPanel = sell.AddComponent<ZMEUISell>();
-			Placeholders.Build(sell, "Button_Sell:BoxCollider");
-			Placeholders.Button(sell, "Button_Sell", scene, "BtnSellOK_OnClick");
+			sell.AddComponent<ZMEUISell>();
+			Placeholders.Buttons(sell, scene, "Button_Sell:BtnSellOK_OnClick");
 
 			GameObject outline = Placeholders.Child(panel, "Outline");
 			Placeholders.Build(outline, "All:ZMEUIOutline_All", "All/LabelAllCard:UILabel", "Select:ZMEUIOutline_Select", "Select/LabelSelect:UILabel",
@@ -217,17 +197,14 @@ namespace Player
 				"ReDeath/LabelReDeathPer:UILabel", "ReDeath/Gauge:UISlider");
 			Placeholders.Wire(Placeholders.Find<ZMEUIOutline_Base>(outline, "Base"), "m_UISlider_ExpGauge", Placeholders.Find<UISlider>(outline, "Base/Gauge"));
 			Placeholders.Wire(Placeholders.Find<ZMEUIOutline_ReDeath>(outline, "ReDeath"), "m_UISlider_ExpGauge", Placeholders.Find<UISlider>(outline, "ReDeath/Gauge"));
-			ZMEUIOutlineMng outlines = outline.AddComponent<ZMEUIOutlineMng>();
-			Placeholders.WireAll(outlines, outline, "m_Outline_All:All", "m_Outline_Select:Select", "m_Outline_Base:Base", "m_Outline_ReDeath:ReDeath");
+			Placeholders.WireAll(outline.AddComponent<ZMEUIOutlineMng>(), outline, "m_Outline_All:All", "m_Outline_Select:Select", "m_Outline_Base:Base",
+				"m_Outline_ReDeath:ReDeath");
 			// The cocktail list; the merge tutorial finds it as the ZMEUICocktail shown with the empower and puts its arrow
 			// in its "Anchor/Panel" (ZMEUITutorial.CocktailExec).
 			Placeholders.Build(panel, "CocktailList:ZMEUICocktail", "CocktailList/Anchor/Panel");
 
 			ZMEUIMng mng = ui.AddComponent<ZMEUIMng>();
-			Placeholders.Wire(mng, "m_UIOutlineMng", outlines);
-			Placeholders.Wire(mng, "m_UIButton", cardButtons);
-			Placeholders.Wire(mng, "m_UIMergecost", mergecost);
-			Placeholders.Wire(mng, "m_UISell", sellPanel);
+			Placeholders.WireAll(mng, panel, "m_UIOutlineMng:Outline", "m_UIButton:Buttons", "m_UIMergecost:Mergecost", "m_UISell:Sell");
 
 			SceneZombieMergeEmpower sceneMerge = scene.AddComponent<SceneZombieMergeEmpower>();
 			sceneMerge.INFO_BAR = Placeholders.Load("Scene/InfoBar");
@@ -256,14 +233,13 @@ namespace Player
 			GameObject result = Placeholders.Child(panel, "MergeResult");
 			Placeholders.Build(result, "TxtExp", "TxtLv", "GaugeExp", "GaugeExp/Ground");
 			ZMRUIMergeResult mergeResult = result.AddComponent<ZMRUIMergeResult>();
-			WireObjects(mergeResult, result, "m_objTxtExp:TxtExp", "m_objTxtLv:TxtLv", "m_objGaugeExp:GaugeExp", "m_objGaugeExpGround:GaugeExp/Ground");
+			Placeholders.WireAll(mergeResult, result, "m_objTxtExp:TxtExp", "m_objTxtLv:TxtLv", "m_objGaugeExp:GaugeExp", "m_objGaugeExpGround:GaugeExp/Ground");
 
 			GameObject card = Placeholders.Child(panel, "MergeCard");
 			Placeholders.Build(card, "eff_kira", "Card:TweenScale,TweenPosition", "Card/Mesh:MeshRenderer");
 			ZMRUIMergeCard mergeCard = card.AddComponent<ZMRUIMergeCard>();
 			Placeholders.Wire(mergeCard, "m_SacrificeCardAnim", CardInAnimation(card, "white_card"));
-			Placeholders.Wire(mergeCard, "m_TweenObj", Placeholders.Child(card, "Card"));
-			Placeholders.Wire(mergeCard, "m_MeshCard", Placeholders.Find<MeshRenderer>(card, "Card/Mesh"));
+			Placeholders.WireAll(mergeCard, card, "m_TweenObj:Card", "m_MeshCard:Card/Mesh");
 
 			GameObject parameters = Placeholders.Child(panel, "ResultParams");
 			Placeholders.Build(parameters, ":TweenPosition,TweenAlpha", "Slider:UISlider", "Title_Merge:UISprite", "Title_ReDeath:UISprite");
@@ -286,31 +262,22 @@ namespace Player
 			Placeholders.Build(reDeath, "PointStatus", "PointGain", "PointReDeath", "ReDeath", "Kira:ParticleSystem", "PointBar:UISlider",
 				"Label_Before:UILabel", "Label_After:UILabel");
 			ZMRUIReDeathResult reDeathResult = reDeath.AddComponent<ZMRUIReDeathResult>();
-			WireObjects(reDeathResult, reDeath, "m_PointStatusObj:PointStatus", "m_PointGainObj:PointGain", "m_PointReDeathObj:PointReDeath", "m_ReDeathObj:ReDeath");
-			Placeholders.Wire(reDeathResult, "m_KiraEffect", Placeholders.Find<ParticleSystem>(reDeath, "Kira"));
-			Placeholders.Wire(reDeathResult, "m_PointBar", Placeholders.Find<UISlider>(reDeath, "PointBar"));
+			Placeholders.WireAll(reDeathResult, reDeath, "m_PointStatusObj:PointStatus", "m_PointGainObj:PointGain", "m_PointReDeathObj:PointReDeath",
+				"m_ReDeathObj:ReDeath", "m_KiraEffect:Kira", "m_PointBar:PointBar");
 
 			GameObject reDeathCardObject = Placeholders.Child(panel, "ReDeathCard");
 			Placeholders.Build(reDeathCardObject, "Card:TweenScale,TweenPosition", "Card/Mesh:MeshRenderer", "PointEffect", "ReDeathEffect", "Particle:ParticleSystem");
 			ZMRUIReDeathCard reDeathCard = reDeathCardObject.AddComponent<ZMRUIReDeathCard>();
 			Placeholders.Wire(reDeathCard, "m_SacrificeCardAnim", CardInAnimation(reDeathCardObject, "white_card"));
 			Placeholders.Wire(reDeathCard, "m_MapBaseObj", mapBase);
-			Placeholders.Wire(reDeathCard, "m_TweenObj", Placeholders.Child(reDeathCardObject, "Card"));
-			WireObjects(reDeathCard, reDeathCardObject, "m_CardPointEffectObj:PointEffect", "m_CardReDeathEffectObj:ReDeathEffect");
-			Placeholders.Wire(reDeathCard, "m_MeshCard", Placeholders.Find<MeshRenderer>(reDeathCardObject, "Card/Mesh"));
-			Placeholders.Wire(reDeathCard, "m_CardPs", Placeholders.Find<ParticleSystem>(reDeathCardObject, "Particle"));
+			Placeholders.WireAll(reDeathCard, reDeathCardObject, "m_TweenObj:Card", "m_CardPointEffectObj:PointEffect", "m_CardReDeathEffectObj:ReDeathEffect",
+				"m_MeshCard:Card/Mesh", "m_CardPs:Particle");
 
-			Placeholders.Build(panel, "Tween2D", "Tween3D", "PanelTouch:BoxCollider");
-			Placeholders.Button(panel, "PanelTouch", scene, "PanelTouch_OnClick");
+			Placeholders.Build(panel, "Tween2D", "Tween3D");
+			Placeholders.Buttons(panel, scene, "PanelTouch:PanelTouch_OnClick");
 			ZMRUIMng mng = ui.AddComponent<ZMRUIMng>();
-			WireObjects(mng, panel, "m_Tween2DObj:Tween2D", "m_Tween3DObj:Tween3D");
-			Placeholders.Wire(mng, "m_MergeResult", mergeResult);
-			Placeholders.Wire(mng, "m_MergeCard", mergeCard);
-			Placeholders.Wire(mng, "m_UIResultParams", resultParams);
-			Placeholders.Wire(mng, "m_UINewAbility", ability.GetComponent<ZMRUINewAbility>());
-			Placeholders.Wire(mng, "m_ReDeathResult", reDeathResult);
-			Placeholders.Wire(mng, "m_ReDeathCard", reDeathCard);
-			Placeholders.Wire(mng, "m_Panel", Placeholders.Find<BoxCollider>(panel, "PanelTouch"));
+			Placeholders.WireAll(mng, panel, "m_Tween2DObj:Tween2D", "m_Tween3DObj:Tween3D", "m_MergeResult:MergeResult", "m_MergeCard:MergeCard",
+				"m_UIResultParams:ResultParams", "m_UINewAbility:NewAbility", "m_ReDeathResult:ReDeathResult", "m_ReDeathCard:ReDeathCard", "m_Panel:PanelTouch");
 
 			SceneMergeResult sceneResult = scene.AddComponent<SceneMergeResult>();
 			Placeholders.Wire(sceneResult, "m_UIMng", mng);
@@ -345,9 +312,9 @@ namespace Player
 			GameObject window = Placeholders.Child(root, "Window");
 			GameObject detail = Placeholders.Child(window, "Detail");
 			Placeholders.Build(detail, "Label_EquipName:UILabel", "Label_EquipLV:UILabel", "Label_EquipInfo:UILabel", "Item_Equip_EquipList:UISprite",
-				"Text_Equip:UISprite", "Mark_Equip_Favorite:UISprite", "Mark_Equip_other:UISprite", "Mark_Equip_selected:UISprite", "Button_Equip:BoxCollider");
+				"Text_Equip:UISprite", "Mark_Equip_Favorite:UISprite", "Mark_Equip_other:UISprite", "Mark_Equip_selected:UISprite");
 			UIEquipmentDetail equipDetail = detail.AddComponent<UIEquipmentDetail>();
-			Placeholders.Button(detail, "Button_Equip", detail, "OnEquipExec");
+			Placeholders.Buttons(detail, detail, "Button_Equip:OnEquipExec");
 			UIEquipmentWindow equipWindow = window.AddComponent<UIEquipmentWindow>();
 			Placeholders.Wire(equipWindow, "_EquipController", EquipList(window, "List", EquipDefine.ESelectedMode.eSingle));
 			Placeholders.Wire(equipWindow, "_EquipDetail", equipDetail);
@@ -380,16 +347,13 @@ namespace Player
 				selected[i] = Placeholders.Child(root, "Selected" + i);
 			}
 			Placeholders.Wire(status.GetComponent<MUIStatus>(), "m_dispAbilityButton", abilities);
-			Placeholders.Build(root, "Label_ItemNum:UILabel", "Label_Coin:UILabel", "Label_Notice:UILabel", "Button_Item:BoxCollider", "Button_Coin:BoxCollider");
+			Placeholders.Build(root, "Label_ItemNum:UILabel", "Label_Coin:UILabel", "Label_Notice:UILabel");
+			Placeholders.Buttons(root, root, "Button_Item:onAbilityReset", "Button_Coin:onAbilityReset");
 			ZMEUIAbilityReset reset = root.AddComponent<ZMEUIAbilityReset>();
-			Placeholders.Wire(reset, "m_status", status.GetComponent<MUIStatus>());
 			Placeholders.Wire(reset, "m_detailAbilityButton", details);
 			Placeholders.Wire(reset, "m_textSelected", selected);
-			Placeholders.Wire(reset, "m_labelItemnum", Placeholders.Find<UILabel>(root, "Label_ItemNum"));
-			Placeholders.Wire(reset, "m_labelCoin", Placeholders.Find<UILabel>(root, "Label_Coin"));
-			Placeholders.Wire(reset, "m_retrainNotice", Placeholders.Find<UILabel>(root, "Label_Notice"));
-			Placeholders.Wire(reset, "m_btnItem", Placeholders.Button(root, "Button_Item", root, "onAbilityReset").gameObject);
-			Placeholders.Wire(reset, "m_btnCoin", Placeholders.Button(root, "Button_Coin", root, "onAbilityReset").gameObject);
+			Placeholders.WireAll(reset, root, "m_status:Status", "m_labelItemnum:Label_ItemNum", "m_labelCoin:Label_Coin", "m_retrainNotice:Label_Notice",
+				"m_btnItem:Button_Item", "m_btnCoin:Button_Coin");
 		}
 
 		/// <summary>
@@ -399,7 +363,7 @@ namespace Player
 		/// </summary>
 		private static void BuildDeckOrganize()
 		{
-			GameObject ui = UiRoot("UI_DeckOrganize");
+			GameObject ui = Placeholders.UiRoot("UI_DeckOrganize");
 			GameObject panel = Placeholders.Child(ui, "Camera/Anchor/Panel");
 			panel.SetActive(false);
 			Placeholders.Build(panel, "Infobar");
@@ -417,10 +381,10 @@ namespace Player
 			Placeholders.Wire(arrow, "_TweenAlpha", new[] { Placeholders.Find<TweenAlpha>(list, "Arrows/Arrow_L"), Placeholders.Find<TweenAlpha>(list, "Arrows/Arrow_R") });
 			Placeholders.Wire(topView, "_ScrollArrow", arrow);
 			GameObject info = Placeholders.Child(top, "Info");
-			Placeholders.Build(info, "Label_DeckName:UILabel", "Label_HeikinAP:UILabel", "Input", "Button_Name:BoxCollider");
+			Placeholders.Build(info, "Label_DeckName:UILabel", "Label_HeikinAP:UILabel");
+			Placeholders.Buttons(info, info, "Button_Name:OnClick_DeckNameEdit");
 			UIDeckTopInfoView infoView = info.AddComponent<UIDeckTopInfoView>();
-			Placeholders.Wire(infoView, "_InputObject", Placeholders.Child(info, "Input"));
-			Placeholders.Wire(infoView, "_UIButtonName", Placeholders.Button(info, "Button_Name", info, "OnClick_DeckNameEdit"));
+			Placeholders.WireAll(infoView, info, "_InputObject:Input", "_UIButtonName:Button_Name");
 			Placeholders.Wire(deckTop, "_View", topView);
 			Placeholders.Wire(deckTop, "_InfoView", infoView);
 			Placeholders.Wire(deckTop, "_TweenPos", top.AddComponent<TweenPosition>());
@@ -432,8 +396,7 @@ namespace Player
 			UIDeckEquipView deckEquipView = equipView.AddComponent<UIDeckEquipView>();
 			Placeholders.Wire(deckEquipView, "_DeckEquipIcon", DeckEquipIcon(equipView, "Icon"));
 			Placeholders.Wire(deckEquipView, "_PSP2EquippedText", Placeholders.Child(equipView, "EquippedText"));
-			Placeholders.Button(equipView, "Button_Equip", equipView, "onEditEquipButton");
-			Placeholders.Build(equipView, "Button_Equip:BoxCollider");
+			Placeholders.Buttons(equipView, equipView, "Button_Equip:onEditEquipButton");
 			Placeholders.Wire(deckEdit, "_DeckEquipView", deckEquipView);
 
 			GameObject scene = new GameObject("SceneDeckOrganize");
@@ -478,7 +441,7 @@ namespace Player
 				Placeholders.Wire(cardItem, "_CardTex", Placeholders.Child(item, "CardTex").AddComponent<EditCardTex>());
 				Placeholders.Wire(cardItem, "_EditTopCardParam", Placeholders.Child(item, "Param").AddComponent<EditTopCardParam>());
 				EditTopChangeAnim anim = item.AddComponent<EditTopChangeAnim>();
-				WireObjects(anim, item, "_CardBase:CardBase", "_EquipBase:EquipBase", "_CardButton:CardButton", "_EquipButton:EquipButton");
+				Placeholders.WireAll(anim, item, "_CardBase:CardBase", "_EquipBase:EquipBase", "_CardButton:CardButton", "_EquipButton:EquipButton");
 				Placeholders.Wire(anim, "_CardButtonCollider", Placeholders.Find<BoxCollider>(item, "CardButton"));
 				Placeholders.Wire(anim, "_EquipButtonCollider", Placeholders.Find<BoxCollider>(item, "EquipButton"));
 				Placeholders.Wire(anim, "_CardBaseTween", Placeholders.Child(item, "CardBase").AddComponent<PopupAlpTween>());
@@ -527,15 +490,9 @@ namespace Player
 			}
 			GameObject others = Placeholders.Child(root, "Others");
 			UIDeckTopMenuOtherView otherView = others.AddComponent<UIDeckTopMenuOtherView>();
-			Placeholders.Wire(otherView, "_DeckEditButton", Placeholders.Child(others, "DeckEdit"));
-			Placeholders.Wire(otherView, "_EquipChangeButton", Placeholders.Child(others, "EquipChange"));
-			string[] buttons = { "Status:OnClick_Status", "Equip:OnClick_ModeChange", "Auto:OnClick_AutoEdit" };
-			foreach (string entry in buttons)
-			{
-				string[] parts = entry.Split(':');
-				Placeholders.Build(others, "Button_" + parts[0] + ":BoxCollider");
-				Placeholders.Wire(otherView, "_UIButton" + parts[0], Placeholders.Button(others, "Button_" + parts[0], others, parts[1]));
-			}
+			Placeholders.Buttons(others, others, "Button_Status:OnClick_Status", "Button_Equip:OnClick_ModeChange", "Button_Auto:OnClick_AutoEdit");
+			Placeholders.WireAll(otherView, others, "_DeckEditButton:DeckEdit", "_EquipChangeButton:EquipChange", "_UIButtonStatus:Button_Status",
+				"_UIButtonEquip:Button_Equip", "_UIButtonAuto:Button_Auto");
 			Placeholders.Wire(menu, "_DeckView", deckView);
 			Placeholders.Wire(menu, "_OtherView", otherView);
 			Placeholders.Wire(menu, "_TweenPos", root.AddComponent<TweenPosition>());
@@ -549,11 +506,10 @@ namespace Player
 		private static void BuildCardScroll(GameObject root)
 		{
 			Placeholders.Build(root, "ScrollList/grid/Items", "tx_cardNum:UILabel", "Sprite_subject:UISprite", "tx_select:UISprite",
-				"Label_status:UISprite,UILocalize", "Label_attr:UISprite", "Button_Sort_Rare:BoxCollider,UIButton", "Button_Sort_attribute:BoxCollider,UIButton");
+				"Label_status:UISprite,UILocalize", "Label_attr:UISprite");
 			root.AddComponent<UICardScroll>();
 			root.AddComponent<AJUICardScroll>();
-			Placeholders.Button(root, "Button_Sort_Rare", root, "onSortOrder");
-			Placeholders.Button(root, "Button_Sort_attribute", root, "onSortAttribute");
+			Placeholders.Buttons(root, root, "Button_Sort_Rare:onSortOrder", "Button_Sort_attribute:onSortAttribute");
 		}
 
 		/// <summary>
@@ -571,11 +527,10 @@ namespace Player
 					continue;
 				}
 				GameObject panel = Placeholders.Child(popup, (int)sort + "_" + name.Substring(1));
-				Placeholders.Build(panel, ":BoxCollider", "Sprite:UISprite", ":ZMEUISortPanel");
-				Placeholders.Button(popup, panel.name, panel, "onSelect");
+				Placeholders.Build(panel, "Sprite:UISprite", ":ZMEUISortPanel");
+				Placeholders.Buttons(panel, panel, ":onSelect");
 			}
-			Placeholders.Build(root, "Anchor/Panel/Button_Close:BoxCollider");
-			Placeholders.Button(root, "Anchor/Panel/Button_Close", root, "onClose");
+			Placeholders.Buttons(root, root, "Anchor/Panel/Button_Close:onClose");
 		}
 
 		/// <summary>
@@ -593,22 +548,17 @@ namespace Player
 			click.functionName = "Card_OnClick";
 			GameObject mark = Placeholders.Child(root, "Mark");
 			MarkScaing marks = mark.AddComponent<MarkScaing>();
-			MarkScaingText selected = Placeholders.Child(mark, "Selected").AddComponent<MarkScaingText>();
-			Placeholders.Wire(selected, "m_Sprite", Placeholders.Find<UISprite>(mark, "Selected"));
-			MarkScaingText noTrade = Placeholders.Child(mark, "NoTrade").AddComponent<MarkScaingText>();
-			Placeholders.Wire(noTrade, "m_Sprite", Placeholders.Find<UISprite>(mark, "NoTrade"));
-			Placeholders.Wire(marks, "m_SpriteSelectedScript", selected);
-			Placeholders.Wire(marks, "m_SpriteNoTradeScript", noTrade);
-			Placeholders.Wire(marks, "m_SpriteReDeathMark", Placeholders.Find<UISprite>(mark, "ReDeath"));
-			MarkScaingDeckIcon deckIcon = Placeholders.Child(mark, "Deck").AddComponent<MarkScaingDeckIcon>();
-			Placeholders.WireAll(deckIcon, mark, "m_IconField:Deck/Field", "m_IconColosseum:Deck/Colosseum", "m_IconDeck:Deck/Deck", "m_MarkNum:Deck/Num");
-			Placeholders.Wire(marks, "m_DeckIcon", deckIcon);
-			MarkScaingGear gear = Placeholders.Child(mark, "Gear").AddComponent<MarkScaingGear>();
-			Placeholders.WireAll(gear, mark, "m_GearBase:Gear/Base", "m_GearBase2:Gear/Base2", "m_GearIcon:Gear/Icon", "m_LavelLV:Gear/LV", "m_MarkFavorite:Gear/Favorite");
-			Placeholders.Wire(marks, "m_Gear", gear);
-			Placeholders.Wire(card, "m_LoadingBG", Placeholders.Child(root, "Loading"));
-			Placeholders.Wire(card, "m_CardTexture", Placeholders.Child(root, "CardTex").AddComponent<EditCardTex>());
-			Placeholders.Wire(card, "m_Mark", marks);
+			Placeholders.Build(mark, "Selected:MarkScaingText", "NoTrade:MarkScaingText", "Deck:MarkScaingDeckIcon", "Gear:MarkScaingGear");
+			Placeholders.WireAll(Placeholders.Find<MarkScaingText>(mark, "Selected"), mark, "m_Sprite:Selected");
+			Placeholders.WireAll(Placeholders.Find<MarkScaingText>(mark, "NoTrade"), mark, "m_Sprite:NoTrade");
+			Placeholders.WireAll(Placeholders.Find<MarkScaingDeckIcon>(mark, "Deck"), mark, "m_IconField:Deck/Field", "m_IconColosseum:Deck/Colosseum",
+				"m_IconDeck:Deck/Deck", "m_MarkNum:Deck/Num");
+			Placeholders.WireAll(Placeholders.Find<MarkScaingGear>(mark, "Gear"), mark, "m_GearBase:Gear/Base", "m_GearBase2:Gear/Base2", "m_GearIcon:Gear/Icon",
+				"m_LavelLV:Gear/LV", "m_MarkFavorite:Gear/Favorite");
+			Placeholders.WireAll(marks, mark, "m_SpriteSelectedScript:Selected", "m_SpriteNoTradeScript:NoTrade", "m_SpriteReDeathMark:ReDeath",
+				"m_DeckIcon:Deck", "m_Gear:Gear");
+			Placeholders.Build(root, "CardTex:EditCardTex");
+			Placeholders.WireAll(card, root, "m_LoadingBG:Loading", "m_CardTexture:CardTex", "m_Mark:Mark");
 		}
 
 		/// <summary>
@@ -649,27 +599,13 @@ namespace Player
 		private static AbilityInfoBtn AbilityButton(GameObject root, string path, GameObject target, string function)
 		{
 			GameObject go = Placeholders.Child(root, path);
-			Placeholders.Build(go, ":BoxCollider", "Label:UILabel", "Background:UISprite", "BackgroundNoAbility:UISprite", "BackgroundSprite:UISprite");
-			Placeholders.Button(root, path, target, function);
+			Placeholders.Build(go, "Label:UILabel", "Background:UISprite", "BackgroundNoAbility:UISprite", "BackgroundSprite:UISprite");
+			Placeholders.Buttons(go, target, ":" + function);
 			AbilityInfoBtn button = go.AddComponent<AbilityInfoBtn>();
-			Placeholders.Wire(button, "label", Placeholders.Find<UILabel>(go, "Label"));
-			Placeholders.Wire(button, "Button", go.GetComponent<UIButtonMessage>());
-			Placeholders.Wire(button, "Background", Placeholders.Find<UISprite>(go, "Background"));
-			Placeholders.Wire(button, "BackgroundNoAbility", Placeholders.Find<UISprite>(go, "BackgroundNoAbility"));
-			Placeholders.Wire(button, "BackgroundSprite", Placeholders.Find<UISprite>(go, "BackgroundSprite"));
+			Placeholders.WireAll(button, go, "label:Label", "Button:", "Background:Background", "BackgroundNoAbility:BackgroundNoAbility",
+				"BackgroundSprite:BackgroundSprite");
 			return button;
 		}
-
-		/// <summary>Sets script's GameObject fields ("field:path") to the objects at path under root.</summary>
-		private static void WireObjects(object script, GameObject root, params string[] fieldPaths)
-		{
-			foreach (string fieldPath in fieldPaths)
-			{
-				string[] parts = fieldPath.Split(':');
-				Placeholders.Wire(script, parts[0], Placeholders.Child(root, parts[1]));
-			}
-		}
-
 
 		/// <summary>
 		/// "Equip": the gear menu (buttons, list, info and effect views), the card scrap and the info bar's panel under the UI
@@ -677,7 +613,7 @@ namespace Player
 		/// </summary>
 		private static void BuildEquip()
 		{
-			GameObject ui = UiRoot("UI_Equip");
+			GameObject ui = Placeholders.UiRoot("UI_Equip");
 			GameObject panel = Placeholders.Child(ui, "Camera/Anchor/Panel");
 			panel.SetActive(false);
 			Placeholders.Build(panel, "Infobar:UIPanel", "BG");
@@ -686,17 +622,13 @@ namespace Player
 			CEquipMenuController controller = menu.AddComponent<CEquipMenuController>();
 			GameObject buttons = Placeholders.Child(menu, "Buttons");
 			CEquipMenuBtnView buttonView = buttons.AddComponent<CEquipMenuBtnView>();
-			UIButton mixing = Placeholders.Button(buttons, "Button_Mixing", buttons, "onMixing");
-			Placeholders.Build(buttons, "Button_Mixing:BoxCollider", "Button_Mixing/Label_Locked:UILabel", "Button_Mixing/Locked:UISprite",
-				"Button_Mixing/Batch", "Button_Equip:BoxCollider", "Button_Scrap:BoxCollider");
-			CEquipMenuBtnMixing mixingSwitch = mixing.gameObject.AddComponent<CEquipMenuBtnMixing>();
-			Placeholders.Wire(mixingSwitch, "_LockedText", Placeholders.Find<UILabel>(mixing.gameObject, "Label_Locked"));
-			Placeholders.Wire(mixingSwitch, "_LockedWidgets", new UIWidget[] { Placeholders.Find<UISprite>(mixing.gameObject, "Locked") });
-			Placeholders.Wire(mixingSwitch, "_TutorialBatch", Placeholders.Child(mixing.gameObject, "Batch"));
-			Placeholders.Wire(buttonView, "_MixingBtnSwitch", mixingSwitch);
-			Placeholders.Wire(buttonView, "_btnMixing", mixing);
-			Placeholders.Wire(buttonView, "_btnEquip", Placeholders.Button(buttons, "Button_Equip", buttons, "onEquip"));
-			Placeholders.Wire(buttonView, "_btnScrap", Placeholders.Button(buttons, "Button_Scrap", buttons, "onScrap"));
+			Placeholders.Buttons(buttons, buttons, "Button_Mixing:onMixing", "Button_Equip:onEquip", "Button_Scrap:onScrap");
+			Placeholders.Build(buttons, "Button_Mixing:CEquipMenuBtnMixing", "Button_Mixing/Label_Locked:UILabel", "Button_Mixing/Locked:UISprite", "Button_Mixing/Batch");
+			GameObject mixing = Placeholders.Child(buttons, "Button_Mixing");
+			CEquipMenuBtnMixing mixingSwitch = mixing.GetComponent<CEquipMenuBtnMixing>();
+			Placeholders.WireAll(mixingSwitch, mixing, "_LockedText:Label_Locked", "_TutorialBatch:Batch");
+			Placeholders.Wire(mixingSwitch, "_LockedWidgets", new UIWidget[] { Placeholders.Find<UISprite>(mixing, "Locked") });
+			Placeholders.WireAll(buttonView, buttons, "_MixingBtnSwitch:Button_Mixing", "_btnMixing:Button_Mixing", "_btnEquip:Button_Equip", "_btnScrap:Button_Scrap");
 			Placeholders.Wire(buttonView, "_CursorBase", buttons.AddComponent<PSP2CursorBase>());
 			Placeholders.Wire(controller, "_BtnView", buttonView);
 			Placeholders.Wire(controller, "_ListCtrl", EquipList(menu, "List", EquipDefine.ESelectedMode.eSingle));
@@ -736,14 +668,22 @@ namespace Player
 		private static UIEquipListController EquipList(GameObject root, string path, EquipDefine.ESelectedMode mode)
 		{
 			GameObject list = Placeholders.Child(root, path);
-			UIEquipListView view = list.AddComponent<UIEquipListView>();
-			Placeholders.Wire(view, "_PanelPrefab", Placeholders.Load("Accessory/UIEquipListPanel"));
-			Placeholders.Wire(view, "_Grid", Placeholders.Child(list, "Grid").AddComponent<UIGrid>());
+			UIEquipListView view = EquipListView(root, path);
 			UIEquipListController controller = list.AddComponent<UIEquipListController>();
 			Placeholders.Wire(controller, "m_Mode", mode);
 			Placeholders.Wire(controller, "m_Model", list.AddComponent<UIEquipListModel>());
 			Placeholders.Wire(controller, "m_View", view);
 			return controller;
+		}
+
+		/// <summary>The view of a gear list at path under root: its grid gets a gear panel for each gear shown.</summary>
+		private static UIEquipListView EquipListView(GameObject root, string path)
+		{
+			GameObject list = Placeholders.Child(root, path);
+			UIEquipListView view = list.AddComponent<UIEquipListView>();
+			Placeholders.Wire(view, "_PanelPrefab", Placeholders.Load("Accessory/UIEquipListPanel"));
+			Placeholders.Wire(view, "_Grid", Placeholders.Child(list, "Grid").AddComponent<UIGrid>());
+			return view;
 		}
 
 		/// <summary>
@@ -766,8 +706,8 @@ namespace Player
 			}
 			if (favoriteTarget != null)
 			{
-				Placeholders.Wire(view, "_btnFavorite", Placeholders.Button(info, "Button_Favorite", favoriteTarget, "onFavorite"));
-				Placeholders.Build(info, "Button_Favorite:BoxCollider");
+				Placeholders.Buttons(info, favoriteTarget, "Button_Favorite:onFavorite");
+				Placeholders.WireAll(view, info, "_btnFavorite:Button_Favorite");
 			}
 			return view;
 		}
@@ -779,11 +719,7 @@ namespace Player
 			CEMixingSelectModel model = root.AddComponent<CEMixingSelectModel>();
 			GameObject viewObject = Placeholders.Child(root, "View");
 			CEMixingSelectView view = viewObject.AddComponent<CEMixingSelectView>();
-			GameObject list = Placeholders.Child(viewObject, "List");
-			UIEquipListView listView = list.AddComponent<UIEquipListView>();
-			Placeholders.Wire(listView, "_PanelPrefab", Placeholders.Load("Accessory/UIEquipListPanel"));
-			Placeholders.Wire(listView, "_Grid", Placeholders.Child(list, "Grid").AddComponent<UIGrid>());
-			Placeholders.Wire(view, "_ListView", listView);
+			Placeholders.Wire(view, "_ListView", EquipListView(viewObject, "List"));
 			string[] kits = { "_KitNum_Low5", "_KitNum_Low10", "_KitNum_Low15", "_KitNum_Low20" };
 			foreach (string kit in kits)
 			{
@@ -816,8 +752,8 @@ namespace Player
 			{
 				Placeholders.Wire(cost, label, Placeholders.Child(costObject, label.Substring(1)).AddComponent<UILabel>());
 			}
-			Placeholders.Wire(cost, "_btnDecision", Placeholders.Button(costObject, "Button_OK", costObject, "onSelectOk"));
-			Placeholders.Build(costObject, "Button_OK:BoxCollider");
+			Placeholders.Buttons(costObject, costObject, "Button_OK:onSelectOk");
+			Placeholders.WireAll(cost, costObject, "_btnDecision:Button_OK");
 			Placeholders.Wire(cost, "_KitImage", Placeholders.Child(costObject, "KitImage").AddComponent<UILocalize>());
 			Placeholders.Wire(cost, "_KitNameImage", Placeholders.Child(costObject, "KitNameImage").AddComponent<UILocalize>());
 			Placeholders.Wire(controller, "_ListView", list);
@@ -844,18 +780,10 @@ namespace Player
 		/// <summary>"Zukan": the UI root with its return button, and the SceneZukan object the button is sent to.</summary>
 		private static void BuildZukan()
 		{
-			GameObject ui = UiRoot("UI_Zukan");
+			GameObject ui = Placeholders.UiRoot("UI_Zukan");
 			GameObject scene = new GameObject("SceneZukan");
 			scene.AddComponent<SceneZukan>();
 			Placeholders.Button(ui, "Camera/Anchor/Panel/Button_Back", scene, "BtnReturn");
-		}
-
-		/// <summary>A scene's NGUI root: UIRoot, its UI camera, the anchor and the root panel.</summary>
-		private static GameObject UiRoot(string name)
-		{
-			GameObject ui = SceneTable.Root(name, typeof(UIRoot));
-			Placeholders.Build(ui, "Camera:Camera,UICamera", "Camera/Anchor:UIAnchor", "Camera/Anchor/Panel:UIPanel");
-			return ui;
 		}
 	}
 }

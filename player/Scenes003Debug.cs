@@ -29,9 +29,7 @@ namespace Player
 			Placeholders.Register("MapMultiHunt/Map/SquareInfoWindow", root =>
 			{
 				Placeholders.Build(root, "Position/Label:UILabel");
-				MultiMapUISquareInfoWindow window = root.AddComponent<MultiMapUISquareInfoWindow>();
-				Placeholders.Wire(window, "_LabelInfo", Placeholders.Find<UILabel>(root, "Position/Label"));
-				Placeholders.Wire(window, "_Position", Placeholders.Child(root, "Position"));
+				Placeholders.WireAll(root.AddComponent<MultiMapUISquareInfoWindow>(), root, "_LabelInfo:Position/Label", "_Position:Position");
 			});
 			Placeholders.Register("MapMultiHunt/Map/Panel", ":MeshRenderer");
 			Placeholders.Register("MapMultiHunt/Map/Line");
@@ -108,12 +106,7 @@ namespace Player
 		private static void BuildMapEditor()
 		{
 			GameObject ui = SceneTable.Root("UI_MapEditor", typeof(UIRoot));
-			Placeholders.Build(ui, "Camera:Camera,UICamera",
-				MENU + "/Button_Settings/Label:UILabel",
-				MENU + "/MenuRoot/Popup_Shelter:UIPopupList", MENU + "/MenuRoot/Popup_Shelter/Label:UILabel",
-				MENU + "/MenuRoot/Popup_Wave:UIPopupList", MENU + "/MenuRoot/Popup_Wave/Label:UILabel",
-				MENU + "/MenuRoot/Input_OperationID:UIInput", MENU + "/MenuRoot/Input_OperationID/Label:UILabel",
-				MENU + "/EditRoot/Input_Height:UIInput", MENU + "/EditRoot/Input_Height/Label:UILabel");
+			Placeholders.Build(ui, "Camera:Camera,UICamera", MENU + "/Button_Settings/Label:UILabel");
 			GameObject menu = Placeholders.Child(ui, MENU);
 			menu.SetActive(false);
 			MultiMapMenuView view = menu.AddComponent<MultiMapMenuView>();
@@ -141,18 +134,10 @@ namespace Player
 				Placeholders.Button(menu, "EditRoot/" + b[0], menu, b[1]);
 				Placeholders.Wire(view, b[2], Placeholders.Child(menu, "EditRoot/" + b[0] + "/Label").AddComponent<UILabel>());
 			}
-			foreach (string popup in new[] { "_ShelterPopupList:MenuRoot/Popup_Shelter", "_WavePopupList:MenuRoot/Popup_Wave" })
-			{
-				string[] p = popup.Split(':');
-				UIPopupList list = Placeholders.Find<UIPopupList>(menu, p[1]);
-				list.textLabel = Placeholders.Find<UILabel>(menu, p[1] + "/Label");
-				Placeholders.Wire(view, p[0], list);
-			}
-			UIInput operationId = Placeholders.Find<UIInput>(menu, "MenuRoot/Input_OperationID");
-			operationId.label = Placeholders.Find<UILabel>(menu, "MenuRoot/Input_OperationID/Label");
-			Placeholders.Wire(view, "_InputOperationID", operationId);
-			UIInput height = Placeholders.Find<UIInput>(menu, "EditRoot/Input_Height");
-			height.label = Placeholders.Find<UILabel>(menu, "EditRoot/Input_Height/Label");
+			Placeholders.Wire(view, "_ShelterPopupList", Placeholders.PopupList(menu, "MenuRoot/Popup_Shelter"));
+			Placeholders.Wire(view, "_WavePopupList", Placeholders.PopupList(menu, "MenuRoot/Popup_Wave"));
+			Placeholders.Wire(view, "_InputOperationID", Placeholders.TextInput(menu, "MenuRoot/Input_OperationID"));
+			UIInput height = Placeholders.TextInput(menu, "EditRoot/Input_Height");
 			// The height a painted square gets; the scene file's text is a number (the model parses it).
 			height.text = "0";
 			Placeholders.Wire(view, "_HeightLabel", height.label);

@@ -21,11 +21,8 @@ namespace Player
 			{
 				Placeholders.Build(root, "Label_Name:UILabel", "Label_En:UILabel", "Label_CoinBonus:UILabel", "Label_OmakeSub:UILabel",
 					"Button_Buy:UIButtonMessage,UIButton");
-				ListItem_PayCoin item = root.AddComponent<ListItem_PayCoin>();
-				Placeholders.Wire(item, "m_Label_Name", Placeholders.Find<UILabel>(root, "Label_Name"));
-				Placeholders.Wire(item, "m_Label_En", Placeholders.Find<UILabel>(root, "Label_En"));
-				Placeholders.Wire(item, "m_LabelCoinBonus", Placeholders.Find<UILabel>(root, "Label_CoinBonus"));
-				Placeholders.Wire(item, "Label_OmakeSub", Placeholders.Find<UILabel>(root, "Label_OmakeSub"));
+				Placeholders.WireAll(root.AddComponent<ListItem_PayCoin>(), root, "m_Label_Name:Label_Name", "m_Label_En:Label_En",
+					"m_LabelCoinBonus:Label_CoinBonus", "Label_OmakeSub:Label_OmakeSub");
 			});
 			Placeholders.Register("Pay/UIPopUpAge", root =>
 			{
@@ -60,13 +57,9 @@ namespace Player
 				"Screen_Pay/CoinBonus/Label_CoinBonus:UILabel", "Screen_Pay/CoinBonus/Label_CoinBonusCount:UILabel",
 				"Screen_Pay/CoinBonus/Label_CoinBonusLeftTime:UILabel", "Screen_Pay/CoinBonus/OtokuTextBG", "Screen_Pay/CoinEvent");
 			GameObject screen = ui.transform.FindChild("Screen_Pay").gameObject;
-			Screen_Pay view = screen.AddComponent<Screen_Pay>();
-			Placeholders.Wire(view, "m_LabelCoinBonus", Placeholders.Find<UILabel>(screen, "CoinBonus/Label_CoinBonus"));
-			Placeholders.Wire(view, "m_LabelCoinBonusCount", Placeholders.Find<UILabel>(screen, "CoinBonus/Label_CoinBonusCount"));
-			Placeholders.Wire(view, "m_LabelCoinBonusLeftTime", Placeholders.Find<UILabel>(screen, "CoinBonus/Label_CoinBonusLeftTime"));
-			Placeholders.Wire(view, "m_OtokuTextBG", screen.transform.FindChild("CoinBonus/OtokuTextBG").gameObject);
-			Placeholders.Wire(view, "m_CoinEventObject", screen.transform.FindChild("CoinEvent").gameObject);
-			Placeholders.Wire(view, "m_CharaAnchorObject", screen.transform.FindChild("Chara_Anchor").gameObject);
+			Placeholders.WireAll(screen.AddComponent<Screen_Pay>(), screen, "m_LabelCoinBonus:CoinBonus/Label_CoinBonus",
+				"m_LabelCoinBonusCount:CoinBonus/Label_CoinBonusCount", "m_LabelCoinBonusLeftTime:CoinBonus/Label_CoinBonusLeftTime",
+				"m_OtokuTextBG:CoinBonus/OtokuTextBG", "m_CoinEventObject:CoinEvent", "m_CharaAnchorObject:Chara_Anchor");
 
 			GameObject scene = new GameObject("ScenePay");
 			scene.SetActive(false);
