@@ -35,8 +35,8 @@ namespace Player
 			Placeholders.Register("Merge/CardStatus/MUICardStatusL", root =>
 			{
 				BuildStatus(root, 3);
-				Placeholders.Build(root, "Anchor/Panel/Button_AbilityReset:BoxCollider");
-				Placeholders.Wire(root.GetComponent<MUIStatus>(), "m_AbilityReset", Placeholders.Button(root, "Anchor/Panel/Button_AbilityReset", root, "OnAbilityReset").gameObject);
+				Placeholders.Buttons(root, root, "Anchor/Panel/Button_AbilityReset:OnAbilityReset");
+				Placeholders.WireAll(root.GetComponent<MUIStatus>(), root, "m_AbilityReset:Anchor/Panel/Button_AbilityReset");
 			});
 			Placeholders.Register("Merge/CardStatus/MUICardStatusS", root => BuildStatus(root, 0));
 			Placeholders.Register("Merge/CardStatus/MUICardStatusCocktail", root =>
@@ -424,31 +424,24 @@ namespace Player
 			for (int i = 0; i < items.Length; i++)
 			{
 				GameObject item = Placeholders.Child(root, "Card" + i.ToString("00"));
-				Placeholders.Build(item, "tx_number:UISprite", "Select:UISlicedSprite", "Card:BoxCollider", "CardTex/Background:UISprite",
-					"CardBase", "EquipBase", "CardButton:BoxCollider", "EquipButton:BoxCollider",
+				Placeholders.Build(item, "tx_number:UISprite", "Select:UISlicedSprite", "CardTex/Background:UISprite",
 					"Param/param_num:UILabel", "Param/param_sub:UILabel", "Param/mask:UISprite");
-				UIDeckTopCardItem cardItem = item.AddComponent<UIDeckTopCardItem>();
-				UIButton card = Placeholders.Button(item, "Card", item, "OnClick_SelectCard");
-				UIButtonMessage release = card.gameObject.AddComponent<UIButtonMessage>();
+				Placeholders.Buttons(item, item, "Card:OnClick_SelectCard", "CardButton:OnClick_CardEdit", "EquipButton:OnClick_EquipEdit");
+				Placeholders.Build(item, "CardTex:EditCardTex", "Param:EditTopCardParam", "CardBase:PopupAlpTween", "EquipBase:PopupAlpTween",
+					"CardButton:PopupAlpTween", "EquipButton:PopupAlpTween");
+				UIButtonMessage release = Placeholders.Child(item, "Card").AddComponent<UIButtonMessage>();
 				release.target = item;
 				release.functionName = "OnRelease_DragUpCard";
 				release.trigger = UIButtonMessage.Trigger.OnRelease;
-				UIButton cardButton = Placeholders.Button(item, "CardButton", item, "OnClick_CardEdit");
-				UIButton equipButton = Placeholders.Button(item, "EquipButton", item, "OnClick_EquipEdit");
-				Placeholders.Wire(cardItem, "_SpriteCardSelect", Placeholders.Find<UISlicedSprite>(item, "Select"));
-				Placeholders.Wire(cardItem, "_Button", card);
-				Placeholders.Wire(cardItem, "_ButtonCard", cardButton);
-				Placeholders.Wire(cardItem, "_CardTex", Placeholders.Child(item, "CardTex").AddComponent<EditCardTex>());
-				Placeholders.Wire(cardItem, "_EditTopCardParam", Placeholders.Child(item, "Param").AddComponent<EditTopCardParam>());
+				UIDeckTopCardItem cardItem = item.AddComponent<UIDeckTopCardItem>();
+				Placeholders.WireAll(cardItem, item, "_SpriteCardSelect:Select", "_Button:Card", "_ButtonCard:CardButton", "_CardTex:CardTex",
+					"_EditTopCardParam:Param");
 				EditTopChangeAnim anim = item.AddComponent<EditTopChangeAnim>();
-				Placeholders.WireAll(anim, item, "_CardBase:CardBase", "_EquipBase:EquipBase", "_CardButton:CardButton", "_EquipButton:EquipButton");
-				Placeholders.Wire(anim, "_CardButtonCollider", Placeholders.Find<BoxCollider>(item, "CardButton"));
-				Placeholders.Wire(anim, "_EquipButtonCollider", Placeholders.Find<BoxCollider>(item, "EquipButton"));
-				Placeholders.Wire(anim, "_CardBaseTween", Placeholders.Child(item, "CardBase").AddComponent<PopupAlpTween>());
-				Placeholders.Wire(anim, "_EquipBaseTween", Placeholders.Child(item, "EquipBase").AddComponent<PopupAlpTween>());
-				Placeholders.Wire(anim, "_CardButtonTween", new[] { cardButton.gameObject.AddComponent<PopupAlpTween>() });
-				Placeholders.Wire(anim, "_EquipButtonTween", new[] { equipButton.gameObject.AddComponent<PopupAlpTween>() });
-				Placeholders.Wire(anim, "_EquipUIButton", equipButton);
+				Placeholders.WireAll(anim, item, "_CardBase:CardBase", "_EquipBase:EquipBase", "_CardButton:CardButton", "_EquipButton:EquipButton",
+					"_CardButtonCollider:CardButton", "_EquipButtonCollider:EquipButton", "_CardBaseTween:CardBase", "_EquipBaseTween:EquipBase",
+					"_EquipUIButton:EquipButton");
+				Placeholders.Wire(anim, "_CardButtonTween", new[] { Placeholders.Find<PopupAlpTween>(item, "CardButton") });
+				Placeholders.Wire(anim, "_EquipButtonTween", new[] { Placeholders.Find<PopupAlpTween>(item, "EquipButton") });
 				Placeholders.Wire(cardItem, "_EditTopChangeAnim", anim);
 				Placeholders.Wire(cardItem, "_DeckEquipIcon", DeckEquipIcon(item, "GearIcon"));
 				items[i] = cardItem;
