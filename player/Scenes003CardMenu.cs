@@ -59,7 +59,8 @@ namespace Player
 			Placeholders.Register("Merge/UI/UICocktail", root =>
 			{
 				Placeholders.Build(root, ":ZMEUICocktail", "Anchor/Panel/Label_Num:UILabel");
-				Placeholders.Buttons(Placeholders.Child(root, "Anchor/Panel"), root, "Btn_Plus:Btn_Plus", "Btn_Minus:Btn_Minus", "Btn_OK:Btn_OK", "Btn_Cancel:Btn_Cancel");
+				Placeholders.Buttons(Placeholders.Child(root, "Anchor/Panel"), root, "Btn_Plus:Btn_Plus", "Btn_Minus:Btn_Minus", "Btn_OK:Btn_OK",
+					"Btn_Cancel:Btn_Cancel");
 			});
 			Placeholders.Register("Merge/Sell/UISellConfirm", root =>
 			{
