@@ -579,8 +579,7 @@ namespace Player
 			Placeholders.Build(root, "Anchor/Panel:UIPanel,TweenPosition", panelPath + "LevelProgress:UISlider", panelPath + "RedeathProgress:UISlider");
 			MUIStatus status = root.AddComponent<MUIStatus>();
 			Placeholders.Wire(status, "_TweenAlpha", root.AddComponent<TweenAlpha>());
-			Placeholders.Wire(status, "LevelProgressBar", Placeholders.Find<UISlider>(root, panelPath + "LevelProgress"));
-			Placeholders.Wire(status, "RedeathProgressBar", Placeholders.Find<UISlider>(root, panelPath + "RedeathProgress"));
+			Placeholders.WireAll(status, root, "LevelProgressBar:" + panelPath + "LevelProgress", "RedeathProgressBar:" + panelPath + "RedeathProgress");
 			AbilityInfoBtn[] buttons = new AbilityInfoBtn[abilities];
 			for (int i = 0; i < abilities; i++)
 			{

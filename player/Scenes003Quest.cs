@@ -88,8 +88,7 @@ namespace Player
 		/// <summary>"Quest": "UI_Quest" with the root panel (QUIMng and its views) and the SceneQuest object.</summary>
 		private static void BuildQuest()
 		{
-			GameObject ui = SceneTable.Root("UI_Quest", typeof(UIRoot));
-			Placeholders.Build(ui, "Camera:Camera,UICamera", "Camera/Anchor:UIAnchor", "Camera/Anchor/Panel:UIPanel");
+			GameObject ui = Placeholders.UiRoot("UI_Quest");
 			GameObject panel = Placeholders.Child(ui, "Camera/Anchor/Panel");
 
 			GameObject front = Placeholders.Child(panel, "Front");
@@ -141,8 +140,7 @@ namespace Player
 		/// <summary>"ZombieSelect": "UI_ZombieSelect" (the menu and its buttons) and the SceneZombieSelect object (no atlas loaders).</summary>
 		private static void BuildZombieSelect()
 		{
-			GameObject ui = SceneTable.Root("UI_ZombieSelect", typeof(UIRoot));
-			Placeholders.Build(ui, "Camera:Camera,UICamera", "Camera/Anchor:UIAnchor", "Camera/Anchor/Panel:UIPanel");
+			GameObject ui = Placeholders.UiRoot("UI_ZombieSelect");
 			GameObject panel = Placeholders.Child(ui, "Camera/Anchor/Panel");
 			// In ZombieMergeDefine.EMode order: the menu numbers its mode buttons in child order.
 			string[] modes = { "Button_Merge", "Button_Deck", "Button_Sell", "Button_Gear", "Button_Scrap", "Button_Zukan" };
