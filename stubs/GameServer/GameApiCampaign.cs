@@ -775,6 +775,45 @@ namespace GameServer
 			return mates;
 		}
 
+		/// <summary>
+		/// hunt_end of a hunt for the player's running campaign quest (campaign_quest_id): each card won is a zombie killed and
+		/// counts toward its card, rarity, attribute and silhouettes where it is the quest's; the gimmicks sent count too.
+		/// </summary>
+		private void CountCampaignHunt(Player player, ApiRequest request, List<int> cardTemplateIds)
+		{
+			PlayerCampaignQuest quest;
+			JsonElement row;
+			if (!player.CampaignQuests.TryGetValue((int)request.GetLong("campaign_quest_id"), out quest) || quest.State != PlayerCampaignQuest.START
+				|| !m_seed.TryGetRow("Tm_campaign_quest", "campaign_quest_id", quest.QuestId, out row))
+			{
+				return;
+			}
+			quest.Counts["HuntGimmickCount"] = CampaignOwnCount(quest, "HuntGimmickCount") + request.GetLong("count_gimmick");
+			foreach (int templateId in cardTemplateIds)
+			{
+				JsonElement card = GetTableRow("Tm_card", "card_template_id", templateId);
+				int silhouette = GetInt("Tm_card", card, "silhouette");
+				string[][] counts =
+				{
+					new[] { "HuntZombieCount", null, null },
+					new[] { "HuntCardCount", "hunt_card_template_id", templateId.ToString() },
+					new[] { "HuntRarityCount", "hunt_card_rarity", GetInt("Tm_card", card, "rarity").ToString() },
+					new[] { "HuntAttributeCount", "hunt_card_attribute", GetInt("Tm_card", card, "attribute").ToString() },
+					new[] { "HuntSilhouette0Count", "hunt_silhouette_0", silhouette.ToString() },
+					new[] { "HuntSilhouette1Count", "hunt_silhouette_1", silhouette.ToString() },
+					new[] { "HuntSilhouette2Count", "hunt_silhouette_2", silhouette.ToString() },
+				};
+				foreach (string[] count in counts)
+				{
+					if (count[1] == null || GetInt("Tm_campaign_quest", row, count[1]).ToString() == count[2])
+					{
+						quest.Counts[count[0]] = CampaignOwnCount(quest, count[0]) + 1;
+					}
+				}
+			}
+			RefreshCampaign(player);
+		}
+
 		private static long CampaignOwnCount(PlayerCampaignQuest quest, string count)
 		{
 			long value;

@@ -172,6 +172,7 @@ namespace GameServer
 			}
 			List<object> cards = new List<object>();
 			List<object> equips = new List<object>();
+			List<int> templateIds = new List<int>();
 			foreach (int index in won)
 			{
 				JsonElement card = hunt.Cards[index];
@@ -184,8 +185,10 @@ namespace GameServer
 					equips.Add(BuildEquipRecord(AddEquip(player, card.GetProperty("IsEquipped0TemplateId").GetInt32())));
 				}
 				complete.Add(templateId);
+				templateIds.Add(templateId);
 				hunt.Won.Add(index);
 			}
+			CountCampaignHunt(player, request, templateIds);
 
 			Dictionary<string, object> values = new Dictionary<string, object>();
 			values["CardList"] = cards;
