@@ -232,7 +232,7 @@ namespace GameServer
 			{
 				JsonElement shop;
 				long coin = Convert.ToInt64(player.Get("Coin"));
-				if (!TryGetCoinShopRow(ITEM_ABILITY_RESET, out shop) || coin < GetInt("Tm_coin_shop_list", shop, "coin"))
+				if (!m_seed.TryGetRow("Tm_coin_shop_list", "item_template_id", ITEM_ABILITY_RESET, out shop) || coin < GetInt("Tm_coin_shop_list", shop, "coin"))
 				{
 					return Error(player, ResultCode.ERR_CARD_BADREQUEST);
 				}
@@ -611,13 +611,8 @@ namespace GameServer
 				("sacrifice_rarity", CardInt(sacrifice, "rarity")), ("sacrifice_special", CardInt(sacrifice, "special")));
 		}
 
-		/// <summary>The Tm_coin_shop_list row that sells an item template for coins.</summary>
-		private bool TryGetCoinShopRow(int itemTemplateId, out JsonElement row)
-		{
-			return TryFindRow("Tm_coin_shop_list", out row, ("item_template_id", itemTemplateId));
-		}
-
-		/// <summary>The first row of a seed table whose columns hold the values given; false when none does.</summary>
+		/// <summary>The first row of a seed table whose columns hold the values given (a key of several columns; one column:
+		/// Seed.TryGetRow); false when none does.</summary>
 		private bool TryFindRow(string table, out JsonElement found, params (string Column, int Value)[] keys)
 		{
 			JsonElement rows;

@@ -2,6 +2,7 @@
 // one, the result screen's sale and present of won cards).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.Json;
 
 namespace GameServer
@@ -125,7 +126,7 @@ namespace GameServer
 		{
 			int huntId = (int)request.GetLong("hunt_id");
 			JsonElement lot;
-			if (!TryGetHuntLot(huntId, out lot))
+			if (!TryGetHuntSection("lots", huntId, out lot))
 			{
 				return new ApiReply(ResultCode.ERR_HUNT_BADREQUEST, player.PlayerId, player.SessionId);
 			}
@@ -224,7 +225,7 @@ namespace GameServer
 		{
 			Player.PendingHunt hunt = player.Hunt;
 			JsonElement lot;
-			if (hunt == null || hunt.HuntId != request.GetLong("hunt_id") || hunt.RetryToken != request["retry_token"] || !TryGetHuntLot(hunt.HuntId, out lot))
+			if (hunt == null || hunt.HuntId != request.GetLong("hunt_id") || hunt.RetryToken != request["retry_token"] || !TryGetHuntSection("lots", hunt.HuntId, out lot))
 			{
 				return new ApiReply(ResultCode.ERR_HUNT_BADREQUEST, player.PlayerId, player.SessionId);
 			}
@@ -318,21 +319,13 @@ namespace GameServer
 		private static void AddCompleteCards(Player player, int huntId, Dictionary<string, object> values)
 		{
 			SortedSet<int> complete;
-			List<object> ids = player.HuntWonCards.TryGetValue(huntId, out complete) ? new List<object>(complete.Count) : new List<object>();
-			if (complete != null)
+			List<object> ids = new List<object>();
+			if (player.HuntWonCards.TryGetValue(huntId, out complete))
 			{
-				foreach (int id in complete)
-				{
-					ids.Add(id);
-				}
+				ids.AddRange(complete.Cast<object>());
 			}
 			values["CompleteCardIdList"] = ids;
 			values["CompleteCardTotal"] = ids.Count;
-		}
-
-		private bool TryGetHuntLot(int huntId, out JsonElement lot)
-		{
-			return TryGetHuntSection("lots", huntId, out lot);
 		}
 
 		/// <summary>The entry of a hunt template id in a part (lots, grounds, movies) of the seed's hunt section.</summary>

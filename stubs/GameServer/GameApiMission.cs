@@ -41,8 +41,6 @@ namespace GameServer
 		private const int ENEMY_CARD_TYPE = 12;
 		/// <summary>Seconds for a point of energy to come back (the client's RocPlayerSync.ActionPointWithRecovery).</summary>
 		private const long MISSION_HP_RECOVERY_SECONDS = 180;
-		// Player value types of RocValueInfo (GameDefine.EValue).
-		private const int MISSION_VALUE_GP = 6;
 
 		partial void RegisterMission()
 		{
@@ -196,7 +194,7 @@ namespace GameServer
 				ahead.Add(BuildHex(run, hexes, next[0].GetInt32()));
 			}
 
-			ApiReply reply = new ApiReply(ResultCode.SUCCESS, player.PlayerId, player.SessionId);
+			ApiReply reply = Reply(player);
 			reply.Add("RocMission", BuildMission(run));
 			reply.Add("RocMissionHexinfo", m_seed.BuildRecord("RocMissionHexinfo", new Dictionary<string, object>
 			{
@@ -296,10 +294,7 @@ namespace GameServer
 		{
 			long old = MissionPlayerValue(player, "Gp");
 			player.Values["Gp"] = old + gp;
-			((List<object>)step["ValueList"]).Add(m_seed.BuildRecord("RocValueInfo", new Dictionary<string, object>
-			{
-				{ "Type", MISSION_VALUE_GP }, { "NowValue", old + gp }, { "OldValue", old }
-			}));
+			((List<object>)step["ValueList"]).Add(BuildValueInfo(VALUE_GP, 0, 0, old + gp, old));
 		}
 
 		/// <summary>
@@ -360,22 +355,9 @@ namespace GameServer
 		/// <summary>The enemy of a room of the scenario's floor (Tm_mission_event_room enemy_id); 0 when it has none.</summary>
 		private int RoomEnemy(MissionRun run, int roomIndex)
 		{
-			JsonElement rows;
-			if (!m_seed.TryGetTable("Tm_mission_event_room", out rows))
-			{
-				return 0;
-			}
-			int scenario = m_seed.GetColumn("Tm_mission_event_room", "mission_scenario_id");
-			int floor = m_seed.GetColumn("Tm_mission_event_room", "floor");
-			int index = m_seed.GetColumn("Tm_mission_event_room", "room_index");
-			foreach (JsonElement row in rows.EnumerateArray())
-			{
-				if (row[scenario].GetInt32() == run.ScenarioId && row[floor].GetInt32() == run.Floor && row[index].GetInt32() == roomIndex)
-				{
-					return row[m_seed.GetColumn("Tm_mission_event_room", "enemy_id")].GetInt32();
-				}
-			}
-			return 0;
+			JsonElement row;
+			return TryFindRow("Tm_mission_event_room", out row, ("mission_scenario_id", run.ScenarioId), ("floor", run.Floor), ("room_index", roomIndex))
+				? GetInt("Tm_mission_event_room", row, "enemy_id") : 0;
 		}
 
 		/// <summary>A quest taken and not ended: under way, or with its time run out (not yet given up).</summary>
@@ -403,8 +385,7 @@ namespace GameServer
 				JsonElement row;
 				int id = quest[QUEST_TEMPLATE_ID].GetInt32();
 				if (IsMissionQuestStarted(quest[QUEST_STATE].GetInt32()) && m_seed.TryGetRow("Tm_quest", "quest_template_id", id, out row)
-					&& row[m_seed.GetColumn("Tm_quest", "type")].GetInt32() == MISSION_QUEST_TYPE
-					&& row[m_seed.GetColumn("Tm_quest", "seanario_id")].GetInt32() == scenario)
+					&& GetInt("Tm_quest", row, "type") == MISSION_QUEST_TYPE && GetInt("Tm_quest", row, "seanario_id") == scenario)
 				{
 					return id;
 				}
@@ -437,7 +418,7 @@ namespace GameServer
 		private int MissionColumn(int scenario, string column)
 		{
 			JsonElement row;
-			return m_seed.TryGetRow("Tm_mission", "mission_scenario_id", scenario, out row) ? row[m_seed.GetColumn("Tm_mission", column)].GetInt32() : 0;
+			return m_seed.TryGetRow("Tm_mission", "mission_scenario_id", scenario, out row) ? GetInt("Tm_mission", row, column) : 0;
 		}
 
 		/// <summary>The player's quest of the template id as its wire fields; null when the player has none.</summary>
