@@ -307,7 +307,7 @@ namespace GameServer
 			for (int slot = 0; slot < CLEAR_ENEMY_SLOTS; slot++)
 			{
 				int need = MissionColumn(run.ScenarioId, "clear_enemy_count_" + slot);
-				if (need > 0 && Convert.ToInt32(MissionNumber(quest[QUEST_CLEAR_ENEMY_COUNT_0 + slot])) < need)
+				if (need > 0 && MissionNumber(quest[QUEST_CLEAR_ENEMY_COUNT_0 + slot]) < need)
 				{
 					return false;
 				}
@@ -323,7 +323,7 @@ namespace GameServer
 				if (MissionColumn(run.ScenarioId, "clear_enemy_id_" + slot) == enemyId)
 				{
 					int at = QUEST_CLEAR_ENEMY_COUNT_0 + slot;
-					UpdateMissionQuest(player, run.QuestId, fields => fields[at] = Convert.ToInt32(MissionNumber(fields[at])) + 1);
+					UpdateMissionQuest(player, run.QuestId, fields => fields[at] = (int)MissionNumber(fields[at]) + 1);
 				}
 			}
 		}
@@ -370,8 +370,8 @@ namespace GameServer
 		private void CheckMissionQuestTime(Player player, int questId)
 		{
 			List<object> quest = FindMissionQuestFields(player, questId);
-			if (quest != null && Convert.ToInt32(MissionNumber(quest[QUEST_STATE])) == QUEST_EXEC
-				&& UnixNow() >= Convert.ToInt64(MissionNumber(quest[QUEST_START_DATE])) + Convert.ToInt64(MissionNumber(quest[QUEST_LEAST_TIME])))
+			if (quest != null && MissionNumber(quest[QUEST_STATE]) == QUEST_EXEC
+				&& UnixNow() >= MissionNumber(quest[QUEST_START_DATE]) + MissionNumber(quest[QUEST_LEAST_TIME]))
 			{
 				UpdateMissionQuest(player, questId, fields => fields[QUEST_STATE] = MISSION_QUEST_TIMER_OVER);
 			}
@@ -459,9 +459,10 @@ namespace GameServer
 			player.Values["QuestList"] = JsonSerializer.SerializeToElement(quests);
 		}
 
-		private static object MissionNumber(object value)
+		/// <summary>A number field of a stored quest (its wire fields are JSON elements).</summary>
+		private static long MissionNumber(object value)
 		{
-			return value is JsonElement json ? json.GetInt64() : value;
+			return ((JsonElement)value).GetInt64();
 		}
 
 		private static long MissionPlayerValue(Player player, string name)
