@@ -23,7 +23,7 @@ namespace GameServer
 	///       level_max_after, re-death count + 1 → RocCardList
 	///   card_ability_reset (base_card_index, reset_ability_index_csv, use_type, item_index): the three abilities chosen
 	///       (n: Tm_card ability for -1, ability_n otherwise) for an ability reset ticket (use_type 0, by item index) or
-	///       the coins of the ticket's Tm_coin_shop_list row (use_type 1) → RocCardAbilityReset
+	///       the coins of the Tm_coin_shop_list row of item_template_id RESET_SHOP_ITEM_ID (use_type 1) → RocCardAbilityReset
 	///   item_consume_gem_param (target_item_index, target_item_count, target_card_index): a stat gem (Tm_item type 1-6)
 	///       raises that stat's Ext value by value * count, up to the client's CardCocktailLimit → RocCard, RocValueInfo
 	///   item_consume_gem_ability (target_item_index, target_card_index, target_ability_index): an ability gem (type 7)
@@ -48,6 +48,9 @@ namespace GameServer
 		private const int ITEM_GEM_INT = 6;
 		private const int ITEM_GEM_ABILITY = 7;
 		private const int ITEM_ABILITY_RESET = 9;
+
+		/// <summary>The Tm_coin_shop_list item_template_id whose coins an ability reset costs (the client's ZMEUIAbilityReset.AR_SHOP_ITEM_ID).</summary>
+		private const int RESET_SHOP_ITEM_ID = 9;
 
 		/// <summary>The Ext stat a stat gem raises, by gem type, and the Tm_card columns of that stat's range.</summary>
 		private static readonly string[] GEM_STATS = { null, "hp", "mp", "atk", "def", "spd", "int" };
@@ -232,7 +235,7 @@ namespace GameServer
 			{
 				JsonElement shop;
 				long coin = Convert.ToInt64(player.Get("Coin"));
-				if (!m_seed.TryGetRow("Tm_coin_shop_list", "item_template_id", ITEM_ABILITY_RESET, out shop) || coin < GetInt("Tm_coin_shop_list", shop, "coin"))
+				if (!m_seed.TryGetRow("Tm_coin_shop_list", "item_template_id", RESET_SHOP_ITEM_ID, out shop) || coin < GetInt("Tm_coin_shop_list", shop, "coin"))
 				{
 					return Error(player, ResultCode.ERR_CARD_BADREQUEST);
 				}

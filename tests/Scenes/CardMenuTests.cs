@@ -165,6 +165,29 @@ namespace Tests.Scenes
 		}
 
 		[Fact]
+		public void AbilityResetWithoutATicketPaysTheCoinsOfItsShopRow()
+		{
+			// No ticket, and the 10 coins of the reset's Tm_coin_shop_list row.
+			using var game = new GameSession(seed =>
+			{
+				seed["new_player"]["Coin"] = 10;
+				seed["new_player_items"].AsArray().RemoveAt(4);
+			});
+			int atHome = ToCardMenu(game, "Payer");
+			Open(game, "Button_Merge", "ZombieMergeEmpower");
+			Do("press MUICardStatusL(Clone)/Anchor/Panel/Button_AbilityReset", 120);
+			Do("press UI_AbilityReset(Clone)/Status/Anchor/Panel/Ability1", 10);
+			Do("press UI_AbilityReset(Clone)/Status/Anchor/Panel/Ability4", 10);
+			Do("press UI_AbilityReset(Clone)/Button_Coin");
+			Do("press UI_AbilityResetConfirmWnd(Clone)/Anchor/Panel/Button_OK", 100);
+			Do("send " + OK + " onOk");
+
+			Assert.Equal(new[] { 1, 2, 4 }, Card(6).CardAbility.GetAbilityTempIdAry());
+			Assert.Equal(0, GameMng.Inst.PlayerInfo.Value.Coin);
+			AssertRanClean(game.Log.ToString().Substring(atHome));
+		}
+
+		[Fact]
 		public void GemsRaiseAStatAndTeachAnAbility()
 		{
 			using var game = new GameSession();
