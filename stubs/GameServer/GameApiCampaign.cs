@@ -28,7 +28,7 @@ namespace GameServer
 	/// The player: campaign_register (registration period) registers (player state 1); once the campaign opens the
 	/// registered player gets a team. campaign_join (open period) puts a player who has not entered in a new team at once
 	/// (player state 2, team index 1, 2 ... in order). The team's quests start open and new (state 1); a quest's total counts
-	/// are the player's and the team mates'. A running hunt quest (state 2) whose total meets its norm (the first of its
+	/// are the player's (a hunt_end sent for a running quest adds to them) and the team mates'. A running hunt quest (state 2) whose total meets its norm (the first of its
 	/// norms that is set, as the client's progress text counts it) is cleared (3). A mission quest (Tm_campaign_quest type 1)
 	/// is walked on the map of its Tm_campaign_mission row as the Mission area walks a quest's mission (GameApiMission.cs):
 	/// campaign_start_quest puts the player at its first hex (or where the player stands; a suspended quest starts over);
