@@ -252,11 +252,7 @@ namespace GameServer
 
 		private List<object> BuildPresent(JsonElement present, int index)
 		{
-			Dictionary<string, object> values = new Dictionary<string, object>();
-			foreach (JsonProperty value in present.EnumerateObject())
-			{
-				values[value.Name] = value.Value;
-			}
+			Dictionary<string, object> values = FieldValues(present);
 			values["Index"] = index;
 			values["RegisterDate"] = UnixNow();
 			return m_seed.BuildRecord("RocPresentInfo", values);

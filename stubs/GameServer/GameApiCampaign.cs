@@ -580,12 +580,7 @@ namespace GameServer
 					break;
 				case ENTRY_ITEM:
 					AddItem(player, templateId, value);
-					List<object> items = new List<object>();
-					foreach (PlayerItem item in player.Items.Values)
-					{
-						items.Add(BuildItemRecord(item));
-					}
-					reply.Add("RocItemList", m_seed.BuildRecord("RocItemList", new Dictionary<string, object> { { "ItemList", items } }));
+					reply.Add("RocItemList", BuildItemListRecord(player));
 					break;
 				case ENTRY_GP:
 					player.Values["Gp"] = Convert.ToInt64(player.Get("Gp")) + value;

@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Text;
 using System.Text.Json;
 
 namespace GameServer
@@ -588,7 +587,7 @@ namespace GameServer
 				{
 					contenders.Add(new Contender
 					{
-						Player = other, PlayerId = other.PlayerId, Name = Convert.ToBase64String(Encoding.UTF8.GetBytes(other.Name)),
+						Player = other, PlayerId = other.PlayerId, Name = Base64Name(other.Name),
 						Icon = Convert.ToInt32(other.Get("PlayerIcon")), Point = league.Point,
 					});
 				}

@@ -408,7 +408,7 @@ namespace GameServer
 				{
 					members.Add(m_seed.BuildRecord("RocMultiplayResultPlayer", new Dictionary<string, object>
 					{
-						{ "PlayerId", memberId }, { "IconId", member.Get("PlayerIcon") }, { "PlayerName", Convert.ToBase64String(Encoding.UTF8.GetBytes(member.Name)) },
+						{ "PlayerId", memberId }, { "IconId", member.Get("PlayerIcon") }, { "PlayerName", Base64Name(member.Name) },
 						{ "PlayerLevel", member.Get("Level") },
 						{ "FriendLimitFlg", Convert.ToInt64(member.Get("NowFriend")) >= Convert.ToInt64(member.Get("MaxFriend")) ? 1 : 0 }
 					}));
@@ -422,12 +422,7 @@ namespace GameServer
 				{ "MultiplayResultFirstClearFlg", isFirstClear ? 1 : 0 }
 			}));
 			reply.Add("RocCardList", BuildCardListRecord(player));
-			List<object> items = new List<object>();
-			foreach (PlayerItem item in player.Items.Values)
-			{
-				items.Add(BuildItemRecord(item));
-			}
-			reply.Add("RocItemList", m_seed.BuildRecord("RocItemList", new Dictionary<string, object> { { "ItemList", items } }));
+			reply.Add("RocItemList", BuildItemListRecord(player));
 			return reply;
 		}
 
@@ -618,7 +613,7 @@ namespace GameServer
 			Dictionary<string, object> values = new Dictionary<string, object>
 			{
 				{ "OperationTemplateId", room.OperationTemplateId }, { "LeaderPlayerId", room.LeaderPlayerId }, { "OpenDatetime", room.OpenDatetime },
-				{ "LeaderPlayerIcon", leader.Get("PlayerIcon") }, { "LeaderPlayerName", Convert.ToBase64String(Encoding.UTF8.GetBytes(leader.Name)) },
+				{ "LeaderPlayerIcon", leader.Get("PlayerIcon") }, { "LeaderPlayerName", Base64Name(leader.Name) },
 				{ "Trend", room.Trend }, { "Target", room.Target }, { "NeedPassword", room.Password.Length > 0 ? 1 : 0 },
 				{ "PartyPlayerCount", room.PartyPlayerIds.Count }, { "PhotonUrl", PhotonAddress }, { "PhotonRoomId", room.PhotonRoomId },
 				{ "IsValidCustomAuth", PhotonServer(room.PhotonIndex).GetProperty("IsValidCustomAuth").GetInt32() }

@@ -38,9 +38,8 @@ namespace GameServer
 		private const uint ERR_SHOP_BADREQUEST = 0x8077;
 		private const uint ERR_SHOP_LIMIT = 0x8079;
 		private const uint ERR_PLAYER_INSUFFICIENT_MEDAL = 0x8097;
-		// Tm_item type of healing items (ServerDefine.ITEM_TYPE_HEALING); the seconds of one point of energy recovery.
+		// Tm_item type of healing items (ServerDefine.ITEM_TYPE_HEALING).
 		private const int ITEM_TYPE_HEALING = 0;
-		private const long HP_RECOVERY_SECONDS = 180;
 		// ServerDefine.PRESENT_TYPE_*: what a shop row or medal offer gives.
 		private const int PRESENT_TYPE_ITEM = 2;
 		private const int PRESENT_TYPE_COLOSSEUM_TICKET = 6;
@@ -115,15 +114,10 @@ namespace GameServer
 				return new ApiReply(ERR_ITEM_USE_TYPE, player.PlayerId, player.SessionId);
 			}
 			ConsumeItem(player, item.TemplateId, 1);
-			long now = UnixNow();
 			long maxHp = Convert.ToInt64(player.Get("MaxHp"));
-			long hp = Convert.ToInt64(player.Get("NowHp"));
-			if (hp <= maxHp)
-			{
-				hp = Math.Min(maxHp, hp + (now - Convert.ToInt64(player.Get("HealingHpDate"))) / HP_RECOVERY_SECONDS);
-			}
+			long hp = EnergyNow(player);
 			player.Values["NowHp"] = Math.Max(hp, Math.Min(maxHp, hp + GetInt("Tm_item", row, "value")));
-			player.Values["HealingHpDate"] = now;
+			player.Values["HealingHpDate"] = UnixNow();
 			return ReplyWithItems(player, "RocPlayerHp");
 		}
 
