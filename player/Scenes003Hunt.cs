@@ -12,6 +12,12 @@ namespace Player
 	/// </summary>
 	internal static class Scenes003Hunt
 	{
+		/// <summary>The course sprites of UICourseWndView (and its tutorial window).</summary>
+		internal static readonly string[] COURSE_SPRITES =
+		{
+			"_texNTicket", "_sprFree", "_sprNHunt", "_spr1stSpHunt", "_sprSpTicket", "_sprSpHunt", "_texSpTicket", "_texCoin", "_sprFieldTitle", "_sprFieldImage"
+		};
+
 		[ModuleInitializer]
 		internal static void Register()
 		{
@@ -91,24 +97,13 @@ namespace Player
 		/// </summary>
 		private static void BuildCoursePopup(GameObject root)
 		{
-			string[] sprites = { "_texNTicket", "_sprFree", "_sprNHunt", "_spr1stSpHunt", "_sprSpTicket", "_sprSpHunt", "_texSpTicket", "_texCoin", "_sprFieldTitle", "_sprFieldImage" };
 			GameObject window = Placeholders.Child(root, "Window");
-			Placeholders.Build(root, ":Dialog_DispAction", "Window/Label_NormalTicketNum:UILabel", "Window/Label_SpeciallTicketNum:UILabel",
-				"Window/Gauge/Progress:UISlider", "Window/Gauge/FillLight:UISprite", "Window/Gauge/Text:UISprite", "Window/Gauge/Max", "Window/Gauge/Time:UILabel");
+			Placeholders.Build(root, ":Dialog_DispAction", "Window/Label_NormalTicketNum:UILabel", "Window/Label_SpeciallTicketNum:UILabel");
 			Placeholders.Button(root, "Window/Button_Normal", root, "OnSelectNormal");
 			Placeholders.Button(root, "Window/Button_Special", root, "OnSelectSpecial");
 			Placeholders.Button(root, "Window/Button_Close", root, "onClose");
-			UIProbabilityGaugeView gauge = Placeholders.Child(window, "Gauge").AddComponent<UIProbabilityGaugeView>();
-			Placeholders.WireAll(gauge, window, "_ProgressGage:Gauge/Progress", "_sprGageFillLight:Gauge/FillLight", "_sprTxt_sprProbability:Gauge/Text",
-				"_maxRoot:Gauge/Max", "_lblTimeLimit:Gauge/Time");
 			UICourseWndView view = window.AddComponent<UICourseWndView>();
-			foreach (string sprite in sprites)
-			{
-				Placeholders.Wire(view, sprite, Placeholders.Child(window, sprite.Substring(1)).AddComponent<UISprite>());
-			}
-			Placeholders.Wire(view, "_action", root.GetComponent<Dialog_DispAction>());
-			Placeholders.Wire(view, "_ScalingRoot", window);
-			Placeholders.Wire(view, "_GaugeView", gauge);
+			WireCourseView(root, window, view, COURSE_SPRITES);
 			Placeholders.Wire(root.AddComponent<UICourseWndCtrl>(), "_View", view);
 			Scenes003Tutorial.BuildCourseTutorialView(root);
 		}
@@ -123,27 +118,37 @@ namespace Player
 			GameObject window = Placeholders.Child(root, "Window");
 			Placeholders.Build(root, ":Dialog_DispAction", "Window/Grid:UIGrid", "Window/Label_NormalTicketNum:UILabel", "Window/Label_SpecialTicketNum:UILabel",
 				"Window/Label_Tips:UILabel", "Window/Label_TimeLimit:UILabel,TweenAlpha", "Window/Text_TimeLimit:UILabel",
-				"Window/NPlayCount/Label:UILabel", "Window/SpPlayCount/Label:UILabel",
-				"Window/Gauge/Progress:UISlider", "Window/Gauge/FillLight:UISprite", "Window/Gauge/Text:UISprite", "Window/Gauge/Max", "Window/Gauge/Time:UILabel");
+				"Window/NPlayCount/Label:UILabel", "Window/SpPlayCount/Label:UILabel");
 			Placeholders.Button(root, "Window/Grid/Button_Normal", root, "onNoramlCourse");
 			Placeholders.Button(root, "Window/Grid/Button_Special", root, "onSpecialCourse");
 			Placeholders.Button(root, "Window/Button_Movie", root, "onPlayMovie");
 			Placeholders.Button(root, "Window/Button_Close", root, "onClose");
-			UIProbabilityGaugeView gauge = Placeholders.Child(window, "Gauge").AddComponent<UIProbabilityGaugeView>();
-			Placeholders.WireAll(gauge, window, "_ProgressGage:Gauge/Progress", "_sprGageFillLight:Gauge/FillLight", "_sprTxt_sprProbability:Gauge/Text",
-				"_maxRoot:Gauge/Max", "_lblTimeLimit:Gauge/Time");
 			UIEvCourseWndView view = window.AddComponent<UIEvCourseWndView>();
-			foreach (string sprite in new[] { "_sprSpCoin", "_sprSpCoinMsg", "_sprSpTicket", "_sprSpTicketMsg", "_sprNTicket", "_sprNTicketMsg", "_icnNTicket", "_icnSpTicket", "_sprFieldName" })
-			{
-				Placeholders.Wire(view, sprite, Placeholders.Child(window, sprite.Substring(1)).AddComponent<UISprite>());
-			}
+			WireCourseView(root, window, view, "_sprSpCoin", "_sprSpCoinMsg", "_sprSpTicket", "_sprSpTicketMsg", "_sprNTicket", "_sprNTicketMsg", "_icnNTicket",
+				"_icnSpTicket", "_sprFieldName");
 			Placeholders.WireAll(view, window, "_grid:Grid", "_btnNormal:Grid/Button_Normal", "_btnSpecial:Grid/Button_Special", "_btnMovie:Button_Movie",
 				"_lblNTicket:Label_NormalTicketNum", "_lblSpTicket:Label_SpecialTicketNum", "_lblEvTips:Label_Tips", "_lblTimeLimit:Label_TimeLimit",
 				"_alpTimeLimit:Label_TimeLimit", "_txtTimeLimit:Text_TimeLimit", "_lblNPlayCountLimit:NPlayCount/Label", "_lblSpPlayCountLimit:SpPlayCount/Label");
+			Placeholders.Wire(root.AddComponent<UIEvCourseWndCtrl>(), "_View", view);
+		}
+
+		/// <summary>
+		/// Wires the view of a course window (window under the popup root): each sprite field to a sprite on a child named as
+		/// the field without its "_", the fever gauge on "Gauge", the popup's open/close action and the window as the scaling root.
+		/// </summary>
+		internal static void WireCourseView(GameObject root, GameObject window, IUICourseWndView view, params string[] sprites)
+		{
+			Placeholders.Build(window, "Gauge/Progress:UISlider", "Gauge/FillLight:UISprite", "Gauge/Text:UISprite", "Gauge/Max", "Gauge/Time:UILabel");
+			UIProbabilityGaugeView gauge = Placeholders.Child(window, "Gauge").AddComponent<UIProbabilityGaugeView>();
+			Placeholders.WireAll(gauge, window, "_ProgressGage:Gauge/Progress", "_sprGageFillLight:Gauge/FillLight", "_sprTxt_sprProbability:Gauge/Text",
+				"_maxRoot:Gauge/Max", "_lblTimeLimit:Gauge/Time");
+			foreach (string sprite in sprites)
+			{
+				Placeholders.Wire(view, sprite, Placeholders.Child(window, sprite.Substring(1)).AddComponent<UISprite>());
+			}
 			Placeholders.Wire(view, "_action", root.GetComponent<Dialog_DispAction>());
 			Placeholders.Wire(view, "_ScalingRoot", window);
 			Placeholders.Wire(view, "_GaugeView", gauge);
-			Placeholders.Wire(root.AddComponent<UIEvCourseWndCtrl>(), "_View", view);
 		}
 
 		private static void BuildHuntSelect()

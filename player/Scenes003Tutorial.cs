@@ -65,25 +65,14 @@ namespace Player
 		/// </summary>
 		internal static void BuildCourseTutorialView(GameObject root)
 		{
-			string[] sprites = { "_texNTicket", "_sprFree", "_sprNHunt", "_spr1stSpHunt", "_sprSpTicket", "_sprSpHunt", "_texSpTicket", "_texCoin", "_sprFieldTitle", "_sprFieldImage" };
 			GameObject window = Placeholders.Child(root, "Window_Tutorial");
-			Placeholders.Build(window, "Label_NormalTicketNum:UILabel", "Label_SpeciallTicketNum:UILabel", "Gauge/Progress:UISlider",
-				"Gauge/FillLight:UISprite", "Gauge/Text:UISprite", "Gauge/Max", "Gauge/Time:UILabel", "Arrow_Normal", "Arrow_Normalx3",
+			Placeholders.Build(window, "Label_NormalTicketNum:UILabel", "Label_SpeciallTicketNum:UILabel", "Arrow_Normal", "Arrow_Normalx3",
 				"Arrow_Special", "Button_NomalCourse:BoxCollider", "Button_SpecialCourse:BoxCollider");
 			Placeholders.Button(window, "Button_NomalCourse", root, "OnSelectNormal");
 			Placeholders.Button(window, "Button_SpecialCourse", root, "OnSelectSpecial");
-			UIProbabilityGaugeView gauge = Placeholders.Child(window, "Gauge").AddComponent<UIProbabilityGaugeView>();
-			Placeholders.WireAll(gauge, window, "_ProgressGage:Gauge/Progress", "_sprGageFillLight:Gauge/FillLight", "_sprTxt_sprProbability:Gauge/Text",
-				"_maxRoot:Gauge/Max", "_lblTimeLimit:Gauge/Time");
 			UICourseWndView_Tutorial view = window.AddComponent<UICourseWndView_Tutorial>();
-			foreach (string sprite in sprites)
-			{
-				Placeholders.Wire(view, sprite, Placeholders.Child(window, sprite.Substring(1)).AddComponent<UISprite>());
-			}
+			Scenes003Hunt.WireCourseView(root, window, view, Scenes003Hunt.COURSE_SPRITES);
 			Placeholders.WireAll(view, window, "_arrowNormal:Arrow_Normal", "_arrowNormalx3:Arrow_Normalx3", "_arrowSpecial:Arrow_Special");
-			Placeholders.Wire(view, "_action", root.GetComponent<Dialog_DispAction>());
-			Placeholders.Wire(view, "_ScalingRoot", window);
-			Placeholders.Wire(view, "_GaugeView", gauge);
 			Placeholders.Wire(root.GetComponent<UICourseWndCtrl>(), "_TutoView", view);
 		}
 
