@@ -37,12 +37,7 @@ namespace Player
 				Placeholders.Register("Scene/CardBattle/" + language + "UI_BattleStart", root =>
 				{
 					Placeholders.Build(root, "Anchor:UIAnchor");
-					Animation banner = Placeholders.Child(root, "Anchor/Banner").AddComponent<Animation>();
-					AnimationClip clip = new AnimationClip();
-					clip.name = "BattleStart";
-					clip.length = 0.5f;
-					banner.AddClip(clip, clip.name);
-					banner.clip = clip;
+					Scenes003HuntPlay.Clips(Placeholders.Child(root, "Anchor/Banner"), 0.5f, "BattleStart");
 				});
 			}
 			// The flash over a hit card (BattleEffectDamageFlush is added when it shows): a sprite that fades out.
@@ -158,12 +153,7 @@ namespace Player
 			}
 			foreach (string banner in new[] { "WIN", "LOSE" })
 			{
-				Animation animation = Placeholders.Child(root, RESULT + banner + "/Text").AddComponent<Animation>();
-				AnimationClip clip = new AnimationClip();
-				clip.name = banner;
-				clip.length = 0.5f;
-				animation.AddClip(clip, clip.name);
-				animation.clip = clip;
+				Scenes003HuntPlay.Clips(Placeholders.Child(root, RESULT + banner + "/Text"), 0.5f, banner);
 			}
 			Placeholders.Build(root, "Camera_Result/Anchor/Button_Next:BoxCollider", "Camera_Result/Anchor/Button_Replay:BoxCollider",
 				"Camera_Result/Anchor/Sprite_OverAll:BoxCollider");
