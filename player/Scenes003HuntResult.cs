@@ -1,5 +1,5 @@
 // Scene table of 003_ZALDENEX's hunt result: "HuntResult" (SceneHuntResult and the UI_HuntResult screen HRUIMng sets up)
-// and the placeholder prefabs it loads (a won card of the grid, the horizontal scroll bar).
+// and the placeholder prefabs it loads (a won card of the grid, the present window and its friend row, the back button's arrow).
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
@@ -12,8 +12,8 @@ namespace Player
 	/// drag panel and the two scroll marks) and the SceneHuntResult object (INFO_BAR = the info bar placeholder, CARD =
 	/// the card prefab). Placeholder prefabs: "HuntResult/Card" (HRUICard with its card and new-mark sprites and the gear
 	/// parts), "HuntResult/UI_HuntPresent" and "HuntResult/List/FriendList" (the window that sends a rare card to a friend,
-	/// and one friend of its list), "Tutorial/Icon_Triangle_Return" (the arrow at the back button) and "Merge/UIScrollbar"
-	/// (panel, scroll bar, arrows).
+	/// and one friend of its list) and "Tutorial/Icon_Triangle_Return" (the arrow at the back button); the scroll bar
+	/// "Merge/UIScrollbar" is the card menu's (Scenes003CardMenu).
 	/// </summary>
 	internal static class Scenes003HuntResult
 	{
@@ -41,8 +41,6 @@ namespace Player
 			Placeholders.Register("HuntResult/List/FriendList", ":HRUIPresentList", "Label_Name:UILabel", "Label_Prezent:UILabel",
 				"Button_Present:UIButton", "Sprite_Face:UISprite");
 			Placeholders.Register("Tutorial/Icon_Triangle_Return");
-			Placeholders.Register("Merge/UIScrollbar", "Panel:UIPanel", "Panel/ScrollBar:UIScrollBar", "Panel/Arrow_L:UISprite",
-				"Panel/Arrow_R:UISprite");
 		}
 
 		private static void BuildHuntResult()

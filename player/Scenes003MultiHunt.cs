@@ -188,11 +188,11 @@ namespace Player
 			Placeholders.Register(MH + "UIMH_EnemyGauge", ":UISlider");
 			// What the stage and the shots put in the world: the hit marks, the enemy's shadow, a missed shot's line, the head-shot
 			// mark.
-			Placeholders.Register(MH + "Hit", root => { });
-			Placeholders.Register(MH + "Hit_Effect", root => { });
-			Placeholders.Register(MH + "EnemyShadow", root => { });
-			Placeholders.Register(MH + "ShootLine", root => { });
-			Placeholders.Register(MH + "HeadShot", root => { });
+			Placeholders.Register(MH + "Hit");
+			Placeholders.Register(MH + "Hit_Effect");
+			Placeholders.Register(MH + "EnemyShadow");
+			Placeholders.Register(MH + "ShootLine");
+			Placeholders.Register(MH + "HeadShot");
 			Placeholders.Register(RESULT + "UI_MultiHuntResult", BuildResult);
 			// One reward of the result: its back and front (opened), the rarity frames (None, Low, Middle, High, Item), the line
 			// frames, its name and quantity.

@@ -21,7 +21,7 @@ namespace Player
 		{
 			SceneTable.Register("MultiPlay", BuildMultiPlay);
 
-			Placeholders.Register("Common/MultiDownload/MultiDownLoader", root => { });
+			Placeholders.Register("Common/MultiDownload/MultiDownLoader");
 			Placeholders.Register("AT_UIbg_Campaign.prefab", ":UIAtlas");
 			Placeholders.Register("MultiHuntGuide_001.prefab", ":UIAtlas");
 			Placeholders.Register(PREPARE + "SceneMultiHuntPrepare", BuildPrepare);
