@@ -26,10 +26,7 @@ namespace Player
 			{
 				Placeholders.Build(root, "Card:UISprite,EditCardTex", "Attribute:UISprite", "Ace:UISprite,TweenAlpha", "Dead");
 				CBUICardInDeck card = root.AddComponent<CBUICardInDeck>();
-				Placeholders.Wire(card, "_Card", Placeholders.Find<UISprite>(root, "Card"));
-				Placeholders.Wire(card, "_Attribute", Placeholders.Find<UISprite>(root, "Attribute"));
-				Placeholders.Wire(card, "_SpriteAce", Placeholders.Find<UISprite>(root, "Ace"));
-				Placeholders.Wire(card, "_markDead", Placeholders.Child(root, "Dead"));
+				Placeholders.WireAll(card, root, "_Card:Card", "_Attribute:Attribute", "_SpriteAce:Ace", "_markDead:Dead");
 			});
 			// The opening banner of a battle, in both languages: an animation that plays once (UI_BattleStart ends with it).
 			foreach (string language in new[] { "", "Eng/" })
@@ -105,16 +102,14 @@ namespace Player
 			Placeholders.Build(skip, "Button_Skip:UIButton,UIButtonMessage,BoxCollider", "Button_SkipClose", "Label_Skip_Time:UILabel");
 			Placeholders.Find<UIButtonMessage>(skip, "Button_Skip").functionName = "OnSkip";
 			CBUIBattleSkipButton skipButton = skip.AddComponent<CBUIBattleSkipButton>();
-			Placeholders.Wire(skipButton, "m_ButtonSkip", Placeholders.Find<UIButton>(skip, "Button_Skip"));
-			Placeholders.Wire(skipButton, "m_ButtonSkipClose", Placeholders.Child(skip, "Button_SkipClose"));
+			Placeholders.WireAll(skipButton, skip, "m_ButtonSkip:Button_Skip", "m_ButtonSkipClose:Button_SkipClose");
 
 			GameObject scene = new GameObject("SceneCardBattle");
 			scene.SetActive(false);
 			SceneCardBattle sceneCardBattle = scene.AddComponent<SceneCardBattle>();
-			Placeholders.Wire(sceneCardBattle, "m_uiFast", Placeholders.Child(anchor, "Fast"));
+			Placeholders.WireAll(sceneCardBattle, anchor, "m_uiFast:Fast", "m_CardBattleBegin:UI BeforeEffect");
 			Placeholders.Wire(sceneCardBattle, "m_MyDeckUI", myDeck);
 			Placeholders.Wire(sceneCardBattle, "m_EnemyDeckUI", enemyDeck);
-			Placeholders.Wire(sceneCardBattle, "m_CardBattleBegin", Placeholders.Find<CardBattleBegin>(anchor, "UI BeforeEffect"));
 			Placeholders.Wire(sceneCardBattle, "m_CBUIBattleSkipButton", skipButton);
 			scene.SetActive(true);
 		}
@@ -173,8 +168,7 @@ namespace Player
 			Placeholders.Build(root, ":UIPanel", "Grid:UIGrid");
 			CBUIDeckRoot deck = root.AddComponent<CBUIDeckRoot>();
 			Placeholders.Wire(deck, "_Prefabs", Placeholders.Load("CardBattle/CardInDeck").GetComponent<CBUICardInDeck>());
-			Placeholders.Wire(deck, "m_Panel", root.GetComponent<UIPanel>());
-			Placeholders.Wire(deck, "m_Grid", Placeholders.Find<UIGrid>(root, "Grid"));
+			Placeholders.WireAll(deck, root, "m_Panel:", "m_Grid:Grid");
 			SetEnum(deck, "m_Dir", side);
 			root.SetActive(true);
 			return deck;
@@ -190,14 +184,8 @@ namespace Player
 			SetEnum(card, "m_Pos", side);
 			SetEnum(Placeholders.Find<CBUICardFeed>(root, "Main"), "m_CardPos", side);
 			SetEnum(Placeholders.Find<CBUICardFeed>(root, "Defeat"), "m_CardPos", side);
-			Placeholders.Wire(card, "m_TexLoad", root.GetComponent<EditCardTex>());
-			Placeholders.Wire(card, "m_MainSpr", Placeholders.Find<UISprite>(root, "Main"));
-			Placeholders.Wire(card, "m_DefeatSpr", Placeholders.Find<UISprite>(root, "Defeat"));
-			Placeholders.Wire(card, "m_MainFead", Placeholders.Find<CBUICardFeed>(root, "Main"));
-			Placeholders.Wire(card, "m_DefaetFead", Placeholders.Find<CBUICardFeed>(root, "Defeat"));
-			Placeholders.Wire(card, "m_Action", Placeholders.Find<CBUICardAction>(root, "Action"));
-			Placeholders.Wire(card, "m_LvAlpha", Placeholders.Find<TweenAlpha>(root, "Action/level"));
-			Placeholders.Wire(card, "m_LvLabel", Placeholders.Find<UILabel>(root, "Action/level"));
+			Placeholders.WireAll(card, root, "m_TexLoad:", "m_MainSpr:Main", "m_DefeatSpr:Defeat", "m_MainFead:Main", "m_DefaetFead:Defeat",
+				"m_Action:Action", "m_LvAlpha:Action/level", "m_LvLabel:Action/level");
 			return card;
 		}
 
@@ -206,8 +194,7 @@ namespace Player
 		{
 			GameObject root = Placeholders.Child(parent, name);
 			CBUIIconRoot icons = root.AddComponent<CBUIIconRoot>();
-			Placeholders.Wire(icons, "m_BufIcon", Placeholders.Child(root, "Buf"));
-			Placeholders.Wire(icons, "m_DebufIcon", Placeholders.Child(root, "Debuf"));
+			Placeholders.WireAll(icons, root, "m_BufIcon:Buf", "m_DebufIcon:Debuf");
 			return icons;
 		}
 
@@ -217,8 +204,7 @@ namespace Player
 			GameObject root = Placeholders.Child(parent, name);
 			Placeholders.Build(root, "Hp:UISprite", "Mp:UISprite");
 			CBUIHealthGage gauge = root.AddComponent<CBUIHealthGage>();
-			Placeholders.Wire(gauge, "m_HpBar", Placeholders.Find<UISprite>(root, "Hp"));
-			Placeholders.Wire(gauge, "m_MpBar", Placeholders.Find<UISprite>(root, "Mp"));
+			Placeholders.WireAll(gauge, root, "m_HpBar:Hp", "m_MpBar:Mp");
 			return gauge;
 		}
 
@@ -229,9 +215,7 @@ namespace Player
 			Placeholders.Build(root, ":CBUICardFeed", "Icon_Gear:UISprite", "Name:UILabel", "Level:UILabel");
 			SetEnum(root.GetComponent<CBUICardFeed>(), "m_CardPos", side);
 			CBUIEquipGear gear = root.AddComponent<CBUIEquipGear>();
-			Placeholders.Wire(gear, "_NameLabel", Placeholders.Find<UILabel>(root, "Name"));
-			Placeholders.Wire(gear, "_LevelLabel", Placeholders.Find<UILabel>(root, "Level"));
-			Placeholders.Wire(gear, "_Feed", root.GetComponent<CBUICardFeed>());
+			Placeholders.WireAll(gear, root, "_NameLabel:Name", "_LevelLabel:Level", "_Feed:");
 			return gear;
 		}
 

@@ -44,12 +44,8 @@ namespace Player
 					"Label_medal:UILabel", "SoldOut", "CardIcon:UISprite", "ItemIcon:UISprite,UIButtonScale", ":TweenAlpha");
 				UIButton exchange = Placeholders.Button(root, "ButtonExChange", root, "onExchangeButtonClick");
 				MEUIListPanel row = root.AddComponent<MEUIListPanel>();
-				Placeholders.Wire(row, "m_SoldOut", root.transform.FindChild("SoldOut").gameObject);
-				Placeholders.Wire(row, "m_CardIcon", root.transform.FindChild("CardIcon").gameObject);
-				Placeholders.Wire(row, "m_ItemIcon", root.transform.FindChild("ItemIcon").gameObject);
-				Placeholders.Wire(row, "m_ItemIconScale", root.transform.FindChild("ItemIcon").GetComponent<UIButtonScale>());
+				Placeholders.WireAll(row, root, "m_SoldOut:SoldOut", "m_CardIcon:CardIcon", "m_ItemIcon:ItemIcon", "m_ItemIconScale:ItemIcon", "m_Ta:");
 				Placeholders.Wire(row, "m_ExChangeButton", exchange);
-				Placeholders.Wire(row, "m_Ta", root.GetComponent<TweenAlpha>());
 			});
 			foreach (string language in new[] { "", "Eng/" })
 			{
@@ -78,7 +74,7 @@ namespace Player
 					"Anchor/Panel/Popup_MatuhingList/Rank_Label/Text_Lank_Low:UISprite", "Anchor/Panel/Popup_MatuhingList/Chain/Label_Battle:UILabel",
 					"Anchor/Panel/Popup_MatuhingList/Scroll/Grid:UIGrid");
 				UIColMatchingList list = root.AddComponent<UIColMatchingList>();
-				Placeholders.Wire(list, "_BgSprite", root.transform.FindChild("Anchor/Panel/Popup_MatuhingList/BG").GetComponent<UISprite>());
+				Placeholders.WireAll(list, root, "_BgSprite:Anchor/Panel/Popup_MatuhingList/BG");
 				AtlasLoader loader = Placeholders.Child(root, "Anchor/Panel/Popup_MatuhingList/Rank_Label").AddComponent<AtlasLoader>();
 				loader._Widgets = new[] { new AtlasLoader.Widget(), new AtlasLoader.Widget() };
 				Placeholders.Wire(list, "_AtlasLoader", loader);
@@ -134,14 +130,8 @@ namespace Player
 				Placeholders.Wire(window, parts[0], parts[0].StartsWith("buttonCurrent") || parts[0].StartsWith("buttonBefore")
 					? (object)button.gameObject : button.GetComponent<UIButtonMessage>());
 			}
-			Transform scale = root.transform.FindChild("Root/scale");
-			Placeholders.Wire(window, "grid", scale.FindChild("List/Grid").GetComponent<UIGrid>());
-			Placeholders.Wire(window, "rankingListPanel", scale.FindChild("List").GetComponent<UIPanel>());
-			Placeholders.Wire(window, "draggablePanel", scale.FindChild("List").GetComponent<UIDraggablePanel>());
-			Placeholders.Wire(window, "panelCloseMessage", scale.FindChild("CloseMessage").gameObject);
-			Placeholders.Wire(window, "labelUpdataTips", scale.FindChild("Label_Tips").GetComponent<UILabel>());
-			Placeholders.Wire(window, "labelCloseMessage", scale.FindChild("CloseMessage/Label_CloseMessage").GetComponent<UILabel>());
-			Placeholders.Wire(window, "lableLeagueSelect", scale.FindChild("Label_League").GetComponent<UILabel>());
+			Placeholders.WireAll(window, Placeholders.Child(root, "Root/scale"), "grid:List/Grid", "rankingListPanel:List", "draggablePanel:List",
+				"panelCloseMessage:CloseMessage", "labelUpdataTips:Label_Tips", "labelCloseMessage:CloseMessage/Label_CloseMessage", "lableLeagueSelect:Label_League");
 		}
 
 		/// <summary>
@@ -152,13 +142,9 @@ namespace Player
 		{
 			Placeholders.Build(root, "Root/Scroll:UIPanel,UIDraggablePanel", "Root/Scroll/Grid:UIGrid");
 			UIColDeckSelect select = root.AddComponent<UIColDeckSelect>();
-			Transform scroll = root.transform.FindChild("Root/Scroll");
-			Placeholders.Wire(select, "m_grid", scroll.FindChild("Grid").GetComponent<UIGrid>());
-			Placeholders.Wire(select, "m_drag", scroll.GetComponent<UIDraggablePanel>());
-			Placeholders.Wire(select, "m_panel", scroll.GetComponent<UIPanel>());
+			Placeholders.WireAll(select, root, "m_grid:Root/Scroll/Grid", "m_drag:Root/Scroll", "m_panel:Root/Scroll", "m_RootScaleObject:Root");
 			Placeholders.Wire(select, "m_panelPrefab", Placeholders.Load("Colosseum/UIColDeckSelectPanel"));
 			Placeholders.Wire(select, "m_dispAction", root.AddComponent<Dialog_DispAction>());
-			Placeholders.Wire(select, "m_RootScaleObject", root.transform.FindChild("Root").gameObject);
 			Placeholders.Button(root, "Root/Button_Close", root, "onClickClose");
 		}
 
@@ -175,14 +161,12 @@ namespace Player
 			for (int i = 0; i < icons.Length; i++)
 			{
 				Placeholders.Build(root, "Card" + i + "/Icon:UISprite", "Card" + i + "/Frame:UISprite");
-				icons[i] = root.transform.FindChild("Card" + i + "/Icon").GetComponent<UISprite>();
-				frames[i] = root.transform.FindChild("Card" + i + "/Frame").GetComponent<UISprite>();
+				icons[i] = Placeholders.Find<UISprite>(root, "Card" + i + "/Icon");
+				frames[i] = Placeholders.Find<UISprite>(root, "Card" + i + "/Frame");
 			}
 			Placeholders.Wire(panel, "m_cardIcon", icons);
 			Placeholders.Wire(panel, "m_frameSprite", frames);
-			Placeholders.Wire(panel, "m_ObjForUse", root.transform.FindChild("Use").gameObject);
-			Placeholders.Wire(panel, "m_ObjForUnusable", root.transform.FindChild("Unusable").gameObject);
-			Placeholders.Wire(panel, "m_DeckNameLabel", root.transform.FindChild("Label_DeckName").GetComponent<UILabel>());
+			Placeholders.WireAll(panel, root, "m_ObjForUse:Use", "m_ObjForUnusable:Unusable", "m_DeckNameLabel:Label_DeckName");
 			Placeholders.Wire(panel, "m_useButton", Placeholders.Button(root, "Button_Use", root, "OnSelectDeck"));
 		}
 
@@ -215,8 +199,8 @@ namespace Player
 			GameObject list = Placeholders.Child(root, "Anchor/List");
 			UIRecoverShopList shopList = list.AddComponent<UIRecoverShopList>();
 			Placeholders.Wire(shopList, "m_Buttons", new[] { Placeholders.Button(root, "Anchor/List/Item0", list, "onClickItem") });
-			Placeholders.Wire(shopList, "m_PriceLabels", new[] { list.transform.FindChild("Item0/Label_Price").GetComponent<UILabel>() });
-			Placeholders.Wire(shopList, "m_NameLabels", new[] { list.transform.FindChild("Item0/Label_Name").GetComponent<UILabel>() });
+			Placeholders.Wire(shopList, "m_PriceLabels", new[] { Placeholders.Find<UILabel>(list, "Item0/Label_Price") });
+			Placeholders.Wire(shopList, "m_NameLabels", new[] { Placeholders.Find<UILabel>(list, "Item0/Label_Name") });
 			UIColTicketShopView view = root.AddComponent<UIColTicketShopView>();
 			Placeholders.Wire(view, "_Action", root.AddComponent<Dialog_DispAction>());
 			Placeholders.Wire(view, "_ShopList", shopList);
@@ -235,8 +219,7 @@ namespace Player
 			Placeholders.Button(root, OBJ + "Button_Close", null, "onClose");
 			UIVariablLeagueWnd window = root.AddComponent<UIVariablLeagueWnd>();
 			Placeholders.Wire(window, "_BtnPrefab", Placeholders.Load("DeckEdit/EditWnd/UIVariableLeagueBtn").GetComponent<UIVariableLeagueBtn>());
-			Placeholders.Wire(window, "_Grid", root.transform.FindChild(OBJ + "Grid").GetComponent<UIGrid>());
-			Placeholders.Wire(window, "_Header", root.transform.FindChild(OBJ + "Header").gameObject);
+			Placeholders.WireAll(window, root, "_Grid:" + OBJ + "Grid", "_Header:" + OBJ + "Header");
 			Placeholders.Wire(window, "_AtlasLoader", root.AddComponent<AtlasLoader>());
 		}
 
@@ -260,14 +243,12 @@ namespace Player
 			SceneColosseum sceneColosseum = scene.AddComponent<SceneColosseum>();
 			sceneColosseum.INFO_BAR = Placeholders.Load("Scene/InfoBar");
 			Placeholders.Wire(sceneColosseum, "UIGameObject", ui);
-			Placeholders.Wire(sceneColosseum, "m_TweenBase", Find(ui, "TweenBase").gameObject);
-			Placeholders.Wire(sceneColosseum, "m_PanelBase", Find(ui, "LeaguePanel").GetComponent<ColosseumPanelRoot>());
+			GameObject panel = Placeholders.Child(ui, PANEL);
+			Placeholders.WireAll(sceneColosseum, panel, "m_TweenBase:TweenBase", "m_PanelBase:LeaguePanel", "coverCollider:Cover", "m_ButtonRanking:Button_Ranking",
+				"m_BtnRankingTxt:Button_Ranking/Text_Ranking");
 			// The cover blocks input only while an entry is checked (EntryLeague turns it on).
-			Find(ui, "Cover").GetComponent<BoxCollider>().enabled = false;
-			Placeholders.Wire(sceneColosseum, "coverCollider", Find(ui, "Cover").GetComponent<BoxCollider>());
+			Placeholders.Find<BoxCollider>(panel, "Cover").enabled = false;
 			Placeholders.Wire(sceneColosseum, "m_AtlasLoader", scene.AddComponent<AtlasLoader>());
-			Placeholders.Wire(sceneColosseum, "m_ButtonRanking", ranking.GetComponent<UIButtonMessage>());
-			Placeholders.Wire(sceneColosseum, "m_BtnRankingTxt", Find(ui, "Button_Ranking/Text_Ranking").GetComponent<UISprite>());
 			ranking.GetComponent<UIButtonMessage>().target = scene;
 			scene.SetActive(true);
 		}
@@ -286,27 +267,19 @@ namespace Player
 			scene.SetActive(false);
 			SceneMedalExchange sceneMedal = scene.AddComponent<SceneMedalExchange>();
 			sceneMedal.INFO_BAR = Placeholders.Load("Scene/InfoBar");
-			GameObject list = Find(ui, "List").gameObject;
+			GameObject panel = Placeholders.Child(ui, PANEL);
+			GameObject list = Placeholders.Child(panel, "List");
 			MEUIList meList = list.AddComponent<MEUIList>();
-			Placeholders.Wire(meList, "m_Grid", Find(ui, "List/Scroll/Grid").GetComponent<UIGrid>());
-			Placeholders.Wire(meList, "m_ListBase", Find(ui, "List/Scroll").GetComponent<UIDraggablePanel>());
-			Placeholders.Wire(meList, "m_tween", list.GetComponent<TweenPosition>());
-			Placeholders.Wire(list.AddComponent<MEUIListManager>(), "grid", Find(ui, "List/Scroll/Grid").GetComponent<UIGrid>());
-			MEUIMng mng = Find(ui, "").gameObject.AddComponent<MEUIMng>();
-			Placeholders.Wire(mng, "m_InfoBarBase", Find(ui, "InfoBar").gameObject);
+			Placeholders.WireAll(meList, list, "m_Grid:Scroll/Grid", "m_ListBase:Scroll", "m_tween:");
+			Placeholders.WireAll(list.AddComponent<MEUIListManager>(), list, "grid:Scroll/Grid");
+			MEUIMng mng = panel.AddComponent<MEUIMng>();
+			Placeholders.Child(panel, "Chara").AddComponent<MEUIChara>();
+			Placeholders.Child(panel, "Detail").AddComponent<MEUICardDetail>();
+			Placeholders.WireAll(mng, panel, "m_InfoBarBase:InfoBar", "m_Chara:Chara", "m_Detail:Detail", "m_MedalNumObj:Medal", "m_MedalNum:Medal/Label_Medal");
 			Placeholders.Wire(mng, "m_List", meList);
-			Placeholders.Wire(mng, "m_Chara", Find(ui, "Chara").gameObject.AddComponent<MEUIChara>());
-			Placeholders.Wire(mng, "m_Detail", Find(ui, "Detail").gameObject.AddComponent<MEUICardDetail>());
-			Placeholders.Wire(mng, "m_MedalNumObj", Find(ui, "Medal").gameObject);
-			Placeholders.Wire(mng, "m_MedalNum", Find(ui, "Medal/Label_Medal").GetComponent<UILabel>());
 			Placeholders.Wire(mng, "m_AtlasLoader", scene.AddComponent<AtlasLoader>());
 			Placeholders.Wire(sceneMedal, "m_UIMng", mng);
 			scene.SetActive(true);
-		}
-
-		private static Transform Find(GameObject ui, string path)
-		{
-			return ui.transform.FindChild(path.Length > 0 ? PANEL + "/" + path : PANEL);
 		}
 	}
 }
