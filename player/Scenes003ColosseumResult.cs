@@ -71,9 +71,7 @@ namespace Player
 			GameObject scene = new GameObject("SceneColosseumRresult");
 			scene.SetActive(false);
 			SceneColosseumRresult result = scene.AddComponent<SceneColosseumRresult>();
-			Transform panel = ui.transform.FindChild("Camera/Anchor/Panel");
-			Placeholders.Wire(result, "RankSprite", panel.FindChild("JudgeObj/Rank").GetComponent<UISprite>());
-			Placeholders.Wire(result, "m_RankObject", panel.FindChild("JudgeObj/Rank").gameObject);
+			Placeholders.WireAll(result, ui, "RankSprite:" + PANEL + "JudgeObj/Rank", "m_RankObject:" + PANEL + "JudgeObj/Rank");
 			Placeholders.Wire(result, "_BGButton", Placeholders.Button(ui, PANEL + "BG", scene, "SkipDirection").GetComponent<UIButtonMessage>());
 			Placeholders.Button(ui, PANEL + "NextButton", scene, "NextButtonExec");
 

@@ -66,11 +66,8 @@ namespace Player
 			{
 				Placeholders.Build(root, "Icon:UISprite,YRotAnimation,TweenAlpha,TweenPosition");
 				MTreasureItemIcon icon = root.AddComponent<MTreasureItemIcon>();
-				YRotAnimation turn = Placeholders.Find<YRotAnimation>(root, "Icon");
-				turn._AnimTime = 0.5f;
-				Placeholders.Wire(icon, "m_Anim", turn);
-				Placeholders.Wire(icon, "m_twAlpha", Placeholders.Find<TweenAlpha>(root, "Icon"));
-				Placeholders.Wire(icon, "m_twPosition", Placeholders.Find<TweenPosition>(root, "Icon"));
+				Placeholders.Find<YRotAnimation>(root, "Icon")._AnimTime = 0.5f;
+				Placeholders.WireAll(icon, root, "m_Anim:Icon", "m_twAlpha:Icon", "m_twPosition:Icon");
 			});
 			// The treasure's text (MUITextTreasure is added when it opens).
 			Placeholders.Register("Mission/UITextTreasure", "Label:UILabel");
@@ -107,11 +104,8 @@ namespace Player
 				"UI_Event2D/SkipBattle:UIPanel", "UI_Event2D/CoinTossEnd:UIPanel", "RoomBG:UIPanel", "RoomBG/m_bg01_room00:UISprite");
 			GameObject event2D = Placeholders.Child(panel, "UI_Event2D");
 			MEventUIMng eventUI = event2D.AddComponent<MEventUIMng>();
-			Placeholders.Wire(eventUI, "_ItemCoinObj", Placeholders.Child(event2D, "ItemCoin"));
-			Placeholders.Wire(eventUI, "_ItemEvGimmickObj", Placeholders.Child(event2D, "ItemEvGimmick"));
-			Placeholders.Wire(eventUI, "_BtnCoinObj", Placeholders.Child(event2D, "BtnCoin"));
-			Placeholders.Wire(eventUI, "_SkipBattleObj", Placeholders.Find<UIPanel>(event2D, "SkipBattle"));
-			Placeholders.Wire(eventUI, "_CoinTossEndObj", Placeholders.Find<UIPanel>(event2D, "CoinTossEnd"));
+			Placeholders.WireAll(eventUI, event2D, "_ItemCoinObj:ItemCoin", "_ItemEvGimmickObj:ItemEvGimmick", "_BtnCoinObj:BtnCoin", "_SkipBattleObj:SkipBattle",
+				"_CoinTossEndObj:CoinTossEnd");
 			Placeholders.Child(panel, "RoomBG").AddComponent<MUIRoomBGMng>();
 
 			GameObject field = SceneTable.Root("MBG01");
