@@ -160,13 +160,9 @@ namespace Player
 			scene.SetActive(false);
 			SceneHuntSelect sceneHuntSelect = scene.AddComponent<SceneHuntSelect>();
 			SceneHuntSelectView view = Placeholders.Child(scene, "View").AddComponent<SceneHuntSelectView>();
-			Placeholders.Wire(view, "_InfobarRoot", ui.transform.FindChild("Camera/Panel/Infobar").gameObject);
-			Placeholders.Wire(view, "_WelcomCharaAlpha", ui.transform.FindChild("Camera/Panel/Welcome").GetComponent<TweenAlpha>());
-			Placeholders.Wire(view, "m_MapController", ui.transform.FindChild("Camera/Panel/FieldMap").GetComponent<UIHuntFieldMapCtrl>());
+			Placeholders.WireAll(view, ui, "_InfobarRoot:Camera/Panel/Infobar", "_WelcomCharaAlpha:Camera/Panel/Welcome", "m_MapController:Camera/Panel/FieldMap");
 			Placeholders.Wire(sceneHuntSelect, "m_View", view);
 			scene.SetActive(true);
 		}
-
-
 	}
 }

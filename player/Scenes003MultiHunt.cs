@@ -304,7 +304,5 @@ namespace Player
 			Placeholders.WireAll(jingle, root, "m_Animator:", markerField + ":LoadingMarker", englishMarkerField + ":LoadingMarkerEng");
 			return jingle;
 		}
-
-
 	}
 }

@@ -250,6 +250,5 @@ namespace Player
 			go.SetActive(false);
 			return part;
 		}
-
 	}
 }
