@@ -228,5 +228,20 @@ namespace Player
 		{
 			return root.transform.FindChild(path).GetComponent<T>();
 		}
+
+		/// <summary>An Animation on go with clips of the given names and length (in seconds), the first as its clip.</summary>
+		public static Animation Clips(GameObject go, float length, params string[] names)
+		{
+			Animation anim = go.AddComponent<Animation>();
+			foreach (string name in names)
+			{
+				AnimationClip clip = new AnimationClip();
+				clip.name = name;
+				clip.length = length;
+				anim.AddClip(clip, name);
+			}
+			anim.clip = anim.GetClip(names[0]);
+			return anim;
+		}
 	}
 }

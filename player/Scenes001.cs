@@ -37,15 +37,7 @@ namespace Player
 		{
 			GameObject model = new GameObject("Test_en01_model");
 			model.SetActive(false);
-			Animation anim = model.AddComponent<Animation>();
-			foreach (string name in ModelClips)
-			{
-				AnimationClip clip = new AnimationClip();
-				clip.name = name;
-				clip.length = 1f;
-				anim.AddClip(clip, name);
-			}
-			anim.clip = anim.GetClip(ModelClips[0]);
+			Animation anim = Placeholders.Clips(model, 1f, ModelClips);
 			model.SetActive(true);
 
 			SceneTable.Root("MotionViewer", typeof(MotionViewer)).GetComponent<MotionViewer>().CharAni = anim;

@@ -34,7 +34,7 @@ namespace Player
 				Placeholders.Register("Scene/CardBattle/" + language + "UI_BattleStart", root =>
 				{
 					Placeholders.Build(root, "Anchor:UIAnchor");
-					Scenes003HuntPlay.Clips(Placeholders.Child(root, "Anchor/Banner"), 0.5f, "BattleStart");
+					Placeholders.Clips(Placeholders.Child(root, "Anchor/Banner"), 0.5f, "BattleStart");
 				});
 			}
 			// The flash over a hit card (BattleEffectDamageFlush is added when it shows): a sprite that fades out.
@@ -148,7 +148,7 @@ namespace Player
 			}
 			foreach (string banner in new[] { "WIN", "LOSE" })
 			{
-				Scenes003HuntPlay.Clips(Placeholders.Child(root, RESULT + banner + "/Text"), 0.5f, banner);
+				Placeholders.Clips(Placeholders.Child(root, RESULT + banner + "/Text"), 0.5f, banner);
 			}
 			Placeholders.Build(root, "Camera_Result/Anchor/Button_Next:BoxCollider", "Camera_Result/Anchor/Button_Replay:BoxCollider",
 				"Camera_Result/Anchor/Sprite_OverAll:BoxCollider");

@@ -290,13 +290,7 @@ namespace Player
 		/// <summary>The card going into the machine at path under root: its animation with the one-second clip "Take 001".</summary>
 		private static Animation CardInAnimation(GameObject root, string path)
 		{
-			GameObject go = Placeholders.Child(root, path);
-			Animation anim = go.AddComponent<Animation>();
-			AnimationClip clip = new AnimationClip();
-			clip.name = "Take 001";
-			clip.length = 1f;
-			anim.AddClip(clip, clip.name);
-			anim.clip = clip;
+			Animation anim = Placeholders.Clips(Placeholders.Child(root, path), 1f, "Take 001");
 			anim.playAutomatically = false;
 			return anim;
 		}

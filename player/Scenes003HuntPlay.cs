@@ -49,7 +49,7 @@ namespace Player
 		private static void BuildModel(GameObject root)
 		{
 			root.tag = "Enemy";
-			Clips(root, 1f, "idle01", "move01", "move02", "move05", "attack01", "attack02", "Damage01", "dead01", "dead02");
+			Placeholders.Clips(root, 1f, "idle01", "move01", "move02", "move05", "attack01", "attack02", "Damage01", "dead01", "dead02");
 			Placeholders.Child(root, "HP_Gauge").transform.localPosition = new Vector3(0f, 2.2f, 0f);
 			Placeholders.Child(root, "kage");
 			// The body mesh: HEnemyModelConfig hides it when the enemy dies, and the enemy leaves the emitter then.
@@ -70,7 +70,7 @@ namespace Player
 		{
 			Placeholders.Build(root, "FlameText", "SparkL", "SparkR", "Effect", "BlackFlame", "WhiteEffect:NonTimeScaleAnim", "White:UISprite",
 				"Scoop_main_Flame:UISprite");
-			Clips(Placeholders.Child(root, "WhiteEffect"), 1f, "WhiteEffect");
+			Placeholders.Clips(Placeholders.Child(root, "WhiteEffect"), 1f, "WhiteEffect");
 			UIGimmickGraveyard graveyard = root.AddComponent<UIGimmickGraveyard>();
 			Placeholders.WireAll(graveyard, root, "m_FlameTextObj:FlameText", "m_SparkObjL:SparkL", "m_SparkObjR:SparkR", "m_EffectObj:Effect",
 				"m_BlackFlame:BlackFlame", "m_WhiteEffect:WhiteEffect", "m_UISpriteWhite:White", "m_UISpriteScoopF:Scoop_main_Flame");
@@ -202,10 +202,10 @@ namespace Player
 			Placeholders.Build(effect, "2DCamera:Camera", "3DCamera:Camera", "2DCamera/CardGet/Particle/N_cardget_loop",
 				"3DCamera/CardGet/CardParent/Card/TexCard:MeshRenderer", "3DCamera/CardGet/CardParent/Card/WhiteCard:MeshRenderer",
 				"3DCamera/CardGet/CardParent/Card/m_text_NEW:MeshRenderer", "3DCamera/CardGet/CardParent/Card/GearBase");
-			Clips(Placeholders.Child(effect, "3DCamera/CardGet/CardParent/Card"), 1f, "CardGet2", "CardGet2_Gear");
+			Placeholders.Clips(Placeholders.Child(effect, "3DCamera/CardGet/CardParent/Card"), 1f, "CardGet2", "CardGet2_Gear");
 			foreach (string rank in new[] { "N", "R", "S", "U" })
 			{
-				Clips(Placeholders.Child(effect, "2DCamera/CardGet/Text_" + rank + "/" + rank + "_CardGet"), 1f, "Take 0010", "Take 0011");
+				Placeholders.Clips(Placeholders.Child(effect, "2DCamera/CardGet/Text_" + rank + "/" + rank + "_CardGet"), 1f, "Take 0010", "Take 0011");
 				Placeholders.Child(effect, "3DCamera/CardGet/Glow_" + rank + "/" + rank + "_CardGet_Glow");
 			}
 		}
@@ -218,20 +218,6 @@ namespace Player
 			Placeholders.Build(prefab, layout);
 			EngineRuntime.MarkAsset(prefab);
 			return prefab;
-		}
-
-		/// <summary>An Animation on go with clips of the given names and length (in seconds), the first as its clip.</summary>
-		internal static void Clips(GameObject go, float length, params string[] names)
-		{
-			Animation anim = go.AddComponent<Animation>();
-			foreach (string name in names)
-			{
-				AnimationClip clip = new AnimationClip();
-				clip.name = name;
-				clip.length = length;
-				anim.AddClip(clip, name);
-			}
-			anim.clip = anim.GetClip(names[0]);
 		}
 	}
 }

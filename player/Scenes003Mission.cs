@@ -33,8 +33,8 @@ namespace Player
 			// Home's arrow over a building with a started mission quest (Home3DArrow adds its collider and button).
 			Placeholders.Register("Home/MissionArrow", root =>
 			{
-				Scenes003HuntPlay.Clips(Placeholders.Child(root, "quest_arrow"), 0.5f, "Quest_arrow_anim_active", "Quest_arrow_anim_grayout");
-				Scenes003HuntPlay.Clips(Placeholders.Child(root, "champaign_arrow"), 0.5f, "Champaign_arrow_anim_active", "Champaign_arrow_anim_gryout");
+				Placeholders.Clips(Placeholders.Child(root, "quest_arrow"), 0.5f, "Quest_arrow_anim_active", "Quest_arrow_anim_grayout");
+				Placeholders.Clips(Placeholders.Child(root, "champaign_arrow"), 0.5f, "Champaign_arrow_anim_active", "Champaign_arrow_anim_gryout");
 			});
 			// The map of the ruins: one corridor block with the parts the field controllers switch on and off.
 			Placeholders.Register("Mission000.prefab", "d_junction", "d_dead_end", "d_goal", "d_stair_down", "d_stair_up", "d_passage/door_L",
@@ -46,8 +46,8 @@ namespace Player
 				root.AddComponent<UIAtlas>().spriteList.Add(new UIAtlas.Sprite { name = "m_bg01_room00" });
 			});
 			// The models of the model pack: the zombie of the rooms (its appearing clips) and the treasure chest (under its root).
-			Placeholders.Register("en01_mission.prefab", root => Scenes003HuntPlay.Clips(root, 0.5f, "en01_mission02", "en01_mission06", "en01_mission03", "en01_mission04"));
-			Placeholders.Register("TreasureV2.prefab", root => Scenes003HuntPlay.Clips(Placeholders.Child(root, "treasure"), 0.5f, "treasure", "treasure_touch", "treasure_open"));
+			Placeholders.Register("en01_mission.prefab", root => Placeholders.Clips(root, 0.5f, "en01_mission02", "en01_mission06", "en01_mission03", "en01_mission04"));
+			Placeholders.Register("TreasureV2.prefab", root => Placeholders.Clips(Placeholders.Child(root, "treasure"), 0.5f, "treasure", "treasure_touch", "treasure_open"));
 			// The floor progress (MUIFloorProgress is added when it opens): its labels, and the tweened root its rows go under.
 			Placeholders.Register("Mission/UIMissionProgress", "Anchor:UIAnchor", "Anchor/Root:TweenPosition", "Anchor/Root/Label_DungeonName:UILabel",
 				"Anchor/Root/Label_FloorMax:UILabel", "Anchor/Root/Label_QuestName:UILabel", "Anchor/Root/Label_FloorNum:UILabel",
