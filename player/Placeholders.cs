@@ -243,5 +243,15 @@ namespace Player
 			anim.clip = anim.GetClip(names[0]);
 			return anim;
 		}
+
+		/// <summary>A prefab the scene holds (not in the scene): an asset object with the layout's objects and components.</summary>
+		public static GameObject Asset(string name, params string[] layout)
+		{
+			GameObject prefab = new GameObject(name);
+			EngineRuntime.MarkAsset(prefab);
+			Placeholders.Build(prefab, layout);
+			EngineRuntime.MarkAsset(prefab);
+			return prefab;
+		}
 	}
 }

@@ -90,17 +90,9 @@ namespace Player
 			GameObject scene = new GameObject("SceneHuntTest");
 			scene.SetActive(false);
 			SceneHuntTest test = scene.AddComponent<SceneHuntTest>();
-			test.EN = new[] { Prefab("EN0"), Prefab("EN1") };
-			test.BG = new[] { Prefab("BG0"), Prefab("BG1") };
+			test.EN = new[] { Placeholders.Asset("EN0"), Placeholders.Asset("EN1") };
+			test.BG = new[] { Placeholders.Asset("BG0"), Placeholders.Asset("BG1") };
 			scene.SetActive(true);
-		}
-
-		/// <summary>A blank prefab (out of the scene) that a scene file would reference.</summary>
-		private static GameObject Prefab(string name)
-		{
-			GameObject prefab = new GameObject(name);
-			EngineRuntime.MarkAsset(prefab);
-			return prefab;
 		}
 
 		private static void BuildMapEditor()

@@ -109,11 +109,11 @@ namespace Player
 			Placeholders.Wire(enemyEmitter, "m_UIMng", uiMng);
 			Placeholders.Wire(enemyEmitter, "m_UIGimmickMng", uiGimmickMng);
 			Placeholders.Wire(enemyEmitter, "m_GimmickEmitter", gimmickEmitter);
-			enemyEmitter.HP_GAUGE = Asset("HPGauge", ":UIHPGauge", "Bar:UISprite", "Bonus");
+			enemyEmitter.HP_GAUGE = Placeholders.Asset("HPGauge", ":UIHPGauge", "Bar:UISprite", "Bonus");
 			enemyEmitter.HP_GAUGE_PARENT = ui.transform.FindChild(PANEL + "HPGauge").gameObject;
-			enemyEmitter.HIT_EFFECT_NORMAL = Asset("Hit_Normal");
-			enemyEmitter.HIT_EFFECT_CRITICAL = Asset("Hit_Critical");
-			enemyEmitter.SMOKE_EFFECT = Asset("Smoke");
+			enemyEmitter.HIT_EFFECT_NORMAL = Placeholders.Asset("Hit_Normal");
+			enemyEmitter.HIT_EFFECT_CRITICAL = Placeholders.Asset("Hit_Critical");
+			enemyEmitter.SMOKE_EFFECT = Placeholders.Asset("Smoke");
 			Placeholders.Wire(uiGimmickMng, "m_EnemyEmitter", enemyEmitter);
 			Placeholders.Wire(uiGimmickMng, "m_GimmickEmmiter", gimmickEmitter);
 
@@ -208,16 +208,6 @@ namespace Player
 				Placeholders.Clips(Placeholders.Child(effect, "2DCamera/CardGet/Text_" + rank + "/" + rank + "_CardGet"), 1f, "Take 0010", "Take 0011");
 				Placeholders.Child(effect, "3DCamera/CardGet/Glow_" + rank + "/" + rank + "_CardGet_Glow");
 			}
-		}
-
-		/// <summary>A prefab the scene holds (not in the scene): an asset object with the layout's objects and components.</summary>
-		private static GameObject Asset(string name, params string[] layout)
-		{
-			GameObject prefab = new GameObject(name);
-			EngineRuntime.MarkAsset(prefab);
-			Placeholders.Build(prefab, layout);
-			EngineRuntime.MarkAsset(prefab);
-			return prefab;
 		}
 	}
 }
