@@ -15,17 +15,13 @@ namespace Tests.Scenes
 		private static void ToAzito(GameSession game)
 		{
 			game.RegisterToHome("Azito");
-			PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_access");
-			game.RunUntil(() => Application.loadedLevelName == "Azito" && GameObject.Find("UIDevice(Clone)") != null);
-			EngineRuntime.RunFrames(30);
+			game.PressAndWait("UIFooter(Clone)/Anchor/Offset/Button_access", () => Application.loadedLevelName == "Azito" && GameObject.Find("UIDevice(Clone)") != null);
 		}
 
 		/// <summary>Presses the device's tab button and waits for its list: the first row (its row component T).</summary>
 		private static T OpenTab<T>(GameSession game, string button) where T : Component
 		{
-			PlayerHost.Execute("press " + DEVICE + button);
-			game.RunUntil(() => Object.FindObjectsOfType(typeof(T)).Length > 0);
-			EngineRuntime.RunFrames(30);
+			game.PressAndWait(DEVICE + button, () => Object.FindObjectsOfType(typeof(T)).Length > 0);
 			return (T)Object.FindObjectsOfType(typeof(T))[0];
 		}
 
@@ -38,22 +34,6 @@ namespace Tests.Scenes
 				path = parent.name + "/" + path;
 			}
 			return path;
-		}
-
-		/// <summary>Presses the object of component and waits until done holds.</summary>
-		private static void PressAndWait(GameSession game, Component component, System.Func<bool> done)
-		{
-			PlayerHost.Execute("press " + PathOf(component));
-			game.RunUntil(done);
-			EngineRuntime.RunFrames(30);
-		}
-
-		/// <summary>Presses the button at path and waits until done holds.</summary>
-		private static void PressAndWait(GameSession game, string path, System.Func<bool> done)
-		{
-			PlayerHost.Execute("press " + path);
-			game.RunUntil(done);
-			EngineRuntime.RunFrames(30);
 		}
 
 		/// <summary>The first active component T, null when there is none.</summary>
@@ -69,15 +49,15 @@ namespace Tests.Scenes
 			using var game = new GameSession();
 			ToAzito(game);
 			OpenTab<AcPanelFriendF>(game, "btn_friend");
-			PressAndWait(game, "UIFriend(Clone)/Tab_Notice", () => Find<AcPanelFriendR>() != null);
+			game.PressAndWait("UIFriend(Clone)/Tab_Notice", () => Find<AcPanelFriendR>() != null);
 			AcPanelFriendR request = Find<AcPanelFriendR>();
 			Assert.Equal("Ren", request.Info.PlayerName);
-			PressAndWait(game, request, () => GameObject.Find("UIFriend_WndR(Clone)") != null);
-			PressAndWait(game, "UIFriend_WndR(Clone)/Anchor/Panel/Button_Enter", () => GameObject.Find(GameSession.DIALOG_OK) != null);
+			game.PressAndWait(PathOf(request), () => GameObject.Find("UIFriend_WndR(Clone)") != null);
+			game.PressAndWait("UIFriend_WndR(Clone)/Anchor/Panel/Button_Enter", () => GameObject.Find(GameSession.DIALOG_OK) != null);
 			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
 			game.RunUntil(() => GameObject.Find("UIFriend(Clone)") != null && GameObject.Find("UIFriend_WndR(Clone)") == null);
 			EngineRuntime.RunFrames(60);
-			PressAndWait(game, "UIFriend(Clone)/Tab_Friend", () => Object.FindObjectsOfType(typeof(AcPanelFriendF)).Length == 2);
+			game.PressAndWait("UIFriend(Clone)/Tab_Friend", () => Object.FindObjectsOfType(typeof(AcPanelFriendF)).Length == 2);
 			Assert.Contains("[API] friend_answer", game.Log.ToString());
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}
@@ -91,25 +71,24 @@ namespace Tests.Scenes
 			PlayerHost.Execute("press UIFriend(Clone)/Tab_Search");
 			EngineRuntime.RunFrames(30);
 			PlayerHost.Execute("send UIFriend(Clone)/Input/Input Submit Sor");
-			PressAndWait(game, "UIFriend(Clone)/Button_Search", () => Find<AcPanelFriendS>() != null);
+			game.PressAndWait("UIFriend(Clone)/Button_Search", () => Find<AcPanelFriendS>() != null);
 			AcPanelFriendS found = Find<AcPanelFriendS>();
 			Assert.Equal("Sora", found.Info.PlayerName);
 
 			// Its profile (player_get_status) asks to be friends: the request window sends friend_send with the chosen message.
-			PressAndWait(game, found, () => GameObject.Find("UIProfile(Clone)/btn_friendRequest") != null);
-			PressAndWait(game, "UIProfile(Clone)/btn_friendRequest", () => GameObject.Find("UIFriend_WndS(Clone)") != null);
+			game.PressAndWait(PathOf(found), () => GameObject.Find("UIProfile(Clone)/btn_friendRequest") != null);
+			game.PressAndWait("UIProfile(Clone)/btn_friendRequest", () => GameObject.Find("UIFriend_WndS(Clone)") != null);
 			UIPopupList message = Find<UIPopupList>();
 			PlayerHost.Execute("press " + PathOf(message));
 			PlayerHost.Execute("press " + PathOf(message) + "/Drop-down List/" + message.items[1]);
-			PressAndWait(game, "UIFriend_WndS(Clone)/Anchor/Panel/Button_Enter", () => GameObject.Find("Dialog_SystemYesNo(Clone)") != null);
-			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
-			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+			game.PressAndWait("UIFriend_WndS(Clone)/Anchor/Panel/Button_Enter", () => GameObject.Find(GameSession.DIALOG_YES_NO) != null);
+			game.AnswerYes();
 			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
 			EngineRuntime.RunFrames(60);
 
 			// Sora holds the request (received), and the player's sent-requests tab lists it.
 			Assert.Equal(2, game.Server.Api.FindPlayer(1003).FriendLinks[GameMng.Inst.PlayerInfo.PlayerID]["State"]);
-			PressAndWait(game, "UIFriend(Clone)/Tab_Request", () => Find<AcPanelFriendA>() != null);
+			game.PressAndWait("UIFriend(Clone)/Tab_Request", () => Find<AcPanelFriendA>() != null);
 			Assert.Equal("Sora", Find<AcPanelFriendA>().Info.PlayerName);
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}
@@ -122,7 +101,7 @@ namespace Tests.Scenes
 			OpenTab<AcPanelFriendF>(game, "btn_friend");
 			PlayerHost.Execute("press UIFriend(Clone)/Tab_Search");
 			EngineRuntime.RunFrames(30);
-			PressAndWait(game, "UIFriend(Clone)/Button_AutoSearch", () => Find<AcPanelFriendS>() != null);
+			game.PressAndWait("UIFriend(Clone)/Button_AutoSearch", () => Find<AcPanelFriendS>() != null);
 
 			// Mika (a friend) and Ren (who asked) are linked already: Sora is the one recommended.
 			AcPanelFriendS found = (AcPanelFriendS)Assert.Single(Object.FindObjectsOfType(typeof(AcPanelFriendS)));
@@ -137,11 +116,10 @@ namespace Tests.Scenes
 			using var game = new GameSession();
 			ToAzito(game);
 			AcPanelFriendF friend = OpenTab<AcPanelFriendF>(game, "btn_friend");
-			PressAndWait(game, friend, () => GameObject.Find("UIProfile(Clone)/btn_friendRemove") != null);
+			game.PressAndWait(PathOf(friend), () => GameObject.Find("UIProfile(Clone)/btn_friendRemove") != null);
 			Assert.Equal("Mika", GameObject.Find("UIProfile(Clone)/Label_Name").GetComponent<UILabel>().text);
-			PressAndWait(game, "UIProfile(Clone)/btn_friendRemove", () => GameObject.Find("Dialog_SystemYesNo(Clone)") != null);
-			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
-			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+			game.PressAndWait("UIProfile(Clone)/btn_friendRemove", () => GameObject.Find(GameSession.DIALOG_YES_NO) != null);
+			game.AnswerYes();
 			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
 			game.RunUntil(() => GameObject.Find("UIFriend(Clone)") != null);
 			EngineRuntime.RunFrames(60);
@@ -160,7 +138,7 @@ namespace Tests.Scenes
 			using var game = new GameSession();
 			ToAzito(game);
 			AcPanelFriendF friend = OpenTab<AcPanelFriendF>(game, "btn_friend");
-			PressAndWait(game, PathOf(friend) + "/Button_Cheer", () => GameObject.Find(GameSession.DIALOG_OK) != null);
+			game.PressAndWait(PathOf(friend) + "/Button_Cheer", () => GameObject.Find(GameSession.DIALOG_OK) != null);
 			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
 			EngineRuntime.RunFrames(30);
 
@@ -179,9 +157,9 @@ namespace Tests.Scenes
 			using var game = new GameSession();
 			ToAzito(game);
 			OpenTab<AcPanelFriendF>(game, "btn_friend");
-			PressAndWait(game, "UIFriend(Clone)/Button_Lot", () => GameObject.Find("UILot(Clone)/Button_Lot") != null);
-			PressAndWait(game, "UILot(Clone)/Button_Lot", () => GameObject.Find("Dialog_SystemYesNo(Clone)") != null);
-			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
+			game.PressAndWait("UIFriend(Clone)/Button_Lot", () => GameObject.Find("UILot(Clone)/Button_Lot") != null);
+			game.PressAndWait("UILot(Clone)/Button_Lot", () => GameObject.Find(GameSession.DIALOG_YES_NO) != null);
+			PlayerHost.Execute("send " + GameSession.DIALOG_YES_NO + " onYes");
 			game.RunUntil(() => Find<UIAcLotDirection>() != null);
 			UIAcLotDirection draw = Find<UIAcLotDirection>();
 
@@ -203,10 +181,10 @@ namespace Tests.Scenes
 		private static void BootToTransfer(GameSession game, string name, string password)
 		{
 			game.BootToStartmodeSelect();
-			PressAndWait(game, "TUI_StartmodeSelect(Clone)/Anchor/Panel/btn_ConvStart", () => GameObject.Find(CONV + "Button_ConvStart") != null);
+			game.PressAndWait("TUI_StartmodeSelect(Clone)/Anchor/Panel/btn_ConvStart", () => GameObject.Find(CONV + "Button_ConvStart") != null);
 			PlayerHost.Execute("send " + CONV + "Input01_Name Submit " + name);
 			PlayerHost.Execute("send " + CONV + "Input02_Code Submit " + password);
-			PressAndWait(game, CONV + "Button_ConvStart", () => GameObject.Find(GameSession.DIALOG_OK) != null);
+			game.PressAndWait(CONV + "Button_ConvStart", () => GameObject.Find(GameSession.DIALOG_OK) != null);
 		}
 
 		[Fact]
@@ -272,10 +250,9 @@ namespace Tests.Scenes
 			ToAzitoAsMika(game);
 			UIAcPanelTrade offer = OpenTab<UIAcPanelTrade>(game, "btn_trade");
 			Assert.Equal(TradeListInfo.EState.eRecieve, offer.Info.State);
-			PressAndWait(game, offer, () => GameObject.Find("UITradeWndReceive(Clone)/listL/Grid/obj_0") != null);
-			PressAndWait(game, "UITradeWndReceive(Clone)/Button_Completion", () => GameObject.Find("Dialog_SystemYesNo(Clone)") != null);
-			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
-			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+			game.PressAndWait(PathOf(offer), () => GameObject.Find("UITradeWndReceive(Clone)/listL/Grid/obj_0") != null);
+			game.PressAndWait("UITradeWndReceive(Clone)/Button_Completion", () => GameObject.Find(GameSession.DIALOG_YES_NO) != null);
+			game.AnswerYes();
 			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
 			game.RunUntil(() => Find<UIAcPanelTrade>() != null && Find<UIAcPanelTrade>().Info.State == TradeListInfo.EState.eEnd);
 			EngineRuntime.RunFrames(30);
@@ -283,8 +260,8 @@ namespace Tests.Scenes
 			// trade_end: Mika's medicine went in; the trade is done. trade_gain then brings Ren's card to her present box.
 			GameServer.Player mika = game.Server.Api.FindPlayer(1001);
 			Assert.Equal(2, mika.Items[1].Count);
-			PressAndWait(game, Find<UIAcPanelTrade>(), () => GameObject.Find("UITradeWndComplete(Clone)/Button_Enter") != null);
-			PressAndWait(game, "UITradeWndComplete(Clone)/Button_Enter", () => GameObject.Find(GameSession.DIALOG_OK) != null);
+			game.PressAndWait(PathOf(Find<UIAcPanelTrade>()), () => GameObject.Find("UITradeWndComplete(Clone)/Button_Enter") != null);
+			game.PressAndWait("UITradeWndComplete(Clone)/Button_Enter", () => GameObject.Find(GameSession.DIALOG_OK) != null);
 			System.Collections.Generic.List<System.Collections.Generic.Dictionary<string, object>> goods =
 				(System.Collections.Generic.List<System.Collections.Generic.Dictionary<string, object>>)System.Linq.Enumerable.Last(mika.Presents.Values)["Entries"];
 			Assert.Equal(101, goods[0]["TemplateId"]);
@@ -302,33 +279,32 @@ namespace Tests.Scenes
 		{
 			using var game = new GameSession();
 			ToAzitoAsMika(game);
-			PressAndWait(game, DEVICE + "btn_trade", () => GameObject.Find("UITradeBehaving(Clone)/Button_New") != null);
-			PressAndWait(game, "UITradeBehaving(Clone)/Button_New", () => GameObject.Find("UITradeRequest(Clone)/Tab_Search") != null);
+			game.PressAndWait(DEVICE + "btn_trade", () => GameObject.Find("UITradeBehaving(Clone)/Button_New") != null);
+			game.PressAndWait("UITradeBehaving(Clone)/Button_New", () => GameObject.Find("UITradeRequest(Clone)/Tab_Search") != null);
 			PlayerHost.Execute("press UITradeRequest(Clone)/Tab_Search");
 			EngineRuntime.RunFrames(30);
 			PlayerHost.Execute("send UITradeRequest(Clone)/Input/Input Submit Ren");
-			PressAndWait(game, "UITradeRequest(Clone)/Button_Search", () => Find<AcPanelTradeF>() != null);
-			PressAndWait(game, Find<AcPanelTradeF>(), () => GameObject.Find("UITradeWndRequest(Clone)/Button_AddR") != null);
+			game.PressAndWait("UITradeRequest(Clone)/Button_Search", () => Find<AcPanelTradeF>() != null);
+			game.PressAndWait(PathOf(Find<AcPanelTradeF>()), () => GameObject.Find("UITradeWndRequest(Clone)/Button_AddR") != null);
 
 			// Mika offers her first card (the card picker) and asks for one of the seed's item 2 (the item request page).
-			PressAndWait(game, "UITradeWndRequest(Clone)/Button_AddR", () => GameObject.Find("UIAcWnd_Select(Clone)/Panel/scale/Button_Card") != null);
-			PressAndWait(game, "UIAcWnd_Select(Clone)/Panel/scale/Button_Card", () => GameObject.Find("AJUICardSelect") != null);
+			game.PressAndWait("UITradeWndRequest(Clone)/Button_AddR", () => GameObject.Find("UIAcWnd_Select(Clone)/Panel/scale/Button_Card") != null);
+			game.PressAndWait("UIAcWnd_Select(Clone)/Panel/scale/Button_Card", () => GameObject.Find("AJUICardSelect") != null);
 			PlayerHost.Execute("send AJUICardSelect Select");
 			game.RunUntil(() => GameObject.Find("UITradeWndRequest(Clone)/listR/Grid/obj_0") != null);
-			PressAndWait(game, "UITradeWndRequest(Clone)/Button_AddL", () => GameObject.Find("UIAcWnd_Select(Clone)/Panel/scale/Button_Item") != null);
-			PressAndWait(game, "UIAcWnd_Select(Clone)/Panel/scale/Button_Item", () => GameObject.Find("UIItemRequest(Clone)/Item_List/Grid/500_2") != null);
+			game.PressAndWait("UITradeWndRequest(Clone)/Button_AddL", () => GameObject.Find("UIAcWnd_Select(Clone)/Panel/scale/Button_Item") != null);
+			game.PressAndWait("UIAcWnd_Select(Clone)/Panel/scale/Button_Item", () => GameObject.Find("UIItemRequest(Clone)/Item_List/Grid/500_2") != null);
 			PlayerHost.Execute("press UIItemRequest(Clone)/Item_List/Grid/500_2");
 			PlayerHost.Execute("press UIItemRequest(Clone)/Button_R");
-			PressAndWait(game, "UIItemRequest(Clone)/Button_Decision", () => GameObject.Find("UITradeWndRequest(Clone)/listL/Grid/obj_0") != null);
+			game.PressAndWait("UIItemRequest(Clone)/Button_Decision", () => GameObject.Find("UITradeWndRequest(Clone)/listL/Grid/obj_0") != null);
 			// She asks for a card too (the card request page: the first rank's tradable cards, card 101 picked and decided).
-			PressAndWait(game, "UITradeWndRequest(Clone)/Button_AddL", () => GameObject.Find("UIAcWnd_Select(Clone)/Panel/scale/Button_Card") != null);
-			PressAndWait(game, "UIAcWnd_Select(Clone)/Panel/scale/Button_Card", () => GameObject.Find("UICardRequest(Clone)/Card_List/Grid/500_101") != null);
+			game.PressAndWait("UITradeWndRequest(Clone)/Button_AddL", () => GameObject.Find("UIAcWnd_Select(Clone)/Panel/scale/Button_Card") != null);
+			game.PressAndWait("UIAcWnd_Select(Clone)/Panel/scale/Button_Card", () => GameObject.Find("UICardRequest(Clone)/Card_List/Grid/500_101") != null);
 			PlayerHost.Execute("press UICardRequest(Clone)/Card_List/Grid/500_101");
-			PressAndWait(game, "UICardRequest(Clone)/Button_Enter", () => GameObject.Find("UITradeWndRequest(Clone)/listL/Grid/obj_1") != null);
+			game.PressAndWait("UICardRequest(Clone)/Button_Enter", () => GameObject.Find("UITradeWndRequest(Clone)/listL/Grid/obj_1") != null);
 			Assert.Contains(GameMng.Inst.TradeMng.TradeInfo.RequstList.GetInfoArray(), wanted => wanted.isCard && wanted.TemplateId == 101);
-			PressAndWait(game, "UITradeWndRequest(Clone)/Button_Request", () => GameObject.Find("Dialog_SystemYesNo(Clone)") != null);
-			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
-			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+			game.PressAndWait("UITradeWndRequest(Clone)/Button_Request", () => GameObject.Find(GameSession.DIALOG_YES_NO) != null);
+			game.AnswerYes();
 
 			// trade_send: the card left Mika; the server holds the offer, received on Ren's side.
 			Assert.False(game.Server.Api.FindPlayer(1001).Cards.ContainsKey(1));
@@ -344,18 +320,18 @@ namespace Tests.Scenes
 		{
 			using var game = new GameSession();
 			ToAzitoAsMika(game);
-			PressAndWait(game, DEVICE + "btn_present", () => GameObject.Find("UIPresentRecieve(Clone)/Button_Send") != null);
-			PressAndWait(game, "UIPresentRecieve(Clone)/Button_Send", () => Find<AcPanelPresentF>() != null);
+			game.PressAndWait(DEVICE + "btn_present", () => GameObject.Find("UIPresentRecieve(Clone)/Button_Send") != null);
+			game.PressAndWait("UIPresentRecieve(Clone)/Button_Send", () => Find<AcPanelPresentF>() != null);
 			AcPanelPresentF ren = Find<AcPanelPresentF>();
 			Assert.Equal("Ren", ren.Info.PlayerName);
-			PressAndWait(game, ren, () => GameObject.Find("UIPresentWndSF(Clone)/Button_Add") != null);
-			PressAndWait(game, "UIPresentWndSF(Clone)/Button_Add", () => GameObject.Find("UIAcWnd_Select(Clone)/Panel/scale/Button_Card") != null);
-			PressAndWait(game, "UIAcWnd_Select(Clone)/Panel/scale/Button_Card", () => GameObject.Find("AJUICardSelect") != null);
+			game.PressAndWait(PathOf(ren), () => GameObject.Find("UIPresentWndSF(Clone)/Button_Add") != null);
+			game.PressAndWait("UIPresentWndSF(Clone)/Button_Add", () => GameObject.Find("UIAcWnd_Select(Clone)/Panel/scale/Button_Card") != null);
+			game.PressAndWait("UIAcWnd_Select(Clone)/Panel/scale/Button_Card", () => GameObject.Find("AJUICardSelect") != null);
 			// The card picker's first card (Mika's card 1, in no deck).
 			PlayerHost.Execute("send AJUICardSelect Select");
 			game.RunUntil(() => GameObject.Find("UIPresentWndSF(Clone)/Item_List/Grid/item_0") != null);
 			PlayerHost.Execute("send UIPresentWndSF(Clone)/Input Submit For you");
-			PressAndWait(game, "UIPresentWndSF(Clone)/Button_Enter", () => GameObject.Find(GameSession.DIALOG_OK) != null);
+			game.PressAndWait("UIPresentWndSF(Clone)/Button_Enter", () => GameObject.Find(GameSession.DIALOG_OK) != null);
 
 			// present_send: the card left Mika (on the server and in the client's list) and waits in Ren's box with the message.
 			Assert.False(game.Server.Api.FindPlayer(1001).Cards.ContainsKey(1));
@@ -382,13 +358,13 @@ namespace Tests.Scenes
 		{
 			using var game = new GameSession();
 			ToAzito(game);
-			PressAndWait(game, DEVICE + "btn_info", () => Find<WebViewWindow>() != null);
+			game.PressAndWait(DEVICE + "btn_info", () => Find<WebViewWindow>() != null);
 			WebViewWindow page = Find<WebViewWindow>();
 
 			// The page of ZALDENEXWebAPI on the server's host; the close button takes it down and the profile comes back.
 			Assert.StartsWith("http://127.0.0.1:" + game.Server.Port + "/", page.URL);
 			Assert.Contains("[WebView] " + page.URL, game.Log.ToString());
-			PressAndWait(game, "UIWebView(Clone)/Anchor/Panel/webview/CloseButton", () => GameObject.Find("UIWebView(Clone)") == null);
+			game.PressAndWait("UIWebView(Clone)/Anchor/Panel/webview/CloseButton", () => GameObject.Find("UIWebView(Clone)") == null);
 			Assert.NotNull(Find<UIAcProfile>());
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}
@@ -398,12 +374,12 @@ namespace Tests.Scenes
 		{
 			using var game = new GameSession();
 			game.BootToTitle();
-			PressAndWait(game, GameSession.TITLE_PANEL + "Screen02_Title/Button_Help", () => Find<WebViewWindow>() != null);
+			game.PressAndWait(GameSession.TITLE_PANEL + "Screen02_Title/Button_Help", () => Find<WebViewWindow>() != null);
 
 			// The help page (the site's index) is shown; closed, the title takes its buttons again.
 			Assert.Contains("[WebView] http://127.0.0.1:" + game.Server.Port + "/", game.Log.ToString());
-			PressAndWait(game, "UIWebView(Clone)/Anchor/Panel/webview/CloseButton", () => GameObject.Find("UIWebView(Clone)") == null);
-			PressAndWait(game, GameSession.TITLE_PANEL + "Screen02_Title/Button_GameStart", () => GameObject.Find("TUI_StartmodeSelect(Clone)") != null);
+			game.PressAndWait("UIWebView(Clone)/Anchor/Panel/webview/CloseButton", () => GameObject.Find("UIWebView(Clone)") == null);
+			game.PressAndWait(GameSession.TITLE_PANEL + "Screen02_Title/Button_GameStart", () => GameObject.Find("TUI_StartmodeSelect(Clone)") != null);
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}
 
@@ -475,7 +451,7 @@ namespace Tests.Scenes
 			using var game = new GameSession();
 			ToAzito(game);
 			UIAcPanelMailR mail = OpenTab<UIAcPanelMailR>(game, "btn_mail");
-			PressAndWait(game, mail, () => GameObject.Find("UIMail_WndR(Clone)") != null);
+			game.PressAndWait(PathOf(mail), () => GameObject.Find("UIMail_WndR(Clone)") != null);
 
 			// message_set_read: the server keeps it read, the window shows its text.
 			Assert.Equal("Welcome to the room.", GameObject.Find("UIMail_WndR(Clone)/Label_Message").GetComponent<UILabel>().text);
@@ -490,10 +466,9 @@ namespace Tests.Scenes
 			using var game = new GameSession();
 			ToAzito(game);
 			UIAcPanelMailR mail = OpenTab<UIAcPanelMailR>(game, "btn_mail");
-			PressAndWait(game, mail, () => GameObject.Find("UIMail_WndR(Clone)") != null);
-			PressAndWait(game, "UIMail_WndR(Clone)/Button_Remove", () => GameObject.Find("Dialog_SystemYesNo(Clone)") != null);
-			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
-			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+			game.PressAndWait(PathOf(mail), () => GameObject.Find("UIMail_WndR(Clone)") != null);
+			game.PressAndWait("UIMail_WndR(Clone)/Button_Remove", () => GameObject.Find(GameSession.DIALOG_YES_NO) != null);
+			game.AnswerYes();
 			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
 			game.RunUntil(() => GameObject.Find("UIMailRecieve(Clone)/_label_emptyMsg") != null);
 
@@ -510,12 +485,11 @@ namespace Tests.Scenes
 			using var game = new GameSession();
 			ToAzito(game);
 			OpenTab<UIAcPanelMailR>(game, "btn_mail");
-			PressAndWait(game, "UIMailRecieve(Clone)/Button_New", () => Find<AcPanelMailF>() != null);
-			PressAndWait(game, Find<AcPanelMailF>(), () => GameObject.Find("UIMail_WndF(Clone)") != null);
+			game.PressAndWait("UIMailRecieve(Clone)/Button_New", () => Find<AcPanelMailF>() != null);
+			game.PressAndWait(PathOf(Find<AcPanelMailF>()), () => GameObject.Find("UIMail_WndF(Clone)") != null);
 			PlayerHost.Execute("send UIMail_WndF(Clone)/Input Submit See you at the bar");
-			PressAndWait(game, "UIMail_WndF(Clone)/Button_Send", () => GameObject.Find("Dialog_SystemYesNo(Clone)") != null);
-			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
-			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+			game.PressAndWait("UIMail_WndF(Clone)/Button_Send", () => GameObject.Find(GameSession.DIALOG_YES_NO) != null);
+			game.AnswerYes();
 			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
 			game.RunUntil(() => Find<UIAcMailSend>() != null);
 
@@ -533,18 +507,17 @@ namespace Tests.Scenes
 			using var game = new GameSession();
 			ToAzito(game);
 			OpenTab<UIAcPanelMailR>(game, "btn_mail");
-			PressAndWait(game, "UIMailRecieve(Clone)/Button_New", () => Find<UIAcMailSend>() != null);
+			game.PressAndWait("UIMailRecieve(Clone)/Button_New", () => Find<UIAcMailSend>() != null);
 			PlayerHost.Execute("press UIMailSend(Clone)/Tab_Search");
 			EngineRuntime.RunFrames(30);
 			PlayerHost.Execute("send UIMailSend(Clone)/Input/Input Submit Sora");
-			PressAndWait(game, "UIMailSend(Clone)/Button_Search", () => Find<AcPanelMailF>() != null);
-			PressAndWait(game, Find<AcPanelMailF>(), () => GameObject.Find("UIMail_WndS(Clone)") != null);
+			game.PressAndWait("UIMailSend(Clone)/Button_Search", () => Find<AcPanelMailF>() != null);
+			game.PressAndWait(PathOf(Find<AcPanelMailF>()), () => GameObject.Find("UIMail_WndS(Clone)") != null);
 			UIPopupList message = Find<UIPopupList>();
 			PlayerHost.Execute("press " + PathOf(message));
 			PlayerHost.Execute("press " + PathOf(message) + "/Drop-down List/" + message.items[2]);
-			PressAndWait(game, "UIMail_WndS(Clone)/Button_Send", () => GameObject.Find("Dialog_SystemYesNo(Clone)") != null);
-			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
-			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+			game.PressAndWait("UIMail_WndS(Clone)/Button_Send", () => GameObject.Find(GameSession.DIALOG_YES_NO) != null);
+			game.AnswerYes();
 
 			// message_search found Sora (no friend: the fixed-message window); her inbox holds the message picked.
 			Assert.Equal(message.items[2], game.Server.Api.FindPlayer(1003).Mail[0]["Text"]);
@@ -557,8 +530,8 @@ namespace Tests.Scenes
 		{
 			using var game = new GameSession();
 			ToAzito(game);
-			PressAndWait(game, DEVICE + "btn_config", () => Find<UIAcConfig>() != null);
-			PressAndWait(game, DEVICE + "btn_profile", () => Find<UIAcProfile>() != null);
+			game.PressAndWait(DEVICE + "btn_config", () => Find<UIAcConfig>() != null);
+			game.PressAndWait(DEVICE + "btn_profile", () => Find<UIAcProfile>() != null);
 
 			// The player's own profile: name and level, no friend buttons.
 			Assert.Equal("Azito", GameObject.Find("UIProfile(Clone)/Label_Name").GetComponent<UILabel>().text);

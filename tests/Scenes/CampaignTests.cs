@@ -16,12 +16,6 @@ namespace Tests.Scenes
 		private const string TOP = PANEL + "Campaign_Top(Clone)/";
 		private const string LIST = PANEL + "Campaign_Quest_List(Clone)/";
 		private const string INFO = PANEL + "Campaign_Quest_Info_Group(Clone)/";
-		private const string YES_NO = "Dialog_SystemYesNo(Clone)";
-		private const string BUTTONS = "UI_MissionVer2/Camera/Panel/UI_3DBtn/";
-		/// <summary>The host character's texture (the icon table's character) is art the server has no pack for: the texture manager logs it.</summary>
-		private const string MISSING_CHARA = "[Error] [CharaTextureManager] No File!! : TEX_CHARA_";
-		/// <summary>So are the cards' attribute icons of the card battle.</summary>
-		private const string MISSING_ATTRIBUTE = "[Error] [AttributeIconAtlasManager] No File!! : At_Attribute";
 
 		/// <summary>
 		/// Registers a player, goes Home and presses the shortcut panel's team button until the campaign's top shows; the log's
@@ -47,17 +41,15 @@ namespace Tests.Scenes
 		/// <summary>Opens the quest panel of a row of the list.</summary>
 		private static void OpenQuest(GameSession game, string row)
 		{
-			PlayerHost.Execute("press " + LIST + row);
-			game.RunUntil(() => GameObject.Find(INFO + "scale") != null);
-			EngineRuntime.RunFrames(30);
+			game.PressAndWait(LIST + row, () => GameObject.Find(INFO + "scale") != null);
 		}
 
 		/// <summary>Presses a button of the quest panel, answers its question yes, and waits for the list to come back.</summary>
 		private static void PressAndConfirm(GameSession game, string button)
 		{
 			PlayerHost.Execute("press " + INFO + "scale/" + button);
-			game.RunUntil(() => GameObject.Find(YES_NO) != null);
-			PlayerHost.Execute("send " + YES_NO + " onYes");
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_YES_NO) != null);
+			PlayerHost.Execute("send " + GameSession.DIALOG_YES_NO + " onYes");
 			game.RunUntil(() => GameObject.Find(INFO) == null);
 			EngineRuntime.RunFrames(100);
 		}
@@ -70,17 +62,6 @@ namespace Tests.Scenes
 		private static string Text(string path)
 		{
 			return GameObject.Find(path).GetComponent<UILabel>().text;
-		}
-
-		/// <summary>No exception, and no error but the missing art, in the log since Home.</summary>
-		private static void AssertRanClean(GameSession game, int atHome)
-		{
-			string log = game.Log.ToString().Substring(atHome);
-			Assert.DoesNotContain("[Exception]", log);
-			foreach (string line in log.Split('\n'))
-			{
-				Assert.True(!line.StartsWith("[Error]") || line.StartsWith(MISSING_CHARA) || line.TrimEnd() == MISSING_ATTRIBUTE, line);
-			}
 		}
 
 		[Fact]
@@ -106,7 +87,7 @@ namespace Tests.Scenes
 			Assert.Equal(2, campaign.Activity.TotalLogCount);
 			Assert.Equal("Sora", campaign.Activity.GetInfo(0).PlayerName);
 			Assert.Equal("Ren", campaign.Activity.GetInfo(1).PlayerName);
-			AssertRanClean(game, atHome);
+			GameSession.AssertRanClean(game.Log.ToString().Substring(atHome));
 		}
 
 		[Fact]
@@ -132,7 +113,7 @@ namespace Tests.Scenes
 			int atSecond = game.Log.ToString().Length;
 			OpenQuest(game, "quest_001");
 			Assert.DoesNotContain("[API]", game.Log.ToString().Substring(atSecond));
-			AssertRanClean(game, atHome);
+			GameSession.AssertRanClean(game.Log.ToString().Substring(atHome));
 		}
 
 		[Fact]
@@ -151,9 +132,8 @@ namespace Tests.Scenes
 			// Running: the panel offers to break it off; the server suspends it and the stop notice follows.
 			OpenQuest(game, "quest_001");
 			PlayerHost.Execute("press " + INFO + "scale/Button_Break");
-			game.RunUntil(() => GameObject.Find(YES_NO) != null);
-			PlayerHost.Execute("send " + YES_NO + " onYes");
-			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_YES_NO) != null);
+			game.AnswerYes();
 			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
 			game.RunUntil(() => GameObject.Find(INFO) == null);
 
@@ -161,7 +141,7 @@ namespace Tests.Scenes
 			Assert.Equal(CampaignDefine.EQuestState.eSuspend, Quest(1).CampaignQuestState);
 			OpenQuest(game, "quest_001");
 			Assert.NotNull(GameObject.Find(INFO + "scale/Button_ReStart"));
-			AssertRanClean(game, atHome);
+			GameSession.AssertRanClean(game.Log.ToString().Substring(atHome));
 		}
 
 		[Fact]
@@ -187,15 +167,7 @@ namespace Tests.Scenes
 			Assert.Contains("[API] campaign_gain_quest_reward", log);
 			Assert.Equal(3, GameMng.Inst.PlayerInfo.Value.Item.GetCnt(2));
 			Assert.Equal(CampaignDefine.EQuestState.eArchive, Quest(2).CampaignQuestState);
-			AssertRanClean(game, atHome);
-		}
-
-		/// <summary>Waits for a button of the mission (its 3D buttons set up) or of the battle and presses it.</summary>
-		private static void PressWhenShown(GameSession game, string path)
-		{
-			game.RunUntil(() => GameObject.Find(path) != null && (!path.StartsWith(BUTTONS) || GameObject.Find("MBG01/Mdl_Btn")?.GetComponent<MUI3DBtnMng>() != null));
-			EngineRuntime.RunFrames(150);
-			PlayerHost.Execute("press " + path);
+			GameSession.AssertRanClean(game.Log.ToString().Substring(atHome));
 		}
 
 		[Fact]
@@ -222,18 +194,18 @@ namespace Tests.Scenes
 			PlayerHost.Execute("press Home_3DMap/Map/Building/MissionArrow(Clone)");
 			game.RunUntil(() => Application.loadedLevelName == "Mission");
 			// The right way at the junction to the battle room; its zombie beaten, on to the exit.
-			PressWhenShown(game, BUTTONS + "Btn_Walk");
-			PressWhenShown(game, BUTTONS + "Btn_JunctionR");
-			PressWhenShown(game, BUTTONS + "Btn_DoorR");
+			game.PressWhenShown(GameSession.MISSION_BUTTONS + "Btn_Walk");
+			game.PressWhenShown(GameSession.MISSION_BUTTONS + "Btn_JunctionR");
+			game.PressWhenShown(GameSession.MISSION_BUTTONS + "Btn_DoorR");
 			game.RunUntil(() => GameObject.Find("RoomScr/Mdl_Enemy") != null);
 			EngineRuntime.RunFrames(60);
 			PlayerHost.Execute("swipe 480 320 480 320");
 			game.RunUntil(() => Application.loadedLevelName == "CardBattle");
-			PressWhenShown(game, "UI_BattleResult/Camera_Result/Anchor/Button_Next");
+			game.PressWhenShown("UI_BattleResult/Camera_Result/Anchor/Button_Next");
 			PlayerHost.Execute("press UI_BattleResult/Camera_Result/Anchor/Sprite_OverAll");
 			game.RunUntil(() => Application.loadedLevelName == "Mission");
-			PressWhenShown(game, BUTTONS + "Btn_Walk");
-			PressWhenShown(game, BUTTONS + "Btn_Walk");
+			game.PressWhenShown(GameSession.MISSION_BUTTONS + "Btn_Walk");
+			game.PressWhenShown(GameSession.MISSION_BUTTONS + "Btn_Walk");
 			// The exit clears the quest: the client says so and goes Home.
 			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
 			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
@@ -259,7 +231,7 @@ namespace Tests.Scenes
 			{
 				Assert.Contains("[API] " + api, log);
 			}
-			AssertRanClean(game, atHome);
+			GameSession.AssertRanClean(game.Log.ToString().Substring(atHome));
 		}
 
 		[Fact]
@@ -284,15 +256,14 @@ namespace Tests.Scenes
 			PlayerHost.Execute("press UIAzitoChar(Clone)/Anchor/Panel/Button_FriendRequest");
 			game.RunUntil(() => GameObject.Find("UITeamRequest(Clone)") != null);
 			PlayerHost.Execute("press UITeamRequest(Clone)/Anchor/Campaign_Mail/Button_Enter");
-			game.RunUntil(() => GameObject.Find(YES_NO) != null);
-			PlayerHost.Execute("send " + YES_NO + " onYes");
-			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_YES_NO) != null);
+			game.AnswerYes();
 			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
 			game.RunUntil(() => GameObject.Find("UIAzitoChar(Clone)") == null && GameObject.Find(team + "member_02") != null);
 
 			Assert.Contains("[API] player_get_status", game.Log.ToString());
 			Assert.Contains("[API] friend_send", game.Log.ToString());
-			AssertRanClean(game, atHome);
+			GameSession.AssertRanClean(game.Log.ToString().Substring(atHome));
 		}
 
 		[Fact]
@@ -318,7 +289,7 @@ namespace Tests.Scenes
 			Assert.Equal(CampaignDefine.EState.eOpen, GameMng.Inst.PlayerInfo.Campaign.State);
 			Assert.Equal(CampaignDefine.EPlayerState.eStart, GameMng.Inst.PlayerInfo.Campaign.PlayerState);
 			Assert.Equal(1, GameMng.Inst.PlayerInfo.Campaign.TeamIndex);
-			AssertRanClean(game, atHome);
+			GameSession.AssertRanClean(game.Log.ToString().Substring(atHome));
 		}
 
 		[Fact]
@@ -337,7 +308,7 @@ namespace Tests.Scenes
 			game.RunUntil(() => GameObject.Find(TOP + "Campaign_Shukeityu") != null);
 			Assert.True(GameMng.Inst.PlayerInfo.Campaign.IsCloseRead);
 			Assert.Equal(1, game.Log.ToString().Split("[API] campaign_set_close_read").Length - 1);
-			AssertRanClean(game, atHome);
+			GameSession.AssertRanClean(game.Log.ToString().Substring(atHome));
 		}
 	}
 }

@@ -18,8 +18,6 @@ namespace Tests.Scenes
 		private const string EQUIP = "UI_Equip/Camera/Anchor/Panel/";
 		private const string DECK = "UI_DeckOrganize/Camera/Anchor/Panel/";
 		private const string DECK_CARDS = DECK + "DeckTop/List/Grid/DeckPanel001/";
-		private const string YES_NO = "Dialog_SystemYesNo(Clone)";
-		private const string OK = "Dialog_SystemOk(Clone)";
 
 		/// <summary>A press (or send), then frames to let it work.</summary>
 		private static void Do(string command, int frames = 60)
@@ -80,19 +78,9 @@ namespace Tests.Scenes
 			EngineRuntime.RunFrames(300);
 			while (Application.loadedLevelName == "ZombieMergeResult")
 			{
-				Do(GameObject.Find(YES_NO) != null ? "send " + YES_NO + " onYes" : "press UI_ZombieMergeResult/Camera/Panel/PanelTouch", 100);
+				Do(GameObject.Find(GameSession.DIALOG_YES_NO) != null ? "send " + GameSession.DIALOG_YES_NO + " onYes" : "press UI_ZombieMergeResult/Camera/Panel/PanelTouch", 100);
 			}
 			EngineRuntime.RunFrames(300);
-		}
-
-		/// <summary>No exception, and errors only of missing art (a file the server has no pack for).</summary>
-		private static void AssertRanClean(string log)
-		{
-			Assert.DoesNotContain("[Exception]", log);
-			foreach (string line in log.Split('\n').Where(line => line.StartsWith("[Error]")))
-			{
-				Assert.Contains("No File!!", line);
-			}
 		}
 
 		private static CardInfo Card(int index)
@@ -119,7 +107,7 @@ namespace Tests.Scenes
 			string log = game.Log.ToString().Substring(atHome);
 			Assert.Contains("[Scene] ZombieMergeResult", log);
 			Assert.Contains("[API] card_fusion", log);
-			AssertRanClean(log);
+			GameSession.AssertRanClean(log);
 		}
 
 		[Fact]
@@ -130,7 +118,7 @@ namespace Tests.Scenes
 			Open(game, "Button_Merge", "ZombieMergeEmpower");
 			// Card 6 (106, rarity 3 at its level cap 20) is in focus; two rarity-0 cards give its 100 points for 200 gp.
 			MergeWithTwoCards("Button_ReDeath");
-			Do("send " + YES_NO + " onYes");
+			Do("send " + GameSession.DIALOG_YES_NO + " onYes");
 			TouchThroughResult(game);
 
 			Assert.Equal(1, Card(6).ReincarnateCount);
@@ -140,7 +128,7 @@ namespace Tests.Scenes
 			Assert.Equal(800, GameMng.Inst.PlayerInfo.Value.GP);
 			string log = game.Log.ToString().Substring(atHome);
 			Assert.True(log.IndexOf("[API] card_reincarnat_prepare") < log.IndexOf("[API] card_reincarnat\n"), log);
-			AssertRanClean(log);
+			GameSession.AssertRanClean(log);
 		}
 
 		[Fact]
@@ -155,13 +143,13 @@ namespace Tests.Scenes
 			Do("press UI_AbilityReset(Clone)/Status/Anchor/Panel/Ability4", 10);
 			Do("press UI_AbilityReset(Clone)/Button_Item");
 			Do("press UI_AbilityResetConfirmWnd(Clone)/Anchor/Panel/Button_OK", 100);
-			Do("send " + OK + " onOk");
+			Do("send " + GameSession.DIALOG_OK + " onOk");
 
 			Assert.Equal(new[] { 1, 2, 4 }, Card(6).CardAbility.GetAbilityTempIdAry());
 			Assert.Equal(0, GameMng.Inst.PlayerInfo.Value.Item.GetCnt(5));
 			string log = game.Log.ToString().Substring(atHome);
 			Assert.Contains("[API] card_ability_reset", log);
-			AssertRanClean(log);
+			GameSession.AssertRanClean(log);
 		}
 
 		[Fact]
@@ -174,9 +162,9 @@ namespace Tests.Scenes
 			Do("press " + MERGE + "Buttons/Button_Empower", 200);
 			Do("press " + MERGE + "CocktailList/Cocktail2", 30);
 			Do("press UICocktail(Clone)/Anchor/Panel/Btn_OK", 100);
-			Do("send " + OK + " onOk", 30);
+			Do("send " + GameSession.DIALOG_OK + " onOk", 30);
 			Do("press " + MERGE + "CocktailList/Cocktail3", 100);
-			Do("send " + OK + " onOk");
+			Do("send " + GameSession.DIALOG_OK + " onOk");
 
 			// Card 2 (102, ability 2): the attack gem's 5, and the ability gem's ability 1 in its free slot.
 			Assert.Equal(5, Card(2).ExtAtk);
@@ -186,7 +174,7 @@ namespace Tests.Scenes
 			string log = game.Log.ToString().Substring(atHome);
 			Assert.Contains("[API] item_consume_gem_param", log);
 			Assert.Contains("[API] item_consume_gem_ability", log);
-			AssertRanClean(log);
+			GameSession.AssertRanClean(log);
 		}
 
 		[Fact]
@@ -203,17 +191,7 @@ namespace Tests.Scenes
 			Assert.Equal(1100, GameMng.Inst.PlayerInfo.Value.GP);
 			string log = game.Log.ToString().Substring(atHome);
 			Assert.True(log.IndexOf("[API] card_sell") < log.LastIndexOf("[API] card_get_list"), log);
-			AssertRanClean(log);
-		}
-
-		/// <summary>Runs one of the client's card requests (it reports success or not) until the server has answered.</summary>
-		private static bool Request(GameSession game, Action<Action<bool>> send)
-		{
-			bool? result = null;
-			send(success => result = success);
-			game.RunUntil(() => result != null);
-			EngineRuntime.RunFrames(30);
-			return result.Value;
+			GameSession.AssertRanClean(log);
 		}
 
 		[Fact]
@@ -224,10 +202,10 @@ namespace Tests.Scenes
 			ZALDENEXNetAPICard api = ZALDENEXNetManager.SharedInstance.NetAPI.Card;
 
 			// Re-death before the card's points are full, a card the player lacks sold, a card merged into itself.
-			Assert.False(Request(game, done => api.RequestCardReincarnat(6, done)));
-			Assert.False(Request(game, done => api.RequestCardSell(new[] { 99 }, done)));
-			Assert.False(Request(game, done => api.RequestCardFusion(2, new[] { 2 }, (success, error) => done(success))));
-			Assert.True(Request(game, ZALDENEXNetManager.SharedInstance.NetAPI.Card.RequestCardGetList));
+			Assert.False(game.Request(done => api.RequestCardReincarnat(6, done)));
+			Assert.False(game.Request(done => api.RequestCardSell(new[] { 99 }, done)));
+			Assert.False(game.Request(done => api.RequestCardFusion(2, new[] { 2 }, (success, error) => done(success))));
+			Assert.True(game.Request(ZALDENEXNetManager.SharedInstance.NetAPI.Card.RequestCardGetList));
 			Assert.Equal(6, GameMng.Inst.PlayerInfo.Card.Num);
 			Assert.Equal(0, Card(6).ReincarnateCount);
 			Assert.Equal(1000, GameMng.Inst.PlayerInfo.Value.GP);
@@ -267,7 +245,7 @@ namespace Tests.Scenes
 			Do("press " + MENU + "Button_Back", 0);
 			game.RunUntil(() => Application.loadedLevelName == "Home");
 			EngineRuntime.RunFrames(300);
-			Assert.Null(GameObject.Find(OK));
+			Assert.Null(GameObject.Find(GameSession.DIALOG_OK));
 			Do("press UIFooter(Clone)/Anchor/Offset/Button_deadman", 0);
 			game.RunUntil(() => Application.loadedLevelName == "ZombieSelect");
 			EngineRuntime.RunFrames(300);
@@ -278,7 +256,7 @@ namespace Tests.Scenes
 			string log = game.Log.ToString().Substring(atHome);
 			Assert.Contains("[API] deck_update", log);
 			Assert.Contains("[API] deck_name_update", log);
-			AssertRanClean(log);
+			GameSession.AssertRanClean(log);
 		}
 
 		[Fact]
@@ -311,12 +289,12 @@ namespace Tests.Scenes
 			Do("press " + EQUIP + "Menu/Buttons/Button_Scrap", 200);
 			Do("press UIEquipItemList_dispose(Clone)/List/Grid/Equip3");
 			Do("press UIEquipItemSelectedList_dispose(Clone)/Button_Enter");
-			Do("send " + YES_NO + " onYes", 200);
+			Do("send " + GameSession.DIALOG_YES_NO + " onYes", 200);
 			Assert.Equal(new[] { 1 }, GameMng.Inst.PlayerInfo.Equip.EquipItems.Select(equip => equip.EquipIndex));
 			string log = game.Log.ToString().Substring(atHome);
 			string[] calls = { "equip_get_list", "equip_favorite", "equip_levelup", "equip_is_new", "equip_dispose" };
 			Assert.True(calls.All(call => log.Contains("[API] " + call)), log);
-			AssertRanClean(log);
+			GameSession.AssertRanClean(log);
 		}
 
 		[Fact]
@@ -341,7 +319,7 @@ namespace Tests.Scenes
 			Assert.Equal(6, GameMng.Inst.PlayerInfo.Equip.GetEquipByIndex(1).EquippedCardIndex);
 			string log = game.Log.ToString().Substring(atHome);
 			Assert.Contains("[API] card_equip", log);
-			AssertRanClean(log);
+			GameSession.AssertRanClean(log);
 		}
 
 		[Fact]
@@ -356,7 +334,7 @@ namespace Tests.Scenes
 			BackToCardMenu(game, EQUIP + "Infobar/InfoBar(Clone)/Right_Anchor_Battery/Button_Back");
 			string log = game.Log.ToString().Substring(atHome);
 			Assert.Contains("[API] equip_get_list", log);
-			AssertRanClean(log);
+			GameSession.AssertRanClean(log);
 		}
 
 		[Fact]
@@ -371,7 +349,7 @@ namespace Tests.Scenes
 			game.RunUntil(() => Application.loadedLevelName == "ZombieSelect");
 			string log = game.Log.ToString().Substring(atHome);
 			Assert.Contains("[API] collection_get_cardlist_all", log);
-			AssertRanClean(log);
+			GameSession.AssertRanClean(log);
 		}
 	}
 }

@@ -17,17 +17,7 @@ namespace Tests.Scenes
 		private const string LEAGUE = "UI Colosseum/Camera/Anchor/Panel/LeaguePanel/League_";
 		private const string DECKS = "UIColDeckSelect(Clone)/Root/Scroll/Grid/UIColDeckSelectPanel(Clone)_";
 		private const string ICONS = "UI_CharSelect/Camera/Anchor/Panel/Grid/Icon_";
-		private const string YES_NO = "Dialog_SystemYesNo(Clone)";
 		private const string RIVALS = "UIColRivalList(Clone)/Anchor/Panel/Popup_MatuhingList/Scroll/Grid/";
-
-		/// <summary>Runs one of the client's requests (it reports success or not) until the server has answered.</summary>
-		private static bool Request(GameSession game, Action<Action<bool>> send)
-		{
-			bool? result = null;
-			send(success => result = success);
-			game.RunUntil(() => result != null);
-			return result.Value;
-		}
 
 		/// <summary>
 		/// A new player at Home who has made decks as the deck editor sends them (deck_update): deck 1, the arena deck until
@@ -37,11 +27,11 @@ namespace Tests.Scenes
 		{
 			GameSession game = new GameSession();
 			game.RegisterToHome(name);
-			Assert.True(Request(game, AccessMng.RequestSynchroPlayerData));
+			Assert.True(game.Request(AccessMng.RequestSynchroPlayerData));
 			foreach ((int index, int[] cards) in new[] { (1, arenaCards) }.Concat(others))
 			{
 				DeckInfo deck = DeckInfo.NewData(cards).Clone(index, false, index == 1, "Deck" + index);
-				Assert.True(Request(game, done => ZALDENEXNetManager.SharedInstance.NetAPI.Deck.RequestDeckUpdate(deck, done)));
+				Assert.True(game.Request(done => ZALDENEXNetManager.SharedInstance.NetAPI.Deck.RequestDeckUpdate(deck, done)));
 			}
 			return game;
 		}
@@ -58,8 +48,8 @@ namespace Tests.Scenes
 		private static void JoinLeague(GameSession game, int index)
 		{
 			PlayerHost.Execute("press " + LEAGUE + index);
-			game.RunUntil(() => GameObject.Find(YES_NO) != null);
-			PlayerHost.Execute("send " + YES_NO + " onYes");
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_YES_NO) != null);
+			PlayerHost.Execute("send " + GameSession.DIALOG_YES_NO + " onYes");
 			game.RunUntil(() => GameObject.Find("UIColRivalList(Clone)") != null);
 			EngineRuntime.RunFrames(30);
 		}
@@ -156,8 +146,8 @@ namespace Tests.Scenes
 			OpenArena(game);
 			int atList = game.Log.ToString().Length;
 			PlayerHost.Execute("press " + LEAGUE + 1);
-			game.RunUntil(() => GameObject.Find(YES_NO) != null);
-			PlayerHost.Execute("send " + YES_NO + " onNo");
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_YES_NO) != null);
+			PlayerHost.Execute("send " + GameSession.DIALOG_YES_NO + " onNo");
 			Assert.DoesNotContain("[API] colosseum_join", Since(game, atList));
 			PlayerHost.Execute("press " + LEAGUE + 0);
 			game.RunUntil(() => GameObject.Find("UIColRivalList(Clone)") != null);
@@ -187,7 +177,7 @@ namespace Tests.Scenes
 			string log = Since(game, atRivals);
 			Assert.Contains("[API] colosseum_select_deck", log);
 			Assert.Equal(3, GameMng.Inst.PlayerInfo.Deck.ArenaDeckIndex);
-			Assert.True(Request(game, ZALDENEXNetManager.SharedInstance.NetAPI.Deck.RequestDeckGetList));
+			Assert.True(game.Request(ZALDENEXNetManager.SharedInstance.NetAPI.Deck.RequestDeckGetList));
 			Assert.Equal(3, GameMng.Inst.PlayerInfo.Deck.ArenaDeckIndex);
 			Assert.DoesNotContain("[Exception]", log);
 		}
@@ -262,9 +252,7 @@ namespace Tests.Scenes
 			JoinLeague(game, 0);
 			int atRivals = game.Log.ToString().Length;
 
-			PlayerHost.Execute("press UI Colosseum/Camera/Anchor/Panel/Button_Ranking");
-			game.RunUntil(() => GameMng.Inst.ColosseumMng.RankingList != null);
-			EngineRuntime.RunFrames(30);
+			game.PressAndWait("UI Colosseum/Camera/Anchor/Panel/Button_Ranking", () => GameMng.Inst.ColosseumMng.RankingList != null);
 
 			// The seed's two players of league 0 (40 and 15 points) above the player, who has none yet.
 			string row = "UI_ArenaRanking(Clone)/Root/scale/List/Grid/Ranking_List_00";
@@ -286,17 +274,14 @@ namespace Tests.Scenes
 			OpenArena(game);
 			int atArena = game.Log.ToString().Length;
 
-			PlayerHost.Execute("press UIColOption(Clone)/Anchor/Btn_Ticket");
-			game.RunUntil(() => GameObject.Find("UIColShop(Clone)/Anchor/List/Item0") != null);
-			EngineRuntime.RunFrames(30);
+			game.PressAndWait("UIColOption(Clone)/Anchor/Btn_Ticket", () => GameObject.Find("UIColShop(Clone)/Anchor/List/Item0") != null);
 			Assert.Equal("10", GameObject.Find("UIColShop(Clone)/Anchor/List/Item0/Label_Price").GetComponent<UILabel>().text);
 			Assert.Equal("10", GameObject.Find("UIColShop(Clone)/Anchor/Label_num").GetComponent<UILabel>().text);
 
 			// A ticket for the player's ten coins (coin_consume): two tickets, no coins.
 			PlayerHost.Execute("press UIColShop(Clone)/Anchor/List/Item0");
-			game.RunUntil(() => GameObject.Find(YES_NO) != null);
-			PlayerHost.Execute("send " + YES_NO + " onYes");
-			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_YES_NO) != null);
+			game.AnswerYes();
 			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
 			EngineRuntime.RunFrames(30);
 			Assert.Contains("[API] coin_consume", Since(game, atArena));
@@ -306,10 +291,10 @@ namespace Tests.Scenes
 			// Without coins the client offers the coin shop instead, and the server refuses a coin_consume sent all the same.
 			int atEmpty = game.Log.ToString().Length;
 			PlayerHost.Execute("press UIColShop(Clone)/Anchor/List/Item0");
-			game.RunUntil(() => GameObject.Find(YES_NO) != null);
-			PlayerHost.Execute("send " + YES_NO + " onNo");
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_YES_NO) != null);
+			PlayerHost.Execute("send " + GameSession.DIALOG_YES_NO + " onNo");
 			Assert.DoesNotContain("[API] coin_consume", Since(game, atEmpty));
-			Assert.False(Request(game, done => ZALDENEXNetManager.SharedInstance.NetAPI.Coin.ReqestCoinConsume(1, done)));
+			Assert.False(game.Request(done => ZALDENEXNetManager.SharedInstance.NetAPI.Coin.ReqestCoinConsume(1, done)));
 			Assert.Equal(2, GameMng.Inst.PlayerInfo.Value.ColosseumTicket);
 			PlayerHost.Execute("press UIColShop(Clone)/Anchor/Button_Close");
 			game.RunUntil(() => GameObject.Find("UIColShop(Clone)") == null);
@@ -356,9 +341,7 @@ namespace Tests.Scenes
 			OpenArena(game);
 			int atArena = game.Log.ToString().Length;
 
-			PlayerHost.Execute("press UIColOption(Clone)/Anchor/Btn_Chara");
-			game.RunUntil(() => Application.loadedLevelName == "CharSelect" && GameObject.Find(ICONS + 3) != null);
-			EngineRuntime.RunFrames(30);
+			game.PressAndWait("UIColOption(Clone)/Anchor/Btn_Chara", () => Application.loadedLevelName == "CharSelect" && GameObject.Find(ICONS + 3) != null);
 			Func<int, float> frame = id => GameObject.Find(ICONS + id + "/Frame").GetComponent<UISprite>().alpha;
 			Assert.Contains("[API] icon_get_list", Since(game, atArena));
 			Assert.Equal(1f, frame(1));

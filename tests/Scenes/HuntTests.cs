@@ -32,7 +32,7 @@ namespace Tests.Scenes
 			// The seed's two grounds: the one in the centre, and an event ground.
 			Assert.Equal(new[] { 1, 2 }, GameMng.Inst.HuntInfo.GetValidFieldInfo().ConvertAll(ground => ground.HuntID));
 			Assert.True(GameMng.Inst.HuntInfo.FindHuntStageInfo(2).isLimited);
-			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
+			PlayerHost.Execute("send " + GameSession.DIALOG_YES_NO + " onYes");
 			game.RunUntil(() => Application.loadedLevelName == "Hunt");
 
 			Assert.Contains("[API] hunt_start", game.Log.ToString().Substring(before));
@@ -132,7 +132,7 @@ namespace Tests.Scenes
 			StartHunt(game);
 
 			// The next start: the saved account logs in, hunt_retry_get finds the hunt, Home offers it, and yes starts it.
-			game.Restart();
+			game.BootToTitle();
 			PlayerHost.Execute("press " + GameSession.TITLE_PANEL + "Screen02_Title/Button_GameStart");
 			game.RunUntil(() =>
 			{
@@ -143,7 +143,7 @@ namespace Tests.Scenes
 				return Dialog_SystemYesNo.Exists;
 			});
 			Assert.Equal(1, GameMng.Inst.PlayerInfo.HuntRetryTemplateID);
-			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
+			PlayerHost.Execute("send " + GameSession.DIALOG_YES_NO + " onYes");
 			game.RunUntil(() => Application.loadedLevelName == "Hunt");
 
 			string log = game.Log.ToString();
@@ -208,7 +208,7 @@ namespace Tests.Scenes
 		private static void StartHunt(GameSession game)
 		{
 			ToCourse(game);
-			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
+			PlayerHost.Execute("send " + GameSession.DIALOG_YES_NO + " onYes");
 			game.RunUntil(() => Application.loadedLevelName == "Hunt");
 		}
 

@@ -10,19 +10,10 @@ namespace Tests.Scenes
 	[Collection(EngineCollection.Name)]
 	public class InventoryTests
 	{
-		/// <summary>Runs one of the client's requests (it reports success or not) until the server has answered.</summary>
-		private static bool Request(GameSession game, Action<Action<bool>> send)
-		{
-			bool? result = null;
-			send(success => result = success);
-			game.RunUntil(() => result != null);
-			return result.Value;
-		}
-
 		/// <summary>The client's own sync of the player data (player_get_sync, card_get_list, item_get_list).</summary>
 		private static void LoadCardsAndItems(GameSession game)
 		{
-			Assert.True(Request(game, AccessMng.RequestSynchroPlayerData));
+			Assert.True(game.Request(AccessMng.RequestSynchroPlayerData));
 		}
 
 		[Fact]
@@ -31,7 +22,7 @@ namespace Tests.Scenes
 			using var game = new GameSession();
 			game.RegisterToHome("Holder");
 			LoadCardsAndItems(game);
-			Assert.True(Request(game, GameMng.Inst.PlayerInfo.Equip.ReqEquipGetList));
+			Assert.True(game.Request(GameMng.Inst.PlayerInfo.Equip.ReqEquipGetList));
 
 			// The seed's six cards (the last at level 20), each with its stats worked out from the seed's Tm_card, rarity and personality.
 			PlayerCardInfo cards = GameMng.Inst.PlayerInfo.Card;
@@ -66,7 +57,7 @@ namespace Tests.Scenes
 
 			// The third slot made the field deck, with three of the player's cards in the order placed.
 			DeckInfo made = DeckInfo.NewData(new[] { 2, 0, 4 }).Clone(2, true, false, "Front");
-			Assert.True(Request(game, done => ZALDENEXNetManager.SharedInstance.NetAPI.Deck.RequestDeckUpdate(made, done)));
+			Assert.True(game.Request(done => ZALDENEXNetManager.SharedInstance.NetAPI.Deck.RequestDeckUpdate(made, done)));
 			int[] placed = made.GetCardIDAry();
 			Assert.Equal(placed, decks.FieldDeck.GetCardIDAry());
 
@@ -76,7 +67,7 @@ namespace Tests.Scenes
 				decks.FieldDeck.RemoveCardByIndex(0);
 			}
 			decks.FieldDeck.SetDeckName("Changed");
-			Assert.True(Request(game, ZALDENEXNetManager.SharedInstance.NetAPI.Deck.RequestDeckGetList));
+			Assert.True(game.Request(ZALDENEXNetManager.SharedInstance.NetAPI.Deck.RequestDeckGetList));
 			Assert.Equal(placed, decks.FieldDeck.GetCardIDAry());
 			Assert.Equal(2, decks.FieldDeckIndex);
 			Assert.Equal("Front", decks.FieldDeck.DeckName);
@@ -92,8 +83,8 @@ namespace Tests.Scenes
 			game.RegisterToHome("Cheater");
 			LoadCardsAndItems(game);
 
-			Assert.False(Request(game, done => ZALDENEXNetManager.SharedInstance.NetAPI.Deck.RequestDeckUpdate(PlayerDeckInfo.EDeckType.eField, new[] { 999 }, done)));
-			Assert.True(Request(game, ZALDENEXNetManager.SharedInstance.NetAPI.Deck.RequestDeckGetList));
+			Assert.False(game.Request(done => ZALDENEXNetManager.SharedInstance.NetAPI.Deck.RequestDeckUpdate(PlayerDeckInfo.EDeckType.eField, new[] { 999 }, done)));
+			Assert.True(game.Request(ZALDENEXNetManager.SharedInstance.NetAPI.Deck.RequestDeckGetList));
 			Assert.Equal(0, GameMng.Inst.PlayerInfo.Deck.FieldDeck.DeckNum);
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}

@@ -16,7 +16,6 @@ namespace Tests.Scenes
 	{
 		private const string QUEST_PANEL = "UI_Quest/Camera/Anchor/Panel/";
 		private const string QUEST_DETAIL = "UIQuestDetail(Clone)/Anchor/Panel/QuestDitail/scale/";
-		private const string BUTTONS = "UI_MissionVer2/Camera/Panel/UI_3DBtn/";
 		private const string ARROW = "Home_3DMap/Map/Building/MissionArrow(Clone)";
 		private const string RESULT = "UI_BattleResult/Camera_Result/Anchor/";
 		private const int MISSION_QUEST = 2;
@@ -33,34 +32,33 @@ namespace Tests.Scenes
 			int atHome = game.Log.ToString().Length;
 
 			// The quest building's arrow enters the mission; a step leads to the junction, whose left way leads to the treasure.
-			PlayerHost.Execute("press " + ARROW);
-			game.RunUntil(() => Application.loadedLevelName == "Mission");
-			Press(game, BUTTONS + "Btn_Walk");
-			Press(game, BUTTONS + "Btn_JunctionL");
-			Press(game, "UIMDummyBtn(Clone)/Button");
+			EnterMission(game);
+			game.PressWhenShown(GameSession.MISSION_BUTTONS + "Btn_Walk");
+			game.PressWhenShown(GameSession.MISSION_BUTTONS + "Btn_JunctionL");
+			game.PressWhenShown("UIMDummyBtn(Clone)/Button");
 			game.RunUntil(() => GameObject.Find("UITextTreasure(Clone)") != null);
 			EngineRuntime.RunFrames(60);
 			PlayerHost.Execute("swipe 480 320 480 320");
 			PlayerHost.Execute("swipe 480 320 480 320");
-			Press(game, "MUIWnd(Clone)/Button");
+			game.PressWhenShown("MUIWnd(Clone)/Button");
 			Assert.Equal(1100, GameMng.Inst.PlayerInfo.Value.GP);
 
 			// The battle room's door: the server fights the field deck against the room's zombies and the battle is replayed.
-			Press(game, BUTTONS + "Btn_Walk");
-			Press(game, BUTTONS + "Btn_DoorR");
+			game.PressWhenShown(GameSession.MISSION_BUTTONS + "Btn_Walk");
+			game.PressWhenShown(GameSession.MISSION_BUTTONS + "Btn_DoorR");
 			game.RunUntil(() => GameObject.Find("RoomScr/Mdl_Enemy") != null);
 			EngineRuntime.RunFrames(60);
 			PlayerHost.Execute("swipe 480 320 480 320");
 			game.RunUntil(() => Application.loadedLevelName == "CardBattle");
-			Press(game, RESULT + "Button_Next");
+			game.PressWhenShown(RESULT + "Button_Next");
 			Assert.Equal("Ruins zombies", GameObject.Find("Face_R/Name_Anchor_R/Battle_Name").GetComponent<UILabel>().text);
 			Assert.True(GameMng.Inst.CurrentCardBattleWin);
 			PlayerHost.Execute("press " + RESULT + "Sprite_OverAll");
 			game.RunUntil(() => Application.loadedLevelName == "Mission");
 
 			// On to the exit, which clears the mission: the quest is cleared (its reward not yet given), and the player is back Home.
-			Press(game, BUTTONS + "Btn_Walk");
-			Press(game, BUTTONS + "Btn_Walk");
+			game.PressWhenShown(GameSession.MISSION_BUTTONS + "Btn_Walk");
+			game.PressWhenShown(GameSession.MISSION_BUTTONS + "Btn_Walk");
 			game.RunUntil(() => Application.loadedLevelName == "Home");
 			Assert.Equal(QuestDefine.EState.eClear, QuestInfoMng.Inst.GetQuestInfo(MISSION_QUEST).QuestState);
 			Assert.Equal(1100, GameMng.Inst.PlayerInfo.Value.GP);
@@ -69,21 +67,16 @@ namespace Tests.Scenes
 			// The quest board's cleared quest receives its reward (quest_gain_bonus): the quest is complete and its 100 GP is a
 			// quest present in the box, which gives it once taken.
 			EngineRuntime.RunFrames(300);
-			PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_bar");
-			game.RunUntil(() => Application.loadedLevelName == "Quest");
-			EngineRuntime.RunFrames(300);
-			PlayerHost.Execute("press " + QUEST_PANEL + "Front/Button_Quest");
-			Press(game, QUEST_PANEL + "List/Quest_List_Quest/Quest_Grid/_No0002");
-			Press(game, QUEST_DETAIL + "Button_ReceiveReward");
+			ToQuestBoard(game);
+			game.PressWhenShown(QUEST_PANEL + "List/Quest_List_Quest/Quest_Grid/_No0002");
+			game.PressWhenShown(QUEST_DETAIL + "Button_ReceiveReward");
 			// The completed quest leaves the board's quest list for its cleared list.
 			game.RunUntil(() => QuestInfoMng.Inst.GetQuestInfo(MISSION_QUEST).QuestState == QuestDefine.EState.eComplete
 				&& GameObject.Find(QUEST_PANEL + "List/Quest_List_Quest/Quest_Grid/_No0002") == null);
 			GameServer.Player walker = game.Server.Api.FindPlayer(GameMng.Inst.PlayerInfo.PlayerID);
 			Assert.Equal(1100L, Convert.ToInt64(walker.Values["Gp"]));
 			int present = walker.Presents.Single(box => Convert.ToInt32(box.Value["Type"]) == QUEST_PRESENT).Key;
-			bool taken = false;
-			ZALDENEXNetManager.SharedInstance.NetAPI.Present.RequestPresentGain(new[] { present }, success => taken = success);
-			game.RunUntil(() => taken);
+			Assert.True(game.Request(done => ZALDENEXNetManager.SharedInstance.NetAPI.Present.RequestPresentGain(new[] { present }, done)));
 			Assert.Equal(1200L, Convert.ToInt64(walker.Values["Gp"]));
 			Assert.Equal(1200, GameMng.Inst.PlayerInfo.Value.GP);
 
@@ -91,7 +84,7 @@ namespace Tests.Scenes
 			AssertInOrder(log, "[Scene] Mission", "[API] mission_get_lastinfo", "[API] mission_step", "[API] mission_step", "[API] mission_process",
 				"[API] mission_step", "[API] mission_enter", "[Scene] CardBattle", "[Scene] CardBattle_Asset (additive)", "[Scene] Mission",
 				"[API] mission_step", "[API] mission_enter", "[Scene] Home", "[Scene] Quest", "[API] quest_gain_bonus", "[API] quest_get_list");
-			AssertNoFaults(log);
+			GameSession.AssertRanClean(log);
 		}
 
 		[Fact]
@@ -104,19 +97,18 @@ namespace Tests.Scenes
 			Restart(game);
 			game.RunUntil(() => Application.loadedLevelName == "Home" && GameObject.Find(ARROW) != null);
 			EngineRuntime.RunFrames(100);
-			PlayerHost.Execute("press " + ARROW);
-			game.RunUntil(() => Application.loadedLevelName == "Mission");
-			Press(game, BUTTONS + "Btn_Walk");
-			game.RunUntil(() => Shown(BUTTONS + "Btn_JunctionL"));
+			EnterMission(game);
+			game.PressWhenShown(GameSession.MISSION_BUTTONS + "Btn_Walk");
+			game.RunUntil(() => Shown(GameSession.MISSION_BUTTONS + "Btn_JunctionL"));
 
 			// Closed while the mission runs, the game starts again straight into it, where it was left (the junction).
-			System.IO.StringWriter restart = Restart(game);
+			Restart(game);
 			game.RunUntil(() => Application.loadedLevelName == "Mission");
-			game.RunUntil(() => Shown(BUTTONS + "Btn_JunctionL"));
-			string log = restart.ToString();
+			game.RunUntil(() => Shown(GameSession.MISSION_BUTTONS + "Btn_JunctionL"));
+			string log = game.Log.ToString();
 			Assert.DoesNotContain("[Scene] Home", log);
 			AssertInOrder(log, "[Scene] Mission", "[API] mission_get_lastinfo", "hex:1 type:eBranch");
-			AssertNoFaults(log.Substring(log.IndexOf("[Scene] Mission", StringComparison.Ordinal)));
+			GameSession.AssertRanClean(log.Substring(log.IndexOf("[Scene] Mission", StringComparison.Ordinal)));
 		}
 
 		[Fact]
@@ -126,31 +118,27 @@ namespace Tests.Scenes
 			game.RegisterToHome("Retirer");
 			StartMissionQuest(game);
 			int atHome = game.Log.ToString().Length;
-			PlayerHost.Execute("press " + ARROW);
-			game.RunUntil(() => Application.loadedLevelName == "Mission");
-			Press(game, BUTTONS + "Btn_Walk");
+			EnterMission(game);
+			game.PressWhenShown(GameSession.MISSION_BUTTONS + "Btn_Walk");
 
 			// The shortcut panel's exit leaves the mission for Home; the quest still runs.
-			Press(game, "UI_ShortCutR(Clone)/Anchor/Offset/Button_Exit");
-			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
+			game.PressWhenShown("UI_ShortCutR(Clone)/Anchor/Offset/Button_Exit");
+			PlayerHost.Execute("send " + GameSession.DIALOG_YES_NO + " onYes");
 			game.RunUntil(() => Application.loadedLevelName == "Home");
 			Assert.False(GameMng.Inst.MissionInfo.ExecMission);
 			Assert.Equal(QuestDefine.EState.eExec, QuestInfoMng.Inst.GetQuestInfo(MISSION_QUEST).QuestState);
 
 			// Its detail on the quest board gives it up: quest_giveup, and the quest can be taken again.
 			EngineRuntime.RunFrames(300);
-			PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_bar");
-			game.RunUntil(() => Application.loadedLevelName == "Quest");
-			EngineRuntime.RunFrames(300);
-			PlayerHost.Execute("press " + QUEST_PANEL + "Front/Button_Quest");
-			Press(game, QUEST_PANEL + "List/Quest_List_Quest/Quest_Grid/exec_No0002");
-			Press(game, QUEST_DETAIL + "Button_Annulement");
-			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
+			ToQuestBoard(game);
+			game.PressWhenShown(QUEST_PANEL + "List/Quest_List_Quest/Quest_Grid/exec_No0002");
+			game.PressWhenShown(QUEST_DETAIL + "Button_Annulement");
+			PlayerHost.Execute("send " + GameSession.DIALOG_YES_NO + " onYes");
 			game.RunUntil(() => QuestInfoMng.Inst.GetQuestInfo(MISSION_QUEST).QuestState == QuestDefine.EState.eCheck);
 
 			string log = game.Log.ToString().Substring(atHome);
 			AssertInOrder(log, "[Scene] Mission", "[API] mission_step", "[Scene] Home", "[Scene] Quest", "[API] quest_giveup");
-			AssertNoFaults(log);
+			GameSession.AssertRanClean(log);
 		}
 
 		[Fact]
@@ -160,38 +148,50 @@ namespace Tests.Scenes
 			game.RegisterToHome("Late");
 			StartMissionQuest(game);
 			int atHome = game.Log.ToString().Length;
-			PlayerHost.Execute("press " + ARROW);
-			game.RunUntil(() => Application.loadedLevelName == "Mission");
-			game.RunUntil(() => Shown(BUTTONS + "Btn_Walk"));
+			EnterMission(game);
+			game.RunUntil(() => Shown(GameSession.MISSION_BUTTONS + "Btn_Walk"));
 
 			// A week and a day later the quest's time is over: the next step's reply says so, and the mission retires.
 			DateTime later = DateTime.UtcNow.AddDays(8);
 			game.Server.Api.Clock = () => later;
-			Press(game, BUTTONS + "Btn_Walk");
+			game.PressWhenShown(GameSession.MISSION_BUTTONS + "Btn_Walk");
 			game.RunUntil(() => Application.loadedLevelName == "Home");
 			Assert.Equal(QuestDefine.EState.eCheck, QuestInfoMng.Inst.GetQuestInfo(MISSION_QUEST).QuestState);
 			Assert.False(GameMng.Inst.MissionInfo.ExecMission);
 			string log = game.Log.ToString().Substring(atHome);
 			AssertInOrder(log, "[Scene] Mission", "[API] mission_step", "[API] quest_giveup", "[Scene] Home");
-			AssertNoFaults(log);
+			GameSession.AssertRanClean(log);
 		}
 
 		/// <summary>Takes the seed's mission quest (No. 2) on the quest board and goes back Home, where its building shows the arrow.</summary>
 		private static void StartMissionQuest(GameSession game)
 		{
+			ToQuestBoard(game);
+			game.PressWhenShown(QUEST_PANEL + "List/Quest_List_Quest/Quest_Grid/uncheck_No0002");
+			game.PressWhenShown(QUEST_DETAIL + "Button_ReceiveOrder");
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_YES_NO) != null);
+			PlayerHost.Execute("send " + GameSession.DIALOG_YES_NO + " onYes");
+			game.RunUntil(() => GameObject.Find(QUEST_PANEL + "List/Quest_List_Quest/Quest_Grid/exec_No0002") != null);
+			game.PressWhenShown(QUEST_PANEL + "InfoBar(Clone)/Right_Anchor_Battery/Button_Back");
+			game.PressWhenShown(QUEST_PANEL + "InfoBar(Clone)/Right_Anchor_Battery/Button_Back");
+			game.RunUntil(() => Application.loadedLevelName == "Home" && GameObject.Find(ARROW) != null);
+			EngineRuntime.RunFrames(100);
+		}
+
+		/// <summary>The footer's bar button to the quest board, and its quest list.</summary>
+		private static void ToQuestBoard(GameSession game)
+		{
 			PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_bar");
 			game.RunUntil(() => Application.loadedLevelName == "Quest");
 			EngineRuntime.RunFrames(300);
 			PlayerHost.Execute("press " + QUEST_PANEL + "Front/Button_Quest");
-			Press(game, QUEST_PANEL + "List/Quest_List_Quest/Quest_Grid/uncheck_No0002");
-			Press(game, QUEST_DETAIL + "Button_ReceiveOrder");
-			game.RunUntil(() => GameObject.Find("Dialog_SystemYesNo(Clone)") != null);
-			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
-			game.RunUntil(() => GameObject.Find(QUEST_PANEL + "List/Quest_List_Quest/Quest_Grid/exec_No0002") != null);
-			Press(game, QUEST_PANEL + "InfoBar(Clone)/Right_Anchor_Battery/Button_Back");
-			Press(game, QUEST_PANEL + "InfoBar(Clone)/Right_Anchor_Battery/Button_Back");
-			game.RunUntil(() => Application.loadedLevelName == "Home" && GameObject.Find(ARROW) != null);
-			EngineRuntime.RunFrames(100);
+		}
+
+		/// <summary>The quest building's arrow at Home, into the mission.</summary>
+		private static void EnterMission(GameSession game)
+		{
+			PlayerHost.Execute("press " + ARROW);
+			game.RunUntil(() => Application.loadedLevelName == "Mission");
 		}
 
 		/// <summary>
@@ -200,42 +200,24 @@ namespace Tests.Scenes
 		/// </summary>
 		private static void GiveFieldDeck(GameSession game)
 		{
-			bool listed = false;
-			ZALDENEXNetManager.SharedInstance.NetAPI.Card.RequestCardGetList(success => listed = success);
-			game.RunUntil(() => listed);
+			Assert.True(game.Request(ZALDENEXNetManager.SharedInstance.NetAPI.Card.RequestCardGetList));
 			CardInfo[] cards = GameMng.Inst.PlayerInfo.Card.GetCardAry().OrderByDescending(card => card.BaseCardID).Take(3).ToArray();
-			bool stored = false;
-			ZALDENEXNetManager.SharedInstance.NetAPI.Deck.RequestDeckUpdate(new DeckInfo(cards, 0).Clone(0, true, false, "Field"), success => stored = success);
-			game.RunUntil(() => stored);
+			Assert.True(game.Request(done => ZALDENEXNetManager.SharedInstance.NetAPI.Deck.RequestDeckUpdate(new DeckInfo(cards, 0).Clone(0, true, false, "Field"), done)));
 		}
 
 		/// <summary>
 		/// Starts the game again on the same device and server, past the title (and the day's login bonus, if offered); what the
-		/// engine logs from then on.
+		/// engine logs from then on (game.Log).
 		/// </summary>
-		private static System.IO.StringWriter Restart(GameSession game)
+		private static void Restart(GameSession game)
 		{
-			System.IO.StringWriter log = EngineTest.Start("Title");
-			game.RunUntil(() => ZALDENEXApp.SharedInstance != null && ZALDENEXApp.SharedInstance.IsStartEnd);
-			EngineRuntime.RunFrames(30);
+			game.BootToTitle();
 			PlayerHost.Execute("press " + GameSession.TITLE_PANEL + "Screen02_Title/Button_GameStart");
 			game.RunUntil(() => Application.loadedLevelName != "Title" || GameObject.Find(GameSession.TITLE_PANEL + "TUI_LoginBonus(Clone)/Bonus/Button_OK") != null);
 			if (Application.loadedLevelName == "Title")
 			{
 				PlayerHost.Execute("press " + GameSession.TITLE_PANEL + "TUI_LoginBonus(Clone)/Bonus/Button_OK");
 			}
-			return log;
-		}
-
-		/// <summary>
-		/// Waits until the object at path is shown (a 3D button of the mission once the scene has set its buttons up) and the
-		/// footer's two-second tap guard is over, then presses it.
-		/// </summary>
-		private static void Press(GameSession game, string path)
-		{
-			game.RunUntil(() => GameObject.Find(path) != null && (!path.StartsWith(BUTTONS) || Shown(path)));
-			EngineRuntime.RunFrames(150);
-			PlayerHost.Execute("press " + path);
 		}
 
 		/// <summary>A 3D button of the mission is shown: the scene has set its buttons up and this one is on.</summary>
@@ -253,16 +235,6 @@ namespace Tests.Scenes
 				int found = log.IndexOf(line, at, StringComparison.Ordinal);
 				Assert.True(found >= 0, "missing in order: " + line);
 				at = found + line.Length;
-			}
-		}
-
-		/// <summary>No exception, and no error but the missing art of the cards' attribute icons (no attribute icon pack).</summary>
-		private static void AssertNoFaults(string log)
-		{
-			Assert.DoesNotContain("[Exception]", log);
-			foreach (string line in log.Split('\n'))
-			{
-				Assert.True(!line.StartsWith("[Error]") || line.StartsWith("[Error] [AttributeIconAtlasManager] No File!! : At_Attribute"), line);
 			}
 		}
 	}

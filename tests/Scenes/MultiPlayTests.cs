@@ -17,7 +17,6 @@ namespace Tests.Scenes
 	{
 		private const string PREPARE = "SceneMultiHuntPrepare(Clone)/";
 		private const string ROOM = PREPARE + "MatchingRoom/";
-		private const string YES_NO = "Dialog_SystemYesNo(Clone)";
 		private const string SHOOT = "UIMH_Shooter(Clone)/R/Button_Shoot";
 		private const string RESULT_NEXT = "UI_MultiHuntResult/Common/Button_Next";
 
@@ -28,9 +27,7 @@ namespace Tests.Scenes
 		private static void ToMultiPlay(GameSession game, string name)
 		{
 			game.RegisterToHome(name);
-			PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_multi");
-			game.RunUntil(() => GameObject.Find("UIMultiHuntGuide(Clone)") != null);
-			EngineRuntime.RunFrames(30);
+			game.PressAndWait("UIFooter(Clone)/Anchor/Offset/Button_multi", () => GameObject.Find("UIMultiHuntGuide(Clone)") != null);
 			PlayerHost.Execute("press UIMultiHuntGuide(Clone)/Button_Close");
 			EngineRuntime.RunFrames(30);
 		}
@@ -38,12 +35,8 @@ namespace Tests.Scenes
 		/// <summary>Opens a room for the chosen operation with the recruitment dialog's conditions, up to the matching room.</summary>
 		private static void OpenRoom(GameSession game)
 		{
-			PlayerHost.Execute("press " + PREPARE + "SelectOperation/Button_CreateRoom");
-			game.RunUntil(() => GameObject.Find("Dialog_Recruitment(Clone)/Button_OK") != null);
-			EngineRuntime.RunFrames(30);
-			PlayerHost.Execute("press Dialog_Recruitment(Clone)/Button_OK");
-			game.RunUntil(() => GameObject.Find(ROOM + "Button_Start") != null && GameObject.Find("ZALDENEXPhotonRPCCtrl(Clone)") != null);
-			EngineRuntime.RunFrames(30);
+			game.PressAndWait(PREPARE + "SelectOperation/Button_CreateRoom", () => GameObject.Find("Dialog_Recruitment(Clone)/Button_OK") != null);
+			game.PressAndWait("Dialog_Recruitment(Clone)/Button_OK", () => GameObject.Find(ROOM + "Button_Start") != null && GameObject.Find("ZALDENEXPhotonRPCCtrl(Clone)") != null);
 		}
 
 		/// <summary>
@@ -102,15 +95,6 @@ namespace Tests.Scenes
 			return game.Server.Api.Handle(new ApiRequest(api, body));
 		}
 
-		/// <summary>Runs one of the client's multiplay requests until the server has answered; whether it succeeded.</summary>
-		private static bool Request(GameSession game, System.Action<System.Action<bool>> send)
-		{
-			bool? result = null;
-			send(success => result = success);
-			game.RunUntil(() => result != null);
-			return result.Value;
-		}
-
 		[Fact]
 		public void MultiButtonLeadsToTheOperationsWithTheMapFilesDownloaded()
 		{
@@ -159,9 +143,7 @@ namespace Tests.Scenes
 			OpenRoom(game);
 
 			// New conditions with a password (room_update_info), a minute in the room (room_keepalive), then the room closed.
-			PlayerHost.Execute("press " + ROOM + "Button_ChangeCondition");
-			game.RunUntil(() => GameObject.Find("Dialog_Recruitment(Clone)/Button_OK") != null);
-			EngineRuntime.RunFrames(30);
+			game.PressAndWait(ROOM + "Button_ChangeCondition", () => GameObject.Find("Dialog_Recruitment(Clone)/Button_OK") != null);
 			PlayerHost.Execute("send Dialog_Recruitment(Clone)/Pass Submit 12345");
 			PlayerHost.Execute("press Dialog_Recruitment(Clone)/Button_OK");
 			game.RunUntil(() => game.Log.ToString().Contains("[API] multiplay_room_update_info"));
@@ -169,8 +151,8 @@ namespace Tests.Scenes
 			Assert.Contains("[API] multiplay_room_keepalive", game.Log.ToString());
 			Assert.Equal("12345", GameMng.Inst.MultiPlayInfo.RoomInfo.RecruitmentChangeRoomPassword);
 			PlayerHost.Execute("press " + ROOM + "Button_Close");
-			game.RunUntil(() => GameObject.Find(YES_NO) != null);
-			PlayerHost.Execute("send " + YES_NO + " onYes");
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_YES_NO) != null);
+			PlayerHost.Execute("send " + GameSession.DIALOG_YES_NO + " onYes");
 			game.RunUntil(() => GameObject.Find(PREPARE + "SelectOperation/List/Grid/Operation0000") != null);
 
 			// The room is gone from the server and from Photon, and the operations show again with the notice that the room
@@ -189,9 +171,7 @@ namespace Tests.Scenes
 			ToMultiPlay(game, "Dan");
 
 			// Join, by the room list: the other leader's room is listed (room_search).
-			PlayerHost.Execute("press " + PREPARE + "SelectOperation/Button_Join");
-			game.RunUntil(() => GameObject.Find("Dialog_Join(Clone)/Button_Search") != null);
-			EngineRuntime.RunFrames(30);
+			game.PressAndWait(PREPARE + "SelectOperation/Button_Join", () => GameObject.Find("Dialog_Join(Clone)/Button_Search") != null);
 			PlayerHost.Execute("press Dialog_Join(Clone)/Button_Search");
 			game.RunUntil(() => GameObject.Find(PREPARE + "RoomSelect/List/Grid/Room0000") != null);
 			Assert.Equal("Mia", GameMng.Inst.MultiPlayInfo.RoomInfo.RoomList[0].LeaderPlayerName);
@@ -208,9 +188,7 @@ namespace Tests.Scenes
 			using var game = new GameSession();
 			ToMultiPlay(game, "Eve");
 
-			PlayerHost.Execute("press " + PREPARE + "SelectOperation/Button_Join");
-			game.RunUntil(() => GameObject.Find("Dialog_Join(Clone)/Button_Random") != null);
-			EngineRuntime.RunFrames(30);
+			game.PressAndWait(PREPARE + "SelectOperation/Button_Join", () => GameObject.Find("Dialog_Join(Clone)/Button_Random") != null);
 			PlayerHost.Execute("press Dialog_Join(Clone)/Button_Random");
 			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
 
@@ -228,23 +206,23 @@ namespace Tests.Scenes
 			int leader = other.PlayerId;
 			ToMultiPlay(game, "Fay");
 			ZALDENEXNetAPIMultiPlay api = ZALDENEXNetManager.SharedInstance.NetAPI.MultiPlay;
-			Assert.True(Request(game, done => api.RequestMultiplayRoomSearch(1, 0, 0, 0, done)));
+			Assert.True(game.Request(done => api.RequestMultiplayRoomSearch(1, 0, 0, 0, done)));
 			MultiPlaySearchRoomInfo room = GameMng.Inst.MultiPlayInfo.RoomInfo.RoomList[0];
 			Assert.True(room.NeedPassword);
 
 			// A wrong password is refused with its code; the right one gets the room's Photon server and room.
 			ZALDENEX.Net.ServerResultCode refused = ZALDENEX.Net.ServerResultCode.SUCCESS;
-			Assert.True(Request(game, done => api.RequestMultiplayRoomJoinCheck(leader, room.OpenDateTime, "11111", null, res => { refused = res.ResultCode; done(!res.IsError); })) == false);
+			Assert.True(game.Request(done => api.RequestMultiplayRoomJoinCheck(leader, room.OpenDateTime, "11111", null, res => { refused = res.ResultCode; done(!res.IsError); })) == false);
 			Assert.Equal(ZALDENEX.Net.ServerResultCode.ERR_MULTIPLAY_INVALID_PASSWORD, refused);
-			Assert.True(Request(game, done => api.RequestMultiplayRoomJoinCheck(leader, room.OpenDateTime, "24680", done)));
+			Assert.True(game.Request(done => api.RequestMultiplayRoomJoinCheck(leader, room.OpenDateTime, "24680", done)));
 			Assert.Equal("room-Kai", GameMng.Inst.MultiPlayInfo.RoomInfo.RoomJoinCheck.PhotonRoomID);
 			Assert.Equal("127.0.0.1", GameMng.Inst.MultiPlayInfo.RoomInfo.RoomJoinCheck.PhotonUrl);
 
 			// Once its leader has started the hunt, the room takes nobody and is no longer listed.
 			Call(game, "multiplay_start", leader, other.SessionId, "leader_player_id=" + leader + "&operation_template_id=1&player_id_list_csv=" + leader);
-			Assert.True(Request(game, done => api.RequestMultiplayRoomJoinCheck(leader, room.OpenDateTime, "24680", null, res => { refused = res.ResultCode; done(!res.IsError); })) == false);
+			Assert.True(game.Request(done => api.RequestMultiplayRoomJoinCheck(leader, room.OpenDateTime, "24680", null, res => { refused = res.ResultCode; done(!res.IsError); })) == false);
 			Assert.Equal(ZALDENEX.Net.ServerResultCode.ERR_MULTIPLAY_ROOM_STARTED, refused);
-			Assert.True(Request(game, done => api.RequestMultiplayRoomSearch(1, 0, 0, 0, done)));
+			Assert.True(game.Request(done => api.RequestMultiplayRoomSearch(1, 0, 0, 0, done)));
 			Assert.Empty(GameMng.Inst.MultiPlayInfo.RoomInfo.RoomList);
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}
@@ -258,8 +236,8 @@ namespace Tests.Scenes
 
 			// Start (multiplay_start); the first wave comes more than ten seconds later, as on a slow connection.
 			PlayerHost.Execute("press " + ROOM + "Button_Start");
-			game.RunUntil(() => GameObject.Find(YES_NO) != null);
-			PlayerHost.Execute("send " + YES_NO + " onYes");
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_YES_NO) != null);
+			PlayerHost.Execute("send " + GameSession.DIALOG_YES_NO + " onYes");
 			game.RunUntil(() => GameObject.Find("SceneMultiHunt(Clone)") != null);
 			Assert.Equal(2, GameMng.Inst.MultiPlayInfo.AmmunitionNow);
 			System.Threading.Thread.Sleep(10500);
@@ -416,9 +394,7 @@ namespace Tests.Scenes
 		private static void SearchByLeader(GameSession game, string leader, bool switchTab, int found)
 		{
 			EngineRuntime.RunFrames(30);
-			PlayerHost.Execute("press " + PREPARE + "RoomSelect/Button_SearchWindow");
-			game.RunUntil(() => GameObject.Find("Dialog_Search(Clone)/Button_Search") != null);
-			EngineRuntime.RunFrames(30);
+			game.PressAndWait(PREPARE + "RoomSelect/Button_SearchWindow", () => GameObject.Find("Dialog_Search(Clone)/Button_Search") != null);
 			if (switchTab)
 			{
 				PlayerHost.Execute("press Dialog_Search(Clone)/Button_TabReader");

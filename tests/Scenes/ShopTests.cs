@@ -15,7 +15,6 @@ namespace Tests.Scenes
 		private const string HEADER = "UI_Home/Camera/UIHeaderAnchor/UIHeader/";
 		private const string LIST = "Root2D/Screen_Pay/CoinVendor/List_Coin/Grid/";
 		private const string RECOVER = "UIRecover/UIRoot/scale/";
-		private const string YES_NO = "Dialog_SystemYesNo(Clone)";
 
 		/// <summary>From Home, the header's pay button to the coin shop's list.</summary>
 		private static void ToCoinShop(GameSession game)
@@ -48,7 +47,7 @@ namespace Tests.Scenes
 			Assert.Equal("Coin3000", GameObject.Find(LIST + "98/Label_Name").GetComponent<UILabel>().text);
 
 			PlayerHost.Execute("press " + LIST + "99/Button_Buy");
-			PlayerHost.Execute("send " + YES_NO + " onYes");
+			PlayerHost.Execute("send " + GameSession.DIALOG_YES_NO + " onYes");
 			EngineRuntime.RunFrames(60);
 
 			string log = game.Log.ToString();
@@ -71,7 +70,7 @@ namespace Tests.Scenes
 			IABReceiver.purchaseSucceededEvent += keep;
 
 			PlayerHost.Execute("press " + LIST + "99/Button_Buy");
-			PlayerHost.Execute("send " + YES_NO + " onYes");
+			PlayerHost.Execute("send " + GameSession.DIALOG_YES_NO + " onYes");
 			game.RunUntil(() => GameMng.Inst.PlayerInfo.Value.Coin > 0);
 			EngineRuntime.RunFrames(10);
 			IABReceiver.purchaseSucceededEvent -= keep;
@@ -149,8 +148,7 @@ namespace Tests.Scenes
 			PlayerHost.Execute("press " + HEADER + "Right_Anchor_energy/Button_recover");
 			EngineRuntime.RunFrames(60);
 			PlayerHost.Execute("press " + RECOVER + "Button_Buy");
-			PlayerHost.Execute("send " + YES_NO + " onYes");
-			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+			game.AnswerYes();
 			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
 			EngineRuntime.RunFrames(30);
 
@@ -159,8 +157,7 @@ namespace Tests.Scenes
 			Assert.Equal("4", GameObject.Find(RECOVER + "Button_Use/Label").GetComponent<UILabel>().text);
 
 			PlayerHost.Execute("press " + RECOVER + "Button_Use");
-			PlayerHost.Execute("send " + YES_NO + " onYes");
-			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+			game.AnswerYes();
 
 			string log = game.Log.ToString();
 			Assert.Contains("[API] coin_consume", log);
@@ -178,7 +175,7 @@ namespace Tests.Scenes
 			PlayerHost.Execute("press " + HEADER + "Right_Anchor_energy/Button_recover");
 			EngineRuntime.RunFrames(60);
 			PlayerHost.Execute("press " + RECOVER + "Button_Buy");
-			PlayerHost.Execute("send " + YES_NO + " onYes");
+			PlayerHost.Execute("send " + GameSession.DIALOG_YES_NO + " onYes");
 			game.RunUntil(() => Application.loadedLevelName == "Pay");
 
 			Assert.DoesNotContain("[API] coin_consume", game.Log.ToString());
@@ -200,8 +197,7 @@ namespace Tests.Scenes
 			// The seed's second offer: a medicine for 5 medals, once; a new player has 5.
 			const string ROW = "UI_Medal/Camera/Anchor/Panel/List/Scroll/Grid/PanelList001/";
 			PlayerHost.Execute("press " + ROW + "ButtonExChange");
-			PlayerHost.Execute("send " + YES_NO + " onYes");
-			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+			game.AnswerYes();
 
 			Assert.Contains("[API] medal_consume", game.Log.ToString());
 			Assert.Equal("0/200", GameObject.Find("UI_Medal/Camera/Anchor/Panel/Medal/Label_Medal").GetComponent<UILabel>().text);

@@ -13,7 +13,6 @@ namespace Tests.Scenes
 	public class SystemTests
 	{
 		private const string FOOTER = "UIFooter(Clone)/Anchor/Offset/";
-		private const string DIALOG_YES_NO = "Dialog_SystemYesNo(Clone)";
 		private const long CLIENT_APP = 10000100;
 
 		/// <summary>The message of the open dialog of type T at path.</summary>
@@ -32,9 +31,7 @@ namespace Tests.Scenes
 		private static void PressWhileTheServerIsDown(GameSession game, string button)
 		{
 			game.Server.Stop();
-			PlayerHost.Execute("press " + FOOTER + button);
-			game.RunUntil(() => GameObject.Find(DIALOG_YES_NO) != null);
-			EngineRuntime.RunFrames(30);
+			game.PressAndWait(FOOTER + button, () => GameObject.Find(GameSession.DIALOG_YES_NO) != null);
 		}
 
 		[Fact]
@@ -44,9 +41,9 @@ namespace Tests.Scenes
 			game.RegisterToHome("Retry");
 			PressWhileTheServerIsDown(game, "Button_bar");
 
-			Assert.Equal(Localization.Localize("SYSTEM_CONNECT_RETRY"), Message<Dialog_SystemYesNo>(DIALOG_YES_NO));
+			Assert.Equal(Localization.Localize("SYSTEM_CONNECT_RETRY"), Message<Dialog_SystemYesNo>(GameSession.DIALOG_YES_NO));
 			game.Server.Start(game.Server.Port);
-			PlayerHost.Execute("send " + DIALOG_YES_NO + " onYes");
+			PlayerHost.Execute("send " + GameSession.DIALOG_YES_NO + " onYes");
 			game.RunUntil(() => Application.loadedLevelName == "Quest");
 
 			// quest_get_list went out twice: refused, then answered, and the button's path went on to the quest board.
@@ -63,7 +60,7 @@ namespace Tests.Scenes
 			PressWhileTheServerIsDown(game, "Button_bar");
 			game.Server.Start(game.Server.Port);
 			int declined = game.Log.ToString().Length;
-			PlayerHost.Execute("send " + DIALOG_YES_NO + " onNo");
+			PlayerHost.Execute("send " + GameSession.DIALOG_YES_NO + " onNo");
 			RunUntilBooted(game);
 
 			// Reboot cleared the app objects and loaded Title, whose new app booted and logged the saved account in.
@@ -89,7 +86,7 @@ namespace Tests.Scenes
 			game.RegisterToHome("Footer");
 			PressWhileTheServerIsDown(game, button);
 
-			Assert.Equal(Localization.Localize("SYSTEM_CONNECT_RETRY"), Message<Dialog_SystemYesNo>(DIALOG_YES_NO));
+			Assert.Equal(Localization.Localize("SYSTEM_CONNECT_RETRY"), Message<Dialog_SystemYesNo>(GameSession.DIALOG_YES_NO));
 			Assert.Equal("Home", Application.loadedLevelName);
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}
@@ -207,10 +204,10 @@ namespace Tests.Scenes
 		{
 			PlayerHost.Execute("key escape");
 			EngineRuntime.RunFrames(30);
-			Assert.Equal(Localization.Localize("SYSTEMPOP_ANDROID_BACK_00"), Message<Dialog_SystemYesNo>(DIALOG_YES_NO));
+			Assert.Equal(Localization.Localize("SYSTEMPOP_ANDROID_BACK_00"), Message<Dialog_SystemYesNo>(GameSession.DIALOG_YES_NO));
 			PlayerHost.Execute("key escape");
 			EngineRuntime.RunFrames(30);
-			Assert.Null(GameObject.Find(DIALOG_YES_NO));
+			Assert.Null(GameObject.Find(GameSession.DIALOG_YES_NO));
 		}
 
 		[Fact]
@@ -228,7 +225,7 @@ namespace Tests.Scenes
 			// "yes" quits.
 			PlayerHost.Execute("key escape");
 			EngineRuntime.RunFrames(30);
-			PlayerHost.Execute("send " + DIALOG_YES_NO + " onYes");
+			PlayerHost.Execute("send " + GameSession.DIALOG_YES_NO + " onYes");
 			Assert.True(EngineRuntime.QuitRequested);
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}

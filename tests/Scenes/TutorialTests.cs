@@ -76,7 +76,7 @@ namespace Tests.Scenes
 			Do("press UIRevolverHuntField(Clone)/Revolver/_Center", 200);
 			// The course window's tutorial talks, then leaves only the normal course on.
 			Do("press UICoursePopup(Clone)/Window_Tutorial/Button_NomalCourse", 100);
-			Do("send Dialog_SystemYesNo(Clone) onYes", 0);
+			Do("send " + GameSession.DIALOG_YES_NO + " onYes", 0);
 			game.RunUntil(() => Application.loadedLevelName == "Hunt");
 			string log = game.Log.ToString();
 			Assert.True(log.IndexOf(INCREMENT) < log.IndexOf("[API] hunt_start"));
@@ -145,7 +145,7 @@ namespace Tests.Scenes
 			Do("press " + QUEST_PANEL + "Front/Button_Quest", 100);
 			Do("press " + QUEST_PANEL + "List/Quest_List_Quest/Quest_Grid/uncheck_No0002", 100);
 			Do("press " + QUEST_DETAIL + "Button_ReceiveOrder", 30);
-			Do("send Dialog_SystemYesNo(Clone) onYes", 0);
+			Do("send " + GameSession.DIALOG_YES_NO + " onYes", 0);
 			ArriveHome(game);
 			Assert.Equal(5, GameMng.Inst.PlayerInfo.TutorialCount);
 

@@ -17,6 +17,8 @@ namespace Tests.TestSupport
 		public const string NAME_INPUT = TITLE_PANEL + "Screen03_User/NameInput/Input";
 		public const string NAME_NEXT = TITLE_PANEL + "Screen03_User/NameInput/Button_Next";
 		public const string DIALOG_OK = "Dialog_SystemOk(Clone)";
+		public const string DIALOG_YES_NO = "Dialog_SystemYesNo(Clone)";
+		public const string MISSION_BUTTONS = "UI_MissionVer2/Camera/Panel/UI_3DBtn/";
 
 		private readonly string m_oldDirectory;
 		private readonly string m_deviceDirectory;
@@ -105,14 +107,6 @@ namespace Tests.TestSupport
 			EngineRuntime.RunFrames(30);
 		}
 
-		/// <summary>The player's next start: Title again on the same device and server, its boot run up to the title button.</summary>
-		public void Restart()
-		{
-			Log = EngineTest.Start("Title");
-			RunUntil(() => ZALDENEXApp.SharedInstance.IsStartEnd);
-			EngineRuntime.RunFrames(30);
-		}
-
 		/// <summary>Runs frames until done holds; the server answers on its own threads, so this waits on it (at most 60 s, for a busy machine).</summary>
 		public void RunUntil(Func<bool> done)
 		{
@@ -121,6 +115,51 @@ namespace Tests.TestSupport
 			{
 				Assert.True(clock.Elapsed < TimeSpan.FromSeconds(60), "timed out; log:\n" + Log);
 				EngineRuntime.RunFrame();
+			}
+		}
+
+		/// <summary>Presses the object at path, runs until done holds and lets the screen settle.</summary>
+		public void PressAndWait(string path, Func<bool> done)
+		{
+			PlayerHost.Execute("press " + path);
+			RunUntil(done);
+			EngineRuntime.RunFrames(30);
+		}
+
+		/// <summary>
+		/// Waits until the object at path is shown (a mission's 3D button: once the scene has set its buttons up) and the footer's
+		/// two-second tap guard is over, then presses it.
+		/// </summary>
+		public void PressWhenShown(string path)
+		{
+			RunUntil(() => GameObject.Find(path) != null && (!path.StartsWith(MISSION_BUTTONS) || GameObject.Find("MBG01/Mdl_Btn")?.GetComponent<MUI3DBtnMng>() != null));
+			EngineRuntime.RunFrames(150);
+			PlayerHost.Execute("press " + path);
+		}
+
+		/// <summary>Answers the yes/no question with yes and runs until the OK dialog that follows is shown.</summary>
+		public void AnswerYes()
+		{
+			PlayerHost.Execute("send " + DIALOG_YES_NO + " onYes");
+			RunUntil(() => GameObject.Find(DIALOG_OK) != null);
+		}
+
+		/// <summary>Runs one of the client's requests (it reports success or not) until the server has answered; whether it succeeded.</summary>
+		public bool Request(Action<Action<bool>> send)
+		{
+			bool? result = null;
+			send(success => result = success);
+			RunUntil(() => result != null);
+			return result.Value;
+		}
+
+		/// <summary>No exception in log, and no error but of missing art (a file the server has no pack for).</summary>
+		public static void AssertRanClean(string log)
+		{
+			Assert.DoesNotContain("[Exception]", log);
+			foreach (string line in log.Split('\n'))
+			{
+				Assert.True(!line.StartsWith("[Error]") || line.Contains("No File!!"), line);
 			}
 		}
 	}
