@@ -1,13 +1,13 @@
 // The rules of the server stand-in's my-room calls (GameApiAzito.cs): friend requests, cheers and the draw, mail, presents
-// and the account transfer, called as the client signs them.
+// and the account transfer, as a client calls them.
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Security.Cryptography;
 using System.Text;
 using System.Web;
 using BlowFishCS;
 using GameServer;
+using Tests.TestSupport;
 using Xunit;
 
 namespace Tests.Azito
@@ -29,31 +29,14 @@ namespace Tests.Azito
 			m_api.Clock = () => m_now;
 		}
 
-		/// <summary>A registered player's signed session.</summary>
-		private sealed class Session
+		private ApiClient Register(string name)
 		{
-			public int PlayerId;
-			public int SessionId;
+			return new ApiClient(m_api, m_seed, name);
 		}
 
-		private Session Register(string name)
+		private uint Call(ApiClient player, string api, string form)
 		{
-			ApiReply login = m_api.Handle(Signed("user_login", "account_id=" + name + "-device"));
-			Session session = new Session { PlayerId = login.PlayerId, SessionId = login.SessionId };
-			Assert.Equal(SUCCESS, Call(session, "player_create", "player_name=" + HttpUtility.UrlEncode(Convert.ToBase64String(Encoding.UTF8.GetBytes(name)))));
-			return session;
-		}
-
-		private uint Call(Session session, string api, string form)
-		{
-			return m_api.Handle(Signed(api, "player_id=" + session.PlayerId + "&session_id=" + session.SessionId + "&" + form)).ResultCode;
-		}
-
-		/// <summary>The request as the client posts it: the form and its md5 signature with the seed's key.</summary>
-		private ApiRequest Signed(string api, string form)
-		{
-			byte[] hash = MD5.HashData(Encoding.UTF8.GetBytes(HttpUtility.UrlDecode(form + m_seed.SecretKey)));
-			return new ApiRequest(api, form + "&secret_key=" + Convert.ToHexString(hash).ToLowerInvariant());
+			return player.Call(api, form).ResultCode;
 		}
 
 		private object LinkState(int playerId, int otherId)
@@ -64,7 +47,7 @@ namespace Tests.Azito
 		[Fact]
 		public void AFriendRequestIsRefusedToOneselfToAFriendAndTwice()
 		{
-			Session alice = Register("Alice");
+			ApiClient alice = Register("Alice");
 			Assert.Equal(0x8069u, Call(alice, "friend_send", "target_player_id=" + alice.PlayerId + "&text=hi"));
 			Assert.Equal(0x8067u, Call(alice, "friend_send", "target_player_id=" + MIKA + "&text=hi"));
 			Assert.Equal(0x8068u, Call(alice, "friend_send", "target_player_id=" + REN + "&text=hi"));
@@ -79,7 +62,7 @@ namespace Tests.Azito
 		[Fact]
 		public void AFullFriendListTakesNoMoreFriends()
 		{
-			Session alice = Register("Alice");
+			ApiClient alice = Register("Alice");
 			m_api.FindPlayer(alice.PlayerId).Values["MaxFriend"] = 1;
 			Assert.Equal(0x8066u, Call(alice, "friend_send", "target_player_id=" + SORA + "&text=hi"));
 			object registered = m_api.FindPlayer(alice.PlayerId).FriendLinks[REN]["RegisterDate"];
@@ -90,7 +73,7 @@ namespace Tests.Azito
 		[Fact]
 		public void AnAnswerNamesTheRequestByItsDate_AndARefusalDropsItOnBothSides()
 		{
-			Session alice = Register("Alice");
+			ApiClient alice = Register("Alice");
 			long registered = Convert.ToInt64(m_api.FindPlayer(alice.PlayerId).FriendLinks[REN]["RegisterDate"]);
 			Assert.Equal(0x8069u, Call(alice, "friend_answer", "target_player_id=" + REN + "&register_date=" + (registered + 1) + "&answer=1"));
 			Assert.Equal(0x8069u, Call(alice, "friend_answer", "target_player_id=" + MIKA + "&register_date=" + registered + "&answer=1"));
@@ -104,7 +87,7 @@ namespace Tests.Azito
 		[Fact]
 		public void AFriendIsCheeredOnceAGameDay_AndThePointsStopAtTwenty()
 		{
-			Session alice = Register("Alice");
+			ApiClient alice = Register("Alice");
 			GameServer.Player player = m_api.FindPlayer(alice.PlayerId);
 			player.Values["FriendCheerPoint"] = 20;
 			Assert.Equal(SUCCESS, Call(alice, "friend_cheer", "target_player_id=" + MIKA));
@@ -122,7 +105,7 @@ namespace Tests.Azito
 		[Fact]
 		public void TheDrawNeedsTenCheerPoints()
 		{
-			Session alice = Register("Alice");
+			ApiClient alice = Register("Alice");
 			GameServer.Player player = m_api.FindPlayer(alice.PlayerId);
 			player.Values["FriendCheerPoint"] = 9;
 			Assert.Equal(0x8016u, Call(alice, "friend_consume_point", "x=0"));
@@ -138,8 +121,8 @@ namespace Tests.Azito
 		[Fact]
 		public void MailIsFoundBySenderAndDate_AndNotSentToOneself()
 		{
-			Session alice = Register("Alice");
-			Session bob = Register("Bob");
+			ApiClient alice = Register("Alice");
+			ApiClient bob = Register("Bob");
 			Assert.Equal(0x8060u, Call(alice, "message_send", "target_player_id=" + alice.PlayerId + "&title=t&text=x"));
 			Assert.Equal(SUCCESS, Call(alice, "message_send", "target_player_id=" + bob.PlayerId + "&title=t&text=one"));
 			Assert.Equal(SUCCESS, Call(alice, "message_send", "target_player_id=" + bob.PlayerId + "&title=t&text=two"));
@@ -160,7 +143,7 @@ namespace Tests.Azito
 		[Fact]
 		public void APresentNotInTheBoxIsABadRequest_AndNoneIsTaken()
 		{
-			Session alice = Register("Alice");
+			ApiClient alice = Register("Alice");
 			GameServer.Player player = m_api.FindPlayer(alice.PlayerId);
 			Assert.Equal(0x8013u, Call(alice, "present_gain", "present_index_list_csv=1,2"));
 			Assert.Equal(0x8013u, Call(alice, "present_gain", "present_index_list_csv=1,1"));
@@ -171,10 +154,9 @@ namespace Tests.Azito
 		}
 
 		/// <summary>Mika's session (the seed's player), logged in as her device would.</summary>
-		private Session Mika()
+		private ApiClient Mika()
 		{
-			ApiReply login = m_api.Handle(Signed("user_login", "account_id=seed-mika"));
-			return new Session { PlayerId = MIKA, SessionId = login.SessionId };
+			return new ApiClient(m_api, m_seed, "seed-mika", false);
 		}
 
 		private static string Goods(string types, string indexes, string values)
@@ -185,7 +167,7 @@ namespace Tests.Azito
 		[Fact]
 		public void APresentGoesOnlyToAFriend_WithGoodsHeld_FiveADay()
 		{
-			Session alice = Register("Alice");
+			ApiClient alice = Register("Alice");
 			GameServer.Player player = m_api.FindPlayer(alice.PlayerId);
 			int medicine = player.Items[1].Index;
 			Assert.Equal(0x801eu, Call(alice, "present_send", "target_player_id=" + SORA + "&message=&" + Goods("1", "1", "1")));
@@ -208,7 +190,7 @@ namespace Tests.Azito
 		[Fact]
 		public void ReceivingAPresentGivesItsGoods()
 		{
-			Session alice = Register("Alice");
+			ApiClient alice = Register("Alice");
 			int medicine = m_api.FindPlayer(alice.PlayerId).Items[1].Index;
 			Call(alice, "present_send", "target_player_id=" + MIKA + "&message=&" + Goods("1,2", "2," + medicine, "1,2"));
 			GameServer.Player mika = m_api.FindPlayer(MIKA);
@@ -222,9 +204,9 @@ namespace Tests.Azito
 		}
 
 		/// <summary>Alice offers Mika her card 1 for one medicine.</summary>
-		private Session OfferMika(out long date)
+		private ApiClient OfferMika(out long date)
 		{
-			Session alice = Register("Alice");
+			ApiClient alice = Register("Alice");
 			Assert.Equal(SUCCESS, Call(alice, "trade_send", "target_player_id=" + MIKA + "&" + Goods("1", "1", "1")
 				+ "&receive_type_list_csv=2&receive_template_id_list_csv=1&receive_value_list_csv=1&receive_level_list_csv=0&receive_personality_list_csv=-1"));
 			date = new DateTimeOffset(m_now).ToUnixTimeSeconds();
@@ -235,9 +217,9 @@ namespace Tests.Azito
 		public void AFinishedTradeGivesEachSideTheOthersGoods()
 		{
 			long date;
-			Session alice = OfferMika(out date);
+			ApiClient alice = OfferMika(out date);
 			Assert.False(m_api.FindPlayer(alice.PlayerId).Cards.ContainsKey(1));
-			Session mika = Mika();
+			ApiClient mika = Mika();
 			string trade = "target_player_id=" + alice.PlayerId + "&register_date=" + date;
 			Assert.Equal(0x805eu, Call(mika, "trade_end", "target_player_id=" + alice.PlayerId + "&register_date=" + (date + 1) + "&card_index_list_csv=-1&entry_index_list_csv=-1"));
 			Assert.Equal(0x8059u, Call(alice, "trade_end", "target_player_id=" + MIKA + "&register_date=" + date + "&card_index_list_csv=-1&entry_index_list_csv=-1"));
@@ -258,7 +240,7 @@ namespace Tests.Azito
 		public void ACancelledTradeGivesTheGoodsBack()
 		{
 			long date;
-			Session alice = OfferMika(out date);
+			ApiClient alice = OfferMika(out date);
 			Assert.Equal(SUCCESS, Call(Mika(), "trade_cancel", "target_player_id=" + alice.PlayerId + "&register_date=" + date));
 			Assert.Equal(0x8059u, Call(alice, "trade_cancel", "target_player_id=" + MIKA + "&register_date=" + date));
 			Assert.Equal(SUCCESS, Call(alice, "trade_gain", "target_player_id=" + MIKA + "&register_date=" + date));
@@ -273,7 +255,7 @@ namespace Tests.Azito
 		public void ATradeSentBackAsksAgain_AndTheSenderFinishesIt()
 		{
 			long date;
-			Session alice = OfferMika(out date);
+			ApiClient alice = OfferMika(out date);
 			// Mika asks for Alice's card of template 102 instead, and puts nothing in yet.
 			Assert.Equal(SUCCESS, Call(Mika(), "trade_resend", "target_player_id=" + alice.PlayerId + "&register_date=" + date + "&send_card_index_list_csv=-1"
 				+ "&receive_type_list_csv=1&receive_template_id_list_csv=102&receive_value_list_csv=1&receive_level_list_csv=0&receive_personality_list_csv=-1"));
@@ -288,7 +270,7 @@ namespace Tests.Azito
 		public void AnOfferRunsOutOfTimeAfterThreeDays()
 		{
 			long date;
-			Session alice = OfferMika(out date);
+			ApiClient alice = OfferMika(out date);
 			m_now = m_now.AddDays(3).AddSeconds(1);
 			Assert.Equal(0x8059u, Call(Mika(), "trade_end", "target_player_id=" + alice.PlayerId + "&register_date=" + date + "&card_index_list_csv=-1&entry_index_list_csv=-1"));
 			Assert.Equal(SUCCESS, Call(alice, "trade_gain", "target_player_id=" + MIKA + "&register_date=" + date));
@@ -298,8 +280,7 @@ namespace Tests.Azito
 		[Fact]
 		public void TheTransferPasswordIsCheckedEncrypted_AndServesOnce()
 		{
-			ApiReply login = m_api.Handle(Signed("user_login", "account_id=new-device"));
-			Session device = new Session { PlayerId = login.PlayerId, SessionId = login.SessionId };
+			ApiClient device = new ApiClient(m_api, m_seed, "new-device", false);
 			string mika = HttpUtility.UrlEncode(Convert.ToBase64String(Encoding.UTF8.GetBytes("Mika")));
 			BlowFish cipher = new BlowFish("<BLOWFISH_KEY_HEX>");
 			Assert.Equal(0x8015u, Call(device, "player_transfer", "player_name=" + mika + "&password=mika2026"));
@@ -307,9 +288,9 @@ namespace Tests.Azito
 			Assert.Equal(SUCCESS, Call(device, "player_transfer", "player_name=" + mika + "&password=" + cipher.Encrypt_ECB("mika2026")));
 
 			// Logged in on the new device as Mika, the taking over is finished: the password does not serve again.
-			ApiReply mikaLogin = m_api.Handle(Signed("user_login", "account_id=seed-mika"));
-			Assert.Equal(MIKA, mikaLogin.PlayerId);
-			Assert.Equal(SUCCESS, Call(new Session { PlayerId = MIKA, SessionId = mikaLogin.SessionId }, "player_transfer_finish", "x=0"));
+			ApiClient mikaDevice = Mika();
+			Assert.Equal(MIKA, mikaDevice.PlayerId);
+			Assert.Equal(SUCCESS, Call(mikaDevice, "player_transfer_finish", "x=0"));
 			Assert.Equal(0x8015u, Call(device, "player_transfer", "player_name=" + mika + "&password=" + cipher.Encrypt_ECB("mika2026")));
 		}
 	}

@@ -1,4 +1,6 @@
 // The my-room jobs of 003 (Azito): Home's access button leads to the device menu, whose tabs list what the server holds.
+using System.Collections.Generic;
+using System.Linq;
 using Player;
 using Tests.TestSupport;
 using UnityEngine;
@@ -133,11 +135,15 @@ namespace Tests.Scenes
 		}
 
 		[Fact]
-		public void CheeringAFriendGivesACheerPoint()
+		public void FriendTabListsTheFriendsAndCheeringOneGivesACheerPoint()
 		{
 			using var game = new GameSession();
 			ToAzito(game);
 			AcPanelFriendF friend = OpenTab<AcPanelFriendF>(game, "btn_friend");
+			// The seed's one friend is the list's one row, under the friend list's grid.
+			Assert.Equal("Mika", friend.Info.PlayerName);
+			Assert.Same(GameObject.Find("UIFriend(Clone)/Friend/SearchFriend_List/Grid").transform, friend.transform.parent);
+			Assert.Contains("[API] friend_get_list", game.Log.ToString());
 			game.PressAndWait(PathOf(friend) + "/Button_Cheer", () => GameObject.Find(GameSession.DIALOG_OK) != null);
 			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
 			EngineRuntime.RunFrames(30);
@@ -187,16 +193,22 @@ namespace Tests.Scenes
 			game.PressAndWait(CONV + "Button_ConvStart", () => GameObject.Find(GameSession.DIALOG_OK) != null);
 		}
 
+		/// <summary>A new device takes over the seed's Mika with her transfer password: past the notice and the login bonus to Home.</summary>
+		private static void TransferMika(GameSession game)
+		{
+			BootToTransfer(game, "Mika", "mika2026");
+			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+			game.RunUntil(() => GameObject.Find(GameSession.TITLE_PANEL + "TUI_LoginBonus(Clone)/Bonus/Button_OK") != null);
+			EngineRuntime.RunFrames(30);
+			PlayerHost.Execute("press " + GameSession.TITLE_PANEL + "TUI_LoginBonus(Clone)/Bonus/Button_OK");
+			game.RunUntil(() => Application.loadedLevelName == "Home");
+		}
+
 		[Fact]
 		public void TransferTakesOverASeedPlayer()
 		{
 			using var game = new GameSession();
-			BootToTransfer(game, "Mika", "mika2026");
-			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
-			game.RunUntil(() => GameObject.Find("UI_Title/Camera/Anchor/Panel/TUI_LoginBonus(Clone)/Bonus/Button_OK") != null);
-			EngineRuntime.RunFrames(30);
-			PlayerHost.Execute("press UI_Title/Camera/Anchor/Panel/TUI_LoginBonus(Clone)/Bonus/Button_OK");
-			game.RunUntil(() => Application.loadedLevelName == "Home");
+			TransferMika(game);
 
 			// The device logged in as Mika (her account saved); the transfer password is used up.
 			Assert.Equal("seed-mika", ZALDENEXApp.SharedInstance.LocalData.Login.AccountID);
@@ -215,7 +227,8 @@ namespace Tests.Scenes
 			BootToTransfer(game, "Mika", "wrong123");
 
 			// The server refused it: the client's dialog is up, no login followed, the input is back for another try.
-			Assert.Equal(1, CountOf(game.Log.ToString(), "[API] user_login"));
+			string log = game.Log.ToString();
+			Assert.Equal(log.IndexOf("[API] user_login"), log.LastIndexOf("[API] user_login"));
 			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
 			EngineRuntime.RunFrames(30);
 			Assert.NotNull(GameObject.Find(CONV + "Button_ConvStart"));
@@ -228,12 +241,7 @@ namespace Tests.Scenes
 		/// </summary>
 		private static void ToAzitoAsMika(GameSession game)
 		{
-			BootToTransfer(game, "Mika", "mika2026");
-			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
-			game.RunUntil(() => GameObject.Find("UI_Title/Camera/Anchor/Panel/TUI_LoginBonus(Clone)/Bonus/Button_OK") != null);
-			EngineRuntime.RunFrames(30);
-			PlayerHost.Execute("press UI_Title/Camera/Anchor/Panel/TUI_LoginBonus(Clone)/Bonus/Button_OK");
-			game.RunUntil(() => Application.loadedLevelName == "Home");
+			TransferMika(game);
 			EngineRuntime.RunFrames(300);
 			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
 			EngineRuntime.RunFrames(30);
@@ -262,8 +270,8 @@ namespace Tests.Scenes
 			Assert.Equal(2, mika.Items[1].Count);
 			game.PressAndWait(PathOf(Find<UIAcPanelTrade>()), () => GameObject.Find("UITradeWndComplete(Clone)/Button_Enter") != null);
 			game.PressAndWait("UITradeWndComplete(Clone)/Button_Enter", () => GameObject.Find(GameSession.DIALOG_OK) != null);
-			System.Collections.Generic.List<System.Collections.Generic.Dictionary<string, object>> goods =
-				(System.Collections.Generic.List<System.Collections.Generic.Dictionary<string, object>>)System.Linq.Enumerable.Last(mika.Presents.Values)["Entries"];
+			List<Dictionary<string, object>> goods =
+				(List<Dictionary<string, object>>)mika.Presents.Values.Last()["Entries"];
 			Assert.Equal(101, goods[0]["TemplateId"]);
 			Assert.False(game.Server.Api.FindPlayer(1002).Cards.ContainsKey(1));
 			string log = game.Log.ToString();
@@ -336,21 +344,11 @@ namespace Tests.Scenes
 			// present_send: the card left Mika (on the server and in the client's list) and waits in Ren's box with the message.
 			Assert.False(game.Server.Api.FindPlayer(1001).Cards.ContainsKey(1));
 			Assert.Null(GameMng.Inst.PlayerInfo.Card.GetCardByID(1));
-			System.Collections.Generic.Dictionary<string, object> present = System.Linq.Enumerable.Last(game.Server.Api.FindPlayer(1002).Presents.Values);
+			Dictionary<string, object> present = game.Server.Api.FindPlayer(1002).Presents.Values.Last();
 			Assert.Equal("For you", present["Message"]);
-			Assert.Equal(101, ((System.Collections.Generic.List<System.Collections.Generic.Dictionary<string, object>>)present["Entries"])[0]["TemplateId"]);
+			Assert.Equal(101, ((List<Dictionary<string, object>>)present["Entries"])[0]["TemplateId"]);
 			Assert.Contains("[API] present_send", game.Log.ToString());
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
-		}
-
-		private static int CountOf(string text, string part)
-		{
-			int count = 0;
-			for (int at = text.IndexOf(part); at >= 0; at = text.IndexOf(part, at + 1))
-			{
-				count++;
-			}
-			return count;
 		}
 
 		[Fact]
@@ -384,28 +382,16 @@ namespace Tests.Scenes
 		}
 
 		[Fact]
-		public void PresentTabListsThePresents()
+		public void PresentTabListsThePresentsAndReceivingOneSendsPresentGainAndTheListDropsIt()
 		{
 			using var game = new GameSession();
 			ToAzito(game);
 			AcPanelPresentR panel = OpenTab<AcPanelPresentR>(game, "btn_present");
-
 			// The seed's present box holds one present: its panel is the grid's one row, not yet received.
 			Assert.Equal(1, panel.Info.index);
 			Assert.Same(GameObject.Find("UIPresentRecieve(Clone)/Present_List/Grid").transform, panel.transform.parent);
 			Assert.Contains("[API] present_get_list", game.Log.ToString());
-			Assert.DoesNotContain("[Exception]", game.Log.ToString());
-		}
-
-		[Fact]
-		public void ReceivingAPresentSendsPresentGainAndTheListDropsIt()
-		{
-			using var game = new GameSession();
-			ToAzito(game);
-			AcPanelPresentR panel = OpenTab<AcPanelPresentR>(game, "btn_present");
-			PlayerHost.Execute("press UIPresentRecieve(Clone)/Present_List/Grid/" + panel.name);
-			game.RunUntil(() => GameObject.Find("UIPresentWndR(Clone)/Button_Enter") != null);
-			EngineRuntime.RunFrames(30);
+			game.PressAndWait(PathOf(panel), () => GameObject.Find("UIPresentWndR(Clone)/Button_Enter") != null);
 			PlayerHost.Execute("press UIPresentWndR(Clone)/Button_Enter");
 			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
 
@@ -415,58 +401,24 @@ namespace Tests.Scenes
 			Assert.Empty(GameMng.Inst.PlayerInfo.Present.GetPresentList(false));
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}
-	
-		[Fact]
-		public void FriendTabListsTheFriends()
-		{
-			using var game = new GameSession();
-			ToAzito(game);
-			AcPanelFriendF panel = OpenTab<AcPanelFriendF>(game, "btn_friend");
 
-			// The seed's one friend is the list's one row, under the friend list's grid.
-			Assert.Equal("Mika", panel.Info.PlayerName);
-			Assert.Same(GameObject.Find("UIFriend(Clone)/Friend/SearchFriend_List/Grid").transform, panel.transform.parent);
-			Assert.Contains("[API] friend_get_list", game.Log.ToString());
-			Assert.DoesNotContain("[Exception]", game.Log.ToString());
-		}
-	
 		[Fact]
-		public void MailTabListsTheMessages()
-		{
-			using var game = new GameSession();
-			ToAzito(game);
-			UIAcPanelMailR panel = OpenTab<UIAcPanelMailR>(game, "btn_mail");
-
-			// The friends load first, then the seed's one mail is the inbox's one row.
-			Assert.Equal("Hello", panel.Info.Subject);
-			Assert.Same(GameObject.Find("UIMailRecieve(Clone)/Mail_List/Grid").transform, panel.transform.parent);
-			string log = game.Log.ToString();
-			Assert.True(log.IndexOf("[API] friend_get_list") < log.IndexOf("[API] message_get_list"));
-			Assert.DoesNotContain("[Exception]", log);
-		}
-	
-		[Fact]
-		public void ReadingAMailMarksItRead()
+		public void MailTabListsTheMessages_AReadMailIsMarkedRead_AndDeletingItEmptiesTheInbox()
 		{
 			using var game = new GameSession();
 			ToAzito(game);
 			UIAcPanelMailR mail = OpenTab<UIAcPanelMailR>(game, "btn_mail");
-			game.PressAndWait(PathOf(mail), () => GameObject.Find("UIMail_WndR(Clone)") != null);
+			// The friends load first, then the seed's one mail is the inbox's one row.
+			Assert.Equal("Hello", mail.Info.Subject);
+			Assert.Same(GameObject.Find("UIMailRecieve(Clone)/Mail_List/Grid").transform, mail.transform.parent);
+			string log = game.Log.ToString();
+			Assert.True(log.IndexOf("[API] friend_get_list") < log.IndexOf("[API] message_get_list"));
 
 			// message_set_read: the server keeps it read, the window shows its text.
+			game.PressAndWait(PathOf(mail), () => GameObject.Find("UIMail_WndR(Clone)") != null);
 			Assert.Equal("Welcome to the room.", GameObject.Find("UIMail_WndR(Clone)/Label_Message").GetComponent<UILabel>().text);
 			Assert.Equal(0L, System.Convert.ToInt64(game.Server.Api.FindPlayer(GameMng.Inst.PlayerInfo.PlayerID).Mail[0]["IsNew"]));
 			Assert.Contains("[API] message_set_read", game.Log.ToString());
-			Assert.DoesNotContain("[Exception]", game.Log.ToString());
-		}
-
-		[Fact]
-		public void DeletingAMailEmptiesTheInbox()
-		{
-			using var game = new GameSession();
-			ToAzito(game);
-			UIAcPanelMailR mail = OpenTab<UIAcPanelMailR>(game, "btn_mail");
-			game.PressAndWait(PathOf(mail), () => GameObject.Find("UIMail_WndR(Clone)") != null);
 			game.PressAndWait("UIMail_WndR(Clone)/Button_Remove", () => GameObject.Find(GameSession.DIALOG_YES_NO) != null);
 			game.AnswerYes();
 			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
@@ -494,7 +446,7 @@ namespace Tests.Scenes
 			game.RunUntil(() => Find<UIAcMailSend>() != null);
 
 			// message_send: Mika's inbox holds the new mail from the player.
-			System.Collections.Generic.Dictionary<string, object> sent = game.Server.Api.FindPlayer(1001).Mail[0];
+			Dictionary<string, object> sent = game.Server.Api.FindPlayer(1001).Mail[0];
 			Assert.Equal("See you at the bar", sent["Text"]);
 			Assert.Equal(GameMng.Inst.PlayerInfo.PlayerID, sent["TargetPlayerId"]);
 			Assert.Contains("[API] message_send", game.Log.ToString());

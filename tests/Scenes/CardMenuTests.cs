@@ -6,6 +6,7 @@ using Player;
 using Tests.TestSupport;
 using UnityEngine;
 using Xunit;
+using static Tests.TestSupport.GameSession;
 
 namespace Tests.Scenes
 {
@@ -19,38 +20,13 @@ namespace Tests.Scenes
 		private const string DECK = "UI_DeckOrganize/Camera/Anchor/Panel/";
 		private const string DECK_CARDS = DECK + "DeckTop/List/Grid/DeckPanel001/";
 
-		/// <summary>A press (or send), then frames to let it work.</summary>
-		private static void Do(string command, int frames = 60)
-		{
-			PlayerHost.Execute(command);
-			EngineRuntime.RunFrames(frames);
-		}
-
 		/// <summary>A new player from Title to Home, then Home's card button to the card menu; the log's length at Home.</summary>
 		private static int ToCardMenu(GameSession game, string name)
 		{
 			game.RegisterToHome(name);
 			int atHome = game.Log.ToString().Length;
-			Do("press UIFooter(Clone)/Anchor/Offset/Button_deadman", 0);
-			game.RunUntil(() => Application.loadedLevelName == "ZombieSelect");
-			EngineRuntime.RunFrames(300);
+			game.PressToScene("UIFooter(Clone)/Anchor/Offset/Button_deadman", "ZombieSelect");
 			return atHome;
-		}
-
-		/// <summary>A return button, then the card menu loaded and started again.</summary>
-		private static void BackToCardMenu(GameSession game, string button)
-		{
-			Do("press " + button, 0);
-			game.RunUntil(() => Application.loadedLevelName == "ZombieSelect");
-			EngineRuntime.RunFrames(300);
-		}
-
-		/// <summary>A card menu button, then its scene loaded and started.</summary>
-		private static void Open(GameSession game, string button, string scene)
-		{
-			Do("press " + MENU + button, 0);
-			game.RunUntil(() => Application.loadedLevelName == scene);
-			EngineRuntime.RunFrames(300);
 		}
 
 		/// <summary>The merge screen's card list sorted by rarity, lowest first (its first card, 102, in focus).</summary>
@@ -93,7 +69,7 @@ namespace Tests.Scenes
 		{
 			using var game = new GameSession();
 			int atHome = ToCardMenu(game, "Merger");
-			Open(game, "Button_Merge", "ZombieMergeEmpower");
+			game.PressToScene(MENU + "Button_Merge", "ZombieMergeEmpower");
 			SortByRarityLow();
 			MergeWithTwoCards("Button_Merge");
 			TouchThroughResult(game);
@@ -115,7 +91,7 @@ namespace Tests.Scenes
 		{
 			using var game = new GameSession();
 			int atHome = ToCardMenu(game, "Reborn");
-			Open(game, "Button_Merge", "ZombieMergeEmpower");
+			game.PressToScene(MENU + "Button_Merge", "ZombieMergeEmpower");
 			// Card 6 (106, rarity 3 at its level cap 20) is in focus; two rarity-0 cards give its 100 points for 200 gp.
 			MergeWithTwoCards("Button_ReDeath");
 			Do("send " + GameSession.DIALOG_YES_NO + " onYes");
@@ -136,7 +112,7 @@ namespace Tests.Scenes
 		{
 			using var game = new GameSession();
 			int atHome = ToCardMenu(game, "Retrainer");
-			Open(game, "Button_Merge", "ZombieMergeEmpower");
+			game.PressToScene(MENU + "Button_Merge", "ZombieMergeEmpower");
 			// Card 6 holds 1, 2, 3; slot 1 (ability 1, again) is dropped and slot 4 (ability 4, open at level 15) taken.
 			Do("press MUICardStatusL(Clone)/Anchor/Panel/Button_AbilityReset", 120);
 			Do("press UI_AbilityReset(Clone)/Status/Anchor/Panel/Ability1", 10);
@@ -157,7 +133,7 @@ namespace Tests.Scenes
 		{
 			using var game = new GameSession();
 			int atHome = ToCardMenu(game, "Jeweller");
-			Open(game, "Button_Merge", "ZombieMergeEmpower");
+			game.PressToScene(MENU + "Button_Merge", "ZombieMergeEmpower");
 			SortByRarityLow();
 			Do("press " + MERGE + "Buttons/Button_Empower", 200);
 			Do("press " + MERGE + "CocktailList/Cocktail2", 30);
@@ -182,7 +158,7 @@ namespace Tests.Scenes
 		{
 			using var game = new GameSession();
 			int atHome = ToCardMenu(game, "Seller");
-			Open(game, "Button_Sell", "ZombieMergeEmpower");
+			game.PressToScene(MENU + "Button_Sell", "ZombieMergeEmpower");
 			Do("press " + CARDS + "SelCard0", 30);
 			Do("press " + MERGE + "Sell/Button_Sell");
 			Do("press UISellConfirm(Clone)/Anchor/Panel/UI_Sell/Button_OK", 200);
@@ -217,15 +193,15 @@ namespace Tests.Scenes
 			using var game = new GameSession();
 			int atHome = ToCardMenu(game, "Captain");
 			// A card placed in the first deck, which also becomes the arena deck; leaving stores it.
-			Open(game, "Button_Deck", "DeckOrganize");
+			game.PressToScene(MENU + "Button_Deck", "DeckOrganize");
 			Do("press " + DECK_CARDS + "Card00/CardButton", 200);
 			Do("press " + CARDS + "SelCard0", 200);
 			Do("press UI_DeckTopMenu(Clone)/Decks/Button_Arena", 30);
-			BackToCardMenu(game, DECK + "Infobar/Infobar(Clone)/Right_Anchor_Battery/Button_Back");
+			game.PressToScene(DECK + "Infobar/Infobar(Clone)/Right_Anchor_Battery/Button_Back", "ZombieSelect");
 			Assert.Equal(new[] { 6 }, GameMng.Inst.PlayerInfo.Deck.FieldDeck.GetCardIDAry());
 
 			// The auto edit fills it; the second card is dragged up and out; leaving stores it; then it is renamed.
-			Open(game, "Button_Deck", "DeckOrganize");
+			game.PressToScene(MENU + "Button_Deck", "DeckOrganize");
 			Do("press UI_DeckTopMenu(Clone)/Others/Button_Auto");
 			// An arena deck while a colosseum runs: the auto edit asks for the league first (the first, which has no card limits).
 			Do("press UILeagueVariableWnd(Clone)/Anchor/Panel/Obj/Grid/league_display0");
@@ -238,18 +214,14 @@ namespace Tests.Scenes
 			Do("press " + DECK_CARDS + "Card01/Card", 0);
 			Input.FeedTouches();
 			EngineRuntime.RunFrames(60);
-			BackToCardMenu(game, DECK + "Infobar/Infobar(Clone)/Right_Anchor_Battery/Button_Back");
+			game.PressToScene(DECK + "Infobar/Infobar(Clone)/Right_Anchor_Battery/Button_Back", "ZombieSelect");
 			Assert.Equal(new[] { 6, 4, 3, 2, 1 }, GameMng.Inst.PlayerInfo.Deck.FieldDeck.GetCardIDAry());
 
 			// Back at Home the field deck stands: no notice to make one. Then the deck is renamed.
-			Do("press " + MENU + "Button_Back", 0);
-			game.RunUntil(() => Application.loadedLevelName == "Home");
-			EngineRuntime.RunFrames(300);
+			game.PressToScene(MENU + "Button_Back", "Home");
 			Assert.Null(GameObject.Find(GameSession.DIALOG_OK));
-			Do("press UIFooter(Clone)/Anchor/Offset/Button_deadman", 0);
-			game.RunUntil(() => Application.loadedLevelName == "ZombieSelect");
-			EngineRuntime.RunFrames(300);
-			Open(game, "Button_Deck", "DeckOrganize");
+			game.PressToScene("UIFooter(Clone)/Anchor/Offset/Button_deadman", "ZombieSelect");
+			game.PressToScene(MENU + "Button_Deck", "DeckOrganize");
 			Do("press " + DECK + "DeckTop/Info/Button_Name", 10);
 			Do("send " + DECK + "DeckTop/Info/Input Submit Front", 100);
 			Assert.Equal("Front", GameMng.Inst.PlayerInfo.Deck.FieldDeck.DeckName);
@@ -265,7 +237,7 @@ namespace Tests.Scenes
 			using var game = new GameSession();
 			int atHome = ToCardMenu(game, "Smith");
 			// Gear 1 favoured, then mixed with gear 2 (gear 3 looked at and put back): level 2 for a kit and 100 gp.
-			Open(game, "Button_Gear", "Equip");
+			game.PressToScene(MENU + "Button_Gear", "Equip");
 			Do("press " + EQUIP + "Menu/List/Grid/Equip1", 30);
 			Do("press " + EQUIP + "Menu/InfoView/Button_Favorite", 30);
 			Do("press " + EQUIP + "Menu/Buttons/Button_Mixing", 200);
@@ -276,7 +248,7 @@ namespace Tests.Scenes
 			Do("press UIEquipItemEffect(Clone)/Camera/Anchor/Panel/Button_Screen", 100);
 			Do("press UIEquipItemEffect(Clone)/Camera/Anchor/Panel/Button_Screen", 200);
 			Do("press " + EQUIP + "Infobar/InfoBar(Clone)/Right_Anchor_Battery/Button_Back", 200);
-			BackToCardMenu(game, EQUIP + "Infobar/InfoBar(Clone)/Right_Anchor_Battery/Button_Back");
+			game.PressToScene(EQUIP + "Infobar/InfoBar(Clone)/Right_Anchor_Battery/Button_Back", "ZombieSelect");
 			EquipInfo gear = GameMng.Inst.PlayerInfo.Equip.GetEquipByIndex(1);
 			Assert.Equal(2, gear.Level);
 			Assert.True(gear.IsFavorite);
@@ -285,7 +257,7 @@ namespace Tests.Scenes
 			Assert.Equal(900, GameMng.Inst.PlayerInfo.Value.GP);
 
 			// Gear 3 thrown away from the gear menu's disposal.
-			Open(game, "Button_Gear", "Equip");
+			game.PressToScene(MENU + "Button_Gear", "Equip");
 			Do("press " + EQUIP + "Menu/Buttons/Button_Scrap", 200);
 			Do("press UIEquipItemList_dispose(Clone)/List/Grid/Equip3");
 			Do("press UIEquipItemSelectedList_dispose(Clone)/Button_Enter");
@@ -303,10 +275,8 @@ namespace Tests.Scenes
 			using var game = new GameSession();
 			int atHome = ToCardMenu(game, "Outfitter");
 			// The gear menu's equip button opens the deck; the auto edit fills the first deck; gear mode, the first card's gear.
-			Open(game, "Button_Gear", "Equip");
-			Do("press " + EQUIP + "Menu/Buttons/Button_Equip", 0);
-			game.RunUntil(() => Application.loadedLevelName == "DeckOrganize");
-			EngineRuntime.RunFrames(300);
+			game.PressToScene(MENU + "Button_Gear", "Equip");
+			game.PressToScene(EQUIP + "Menu/Buttons/Button_Equip", "DeckOrganize");
 			Do("press UI_DeckTopMenu(Clone)/Others/Button_Auto");
 			Do("press UIAutoEdit(Clone)/Anchor/Panel/AutoEditPopup/Ok");
 			Do("press UI_DeckTopMenu(Clone)/Others/Button_Equip");
@@ -327,11 +297,11 @@ namespace Tests.Scenes
 		{
 			using var game = new GameSession();
 			int atHome = ToCardMenu(game, "Scrapper");
-			Open(game, "Button_Scrap", "Equip");
+			game.PressToScene(MENU + "Button_Scrap", "Equip");
 			Assert.True(UnityEngine.Object.FindObjectOfType<CardScrap>().gameObject.activeSelf);
 			Assert.Null(GameObject.Find(EQUIP + "Menu"));
 
-			BackToCardMenu(game, EQUIP + "Infobar/InfoBar(Clone)/Right_Anchor_Battery/Button_Back");
+			game.PressToScene(EQUIP + "Infobar/InfoBar(Clone)/Right_Anchor_Battery/Button_Back", "ZombieSelect");
 			string log = game.Log.ToString().Substring(atHome);
 			Assert.Contains("[API] equip_get_list", log);
 			GameSession.AssertRanClean(log);
@@ -342,7 +312,7 @@ namespace Tests.Scenes
 		{
 			using var game = new GameSession();
 			int atHome = ToCardMenu(game, "Collector");
-			Open(game, "Button_Zukan", "Zukan");
+			game.PressToScene(MENU + "Button_Zukan", "Zukan");
 			Assert.Equal(6, GameMng.Inst.PlayerInfo.Collection.CollectionNum);
 
 			Do("press UI_Zukan/Camera/Anchor/Panel/Button_Back", 0);

@@ -139,9 +139,7 @@ namespace Tests.Scenes
 
 			// Back at the league list (Home, then the arena again): another league needs a ticket, so the client offers the
 			// ticket shop instead; the joined league's session goes on without one (and without the first entry's question).
-			PlayerHost.Execute("press UI Colosseum/Camera/Anchor/Panel/InfoBar(Clone)/Right_Anchor_Battery/Button_Back");
-			game.RunUntil(() => Application.loadedLevelName == "Home");
-			EngineRuntime.RunFrames(300);
+			game.PressToScene("UI Colosseum/Camera/Anchor/Panel/InfoBar(Clone)/Right_Anchor_Battery/Button_Back", "Home");
 			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
 			OpenArena(game);
 			int atList = game.Log.ToString().Length;
@@ -309,9 +307,7 @@ namespace Tests.Scenes
 			OpenArena(game);
 			int atArena = game.Log.ToString().Length;
 
-			PlayerHost.Execute("press UIColOption(Clone)/Anchor/Btn_Edit");
-			game.RunUntil(() => Application.loadedLevelName == "DeckOrganize");
-			EngineRuntime.RunFrames(300);
+			game.PressToScene("UIColOption(Clone)/Anchor/Btn_Edit", "DeckOrganize");
 			// The arena deck gets the first card, becomes the field deck too, and is filled by the auto edit, which asks for the
 			// league first; leaving stores the decks and goes back to the arena.
 			foreach (string press in new[] { "UI_DeckOrganize/Camera/Anchor/Panel/DeckTop/List/Grid/DeckPanel001/Card00/CardButton",
@@ -369,33 +365,6 @@ namespace Tests.Scenes
 		{
 			game.RunUntil(() => Application.loadedLevelName == "Colosseum" && GameObject.Find("UIColOption(Clone)") != null);
 			EngineRuntime.RunFrames(30);
-		}
-
-		[Fact]
-		public void TheRuleButtonOpensTheMedalExchangeWithTheServersShopList()
-		{
-			using var game = new GameSession();
-			game.RegisterToHome("Medal");
-			OpenArena(game);
-			int atArena = game.Log.ToString().Length;
-
-			PlayerHost.Execute("press UIColOption(Clone)/Anchor/Button_Rule");
-			game.RunUntil(() => Application.loadedLevelName == "MedalExchange");
-			EngineRuntime.RunFrames(100);
-
-			string log = game.Log.ToString().Substring(atArena);
-			Assert.Contains("[API] medal_get_medal_shop_list", log);
-			Assert.Equal("5/200", GameObject.Find("UI_Medal/Camera/Anchor/Panel/Medal/Label_Medal").GetComponent<UILabel>().text);
-			// The seed's first offer (a colosseum ticket for 10 medals) is listed.
-			string row = "UI_Medal/Camera/Anchor/Panel/List/Scroll/Grid/" + GameObject.Find("Grid").transform.GetChild(0).name + "/";
-			Assert.Equal("10", GameObject.Find(row + "Label_medal").GetComponent<UILabel>().text);
-			Assert.DoesNotContain("[Error]", log);
-			Assert.DoesNotContain("[Exception]", log);
-
-			// With too few medals (a new player has 5) the exchange is refused by the client (no medal_consume).
-			PlayerHost.Execute("press " + row + "ButtonExChange");
-			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
-			Assert.DoesNotContain("[API] medal_consume", game.Log.ToString());
 		}
 	}
 }

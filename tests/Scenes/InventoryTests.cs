@@ -48,12 +48,17 @@ namespace Tests.Scenes
 		}
 
 		[Fact]
-		public void DeckUpdateStoresTheFieldDeckThatDeckGetListReturns()
+		public void DeckUpdateStoresTheFieldDeckThatDeckGetListReturns_AndRefusesACardThePlayerDoesNotHold()
 		{
 			using var game = new GameSession();
 			game.RegisterToHome("Decker");
 			LoadCardsAndItems(game);
 			PlayerDeckInfo decks = GameMng.Inst.PlayerInfo.Deck;
+
+			// A card the player does not hold: refused, no deck stored.
+			Assert.False(game.Request(done => ZALDENEXNetManager.SharedInstance.NetAPI.Deck.RequestDeckUpdate(PlayerDeckInfo.EDeckType.eField, new[] { 999 }, done)));
+			Assert.True(game.Request(ZALDENEXNetManager.SharedInstance.NetAPI.Deck.RequestDeckGetList));
+			Assert.Equal(0, decks.FieldDeck.DeckNum);
 
 			// The third slot made the field deck, with three of the player's cards in the order placed.
 			DeckInfo made = DeckInfo.NewData(new[] { 2, 0, 4 }).Clone(2, true, false, "Front");
@@ -73,19 +78,6 @@ namespace Tests.Scenes
 			Assert.Equal("Front", decks.FieldDeck.DeckName);
 			Assert.Contains("[API] deck_update", game.Log.ToString());
 			Assert.Contains("[API] deck_get_list", game.Log.ToString());
-			Assert.DoesNotContain("[Exception]", game.Log.ToString());
-		}
-
-		[Fact]
-		public void DeckUpdateWithACardThePlayerDoesNotHoldIsRefused()
-		{
-			using var game = new GameSession();
-			game.RegisterToHome("Cheater");
-			LoadCardsAndItems(game);
-
-			Assert.False(game.Request(done => ZALDENEXNetManager.SharedInstance.NetAPI.Deck.RequestDeckUpdate(PlayerDeckInfo.EDeckType.eField, new[] { 999 }, done)));
-			Assert.True(game.Request(ZALDENEXNetManager.SharedInstance.NetAPI.Deck.RequestDeckGetList));
-			Assert.Equal(0, GameMng.Inst.PlayerInfo.Deck.FieldDeck.DeckNum);
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}
 	}

@@ -181,9 +181,7 @@ namespace Tests.Scenes
 		/// <summary>The footer's bar button to the quest board, and its quest list.</summary>
 		private static void ToQuestBoard(GameSession game)
 		{
-			PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_bar");
-			game.RunUntil(() => Application.loadedLevelName == "Quest");
-			EngineRuntime.RunFrames(300);
+			game.PressToScene("UIFooter(Clone)/Anchor/Offset/Button_bar", "Quest");
 			PlayerHost.Execute("press " + QUEST_PANEL + "Front/Button_Quest");
 		}
 

@@ -3,7 +3,6 @@
 // changed, kept alive and closed; rooms are searched; the hunt is started, its waves shot and its result rewarded.
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
 using GameServer;
 using Player;
 using Tests.TestSupport;
@@ -41,41 +40,39 @@ namespace Tests.Scenes
 
 		/// <summary>
 		/// Another player, registered on the same server, opens a room of the seed's operation (trend 1) through the server's
-		/// own calls, as its client would; returns its login (its player id and session).
+		/// own calls, as its client would.
 		/// </summary>
-		private static ApiReply OpenOthersRoom(GameSession game, string name, string password)
+		private static ApiClient OpenOthersRoom(GameSession game, string name, string password)
 		{
-			ApiReply login = RegisterOther(game, name);
-			OpenRoomOf(game, login, name, password);
-			return login;
+			ApiClient other = RegisterOther(game, name);
+			OpenRoomOf(other, name, password);
+			return other;
 		}
 
-		/// <summary>Another player registered on the same server by its client's calls; its login (player id and session).</summary>
-		private static ApiReply RegisterOther(GameSession game, string name)
+		/// <summary>Another player registered on the same server by its client's calls.</summary>
+		private static ApiClient RegisterOther(GameSession game, string name)
 		{
-			ApiReply login = Call(game, "user_login", 0, 0, "account_id=other-" + name);
-			Call(game, "player_create", login.PlayerId, login.SessionId, "player_name=" + System.Convert.ToBase64String(Encoding.UTF8.GetBytes(name)));
-			return login;
+			return new ApiClient(game.Server.Api, new Seed(GameServerHost.DefaultSeedPath), name);
 		}
 
 		/// <summary>The other player opens a room of the seed's operation (trend 1, the given password).</summary>
-		private static void OpenRoomOf(GameSession game, ApiReply other, string name, string password)
+		private static void OpenRoomOf(ApiClient other, string name, string password)
 		{
-			Call(game, "multiplay_room_open_check", other.PlayerId, other.SessionId, "operation_template_id=1&trend=1&target=1&password=" + password);
-			Assert.Equal(ResultCode.SUCCESS, Call(game, "multiplay_room_open", other.PlayerId, other.SessionId, "photon_index=1&photon_room_id=room-" + name).ResultCode);
+			other.Call("multiplay_room_open_check", "operation_template_id=1&trend=1&target=1&password=" + password);
+			Assert.Equal(ResultCode.SUCCESS, other.Call("multiplay_room_open", "photon_index=1&photon_room_id=room-" + name).ResultCode);
 		}
 
 		/// <summary>The other player opens a room alone and starts its hunt; the server's answer to the start.</summary>
-		private static ApiReply StartOthersHunt(GameSession game, ApiReply other, string name)
+		private static ApiReply StartOthersHunt(ApiClient other, string name)
 		{
-			OpenRoomOf(game, other, name, "");
-			return Call(game, "multiplay_start", other.PlayerId, other.SessionId, "leader_player_id=" + other.PlayerId + "&operation_template_id=1&player_id_list_csv=" + other.PlayerId);
+			OpenRoomOf(other, name, "");
+			return other.Call("multiplay_start", "leader_player_id=" + other.PlayerId + "&operation_template_id=1&player_id_list_csv=" + other.PlayerId);
 		}
 
 		/// <summary>The other player's result of its hunt (cleared, or failed at a wave); the reward groups of RocMultiplayResult and its first-clear flag.</summary>
-		private static List<int> ResultOf(GameSession game, ApiReply other, bool clear, int failedWave, out bool firstClear)
+		private static List<int> ResultOf(ApiClient other, bool clear, int failedWave, out bool firstClear)
 		{
-			ApiReply reply = Call(game, "multiplay_result", other.PlayerId, other.SessionId, "leader_player_id=" + other.PlayerId + "&operation_template_id=1&result_clear_flg="
+			ApiReply reply = other.Call("multiplay_result", "leader_player_id=" + other.PlayerId + "&operation_template_id=1&result_clear_flg="
 				+ (clear ? 1 : 0) + "&result_clear_time=60000&player_id_list_csv=" + other.PlayerId + "&failed_wave_index=" + failedWave);
 			List<object> result = (List<object>)reply.Records[reply.RecordNames.IndexOf("RocMultiplayResult")];
 			List<int> groups = new List<int>();
@@ -85,14 +82,6 @@ namespace Tests.Scenes
 			}
 			firstClear = (int)result[5] == 1;
 			return groups;
-		}
-
-		/// <summary>A call of another client straight to the server (the client's debug form, signed with the plain key).</summary>
-		private static ApiReply Call(GameSession game, string api, int playerId, int sessionId, string form)
-		{
-			string key = new Seed(GameServerHost.DefaultSeedPath).SecretKey;
-			string body = "debug=1&player_id=" + playerId + "&session_id=" + sessionId + "&" + form + "&secret_key=" + key;
-			return game.Server.Api.Handle(new ApiRequest(api, body));
 		}
 
 		[Fact]
@@ -202,7 +191,7 @@ namespace Tests.Scenes
 		public void JoinCheckTakesTheRightPasswordAndRefusesAWrongOneOrAStartedRoom()
 		{
 			using var game = new GameSession();
-			ApiReply other = OpenOthersRoom(game, "Kai", "24680");
+			ApiClient other = OpenOthersRoom(game, "Kai", "24680");
 			int leader = other.PlayerId;
 			ToMultiPlay(game, "Fay");
 			ZALDENEXNetAPIMultiPlay api = ZALDENEXNetManager.SharedInstance.NetAPI.MultiPlay;
@@ -212,15 +201,15 @@ namespace Tests.Scenes
 
 			// A wrong password is refused with its code; the right one gets the room's Photon server and room.
 			ZALDENEX.Net.ServerResultCode refused = ZALDENEX.Net.ServerResultCode.SUCCESS;
-			Assert.True(game.Request(done => api.RequestMultiplayRoomJoinCheck(leader, room.OpenDateTime, "11111", null, res => { refused = res.ResultCode; done(!res.IsError); })) == false);
+			Assert.False(game.Request(done => api.RequestMultiplayRoomJoinCheck(leader, room.OpenDateTime, "11111", null, res => { refused = res.ResultCode; done(!res.IsError); })));
 			Assert.Equal(ZALDENEX.Net.ServerResultCode.ERR_MULTIPLAY_INVALID_PASSWORD, refused);
 			Assert.True(game.Request(done => api.RequestMultiplayRoomJoinCheck(leader, room.OpenDateTime, "24680", done)));
 			Assert.Equal("room-Kai", GameMng.Inst.MultiPlayInfo.RoomInfo.RoomJoinCheck.PhotonRoomID);
 			Assert.Equal("127.0.0.1", GameMng.Inst.MultiPlayInfo.RoomInfo.RoomJoinCheck.PhotonUrl);
 
 			// Once its leader has started the hunt, the room takes nobody and is no longer listed.
-			Call(game, "multiplay_start", leader, other.SessionId, "leader_player_id=" + leader + "&operation_template_id=1&player_id_list_csv=" + leader);
-			Assert.True(game.Request(done => api.RequestMultiplayRoomJoinCheck(leader, room.OpenDateTime, "24680", null, res => { refused = res.ResultCode; done(!res.IsError); })) == false);
+			other.Call("multiplay_start", "leader_player_id=" + leader + "&operation_template_id=1&player_id_list_csv=" + leader);
+			Assert.False(game.Request(done => api.RequestMultiplayRoomJoinCheck(leader, room.OpenDateTime, "24680", null, res => { refused = res.ResultCode; done(!res.IsError); })));
 			Assert.Equal(ZALDENEX.Net.ServerResultCode.ERR_MULTIPLAY_ROOM_STARTED, refused);
 			Assert.True(game.Request(done => api.RequestMultiplayRoomSearch(1, 0, 0, 0, done)));
 			Assert.Empty(GameMng.Inst.MultiPlayInfo.RoomInfo.RoomList);
@@ -317,7 +306,7 @@ namespace Tests.Scenes
 		public void APlayerComingIntoAndLeavingTheRoomIsToldTheServer()
 		{
 			using var game = new GameSession();
-			ApiReply other = RegisterOther(game, "Ivy");
+			ApiClient other = RegisterOther(game, "Ivy");
 			ToMultiPlay(game, "Jon");
 			OpenRoom(game);
 
@@ -346,38 +335,38 @@ namespace Tests.Scenes
 		public void AStartSpendsTheOperationsAmmunitionWhichComesBackWithTime()
 		{
 			using var game = new GameSession();
-			ApiReply other = RegisterOther(game, "Kim");
+			ApiClient other = RegisterOther(game, "Kim");
 			game.Server.Api.Clock = () => new System.DateTime(2026, 12, 13, 0, 0, 0, System.DateTimeKind.Utc);
 
 			// Three starts spend the three rounds the player starts with; a fourth is refused, until 540 seconds bring one back.
 			for (int i = 0; i < 3; i++)
 			{
-				Assert.Equal(ResultCode.SUCCESS, StartOthersHunt(game, other, "Kim").ResultCode);
+				Assert.Equal(ResultCode.SUCCESS, StartOthersHunt(other, "Kim").ResultCode);
 			}
-			Assert.Equal(0x80afu, StartOthersHunt(game, other, "Kim").ResultCode);
+			Assert.Equal(0x80afu, StartOthersHunt(other, "Kim").ResultCode);
 			game.Server.Api.Clock = () => new System.DateTime(2026, 12, 13, 0, 9, 0, System.DateTimeKind.Utc);
-			Assert.Equal(ResultCode.SUCCESS, StartOthersHunt(game, other, "Kim").ResultCode);
+			Assert.Equal(ResultCode.SUCCESS, StartOthersHunt(other, "Kim").ResultCode);
 		}
 
 		[Fact]
 		public void TheFirstClearAloneGetsTheFirstLotAndAFailureOnlyTheDropsOfTheWavesCleared()
 		{
 			using var game = new GameSession();
-			ApiReply other = RegisterOther(game, "Lou");
+			ApiClient other = RegisterOther(game, "Lou");
 			bool firstClear;
 
 			// Groups: 0 the leader's lot, 1 the leader's clear lot, 2 the clear lot, 3 the first clear's lot, 4 a drop.
-			StartOthersHunt(game, other, "Lou");
-			Assert.Equal(new List<int> { 0, 1, 2, 3, 4, 4 }, ResultOf(game, other, true, 0, out firstClear));
+			StartOthersHunt(other, "Lou");
+			Assert.Equal(new List<int> { 0, 1, 2, 3, 4, 4 }, ResultOf(other, true, 0, out firstClear));
 			Assert.True(firstClear);
-			StartOthersHunt(game, other, "Lou");
-			Assert.Equal(new List<int> { 0, 1, 2, 4, 4 }, ResultOf(game, other, true, 0, out firstClear));
+			StartOthersHunt(other, "Lou");
+			Assert.Equal(new List<int> { 0, 1, 2, 4, 4 }, ResultOf(other, true, 0, out firstClear));
 			Assert.False(firstClear);
 			// Failed at the second wave: the leader's lot and the first wave's drop.
-			StartOthersHunt(game, other, "Lou");
-			Assert.Equal(new List<int> { 0, 4 }, ResultOf(game, other, false, 1, out firstClear));
+			StartOthersHunt(other, "Lou");
+			Assert.Equal(new List<int> { 0, 4 }, ResultOf(other, false, 1, out firstClear));
 			// A result without a hunt under way is refused.
-			Assert.Equal(0x80a7u, Call(game, "multiplay_result", other.PlayerId, other.SessionId, "leader_player_id=" + other.PlayerId + "&operation_template_id=1&result_clear_flg=1").ResultCode);
+			Assert.Equal(0x80a7u, other.Call("multiplay_result", "leader_player_id=" + other.PlayerId + "&operation_template_id=1&result_clear_flg=1").ResultCode);
 		}
 
 		/// <summary>What the result shows now; none before it opens.</summary>

@@ -35,7 +35,7 @@ namespace Tests.Scenes
 		}
 
 		[Fact]
-		public void ThePayButtonListsTheStoresCoinsAndAnUnpaidPurchaseAddsNone()
+		public void ThePayButtonListsTheStoresCoins_AnUnpaidPurchaseAddsNone_AndOneTheStoreCompletesIsCreditedOnce()
 		{
 			using var game = new GameSession();
 			game.RegisterToHome("Shopper");
@@ -49,33 +49,23 @@ namespace Tests.Scenes
 			PlayerHost.Execute("press " + LIST + "99/Button_Buy");
 			PlayerHost.Execute("send " + GameSession.DIALOG_YES_NO + " onYes");
 			EngineRuntime.RunFrames(60);
-
 			string log = game.Log.ToString();
 			Assert.Contains("[API] coin_bonus_event", log);
 			Assert.Contains("[API] user_register_birth_datetime", log);
 			Assert.DoesNotContain("[API] coin_purchase_googleplay", log);
 			Assert.Equal(0, GameMng.Inst.PlayerInfo.Value.Coin);
-			Assert.DoesNotContain("[Exception]", log);
-		}
 
-		[Fact]
-		public void APurchaseTheStoreCompletesIsCreditedByTheServer()
-		{
-			using var game = new GameSession();
-			game.RegisterToHome("Buyer");
-			ToCoinShop(game);
+			// Once the store completes it, the receipt goes to the server, which credits the product's 10 coins and counts its
+			// price as spent.
 			IABPlugin.PurchaseSucceeds = true;
 			IabPurchase bought = null;
 			Action<IabPurchase> keep = purchase => bought = purchase;
 			IABReceiver.purchaseSucceededEvent += keep;
-
 			PlayerHost.Execute("press " + LIST + "99/Button_Buy");
 			PlayerHost.Execute("send " + GameSession.DIALOG_YES_NO + " onYes");
 			game.RunUntil(() => GameMng.Inst.PlayerInfo.Value.Coin > 0);
 			EngineRuntime.RunFrames(10);
 			IABReceiver.purchaseSucceededEvent -= keep;
-
-			// The receipt went to the server, which credited the product's 10 coins and counts its price as spent.
 			Assert.Contains("[API] coin_purchase_googleplay", game.Log.ToString());
 			Assert.Equal(10, GameMng.Inst.PlayerInfo.Value.Coin);
 			Assert.Equal(99, GameMng.Inst.PlayerInfo.Value.PurchaceMonth);
@@ -83,11 +73,7 @@ namespace Tests.Scenes
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 
 			// The same receipt again is refused and credits nothing.
-			bool? again = null;
-			ZALDENEXNetManager.SharedInstance.NetAPI.Coin.RequestCoinPurchaseGoogleplay(bought, 99, ok => again = ok);
-			game.RunUntil(() => again.HasValue);
-			EngineRuntime.RunFrames(60);
-			Assert.False(again.Value);
+			Assert.False(game.Request(done => ZALDENEXNetManager.SharedInstance.NetAPI.Coin.RequestCoinPurchaseGoogleplay(bought, 99, done)));
 			Assert.Equal(10, GameMng.Inst.PlayerInfo.Value.Coin);
 		}
 
@@ -183,10 +169,11 @@ namespace Tests.Scenes
 		}
 
 		[Fact]
-		public void TheMedalExchangeTakesTheMedalsAndGivesTheItem()
+		public void TheArenasRuleButtonListsTheMedalExchange_WhichRefusesAnOfferShortOfMedalsAndTakesThemForAnother()
 		{
 			using var game = new GameSession();
 			game.RegisterToHome("Medals");
+			int atHome = game.Log.ToString().Length;
 			PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_colosseum");
 			game.RunUntil(() => GameObject.Find("UIColOption(Clone)") != null);
 			EngineRuntime.RunFrames(100);
@@ -194,15 +181,30 @@ namespace Tests.Scenes
 			game.RunUntil(() => Application.loadedLevelName == "MedalExchange");
 			EngineRuntime.RunFrames(100);
 
-			// The seed's second offer: a medicine for 5 medals, once; a new player has 5.
-			const string ROW = "UI_Medal/Camera/Anchor/Panel/List/Scroll/Grid/PanelList001/";
-			PlayerHost.Execute("press " + ROW + "ButtonExChange");
-			game.AnswerYes();
+			// The server's list: a new player's 5 medals, and the seed's first offer, a colosseum ticket for 10 medals.
+			const string GRID = "UI_Medal/Camera/Anchor/Panel/List/Scroll/Grid/";
+			const string MEDALS = "UI_Medal/Camera/Anchor/Panel/Medal/Label_Medal";
+			string log = game.Log.ToString().Substring(atHome);
+			Assert.Contains("[API] medal_get_medal_shop_list", log);
+			Assert.Equal("5/200", GameObject.Find(MEDALS).GetComponent<UILabel>().text);
+			string first = GRID + GameObject.Find("Grid").transform.GetChild(0).name + "/";
+			Assert.Equal("10", GameObject.Find(first + "Label_medal").GetComponent<UILabel>().text);
+			Assert.DoesNotContain("[Error]", log);
 
+			// Too few medals for it: the client refuses the exchange (no medal_consume).
+			PlayerHost.Execute("press " + first + "ButtonExChange");
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+			Assert.DoesNotContain("[API] medal_consume", game.Log.ToString());
+			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+			EngineRuntime.RunFrames(30);
+
+			// The seed's second offer: a medicine for 5 medals, once.
+			PlayerHost.Execute("press " + GRID + "PanelList001/ButtonExChange");
+			game.AnswerYes();
 			Assert.Contains("[API] medal_consume", game.Log.ToString());
-			Assert.Equal("0/200", GameObject.Find("UI_Medal/Camera/Anchor/Panel/Medal/Label_Medal").GetComponent<UILabel>().text);
+			Assert.Equal("0/200", GameObject.Find(MEDALS).GetComponent<UILabel>().text);
 			Assert.Equal(4, GameMng.Inst.PlayerInfo.Value.Item.Medicine_Count);
-			Assert.True(GameObject.Find(ROW + "SoldOut").activeSelf);
+			Assert.True(GameObject.Find(GRID + "PanelList001/SoldOut").activeSelf);
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}
 	}

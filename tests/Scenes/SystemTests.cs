@@ -73,10 +73,10 @@ namespace Tests.Scenes
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}
 
+		/// <summary>The other footer buttons than the quest board's (RetrySendsTheCallAgainOnceTheServerIsBack) meet the retry question too.</summary>
 		[Theory]
 		[InlineData("Button_hunt")]
 		[InlineData("Button_colosseum")]
-		[InlineData("Button_bar")]
 		[InlineData("Button_deadman")]
 		[InlineData("Button_multi")]
 		[InlineData("Button_access")]
@@ -235,9 +235,7 @@ namespace Tests.Scenes
 		{
 			using var game = new GameSession();
 			game.RegisterToHome("BackLink");
-			PlayerHost.Execute("press " + FOOTER + "Button_bar");
-			game.RunUntil(() => Application.loadedLevelName == "Quest");
-			EngineRuntime.RunFrames(300);
+			game.PressToScene(FOOTER + "Button_bar", "Quest");
 			PlayerHost.Execute("key escape");
 			game.RunUntil(() => Application.loadedLevelName == "Home");
 

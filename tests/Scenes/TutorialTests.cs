@@ -10,6 +10,7 @@ using Player;
 using Tests.TestSupport;
 using UnityEngine;
 using Xunit;
+using static Tests.TestSupport.GameSession;
 
 using TEvent = TutorialDefine.ETutorialEvent;
 
@@ -31,7 +32,8 @@ namespace Tests.Scenes
 		public void ANewPlayerStartsWithTheFixedFirstHuntWhoseResultCountsTheChapter()
 		{
 			using var game = new GameSession(null, SEED);
-			Register(game);
+			// The tutorial player has its decks: Home asks for none.
+			game.Register("Tutee");
 			game.RunUntil(() => Application.loadedLevelName == "Hunt");
 			Assert.Contains("[API] hunt_get_list", game.Log.ToString());
 			EngineRuntime.RunFrames(600);
@@ -64,11 +66,9 @@ namespace Tests.Scenes
 		public void TheSecondHuntIsCountedWhenItStartsAndTheFieldDeckWhenItIsSent()
 		{
 			using var game = new GameSession(seed => seed["new_player"]["TutorialCount"] = 1, SEED);
-			Register(game);
+			game.Register("Tutee");
 			ArriveHome(game);
-			Do("press UIFooter(Clone)/Anchor/Offset/Button_hunt", 0);
-			game.RunUntil(() => Application.loadedLevelName == "HuntSelectV2");
-			EngineRuntime.RunFrames(300);
+			game.PressToScene("UIFooter(Clone)/Anchor/Offset/Button_hunt", "HuntSelectV2");
 			for (int i = 0; i < 4; i++)
 			{
 				Do("click 10 10", 60);
@@ -95,12 +95,8 @@ namespace Tests.Scenes
 			// Home's next chapter: the field deck, from the card menu's deck screen.
 			Assert.Equal((int)TEvent.eDeckFieldEdit, TutorialMng.Inst.GetDone());
 			Assert.NotNull(GameObject.Find(HOME_TUTORIAL + "Arrow_Deadman"));
-			Do("press UIFooter(Clone)/Anchor/Offset/Button_deadman", 0);
-			game.RunUntil(() => Application.loadedLevelName == "ZombieSelect");
-			EngineRuntime.RunFrames(300);
-			Do("press UI_ZombieSelect/Camera/Anchor/Panel/Button_Deck", 0);
-			game.RunUntil(() => Application.loadedLevelName == "DeckOrganize");
-			EngineRuntime.RunFrames(300);
+			game.PressToScene("UIFooter(Clone)/Anchor/Offset/Button_deadman", "ZombieSelect");
+			game.PressToScene("UI_ZombieSelect/Camera/Anchor/Panel/Button_Deck", "DeckOrganize");
 			// The deck tutorial points at the auto edit; its OK lets the screen be left, which sends the deck and the count.
 			Do("press UI_DeckTopMenu(Clone)/Others/Button_Auto", 60);
 			Do("press UIAutoEdit(Clone)/Anchor/Panel/AutoEditPopup/Ok", 60);
@@ -117,7 +113,7 @@ namespace Tests.Scenes
 		public void ThePracticeBattleReplaysItsShippedLogAndCountsTheChapter()
 		{
 			using var game = new GameSession(seed => seed["new_player"]["TutorialCount"] = 3, SEED);
-			Register(game);
+			game.Register("Tutee");
 			// Home's talk leads straight to the practice battle.
 			game.RunUntil(() => Application.loadedLevelName == "CardBattle");
 			Assert.Equal("TUTORIAL_PRACTICE_RIVAL_NAME", TutorialMng.Inst.Colosseum.GetPracticeDeckInfo().enemy_name);
@@ -139,7 +135,7 @@ namespace Tests.Scenes
 		public void TheMissionQuestItsTutorialDungeonAndItsRewardAreCounted()
 		{
 			using var game = new GameSession(seed => seed["new_player"]["TutorialCount"] = 4, SEED);
-			Register(game);
+			game.Register("Tutee");
 			ArriveHome(game);
 			Do("press UIFooter(Clone)/Anchor/Offset/Button_bar", 300);
 			Do("press " + QUEST_PANEL + "Front/Button_Quest", 100);
@@ -186,7 +182,7 @@ namespace Tests.Scenes
 		public void TheMergeTheCocktailAndThePrologueEndTheTutorial()
 		{
 			using var game = new GameSession(seed => seed["new_player"]["TutorialCount"] = 9, SEED);
-			Register(game);
+			game.Register("Tutee");
 			ArriveHome(game);
 			ToMergeScreen(game);
 			// The merge: the material picked (the select button comes on with it), the merge carried out and its result left.
@@ -216,9 +212,7 @@ namespace Tests.Scenes
 			game.RunUntil(() => Application.loadedLevelName == "Quest");
 			game.RunUntil(() => GameMng.Inst.PlayerInfo.IsTutorialEnd);
 			EngineRuntime.RunFrames(300);
-			Do("press " + QUEST_PANEL + "InfoBar(Clone)/Right_Anchor_Battery/Button_Back", 0);
-			game.RunUntil(() => Application.loadedLevelName == "Home");
-			EngineRuntime.RunFrames(300);
+			game.PressToScene(QUEST_PANEL + "InfoBar(Clone)/Right_Anchor_Battery/Button_Back", "Home");
 
 			string log = game.Log.ToString();
 			Assert.Single(log.Split('\n'), line => line.Contains("PlayFullScreenMovie"));
@@ -231,16 +225,6 @@ namespace Tests.Scenes
 			Assert.DoesNotContain("[Exception]", log);
 		}
 
-		/// <summary>Registers a new player from Title (the tutorial player has its decks: Home asks for none).</summary>
-		private static void Register(GameSession game)
-		{
-			game.BootToNameInput();
-			PlayerHost.Execute("send " + GameSession.NAME_INPUT + " Submit Tutee");
-			PlayerHost.Execute("press " + GameSession.NAME_NEXT);
-			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
-			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
-		}
-
 		private static void ArriveHome(GameSession game)
 		{
 			game.RunUntil(() => Application.loadedLevelName == "Home");
@@ -249,12 +233,8 @@ namespace Tests.Scenes
 
 		private static void ToMergeScreen(GameSession game)
 		{
-			Do("press UIFooter(Clone)/Anchor/Offset/Button_deadman", 0);
-			game.RunUntil(() => Application.loadedLevelName == "ZombieSelect");
-			EngineRuntime.RunFrames(300);
-			Do("press UI_ZombieSelect/Camera/Anchor/Panel/Button_Merge", 0);
-			game.RunUntil(() => Application.loadedLevelName == "ZombieMergeEmpower");
-			EngineRuntime.RunFrames(300);
+			game.PressToScene("UIFooter(Clone)/Anchor/Offset/Button_deadman", "ZombieSelect");
+			game.PressToScene("UI_ZombieSelect/Camera/Anchor/Panel/Button_Merge", "ZombieMergeEmpower");
 		}
 
 		/// <summary>
@@ -275,12 +255,6 @@ namespace Tests.Scenes
 			Do("swipe 480 320 480 320", 100);
 			Do("swipe 480 320 480 320", 100);
 			Do("click 480 320", 100);
-		}
-
-		private static void Do(string command, int frames)
-		{
-			PlayerHost.Execute(command);
-			EngineRuntime.RunFrames(frames);
 		}
 	}
 }

@@ -93,14 +93,20 @@ namespace Tests.TestSupport
 			EngineRuntime.RunFrames(30);
 		}
 
-		/// <summary>Registers a new player named name and runs Home until its first notice (no field deck yet) is answered.</summary>
-		public void RegisterToHome(string name)
+		/// <summary>Registers a new player named name from Title: the name sent, and the notice of its registration answered.</summary>
+		public void Register(string name)
 		{
 			BootToNameInput();
 			PlayerHost.Execute("send " + NAME_INPUT + " Submit " + name);
 			PlayerHost.Execute("press " + NAME_NEXT);
 			RunUntil(() => GameObject.Find(DIALOG_OK) != null);
 			PlayerHost.Execute("send " + DIALOG_OK + " onOk");
+		}
+
+		/// <summary>Registers a new player named name and runs Home until its first notice (no field deck yet) is answered.</summary>
+		public void RegisterToHome(string name)
+		{
+			Register(name);
 			RunUntil(() => Application.loadedLevelName == "Home");
 			EngineRuntime.RunFrames(300);
 			PlayerHost.Execute("send " + DIALOG_OK + " onOk");
@@ -116,6 +122,21 @@ namespace Tests.TestSupport
 				Assert.True(clock.Elapsed < TimeSpan.FromSeconds(60), "timed out; log:\n" + Log);
 				EngineRuntime.RunFrame();
 			}
+		}
+
+		/// <summary>A player command (press, send, click, ...), then frames to let it work.</summary>
+		public static void Do(string command, int frames = 60)
+		{
+			PlayerHost.Execute(command);
+			EngineRuntime.RunFrames(frames);
+		}
+
+		/// <summary>Presses the object at path and runs until the scene has loaded and started.</summary>
+		public void PressToScene(string path, string scene)
+		{
+			PlayerHost.Execute("press " + path);
+			RunUntil(() => Application.loadedLevelName == scene);
+			EngineRuntime.RunFrames(300);
 		}
 
 		/// <summary>Presses the object at path, runs until done holds and lets the screen settle.</summary>
