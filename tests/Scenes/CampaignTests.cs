@@ -1,7 +1,6 @@
 // The team campaign of 003: Home's team button opens the Campaign scene with the server's campaign; joining makes a team, whose
 // quests are listed, read, started, suspended and rewarded, and the campaign's end is read once.
 using System;
-using System.Linq;
 using Player;
 using Tests.TestSupport;
 using UnityEngine;
@@ -177,13 +176,7 @@ namespace Tests.Scenes
 			int atHome = OpenCampaign(game, "Raider");
 			Join(game);
 			// The field deck the mission's battle is fought with (card_get_list, then deck_update, as the deck screen sends them).
-			bool listed = false;
-			ZALDENEXNetManager.SharedInstance.NetAPI.Card.RequestCardGetList(success => listed = success);
-			game.RunUntil(() => listed);
-			CardInfo[] cards = GameMng.Inst.PlayerInfo.Card.GetCardAry().OrderByDescending(card => card.BaseCardID).Take(3).ToArray();
-			bool stored = false;
-			ZALDENEXNetManager.SharedInstance.NetAPI.Deck.RequestDeckUpdate(new DeckInfo(cards, 0).Clone(0, true, false, "Field"), success => stored = success);
-			game.RunUntil(() => stored);
+			game.MakeFieldDeck();
 
 			// The third quest is a mission: ordered, it puts an arrow over its building at Home, which enters the mission.
 			OpenQuest(game, "quest_003");
@@ -196,12 +189,7 @@ namespace Tests.Scenes
 			// The right way at the junction to the battle room; its zombie beaten, on to the exit.
 			game.PressWhenShown(GameSession.MISSION_BUTTONS + "Btn_Walk");
 			game.PressWhenShown(GameSession.MISSION_BUTTONS + "Btn_JunctionR");
-			game.PressWhenShown(GameSession.MISSION_BUTTONS + "Btn_DoorR");
-			game.RunUntil(() => GameObject.Find("RoomScr/Mdl_Enemy") != null);
-			EngineRuntime.RunFrames(60);
-			PlayerHost.Execute("swipe 480 320 480 320");
-			game.RunUntil(() => Application.loadedLevelName == "CardBattle");
-			game.PressWhenShown("UI_BattleResult/Camera_Result/Anchor/Button_Next");
+			game.FightTheMissionsRoom();
 			PlayerHost.Execute("press UI_BattleResult/Camera_Result/Anchor/Sprite_OverAll");
 			game.RunUntil(() => Application.loadedLevelName == "Mission");
 			game.PressWhenShown(GameSession.MISSION_BUTTONS + "Btn_Walk");
@@ -283,9 +271,7 @@ namespace Tests.Scenes
 
 			// Once it opens, the registered player is in a team.
 			now = new DateTime(2026, 2, 1, 0, 0, 0, DateTimeKind.Utc);
-			bool? got = null;
-			ZALDENEXNetManager.SharedInstance.NetAPI.Campaign.RequestCampaignGet(true, success => got = success);
-			game.RunUntil(() => got != null);
+			Assert.True(game.Request(done => ZALDENEXNetManager.SharedInstance.NetAPI.Campaign.RequestCampaignGet(true, done)));
 			Assert.Equal(CampaignDefine.EState.eOpen, GameMng.Inst.PlayerInfo.Campaign.State);
 			Assert.Equal(CampaignDefine.EPlayerState.eStart, GameMng.Inst.PlayerInfo.Campaign.PlayerState);
 			Assert.Equal(1, GameMng.Inst.PlayerInfo.Campaign.TeamIndex);

@@ -21,7 +21,6 @@ namespace Tests.Scenes
 		private const string AUTO_SELL = RESULT + "Anchor/Panel/Button_CardAutoSell_R_SP/Button_CardAutoSell_SP";
 		private const string BACK = RESULT + "InfoBar(Clone)/Right_Anchor_Battery/Button_Back";
 		private const string MOVIE = "UICoursePopup_Event_Ver2(Clone)/Window/Button_Movie";
-		private const string LOGIN_BONUS_OK = GameSession.TITLE_PANEL + "TUI_LoginBonus(Clone)/Bonus/Button_OK";
 
 		[Fact]
 		public void HuntSelectListsTheServersGroundsAndTheNormalCourseStartsTheHunt()
@@ -132,16 +131,8 @@ namespace Tests.Scenes
 			StartHunt(game);
 
 			// The next start: the saved account logs in, hunt_retry_get finds the hunt, Home offers it, and yes starts it.
-			game.BootToTitle();
-			PlayerHost.Execute("press " + GameSession.TITLE_PANEL + "Screen02_Title/Button_GameStart");
-			game.RunUntil(() =>
-			{
-				if (GameObject.Find(LOGIN_BONUS_OK) != null)
-				{
-					PlayerHost.Execute("press " + LOGIN_BONUS_OK);
-				}
-				return Dialog_SystemYesNo.Exists;
-			});
+			game.Restart();
+			game.RunUntil(() => Dialog_SystemYesNo.Exists);
 			Assert.Equal(1, GameMng.Inst.PlayerInfo.HuntRetryTemplateID);
 			PlayerHost.Execute("send " + GameSession.DIALOG_YES_NO + " onYes");
 			game.RunUntil(() => Application.loadedLevelName == "Hunt");

@@ -28,7 +28,7 @@ namespace Tests.Scenes
 			using var game = new GameSession();
 			game.RegisterToHome("Walker");
 			StartMissionQuest(game);
-			GiveFieldDeck(game);
+			game.MakeFieldDeck();
 			int atHome = game.Log.ToString().Length;
 
 			// The quest building's arrow enters the mission; a step leads to the junction, whose left way leads to the treasure.
@@ -45,12 +45,7 @@ namespace Tests.Scenes
 
 			// The battle room's door: the server fights the field deck against the room's zombies and the battle is replayed.
 			game.PressWhenShown(GameSession.MISSION_BUTTONS + "Btn_Walk");
-			game.PressWhenShown(GameSession.MISSION_BUTTONS + "Btn_DoorR");
-			game.RunUntil(() => GameObject.Find("RoomScr/Mdl_Enemy") != null);
-			EngineRuntime.RunFrames(60);
-			PlayerHost.Execute("swipe 480 320 480 320");
-			game.RunUntil(() => Application.loadedLevelName == "CardBattle");
-			game.PressWhenShown(RESULT + "Button_Next");
+			game.FightTheMissionsRoom();
 			Assert.Equal("Ruins zombies", GameObject.Find("Face_R/Name_Anchor_R/Battle_Name").GetComponent<UILabel>().text);
 			Assert.True(GameMng.Inst.CurrentCardBattleWin);
 			PlayerHost.Execute("press " + RESULT + "Sprite_OverAll");
@@ -94,7 +89,7 @@ namespace Tests.Scenes
 			game.RegisterToHome("Returner");
 			StartMissionQuest(game);
 			// The client keeps its quest save once it has read it at a start: the second start enters the mission from Home.
-			Restart(game);
+			game.Restart();
 			game.RunUntil(() => Application.loadedLevelName == "Home" && GameObject.Find(ARROW) != null);
 			EngineRuntime.RunFrames(100);
 			EnterMission(game);
@@ -102,7 +97,7 @@ namespace Tests.Scenes
 			game.RunUntil(() => Shown(GameSession.MISSION_BUTTONS + "Btn_JunctionL"));
 
 			// Closed while the mission runs, the game starts again straight into it, where it was left (the junction).
-			Restart(game);
+			game.Restart();
 			game.RunUntil(() => Application.loadedLevelName == "Mission");
 			game.RunUntil(() => Shown(GameSession.MISSION_BUTTONS + "Btn_JunctionL"));
 			string log = game.Log.ToString();
@@ -190,32 +185,6 @@ namespace Tests.Scenes
 		{
 			PlayerHost.Execute("press " + ARROW);
 			game.RunUntil(() => Application.loadedLevelName == "Mission");
-		}
-
-		/// <summary>
-		/// Makes the player's three strongest cards the field deck through the client's own requests (card_get_list, then
-		/// deck_update), as the deck organise screen sends them.
-		/// </summary>
-		private static void GiveFieldDeck(GameSession game)
-		{
-			Assert.True(game.Request(ZALDENEXNetManager.SharedInstance.NetAPI.Card.RequestCardGetList));
-			CardInfo[] cards = GameMng.Inst.PlayerInfo.Card.GetCardAry().OrderByDescending(card => card.BaseCardID).Take(3).ToArray();
-			Assert.True(game.Request(done => ZALDENEXNetManager.SharedInstance.NetAPI.Deck.RequestDeckUpdate(new DeckInfo(cards, 0).Clone(0, true, false, "Field"), done)));
-		}
-
-		/// <summary>
-		/// Starts the game again on the same device and server, past the title (and the day's login bonus, if offered); what the
-		/// engine logs from then on (game.Log).
-		/// </summary>
-		private static void Restart(GameSession game)
-		{
-			game.BootToTitle();
-			PlayerHost.Execute("press " + GameSession.TITLE_PANEL + "Screen02_Title/Button_GameStart");
-			game.RunUntil(() => Application.loadedLevelName != "Title" || GameObject.Find(GameSession.TITLE_PANEL + "TUI_LoginBonus(Clone)/Bonus/Button_OK") != null);
-			if (Application.loadedLevelName == "Title")
-			{
-				PlayerHost.Execute("press " + GameSession.TITLE_PANEL + "TUI_LoginBonus(Clone)/Bonus/Button_OK");
-			}
 		}
 
 		/// <summary>A 3D button of the mission is shown: the scene has set its buttons up and this one is on.</summary>

@@ -107,24 +107,6 @@ namespace Tests.Scenes
 		}
 
 		[Fact]
-		public void OpeningARoomCreatesItOnTheServerAndInPhoton()
-		{
-			using var game = new GameSession();
-			ToMultiPlay(game, "Ben");
-			OpenRoom(game);
-
-			// Photon let the player in with the server's token and the player is the master client of the room the server
-			// registered; the host's slot holds the player.
-			Assert.True(PhotonNetwork.isMasterClient);
-			Assert.True(GameMng.Inst.MultiPlayInfo.RoomInfo.IsRoomHost);
-			Assert.Equal("Ben", GameMng.Inst.MultiPlayInfo.RoomInfo.RoomPlayerInfo[0].MemberName);
-			string log = game.Log.ToString();
-			Assert.Contains("[API] multiplay_room_open_check", log);
-			Assert.Contains("[API] multiplay_room_open", log);
-			Assert.DoesNotContain("[Exception]", log);
-		}
-
-		[Fact]
 		public void TheMatchingRoomsConditionsChangeItIsKeptAliveAndClosed()
 		{
 			using var game = new GameSession();
@@ -303,12 +285,20 @@ namespace Tests.Scenes
 		}
 
 		[Fact]
-		public void APlayerComingIntoAndLeavingTheRoomIsToldTheServer()
+		public void OpeningARoomCreatesItOnTheServerAndInPhoton_AndAPlayerComingInAndLeavingIsToldTheServer()
 		{
 			using var game = new GameSession();
 			ApiClient other = RegisterOther(game, "Ivy");
 			ToMultiPlay(game, "Jon");
 			OpenRoom(game);
+
+			// Photon let the player in with the server's token and the player is the master client of the room the server
+			// registered; the host's slot holds the player.
+			Assert.True(PhotonNetwork.isMasterClient);
+			Assert.True(GameMng.Inst.MultiPlayInfo.RoomInfo.IsRoomHost);
+			Assert.Equal("Jon", GameMng.Inst.MultiPlayInfo.RoomInfo.RoomPlayerInfo[0].MemberName);
+			Assert.Contains("[API] multiplay_room_open_check", game.Log.ToString());
+			Assert.Contains("[API] multiplay_room_open", game.Log.ToString());
 
 			// Another client joins the Photon room with its player's properties: the host gives it the second slot and tells
 			// the server the party (room_join_or_remove); it leaves again and the party is told once more.

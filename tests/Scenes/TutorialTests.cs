@@ -26,7 +26,6 @@ namespace Tests.Scenes
 		private const string MERGE = "UI_ZombieMergeEmpower/Camera/Panel/";
 		private const string QUEST_PANEL = "UI_Quest/Camera/Anchor/Panel/";
 		private const string QUEST_DETAIL = "UIQuestDetail(Clone)/Anchor/Panel/QuestDitail/scale/";
-		private const string MISSION_BUTTONS = "UI_MissionVer2/Camera/Panel/UI_3DBtn/";
 
 		[Fact]
 		public void ANewPlayerStartsWithTheFixedFirstHuntWhoseResultCountsTheChapter()
@@ -36,11 +35,7 @@ namespace Tests.Scenes
 			game.Register("Tutee");
 			game.RunUntil(() => Application.loadedLevelName == "Hunt");
 			Assert.Contains("[API] hunt_get_list", game.Log.ToString());
-			EngineRuntime.RunFrames(600);
-			for (int i = 0; i < 4; i++)
-			{
-				Do("click 480 320", 100);
-			}
+			ReadTheHuntsGuide();
 			// The starter field deck's five cards are hunted one by one: nine shots (the later cards take two and three hits).
 			for (int shot = 0; shot < 9; shot++)
 			{
@@ -48,9 +43,7 @@ namespace Tests.Scenes
 			}
 			game.RunUntil(() => Application.loadedLevelName == "HuntResult");
 			Assert.DoesNotContain("[API] hunt_end", game.Log.ToString());
-			EngineRuntime.RunFrames(300);
-			Do("press UI_HuntResult/Camera/InfoBar(Clone)/Right_Anchor_Battery/Button_Back", 0);
-			ArriveHome(game);
+			HomeFromTheResult(game);
 
 			Assert.Contains(INCREMENT, game.Log.ToString());
 			Assert.Equal(1, GameMng.Inst.PlayerInfo.TutorialCount);
@@ -82,15 +75,8 @@ namespace Tests.Scenes
 			Assert.True(log.IndexOf(INCREMENT) < log.IndexOf("[API] hunt_start"));
 			Assert.Equal(2, GameMng.Inst.PlayerInfo.TutorialCount);
 			// A plain hunt (the guide read on, no kill) up to its time and its result; its return goes Home.
-			EngineRuntime.RunFrames(600);
-			for (int i = 0; i < 4; i++)
-			{
-				Do("click 480 320", 100);
-			}
-			game.RunUntil(() => Application.loadedLevelName == "HuntResult");
-			EngineRuntime.RunFrames(300);
-			Do("press UI_HuntResult/Camera/InfoBar(Clone)/Right_Anchor_Battery/Button_Back", 0);
-			ArriveHome(game);
+			ReadTheHuntsGuide();
+			HomeFromTheResult(game);
 
 			// Home's next chapter: the field deck, from the card menu's deck screen.
 			Assert.Equal((int)TEvent.eDeckFieldEdit, TutorialMng.Inst.GetDone());
@@ -229,6 +215,25 @@ namespace Tests.Scenes
 		{
 			game.RunUntil(() => Application.loadedLevelName == "Home");
 			EngineRuntime.RunFrames(300);
+		}
+
+		/// <summary>The hunt's start: its guide talk read on with taps.</summary>
+		private static void ReadTheHuntsGuide()
+		{
+			EngineRuntime.RunFrames(600);
+			for (int i = 0; i < 4; i++)
+			{
+				Do("click 480 320", 100);
+			}
+		}
+
+		/// <summary>Once the hunt's result shows, its return button, to Home.</summary>
+		private static void HomeFromTheResult(GameSession game)
+		{
+			game.RunUntil(() => Application.loadedLevelName == "HuntResult");
+			EngineRuntime.RunFrames(300);
+			Do("press UI_HuntResult/Camera/InfoBar(Clone)/Right_Anchor_Battery/Button_Back", 0);
+			ArriveHome(game);
 		}
 
 		private static void ToMergeScreen(GameSession game)

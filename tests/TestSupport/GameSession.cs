@@ -1,8 +1,10 @@
 // Test support for the game (003): a fresh device (working directory) and a fresh game-server stand-in on a free loopback port,
-// the Title boot run through the player, and a registered player brought to Home. Tests that use it go in the Engine collection.
+// the Title boot run through the player, a registered player brought to Home, and the steps and checks the scene tests share.
+// Tests that use it go in the Engine collection.
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Text.Json.Nodes;
 using GameServer;
 using Player;
@@ -113,6 +115,21 @@ namespace Tests.TestSupport
 			EngineRuntime.RunFrames(30);
 		}
 
+		/// <summary>
+		/// The player's next start on the same device and server: Title's boot and its start button, past the day's login bonus
+		/// if it is offered (game.Log logs from the new start).
+		/// </summary>
+		public void Restart()
+		{
+			BootToTitle();
+			PlayerHost.Execute("press " + TITLE_PANEL + "Screen02_Title/Button_GameStart");
+			RunUntil(() => Application.loadedLevelName != "Title" || GameObject.Find(TITLE_PANEL + "TUI_LoginBonus(Clone)/Bonus/Button_OK") != null);
+			if (Application.loadedLevelName == "Title")
+			{
+				PlayerHost.Execute("press " + TITLE_PANEL + "TUI_LoginBonus(Clone)/Bonus/Button_OK");
+			}
+		}
+
 		/// <summary>Runs frames until done holds; the server answers on its own threads, so this waits on it (at most 60 s, for a busy machine).</summary>
 		public void RunUntil(Func<bool> done)
 		{
@@ -172,6 +189,31 @@ namespace Tests.TestSupport
 			send(success => result = success);
 			RunUntil(() => result != null);
 			return result.Value;
+		}
+
+		/// <summary>
+		/// Makes the player's three cards of the highest templates the field deck through the client's own requests
+		/// (card_get_list, then deck_update), as the deck organise screen sends them.
+		/// </summary>
+		public void MakeFieldDeck()
+		{
+			Assert.True(Request(ZALDENEXNetManager.SharedInstance.NetAPI.Card.RequestCardGetList));
+			CardInfo[] cards = GameMng.Inst.PlayerInfo.Card.GetCardAry().OrderByDescending(card => card.BaseCardID).Take(3).ToArray();
+			Assert.True(Request(done => ZALDENEXNetManager.SharedInstance.NetAPI.Deck.RequestDeckUpdate(new DeckInfo(cards, 0).Clone(0, true, false, "Field"), done)));
+		}
+
+		/// <summary>
+		/// In a mission, the battle room's door: its zombie's talk read on into the card battle, played up to the result's next
+		/// button, which is pressed.
+		/// </summary>
+		public void FightTheMissionsRoom()
+		{
+			PressWhenShown(MISSION_BUTTONS + "Btn_DoorR");
+			RunUntil(() => GameObject.Find("RoomScr/Mdl_Enemy") != null);
+			EngineRuntime.RunFrames(60);
+			PlayerHost.Execute("swipe 480 320 480 320");
+			RunUntil(() => Application.loadedLevelName == "CardBattle");
+			PressWhenShown("UI_BattleResult/Camera_Result/Anchor/Button_Next");
 		}
 
 		/// <summary>No exception in log, and no error but of missing art (a file the server has no pack for).</summary>
