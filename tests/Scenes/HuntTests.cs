@@ -21,7 +21,6 @@ namespace Tests.Scenes
 		private const string AUTO_SELL = RESULT + "Anchor/Panel/Button_CardAutoSell_R_SP/Button_CardAutoSell_SP";
 		private const string BACK = RESULT + "InfoBar(Clone)/Right_Anchor_Battery/Button_Back";
 		private const string MOVIE = "UICoursePopup_Event_Ver2(Clone)/Window/Button_Movie";
-		private const string LOGIN_BONUS_OK = GameSession.TITLE_PANEL + "TUI_LoginBonus(Clone)/Bonus/Button_OK";
 
 		[Fact]
 		public void HuntSelectListsTheServersGroundsAndTheNormalCourseStartsTheHunt()
@@ -32,7 +31,7 @@ namespace Tests.Scenes
 			// The seed's two grounds: the one in the centre, and an event ground.
 			Assert.Equal(new[] { 1, 2 }, GameMng.Inst.HuntInfo.GetValidFieldInfo().ConvertAll(ground => ground.HuntID));
 			Assert.True(GameMng.Inst.HuntInfo.FindHuntStageInfo(2).isLimited);
-			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
+			PlayerHost.Execute("send " + GameSession.DIALOG_YES_NO + " onYes");
 			game.RunUntil(() => Application.loadedLevelName == "Hunt");
 
 			Assert.Contains("[API] hunt_start", game.Log.ToString().Substring(before));
@@ -133,17 +132,9 @@ namespace Tests.Scenes
 
 			// The next start: the saved account logs in, hunt_retry_get finds the hunt, Home offers it, and yes starts it.
 			game.Restart();
-			PlayerHost.Execute("press " + GameSession.TITLE_PANEL + "Screen02_Title/Button_GameStart");
-			game.RunUntil(() =>
-			{
-				if (GameObject.Find(LOGIN_BONUS_OK) != null)
-				{
-					PlayerHost.Execute("press " + LOGIN_BONUS_OK);
-				}
-				return Dialog_SystemYesNo.Exists;
-			});
+			game.RunUntil(() => Dialog_SystemYesNo.Exists);
 			Assert.Equal(1, GameMng.Inst.PlayerInfo.HuntRetryTemplateID);
-			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
+			PlayerHost.Execute("send " + GameSession.DIALOG_YES_NO + " onYes");
 			game.RunUntil(() => Application.loadedLevelName == "Hunt");
 
 			string log = game.Log.ToString();
@@ -208,7 +199,7 @@ namespace Tests.Scenes
 		private static void StartHunt(GameSession game)
 		{
 			ToCourse(game);
-			PlayerHost.Execute("send Dialog_SystemYesNo(Clone) onYes");
+			PlayerHost.Execute("send " + GameSession.DIALOG_YES_NO + " onYes");
 			game.RunUntil(() => Application.loadedLevelName == "Hunt");
 		}
 

@@ -3,7 +3,6 @@
 // changed, kept alive and closed; rooms are searched; the hunt is started, its waves shot and its result rewarded.
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
 using GameServer;
 using Player;
 using Tests.TestSupport;
@@ -17,7 +16,6 @@ namespace Tests.Scenes
 	{
 		private const string PREPARE = "SceneMultiHuntPrepare(Clone)/";
 		private const string ROOM = PREPARE + "MatchingRoom/";
-		private const string YES_NO = "Dialog_SystemYesNo(Clone)";
 		private const string SHOOT = "UIMH_Shooter(Clone)/R/Button_Shoot";
 		private const string RESULT_NEXT = "UI_MultiHuntResult/Common/Button_Next";
 
@@ -28,9 +26,7 @@ namespace Tests.Scenes
 		private static void ToMultiPlay(GameSession game, string name)
 		{
 			game.RegisterToHome(name);
-			PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_multi");
-			game.RunUntil(() => GameObject.Find("UIMultiHuntGuide(Clone)") != null);
-			EngineRuntime.RunFrames(30);
+			game.PressAndWait("UIFooter(Clone)/Anchor/Offset/Button_multi", () => GameObject.Find("UIMultiHuntGuide(Clone)") != null);
 			PlayerHost.Execute("press UIMultiHuntGuide(Clone)/Button_Close");
 			EngineRuntime.RunFrames(30);
 		}
@@ -38,51 +34,45 @@ namespace Tests.Scenes
 		/// <summary>Opens a room for the chosen operation with the recruitment dialog's conditions, up to the matching room.</summary>
 		private static void OpenRoom(GameSession game)
 		{
-			PlayerHost.Execute("press " + PREPARE + "SelectOperation/Button_CreateRoom");
-			game.RunUntil(() => GameObject.Find("Dialog_Recruitment(Clone)/Button_OK") != null);
-			EngineRuntime.RunFrames(30);
-			PlayerHost.Execute("press Dialog_Recruitment(Clone)/Button_OK");
-			game.RunUntil(() => GameObject.Find(ROOM + "Button_Start") != null && GameObject.Find("ZALDENEXPhotonRPCCtrl(Clone)") != null);
-			EngineRuntime.RunFrames(30);
+			game.PressAndWait(PREPARE + "SelectOperation/Button_CreateRoom", () => GameObject.Find("Dialog_Recruitment(Clone)/Button_OK") != null);
+			game.PressAndWait("Dialog_Recruitment(Clone)/Button_OK", () => GameObject.Find(ROOM + "Button_Start") != null && GameObject.Find("ZALDENEXPhotonRPCCtrl(Clone)") != null);
 		}
 
 		/// <summary>
 		/// Another player, registered on the same server, opens a room of the seed's operation (trend 1) through the server's
-		/// own calls, as its client would; returns its login (its player id and session).
+		/// own calls, as its client would.
 		/// </summary>
-		private static ApiReply OpenOthersRoom(GameSession game, string name, string password)
+		private static ApiClient OpenOthersRoom(GameSession game, string name, string password)
 		{
-			ApiReply login = RegisterOther(game, name);
-			OpenRoomOf(game, login, name, password);
-			return login;
+			ApiClient other = RegisterOther(game, name);
+			OpenRoomOf(other, name, password);
+			return other;
 		}
 
-		/// <summary>Another player registered on the same server by its client's calls; its login (player id and session).</summary>
-		private static ApiReply RegisterOther(GameSession game, string name)
+		/// <summary>Another player registered on the same server by its client's calls.</summary>
+		private static ApiClient RegisterOther(GameSession game, string name)
 		{
-			ApiReply login = Call(game, "user_login", 0, 0, "account_id=other-" + name);
-			Call(game, "player_create", login.PlayerId, login.SessionId, "player_name=" + System.Convert.ToBase64String(Encoding.UTF8.GetBytes(name)));
-			return login;
+			return new ApiClient(game.Server.Api, new Seed(GameServerHost.DefaultSeedPath), name);
 		}
 
 		/// <summary>The other player opens a room of the seed's operation (trend 1, the given password).</summary>
-		private static void OpenRoomOf(GameSession game, ApiReply other, string name, string password)
+		private static void OpenRoomOf(ApiClient other, string name, string password)
 		{
-			Call(game, "multiplay_room_open_check", other.PlayerId, other.SessionId, "operation_template_id=1&trend=1&target=1&password=" + password);
-			Assert.Equal(ResultCode.SUCCESS, Call(game, "multiplay_room_open", other.PlayerId, other.SessionId, "photon_index=1&photon_room_id=room-" + name).ResultCode);
+			other.Call("multiplay_room_open_check", "operation_template_id=1&trend=1&target=1&password=" + password);
+			Assert.Equal(ResultCode.SUCCESS, other.Call("multiplay_room_open", "photon_index=1&photon_room_id=room-" + name).ResultCode);
 		}
 
 		/// <summary>The other player opens a room alone and starts its hunt; the server's answer to the start.</summary>
-		private static ApiReply StartOthersHunt(GameSession game, ApiReply other, string name)
+		private static ApiReply StartOthersHunt(ApiClient other, string name)
 		{
-			OpenRoomOf(game, other, name, "");
-			return Call(game, "multiplay_start", other.PlayerId, other.SessionId, "leader_player_id=" + other.PlayerId + "&operation_template_id=1&player_id_list_csv=" + other.PlayerId);
+			OpenRoomOf(other, name, "");
+			return other.Call("multiplay_start", "leader_player_id=" + other.PlayerId + "&operation_template_id=1&player_id_list_csv=" + other.PlayerId);
 		}
 
 		/// <summary>The other player's result of its hunt (cleared, or failed at a wave); the reward groups of RocMultiplayResult and its first-clear flag.</summary>
-		private static List<int> ResultOf(GameSession game, ApiReply other, bool clear, int failedWave, out bool firstClear)
+		private static List<int> ResultOf(ApiClient other, bool clear, int failedWave, out bool firstClear)
 		{
-			ApiReply reply = Call(game, "multiplay_result", other.PlayerId, other.SessionId, "leader_player_id=" + other.PlayerId + "&operation_template_id=1&result_clear_flg="
+			ApiReply reply = other.Call("multiplay_result", "leader_player_id=" + other.PlayerId + "&operation_template_id=1&result_clear_flg="
 				+ (clear ? 1 : 0) + "&result_clear_time=60000&player_id_list_csv=" + other.PlayerId + "&failed_wave_index=" + failedWave);
 			List<object> result = (List<object>)reply.Records[reply.RecordNames.IndexOf("RocMultiplayResult")];
 			List<int> groups = new List<int>();
@@ -92,23 +82,6 @@ namespace Tests.Scenes
 			}
 			firstClear = (int)result[5] == 1;
 			return groups;
-		}
-
-		/// <summary>A call of another client straight to the server (the client's debug form, signed with the plain key).</summary>
-		private static ApiReply Call(GameSession game, string api, int playerId, int sessionId, string form)
-		{
-			string key = new Seed(GameServerHost.DefaultSeedPath).SecretKey;
-			string body = "debug=1&player_id=" + playerId + "&session_id=" + sessionId + "&" + form + "&secret_key=" + key;
-			return game.Server.Api.Handle(new ApiRequest(api, body));
-		}
-
-		/// <summary>Runs one of the client's multiplay requests until the server has answered; whether it succeeded.</summary>
-		private static bool Request(GameSession game, System.Action<System.Action<bool>> send)
-		{
-			bool? result = null;
-			send(success => result = success);
-			game.RunUntil(() => result != null);
-			return result.Value;
 		}
 
 		[Fact]
@@ -134,24 +107,6 @@ namespace Tests.Scenes
 		}
 
 		[Fact]
-		public void OpeningARoomCreatesItOnTheServerAndInPhoton()
-		{
-			using var game = new GameSession();
-			ToMultiPlay(game, "Ben");
-			OpenRoom(game);
-
-			// Photon let the player in with the server's token and the player is the master client of the room the server
-			// registered; the host's slot holds the player.
-			Assert.True(PhotonNetwork.isMasterClient);
-			Assert.True(GameMng.Inst.MultiPlayInfo.RoomInfo.IsRoomHost);
-			Assert.Equal("Ben", GameMng.Inst.MultiPlayInfo.RoomInfo.RoomPlayerInfo[0].MemberName);
-			string log = game.Log.ToString();
-			Assert.Contains("[API] multiplay_room_open_check", log);
-			Assert.Contains("[API] multiplay_room_open", log);
-			Assert.DoesNotContain("[Exception]", log);
-		}
-
-		[Fact]
 		public void TheMatchingRoomsConditionsChangeItIsKeptAliveAndClosed()
 		{
 			using var game = new GameSession();
@@ -159,9 +114,7 @@ namespace Tests.Scenes
 			OpenRoom(game);
 
 			// New conditions with a password (room_update_info), a minute in the room (room_keepalive), then the room closed.
-			PlayerHost.Execute("press " + ROOM + "Button_ChangeCondition");
-			game.RunUntil(() => GameObject.Find("Dialog_Recruitment(Clone)/Button_OK") != null);
-			EngineRuntime.RunFrames(30);
+			game.PressAndWait(ROOM + "Button_ChangeCondition", () => GameObject.Find("Dialog_Recruitment(Clone)/Button_OK") != null);
 			PlayerHost.Execute("send Dialog_Recruitment(Clone)/Pass Submit 12345");
 			PlayerHost.Execute("press Dialog_Recruitment(Clone)/Button_OK");
 			game.RunUntil(() => game.Log.ToString().Contains("[API] multiplay_room_update_info"));
@@ -169,8 +122,8 @@ namespace Tests.Scenes
 			Assert.Contains("[API] multiplay_room_keepalive", game.Log.ToString());
 			Assert.Equal("12345", GameMng.Inst.MultiPlayInfo.RoomInfo.RecruitmentChangeRoomPassword);
 			PlayerHost.Execute("press " + ROOM + "Button_Close");
-			game.RunUntil(() => GameObject.Find(YES_NO) != null);
-			PlayerHost.Execute("send " + YES_NO + " onYes");
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_YES_NO) != null);
+			PlayerHost.Execute("send " + GameSession.DIALOG_YES_NO + " onYes");
 			game.RunUntil(() => GameObject.Find(PREPARE + "SelectOperation/List/Grid/Operation0000") != null);
 
 			// The room is gone from the server and from Photon, and the operations show again with the notice that the room
@@ -189,9 +142,7 @@ namespace Tests.Scenes
 			ToMultiPlay(game, "Dan");
 
 			// Join, by the room list: the other leader's room is listed (room_search).
-			PlayerHost.Execute("press " + PREPARE + "SelectOperation/Button_Join");
-			game.RunUntil(() => GameObject.Find("Dialog_Join(Clone)/Button_Search") != null);
-			EngineRuntime.RunFrames(30);
+			game.PressAndWait(PREPARE + "SelectOperation/Button_Join", () => GameObject.Find("Dialog_Join(Clone)/Button_Search") != null);
 			PlayerHost.Execute("press Dialog_Join(Clone)/Button_Search");
 			game.RunUntil(() => GameObject.Find(PREPARE + "RoomSelect/List/Grid/Room0000") != null);
 			Assert.Equal("Mia", GameMng.Inst.MultiPlayInfo.RoomInfo.RoomList[0].LeaderPlayerName);
@@ -208,9 +159,7 @@ namespace Tests.Scenes
 			using var game = new GameSession();
 			ToMultiPlay(game, "Eve");
 
-			PlayerHost.Execute("press " + PREPARE + "SelectOperation/Button_Join");
-			game.RunUntil(() => GameObject.Find("Dialog_Join(Clone)/Button_Random") != null);
-			EngineRuntime.RunFrames(30);
+			game.PressAndWait(PREPARE + "SelectOperation/Button_Join", () => GameObject.Find("Dialog_Join(Clone)/Button_Random") != null);
 			PlayerHost.Execute("press Dialog_Join(Clone)/Button_Random");
 			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
 
@@ -224,27 +173,27 @@ namespace Tests.Scenes
 		public void JoinCheckTakesTheRightPasswordAndRefusesAWrongOneOrAStartedRoom()
 		{
 			using var game = new GameSession();
-			ApiReply other = OpenOthersRoom(game, "Kai", "24680");
+			ApiClient other = OpenOthersRoom(game, "Kai", "24680");
 			int leader = other.PlayerId;
 			ToMultiPlay(game, "Fay");
 			ZALDENEXNetAPIMultiPlay api = ZALDENEXNetManager.SharedInstance.NetAPI.MultiPlay;
-			Assert.True(Request(game, done => api.RequestMultiplayRoomSearch(1, 0, 0, 0, done)));
+			Assert.True(game.Request(done => api.RequestMultiplayRoomSearch(1, 0, 0, 0, done)));
 			MultiPlaySearchRoomInfo room = GameMng.Inst.MultiPlayInfo.RoomInfo.RoomList[0];
 			Assert.True(room.NeedPassword);
 
 			// A wrong password is refused with its code; the right one gets the room's Photon server and room.
 			ZALDENEX.Net.ServerResultCode refused = ZALDENEX.Net.ServerResultCode.SUCCESS;
-			Assert.True(Request(game, done => api.RequestMultiplayRoomJoinCheck(leader, room.OpenDateTime, "11111", null, res => { refused = res.ResultCode; done(!res.IsError); })) == false);
+			Assert.False(game.Request(done => api.RequestMultiplayRoomJoinCheck(leader, room.OpenDateTime, "11111", null, res => { refused = res.ResultCode; done(!res.IsError); })));
 			Assert.Equal(ZALDENEX.Net.ServerResultCode.ERR_MULTIPLAY_INVALID_PASSWORD, refused);
-			Assert.True(Request(game, done => api.RequestMultiplayRoomJoinCheck(leader, room.OpenDateTime, "24680", done)));
+			Assert.True(game.Request(done => api.RequestMultiplayRoomJoinCheck(leader, room.OpenDateTime, "24680", done)));
 			Assert.Equal("room-Kai", GameMng.Inst.MultiPlayInfo.RoomInfo.RoomJoinCheck.PhotonRoomID);
 			Assert.Equal("127.0.0.1", GameMng.Inst.MultiPlayInfo.RoomInfo.RoomJoinCheck.PhotonUrl);
 
 			// Once its leader has started the hunt, the room takes nobody and is no longer listed.
-			Call(game, "multiplay_start", leader, other.SessionId, "leader_player_id=" + leader + "&operation_template_id=1&player_id_list_csv=" + leader);
-			Assert.True(Request(game, done => api.RequestMultiplayRoomJoinCheck(leader, room.OpenDateTime, "24680", null, res => { refused = res.ResultCode; done(!res.IsError); })) == false);
+			other.Call("multiplay_start", "leader_player_id=" + leader + "&operation_template_id=1&player_id_list_csv=" + leader);
+			Assert.False(game.Request(done => api.RequestMultiplayRoomJoinCheck(leader, room.OpenDateTime, "24680", null, res => { refused = res.ResultCode; done(!res.IsError); })));
 			Assert.Equal(ZALDENEX.Net.ServerResultCode.ERR_MULTIPLAY_ROOM_STARTED, refused);
-			Assert.True(Request(game, done => api.RequestMultiplayRoomSearch(1, 0, 0, 0, done)));
+			Assert.True(game.Request(done => api.RequestMultiplayRoomSearch(1, 0, 0, 0, done)));
 			Assert.Empty(GameMng.Inst.MultiPlayInfo.RoomInfo.RoomList);
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}
@@ -258,8 +207,8 @@ namespace Tests.Scenes
 
 			// Start (multiplay_start); the first wave comes more than ten seconds later, as on a slow connection.
 			PlayerHost.Execute("press " + ROOM + "Button_Start");
-			game.RunUntil(() => GameObject.Find(YES_NO) != null);
-			PlayerHost.Execute("send " + YES_NO + " onYes");
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_YES_NO) != null);
+			PlayerHost.Execute("send " + GameSession.DIALOG_YES_NO + " onYes");
 			game.RunUntil(() => GameObject.Find("SceneMultiHunt(Clone)") != null);
 			Assert.Equal(2, GameMng.Inst.MultiPlayInfo.AmmunitionNow);
 			System.Threading.Thread.Sleep(10500);
@@ -336,12 +285,20 @@ namespace Tests.Scenes
 		}
 
 		[Fact]
-		public void APlayerComingIntoAndLeavingTheRoomIsToldTheServer()
+		public void OpeningARoomCreatesItOnTheServerAndInPhoton_AndAPlayerComingInAndLeavingIsToldTheServer()
 		{
 			using var game = new GameSession();
-			ApiReply other = RegisterOther(game, "Ivy");
+			ApiClient other = RegisterOther(game, "Ivy");
 			ToMultiPlay(game, "Jon");
 			OpenRoom(game);
+
+			// Photon let the player in with the server's token and the player is the master client of the room the server
+			// registered; the host's slot holds the player.
+			Assert.True(PhotonNetwork.isMasterClient);
+			Assert.True(GameMng.Inst.MultiPlayInfo.RoomInfo.IsRoomHost);
+			Assert.Equal("Jon", GameMng.Inst.MultiPlayInfo.RoomInfo.RoomPlayerInfo[0].MemberName);
+			Assert.Contains("[API] multiplay_room_open_check", game.Log.ToString());
+			Assert.Contains("[API] multiplay_room_open", game.Log.ToString());
 
 			// Another client joins the Photon room with its player's properties: the host gives it the second slot and tells
 			// the server the party (room_join_or_remove); it leaves again and the party is told once more.
@@ -368,38 +325,38 @@ namespace Tests.Scenes
 		public void AStartSpendsTheOperationsAmmunitionWhichComesBackWithTime()
 		{
 			using var game = new GameSession();
-			ApiReply other = RegisterOther(game, "Kim");
+			ApiClient other = RegisterOther(game, "Kim");
 			game.Server.Api.Clock = () => new System.DateTime(2026, 12, 13, 0, 0, 0, System.DateTimeKind.Utc);
 
 			// Three starts spend the three rounds the player starts with; a fourth is refused, until 540 seconds bring one back.
 			for (int i = 0; i < 3; i++)
 			{
-				Assert.Equal(ResultCode.SUCCESS, StartOthersHunt(game, other, "Kim").ResultCode);
+				Assert.Equal(ResultCode.SUCCESS, StartOthersHunt(other, "Kim").ResultCode);
 			}
-			Assert.Equal(0x80afu, StartOthersHunt(game, other, "Kim").ResultCode);
+			Assert.Equal(0x80afu, StartOthersHunt(other, "Kim").ResultCode);
 			game.Server.Api.Clock = () => new System.DateTime(2026, 12, 13, 0, 9, 0, System.DateTimeKind.Utc);
-			Assert.Equal(ResultCode.SUCCESS, StartOthersHunt(game, other, "Kim").ResultCode);
+			Assert.Equal(ResultCode.SUCCESS, StartOthersHunt(other, "Kim").ResultCode);
 		}
 
 		[Fact]
 		public void TheFirstClearAloneGetsTheFirstLotAndAFailureOnlyTheDropsOfTheWavesCleared()
 		{
 			using var game = new GameSession();
-			ApiReply other = RegisterOther(game, "Lou");
+			ApiClient other = RegisterOther(game, "Lou");
 			bool firstClear;
 
 			// Groups: 0 the leader's lot, 1 the leader's clear lot, 2 the clear lot, 3 the first clear's lot, 4 a drop.
-			StartOthersHunt(game, other, "Lou");
-			Assert.Equal(new List<int> { 0, 1, 2, 3, 4, 4 }, ResultOf(game, other, true, 0, out firstClear));
+			StartOthersHunt(other, "Lou");
+			Assert.Equal(new List<int> { 0, 1, 2, 3, 4, 4 }, ResultOf(other, true, 0, out firstClear));
 			Assert.True(firstClear);
-			StartOthersHunt(game, other, "Lou");
-			Assert.Equal(new List<int> { 0, 1, 2, 4, 4 }, ResultOf(game, other, true, 0, out firstClear));
+			StartOthersHunt(other, "Lou");
+			Assert.Equal(new List<int> { 0, 1, 2, 4, 4 }, ResultOf(other, true, 0, out firstClear));
 			Assert.False(firstClear);
 			// Failed at the second wave: the leader's lot and the first wave's drop.
-			StartOthersHunt(game, other, "Lou");
-			Assert.Equal(new List<int> { 0, 4 }, ResultOf(game, other, false, 1, out firstClear));
+			StartOthersHunt(other, "Lou");
+			Assert.Equal(new List<int> { 0, 4 }, ResultOf(other, false, 1, out firstClear));
 			// A result without a hunt under way is refused.
-			Assert.Equal(0x80a7u, Call(game, "multiplay_result", other.PlayerId, other.SessionId, "leader_player_id=" + other.PlayerId + "&operation_template_id=1&result_clear_flg=1").ResultCode);
+			Assert.Equal(0x80a7u, other.Call("multiplay_result", "leader_player_id=" + other.PlayerId + "&operation_template_id=1&result_clear_flg=1").ResultCode);
 		}
 
 		/// <summary>What the result shows now; none before it opens.</summary>
@@ -416,9 +373,7 @@ namespace Tests.Scenes
 		private static void SearchByLeader(GameSession game, string leader, bool switchTab, int found)
 		{
 			EngineRuntime.RunFrames(30);
-			PlayerHost.Execute("press " + PREPARE + "RoomSelect/Button_SearchWindow");
-			game.RunUntil(() => GameObject.Find("Dialog_Search(Clone)/Button_Search") != null);
-			EngineRuntime.RunFrames(30);
+			game.PressAndWait(PREPARE + "RoomSelect/Button_SearchWindow", () => GameObject.Find("Dialog_Search(Clone)/Button_Search") != null);
 			if (switchTab)
 			{
 				PlayerHost.Execute("press Dialog_Search(Clone)/Button_TabReader");
