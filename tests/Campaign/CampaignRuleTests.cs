@@ -89,16 +89,16 @@ namespace Tests.Campaign
 		[Fact]
 		public void AHuntForTheRunningQuestCountsItsCardsWon()
 		{
-			ApiReply player = Login("hunter");
-			Call(player, "campaign_join");
+			ApiClient player = Login("hunter");
+			player.Call("campaign_join");
 			Dictionary<string, long> counts = m_api.FindPlayer(player.PlayerId).CampaignQuests[1].Counts;
 			// Before the quest runs its hunt counts nothing; running, each card won is a zombie killed, with the gimmicks sent.
-			Call(player, "hunt_start", "hunt_id=1&use_type=1");
-			Call(player, "hunt_end", "hunt_id=1&card_index_list_csv=0&campaign_quest_id=1&count_gimmick=1");
+			player.Call("hunt_start", "hunt_id=1&use_type=1");
+			player.Call("hunt_end", "hunt_id=1&card_index_list_csv=0&campaign_quest_id=1&count_gimmick=1");
 			Assert.Empty(counts);
-			Call(player, "campaign_start_quest", "campaign_quest_id=1");
-			Call(player, "hunt_start", "hunt_id=1&use_type=1");
-			Call(player, "hunt_end", "hunt_id=1&card_index_list_csv=0,1&campaign_quest_id=1&count_gimmick=1");
+			player.Call("campaign_start_quest", "campaign_quest_id=1");
+			player.Call("hunt_start", "hunt_id=1&use_type=1");
+			player.Call("hunt_end", "hunt_id=1&card_index_list_csv=0,1&campaign_quest_id=1&count_gimmick=1");
 			Assert.Equal(2L, counts["HuntZombieCount"]);
 			Assert.Equal(1L, counts["HuntGimmickCount"]);
 		}

@@ -138,13 +138,13 @@ namespace Tests.Scenes
 				seed["new_player_items"].AsArray().RemoveAt(4);
 			});
 			int atHome = ToCardMenu(game, "Payer");
-			Open(game, "Button_Merge", "ZombieMergeEmpower");
+			game.PressToScene(MENU + "Button_Merge", "ZombieMergeEmpower");
 			Do("press MUICardStatusL(Clone)/Anchor/Panel/Button_AbilityReset", 120);
 			Do("press UI_AbilityReset(Clone)/Status/Anchor/Panel/Ability1", 10);
 			Do("press UI_AbilityReset(Clone)/Status/Anchor/Panel/Ability4", 10);
 			Do("press UI_AbilityReset(Clone)/Button_Coin");
 			Do("press UI_AbilityResetConfirmWnd(Clone)/Anchor/Panel/Button_OK", 100);
-			Do("send " + OK + " onOk");
+			Do("send " + DIALOG_OK + " onOk");
 
 			Assert.Equal(new[] { 1, 2, 4 }, Card(6).CardAbility.GetAbilityTempIdAry());
 			Assert.Equal(0, GameMng.Inst.PlayerInfo.Value.Coin);
