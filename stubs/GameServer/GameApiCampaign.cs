@@ -346,25 +346,9 @@ namespace GameServer
 			}
 			JsonElement mission;
 			TryGetCampaignMission(quest.QuestId, out mission);
-			JsonElement next = hex.GetProperty("next");
-			int moveHp = GetInt("Tm_campaign_mission", mission, "move_hp");
-			long hp = EnergyNow(player);
-			if (next.GetArrayLength() == 0 || hp < moveHp)
-			{
-				return CampaignBadRequest(player);
-			}
-			int side = next.GetArrayLength() > 1 && request.GetLong("junction") == 1 ? 1 : 0;
-			player.Values["NowHp"] = hp;
-			Dictionary<string, object> step = NewMissionStep(player);
-			player.Values["NowHp"] = hp - moveHp;
-			player.Values["HealingHpDate"] = UnixNow();
-			MissionAddExp(player, step, GetInt("Tm_campaign_mission", mission, "move_exp"));
-			if (hex.GetProperty("event").GetInt32() == HEX_BRANCH)
-			{
-				quest.Mission.DoneHexes.Add(quest.Mission.HexIndex);
-			}
-			quest.Mission.HexIndex = next[side].GetInt32();
-			return CampaignMissionReply(player, quest, quest.Mission, EndMissionStep(player, step));
+			List<object> step = WalkMission(player, request, quest.Mission, hex, GetInt("Tm_campaign_mission", mission, "move_hp"),
+				GetInt("Tm_campaign_mission", mission, "move_exp"));
+			return step == null ? CampaignBadRequest(player) : CampaignMissionReply(player, quest, quest.Mission, step);
 		}
 
 		/// <summary>The outcome of the current hex's event (as mission_process: success 1 does it; a treasure gives its gp once).</summary>
@@ -377,14 +361,7 @@ namespace GameServer
 			{
 				return refused;
 			}
-			Dictionary<string, object> step = NewMissionStep(player);
-			JsonElement gp;
-			if (request.GetLong("success") == 1 && quest.Mission.DoneHexes.Add(quest.Mission.HexIndex)
-				&& hex.GetProperty("event").GetInt32() == HEX_TREASURE && hex.TryGetProperty("gp", out gp))
-			{
-				MissionAddGp(player, step, gp.GetInt32());
-			}
-			return CampaignMissionReply(player, quest, quest.Mission, EndMissionStep(player, step));
+			return CampaignMissionReply(player, quest, quest.Mission, ProcessMissionHex(player, request, quest.Mission, hex));
 		}
 
 		/// <summary>
@@ -426,19 +403,12 @@ namespace GameServer
 			}
 			else if (enemyId != 0)
 			{
-				int count;
-				run.RoomCounts.TryGetValue(roomIndex, out count);
-				run.RoomCounts[roomIndex] = count + 1;
-				int winner;
-				battle = MissionBattle(player, enemyId, out winner);
+				bool won;
+				battle = FightMissionRoom(player, run, roomIndex, enemyId, out won);
 				JsonElement row = GetTableRow("Tm_campaign_quest", "campaign_quest_id", quest.QuestId);
-				if (winner == BattleWriter.SIDE_FIRST)
+				if (won && GetInt("Tm_campaign_quest", row, "mission_clear_enemy_id") == enemyId)
 				{
-					run.WonRooms.Add(roomIndex);
-					if (GetInt("Tm_campaign_quest", row, "mission_clear_enemy_id") == enemyId)
-					{
-						quest.Counts["MissionEnemyCount"] = CampaignOwnCount(quest, "MissionEnemyCount") + 1;
-					}
+					quest.Counts["MissionEnemyCount"] = CampaignOwnCount(quest, "MissionEnemyCount") + 1;
 				}
 			}
 			// The walk ends with the last room.
@@ -483,23 +453,7 @@ namespace GameServer
 		{
 			JsonElement map;
 			TryGetCampaignMissionMap(run.ScenarioId, out map);
-			JsonElement hexes = map.GetProperty("hexes");
-			JsonElement next = hexes[run.HexIndex].GetProperty("next");
-			List<object> ahead = new List<object>();
-			if (next.GetArrayLength() > 0)
-			{
-				ahead.Add(BuildHex(run, hexes, next[0].GetInt32()));
-			}
-			ApiReply reply = Reply(player);
-			reply.Add("RocMission", BuildMission(run));
-			reply.Add("RocMissionHexinfo", m_seed.BuildRecord("RocMissionHexinfo", new Dictionary<string, object>
-			{
-				{ "Current", new List<object> { BuildHex(run, hexes, run.HexIndex) } }, { "Next", ahead }
-			}));
-			if (step != null)
-			{
-				reply.Add("RocMissionStep", step);
-			}
+			ApiReply reply = MissionRecords(player, run, map, step);
 			reply.Add("RocCampaignQuest", BuildCampaignQuestRecord(player, quest));
 			return reply;
 		}

@@ -84,25 +84,35 @@ namespace GameServer
 			{
 				return MissionBadRequest(player);
 			}
+			List<object> step = WalkMission(player, request, run, hex, MissionColumn(run.ScenarioId, "move_hp"), MissionColumn(run.ScenarioId, "move_exp"));
+			return step == null ? MissionBadRequest(player) : MissionReply(player, run, step);
+		}
+
+		/// <summary>
+		/// The step of mission_step and campaign_mission_step (RocMissionStep): to the hex the current one leads to (at a
+		/// branch, the side of junction: 0 left, 1 right), for moveHp, giving moveExp; a branch left behind is done. Null when
+		/// the hex leads nowhere or the energy is short.
+		/// </summary>
+		private List<object> WalkMission(Player player, ApiRequest request, MissionRun run, JsonElement hex, int moveHp, int moveExp)
+		{
 			JsonElement next = hex.GetProperty("next");
-			int moveHp = MissionColumn(run.ScenarioId, "move_hp");
 			long hp = EnergyNow(player);
 			if (next.GetArrayLength() == 0 || hp < moveHp)
 			{
-				return MissionBadRequest(player);
+				return null;
 			}
 			int side = next.GetArrayLength() > 1 && request.GetLong("junction") == 1 ? 1 : 0;
 			player.Values["NowHp"] = hp;
 			Dictionary<string, object> step = NewMissionStep(player);
 			player.Values["NowHp"] = hp - moveHp;
 			player.Values["HealingHpDate"] = UnixNow();
-			MissionAddExp(player, step, MissionColumn(run.ScenarioId, "move_exp"));
+			MissionAddExp(player, step, moveExp);
 			if (hex.GetProperty("event").GetInt32() == HEX_BRANCH)
 			{
 				run.DoneHexes.Add(run.HexIndex);
 			}
 			run.HexIndex = next[side].GetInt32();
-			return MissionReply(player, run, EndMissionStep(player, step));
+			return EndMissionStep(player, step);
 		}
 
 		/// <summary>
@@ -117,6 +127,12 @@ namespace GameServer
 			{
 				return MissionBadRequest(player);
 			}
+			return MissionReply(player, run, ProcessMissionHex(player, request, run, hex));
+		}
+
+		/// <summary>The step of mission_process and campaign_mission_process: success 1 does the hex's event; a treasure gives its gp once.</summary>
+		private List<object> ProcessMissionHex(Player player, ApiRequest request, MissionRun run, JsonElement hex)
+		{
 			Dictionary<string, object> step = NewMissionStep(player);
 			JsonElement gp;
 			if (request.GetLong("success") == 1 && run.DoneHexes.Add(run.HexIndex)
@@ -124,7 +140,7 @@ namespace GameServer
 			{
 				MissionAddGp(player, step, gp.GetInt32());
 			}
-			return MissionReply(player, run, EndMissionStep(player, step));
+			return EndMissionStep(player, step);
 		}
 
 		/// <summary>
@@ -159,14 +175,10 @@ namespace GameServer
 			}
 			else if (enemyId != 0)
 			{
-				int count;
-				run.RoomCounts.TryGetValue(roomIndex, out count);
-				run.RoomCounts[roomIndex] = count + 1;
-				int winner;
-				battle = MissionBattle(player, enemyId, out winner);
-				if (winner == BattleWriter.SIDE_FIRST)
+				bool won;
+				battle = FightMissionRoom(player, run, roomIndex, enemyId, out won);
+				if (won)
 				{
-					run.WonRooms.Add(roomIndex);
 					CountClearEnemy(player, run, enemyId);
 				}
 			}
@@ -186,6 +198,38 @@ namespace GameServer
 		{
 			JsonElement map;
 			TryGetMissionMap(run.ScenarioId, out map);
+			ApiReply reply = MissionRecords(player, run, map, step);
+			CheckMissionQuestTime(player, run.QuestId);
+			List<object> quest = FindMissionQuestFields(player, run.QuestId);
+			if (quest != null)
+			{
+				reply.Add("RocQuest", quest);
+			}
+			return reply;
+		}
+
+		/// <summary>
+		/// A fight in a room of the run (RocBattle; mission_enter and campaign_mission_enter): the room's fight count, and the
+		/// room won when the player's deck wins.
+		/// </summary>
+		private List<object> FightMissionRoom(Player player, MissionRun run, int roomIndex, int enemyId, out bool won)
+		{
+			int count;
+			run.RoomCounts.TryGetValue(roomIndex, out count);
+			run.RoomCounts[roomIndex] = count + 1;
+			int winner;
+			List<object> battle = MissionBattle(player, enemyId, out winner);
+			won = winner == BattleWriter.SIDE_FIRST;
+			if (won)
+			{
+				run.WonRooms.Add(roomIndex);
+			}
+			return battle;
+		}
+
+		/// <summary>RocMission and RocMissionHexinfo (the hex stood on and the one ahead) of a run on its map, and the step's RocMissionStep when the call made one.</summary>
+		private ApiReply MissionRecords(Player player, MissionRun run, JsonElement map, List<object> step)
+		{
 			JsonElement hexes = map.GetProperty("hexes");
 			JsonElement next = hexes[run.HexIndex].GetProperty("next");
 			List<object> ahead = new List<object>();
@@ -203,12 +247,6 @@ namespace GameServer
 			if (step != null)
 			{
 				reply.Add("RocMissionStep", step);
-			}
-			CheckMissionQuestTime(player, run.QuestId);
-			List<object> quest = FindMissionQuestFields(player, run.QuestId);
-			if (quest != null)
-			{
-				reply.Add("RocQuest", quest);
 			}
 			return reply;
 		}
