@@ -15,13 +15,7 @@ public class SceneAzito : SceneBase
 	/// </summary>
 	public static void SetPrevScene()
 	{
-		SceneHomeBase.GoToHome( ( bool success ) =>
-		{
-			if( success )
-			{
-				AppMng.Inst.SetNextScene( Define.EScene.eHome, 0.3f, 0.1f, 0.3f, null, false );
-			}
-		});
+		AppMng.Inst.SetNextScene( Define.EScene.eHome, 0.3f, 0.1f, 0.3f, null, false );
 	}
 
 	private void Start()

@@ -109,13 +109,7 @@ public class SceneHuntSelect : SceneHomeBase
 
 	private void OnReturn()
 	{
-		SceneHomeBase.GoToHome( ( bool success ) =>
-		{
-			if( success )
-			{
-				SetNextScene( Define.EScene.eHome );
-			}
-		});
+		SetNextScene( Define.EScene.eHome );
 	}
 
 	/// <summary>

@@ -399,6 +399,10 @@ namespace Tests.Scenes
 			Assert.Contains("[API] present_get_info", game.Log.ToString());
 			Assert.Contains("[API] present_gain", game.Log.ToString());
 			Assert.Empty(GameMng.Inst.PlayerInfo.Present.GetPresentList(false));
+			// The info bar's back button leaves the tab for Home, whose footer works again.
+			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+			game.PressToScene("UI_Azito/Camera/Anchor/Panel/InfoBar(Clone)/Right_Anchor_Battery/Button_Back", "Home");
+			game.PressToScene("UIFooter(Clone)/Anchor/Offset/Button_access", "Azito");
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}
 

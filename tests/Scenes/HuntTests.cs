@@ -87,6 +87,10 @@ namespace Tests.Scenes
 			PlayerHost.Execute("press " + BACK);
 			game.RunUntil(() => Application.loadedLevelName == "HuntSelectV2");
 			Assert.Contains("[API] hunt_get_list", game.Log.ToString().Substring(ended));
+			// The selection's back button leads Home, whose footer works again.
+			EngineRuntime.RunFrames(300);
+			game.PressToScene("UI_HuntSelect/Camera/Panel/Infobar/Infobar(Clone)/Right_Anchor_Battery/Button_Back", "Home");
+			game.PressToScene("UIFooter(Clone)/Anchor/Offset/Button_hunt", "HuntSelectV2");
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}
 
