@@ -69,6 +69,10 @@ namespace Tests.Scenes
 			Assert.Equal(105, cards.GetCardByIdx(cards.Num - 1).BaseCardID);
 			Assert.Equal(1, GameMng.Inst.HuntInfo.NewCardNum);
 			Assert.Equal("1", GameObject.Find("Popup_HuntResult/Goukei/Label_get").GetComponent<UILabel>().text);
+			// On the server the hunt is over (nothing left to retry) and the card's equip came with it (a new player's three, and one).
+			GameServer.Player hunter = game.Server.Api.FindPlayer(GameMng.Inst.PlayerInfo.PlayerID);
+			Assert.Null(hunter.Hunt);
+			Assert.Equal(4, hunter.Equips.Count);
 
 			// The rare card (★★★) is offered to a friend: the talk is read, the friend of the list is chosen.
 			game.RunUntil(() =>
@@ -81,6 +85,7 @@ namespace Tests.Scenes
 			PlayerHost.Execute("press " + row + "/Button_Present");
 			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
 			Assert.Contains("[API] friend_present_hunt", game.Log.ToString().Substring(ended));
+			Assert.Contains(0, hunter.LastHunt.Presented);
 			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
 			game.RunUntil(() => UnityEngine.Object.FindObjectOfType<HRUIPresent>() == null);
 

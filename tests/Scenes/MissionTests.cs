@@ -59,8 +59,8 @@ namespace Tests.Scenes
 			Assert.Equal(1100, GameMng.Inst.PlayerInfo.Value.GP);
 			Assert.False(GameMng.Inst.MissionInfo.ExecMission);
 
-			// The quest board's cleared quest receives its reward (quest_gain_bonus): the quest is complete and its 100 GP is a
-			// quest present in the box, which gives it once taken.
+			// The quest board's cleared quest receives its reward (quest_gain_bonus): the quest is complete, its 10 fame exp are
+			// added and its 100 GP is a quest present in the box, which gives it once taken.
 			EngineRuntime.RunFrames(300);
 			ToQuestBoard(game);
 			game.PressWhenShown(QUEST_PANEL + "List/Quest_List_Quest/Quest_Grid/_No0002");
@@ -70,6 +70,7 @@ namespace Tests.Scenes
 				&& GameObject.Find(QUEST_PANEL + "List/Quest_List_Quest/Quest_Grid/_No0002") == null);
 			GameServer.Player walker = game.Server.Api.FindPlayer(GameMng.Inst.PlayerInfo.PlayerID);
 			Assert.Equal(1100L, Convert.ToInt64(walker.Values["Gp"]));
+			Assert.Equal(10L, Convert.ToInt64(walker.Values["FameExp"]));
 			int present = walker.Presents.Single(box => Convert.ToInt32(box.Value["Type"]) == QUEST_PRESENT).Key;
 			Assert.True(game.Request(done => ZALDENEXNetManager.SharedInstance.NetAPI.Present.RequestPresentGain(new[] { present }, done)));
 			Assert.Equal(1200L, Convert.ToInt64(walker.Values["Gp"]));

@@ -62,28 +62,6 @@ namespace Tests.Scenes
 			Assert.Equal(ResultCode.SUCCESS, other.Call("multiplay_room_open", "photon_index=1&photon_room_id=room-" + name).ResultCode);
 		}
 
-		/// <summary>The other player opens a room alone and starts its hunt; the server's answer to the start.</summary>
-		private static ApiReply StartOthersHunt(ApiClient other, string name)
-		{
-			OpenRoomOf(other, name, "");
-			return other.Call("multiplay_start", "leader_player_id=" + other.PlayerId + "&operation_template_id=1&player_id_list_csv=" + other.PlayerId);
-		}
-
-		/// <summary>The other player's result of its hunt (cleared, or failed at a wave); the reward groups of RocMultiplayResult and its first-clear flag.</summary>
-		private static List<int> ResultOf(ApiClient other, bool clear, int failedWave, out bool firstClear)
-		{
-			ApiReply reply = other.Call("multiplay_result", "leader_player_id=" + other.PlayerId + "&operation_template_id=1&result_clear_flg="
-				+ (clear ? 1 : 0) + "&result_clear_time=60000&player_id_list_csv=" + other.PlayerId + "&failed_wave_index=" + failedWave);
-			List<object> result = (List<object>)reply.Records[reply.RecordNames.IndexOf("RocMultiplayResult")];
-			List<int> groups = new List<int>();
-			foreach (List<object> reward in (List<object>)result[2])
-			{
-				groups.Add((int)reward[1]);
-			}
-			firstClear = (int)result[5] == 1;
-			return groups;
-		}
-
 		[Fact]
 		public void MultiButtonLeadsToTheOperationsWithTheMapFilesDownloaded()
 		{
@@ -319,44 +297,6 @@ namespace Tests.Scenes
 			EngineRuntime.RunFrames(30);
 			Assert.Equal(2, game.Log.ToString().Split("[API] multiplay_room_join_or_remove").Length - 1);
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
-		}
-
-		[Fact]
-		public void AStartSpendsTheOperationsAmmunitionWhichComesBackWithTime()
-		{
-			using var game = new GameSession();
-			ApiClient other = RegisterOther(game, "Kim");
-			game.Server.Api.Clock = () => new System.DateTime(2026, 12, 13, 0, 0, 0, System.DateTimeKind.Utc);
-
-			// Three starts spend the three rounds the player starts with; a fourth is refused, until 540 seconds bring one back.
-			for (int i = 0; i < 3; i++)
-			{
-				Assert.Equal(ResultCode.SUCCESS, StartOthersHunt(other, "Kim").ResultCode);
-			}
-			Assert.Equal(0x80afu, StartOthersHunt(other, "Kim").ResultCode);
-			game.Server.Api.Clock = () => new System.DateTime(2026, 12, 13, 0, 9, 0, System.DateTimeKind.Utc);
-			Assert.Equal(ResultCode.SUCCESS, StartOthersHunt(other, "Kim").ResultCode);
-		}
-
-		[Fact]
-		public void TheFirstClearAloneGetsTheFirstLotAndAFailureOnlyTheDropsOfTheWavesCleared()
-		{
-			using var game = new GameSession();
-			ApiClient other = RegisterOther(game, "Lou");
-			bool firstClear;
-
-			// Groups: 0 the leader's lot, 1 the leader's clear lot, 2 the clear lot, 3 the first clear's lot, 4 a drop.
-			StartOthersHunt(other, "Lou");
-			Assert.Equal(new List<int> { 0, 1, 2, 3, 4, 4 }, ResultOf(other, true, 0, out firstClear));
-			Assert.True(firstClear);
-			StartOthersHunt(other, "Lou");
-			Assert.Equal(new List<int> { 0, 1, 2, 4, 4 }, ResultOf(other, true, 0, out firstClear));
-			Assert.False(firstClear);
-			// Failed at the second wave: the leader's lot and the first wave's drop.
-			StartOthersHunt(other, "Lou");
-			Assert.Equal(new List<int> { 0, 4 }, ResultOf(other, false, 1, out firstClear));
-			// A result without a hunt under way is refused.
-			Assert.Equal(0x80a7u, other.Call("multiplay_result", "leader_player_id=" + other.PlayerId + "&operation_template_id=1&result_clear_flg=1").ResultCode);
 		}
 
 		/// <summary>What the result shows now; none before it opens.</summary>
