@@ -15,12 +15,15 @@ namespace GameServer
 	///   lots           by hunt template id, the hunt's lot: "cards" (RocHuntCard values, HuntCardIndex = the place in
 	///                  the list), "charity" (the card given when nothing is killed; its index follows the cards) and
 	///                  "gimmick_count" (how many gimmick icons may appear)
+	/// and the table Tm_hunt_ticket, the price of a ground's courses bought with coins or an item (count coins, or count of
+	/// the item ticket_template_id), which hunt_start takes first (TakeHuntPrice).
 	/// hunt_start starts the ground's hunt with its lot; hunt_end gives the lot's cards whose indexes it sends (each once,
 	/// the charity card only alone) as new cards, and a card's equip (IsEquipped0, IsEquipped0TemplateId) as a new equip,
 	/// and ends the hunt. A hunt started and not ended is offered by hunt_retry_get and started again with the same lot by
 	/// hunt_retry_start until retry_seconds have passed. The result screen's calls: card_sell (the card menu's, in
 	/// GameApiCardMenu.cs) sells cards for their rarity's sell_value; friend_present_hunt sends a rare card (rarity 2 or
-	/// more, enable_hunt_present, tradable) won in the last hunt to one of the player's friends, once a card.
+	/// more, enable_hunt_present, tradable) won in the last hunt to one of the player's friends, once a card: a copy of it
+	/// goes to the friend's present box, and the friend's PresentHuntCount rises.
 	/// hunt_movie_play shows a ground's movie once: its URL, and the ground no longer offers it to that player.
 	/// </summary>
 	public partial class GameApi
@@ -28,6 +31,21 @@ namespace GameServer
 		// Use types of the upper (special) courses (ServerDefine.HUNT_USETYPE_SPECIAL, _COIN_FIRST, _COIN, _EVENTSPECIALTICKET,
 		// _EVENTCOIN): RocHuntEnd.Course and RocHuntRetryGet.Course are 1 for them, 0 for the normal courses.
 		private static readonly int[] SPECIAL_USE_TYPES = { 2, 3, 4, 7, 8 };
+
+		// Use types paid with the player's own passes and tickets, one a hunt (HUNT_USETYPE_FREE, _NORMAL, _SPECIAL): the
+		// player value taken and its RocValueInfo type; the tutorial's (HUNT_USETYPE_TUTORIAL) costs nothing; the coin
+		// courses (_COIN_FIRST, _COIN, _EVENTCOIN) cost their Tm_hunt_ticket row's coins, the others its item.
+		private static readonly string[] TICKET_VALUES = { "CanFreeHunt", "NormalTicketCount", "SpecialTicketCount" };
+		private static readonly int[] TICKET_VALUE_TYPES = { 3, 4, 5 };
+		private const int HUNT_USETYPE_TUTORIAL = 6;
+		private static readonly int[] COIN_USE_TYPES = { 3, 4, 8 };
+		// The coin values (RocValueInfo types: VALUE_INFO_COIN, _COINPRESENTED, _COINPURCHASED) a coin course changes.
+		private static readonly string[] COIN_VALUES = { "Coin", "CoinPresented", "CoinPurchased" };
+		private static readonly int[] COIN_VALUE_TYPES = { 7, 13, 14 };
+		private const uint ERR_HUNT_INSUFFICIENT_TICKET = 0x8038;
+		private const uint ERR_HUNT_INSUFFICIENT_FREE = 0x8039;
+		private const uint ERR_PLAYER_INSUFFICIENT_COIN_CONTINUE = 0x8099;
+		private const int PRESENT_SENDTYPE_FRIEND_HUNT = 21;
 
 		/// <summary>The lowest Tm_card rarity a hunt card may be presented to a friend with (★★★, the result's silver).</summary>
 		private const int PRESENT_RARITY_MIN = 2;
@@ -119,8 +137,9 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Starts the hunt of hunt_id (a Tm_hunt row with a lot) with the course use_type: the player's pending hunt, and
-		/// its lot in RocHuntStart.
+		/// Starts the hunt of hunt_id (a Tm_hunt row with a lot) with the course use_type, whose price is taken: the
+		/// player's pending hunt, and its lot in RocHuntStart (UseValue: what the price changed). A price the player cannot
+		/// pay: its error, and no hunt.
 		/// </summary>
 		private ApiReply HuntStart(Player player, ApiRequest request)
 		{
@@ -129,6 +148,12 @@ namespace GameServer
 			if (!TryGetHuntSection("lots", huntId, out lot))
 			{
 				return new ApiReply(ResultCode.ERR_HUNT_BADREQUEST, player.PlayerId, player.SessionId);
+			}
+			List<object> used = new List<object>();
+			uint paid = TakeHuntPrice(player, huntId, (int)request.GetLong("use_type"), (int)request.GetLong("ticket_item_index"), used);
+			if (paid != ResultCode.SUCCESS)
+			{
+				return new ApiReply(paid, player.PlayerId, player.SessionId);
 			}
 			Player.PendingHunt hunt = new Player.PendingHunt();
 			hunt.HuntId = huntId;
@@ -142,8 +167,65 @@ namespace GameServer
 			hunt.Cards.Add(lot.GetProperty("charity"));
 			player.Hunt = hunt;
 			ApiReply reply = Reply(player);
-			reply.Add("RocHuntStart", BuildHuntStart(player, lot));
+			reply.Add("RocHuntStart", BuildHuntStart(player, lot, used));
 			return reply;
+		}
+
+		/// <summary>
+		/// Takes the price of the course useType of the ground huntId from the player, with the RocValueInfo of each value
+		/// it changes into used: a pass or ticket (TICKET_VALUES), the coins of the course's Tm_hunt_ticket row (free coins
+		/// first; the ground's list then tells IsConsumedCoin), or its count of the row's item, which ticket_item_index
+		/// must name. SUCCESS when paid; else, with nothing taken, the insufficient ticket, pass or coins error (codes the
+		/// client goes on after, to its own refusal), or a hunt request error for a course the ground does not offer.
+		/// </summary>
+		private uint TakeHuntPrice(Player player, int huntId, int useType, int itemIndex, List<object> used)
+		{
+			if (useType == HUNT_USETYPE_TUTORIAL)
+			{
+				return ResultCode.SUCCESS;
+			}
+			if (useType >= 0 && useType < TICKET_VALUES.Length)
+			{
+				long held = Convert.ToInt64(player.Get(TICKET_VALUES[useType]));
+				if (held < 1)
+				{
+					return useType == 0 ? ERR_HUNT_INSUFFICIENT_FREE : ERR_HUNT_INSUFFICIENT_TICKET;
+				}
+				player.Values[TICKET_VALUES[useType]] = held - 1;
+				used.Add(BuildValueInfo(TICKET_VALUE_TYPES[useType], 0, 0, held - 1, held));
+				return ResultCode.SUCCESS;
+			}
+			JsonElement rows;
+			m_seed.TryGetTable("Tm_hunt_ticket", out rows);
+			int huntColumn = m_seed.GetColumn("Tm_hunt_ticket", "hunt_template_id");
+			int useColumn = m_seed.GetColumn("Tm_hunt_ticket", "use_type");
+			JsonElement row = rows.EnumerateArray().FirstOrDefault(ticket => ticket[huntColumn].GetInt32() == huntId && ticket[useColumn].GetInt32() == useType);
+			if (row.ValueKind == JsonValueKind.Undefined)
+			{
+				return ResultCode.ERR_HUNT_BADREQUEST;
+			}
+			int price = GetInt("Tm_hunt_ticket", row, "count");
+			if (Array.IndexOf(COIN_USE_TYPES, useType) >= 0)
+			{
+				long[] old = COIN_VALUES.Select(name => Convert.ToInt64(player.Get(name))).ToArray();
+				if (!SpendCoins(player, price))
+				{
+					return ERR_PLAYER_INSUFFICIENT_COIN_CONTINUE;
+				}
+				for (int i = 0; i < COIN_VALUES.Length; i++)
+				{
+					used.Add(BuildValueInfo(COIN_VALUE_TYPES[i], 0, 0, Convert.ToInt64(player.Get(COIN_VALUES[i])), old[i]));
+				}
+				player.Values["IsConsumedCoin"] = 1;
+				return ResultCode.SUCCESS;
+			}
+			PlayerItem ticket = FindItemByIndex(player, itemIndex);
+			if (ticket == null || ticket.TemplateId != GetInt("Tm_hunt_ticket", row, "ticket_template_id") || !ConsumeItem(player, ticket.TemplateId, price))
+			{
+				return ERR_HUNT_INSUFFICIENT_TICKET;
+			}
+			used.Add(BuildValueInfo(VALUE_ITEM, ticket.TemplateId, ticket.Index, ticket.Count, ticket.Count + price));
+			return ResultCode.SUCCESS;
 		}
 
 		/// <summary>
@@ -180,14 +262,15 @@ namespace GameServer
 				int templateId = card.GetProperty("CardTemplateId").GetInt32();
 				JsonElement value;
 				int personality = card.TryGetProperty("Personality", out value) ? value.GetInt32() : 0;
-				cards.Add(BuildCardRecord(player, AddCard(player, templateId, personality)));
+				PlayerCard given = AddCard(player, templateId, personality);
+				cards.Add(BuildCardRecord(player, given));
 				if (card.TryGetProperty("IsEquipped0", out value) && value.GetInt32() == 1)
 				{
 					equips.Add(BuildEquipRecord(AddEquip(player, card.GetProperty("IsEquipped0TemplateId").GetInt32())));
 				}
 				complete.Add(templateId);
 				templateIds.Add(templateId);
-				hunt.Won.Add(index);
+				hunt.Won[index] = given;
 			}
 			CountCampaignHunt(player, request, templateIds);
 
@@ -239,12 +322,15 @@ namespace GameServer
 			}
 			ApiReply reply = Reply(player);
 			reply.Add("RocHuntList", BuildHuntList(player));
-			reply.Add("RocHuntStart", BuildHuntStart(player, lot));
+			reply.Add("RocHuntStart", BuildHuntStart(player, lot, new List<object>()));
 			return reply;
 		}
 
-		/// <summary>RocHuntStart of a lot: its cards (indexed by place), the charity card, the gimmick count, the won cards.</summary>
-		private List<object> BuildHuntStart(Player player, JsonElement lot)
+		/// <summary>
+		/// RocHuntStart of a lot: its cards (indexed by place), the charity card, the gimmick count, the won cards, and what
+		/// the start's price changed (used).
+		/// </summary>
+		private List<object> BuildHuntStart(Player player, JsonElement lot, List<object> used)
 		{
 			List<object> cards = new List<object>();
 			for (int i = 0; i < player.Hunt.Cards.Count; i++)
@@ -261,6 +347,7 @@ namespace GameServer
 			values["CardList"] = cards.GetRange(0, cards.Count - 1);
 			values["CardCharity"] = cards.GetRange(cards.Count - 1, 1);
 			values["GimmickCount"] = lot.GetProperty("gimmick_count");
+			values["UseValue"] = used;
 			AddCompleteCards(player, player.Hunt.HuntId, values);
 			return m_seed.BuildRecord("RocHuntStart", values);
 		}
@@ -290,13 +377,14 @@ namespace GameServer
 		/// <summary>
 		/// Sends the card of hunt_card_index won in the last hunt (hunt_template_id) to the friend target_player_id: the
 		/// card must be rare enough (PRESENT_RARITY_MIN), enable_hunt_present and tradable, and each card goes once. Else
-		/// a bad request.
+		/// a bad request. A copy of the card as the player holds it goes to the friend's present box, from the player, and
+		/// the player's count of cards presented to that friend (PresentHuntCount of the link) rises.
 		/// </summary>
 		private ApiReply FriendPresentHunt(Player player, ApiRequest request)
 		{
 			Player.PendingHunt hunt = player.LastHunt;
 			int index = (int)request.GetLong("hunt_card_index");
-			if (hunt == null || hunt.HuntId != request.GetLong("hunt_template_id") || !hunt.Won.Contains(index) || hunt.Presented.Contains(index)
+			if (hunt == null || hunt.HuntId != request.GetLong("hunt_template_id") || !hunt.Won.ContainsKey(index) || hunt.Presented.Contains(index)
 				|| !IsFriend(player, (int)request.GetLong("target_player_id")))
 			{
 				return new ApiReply(ResultCode.ERR_PLAYER_BADREQUEST, player.PlayerId, player.SessionId);
@@ -308,6 +396,14 @@ namespace GameServer
 				return new ApiReply(ResultCode.ERR_PLAYER_BADREQUEST, player.PlayerId, player.SessionId);
 			}
 			hunt.Presented.Add(index);
+			Dictionary<string, object> link = player.FriendLinks[(int)request.GetLong("target_player_id")];
+			link["PresentHuntCount"] = Convert.ToInt32(link.GetValueOrDefault("PresentHuntCount", 0)) + 1;
+			link["PresentHuntUpdateDate"] = UnixNow();
+			PutPresent(m_players[(int)request.GetLong("target_player_id")], new Dictionary<string, object>
+			{
+				{ "Type", PRESENT_SENDTYPE_FRIEND_HUNT }, { "Value0", player.PlayerId }, { "Value1", player.Get("PlayerIcon") }, { "PlayerName", player.Name },
+				{ "Entries", new List<Dictionary<string, object>> { CardEntry(hunt.Won[index]) } }
+			});
 			return Reply(player);
 		}
 

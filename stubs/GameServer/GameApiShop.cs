@@ -129,16 +129,10 @@ namespace GameServer
 			{
 				return new ApiReply(ERR_BUY_ITEM_NO_ITEM, player.PlayerId, player.SessionId);
 			}
-			long price = GetInt("Tm_coin_shop_list", row, "coin");
-			long coins = Convert.ToInt64(player.Get("Coin"));
-			if (coins < price)
+			if (!SpendCoins(player, GetInt("Tm_coin_shop_list", row, "coin")))
 			{
 				return new ApiReply(ERR_PLAYER_INSUFFICIENT_COIN, player.PlayerId, player.SessionId);
 			}
-			long presented = Convert.ToInt64(player.Get("CoinPresented"));
-			player.Values["Coin"] = coins - price;
-			player.Values["CoinPresented"] = Math.Max(0, presented - price);
-			player.Values["CoinPurchased"] = Convert.ToInt64(player.Get("CoinPurchased")) - Math.Max(0, price - presented);
 			Give(player, GetInt("Tm_coin_shop_list", row, "gain_type"), GetInt("Tm_coin_shop_list", row, "gain_template_id"),
 				GetInt("Tm_coin_shop_list", row, "gain_value"));
 			return ReplyWithItems(player, "RocPlayerSync", "RocPlayerAsync");
@@ -187,6 +181,23 @@ namespace GameServer
 				{ "ItemTemplateId", offer }, { "Count", count + 1 }, { "UpdateDate", UnixNow() }
 			}));
 			return reply;
+		}
+
+		/// <summary>
+		/// Takes price coins from the player, free coins (CoinPresented) first; false, with nothing taken, when he has fewer.
+		/// </summary>
+		private bool SpendCoins(Player player, long price)
+		{
+			long coins = Convert.ToInt64(player.Get("Coin"));
+			if (coins < price)
+			{
+				return false;
+			}
+			long presented = Convert.ToInt64(player.Get("CoinPresented"));
+			player.Values["Coin"] = coins - price;
+			player.Values["CoinPresented"] = Math.Max(0, presented - price);
+			player.Values["CoinPurchased"] = Convert.ToInt64(player.Get("CoinPurchased")) - Math.Max(0, price - presented);
+			return true;
 		}
 
 		/// <summary>

@@ -37,8 +37,10 @@ namespace GameServer
 			public string RetryToken;
 			public List<JsonElement> Cards = new List<JsonElement>();
 
-			/// <summary>The indexes of the cards won (hunt_end) and of those sent to a friend (friend_present_hunt).</summary>
-			public HashSet<int> Won = new HashSet<int>();
+			/// <summary>
+			/// The cards won (hunt_end) by their index in the lot, and the indexes of those sent to a friend (friend_present_hunt).
+			/// </summary>
+			public Dictionary<int, PlayerCard> Won = new Dictionary<int, PlayerCard>();
 			public HashSet<int> Presented = new HashSet<int>();
 		}
 	}

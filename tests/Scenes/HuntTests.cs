@@ -1,7 +1,7 @@
 // The hunt of 003: Home's hunt button leads to the hunting-ground selection, a ground's normal course starts the hunt on
 // the server, the hunt is played (shots at the enemy in the sight, the won card put away) until its time is up, the
 // server gives the cards (hunt_end) and the result shows them; a hunt left unfinished is offered again at the next start; an
-// event ground's movie is watched (hunt_movie_play) before its courses.
+// event ground's movie is watched (hunt_movie_play) before its courses, whose ticket pays its hunt.
 using System;
 using Player;
 using Tests.TestSupport;
@@ -21,6 +21,7 @@ namespace Tests.Scenes
 		private const string AUTO_SELL = RESULT + "Anchor/Panel/Button_CardAutoSell_R_SP/Button_CardAutoSell_SP";
 		private const string BACK = RESULT + "InfoBar(Clone)/Right_Anchor_Battery/Button_Back";
 		private const string MOVIE = "UICoursePopup_Event_Ver2(Clone)/Window/Button_Movie";
+		private const string EVENT_NORMAL = "UICoursePopup_Event_Ver2(Clone)/Window/Grid/Button_Normal";
 
 		[Fact]
 		public void HuntSelectListsTheServersGroundsAndTheNormalCourseStartsTheHunt()
@@ -45,6 +46,8 @@ namespace Tests.Scenes
 			using var game = new GameSession();
 			game.RegisterToHome("Shooter");
 			StartHunt(game);
+			// The new player's free hunt paid for it.
+			Assert.Equal(0, GameMng.Inst.PlayerInfo.Value.FreeHuntTicket);
 			Begin(game);
 			// The ground's gimmick (the graveyard) has its scene loaded into the hunt and its screen made.
 			Assert.Contains("[Scene] Hunt_AssetGrave (additive)", game.Log.ToString());
@@ -83,6 +86,10 @@ namespace Tests.Scenes
 			Assert.Contains("[API] friend_present_hunt", game.Log.ToString().Substring(ended));
 			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
 			game.RunUntil(() => UnityEngine.Object.FindObjectOfType<HRUIPresent>() == null);
+			// The friend (Mika) has it in her present box, and her row counts it.
+			Assert.Contains(game.Server.Api.FindPlayer(1001).Presents.Values, present => present["PlayerName"].Equals("Shooter"));
+			Assert.True(game.Request(GameMng.Inst.FriendMng.UpdateFriendList));
+			Assert.Equal(1, GameMng.Inst.FriendMng.GetFriendList()[0].PresentHuntCount);
 
 			PlayerHost.Execute("press " + BACK);
 			game.RunUntil(() => Application.loadedLevelName == "HuntSelectV2");
@@ -144,7 +151,7 @@ namespace Tests.Scenes
 		}
 
 		[Fact]
-		public void AnEventGroundsMovieIsWatchedOnceAndItsCoursesComeInstead()
+		public void AnEventGroundsMovieIsWatchedOnceAndItsCourseComesInsteadAndTakesItsTicket()
 		{
 			using var game = new GameSession();
 			game.RegisterToHome("Watcher");
@@ -160,6 +167,17 @@ namespace Tests.Scenes
 			Assert.Contains("[API] hunt_movie_play", game.Log.ToString());
 			Assert.Equal("https://movie.invalid/hunt_00000002.mp4", Application.lastOpenedURL);
 			Assert.False(GameMng.Inst.HuntInfo.FindHuntStageInfo(2).isSetMovie);
+
+			// Its normal course takes the new player's event ticket (item 6), and the ground is hunted to its result.
+			game.RunUntil(() => GameObject.Find(EVENT_NORMAL) is GameObject button && button.GetComponent<UIButton>().isEnabled);
+			PlayerHost.Execute("press " + EVENT_NORMAL);
+			game.RunUntil(() => Dialog_SystemYesNo.Exists);
+			PlayerHost.Execute("send " + GameSession.DIALOG_YES_NO + " onYes");
+			game.RunUntil(() => Application.loadedLevelName == "Hunt");
+			Assert.Equal(0, GameMng.Inst.PlayerInfo.Value.Item.GetCnt(6));
+			Begin(game);
+			ArriveAt(game, "HuntResult");
+			Assert.Equal(2, GameMng.Inst.HuntInfo.StartHuntTempleteID);
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}
 
