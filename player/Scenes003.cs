@@ -13,7 +13,7 @@ namespace Player
 	/// camera, the panel HomeUIMng finds with "Cover" and "Video_Noizu", the header and mission-name anchors), "Home_3DMap"
 	/// (the "Map" the map prefab goes under, with "Building", and "MAP_BASE" with the map camera) and the SceneHome object.
 	/// Placeholder prefabs: the boot progress screen, the info bar, the start-mode selection, the login bonus
-	/// view, and Home's shortcut panel, footer, channel anchor, header and mission marker.
+	/// view, Home's shortcut panel, footer, channel anchor, header and mission marker, and the system dialogs (their message label).
 	/// </summary>
 	internal static class Scenes003
 	{
@@ -34,6 +34,11 @@ namespace Player
 				"Tick_Walk_Anime:TweenPosition,TweenPosition", "Tick_Walk_Anime/Tick_Walk:ParticleSystem",
 				"Tick_Death_Anime", "Tick_Death_Blood",
 				"Text_Download:UILabel", "Text_WiFi:UILabel", "Label_Persent:UILabel", "Sprite_Black:UISprite");
+			// Dialog_SystemBase.SetMessage writes the message into the dialog's label.
+			foreach (string dialog in new[] { "Dialog_SystemOk", "Dialog_SystemYesNo" })
+			{
+				Placeholders.Register("Common/UI/" + dialog, "Label_Message:UILabel");
+			}
 			Placeholders.Register("Title/TUI_StartmodeSelect", root =>
 			{
 				Placeholders.Child(root, "Anchor/Panel").AddComponent<UIPanel>();

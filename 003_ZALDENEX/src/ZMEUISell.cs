@@ -21,7 +21,7 @@ public class ZMEUISell : MonoBehaviour
 		gameObject.SetActive( isDisp );
 	}
 
-	/// <summary>Opens the sell window with the picked cards, or closes it.</summary>
+	/// <summary>Opens the sell window with the picked cards (those marked for deletion), or closes it.</summary>
 	public void SetPopup( bool isOpen, MergeCardInfo[] cards )
 	{
 		if( !isOpen )
@@ -34,6 +34,6 @@ public class ZMEUISell : MonoBehaviour
 			return;
 		}
 		IsPopUpOpen = true;
-		ZMEUISellWnd.Open( cards, () => m_Scene.BtnSellYes_OnClick(), () => m_Scene.BtnSellCancel_OnClick() );
+		ZMEUISellWnd.Open( System.Array.FindAll( cards, card => card.IsDelete ), () => m_Scene.BtnSellYes_OnClick(), () => m_Scene.BtnSellCancel_OnClick() );
 	}
 }

@@ -653,11 +653,15 @@ namespace GameServer
 
 		/// <summary>
 		/// Links the player and target both ways: the player's link in state mine, the target's in state theirs, registered
-		/// now (a friendship also completed now). Returns the player's link.
+		/// now, a second after any other link of either (a friendship also completed then). Returns the player's link.
 		/// </summary>
 		private Dictionary<string, object> Link(Player player, Player target, int mine, int theirs, string text)
 		{
 			long now = UnixNow();
+			while (player.FriendLinks.Values.Concat(target.FriendLinks.Values).Any(other => Convert.ToInt64(other["RegisterDate"]) == now))
+			{
+				now++;
+			}
 			Dictionary<string, object> link = null;
 			foreach (Tuple<Player, Player, int> side in new[] { Tuple.Create(player, target, mine), Tuple.Create(target, player, theirs) })
 			{
