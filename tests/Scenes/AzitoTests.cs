@@ -60,6 +60,14 @@ namespace Tests.Scenes
 			game.RunUntil(() => GameObject.Find("UIFriend(Clone)") != null && GameObject.Find("UIFriend_WndR(Clone)") == null);
 			EngineRuntime.RunFrames(60);
 			game.PressAndWait("UIFriend(Clone)/Tab_Friend", () => Object.FindObjectsOfType(typeof(AcPanelFriendF)).Length == 2);
+			// Each friend's row is named by its own link's date, so each one's cheer button is pressed by its path.
+			foreach (AcPanelFriendF friend in Object.FindObjectsOfType(typeof(AcPanelFriendF)))
+			{
+				game.PressAndWait(PathOf(friend) + "/Button_Cheer", () => GameObject.Find(GameSession.DIALOG_OK) != null);
+				PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+				EngineRuntime.RunFrames(30);
+				Assert.True(friend.Info.isCheer);
+			}
 			Assert.Contains("[API] friend_answer", game.Log.ToString());
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}

@@ -184,6 +184,10 @@ namespace Tests.Scenes
 			game.PressToScene(MENU + "Button_Sell", "ZombieMergeEmpower");
 			Do("press " + CARDS + "SelCard0", 30);
 			Do("press " + MERGE + "Sell/Button_Sell");
+			// The sell window lists the picked card only.
+			Transform rows = GameObject.Find("UISellConfirm(Clone)/Anchor/Panel/UI_Sell/Grid").transform;
+			game.RunUntil(() => rows.childCount > 0);
+			Assert.Equal(1, rows.childCount);
 			Do("press UISellConfirm(Clone)/Anchor/Panel/UI_Sell/Button_OK", 200);
 
 			Assert.Equal(5, GameMng.Inst.PlayerInfo.Card.Num);
