@@ -29,16 +29,20 @@ public class ShopItemInfo
 	/// <summary>Price in coins.</summary>
 	public int Price { get; private set; }
 
+	/// <summary>Present type (PRESENT_TYPE_*) of what the product gives: an item, arena tickets ...</summary>
+	private int m_GainType;
+
 	public ShopItemInfo( Tm_coin_shop_list_list row )
 	{
 		ShopItemId		= row.item_template_id;
 		GainTemplateId	= row.gain_template_id;
 		Value			= row.gain_value;
 		Price			= row.coin;
+		m_GainType		= row.gain_type;
 	}
 
 	public string ProductName
 	{
-		get { return LocalizeName.ItemName( GainTemplateId ); }
+		get { return PresentName.GetName( m_GainType, GainTemplateId ); }
 	}
 }
