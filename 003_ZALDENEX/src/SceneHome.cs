@@ -133,8 +133,9 @@ public class SceneHome : SceneHomeBase
 			break;
 		case Step.eLoadWait_Tutorial:
 			// The tutorial is shown only when no hunt retry is pending. Otherwise this step waits
-			// here each frame.
-			if (GameMng.Inst.PlayerInfo.HuntRetryTemplateID == 0)
+			// here each frame. It waits for the fade-in too: a step may change scene (the practice
+			// battle), which AppMng refuses until Home's own arrival has ended.
+			if (GameMng.Inst.PlayerInfo.HuntRetryTemplateID == 0 && AppMng.Inst.GraphicsMng.Fade.End)
 			{
 				m_UIMng.Tutorial.Display(true);
 				m_UIMng.Lock(true);
