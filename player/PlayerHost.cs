@@ -6,7 +6,7 @@ using UnityEngine;
 namespace Player
 {
 	/// <summary>
-	/// Drives the engine stand-in. Commands (one a line): frames N | click X Y | swipe X1 Y1 X2 Y2 | button LABEL | press PATH |
+	/// Drives the engine stand-in. Commands (one a line): frames N | click X Y | swipe X1 Y1 X2 Y2 | swipe PATH DX DY | button LABEL | press PATH |
 	/// key NAME | send PATH METHOD [VALUE] | children [PATH] | show PATH | quit. children and show only print (no frame runs).
 	/// Screen points are pixels from the bottom left (y up), as Input.mousePosition;
 	/// GUI rects are from the top left (y down), so GUI point (x, y) is clicked with "click x (Screen.height - y)".
@@ -15,6 +15,9 @@ namespace Player
 	{
 		/// <summary>Frames a swipe takes to move from its first point to its second.</summary>
 		private const int SWIPE_STEPS = 10;
+
+		/// <summary>Screen pixels within which a finger lifting on an object still clicks it (NGUI's touch click threshold).</summary>
+		private const float CLICK_DISTANCE = 40f;
 
 		private static bool s_Installed;
 
@@ -95,7 +98,7 @@ namespace Player
 						Show(rest);
 						break;
 					default:
-						EngineRuntime.Output.WriteLine("unknown command: " + verb + " (frames N | click X Y | swipe X1 Y1 X2 Y2 | button LABEL | press PATH | key NAME | send PATH METHOD [VALUE] | children [PATH] | show PATH | quit)");
+						EngineRuntime.Output.WriteLine("unknown command: " + verb + " (frames N | click X Y | swipe X1 Y1 X2 Y2 | swipe PATH DX DY | button LABEL | press PATH | key NAME | send PATH METHOD [VALUE] | children [PATH] | show PATH | quit)");
 						break;
 				}
 			}
@@ -143,25 +146,63 @@ namespace Player
 		}
 
 		/// <summary>
-		/// One finger dragged from the first screen point to the second: it touches down for a frame, moves there in
+		/// One finger dragged from the first screen point to the second (swipe X1 Y1 X2 Y2), or held on the NGUI object at
+		/// PATH from its screen point while it moves by (DX, DY) (swipe PATH DX DY: the object gets the touch's press, drags and
+		/// release, a click only when the finger moved less than CLICK_DISTANCE): it touches down for a frame, moves there in
 		/// SWIPE_STEPS frames and lifts for a frame.
 		/// </summary>
 		private static void Swipe(string args)
 		{
 			string[] p = args.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-			if (p.Length != 4)
+			float x1;
+			if (p.Length == 4 && float.TryParse(p[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x1))
 			{
-				throw new FormatException("usage: swipe X1 Y1 X2 Y2");
+				Drag(null, new Vector2(x1, Number(p[1])), new Vector2(Number(p[2]), Number(p[3])));
+				return;
 			}
-			Vector2 from = new Vector2(float.Parse(p[0], CultureInfo.InvariantCulture), float.Parse(p[1], CultureInfo.InvariantCulture));
-			Vector2 to = new Vector2(float.Parse(p[2], CultureInfo.InvariantCulture), float.Parse(p[3], CultureInfo.InvariantCulture));
+			if (p.Length < 3)
+			{
+				throw new FormatException("usage: swipe X1 Y1 X2 Y2 | swipe PATH DX DY");
+			}
+			string path = string.Join(" ", p, 0, p.Length - 2);
+			Vector2 by = new Vector2(Number(p[p.Length - 2]), Number(p[p.Length - 1]));
+			GameObject go = UICamera.Touchable(path);
+			if (go == null)
+			{
+				EngineRuntime.Output.WriteLine("swipe: nothing to touch at " + path);
+				return;
+			}
+			Vector2 from = UICamera.ScreenPoint(go);
+			Drag(go, from, from + by);
+		}
+
+		private static float Number(string text)
+		{
+			return float.Parse(text, CultureInfo.InvariantCulture);
+		}
+
+		/// <summary>The finger's way from one screen point to another, held on go (null: on no object).</summary>
+		private static void Drag(GameObject go, Vector2 from, Vector2 to)
+		{
 			Vector2 last = from;
+			if (go != null)
+			{
+				UICamera.TouchDown(go);
+			}
 			FeedTouch(TouchPhase.Began, from, Vector2.zero);
 			for (int i = 1; i <= SWIPE_STEPS; i++)
 			{
 				Vector2 at = Vector2.Lerp(from, to, (float)i / SWIPE_STEPS);
+				if (go != null)
+				{
+					UICamera.TouchDrag(go, at - last);
+				}
 				FeedTouch(TouchPhase.Moved, at, at - last);
 				last = at;
+			}
+			if (go != null)
+			{
+				UICamera.TouchUp(go, (to - from).magnitude < CLICK_DISTANCE);
 			}
 			FeedTouch(TouchPhase.Ended, to, Vector2.zero);
 		}

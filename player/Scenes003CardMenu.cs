@@ -409,12 +409,14 @@ namespace Player
 		}
 
 		/// <summary>
-		/// A deck page: a card item for each of the deck's places (DeckInfo.Capacity), named "Card" and the place (two digits).
-		/// Each item: its number and select sprites, the card (pressed: selected for a swap; released after a drag up: taken
-		/// out), the card and equipment edit buttons, the card picture, the card's parameters and its equipment icon.
+		/// A deck page (dragged sideways, it slides the deck pages): a card item for each of the deck's places (DeckInfo.Capacity),
+		/// named "Card" and the place (two digits). Each item: its number and select sprites, the card (pressed: selected for a
+		/// swap; released after a drag up: taken out), the card and equipment edit buttons, the card picture, the card's
+		/// parameters and its equipment icon.
 		/// </summary>
 		private static void BuildDeckPanel(GameObject root)
 		{
+			Placeholders.Build(root, ":BoxCollider,UIDragPanelContents");
 			UIDeckTopCardItem[] items = new UIDeckTopCardItem[DeckInfo.Capacity];
 			for (int i = 0; i < items.Length; i++)
 			{

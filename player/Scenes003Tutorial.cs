@@ -10,9 +10,10 @@ namespace Player
 	/// message and the three backgrounds (black, the character's, the opening's) wired. "Hunt000.prefab": the first
 	/// ground's map with its roof spawn points. "CardBattle/UI_Tutorial_Battle": CBUITutorial's fast-forward mark. "Quest/UI_Tutorial_Quest": the
 	/// quest board's tutorial; "Quest/Icon_Triangle_Quest": its arrow at the front's quest button.
-	/// "DeckOrganize/Tutorial/*": the deck screen's tutorial arrows. "Mission/Tutorial/UI_Tutorial_Mission": the dungeon's
+	/// "DeckOrganize/Tutorial/*": the deck screen's tutorial arrows and league window. "Mission/Tutorial/UI_Tutorial_Mission": the dungeon's
 	/// tutorial highlight. "Merge/UI/Icon_Triangle_CocktailList": the cocktail tutorial's arrow.
-	/// "Colosseum/UI_Tutorial_Coliseum" and "Colosseum/Icon_Triangle_Nyuujou": the arena tutorial's overlay and battle arrow.
+	/// "Colosseum/UI_Tutorial_Coliseum", "Colosseum/Icon_Triangle_Nyuujou" and "Colosseum/Tutorial_RivalPointFrame": the arena
+	/// tutorial's overlay, battle arrow and rival bonus frame.
 	/// </summary>
 	internal static class Scenes003Tutorial
 	{
@@ -28,6 +29,9 @@ namespace Player
 			Placeholders.Register("DeckOrganize/Tutorial/Icon_Triangle_AutoButton");
 			Placeholders.Register("DeckOrganize/Tutorial/Icon_SlideArrow");
 			Placeholders.Register("DeckOrganize/Tutorial/Icon_Triangle_AutoEdit");
+			// The deck screen's league window while the tutorial runs (UIColosseumTypeWnd) and its arrow at the beginner league.
+			Placeholders.Register("DeckOrganize/Tutorial/UI_TutorialLeagureWind", BuildTutorialLeagueWindow);
+			Placeholders.Register("DeckOrganize/Tutorial/Icon_Triangle_Beginner");
 			// The merge screen's tutorial arrow at the cocktail window's gem list.
 			Placeholders.Register("Merge/UI/Icon_Triangle_CocktailList");
 			// The arena's tutorial: the arrows at the deck and character buttons, and the panel over the arena that
@@ -35,6 +39,8 @@ namespace Player
 			Placeholders.Register("Colosseum/UI_Tutorial_Coliseum", "Panel/Anchor/Icon/Icon_Triangle_Party", "Panel/Anchor/Icon/Icon_Triangle_Chara",
 				"Panel/ColiPanel");
 			Placeholders.Register("Colosseum/Icon_Triangle_Nyuujou");
+			// The blinking frame over a tutorial rival's bonus points.
+			Placeholders.Register("Colosseum/Tutorial_RivalPointFrame", ":UISprite");
 			// The dungeon's tutorial highlight (MUITutorial puts it under the header's energy gauge).
 			Placeholders.Register("Mission/Tutorial/UI_Tutorial_Mission");
 			// The card battle's tutorial mark (the fast-forward arrow and text), under an anchor given the battle's 2D camera.
@@ -74,6 +80,19 @@ namespace Player
 			Scenes003Hunt.WireCourseView(root, window, view, Scenes003Hunt.COURSE_SPRITES);
 			Placeholders.WireAll(view, window, "_arrowNormal:Arrow_Normal", "_arrowNormalx3:Arrow_Normalx3", "_arrowSpecial:Arrow_Special");
 			Placeholders.Wire(root.GetComponent<UICourseWndCtrl>(), "_TutoView", view);
+		}
+
+		/// <summary>
+		/// The tutorial's league window (UIColosseumTypeWnd): the opening scale object "Obj" with the beginner, advanced and
+		/// senior league buttons (the tutorial leaves only the beginner's on) and a close button, and its atlas loader.
+		/// </summary>
+		private static void BuildTutorialLeagueWindow(GameObject root)
+		{
+			const string OBJ = "Anchor/Panel/Obj/";
+			Placeholders.Build(root, "Anchor:UIAnchor", "Anchor/Panel:UIPanel");
+			Placeholders.Buttons(root, root, OBJ + "Btn_Beginner:onBeginner", OBJ + "Btn_Advanced:onAdvanced", OBJ + "Btn_Senior:onSenior",
+				OBJ + "Button_Close:onClose");
+			Placeholders.Wire(root.AddComponent<UIColosseumTypeWnd>(), "_AtlasLoader", root.AddComponent<AtlasLoader>());
 		}
 
 		/// <summary>

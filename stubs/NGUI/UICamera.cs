@@ -4,8 +4,9 @@ using UnityEngine;
 
 /// <summary>
 /// Put on a camera that draws UI. <see cref="Press"/> delivers a press-and-release on an object the way a touch would:
-/// OnPress(true), OnPress(false), then OnClick. The player's "press PATH" command comes here. While touches are fed, the
-/// camera becomes <see cref="currentCamera"/> each frame.
+/// OnPress(true), OnPress(false), then OnClick. The player's "press PATH" command comes here; its "swipe PATH DX DY" holds
+/// a touch on an object while it moves (<see cref="TouchDown"/>, <see cref="TouchDrag"/>, <see cref="TouchUp"/>). While
+/// touches are fed, the camera becomes <see cref="currentCamera"/> each frame.
 /// </summary>
 public class UICamera : MonoBehaviour
 {
@@ -48,13 +49,8 @@ public class UICamera : MonoBehaviour
 	/// </summary>
 	public static bool PressPath(string path)
 	{
-		GameObject go = GameObject.Find(path);
+		GameObject go = Touchable(path);
 		if (go == null)
-		{
-			return false;
-		}
-		Collider col = go.GetComponent<Collider>();
-		if (col != null && !col.enabled)
 		{
 			return false;
 		}
@@ -63,17 +59,45 @@ public class UICamera : MonoBehaviour
 	}
 
 	/// <summary>
+	/// The active object at the hierarchy path that takes touches, or null (none there, or its collider is off).
+	/// </summary>
+	public static GameObject Touchable(string path)
+	{
+		GameObject go = GameObject.Find(path);
+		if (go == null)
+		{
+			return null;
+		}
+		Collider col = go.GetComponent<Collider>();
+		return (col != null && !col.enabled) ? null : go;
+	}
+
+	/// <summary>
 	/// Presses and releases the object: sends OnPress(true), OnPress(false) and OnClick to it, with
 	/// <see cref="currentCamera"/> set to the UI camera that sees its layer.
 	/// </summary>
 	public static void Press(GameObject go)
 	{
-		currentCamera = NGUITools.FindCameraForLayer(go.layer);
-		if (currentCamera == null)
-		{
-			UICamera any = (UICamera)Object.FindObjectOfType(typeof(UICamera));
-			currentCamera = (any != null) ? any.GetComponent<Camera>() : null;
-		}
+		TouchDown(go);
+		TouchUp(go, true);
+	}
+
+	/// <summary>
+	/// The object's screen point as the UI camera that sees its layer shows it.
+	/// </summary>
+	public static Vector2 ScreenPoint(GameObject go)
+	{
+		Camera cam = CameraFor(go);
+		return (cam != null) ? (Vector2)cam.WorldToScreenPoint(go.transform.position) : new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
+	}
+
+	/// <summary>
+	/// A finger comes down on the object: it becomes <see cref="selectedObject"/> and gets OnPress(true), with
+	/// <see cref="currentCamera"/> set to the UI camera that sees its layer.
+	/// </summary>
+	public static void TouchDown(GameObject go)
+	{
+		currentCamera = CameraFor(go);
 		if (selectedObject != go)
 		{
 			if (selectedObject != null)
@@ -84,7 +108,36 @@ public class UICamera : MonoBehaviour
 			go.SendMessage("OnSelect", true, SendMessageOptions.DontRequireReceiver);
 		}
 		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+	}
+
+	/// <summary>
+	/// The finger that came down on the object moves by delta (screen pixels): OnDrag(delta).
+	/// </summary>
+	public static void TouchDrag(GameObject go, Vector2 delta)
+	{
+		go.SendMessage("OnDrag", delta, SendMessageOptions.DontRequireReceiver);
+	}
+
+	/// <summary>
+	/// The finger lifts: OnPress(false), then OnClick when it was a tap (a finger that moved further is a drag, no click).
+	/// </summary>
+	public static void TouchUp(GameObject go, bool click)
+	{
 		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
-		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		if (click)
+		{
+			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		}
+	}
+
+	static Camera CameraFor(GameObject go)
+	{
+		Camera cam = NGUITools.FindCameraForLayer(go.layer);
+		if (cam == null)
+		{
+			UICamera any = (UICamera)Object.FindObjectOfType(typeof(UICamera));
+			cam = (any != null) ? any.GetComponent<Camera>() : null;
+		}
+		return cam;
 	}
 }

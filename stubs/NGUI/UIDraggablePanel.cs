@@ -86,10 +86,14 @@ public class UIDraggablePanel : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The player pressed or released the contents.
+	/// The player pressed or released the contents (a disabled panel takes neither, nor drags).
 	/// </summary>
 	public void Press(bool pressed)
 	{
+		if (!enabled)
+		{
+			return;
+		}
 		m_IsDragging = pressed;
 		if (!pressed && onDragFinished != null)
 		{
@@ -102,6 +106,10 @@ public class UIDraggablePanel : MonoBehaviour
 	/// </summary>
 	public void Drag(Vector2 delta)
 	{
+		if (!enabled)
+		{
+			return;
+		}
 		MoveRelative(Vector3.Scale(new Vector3(delta.x, delta.y, 0f), scale));
 	}
 }

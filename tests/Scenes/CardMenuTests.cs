@@ -229,14 +229,7 @@ namespace Tests.Scenes
 			// An arena deck while a colosseum runs: the auto edit asks for the league first (the first, which has no card limits).
 			Do("press UILeagueVariableWnd(Clone)/Anchor/Panel/Obj/Grid/league_display0");
 			Do("press UIAutoEdit(Clone)/Anchor/Panel/AutoEditPopup/Ok");
-			for (int frame = 0; frame < 8; frame++)
-			{
-				Input.FeedTouches(new Touch { fingerId = 1, position = new Vector2(300, 100 + 20 * frame), phase = frame == 0 ? TouchPhase.Began : TouchPhase.Moved });
-				EngineRuntime.RunFrame();
-			}
-			Do("press " + DECK_CARDS + "Card01/Card", 0);
-			Input.FeedTouches();
-			EngineRuntime.RunFrames(60);
+			Do("swipe " + DECK_CARDS + "Card01/Card 0 200");
 			game.PressToScene(DECK + "Infobar/Infobar(Clone)/Right_Anchor_Battery/Button_Back", "ZombieSelect");
 			Assert.Equal(new[] { 6, 4, 3, 2, 1 }, GameMng.Inst.PlayerInfo.Deck.FieldDeck.GetCardIDAry());
 

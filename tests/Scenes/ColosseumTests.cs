@@ -18,6 +18,7 @@ namespace Tests.Scenes
 		private const string DECKS = "UIColDeckSelect(Clone)/Root/Scroll/Grid/UIColDeckSelectPanel(Clone)_";
 		private const string ICONS = "UI_CharSelect/Camera/Anchor/Panel/Grid/Icon_";
 		private const string RIVALS = "UIColRivalList(Clone)/Anchor/Panel/Popup_MatuhingList/Scroll/Grid/";
+		private const string DECK_PAGE = "UI_DeckOrganize/Camera/Anchor/Panel/DeckTop/List/Grid/DeckPanel001";
 
 		/// <summary>
 		/// A new player at Home who has made decks as the deck editor sends them (deck_update): deck 1, the arena deck until
@@ -300,7 +301,7 @@ namespace Tests.Scenes
 		}
 
 		[Fact]
-		public void TheOptionPanelsDeckEditButtonLeadsToTheDeckEditorAndBack()
+		public void TheOptionPanelsDeckEditorMakesTheArenaDeckAndASecondOneThatIsChosenForABattle()
 		{
 			using var game = new GameSession();
 			game.RegisterToHome("Editor");
@@ -309,13 +310,15 @@ namespace Tests.Scenes
 
 			game.PressToScene("UIColOption(Clone)/Anchor/Btn_Edit", "DeckOrganize");
 			// The arena deck gets the first card, becomes the field deck too, and is filled by the auto edit, which asks for the
-			// league first; leaving stores the decks and goes back to the arena.
-			foreach (string press in new[] { "UI_DeckOrganize/Camera/Anchor/Panel/DeckTop/List/Grid/DeckPanel001/Card00/CardButton",
-				"UICardScroll(Clone)/ScrollList/grid/Items/SelCard0", "UI_DeckTopMenu(Clone)/Decks/Button_Field",
-				"UI_DeckTopMenu(Clone)/Others/Button_Auto", "UILeagueVariableWnd(Clone)/Anchor/Panel/Obj/Grid/league_display0",
-				"UIAutoEdit(Clone)/Anchor/Panel/AutoEditPopup/Ok", "UI_DeckOrganize/Camera/Anchor/Panel/Infobar/Infobar(Clone)/Right_Anchor_Battery/Button_Back" })
+			// league first; the deck pages slid over to the next deck (a finger held on the page while it moves left), which gets
+			// the first card too; leaving stores the decks and goes back to the arena.
+			foreach (string command in new[] { "press " + DECK_PAGE + "/Card00/CardButton", "press UICardScroll(Clone)/ScrollList/grid/Items/SelCard0",
+				"press UI_DeckTopMenu(Clone)/Decks/Button_Field", "press UI_DeckTopMenu(Clone)/Others/Button_Auto",
+				"press UILeagueVariableWnd(Clone)/Anchor/Panel/Obj/Grid/league_display0", "press UIAutoEdit(Clone)/Anchor/Panel/AutoEditPopup/Ok",
+				"swipe " + DECK_PAGE + " -300 0", "press " + DECK_PAGE + "/Card00/CardButton", "press UICardScroll(Clone)/ScrollList/grid/Items/SelCard0",
+				"press UI_DeckOrganize/Camera/Anchor/Panel/Infobar/Infobar(Clone)/Right_Anchor_Battery/Button_Back" })
 			{
-				PlayerHost.Execute("press " + press);
+				PlayerHost.Execute(command);
 				EngineRuntime.RunFrames(200);
 			}
 			OpenedArenaAgain(game);
@@ -326,6 +329,18 @@ namespace Tests.Scenes
 			// League 0 takes up to ten cards: all six of the player's.
 			Assert.Equal(6, GameMng.Inst.PlayerInfo.Deck.ArenaDeck.DeckNum);
 			Assert.Same(GameMng.Inst.PlayerInfo.Deck.ArenaDeck, GameMng.Inst.PlayerInfo.Deck.FieldDeck);
+			Assert.Equal(new[] { 6 }, GameMng.Inst.PlayerInfo.Deck.DeckList[2].GetCardIDAry());
+
+			// In a league the second deck is chosen (colosseum_select_deck) and fights the first rival.
+			JoinLeague(game, 0);
+			PlayerHost.Execute("press UIColGrade(Clone)/Anchor/Btn_Deck");
+			game.RunUntil(() => GameObject.Find(DECKS + 2) != null);
+			game.PressAndWait(DECKS + 2 + "/Button_Use", () => GameObject.Find("UIColDeckSelect(Clone)") == null);
+			Assert.Equal(2, GameMng.Inst.PlayerInfo.Deck.ArenaDeckIndex);
+			Battle(game, 0);
+			game.RunUntil(() => Application.loadedLevelName == "Colosseum" && GameObject.Find(RIVALS + "r_00000") != null && !AtlasLoader.IsLoading());
+			log = Since(game, atArena);
+			Assert.True(log.IndexOf("[API] colosseum_select_deck") < log.IndexOf("[API] colosseum_battle"), log);
 			Assert.DoesNotContain("[Exception]", log);
 		}
 

@@ -1,9 +1,10 @@
 // The first-play tutorial of 003, on the server started with seed-tutorial.json: from Title a new player plays the fixed
 // first hunt, whose result counts the chapter; the second hunt is counted when it starts; the field deck is made on the deck
-// screen; the practice card battle replays its shipped log; the mission quest's dungeon (its start talk, the tutorial door)
-// and its reward; and the merge, the cocktail and the prologue end the tutorial, after which Home is the normal one. Each
-// chapter counted sends player_increment_tutorial. A later chapter starts from the seed's count, as a player who played the
-// earlier ones comes back to it.
+// screen, and the practice card battle that follows replays its shipped log; the mission quest's dungeon (its start talk, the
+// tutorial door) and its reward lead on to the arena chapter (its deck slid over to in the deck editor, its league's three
+// battles); and the merge, the cocktail and the prologue end the tutorial, after which Home is the normal one. Each chapter
+// counted sends player_increment_tutorial. The second and third tests start from the seed's count, as a player who played
+// the chapters before comes back to them, and run the chapters after it in one go.
 using System;
 using System.Text.Json.Nodes;
 using Player;
@@ -26,6 +27,8 @@ namespace Tests.Scenes
 		private const string MERGE = "UI_ZombieMergeEmpower/Camera/Panel/";
 		private const string QUEST_PANEL = "UI_Quest/Camera/Anchor/Panel/";
 		private const string QUEST_DETAIL = "UIQuestDetail(Clone)/Anchor/Panel/QuestDitail/scale/";
+		private const string DECK = "UI_DeckOrganize/Camera/Anchor/Panel/";
+		private const string RIVALS = "UIColRivalList(Clone)/Anchor/Panel/Popup_MatuhingList/Scroll/Grid/";
 
 		[Fact]
 		public void ANewPlayerStartsWithTheFixedFirstHuntWhoseResultCountsTheChapter()
@@ -56,7 +59,7 @@ namespace Tests.Scenes
 		}
 
 		[Fact]
-		public void TheSecondHuntIsCountedWhenItStartsAndTheFieldDeckWhenItIsSent()
+		public void TheSecondHuntIsCountedWhenItStartsTheFieldDeckWhenItIsSentAndThePracticeBattleFollows()
 		{
 			using var game = new GameSession(seed => seed["new_player"]["TutorialCount"] = 1, SEED);
 			game.Register("Tutee");
@@ -90,26 +93,14 @@ namespace Tests.Scenes
 			game.RunUntil(() => Application.loadedLevelName == "Home");
 			Assert.Contains("[API] deck_update", game.Log.ToString());
 			Assert.Equal(3, GameMng.Inst.PlayerInfo.TutorialCount);
-			// The tutorial auto edit filled the deck to its capacity.
-			Assert.Equal(DeckInfo.Capacity, GameMng.Inst.PlayerInfo.Deck.FieldDeck.DeckNum);
-			Assert.DoesNotContain("[Exception]", game.Log.ToString());
-		}
+			// The tutorial auto edit took every card but the two the startup table leaves out (the merge's materials).
+			Assert.Equal(GameMng.Inst.PlayerInfo.Card.Num - 2, GameMng.Inst.PlayerInfo.Deck.FieldDeck.DeckNum);
 
-		[Fact]
-		public void ThePracticeBattleReplaysItsShippedLogAndCountsTheChapter()
-		{
-			using var game = new GameSession(seed => seed["new_player"]["TutorialCount"] = 3, SEED);
-			game.Register("Tutee");
 			// Home's talk leads straight to the practice battle.
 			game.RunUntil(() => Application.loadedLevelName == "CardBattle");
 			Assert.Equal("TUTORIAL_PRACTICE_RIVAL_NAME", TutorialMng.Inst.Colosseum.GetPracticeDeckInfo().enemy_name);
 			Assert.Equal(40, TutorialMng.Inst.Colosseum.BattleMng.BattleLog.Length);
-			// Taps play it on up to its result, which a tap on the result closes.
-			for (int i = 0; i < 20 && Application.loadedLevelName == "CardBattle"; i++)
-			{
-				Do("swipe 480 320 480 320", 300);
-				PlayerHost.Execute("press UI_BattleResult/Camera_Result/Anchor/Sprite_OverAll");
-			}
+			PlayTheBattle();
 			ArriveHome(game);
 			Assert.Contains(INCREMENT, game.Log.ToString());
 			Assert.Equal(4, GameMng.Inst.PlayerInfo.TutorialCount);
@@ -118,7 +109,7 @@ namespace Tests.Scenes
 		}
 
 		[Fact]
-		public void TheMissionQuestItsTutorialDungeonAndItsRewardAreCounted()
+		public void TheMissionQuestItsDungeonAndRewardLeadToTheArenaAndTheMergeTheCocktailAndThePrologueEndTheTutorial()
 		{
 			using var game = new GameSession(seed => seed["new_player"]["TutorialCount"] = 4, SEED);
 			game.Register("Tutee");
@@ -161,15 +152,35 @@ namespace Tests.Scenes
 			Assert.Equal(7, GameMng.Inst.PlayerInfo.TutorialCount);
 			Assert.Equal((int)TEvent.eInColiseum, TutorialMng.Inst.GetDone());
 			Assert.True(HomeTutorialMng.checkFooterButtonActiveAtTutorial(TutorialDefine.EBtn.eColosseum));
-			Assert.DoesNotContain("[Exception]", game.Log.ToString());
-		}
 
-		[Fact]
-		public void TheMergeTheCocktailAndThePrologueEndTheTutorial()
-		{
-			using var game = new GameSession(seed => seed["new_player"]["TutorialCount"] = 9, SEED);
-			game.Register("Tutee");
-			ArriveHome(game);
+			// The arena's guide leads to the deck editor: its pages slid over to the arena deck (a finger held on the first page
+			// while it moves left), the arena deck button, the auto edit for the beginner league; leaving sends it and counts.
+			game.PressToScene("UIFooter(Clone)/Anchor/Offset/Button_colosseum", "Colosseum");
+			game.PressToScene("UIColOption(Clone)/Anchor/Btn_Edit", "DeckOrganize");
+			Do("swipe " + DECK + "DeckTop/List/Grid/DeckPanel000 -300 0");
+			Do("press UI_DeckTopMenu(Clone)/Decks/Button_Arena");
+			Do("press UI_DeckTopMenu(Clone)/Others/Button_Auto");
+			Do("press UI_TutorialLeagureWind(Clone)/Anchor/Panel/Obj/Btn_Beginner");
+			Do("press UIAutoEdit(Clone)/Anchor/Panel/AutoEditPopup/Ok");
+			game.PressToScene(DECK + "Infobar/Infobar(Clone)/Right_Anchor_Battery/Button_Back", "Colosseum");
+			Assert.Equal(8, GameMng.Inst.PlayerInfo.TutorialCount);
+			// The league's three battles replay the shipped logs; the third counts the chapter and leads to the result.
+			Do("press UI Colosseum/Camera/Anchor/Panel/LeaguePanel/League_0", 300);
+			for (int rival = 0; rival < 3; rival++)
+			{
+				game.PressToScene(RIVALS + "r_0000" + rival + "/Button_Battle", "CardBattle");
+				PlayTheBattle();
+				game.RunUntil(() => Application.loadedLevelName != "CardBattle");
+				EngineRuntime.RunFrames(300);
+			}
+			Assert.Equal("ColosseumResult", Application.loadedLevelName);
+			Assert.Equal(9, GameMng.Inst.PlayerInfo.TutorialCount);
+			Do("press UI_ColosseumResult/Camera/Anchor/Panel/NextButton", 300);
+			game.PressToScene("UI_ColosseumResult/Camera/Anchor/Panel/NextButton", "Colosseum");
+			game.PressToScene("UI Colosseum/Camera/Anchor/Panel/InfoBar(Clone)/Right_Anchor_Battery/Button_Back", "Home");
+			EngineRuntime.RunFrames(300);
+			Assert.Equal((int)TEvent.eMergeButton, TutorialMng.Inst.GetDone());
+
 			ToMergeScreen(game);
 			// The merge: the material picked (the select button comes on with it), the merge carried out and its result left.
 			Do("press " + MERGE + "Buttons/Button_Merge", 200);
@@ -178,8 +189,8 @@ namespace Tests.Scenes
 			Do("press " + MERGE + "Mergecost/Button_Select", 200);
 			Do("press " + MERGE + "Mergecost/Button_Exec", 0);
 			game.RunUntil(() => Application.loadedLevelName == "ZombieMergeResult");
-			EngineRuntime.RunFrames(200);
-			Do("press UI_ZombieMergeResult/Camera/Panel/PanelTouch", 200);
+			// Once its animations have played, one touch leaves the result.
+			EngineRuntime.RunFrames(600);
 			Do("press UI_ZombieMergeResult/Camera/Panel/PanelTouch", 0);
 			ArriveHome(game);
 			Assert.Contains("[API] card_fusion", game.Log.ToString());
@@ -234,6 +245,16 @@ namespace Tests.Scenes
 			EngineRuntime.RunFrames(300);
 			Do("press UI_HuntResult/Camera/InfoBar(Clone)/Right_Anchor_Battery/Button_Back", 0);
 			ArriveHome(game);
+		}
+
+		/// <summary>A tutorial card battle: taps play it on up to its result, which a tap on the result closes.</summary>
+		private static void PlayTheBattle()
+		{
+			for (int i = 0; i < 20 && Application.loadedLevelName == "CardBattle"; i++)
+			{
+				Do("swipe 480 320 480 320", 300);
+				PlayerHost.Execute("press UI_BattleResult/Camera_Result/Anchor/Sprite_OverAll");
+			}
 		}
 
 		private static void ToMergeScreen(GameSession game)
