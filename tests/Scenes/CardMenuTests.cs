@@ -59,6 +59,20 @@ namespace Tests.Scenes
 			EngineRuntime.RunFrames(300);
 		}
 
+		/// <summary>
+		/// The focused card's ability reset, paid by the reset window's button pay: card 6 holds 1, 2, 3; slot 1 (ability 1,
+		/// again) is dropped and slot 4 (ability 4, open at level 15) taken, confirmed and its notice answered.
+		/// </summary>
+		private static void ResetAbilities(string pay)
+		{
+			Do("press MUICardStatusL(Clone)/Anchor/Panel/Button_AbilityReset", 120);
+			Do("press UI_AbilityReset(Clone)/Status/Anchor/Panel/Ability1", 10);
+			Do("press UI_AbilityReset(Clone)/Status/Anchor/Panel/Ability4", 10);
+			Do("press UI_AbilityReset(Clone)/" + pay);
+			Do("press UI_AbilityResetConfirmWnd(Clone)/Anchor/Panel/Button_OK", 100);
+			Do("send " + GameSession.DIALOG_OK + " onOk");
+		}
+
 		private static CardInfo Card(int index)
 		{
 			return GameMng.Inst.PlayerInfo.Card.GetCardByID(index);
@@ -113,13 +127,7 @@ namespace Tests.Scenes
 			using var game = new GameSession();
 			int atHome = ToCardMenu(game, "Retrainer");
 			game.PressToScene(MENU + "Button_Merge", "ZombieMergeEmpower");
-			// Card 6 holds 1, 2, 3; slot 1 (ability 1, again) is dropped and slot 4 (ability 4, open at level 15) taken.
-			Do("press MUICardStatusL(Clone)/Anchor/Panel/Button_AbilityReset", 120);
-			Do("press UI_AbilityReset(Clone)/Status/Anchor/Panel/Ability1", 10);
-			Do("press UI_AbilityReset(Clone)/Status/Anchor/Panel/Ability4", 10);
-			Do("press UI_AbilityReset(Clone)/Button_Item");
-			Do("press UI_AbilityResetConfirmWnd(Clone)/Anchor/Panel/Button_OK", 100);
-			Do("send " + GameSession.DIALOG_OK + " onOk");
+			ResetAbilities("Button_Item");
 
 			Assert.Equal(new[] { 1, 2, 4 }, Card(6).CardAbility.GetAbilityTempIdAry());
 			Assert.Equal(0, GameMng.Inst.PlayerInfo.Value.Item.GetCnt(5));
@@ -139,12 +147,7 @@ namespace Tests.Scenes
 			});
 			int atHome = ToCardMenu(game, "Payer");
 			game.PressToScene(MENU + "Button_Merge", "ZombieMergeEmpower");
-			Do("press MUICardStatusL(Clone)/Anchor/Panel/Button_AbilityReset", 120);
-			Do("press UI_AbilityReset(Clone)/Status/Anchor/Panel/Ability1", 10);
-			Do("press UI_AbilityReset(Clone)/Status/Anchor/Panel/Ability4", 10);
-			Do("press UI_AbilityReset(Clone)/Button_Coin");
-			Do("press UI_AbilityResetConfirmWnd(Clone)/Anchor/Panel/Button_OK", 100);
-			Do("send " + DIALOG_OK + " onOk");
+			ResetAbilities("Button_Coin");
 
 			Assert.Equal(new[] { 1, 2, 4 }, Card(6).CardAbility.GetAbilityTempIdAry());
 			Assert.Equal(0, GameMng.Inst.PlayerInfo.Value.Coin);
