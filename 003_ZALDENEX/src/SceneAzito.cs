@@ -24,8 +24,6 @@ public class SceneAzito : SceneBase
 		UIInfobar.Attach( INFO_BAR, GameObject.Find( "UI_Azito/Camera/Anchor/Panel" ) ).Init( true );
 		AccessMng access = GameMng.Inst.AccessMng;
 		access.AccessStart();
-		// The pages that pick the player's cards and items to send or trade read the client's lists: they are synced on arrival.
-		AccessMng.RequestSynchroPlayerData( ( bool success ) => { } );
 		m_Device = UIAcDevice.Open();
 		m_Device.DidProfile	= () => Show( () => UIAcProfile.Open( true ) );
 		m_Device.DidMail	= () => Show( () => UIAcMailRecieve.Open() );
@@ -34,15 +32,20 @@ public class SceneAzito : SceneBase
 		m_Device.DidFriend	= () => Show( () => UIAcFriend.Open() );
 		m_Device.DidInfo	= () => Show( () => UIAcInformation.Open() );
 		m_Device.DidConfig	= () => Show( () => UIAcConfig.Open() );
-		if( access.isBootMail )
+		// The pages that pick the player's cards and items to send or trade read the client's lists: they are synced on arrival.
+		// The mail or present page opens once the sync has answered: the request queue drops its list's request sent while the sync's waits.
+		AccessMng.RequestSynchroPlayerData( ( bool success ) =>
 		{
-			m_Device.DidMail();
-		}
-		else if( access.isBootPresent )
-		{
-			m_Device.DidPresent();
-		}
-		else if( access.isBootProfile )
+			if( access.isBootMail )
+			{
+				m_Device.DidMail();
+			}
+			else if( access.isBootPresent )
+			{
+				m_Device.DidPresent();
+			}
+		} );
+		if( access.isBootProfile )
 		{
 			m_Device.DidProfile();
 		}

@@ -526,5 +526,19 @@ namespace Tests.Scenes
 			Assert.Equal(GameDefine.EConfigScope.eRare, saved.Config.Scope);
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}
+
+		[Fact]
+		public void HomesShortcutMailOpensMyRoomOnTheMailList()
+		{
+			using var game = new GameSession();
+			game.RegisterToHome("Azito");
+			// My room's arrival sync answers first; then the mail page's own requests go out and list the seed's mail.
+			game.PressAndWait("UI_ShortCutR(Clone)/Anchor/Offset/Button_Mail", () => Find<UIAcPanelMailR>() != null);
+			Assert.Equal("Hello", Find<UIAcPanelMailR>().Info.Subject);
+			Assert.Contains("[API] friend_get_list", game.Log.ToString());
+			// The device is usable again: its present tab lists the present box.
+			OpenTab<AcPanelPresentR>(game, "btn_present");
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
 	}
 }
