@@ -37,8 +37,9 @@ namespace Player
 					Placeholders.Clips(Placeholders.Child(root, "Anchor/Banner"), 0.5f, "BattleStart");
 				});
 			}
-			// The flash over a hit card (BattleEffectDamageFlush is added when it shows): a sprite that fades out.
-			foreach (string flash in new[] { "CardBattle/flush_dmg", "CardBattle/flush_block" })
+			// The flash over a hit card (BattleEffectDamageFlush is added when it shows) or a rushing one (BFXRushFlash): a sprite
+			// that fades out.
+			foreach (string flash in new[] { "CardBattle/flush_dmg", "CardBattle/flush_block", "CardBattle/flush_rush" })
 			{
 				Placeholders.Register(flash, root =>
 				{
@@ -46,6 +47,8 @@ namespace Player
 					Placeholders.Find<TweenAlpha>(root, "Flash").duration = 0.3f;
 				});
 			}
+			// The mask over a card that counters (BattleEffectMask) or avoids (BattleEffectParryMask): its sprite.
+			Placeholders.Register("CardBattle/flush_mask", "Mask:UISprite");
 			Placeholders.Register("CardBattle/UI_BattleResult", BuildResult);
 			Placeholders.Register("Scene/CardBattle/Senseki01", "Text_senseki2:UILabel", "Text_senseki3:UILabel");
 			Placeholders.Register("Scene/CardBattle/Eng/Senseki01", "Text_senseki2:UILabel", "Text_senseki3:UILabel");
@@ -78,16 +81,8 @@ namespace Player
 			CBUIDeckRoot myDeck = Deck(anchor, "Deck_L", 0);
 			CBUIDeckRoot enemyDeck = Deck(anchor, "Deck_R", 1);
 
-			// The fighting cards of both sides, with the camera that draws them and the state icons.
-			GameObject cards = Placeholders.Child(anchor, "Cards");
-			Placeholders.Build(cards, "Camera:Camera", "Icon_L/Buf", "Icon_L/Debuf", "Icon_R/Buf", "Icon_R/Debuf");
-			CBUICard cardRoot = cards.AddComponent<CBUICard>();
-			Placeholders.Wire(cardRoot, "m_LeftCard", FieldCard(cards, "Card_L", 0));
-			Placeholders.Wire(cardRoot, "m_RightCard", FieldCard(cards, "Card_R", 1));
-			Placeholders.Wire(cardRoot, "m_LeftIcon", IconRoot(cards, "Icon_L"));
-			Placeholders.Wire(cardRoot, "m_RightIcon", IconRoot(cards, "Icon_R"));
-
-			// The HP/MP gauges and the equipped gear of both sides, with their camera.
+			// The HP/MP gauges and the equipped gear of both sides, with their camera (made first: a card's swap reaction finds its
+			// gauge as it wakes).
 			GameObject gauges = Placeholders.Child(anchor, "Gauges");
 			Placeholders.Build(gauges, "Camera:Camera");
 			CBUIGageRoot gaugeRoot = gauges.AddComponent<CBUIGageRoot>();
@@ -96,6 +91,15 @@ namespace Player
 			Placeholders.Wire(gaugeRoot, "m_LeftGear", Gear(gauges, "Gear_L", 0));
 			Placeholders.Wire(gaugeRoot, "m_RightGear", Gear(gauges, "Gear_R", 1));
 			Placeholders.Wire(gaugeRoot, "m_Camera", Placeholders.Find<Camera>(gauges, "Camera"));
+
+			// The fighting cards of both sides, with the camera that draws them and the state icons.
+			GameObject cards = Placeholders.Child(anchor, "Cards");
+			Placeholders.Build(cards, "Camera:Camera", "Icon_L/Buf", "Icon_L/Debuf", "Icon_R/Buf", "Icon_R/Debuf");
+			CBUICard cardRoot = cards.AddComponent<CBUICard>();
+			Placeholders.Wire(cardRoot, "m_LeftCard", FieldCard(cards, "Card_L", 0));
+			Placeholders.Wire(cardRoot, "m_RightCard", FieldCard(cards, "Card_R", 1));
+			Placeholders.Wire(cardRoot, "m_LeftIcon", IconRoot(cards, "Icon_L"));
+			Placeholders.Wire(cardRoot, "m_RightIcon", IconRoot(cards, "Icon_R"));
 
 			// The skip button of the battle (shown when the enemy may be skipped), its closed cover and the time left.
 			GameObject skip = Placeholders.Child(anchor, "Skip");
@@ -114,11 +118,15 @@ namespace Player
 			scene.SetActive(true);
 		}
 
-		/// <summary>"CardBattle_Asset": the effect manager with its 3D and 2D effect roots and the 2D effects' camera.</summary>
+		/// <summary>
+		/// "CardBattle_Asset": the effect manager with its 3D and 2D effect roots (the 2D one with the prefab of a stat's rise or
+		/// fall text, its sprite "Enhance_Text") and the 2D effects' camera.
+		/// </summary>
 		private static void BuildCardBattleAsset()
 		{
 			GameObject effects = SceneTable.Root("BattleEffect_UI");
 			Placeholders.Build(effects, "Root_Effect3D:BattleEffectHolder", "Root_Effect2D:BattleEffectTextCreator", "Root_Effect2D/Camera_2D:Camera");
+			Placeholders.Wire(Placeholders.Find<BattleEffectTextCreator>(effects, "Root_Effect2D"), "m_TextPrefabs", Placeholders.Asset("Text", "Enhance_Text:UISprite"));
 			effects.AddComponent<BattleEffectMng>();
 		}
 
@@ -174,18 +182,30 @@ namespace Player
 			return deck;
 		}
 
-		/// <summary>A fighting card (CBUIFieldCard): its picture and the beaten one left behind, their fades, its action and level.</summary>
+		/// <summary>
+		/// A fighting card (CBUIFieldCard): its picture and the beaten one left behind, their fades, its action with the
+		/// reactions it plays (counter, swap, backing away) and its level. Made inactive: the reactions wake wired.
+		/// </summary>
 		private static CBUIFieldCard FieldCard(GameObject parent, string name, int side)
 		{
 			GameObject root = Placeholders.Child(parent, name);
-			Placeholders.Build(root, ":EditCardTex", "Main:UISprite,CBUICardFeed", "Defeat:UISprite,CBUICardFeed", "Action:CBUICardAction",
-				"Action/Card:UISprite", "Action/level:UILabel,TweenAlpha");
+			root.SetActive(false);
+			Placeholders.Build(root, ":EditCardTex", "Main:UISprite,CBUICardFeed", "Defeat:UISprite,CBUICardFeed",
+				"Action:CBUICardAction,CRCounterAtk,CRHpMpSwap,CRBackAway", "Action/Card:UISprite", "Action/level:UILabel,TweenAlpha,UIPanel");
+			GameObject action = Placeholders.Child(root, "Action");
+			Placeholders.New(action.GetComponent<CRCounterAtk>(), "m_Color");
+			Placeholders.WireAll(action.GetComponent<CRHpMpSwap>(), root, "m_MainObj:Action/Card", "m_DefeatObj:Defeat", "m_Level:Action/level");
+			foreach (ICardReaction reaction in action.GetComponents<ICardReaction>())
+			{
+				SetEnum(reaction, "m_Dir", side);
+			}
 			CBUIFieldCard card = root.AddComponent<CBUIFieldCard>();
 			SetEnum(card, "m_Pos", side);
 			SetEnum(Placeholders.Find<CBUICardFeed>(root, "Main"), "m_CardPos", side);
 			SetEnum(Placeholders.Find<CBUICardFeed>(root, "Defeat"), "m_CardPos", side);
 			Placeholders.WireAll(card, root, "m_TexLoad:", "m_MainSpr:Main", "m_DefeatSpr:Defeat", "m_MainFead:Main", "m_DefaetFead:Defeat",
 				"m_Action:Action", "m_LvAlpha:Action/level", "m_LvLabel:Action/level");
+			root.SetActive(true);
 			return card;
 		}
 
