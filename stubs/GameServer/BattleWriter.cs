@@ -6,16 +6,10 @@ using System.Text.Json;
 namespace GameServer
 {
 	/// <summary>
-	/// Fights two decks by a plain rule and writes the battle log lines the client's
-	/// BattleLogAnalyzer reads. Each side puts its first card on the field; every turn the card with
-	/// the higher speed hits first (the first side on a tie), then the other hits back if it still
-	/// stands; a hit takes the attacker's attack less the target's defence, at least 1, from the
-	/// target's HP. A card at 0 HP is replaced by its side's next card; the side whose cards are all
-	/// beaten loses. After MAX_TURNS turns the battle is over (turn over) and the second side wins.
-	/// Lines: card in (BATTLE_EVENT_SET_FIELD: side, card index), attack (BATTLE_EVENT_ATTACK: the
-	/// attacking side), its damage (RESULT_DAMAGE: the hit side, hit kind 0, HP before, HP after) and
-	/// the turn over (BATTLE_EVENT_RESULT_TURNOVER). Fight gives the battle as the RocBattle record (for a mission room, the
-	/// arena or a practice battle: two decks in, the record out); CardFighter makes a deck's card from the seed's card tables.
+	/// Fights two decks by the plain rules of BattleFight (the cards' stats and their Tm_ability abilities) and writes the
+	/// battle log lines the client's BattleLogAnalyzer reads. Fight gives the battle as the RocBattle record (for a mission
+	/// room, the arena or a practice battle: two decks in, the record out); CardFighter makes a deck's card from the seed's
+	/// card and ability tables.
 	/// </summary>
 	public static class BattleWriter
 	{
@@ -27,29 +21,46 @@ namespace GameServer
 		/// <summary>Turns fought before the battle is called off.</summary>
 		public const int MAX_TURNS = 30;
 
-		public const int EVENT_SET_FIELD = 1;
-		public const int EVENT_ATTACK = 2;
+		/// <summary>A card's stats as Tm_card and Tm_card_personality name them, in the order of CardFighter's gem points.</summary>
+		private static readonly string[] STATS = { "hp", "mp", "atk", "def", "spd", "int" };
 
-		/// <summary>The damage result the client plays as a plain hit (BattleLogInfoResult: Damage).</summary>
-		public const int EVENT_RESULT_DAMAGE = 13;
-
-		public const int EVENT_RESULT_TURNOVER = 52;
-
-		/// <summary>One card of a deck as it fights.</summary>
+		/// <summary>One card of a deck as it fights: its stats and abilities.</summary>
 		public class Fighter
 		{
-			public Fighter(int hp, int atk, int def, int spd)
+			public Fighter(int hp, int mp, int atk, int def, int spd, int intel, IList<Ability> abilities)
 			{
 				Hp = hp;
+				Mp = mp;
 				Atk = atk;
 				Def = def;
 				Spd = spd;
+				Int = intel;
+				Abilities = abilities;
 			}
 
 			public int Hp { get; }
+			public int Mp { get; }
 			public int Atk { get; }
 			public int Def { get; }
 			public int Spd { get; }
+			public int Int { get; }
+			public IList<Ability> Abilities { get; }
+		}
+
+		/// <summary>
+		/// An ability of a card: its Tm_ability row (trigger, type, the MP and HP it costs, the attack motion cardmove_atk,
+		/// and the buf_* and debuf_* values as ATK, DEF, SPD, INT).
+		/// </summary>
+		public class Ability
+		{
+			public int Id { get; set; }
+			public int Trigger { get; set; }
+			public int Type { get; set; }
+			public int Use { get; set; }
+			public int UseHp { get; set; }
+			public int CardmoveAtk { get; set; }
+			public int[] Buf { get; set; }
+			public int[] Debuf { get; set; }
 		}
 
 		/// <summary>One battle log line (RocBattleLog: turn, event code, values).</summary>
@@ -74,59 +85,10 @@ namespace GameServer
 			public List<Line> Lines { get; } = new List<Line>();
 		}
 
-		/// <summary>
-		/// Fights first (side 0) against second (side 1). A side with no cards loses at once (the
-		/// first side when both have none); the other side's first card is still put on the field.
-		/// </summary>
+		/// <summary>Fights first (side 0) against second (side 1) by BattleFight's rules.</summary>
 		public static Result Write(IList<Fighter> first, IList<Fighter> second)
 		{
-			Result result = new Result();
-			IList<Fighter>[] decks = { first, second };
-			// Each side with cards puts its first one on the field; a side with none has lost.
-			for (int side = SIDE_FIRST; side <= SIDE_SECOND; side++)
-			{
-				if (decks[side].Count > 0)
-				{
-					result.Lines.Add(new Line(0, EVENT_SET_FIELD, side, 0));
-				}
-			}
-			if (first.Count == 0 || second.Count == 0)
-			{
-				result.WinnerSide = first.Count == 0 ? SIDE_SECOND : SIDE_FIRST;
-				return result;
-			}
-			int[] index = { 0, 0 };
-			int[] hp = { first[0].Hp, second[0].Hp };
-			for (int turn = 1; turn <= MAX_TURNS; turn++)
-			{
-				int opener = decks[SIDE_SECOND][index[SIDE_SECOND]].Spd > decks[SIDE_FIRST][index[SIDE_FIRST]].Spd ? SIDE_SECOND : SIDE_FIRST;
-				foreach (int side in new[] { opener, 1 - opener })
-				{
-					int target = 1 - side;
-					Fighter attacker = decks[side][index[side]];
-					Fighter defender = decks[target][index[target]];
-					int before = hp[target];
-					hp[target] = Math.Max(0, before - Math.Max(1, attacker.Atk - defender.Def));
-					result.Lines.Add(new Line(turn, EVENT_ATTACK, side));
-					result.Lines.Add(new Line(turn, EVENT_RESULT_DAMAGE, target, 0, before, hp[target]));
-					if (hp[target] > 0)
-					{
-						continue;
-					}
-					if (++index[target] >= decks[target].Count)
-					{
-						result.WinnerSide = side;
-						return result;
-					}
-					hp[target] = decks[target][index[target]].Hp;
-					result.Lines.Add(new Line(turn, EVENT_SET_FIELD, target, index[target]));
-					// The new card comes in after this exchange: it does not hit back this turn.
-					break;
-				}
-			}
-			result.Lines.Add(new Line(MAX_TURNS, EVENT_RESULT_TURNOVER));
-			result.WinnerSide = SIDE_SECOND;
-			return result;
+			return new BattleFight(first, second).Run();
 		}
 
 		/// <summary>
@@ -149,12 +111,15 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// A card as it fights: HP, attack, defence and speed as the client works them out (CardInfo.GetStatusVal: the seed's
-		/// Tm_card min at level 1 up to its max at the rarity's level_max_before, times the personality's ratio, rounded
-		/// down), with the gem points added. A card the seed lacks fights with 1 HP and its gem points.
+		/// A card as it fights: HP, MP, attack, defence, speed and intelligence as the client works them out
+		/// (CardInfo.GetStatusVal: the seed's Tm_card min at level 1 up to its max at the rarity's level_max_before, times the
+		/// personality's ratio, rounded down) with the gem points ext (in STATS order) added, and the abilities of the ability
+		/// ids (Tm_ability rows; an empty slot 0 or an id the seed lacks gives none). A card the seed lacks fights with 1 HP and
+		/// its gem points.
 		/// </summary>
-		public static Fighter CardFighter(Seed seed, int templateId, int personality, int level, int extHp, int extAtk, int extDef, int extSpd)
+		public static Fighter CardFighter(Seed seed, int templateId, int personality, int level, int[] ext, params int[] abilityIds)
 		{
+			int[] values = (int[])ext.Clone();
 			JsonElement card;
 			JsonElement character;
 			JsonElement rarity;
@@ -162,12 +127,40 @@ namespace GameServer
 				|| !seed.TryGetRow("Tm_card_personality", "personality", personality, out character)
 				|| !seed.TryGetRow("Tm_card_rarity", "rarity", card[seed.GetColumn("Tm_card", "rarity")].GetInt32(), out rarity))
 			{
-				return new Fighter(1 + extHp, extAtk, extDef, extSpd);
+				values[0]++;
 			}
-			int levelMax = rarity[seed.GetColumn("Tm_card_rarity", "level_max_before")].GetInt32();
-			Func<string, int> stat = name => StatusValue(character[seed.GetColumn("Tm_card_personality", "ratio_" + name)].GetInt32(),
-				card[seed.GetColumn("Tm_card", name + "_min")].GetInt32(), card[seed.GetColumn("Tm_card", name + "_max")].GetInt32(), levelMax, level);
-			return new Fighter(stat("hp") + extHp, stat("atk") + extAtk, stat("def") + extDef, stat("spd") + extSpd);
+			else
+			{
+				int levelMax = rarity[seed.GetColumn("Tm_card_rarity", "level_max_before")].GetInt32();
+				for (int i = 0; i < STATS.Length; i++)
+				{
+					values[i] += StatusValue(character[seed.GetColumn("Tm_card_personality", "ratio_" + STATS[i])].GetInt32(),
+						card[seed.GetColumn("Tm_card", STATS[i] + "_min")].GetInt32(), card[seed.GetColumn("Tm_card", STATS[i] + "_max")].GetInt32(), levelMax, level);
+				}
+			}
+			List<Ability> abilities = new List<Ability>();
+			JsonElement row;
+			foreach (int id in abilityIds)
+			{
+				if (seed.TryGetRow("Tm_ability", "ability_template_id", id, out row))
+				{
+					Func<string, int> column = name => row[seed.GetColumn("Tm_ability", name)].GetInt32();
+					abilities.Add(new Ability
+					{
+						Id = id, Trigger = column("trigger"), Type = column("type"), Use = column("use"), UseHp = column("use_hp"), CardmoveAtk = column("cardmove_atk"),
+						Buf = new[] { column("buf_atk"), column("buf_def"), column("buf_spd"), column("buf_int") },
+						Debuf = new[] { column("debuf_atk"), column("debuf_def"), column("debuf_spd"), column("debuf_int") },
+					});
+				}
+			}
+			return new Fighter(values[0], values[1], values[2], values[3], values[4], values[5], abilities);
+		}
+
+		/// <summary>A player's card as it fights (CardFighter with its gem points and its three ability slots).</summary>
+		public static Fighter CardFighter(Seed seed, PlayerCard card)
+		{
+			return CardFighter(seed, card.TemplateId, card.Personality, card.Level, new[] { card.ExtHp, card.ExtMp, card.ExtAtk, card.ExtDef, card.ExtSpd, card.ExtInt },
+				card.Ability0, card.Ability1, card.Ability2);
 		}
 
 		/// <summary>The client's CardInfo.GetStatusVal: min at level 1 rising evenly to max at levelMax, times ratio percent, rounded down.</summary>

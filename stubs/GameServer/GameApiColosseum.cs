@@ -249,7 +249,7 @@ namespace GameServer
 			List<BattleWriter.Fighter> deck = new List<BattleWriter.Fighter>();
 			foreach (PlayerCard card in ColosseumDeckCards(player))
 			{
-				deck.Add(BattleWriter.CardFighter(m_seed, card.TemplateId, card.Personality, card.Level, card.ExtHp, card.ExtAtk, card.ExtDef, card.ExtSpd));
+				deck.Add(BattleWriter.CardFighter(m_seed, card));
 			}
 			int winner;
 			List<object> battle = BattleWriter.Fight(m_seed, deck, RivalFighters(templateId, league.Index, league.Rivals[session]), out winner);
@@ -545,7 +545,8 @@ namespace GameServer
 			{
 				if (GetInt(TABLE, row, "league_index") == leagueIndex && GetInt(TABLE, row, "rival_index") == rivalIndex)
 				{
-					fighters.Add(BattleWriter.CardFighter(m_seed, GetInt(TABLE, row, "card_template_id"), GetInt(TABLE, row, "type"), GetInt(TABLE, row, "level"), 0, 0, 0, 0));
+					fighters.Add(BattleWriter.CardFighter(m_seed, GetInt(TABLE, row, "card_template_id"), GetInt(TABLE, row, "type"), GetInt(TABLE, row, "level"), new int[6],
+						GetInt(TABLE, row, "ability_0"), GetInt(TABLE, row, "ability_1"), GetInt(TABLE, row, "ability_2")));
 				}
 			}
 			return fighters;

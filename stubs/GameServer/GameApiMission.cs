@@ -31,12 +31,11 @@ namespace GameServer
 		private const int HEX_LAST_ROOM = 1;
 		private const int HEX_BRANCH = 4;
 		private const int HEX_TREASURE = 6;
-		// Columns of a Tm_mission_enemy card (Tm_mission_enemy_card_list).
+		// Columns of a Tm_mission_enemy card (Tm_mission_enemy_card_list): its abilities, and its gem points in the order
+		// BattleWriter.CardFighter takes them (HP, MP, ATK, DEF, SPD, INT).
+		private static readonly int[] ENEMY_CARD_ABILITIES = { 0, 1, 2 };
 		private const int ENEMY_CARD_TEMPLATE = 4;
-		private const int ENEMY_CARD_EXT_ATK = 5;
-		private const int ENEMY_CARD_EXT_DEF = 6;
-		private const int ENEMY_CARD_EXT_HP = 7;
-		private const int ENEMY_CARD_EXT_SPD = 10;
+		private static readonly int[] ENEMY_CARD_EXTS = { 7, 9, 5, 6, 10, 8 };
 		private const int ENEMY_CARD_LEVEL = 11;
 		private const int ENEMY_CARD_TYPE = 12;
 		/// <summary>Seconds for a point of energy to come back (the client's RocPlayerSync.ActionPointWithRecovery).</summary>
@@ -375,7 +374,7 @@ namespace GameServer
 			List<BattleWriter.Fighter> deck = new List<BattleWriter.Fighter>();
 			foreach (PlayerCard card in FieldDeckCards(player))
 			{
-				deck.Add(BattleWriter.CardFighter(m_seed, card.TemplateId, card.Personality, card.Level, card.ExtHp, card.ExtAtk, card.ExtDef, card.ExtSpd));
+				deck.Add(BattleWriter.CardFighter(m_seed, card));
 			}
 			List<BattleWriter.Fighter> enemies = new List<BattleWriter.Fighter>();
 			JsonElement enemy;
@@ -384,7 +383,7 @@ namespace GameServer
 				foreach (JsonElement card in enemy[m_seed.GetColumn("Tm_mission_enemy", "cards")].EnumerateArray())
 				{
 					enemies.Add(BattleWriter.CardFighter(m_seed, card[ENEMY_CARD_TEMPLATE].GetInt32(), card[ENEMY_CARD_TYPE].GetInt32(), card[ENEMY_CARD_LEVEL].GetInt32(),
-						card[ENEMY_CARD_EXT_HP].GetInt32(), card[ENEMY_CARD_EXT_ATK].GetInt32(), card[ENEMY_CARD_EXT_DEF].GetInt32(), card[ENEMY_CARD_EXT_SPD].GetInt32()));
+						Array.ConvertAll(ENEMY_CARD_EXTS, column => card[column].GetInt32()), Array.ConvertAll(ENEMY_CARD_ABILITIES, column => card[column].GetInt32())));
 				}
 			}
 			return BattleWriter.Fight(m_seed, deck, enemies, out winner);
