@@ -1,6 +1,7 @@
 // The Colosseum jobs of 003: the arena that Home's footer opens on the server's running colosseum, joining a league, the arena
 // deck, the rivals, the ranking, the ticket shop, the option panel's buttons and the character select.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Player;
@@ -189,9 +190,12 @@ namespace Tests.Scenes
 			JoinLeague(game, 0);
 			int atRivals = game.Log.ToString().Length;
 
-			// The first rival (one level-1 card) is beaten: the server writes the battle, the card battle replays it, and with a
-			// battle left the client joins again and the rival list shows the win.
-			Battle(game, 0);
+			// The first rival (one level-1 card) is beaten: the server writes the battle with the cards' abilities, the card battle
+			// replays it (the player's Bite, a rush, Mend, a heal, and Roar, the buf that turns this fight; the rival's Riposte, a
+			// counter under its mask), and with a battle left the client joins again and the rival list shows the win.
+			HashSet<string> shown = Battle(game, 0);
+			Assert.Superset(new HashSet<string> { "Ghoul uses Bite!", "flush_rush", "Drowned regains 15 HP.", "Digger's ATK rises by 10.", "Digger uses Riposte!",
+				"flush_mask", "You win." }, shown);
 			game.RunUntil(() => Application.loadedLevelName == "Colosseum" && GameObject.Find(RIVALS + "r_00000") != null);
 			Assert.True(GameMng.Inst.CurrentCardBattleWin);
 			Assert.Equal("text_WIN", GameObject.Find(RIVALS + "r_00000/Tex_Result").GetComponent<UISprite>().spriteName);
@@ -233,14 +237,25 @@ namespace Tests.Scenes
 			Assert.DoesNotContain("[Exception]", log);
 		}
 
-		/// <summary>Presses the battle button of the rival at session index and runs the card battle until its result's next button.</summary>
-		private static void Battle(GameSession game, int session)
+		/// <summary>
+		/// Presses the battle button of the rival at session index and runs the card battle until its result's next button; the
+		/// lines its log window showed, with "flush_rush" and "flush_mask" when a rushing card's flash or a countering card's
+		/// mask showed.
+		/// </summary>
+		private static HashSet<string> Battle(GameSession game, int session)
 		{
 			PlayerHost.Execute("press " + RIVALS + "r_0000" + session + "/Button_Battle");
 			game.RunUntil(() => Application.loadedLevelName == "CardBattle");
-			game.RunUntil(() => GameObject.Find("UI_BattleResult/Camera_Result/Anchor/Button_Next") != null);
+			HashSet<string> shown = new HashSet<string>();
+			game.RunUntil(() =>
+			{
+				shown.UnionWith(GameObject.Find("UI_CardBattle/Camera/Anchor/Log/Battle_LogWindow_Message")?.GetComponent<UILabel>().text.Split('\n') ?? new string[0]);
+				shown.UnionWith(new[] { UnityEngine.Object.FindObjectOfType<BFXRushFlash>() ? "flush_rush" : "", UnityEngine.Object.FindObjectOfType<BattleEffectMask>() ? "flush_mask" : "" });
+				return GameObject.Find("UI_BattleResult/Camera_Result/Anchor/Button_Next") != null;
+			});
 			EngineRuntime.RunFrames(30);
 			PlayerHost.Execute("press UI_BattleResult/Camera_Result/Anchor/Button_Next");
+			return shown;
 		}
 
 		[Fact]
