@@ -85,6 +85,15 @@ namespace Player
 				"Mark_New:UISprite", "Face_BG:UISprite", "Chara_Face:UISprite");
 				Placeholders.Buttons(root, root, ":onEnter");
 			});
+			// What the receive-all gave (the window gets its script on opening): the gained and empty messages, the rows' list
+			// (a grid in a draggable panel) and the OK button (BtnOk); a row (UIAcWndPanel_PresentGained): name, count, icons.
+			Placeholders.Register(ACCESS + "Present/UIPresentGained", root =>
+			{
+				Placeholders.Build(root, "_label_gainedMsg:UILabel", "_label_emptyMsg:UILabel", "List:UIPanel,UIDraggablePanel", "List/Grid:UIGrid");
+				Placeholders.Buttons(root, root, "Button_OK:BtnOk");
+			});
+			Placeholders.Register(ACCESS + "Panel/AcPanel_PresentGain", ":UIAcWndPanel_PresentGained", "Label_Item_Name:UILabel", "Label_Item_Num:UILabel",
+				"Item_Dummy:UISprite", "Card_Dummy:UISprite", "Face_Card_BG_S:UISprite");
 			// The friend tab: its tabs and buttons, the search input, the count labels (localized by key), the cheer block
 			// (Label_CheerPoint's parent) and the two lists, each a draggable panel with its grid under a parent the tabs show.
 			Placeholders.Register(ACCESS + "Friend/UIFriend", root =>

@@ -166,7 +166,7 @@ namespace Tests.Scenes
 		}
 
 		[Fact]
-		public void TheCheerPointDrawPutsItsPrizeInThePresentBox()
+		public void TheCheerPointDrawPutsItsPrizeInThePresentBox_AndReceivingAllListsIt()
 		{
 			using var game = new GameSession();
 			ToAzito(game);
@@ -183,9 +183,23 @@ namespace Tests.Scenes
 			GameServer.Player player = game.Server.Api.FindPlayer(GameMng.Inst.PlayerInfo.PlayerID);
 			Assert.Equal(2, player.Presents.Count);
 			Assert.Equal(20, player.Presents[2]["Type"]);
+			string prize = draw.GetComponentInChildren<UILabel>().text;
 			game.RunUntil(() => Find<UIAcLotDirection>() == null && GameObject.Find("UILot(Clone)") != null);
 			Assert.Equal("0/20", GameObject.Find("UILot(Clone)/Label_CheerPoint").GetComponent<UILabel>().text);
 			Assert.Contains("[API] friend_consume_point", game.Log.ToString());
+
+			// The present tab's receive-all takes the box's presents: the gained window lists the prize, and the box is empty.
+			game.PressAndWait("UI_Azito/Camera/Anchor/Panel/InfoBar(Clone)/Right_Anchor_Battery/Button_Back",
+				() => GameObject.Find("UILot(Clone)") == null && Find<UIAcDevice>().isCtrl);
+			OpenTab<AcPanelPresentR>(game, "btn_present");
+			game.PressAndWait("UIPresentRecieve(Clone)/Button_AllGet", () => GameObject.Find(GameSession.DIALOG_YES_NO) != null);
+			PlayerHost.Execute("send " + GameSession.DIALOG_YES_NO + " onYes");
+			game.RunUntil(() => Find<UIAcWndPanel_PresentGained>() != null);
+			Transform row = Find<UIAcWndPanel_PresentGained>().transform;
+			Assert.Equal(prize, row.Find("Label_Item_Name").GetComponent<UILabel>().text + " " + row.Find("Label_Item_Num").GetComponent<UILabel>().text);
+			game.PressAndWait("UIPresentGained(Clone)/Button_OK", () => GameObject.Find("UIPresentGained(Clone)") == null && Find<AcPanelPresentR>() == null);
+			Assert.Empty(player.Presents);
+			Assert.Empty(GameMng.Inst.PlayerInfo.Present.GetPresentList(false));
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}
 
