@@ -11,8 +11,8 @@ namespace Player
 	/// CardScrap) and the SceneEquip object. "Zukan": "UI_Zukan" (UIRoot, camera, panel and the return button, sent to the
 	/// scene's BtnReturn) and the SceneZukan object (the first commit has no collection view). Placeholder prefabs: the gear
 	/// panel of the gear lists, the mixing (level-up) and disposal screens with their selected lists, the mixing effect and its
-	/// machine (the map "Gear000"), the card scroll and its cards, sort windows and status windows, the deck pages and menus, the
-	/// merge screen's windows, the merge result's maps and the card pack's atlases.
+	/// machine (the map "Gear000"), the card scroll and its cards, sort windows and status windows, the deck pages and menus, a
+	/// deck card's details, an ability's details, the merge screen's windows, the merge result's maps and the card pack's atlases.
 	/// </summary>
 	internal static class Scenes003CardMenu
 	{
@@ -95,6 +95,14 @@ namespace Player
 				Placeholders.Wire(window, "m_detailAbilityButton", abilities);
 				Placeholders.Buttons(Placeholders.Child(root, "Anchor/Panel"), root, "Button_OK:onOk", "Button_Cancel:onCancel");
 			});
+			// An ability's details: the text naming it and the close button, in the part its open and close scale ("Root/scale").
+			Placeholders.Register("Common/Dialog/Dialog_AbilityDetails", root =>
+			{
+				Placeholders.Build(root, "Root/scale/Label:UILabel");
+				Placeholders.Buttons(root, root, "Root/scale/Button_Close:onClose");
+				Placeholders.WireAll(root.AddComponent<AbilityInfoWnd>(), root, "lavel:Root/scale/Label", "ButtonClose:Root/scale/Button_Close");
+			});
+			Placeholders.Register("DeckOrganize/UI_DeckCardDetail", BuildDeckCardDetail);
 			Placeholders.Register("DeckOrganize/UI_DeckTopMenu", BuildDeckTopMenu);
 			Placeholders.Register("DeckOrganize/Eng/UI_DeckTopMenu", BuildDeckTopMenu);
 			// The auto-edit window: its popup (the stats before and after) with the OK and cancel buttons, sent to the window.
@@ -296,8 +304,9 @@ namespace Player
 		}
 
 		/// <summary>
-		/// The equipment of a card (opened from the deck edit): the card's status, the gear list (a gear panel pressed shows
-		/// the gear in the detail) and the detail with its equip button (puts the gear on the card or takes it off).
+		/// The equipment of a card (opened from the deck edit): the card's status (its ability buttons sent to the window), the
+		/// gear list (a gear panel pressed shows the gear in the detail) and the detail with its equip button (puts the gear on
+		/// the card or takes it off).
 		/// </summary>
 		private static void BuildEquipment(GameObject root)
 		{
@@ -319,6 +328,8 @@ namespace Player
 			for (int i = 0; i < cursors.Length; i++)
 			{
 				cursors[i] = Placeholders.Child(status, "Anchor/Panel/Ability" + (i + 1)).AddComponent<PSP2CursorBase>();
+				// The status's ability buttons show their details through the window (DispAbility1..3).
+				cursors[i].GetComponent<UIButtonMessage>().target = root;
 			}
 			Placeholders.Wire(controller, "_AbirityCursorList", cursors);
 		}
@@ -411,8 +422,8 @@ namespace Player
 		/// <summary>
 		/// A deck page (dragged sideways, it slides the deck pages): a card item for each of the deck's places (DeckInfo.Capacity),
 		/// named "Card" and the place (two digits). Each item: its number and select sprites, the card (pressed: selected for a
-		/// swap; released after a drag up: taken out), the card and equipment edit buttons, the card picture, the card's
-		/// parameters and its equipment icon.
+		/// swap; released after a drag up: taken out), the card and equipment edit buttons, the card picture (held down: the card's
+		/// details), the card's parameters and its equipment icon.
 		/// </summary>
 		private static void BuildDeckPanel(GameObject root)
 		{
@@ -430,6 +441,8 @@ namespace Player
 				release.target = item;
 				release.functionName = "OnRelease_DragUpCard";
 				release.trigger = UIButtonMessage.Trigger.OnRelease;
+				// The card's picture held down opens the card's details.
+				Placeholders.Button(item, "CardTex", item, "OnPress_DetailCard").GetComponent<UIButtonMessage>().trigger = UIButtonMessage.Trigger.OnPress;
 				UIDeckTopCardItem cardItem = item.AddComponent<UIDeckTopCardItem>();
 				Placeholders.WireAll(cardItem, item, "_SpriteCardSelect:Select", "_Button:Card", "_ButtonCard:CardButton", "_CardTex:CardTex",
 					"_EditTopCardParam:Param");
@@ -455,6 +468,34 @@ namespace Player
 			Placeholders.Wire(icon, "_TextGearEquip", Placeholders.Find<UISprite>(go, "Text_GearEquip"));
 			Placeholders.Wire(icon, "_IconAnimTween", go.AddComponent<TweenScale>());
 			return icon;
+		}
+
+		/// <summary>
+		/// A deck card's details (UIDeckCardDetail, its view on "Detail"): the card picture, the stat, boost, personality and area
+		/// labels, the stat captions, the level and re-death gauges and the three ability buttons (OnTapAbility0..2).
+		/// </summary>
+		private static void BuildDeckCardDetail(GameObject root)
+		{
+			GameObject detail = Placeholders.Child(root, "Detail");
+			foreach (string stat in new[] { "lv", "hp", "mp", "atk", "def", "agi", "int", "type", "hp_Boost", "mp_Boost", "atk_Boost", "def_Boost", "agi_Boost", "int_Boost" })
+			{
+				Placeholders.Build(detail, "tx_" + stat + ":UILabel");
+			}
+			foreach (string caption in new[] { "text_LV", "Sprite (text_Type)", "text_HP", "Sprite (text_MP)", "Sprite (text_attack)", "Sprite (text_Defense)",
+				"Sprite (text_speed)", "Sprite (text_Int)" })
+			{
+				Placeholders.Build(detail, caption + ":UISprite");
+			}
+			Placeholders.Build(detail, "text_Area:UILabel", "Num_RedeathProgress:UILabel", "ExpGauge:UISlider", "ReDeathGauge:UISlider", "Card:UISprite,EditCardTex");
+			UIDeckCardDetailView view = detail.AddComponent<UIDeckCardDetailView>();
+			AbilityInfoBtn[] abilities = new AbilityInfoBtn[3];
+			for (int i = 0; i < abilities.Length; i++)
+			{
+				abilities[i] = AbilityButton(detail, "Ability" + i, detail, "OnTapAbility" + i);
+			}
+			Placeholders.Wire(view, "_DispAbilityButtons", abilities);
+			Placeholders.WireAll(view, detail, "_ExpGauge:ExpGauge", "_ReDeathGauge:ReDeathGauge", "_SpriteCard:Card", "_CardTexture:Card");
+			Placeholders.Wire(root.AddComponent<UIDeckCardDetail>(), "_View", view);
 		}
 
 		/// <summary>

@@ -1,5 +1,6 @@
 // The card menu jobs of 003, from Home's card button (ZombieSelect): merge (fusion, re-death, ability reset, gems, sell and their
-// result screen), deck organise, equipment (mixing, favourite, disposal, equipping a card), card scrap and the collection.
+// result screen), deck organise (a card's details), equipment (mixing, favourite, disposal, equipping a card), an ability's
+// details, card scrap and the collection.
 using System;
 using System.Linq;
 using Player;
@@ -226,6 +227,14 @@ namespace Tests.Scenes
 			game.PressToScene(MENU + "Button_Deck", "DeckOrganize");
 			Do("press " + DECK_CARDS + "Card00/CardButton", 200);
 			Do("press " + CARDS + "SelCard0", 200);
+			// Held down, the card shows its details; their ability button names the ability in its details; back closes them.
+			Do("press " + DECK_CARDS + "Card00/CardTex");
+			Assert.Equal(Card(6).Atk.ToString(), GameObject.Find("UI_DeckCardDetail(Clone)/Detail/tx_atk").GetComponent<UILabel>().text);
+			Do("press UI_DeckCardDetail(Clone)/Detail/Ability0");
+			Assert.StartsWith("Bite: ", GameObject.Find("Dialog_AbilityDetails(Clone)/Root/scale/Label").GetComponent<UILabel>().text);
+			Do("press Dialog_AbilityDetails(Clone)/Root/scale/Button_Close");
+			Do("press " + DECK + "Infobar/Infobar(Clone)/Right_Anchor_Battery/Button_Back");
+			Assert.Null(GameObject.Find("UI_DeckCardDetail(Clone)"));
 			Do("press UI_DeckTopMenu(Clone)/Decks/Button_Arena", 30);
 			game.PressToScene(DECK + "Infobar/Infobar(Clone)/Right_Anchor_Battery/Button_Back", "ZombieSelect");
 			Assert.Equal(new[] { 6 }, GameMng.Inst.PlayerInfo.Deck.FieldDeck.GetCardIDAry());
@@ -306,6 +315,10 @@ namespace Tests.Scenes
 			Do("press " + DECK_CARDS + "Card00/EquipButton", 200);
 			Do("press UIEquipment(Clone)/Window/List/Grid/Equip1");
 			Do("press UIEquipment(Clone)/Window/Detail/Button_Equip");
+			// The card's status names its second ability (Mend) in the ability's details.
+			Do("press UIEquipment(Clone)/Status/Anchor/Panel/Ability2");
+			Assert.StartsWith("Mend: ", GameObject.Find("Dialog_AbilityDetails(Clone)/Root/scale/Label").GetComponent<UILabel>().text);
+			Do("press Dialog_AbilityDetails(Clone)/Root/scale/Button_Close");
 
 			// The auto edit put card 6 (the strongest) first.
 			Assert.Equal(1, Card(6).EquippedIndex);
