@@ -7,8 +7,8 @@ namespace Player
 	/// <summary>
 	/// The hunt's scenes and placeholder prefabs, holding only what its scripts look up. "HuntSelectV2": "UI_HuntSelect"
 	/// (UIRoot, camera, panel) and the SceneHuntSelect object with its SceneHuntSelectView (the infobar root, the greeting
-	/// character's fade, the field map). Placeholder prefabs: the infobar, the ground selector, its header and banner, and the
-	/// course windows of a ground and of an event ground.
+	/// character's fade, the field map). Placeholder prefabs: the infobar, the ground selector, its header and banner, the
+	/// course windows of a ground and of an event ground, a ground's rare cards and collection, and the running quest's panel.
 	/// </summary>
 	internal static class Scenes003Hunt
 	{
@@ -55,6 +55,39 @@ namespace Player
 					"_Banner_C:Revolver/Banner_C", "_Banner_R:Revolver/Banner_R", "_lblEndDate:EndDate/Label", "_sprEndDate:EndDate");
 				Placeholders.Wire(root.AddComponent<UIHuntBanner>(), "_View", view);
 			});
+			// A ground's rare cards (a course window's rare-card button): the strip (HSUIRareCard) with its caution, its arrows
+			// (shown once the cards are in) and the grid the cards (Sprite_card) go in, in a draggable panel that slides in; the
+			// close button.
+			Placeholders.Register("HuntSelect/UI_RareCards", root =>
+			{
+				Placeholders.Build(root, "Cards:HSUIRareCard", "Cards/Label_caution:UILabel", "Cards/Right_Anchor/Scroll_L:UISprite", "Cards/Right_Anchor/Scroll_R:UISprite",
+					"Cards/List:UIPanel,UIDraggablePanel,TweenPosition", "Cards/List/Grid:UIGrid");
+				Placeholders.WireAll(Placeholders.Find<HSUIRareCard>(root, "Cards"), Placeholders.Child(root, "Cards"), "m_Right_Anchor:Right_Anchor",
+					"m_UISprite_Scroll_L:Right_Anchor/Scroll_L", "m_UISprite_Scroll_R:Right_Anchor/Scroll_R", "m_DragPanel:List", "m_Panel:List");
+				Placeholders.WireAll(root.AddComponent<UIRareList>(), root, "m_RareCard:Cards", "m_DraggablePanel:Cards/List");
+				Placeholders.Buttons(root, root, "Button_Close:onClose");
+			});
+			Placeholders.Register("HuntSelect/Sprite_card", ":UISprite");
+			// A ground's collection (a course window's collection button): a column (page) of card names for each collection page
+			// in a draggable panel's grid, the ground's title sprite, the no-page alert and the close button.
+			Placeholders.Register("HuntSelectV2/UI_HuntAreaCollection", root =>
+			{
+				Placeholders.Build(root, "View:UIHuntAppearListView", "View/List:UIPanel,UIDraggablePanel", "View/List/Grid:UIGrid", "View/FieldName:UISprite",
+					"View/Label_Alert:UILabel");
+				GameObject page = Placeholders.Asset("Page", ":UIHuntAppearListItem", "Title:UILabel", "Names:UILabel", "Bg:UISprite");
+				Placeholders.WireAll(page.GetComponent<UIHuntAppearListItem>(), page, "_Title:Title", "_Names:Names", "_sprBg:Bg");
+				UIHuntAppearListView view = Placeholders.Find<UIHuntAppearListView>(root, "View");
+				Placeholders.Wire(view, "_prefabItem", page.GetComponent<UIHuntAppearListItem>());
+				Placeholders.WireAll(view, Placeholders.Child(root, "View"), "_pnlDrag:List", "_Grid:List/Grid", "_sprFieldName:FieldName", "_lblAlert:Label_Alert");
+				Placeholders.Wire(root.AddComponent<UIHuntAppearListCtrl>(), "_View", view);
+				Placeholders.Buttons(root, root, "Button_Close:onClose");
+			});
+			// The running hunt quest on the selection: its name and progress, and the button that reports it once cleared.
+			Placeholders.Register("HuntSelect/HSUIQuestInfo", root =>
+			{
+				Placeholders.Build(root, "Label_Quest:UILabel");
+				Placeholders.Buttons(root, null, "Button_Quest:Btn_Quest");
+			});
 		}
 
 		/// <summary>
@@ -93,7 +126,7 @@ namespace Player
 
 		/// <summary>
 		/// The course window of a ground: the window (its open/close action on "Window"), the course sprites, the ticket counts,
-		/// the fever gauge and the normal, special and close buttons.
+		/// the fever gauge and the normal, special, close, rare-card and collection buttons.
 		/// </summary>
 		private static void BuildCoursePopup(GameObject root)
 		{
@@ -102,6 +135,8 @@ namespace Player
 			Placeholders.Button(root, "Window/Button_Normal", root, "OnSelectNormal");
 			Placeholders.Button(root, "Window/Button_Special", root, "OnSelectSpecial");
 			Placeholders.Button(root, "Window/Button_Close", root, "onClose");
+			Placeholders.Button(root, "Window/Button_Rare", root, "onRare");
+			Placeholders.Button(root, "Window/Button_Collection", root, "onCollection");
 			UICourseWndView view = window.AddComponent<UICourseWndView>();
 			WireCourseView(root, window, view, COURSE_SPRITES);
 			Placeholders.Wire(root.AddComponent<UICourseWndCtrl>(), "_View", view);
@@ -110,8 +145,8 @@ namespace Player
 
 		/// <summary>
 		/// The course window of an event ground: the window (its open/close action on "Window"), the course buttons' grid
-		/// with the normal, special and movie buttons, the close button, the ticket and coin sprites and labels, the
-		/// ground's title, tips, time limit and play counts, and the fever gauge.
+		/// with the normal, special and movie buttons, the close, rare-card and collection buttons, the ticket and coin sprites
+		/// and labels, the ground's title, tips, time limit and play counts, and the fever gauge.
 		/// </summary>
 		private static void BuildEventCoursePopup(GameObject root)
 		{
@@ -123,6 +158,8 @@ namespace Player
 			Placeholders.Button(root, "Window/Grid/Button_Special", root, "onSpecialCourse");
 			Placeholders.Button(root, "Window/Button_Movie", root, "onPlayMovie");
 			Placeholders.Button(root, "Window/Button_Close", root, "onClose");
+			Placeholders.Button(root, "Window/Button_Rare", root, "onRare");
+			Placeholders.Button(root, "Window/Button_Collection", root, "onCollection");
 			UIEvCourseWndView view = window.AddComponent<UIEvCourseWndView>();
 			WireCourseView(root, window, view, "_sprSpCoin", "_sprSpCoinMsg", "_sprSpTicket", "_sprSpTicketMsg", "_sprNTicket", "_sprNTicketMsg", "_icnNTicket",
 				"_icnSpTicket", "_sprFieldName");

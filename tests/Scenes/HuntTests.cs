@@ -1,7 +1,8 @@
 // The hunt of 003: Home's hunt button leads to the hunting-ground selection, a ground's normal course starts the hunt on
 // the server, the hunt is played (shots at the enemy in the sight, the won card put away) until its time is up, the
 // server gives the cards (hunt_end) and the result shows them; a hunt left unfinished is offered again at the next start; an
-// event ground's movie is watched (hunt_movie_play) before its courses, whose ticket pays its hunt.
+// event ground's movie is watched (hunt_movie_play) before its courses, whose ticket pays its hunt; a course window shows the
+// ground's rare cards and its collection.
 using System;
 using Player;
 using Tests.TestSupport;
@@ -190,6 +191,27 @@ namespace Tests.Scenes
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}
 
+		[Fact]
+		public void TheCourseWindowShowsTheGroundsRareCardsAndItsCollection()
+		{
+			using var game = new GameSession();
+			game.RegisterToHome("Collector");
+			ToCourseWindow(game);
+
+			// The rare cards: the seed's two of the ground (105, 106) in the strip; closed, the course window comes back.
+			game.PressAndWait("UICoursePopup(Clone)/Window/Button_Rare", () => GameObject.Find("UI_RareCards(Clone)/Cards/List/Grid/Card01") != null);
+			Assert.Equal(CardResources.GetResourceData(106).GetSlicedName(CardResourceDefine.ESpriteType.eCard),
+				GameObject.Find("UI_RareCards(Clone)/Cards/List/Grid/Card01").GetComponent<UISprite>().spriteName);
+			game.PressAndWait("UI_RareCards(Clone)/Button_Close", CourseWindowShown);
+
+			// The collection (collection_get_cardlist_all): the ground's cards a new player holds by name, on their page.
+			game.PressAndWait("UICoursePopup(Clone)/Window/Button_Collection", () => GameObject.Find("UI_HuntAreaCollection(Clone)/View/List/Grid/Page(Clone)") != null);
+			Assert.Contains(LocalizeName.CardName(106), GameObject.Find("UI_HuntAreaCollection(Clone)/View/List/Grid/Page(Clone)/Names").GetComponent<UILabel>().text);
+			game.PressAndWait("UI_HuntAreaCollection(Clone)/Button_Close", CourseWindowShown);
+			Assert.Contains("[API] collection_get_cardlist_all", game.Log.ToString());
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
 		/// <summary>From Home to the hunting-ground selector, open on the server's grounds.</summary>
 		private static void ToSelector(GameSession game)
 		{
@@ -205,12 +227,24 @@ namespace Tests.Scenes
 			});
 		}
 
-		/// <summary>From Home to the confirmation of the first ground's normal course; returns the log's length before it.</summary>
-		private static int ToCourse(GameSession game)
+		/// <summary>From Home to the first ground's course window, its buttons on.</summary>
+		private static void ToCourseWindow(GameSession game)
 		{
 			ToSelector(game);
 			PlayerHost.Execute("press " + CENTRE);
-			game.RunUntil(() => GameObject.Find(NORMAL).GetComponent<UIButton>().isEnabled);
+			game.RunUntil(CourseWindowShown);
+		}
+
+		/// <summary>The first ground's course window is shown with its buttons on.</summary>
+		private static bool CourseWindowShown()
+		{
+			return GameObject.Find(NORMAL) is GameObject button && button.GetComponent<UIButton>().isEnabled;
+		}
+
+		/// <summary>From Home to the confirmation of the first ground's normal course; returns the log's length before it.</summary>
+		private static int ToCourse(GameSession game)
+		{
+			ToCourseWindow(game);
 			PlayerHost.Execute("press " + NORMAL);
 			game.RunUntil(() => Dialog_SystemYesNo.Exists);
 			return game.Log.ToString().Length;
