@@ -84,8 +84,8 @@ namespace Player
 				UIMHPlayerSightCtrl ctrl = root.AddComponent<UIMHPlayerSightCtrl>();
 				Placeholders.WireAll(ctrl, root, "_View:Sight", "_ObjectHit:Hit", "_ObjectHeadSht:HeadShot");
 			});
-			// The members' faces and names (left- and right-handed views of four slots each) and the centre the members' sights
-			// go under.
+			// The members' faces and names (left- and right-handed views of four slots each), the centre the members' sights
+			// go under and the chat button.
 			Placeholders.Register(MH + "UIMH_Member", root =>
 			{
 				Placeholders.Build(root, "Center");
@@ -117,6 +117,7 @@ namespace Player
 					Placeholders.Wire(ctrl, "_View" + side, view);
 				}
 				Placeholders.Wire(ctrl, "_CenterRoot", root.transform.FindChild("Center").gameObject);
+				Placeholders.Button(root, "Button_Chat", root, "OnChatButton");
 			});
 			// A member's sight, made by each client in the room (PhotonNetwork.Instantiate): the sight, its colour and name, the
 			// hit marks; its PhotonExtraView carries where the member aims.

@@ -9,7 +9,7 @@ namespace Player
 	/// "MultiPlay": the SceneMultiCommon object with its SceneMultiCommonView (the UI hidden during the hunt, the scene's camera
 	/// and UI camera, the atlas loader). Placeholder prefabs: the map downloader, the campaign background and guide atlases,
 	/// the prepare scene (header, operation list, room list, matching room, operation window), its list rows, dialogs and
-	/// guide, and the Photon controller.
+	/// guide, the chat, reward and operation pull-down windows, and the Photon controller.
 	/// </summary>
 	internal static class Scenes003MultiPlay
 	{
@@ -63,7 +63,7 @@ namespace Player
 				Placeholders.Wire(row, "m_Label", new[] { Placeholders.Find<UILabel>(root, "Label_Name"), Placeholders.Find<UILabel>(root, "Label_Trend") });
 			});
 			// The search conditions: the room-search and leader-search tabs, the leader's name, the friend, trend, friend-limit
-			// and password lists; OK searches.
+			// and password lists, the operation (its button opens the pull-down); OK searches.
 			Placeholders.Register(DIALOG + "Dialog_Search", root =>
 			{
 				Placeholders.Build(root, ":Dialog_DispAction", "Scale", "Name:UIInput", "Name/Label:UILabel", "Label_Operation:UILabel", "TabReader", "TabRoom",
@@ -90,7 +90,37 @@ namespace Player
 				Placeholders.Button(root, "Button_TabRoom", root, "onTabRoomSearch");
 				Placeholders.Button(root, "Button_TabReader", root, "onTabReaderSearch");
 				Placeholders.Button(root, "Button_Close", root, "onClose");
+				Placeholders.Button(root, "Button_Operation", root, "onPullDownOperation");
 			});
+			// The chat's phrases (the matching room's and the hunt's chat): the list (its rows List_ChatWord, each sending its
+			// phrase) with its arrows, the anchored part placed at the matching room's or the hunt's position, and the close button.
+			Placeholders.Register(DIALOG + "ChatWindow", root =>
+			{
+				Placeholders.Build(root, "Anchor:UIAnchor", "Anchor/Root/List:UIPanel,UIDraggablePanel", "Anchor/Root/List/Grid:UIGrid", "Anchor/Root/ArrowUp",
+					"Anchor/Root/ArrowDown", "Anchor/RoomPosition", "Anchor/HuntPositionR", "Anchor/HuntPositionL");
+				Placeholders.Button(root, "Anchor/Root/Button_Close", root, "onClose");
+				Placeholders.WireAll(root.AddComponent<MultiHuntChatWindow>(), root, "m_Anchor:Anchor", "m_UIGridChatWindow:Anchor/Root/List/Grid",
+					"m_UIDraggablePanelChatWindow:Anchor/Root/List", "m_UIPanelWithDraggablePanel:Anchor/Root/List", "m_ObjeArrowUp:Anchor/Root/ArrowUp",
+					"m_ObjeArrowDown:Anchor/Root/ArrowDown", "m_PositioningRoot:Anchor/Root", "m_MutcingRoomPosition:Anchor/RoomPosition",
+					"m_HuntPositionForRight:Anchor/HuntPositionR", "m_HuntPositionForLeft:Anchor/HuntPositionL");
+			});
+			Placeholders.Register(DIALOG + "List_ChatWord", root => WordRow<MultiHuntListChatWord>(root, "m_LabelChat"));
+			// The search's operation pull-down: the list (its rows PullDownList, each choosing its operation) and the close button.
+			Placeholders.Register(DIALOG + "PullDown", root =>
+			{
+				Placeholders.Build(root, "List:UIPanel,UIDraggablePanel", "List/Grid:UIGrid");
+				Placeholders.Button(root, "Button_Close", root, "onClose");
+				Placeholders.WireAll(root.AddComponent<MultiHuntPullDownWindow>(), root, "m_UIGrid:List/Grid", "m_UIDraggablePanel:List");
+			});
+			Placeholders.Register(DIALOG + "PullDownList", root => WordRow<MultiHuntPullDownList>(root, "m_Label"));
+			// An operation's rewards: the list (a grid in a draggable panel) of the reward blocks (List_Reward) and the close button.
+			Placeholders.Register(PREPARE + "Parts/UIRewardInfo", root =>
+			{
+				Placeholders.Build(root, "List:UIPanel,UIDraggablePanel", "List/Grid:UIGrid");
+				Placeholders.Button(root, "Button_Close", root, "onClose");
+				Placeholders.WireAll(root.AddComponent<MultiHuntRewardWindow>(), root, "m_UIGridRewardWindow:List/Grid", "m_UIDraggablePanelRewardWindow:List");
+			});
+			Placeholders.Register(PREPARE + "Parts/List_Reward", BuildRewardBlock);
 			// One member slot of the matching room: name, face, leader/member text, sight colour (the fifth sprite), chat balloon.
 			Placeholders.Register(PREPARE + "Parts/List_member", root =>
 			{
@@ -147,6 +177,52 @@ namespace Player
 				PhotonConnectCtrlView view = root.AddComponent<PhotonConnectCtrlView>();
 				Placeholders.Wire(root.AddComponent<PhotonConnectCtrl>(), "_View", view);
 			});
+		}
+
+		/// <summary>
+		/// A row of a word list (the chat's phrases, the pull-down's operations): the row T with its label (labelField) and
+		/// its button (onChat, sent to the row).
+		/// </summary>
+		private static void WordRow<T>(GameObject root, string labelField) where T : MonoBehaviour
+		{
+			Placeholders.Build(root, "Label:UILabel");
+			Placeholders.Buttons(root, root, ":onChat");
+			Placeholders.WireAll(root.AddComponent<T>(), root, labelField + ":Label", "m_LabelMessage:");
+		}
+
+		/// <summary>
+		/// A block of an operation's rewards (MultiHuntListReward): its category's title (one of four, with its line) and
+		/// sub-title (one of two), the cleared mark, four reward slots under "Items" (each a card or an item; held down, it shows
+		/// its name on the block's "Infomation" label) and that label.
+		/// </summary>
+		private static void BuildRewardBlock(GameObject root)
+		{
+			Placeholders.Build(root, "LargeTitle/Label:UILabel", "LargeTitle/Line", "LittleTitle/Label:UILabel", "Cleared", "Cleared/Label:UILabel",
+				"Infomation/Label:UILabel");
+			MultiHuntListReward block = root.AddComponent<MultiHuntListReward>();
+			Placeholders.WireAll(block, root, "m_LargeLabel:LargeTitle/Label", "m_LittleLabel:LittleTitle/Label", "m_LabelCleared:Cleared/Label",
+				"m_ObjectCleared:Cleared", "m_ObjectLine:LargeTitle/Line", "m_ObjectLabelLargePosition:LargeTitle", "m_ObjectLabelLittlePosition:LittleTitle",
+				"m_ObjectItemRoot:Items", "m_ObjectInfomation:Infomation", "m_LabelInfomation:Infomation/Label");
+			for (int i = 0; i < 4; i++)
+			{
+				Placeholders.WireAll(block, root, "m_ObjectLargeTitle" + i + ":LargeTitle/Title" + i);
+			}
+			Placeholders.WireAll(block, root, "m_ObjectLittleTitle0:LittleTitle/Title0", "m_ObjectLittleTitle1:LittleTitle/Title1");
+			MultiHuntRewardItem[] items = new MultiHuntRewardItem[4];
+			for (int i = 0; i < items.Length; i++)
+			{
+				GameObject slot = Placeholders.Child(root, "Items/Item" + i);
+				Placeholders.Build(slot, "Card/Sprite:UISprite", "Card/Frame0", "Card/Frame1", "Card/Frame2", "Item/Sprite:UISprite");
+				Placeholders.Button(slot, "", slot, "onPress").GetComponent<UIButtonMessage>().trigger = UIButtonMessage.Trigger.OnPress;
+				UIButtonMessage release = slot.AddComponent<UIButtonMessage>();
+				release.target = slot;
+				release.functionName = "onRelease";
+				release.trigger = UIButtonMessage.Trigger.OnRelease;
+				items[i] = slot.AddComponent<MultiHuntRewardItem>();
+				Placeholders.WireAll(items[i], slot, "m_CardRoot:Card", "m_ItemRoot:Item", "m_CardSprite:Card/Sprite", "m_ItemSprite:Item/Sprite",
+					"m_CardFrame0:Card/Frame0", "m_CardFrame1:Card/Frame1", "m_CardFrame2:Card/Frame2");
+			}
+			Placeholders.Wire(block, "m_Item", items);
 		}
 
 		/// <summary>

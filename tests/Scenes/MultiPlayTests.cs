@@ -1,6 +1,7 @@
 // The multiplay jobs of 003 (MultiPlay): Home's multi button leads to the co-op hunt's prepare scene (token, ammunition,
 // operations, map files); a room is opened on the server and in the Photon stand-in after Photon's custom authentication,
-// changed, kept alive and closed; rooms are searched; the hunt is started, its waves shot and its result rewarded.
+// changed, kept alive and closed; rooms are searched; the hunt is started, its waves shot and its result rewarded; the
+// operation's rewards, the chat's phrases and the search's operation pull-down are shown.
 using System.Collections.Generic;
 using System.IO;
 using GameServer;
@@ -77,6 +78,12 @@ namespace Tests.Scenes
 			// The Photon token and the ammunition the new player starts with.
 			Assert.False(string.IsNullOrEmpty(GameMng.Inst.MultiPlayInfo.CumstomTokenKey));
 			Assert.Equal(3, GameMng.Inst.MultiPlayInfo.AmmunitionNow);
+			// The operation's rewards: a block for each kind (the leader's, its clear bonus, the clear's, the first clear's and
+			// the drops); held down, the first clear's reward names its card.
+			game.PressAndWait(PREPARE + "OperationInfo/Button_Reward", () => GameObject.Find("UIRewardInfo(Clone)/List/Grid/Reward0004") != null);
+			PlayerHost.Execute("send UIRewardInfo(Clone)/List/Grid/Reward0003/Items/Item0 onPress");
+			Assert.StartsWith(LocalizeName.CardName(101) + "(", GameObject.Find("UIRewardInfo(Clone)/List/Grid/Reward0003/Infomation/Label").GetComponent<UILabel>().text);
+			game.PressAndWait("UIRewardInfo(Clone)/Button_Close", () => GameObject.Find("UIRewardInfo(Clone)") == null);
 			string log = game.Log.ToString();
 			Assert.Contains("[API] multiplay_token_generate", log);
 			Assert.Contains("[API] multiplay_player_get_sync", log);
@@ -90,6 +97,11 @@ namespace Tests.Scenes
 			using var game = new GameSession();
 			ToMultiPlay(game, "Cid");
 			OpenRoom(game);
+
+			// The player's chat button lists the phrases; the one picked shows in the player's balloon.
+			game.PressAndWait(ROOM + "List/Grid/Member00000/Button_Chat", () => GameObject.Find("ChatWindow(Clone)/Anchor/Root/List/Grid/Word0001") != null);
+			game.PressAndWait("ChatWindow(Clone)/Anchor/Root/List/Grid/Word0001", () => GameObject.Find("ChatWindow(Clone)") == null);
+			Assert.Equal("Let's go!", GameObject.Find(ROOM + "List/Grid/Member00000/Chat/Label").GetComponent<UILabel>().text);
 
 			// New conditions with a password (room_update_info), a minute in the room (room_keepalive), then the room closed.
 			game.PressAndWait(ROOM + "Button_ChangeCondition", () => GameObject.Find("Dialog_Recruitment(Clone)/Button_OK") != null);
@@ -128,6 +140,13 @@ namespace Tests.Scenes
 			// By its leader's name (room_search_by_host): a name it does not hold finds nothing, a part of it finds the room.
 			SearchByLeader(game, "Zed", true, 0);
 			SearchByLeader(game, "Mi", false, 1);
+
+			// The search window's operation pull-down lists all operations and the seed's; the one picked is shown.
+			game.PressAndWait(PREPARE + "RoomSelect/Button_SearchWindow", () => GameObject.Find("Dialog_Search(Clone)/Button_Operation") != null);
+			game.PressAndWait("Dialog_Search(Clone)/Button_Operation", () => GameObject.Find("PullDown(Clone)/List/Grid/Word0001") != null);
+			Assert.Equal("All operations", GameObject.Find("PullDown(Clone)/List/Grid/Word0000/Label").GetComponent<UILabel>().text);
+			game.PressAndWait("PullDown(Clone)/List/Grid/Word0001", () => GameObject.Find("PullDown(Clone)") == null);
+			Assert.Equal("Operation 1", GameObject.Find("Dialog_Search(Clone)/Label_Operation").GetComponent<UILabel>().text);
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}
 
@@ -190,6 +209,11 @@ namespace Tests.Scenes
 			game.RunUntil(() => GameObject.Find("SceneMultiHunt(Clone)") != null);
 			Assert.Equal(2, GameMng.Inst.MultiPlayInfo.AmmunitionNow);
 			System.Threading.Thread.Sleep(10500);
+			// The hunt's chat button lists the phrases; the one picked shows in the player's balloon.
+			game.RunUntil(() => GameObject.Find("UIMH_Member(Clone)/Button_Chat") != null);
+			game.PressAndWait("UIMH_Member(Clone)/Button_Chat", () => GameObject.Find("ChatWindow(Clone)/Anchor/Root/List/Grid/Word0002") != null);
+			game.PressAndWait("ChatWindow(Clone)/Anchor/Root/List/Grid/Word0002", () => GameObject.Find("ChatWindow(Clone)") == null);
+			Assert.Equal("Thanks!", GameObject.Find("UIMH_Member(Clone)/R/Member0/Chat/Label").GetComponent<UILabel>().text);
 
 			// Both waves' enemies walk up and are shot (the gun fires at what its sight looks at) until the result is sent.
 			int frames = 0;
