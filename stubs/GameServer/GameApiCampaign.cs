@@ -48,7 +48,7 @@ namespace GameServer
 	/// Calls: campaign_get, campaign_register, campaign_join, campaign_set_start_read, campaign_set_close_read → RocCampaign;
 	/// campaign_get_quest_list → RocCampaignQuestList; campaign_set_quest_read, campaign_start_quest,
 	/// campaign_suspend_quest → RocCampaignQuest (campaign_start_quest of a mission quest also the mission's RocMission
-	/// and RocMissionHexinfo); campaign_mission_step, _process, _enter → RocMission, RocMissionHexinfo, RocMissionStep
+	/// and RocMissionHexinfo); campaign_mission_step, _process, _enter → RocPlayerSync, RocMission, RocMissionHexinfo, RocMissionStep
 	/// (RocBattle after a fight), RocCampaignQuest; campaign_gain_quest_reward → RocCampaignQuest and the reward's RocCard,
 	/// RocItemList (all the player's items) or RocPlayerSync; campaign_get_team (campaign_quest_id, team_index) → RocCampaignTeam with a
 	/// RocCampaignTeamMember for each member and the member's counts; campaign_get_activity_log (team_index, offset, count)
@@ -446,7 +446,7 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The mission's records (as the Mission area sends them): RocMission, RocMissionHexinfo (the hex stood on and the one
+		/// The mission's records (as the Mission area sends them): RocPlayerSync, RocMission, RocMissionHexinfo (the hex stood on and the one
 		/// ahead), the step's RocMissionStep when the call made one, and the quest as it stands.
 		/// </summary>
 		private ApiReply CampaignMissionReply(Player player, PlayerCampaignQuest quest, MissionRun run, List<object> step)

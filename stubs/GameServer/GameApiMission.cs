@@ -9,13 +9,19 @@ namespace GameServer
 	/// The mission calls. A mission quest (Tm_quest type 1) in the exec state is walked on the map of its scenario
 	/// (seanario_id), the seed section "missions": by scenario id, the floor and its hexes in order, each with the hex's event
 	/// (RocMissionHex.Event), its value (EventValue), the hexes a step leads to ("next": one, or left and right at a branch),
-	/// a treasure's "gp" and a room's "room" index (a Tm_mission_event_room row of the scenario and floor). A step costs the
-	/// scenario's move_hp of the energy (which comes back a point each 180 s, as the client counts it) and gives its move_exp
-	/// (Tm_mission); a treasure gives its gp once; entering a room with an enemy fights the player's field deck against the
-	/// enemy's cards (Tm_mission_enemy, BattleWriter) and a win counts for the quest's clear enemies; entering the last room
-	/// clears the mission when the quest's clear enemies are beaten (the quest is then cleared; its reward is received on
-	/// the quest board, quest_gain_bonus in GameApiQuest.cs) and fails it otherwise. A quest whose time (LeastTime seconds
-	/// from its start date) runs out is over time (eTimerOver) in the next mission reply (quest_giveup then gives it up).
+	/// a room's "room" index (a Tm_mission_event_room row of the scenario and floor) and what the hex's event gives once done
+	/// ("exp", "gp", "hp" of energy, "item" a Tm_item template, one of it) and where it leads ("skip": the hex the player then
+	/// stands on; a corridor shortcut without one is the wrong way). A step costs the scenario's move_hp of the energy (which
+	/// comes back a point each 180 s, as the client counts it) and gives its move_exp (Tm_mission); the outcome of a hex's
+	/// event (mission_process, success 1) gives what it holds once; a failed pit or bomb, and a wrong shortcut taken, cost
+	/// TRAP_GP; a failed sensor fights the floor's battle of its value (Tm_mission_floor event_battle_id, Tm_mission_event_battle);
+	/// entering a room with an enemy fights the player's field deck against the enemy's cards (Tm_mission_enemy, BattleWriter)
+	/// and a win counts for the quest's clear enemies; a room without one is done once entered (a camp gives the energy back up
+	/// to its top, a byway leads to its skip); entering the last room clears the mission when the quest's clear enemies are
+	/// beaten (the quest is then cleared; its reward is received on the quest board, quest_gain_bonus in GameApiQuest.cs) and
+	/// fails it otherwise. The exp given raises the player's level by Tm_player_levelup (AddPlayerExp); the replies carry the
+	/// player's RocPlayerSync. A quest whose time (LeastTime seconds from its start date) runs out is over time (eTimerOver) in
+	/// the next mission reply (quest_giveup then gives it up).
 	/// </summary>
 	public partial class GameApi
 	{
@@ -31,6 +37,15 @@ namespace GameServer
 		private const int HEX_LAST_ROOM = 1;
 		private const int HEX_BRANCH = 4;
 		private const int HEX_TREASURE = 6;
+		private const int HEX_NORMAL_EVENT = 7;
+		// Corridor events (MissionFloorArea.ENormalEventType, the value's last two digits) and rooms (ERoomType) the server acts on.
+		private const int EVENT_HOLE = 1;
+		private const int EVENT_SENSOR = 2;
+		private const int EVENT_SHORTCUT = 3;
+		private const int EVENT_BOMB = 5;
+		private const int ROOM_CAMP = 4;
+		/// <summary>GP a trap takes (the client tells the player of 100 after a bomb or a wrong shortcut).</summary>
+		private const int TRAP_GP = 100;
 		// Columns of a Tm_mission_enemy card (Tm_mission_enemy_card_list).
 		private const int ENEMY_CARD_TEMPLATE = 4;
 		private const int ENEMY_CARD_EXT_ATK = 5;
@@ -127,20 +142,86 @@ namespace GameServer
 			{
 				return MissionBadRequest(player);
 			}
-			return MissionReply(player, run, ProcessMissionHex(player, request, run, hex));
+			List<object> battle = null;
+			JsonElement row;
+			if (request.GetLong("success") == 0 && NormalEventKind(hex) == EVENT_SENSOR
+				&& TryFindRow("Tm_mission_floor", out row, ("mission_scenario_id", run.ScenarioId), ("floor_start", run.Floor)))
+			{
+				int battleId = GetInt("Tm_mission_floor", row, "event_battle_id");
+				if (TryFindRow("Tm_mission_event_battle", out row, ("mission_battle_id", battleId), ("battle_index", hex.GetProperty("value").GetInt32())))
+				{
+					int winner;
+					int enemyId = GetInt("Tm_mission_event_battle", row, "enemy_id");
+					battle = MissionBattle(player, enemyId, out winner);
+					if (winner == BattleWriter.SIDE_FIRST)
+					{
+						CountClearEnemy(player, run, enemyId);
+					}
+				}
+			}
+			ApiReply reply = MissionReply(player, run, ProcessMissionHex(player, request, run, hex));
+			if (battle != null)
+			{
+				reply.Add("RocBattle", battle);
+			}
+			return reply;
 		}
 
-		/// <summary>The step of mission_process and campaign_mission_process: success 1 does the hex's event; a treasure gives its gp once.</summary>
+		/// <summary>
+		/// The step of mission_process and campaign_mission_process: success 1 does the hex's event, which gives what it holds
+		/// the first time and leads to its skip; a failed pit or bomb, and a shortcut taken the wrong way, cost TRAP_GP.
+		/// </summary>
 		private List<object> ProcessMissionHex(Player player, ApiRequest request, MissionRun run, JsonElement hex)
 		{
 			Dictionary<string, object> step = NewMissionStep(player);
-			JsonElement gp;
-			if (request.GetLong("success") == 1 && run.DoneHexes.Add(run.HexIndex)
-				&& hex.GetProperty("event").GetInt32() == HEX_TREASURE && hex.TryGetProperty("gp", out gp))
+			bool done = request.GetLong("success") == 1;
+			int kind = NormalEventKind(hex);
+			JsonElement skip;
+			bool hasSkip = hex.TryGetProperty("skip", out skip);
+			// A shortcut's success is that it was taken; a pit's and a bomb's that it was got past.
+			bool trapped = kind == EVENT_SHORTCUT ? done && !hasSkip : !done && (kind == EVENT_HOLE || kind == EVENT_BOMB);
+			if (trapped)
 			{
-				MissionAddGp(player, step, gp.GetInt32());
+				MissionAddGp(player, step, -(int)Math.Min(TRAP_GP, MissionPlayerValue(player, "Gp")));
+			}
+			else if (done && run.DoneHexes.Add(run.HexIndex))
+			{
+				GiveHexReward(player, step, hex);
+				if (hasSkip)
+				{
+					run.HexIndex = skip.GetInt32();
+				}
 			}
 			return EndMissionStep(player, step);
+		}
+
+		/// <summary>What a hex holds (its exp, gp, energy and item), given to the player and listed in the step.</summary>
+		private void GiveHexReward(Player player, Dictionary<string, object> step, JsonElement hex)
+		{
+			JsonElement value;
+			if (hex.TryGetProperty("exp", out value))
+			{
+				MissionAddExp(player, step, value.GetInt32());
+			}
+			if (hex.TryGetProperty("gp", out value))
+			{
+				MissionAddGp(player, step, value.GetInt32());
+			}
+			if (hex.TryGetProperty("hp", out value))
+			{
+				MissionSetHp(player, EnergyNow(player) + value.GetInt32());
+			}
+			if (hex.TryGetProperty("item", out value))
+			{
+				PlayerItem item = AddItem(player, value.GetInt32(), 1);
+				((List<object>)step["ItemList"]).Add(BuildValueInfo(VALUE_ITEM, item.TemplateId, item.Index, item.Count, item.Count - 1));
+			}
+		}
+
+		/// <summary>The corridor event of a hex (ENormalEventType, the last two digits of its value); 0 for any other hex.</summary>
+		private static int NormalEventKind(JsonElement hex)
+		{
+			return hex.GetProperty("event").GetInt32() == HEX_NORMAL_EVENT ? hex.GetProperty("value").GetInt32() % 100 : 0;
 		}
 
 		/// <summary>
@@ -182,6 +263,10 @@ namespace GameServer
 					CountClearEnemy(player, run, enemyId);
 				}
 			}
+			else
+			{
+				EnterMissionRoom(player, run, hex, roomIndex);
+			}
 			ApiReply reply = MissionReply(player, run, EndMissionStep(player, step));
 			if (battle != null)
 			{
@@ -191,7 +276,27 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The mission records after a call: RocMission, RocMissionHexinfo (the hex stood on and the
+		/// A room without an enemy entered: it is done; a camp gives the energy back up to its top, a byway leads to its skip.
+		/// </summary>
+		private void EnterMissionRoom(Player player, MissionRun run, JsonElement hex, int roomIndex)
+		{
+			int count;
+			run.RoomCounts.TryGetValue(roomIndex, out count);
+			run.RoomCounts[roomIndex] = count + 1;
+			run.WonRooms.Add(roomIndex);
+			if (hex.GetProperty("value").GetInt32() % 100 == ROOM_CAMP)
+			{
+				MissionSetHp(player, Math.Max(EnergyNow(player), MissionPlayerValue(player, "MaxHp")));
+			}
+			JsonElement skip;
+			if (hex.TryGetProperty("skip", out skip))
+			{
+				run.HexIndex = skip.GetInt32();
+			}
+		}
+
+		/// <summary>
+		/// The mission records after a call: RocPlayerSync, RocMission, RocMissionHexinfo (the hex stood on and the
 		/// one ahead), the step's RocMissionStep when the call made one, and the quest as it stands.
 		/// </summary>
 		private ApiReply MissionReply(Player player, MissionRun run, List<object> step)
@@ -227,7 +332,10 @@ namespace GameServer
 			return battle;
 		}
 
-		/// <summary>RocMission and RocMissionHexinfo (the hex stood on and the one ahead) of a run on its map, and the step's RocMissionStep when the call made one.</summary>
+		/// <summary>
+		/// The player's RocPlayerSync (its level among them), RocMission and RocMissionHexinfo (the hex stood on and the one ahead)
+		/// of a run on its map, and the step's RocMissionStep when the call made one.
+		/// </summary>
 		private ApiReply MissionRecords(Player player, MissionRun run, JsonElement map, List<object> step)
 		{
 			JsonElement hexes = map.GetProperty("hexes");
@@ -238,7 +346,7 @@ namespace GameServer
 				ahead.Add(BuildHex(run, hexes, next[0].GetInt32()));
 			}
 
-			ApiReply reply = Reply(player);
+			ApiReply reply = Reply(player, "RocPlayerSync");
 			reply.Add("RocMission", BuildMission(run));
 			reply.Add("RocMissionHexinfo", m_seed.BuildRecord("RocMissionHexinfo", new Dictionary<string, object>
 			{
@@ -304,7 +412,8 @@ namespace GameServer
 			{
 				{ "OldHp", MissionPlayerValue(player, "NowHp") }, { "OldMaxHp", MissionPlayerValue(player, "MaxHp") }, { "OldExp", MissionPlayerValue(player, "Exp") },
 				{ "OldLevel", MissionPlayerValue(player, "Level") }, { "OldMaxCard", MissionPlayerValue(player, "MaxCard") },
-				{ "OldMaxFriend", MissionPlayerValue(player, "MaxFriend") }, { "AddExp", 0 }, { "ValueList", new List<object>() }
+				{ "OldMaxFriend", MissionPlayerValue(player, "MaxFriend") }, { "AddExp", 0 }, { "ValueList", new List<object>() },
+				{ "ItemList", new List<object>() }
 			};
 		}
 
@@ -323,8 +432,38 @@ namespace GameServer
 
 		private void MissionAddExp(Player player, Dictionary<string, object> step, int exp)
 		{
-			player.Values["Exp"] = MissionPlayerValue(player, "Exp") + exp;
+			AddPlayerExp(player, exp);
 			step["AddExp"] = (int)step["AddExp"] + exp;
+		}
+
+		/// <summary>
+		/// Adds to the player's exp (every gain of it goes through here) and raises the level to the highest whose total_exp
+		/// (Tm_player_levelup) the exp has reached.
+		/// </summary>
+		private void AddPlayerExp(Player player, int exp)
+		{
+			long total = MissionPlayerValue(player, "Exp") + exp;
+			player.Values["Exp"] = total;
+			JsonElement rows;
+			if (!m_seed.TryGetTable("Tm_player_levelup", out rows))
+			{
+				return;
+			}
+			foreach (JsonElement row in rows.EnumerateArray())
+			{
+				int level = GetInt("Tm_player_levelup", row, "level");
+				if (GetInt("Tm_player_levelup", row, "total_exp") <= total && level > MissionPlayerValue(player, "Level"))
+				{
+					player.Values["Level"] = level;
+				}
+			}
+		}
+
+		/// <summary>The player's energy set (from now on it comes back from this value).</summary>
+		private void MissionSetHp(Player player, long hp)
+		{
+			player.Values["NowHp"] = hp;
+			player.Values["HealingHpDate"] = UnixNow();
 		}
 
 		/// <summary>Gives GP and lists the change in the step's ValueList.</summary>
