@@ -125,9 +125,10 @@ using UnityEngine;
 		// 回転チェック
 		private void StepCheckEvent(){
 			// The camera turned left or right in SetRotationAnim; it is reset here while the
-			// screen is faded out, and this step sets no next step.
+			// screen is faded out, and the byway's message follows.
 			FieldMng.CameraCtrl.SetDefaultAngle();
 			FadeIn( 1.0f );
+			SetStep( EStep.eDialog );
 		}
 
 		private void StepDialog(){

@@ -287,6 +287,8 @@ public class MissionFloorArea
 		{
 		case EType.eEnemy:
 			return m_EnemyId;
+		case EType.eNormalEvent:
+			return ( NormalEvent_Type == ENormalEventType.eSensor ) ? m_EnemyId : 0;
 		case EType.eLastRoom:
 			return LastRoom_Type == ELastRoomType.eEvent ? 0 : LastRoom_Battle_EnemyGroupID;
 		case EType.eRoom:
@@ -441,7 +443,7 @@ public class MissionFloorArea
 	}
 
 	/// <summary>
-	/// Corridor enemy: EventValue is the index into the floor's battle table.
+	/// Corridor enemy, and the enemy a failed sensor calls: EventValue is the index into the floor's battle table.
 	/// </summary>
 	private void SetEnemy()
 	{
@@ -486,6 +488,10 @@ public class MissionFloorArea
 		NormalEvent_Bomb_Correct		= ( SubParam % 2 == 0 ) ? ENormalEventBombCorrect.eLeft : ENormalEventBombCorrect.eRight;
 		NormalEvent_ShortCut_Correct	= SubParam != 0;
 		NormalEvent_Chara_EventID		= SubParam;
+		if( NormalEvent_Type == ENormalEventType.eSensor )
+		{
+			SetEnemy();
+		}
 	}
 
 	private void SetBranch()
