@@ -7,12 +7,14 @@ namespace Player
 	/// <summary>
 	/// The mission scene and its placeholder prefabs, holding only what its scripts look up. "Mission": "UI_MissionVer2" (UIRoot,
 	/// its UI camera and panel with the 3D buttons' colliders (the walk buttons also tell Scene_Mission to walk), the event UI
-	/// "UI_Event2D" and the room background), "MBG01" (the field: MissionFieldMng with its light, camera and enemy camera, the 3D
-	/// button models, the enemy), "RoomScr" (the 2D enemy), "UI_Mission_SystemWindow" and the Scene_Mission object.
+	/// "UI_Event2D" (with the sprite of an item found) and the room background), "MBG01" (the field: MissionFieldMng with its
+	/// light, camera and enemy camera, the 3D button models, the enemy with the place of its corridor model), "RoomScr" (the 2D
+	/// enemy), "UI_Mission_SystemWindow" and the Scene_Mission object.
 	/// Placeholder prefabs: Home's mission arrow; the map pack's ruins "Mission000" (the corridor block the field copies, with
 	/// the parts each block kind switches) and room atlas; the model pack's room zombie and treasure chest; the floor progress
 	/// with its rows; the message window, the invisible screen button, the treasure's icon and text, the energy used and the
-	/// exp and GP gained.
+	/// exp and GP gained; the corridor events' windows (the pit's slider, the sensor's lasers and its screen button, the
+	/// shortcut's and the bomb's buttons, the rubble), the camp's, food's and weak room's overlays and the level up.
 	/// </summary>
 	internal static class Scenes003Mission
 	{
@@ -88,6 +90,67 @@ namespace Player
 				Placeholders.Build(root, "Label:UILabel", "Button:BoxCollider");
 				Placeholders.Button(root, "Button", root, "onTap");
 			});
+			// The sensor's screen button (MUIScreenTouch is added when it opens): a press sends it onTap.
+			Placeholders.Register("Mission/MUIDispTouch", root =>
+			{
+				Placeholders.Build(root, "Button:BoxCollider");
+				Placeholders.Button(root, "Button", root, "onTap");
+			});
+			// Overlays with nothing looked up in them (the event's script is added when they open).
+			Placeholders.Register("Mission/Effect/MUICamp");
+			Placeholders.Register("Mission/Effect/MUIFood");
+			Placeholders.Register("Mission/Effect/MUIWeak");
+			// The pit (MUIFall is added when it opens): its panel with the collider, and the slider's clear area, needle and bar.
+			Placeholders.Register("Mission/Effect/UIFallEvent", root =>
+			{
+				Placeholders.Build(root, "Panel:UIPanel,BoxCollider", "Panel/Slider:MUIFallSlider");
+				Placeholders.WireAll(Placeholders.Find<MUIFallSlider>(root, "Panel/Slider"), root, "m_ClearAreaObj:Panel/Slider/ClearArea",
+					"m_SliderObj:Panel/Slider/Needle", "m_BackObj:Panel/Slider/Back");
+			});
+			// The sensor's lasers (MUILaser is added when it opens): the four lasers, each a beam and its flash with their clips.
+			Placeholders.Register("Mission/Effect/UILaser", root =>
+			{
+				foreach (string laser in new[] { "LaserAnchorR/Laser0", "LaserAnchorL/Laser1", "LaserAnchorR/Laser2", "LaserAnchorL/Laser3" })
+				{
+					Placeholders.Build(root, "Lasers/" + laser + ":MUIDirectionLaser");
+					Placeholders.Clips(Placeholders.Child(root, "Lasers/" + laser + "/laser"), 0.5f, "laser_awake", "laser_idle", "laser_die");
+					Placeholders.Clips(Placeholders.Child(root, "Lasers/" + laser + "/laser_eff"), 0.5f, "laser_eff_1");
+				}
+				Placeholders.Child(root, "Lasers").AddComponent<MUIDirectionLaserMng>();
+			});
+			// The shortcut (MUIShotcut is added when it opens): the up and down signs, and the use and don't use buttons.
+			Placeholders.Register("Mission/Effect/MUIShortcut", root =>
+			{
+				Placeholders.Build(root, "Anchor:UIAnchor", "Anchor/Panel/shortcut_up:UISprite", "Anchor/Panel/shortcut_down:UISprite");
+				Placeholders.Buttons(root, root, "Anchor/Panel/Button_use:onUse", "Anchor/Panel/Button_notuse:onNouse");
+			});
+			// The bomb (MUIMine is added when it opens): the blue and red wires, and the scale tween whose end sends onFinish.
+			Placeholders.Register("Mission/Effect/MUIMine", root =>
+			{
+				Placeholders.Build(root, "Anchor:UIAnchor", "Anchor/Panel:UIPanel,BoxCollider", "Anchor/Panel/Bomb:TweenScale");
+				Placeholders.Buttons(root, root, "Anchor/Panel/Button_blue:onBlue", "Anchor/Panel/Button_red:onRed");
+				Placeholders.Build(root, "Anchor/Panel/Button_blue:UIImageButton", "Anchor/Panel/Button_red:UIImageButton");
+				TweenScale scale = Placeholders.Find<TweenScale>(root, "Anchor/Panel/Bomb");
+				scale.enabled = false;
+				scale.duration = 0.5f;
+				scale.eventReceiver = root;
+				scale.callWhenFinished = "onFinish";
+			});
+			// The rubble: its script, the face (its sprite named by the atlas loader), the time bar and the effects of a hit,
+			// one a material, each a particle.
+			Placeholders.Register("Mission/Effect/UIRubble", root =>
+			{
+				Placeholders.Build(root, ":MUIRubble,AtlasLoader", "Panel:UIPanel", "Panel/Face:UIButtonScale", "Panel/Face/Sprite:UISlicedSprite",
+					"Panel/TimeBar:MUIDirectionTimeBar", "Panel/TimeBar/Bar:UISprite", "Panel/Effect:MUIDirectionRubbleMng");
+				Placeholders.WireAll(root.GetComponent<MUIRubble>(), root, "_Sprite:Panel/Face/Sprite");
+				Placeholders.Find<MUIDirectionRubbleMng>(root, "Panel/Effect").m_RubbleObj = new[]
+				{
+					Placeholders.Asset("Rubble_stone", ":ParticleSystem"), Placeholders.Asset("Rubble_wood", ":ParticleSystem"),
+					Placeholders.Asset("Rubble_iron", ":ParticleSystem")
+				};
+			});
+			// The level up (MUILevelup is added when it opens): the player's level shown in the label under UI_Player_LVUP.
+			Placeholders.Register("Mission/UILevelup", "Panel/UI_Player_LVUP/Label:UILabel");
 		}
 
 		/// <summary>"Mission": the UI root, the field, the 2D enemy, the system window and the Scene_Mission object.</summary>
@@ -100,7 +163,7 @@ namespace Player
 			{
 				Placeholders.Build(panel, "UI_3DBtn/" + button + ":BoxCollider");
 			}
-			Placeholders.Build(panel, "UI_Event2D/ItemCoin", "UI_Event2D/ItemEvGimmick", "UI_Event2D/BtnCoin",
+			Placeholders.Build(panel, "UI_Event2D/ItemCoin:UISprite", "UI_Event2D/ItemEvGimmick", "UI_Event2D/BtnCoin",
 				"UI_Event2D/SkipBattle:UIPanel", "UI_Event2D/CoinTossEnd:UIPanel", "RoomBG:UIPanel", "RoomBG/m_bg01_room00:UISprite");
 			GameObject event2D = Placeholders.Child(panel, "UI_Event2D");
 			MEventUIMng eventUI = event2D.AddComponent<MEventUIMng>();
@@ -110,7 +173,7 @@ namespace Player
 
 			GameObject field = SceneTable.Root("MBG01");
 			Placeholders.Build(field, "BGLight:Light", "Camera:Camera", "Camera/EnemyCamera:Camera", "Mdl_Btn/arrow_rootC", "Mdl_Btn/door_L",
-				"Mdl_Btn/door_R", "Mdl_Btn/arrow_rootL", "Mdl_Btn/arrow_rootR", "Mdl_Btn/arrow_up", "Mdl_Enemy/Shadow");
+				"Mdl_Btn/door_R", "Mdl_Btn/arrow_rootL", "Mdl_Btn/arrow_rootR", "Mdl_Btn/arrow_up", "Mdl_Enemy/Shadow", "Mdl_Enemy/en01_mission");
 			field.AddComponent<MissionFieldMng>();
 			MEnemyAnimMng enemy = Placeholders.Child(field, "Mdl_Enemy").AddComponent<MEnemyAnimMng>();
 			Placeholders.Build(SceneTable.Root("RoomScr"), "Mdl_Enemy:MEnemyAnim2DMng", "Mdl_Enemy/en01_mission", "Mdl_Enemy/en02_mission");
