@@ -1,6 +1,7 @@
 // The mission jobs of 003: a started mission quest is walked from Home's quest building (junction, treasure, battle room, exit),
 // the battle room's card battle is replayed and returns to the mission, the cleared quest's reward is received on the quest
-// board (to the present box), the title goes back into a mission left open, a
+// board (to the present box), the junction's other way passes the floor's corridor events and rooms (and the player's level
+// rises), the title goes back into a mission left open, a
 // mission is left (retreat) and its quest given up, and a mission whose quest ran out of time gives it up itself.
 using System;
 using System.Linq;
@@ -18,6 +19,8 @@ namespace Tests.Scenes
 		private const string QUEST_DETAIL = "UIQuestDetail(Clone)/Anchor/Panel/QuestDitail/scale/";
 		private const string ARROW = "Home_3DMap/Map/Building/MissionArrow(Clone)";
 		private const string RESULT = "UI_BattleResult/Camera_Result/Anchor/";
+		/// <summary>The mission's message window's button.</summary>
+		private const string WINDOW = "MUIWnd(Clone)/Button";
 		private const int MISSION_QUEST = 2;
 		/// <summary>A present of a quest's reward (ServerDefine.PRESENT_SENDTYPE_QUEST).</summary>
 		private const int QUEST_PRESENT = 6;
@@ -80,6 +83,77 @@ namespace Tests.Scenes
 			AssertInOrder(log, "[Scene] Mission", "[API] mission_get_lastinfo", "[API] mission_step", "[API] mission_step", "[API] mission_process",
 				"[API] mission_step", "[API] mission_enter", "[Scene] CardBattle", "[Scene] CardBattle_Asset (additive)", "[Scene] Mission",
 				"[API] mission_step", "[API] mission_enter", "[Scene] Home", "[Scene] Quest", "[API] quest_gain_bonus", "[API] quest_get_list");
+			GameSession.AssertRanClean(log);
+		}
+
+		[Fact]
+		public void TheJunctionsRightWayPassesTheFloorsEventsAndRaisesTheLevel()
+		{
+			using var game = new GameSession();
+			game.RegisterToHome("Explorer");
+			StartMissionQuest(game);
+			int atHome = game.Log.ToString().Length;
+			EnterMission(game);
+			game.PressWhenShown(GameSession.MISSION_BUTTONS + "Btn_Walk");
+			game.PressWhenShown(GameSession.MISSION_BUTTONS + "Btn_JunctionR");
+
+			// The pit: its slider stopped (the triangle button) while the needle is in the clear area gives 50 GP.
+			game.PressWhenShown(WINDOW);
+			game.RunUntil(() => GameObject.Find("UIFallEvent(Clone)").GetComponentInChildren<MUIFallSlider>().IsSuccess());
+			PlayerHost.Execute("key t");
+			game.PressWhenShown(WINDOW);
+			Assert.Equal(1050, GameMng.Inst.PlayerInfo.Value.GP);
+
+			// The rubble, broken by ten quick taps in its two seconds, gives a medicine; the bomb's blue wire defuses it (50 GP).
+			int medicine = GameMng.Inst.PlayerInfo.Value.Item.Medicine_Count;
+			WalkToWindow(game);
+			for (int tap = 0; tap < 10; tap++)
+			{
+				PlayerHost.Execute("key t");
+			}
+			game.PressWhenShown(WINDOW);
+			Assert.Equal(medicine + 1, GameMng.Inst.PlayerInfo.Value.Item.Medicine_Count);
+			WalkToWindow(game);
+			game.PressWhenShown("MUIMine(Clone)/Anchor/Panel/Button_blue");
+			game.PressWhenShown(WINDOW);
+			Assert.Equal(1100, GameMng.Inst.PlayerInfo.Value.GP);
+
+			// The sensor, tapped while its three lasers are all off (2.7 s after they start), gives 50 GP; its exp raises the
+			// level (Tm_player_levelup), and the level up shows.
+			WalkToWindow(game);
+			EngineRuntime.RunFrames(135);
+			PlayerHost.Execute("press MUIDispTouch(Clone)/Button");
+			game.PressWhenShown(WINDOW);
+			game.RunUntil(() => GameObject.Find("UILevelup(Clone)") != null);
+			Assert.Equal(2, GameMng.Inst.PlayerInfo.Level);
+			Assert.Equal(1150, GameMng.Inst.PlayerInfo.Value.GP);
+
+			// The food gives 3 energy, the survivor talks, and the camp's rest fills the energy.
+			int energy = GameMng.Inst.PlayerInfo.HP;
+			WalkToWindow(game);
+			Assert.Equal(energy + 2, GameMng.Inst.PlayerInfo.HP);
+			game.PressWhenShown(GameSession.MISSION_BUTTONS + "Btn_Walk");
+			game.RunUntil(() => EventStage.IsOpenMsgWnd);
+			game.RunUntil(() => { PlayerHost.Execute("click 480 320"); return !EventStage.IsOpenMsgWnd; });
+			game.PressWhenShown(GameSession.MISSION_BUTTONS + "Btn_Walk");
+			game.PressWhenShown(GameSession.MISSION_BUTTONS + "Btn_DoorL");
+			game.PressWhenShown(WINDOW);
+			game.PressWhenShown(WINDOW);
+			Assert.Equal(GameMng.Inst.PlayerInfo.HPMax, GameMng.Inst.PlayerInfo.HP);
+
+			// The byway room leads two hexes on, to the shortcut, which taken leads two more on, to the event room.
+			game.PressWhenShown(GameSession.MISSION_BUTTONS + "Btn_Walk");
+			game.PressWhenShown(GameSession.MISSION_BUTTONS + "Btn_DoorL");
+			game.PressWhenShown(WINDOW);
+			WalkToWindow(game);
+			game.PressWhenShown("MUIShortcut(Clone)/Anchor/Panel/Button_use");
+			game.PressWhenShown(WINDOW);
+			game.RunUntil(() => Shown(GameSession.MISSION_BUTTONS + "Btn_DoorR"));
+
+			string log = game.Log.ToString().Substring(atHome);
+			AssertInOrder(log, "hex:5 type:eNormalEvent value:1 ", "[API] mission_process", "hex:6 ", "[API] mission_process", "hex:7 ",
+				"[API] mission_process", "hex:8 ", "[API] mission_process", "hex:9 ", "hex:10 ", "hex:11 ", "[API] mission_enter", "hex:12 ",
+				"[API] mission_enter", "hex:15 ", "[API] mission_process", "hex:17 type:eRoom");
 			GameSession.AssertRanClean(log);
 		}
 
@@ -179,6 +253,13 @@ namespace Tests.Scenes
 		{
 			game.PressToScene("UIFooter(Clone)/Anchor/Offset/Button_bar", "Quest");
 			PlayerHost.Execute("press " + QUEST_PANEL + "Front/Button_Quest");
+		}
+
+		/// <summary>A step on, to the message window of the next hex's event, which is answered.</summary>
+		private static void WalkToWindow(GameSession game)
+		{
+			game.PressWhenShown(GameSession.MISSION_BUTTONS + "Btn_Walk");
+			game.PressWhenShown(WINDOW);
 		}
 
 		/// <summary>The quest building's arrow at Home, into the mission.</summary>
