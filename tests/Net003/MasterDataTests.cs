@@ -75,7 +75,7 @@ namespace Tests.Net003
 				Assert.True(LoadParams(client, client.App.ParamManager), client.Log.ToString());
 
 				Tm_player_levelup_list[] rows = client.App.ParamManager.GetParam<Tm_player_levelup>().items;
-				Assert.Equal(5, rows.Length);
+				Assert.Equal(20, rows.Length);
 				Assert.Equal(3, rows[2].level);
 				Assert.Equal(30, rows[2].total_exp);
 			}
