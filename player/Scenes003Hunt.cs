@@ -64,6 +64,8 @@ namespace Player
 		private static void BuildFieldSelector(GameObject root)
 		{
 			Placeholders.Build(root, "Revolver:UIRevolverRootView,UIRevolverRoot", "SpotLight:UISprite");
+			// The grounds turn only when the player turns them (no auto move), so the centre ground stays the one chosen.
+			Placeholders.Wire(Placeholders.Find<UIRevolverRootView>(root, "Revolver"), "_AutoMoveInterval", 0f);
 			UIHuntFieldSelectModel model = root.AddComponent<UIHuntFieldSelectModel>();
 			UIHuntFieldSelectView view = root.AddComponent<UIHuntFieldSelectView>();
 			Placeholders.Wire(view, "_Model", model);

@@ -29,9 +29,12 @@ namespace Player
 		internal static void Register()
 		{
 			SceneTable.Register("Hunt", BuildHunt);
-			// The graveyard gimmick's scene, loaded into the hunt (UIGimmickMng): its parts come from Resources, so it
-			// brings no object the code looks up.
-			SceneTable.Register("Hunt_AssetGrave", () => { });
+			// The stage gimmicks' scenes (graveyard, casino, carrier, ball park, prison, metro), loaded into the hunt
+			// (UIGimmickMng): their parts come from Resources, so they bring no object the code looks up.
+			foreach (string gimmick in new[] { "Grave", "Casino", "Carrier", "BallPark", "Prison", "MetroEx" })
+			{
+				SceneTable.Register("Hunt_Asset" + gimmick, () => { });
+			}
 
 			Placeholders.Register("Hunt/Enemy/EnemyEmitWalkPos", root => root.tag = "EnemyEmitWalkPos");
 			Placeholders.Register("Hunt/Effect/ShotBullet", ":Rigidbody,CapsuleCollider,Bullet");
@@ -40,6 +43,9 @@ namespace Player
 			// The graveyard gimmick's flame thrower of the model pack (its particle system) and its screen.
 			Placeholders.Register("eJungleFlame.prefab", ":ParticleSystem");
 			Placeholders.Register("Hunt/Gimmick/Grave/UI_Graveyard", BuildGraveyard);
+			// The effect of a fever hunt's start (Japanese and English), which loops until its skip button is pressed.
+			Placeholders.Register("Hunt/Effect/GetRare5", BuildFeverEffect);
+			Placeholders.Register("Hunt/Effect/GetRare5_Eng", BuildFeverEffect);
 		}
 
 		/// <summary>
@@ -85,6 +91,23 @@ namespace Player
 			}
 		}
 
+		/// <summary>
+		/// The fever effect: "Effect" (HuntFeverEffect, the object it ends) with its animator and anchor, its loop (from 0.5 to 0.9
+		/// of its state) and the skip button "Effect/Button_Skip".
+		/// </summary>
+		private static void BuildFeverEffect(GameObject root)
+		{
+			Placeholders.Build(root, "Effect:Animator,UIAnchor");
+			GameObject effectGo = Placeholders.Child(root, "Effect");
+			HuntFeverEffect effect = effectGo.AddComponent<HuntFeverEffect>();
+			Placeholders.Wire(effect, "m_AllAnimator", new[] { effectGo.GetComponent<Animator>() });
+			Placeholders.Wire(effect, "m_Anchor", new[] { effectGo.GetComponent<UIAnchor>() });
+			Placeholders.Wire(effect, "m_LoopStart", 0.5f);
+			Placeholders.Wire(effect, "m_LoopEnd", 0.9f);
+			Placeholders.Wire(effect, "m_SoundTime", 0.3f);
+			Placeholders.Button(effectGo, "Button_Skip", effectGo, "SkipDirection");
+		}
+
 		private static void BuildHunt()
 		{
 			GameObject ground = SceneTable.Root("MAP_BASE");
@@ -104,6 +127,8 @@ namespace Player
 
 			UIMng uiMng = ui.GetComponent<UIMng>();
 			GimmickEmitter gimmickEmitter = Placeholders.Child(hunt, "GimmickEmitter").AddComponent<GimmickEmitter>();
+			// The place where a stage gimmick comes (relief goods land, the pitcher stands): on the ground ahead, in the sight.
+			Placeholders.Child(hunt, "GimmickEmitter/Pos").transform.position = new Vector3(0f, HuntDefine.ENEMY_EMMITER_POS_Y, 16f);
 			HEnemyEmitter enemyEmitter = Placeholders.Child(hunt, "EnemyEmitter").AddComponent<HEnemyEmitter>();
 			UIGimmickMng uiGimmickMng = Placeholders.Child(hunt, "UIGimmickMng").AddComponent<UIGimmickMng>();
 			Placeholders.Wire(enemyEmitter, "m_UIMng", uiMng);

@@ -41,6 +41,32 @@ namespace Player
 			Placeholders.Register("HuntResult/List/FriendList", ":HRUIPresentList", "Label_Name:UILabel", "Label_Prezent:UILabel",
 				"Button_Present:UIButton", "Sprite_Face:UISprite");
 			Placeholders.Register("Tutorial/Icon_Triangle_Return");
+			// The stars that fly from the ★★★ and ★★★★ points into the fever gauge.
+			Placeholders.Register("HuntResult/GaugeUpRare3", ":TweenPosition");
+			Placeholders.Register("HuntResult/GaugeUpRare4", ":TweenPosition");
+		}
+
+		/// <summary>
+		/// The fever gauge of a fever hunt's result (HRUIFeverGauge): the ground's gauge ("Frame/Gauge", its bar, light, level
+		/// text, MAX mark and time, and the bar's end "Frame/Gauge/Progress/Bar"), the points the stars fly from, the honeycomb,
+		/// the level change effect, the break animation, the slide of "Frame" (whose end tells the gauge), the light's and the
+		/// background's fades, and the skip button "Skip", shown once the gauge starts.
+		/// </summary>
+		private static HRUIFeverGauge BuildFeverGauge(GameObject root)
+		{
+			const string GAUGE = "Frame/Gauge/";
+			Placeholders.Build(root, "Frame:TweenPosition", "Frame/Gauge:UIProbabilityGaugeView", GAUGE + "Progress:UISlider", GAUGE + "Progress/Bar",
+				GAUGE + "FillLight:UISprite,TweenAlpha", GAUGE + "Text:UISprite", GAUGE + "Max", GAUGE + "Time:UILabel", "Frame/Bg:TweenAlpha",
+				"Points/Rare3", "Points/Rare4", "Points/Rare5", "Honeycomb", "ChangeEffect", "Break:Animation");
+			Placeholders.WireAll(Placeholders.Find<UIProbabilityGaugeView>(root, "Frame/Gauge"), root, "_ProgressGage:" + GAUGE + "Progress",
+				"_sprGageFillLight:" + GAUGE + "FillLight", "_sprTxt_sprProbability:" + GAUGE + "Text", "_maxRoot:" + GAUGE + "Max", "_lblTimeLimit:" + GAUGE + "Time");
+			Placeholders.Find<TweenPosition>(root, "Frame").eventReceiver = root;
+			Placeholders.Button(root, "Skip", root, "SkipDirection").gameObject.SetActive(false);
+			HRUIFeverGauge gauge = root.AddComponent<HRUIFeverGauge>();
+			Placeholders.WireAll(gauge, root, "m_GaugeView:Frame/Gauge", "m_effectPointRare3:Points/Rare3", "m_effectPointRare4:Points/Rare4",
+				"m_effectPointRare5:Points/Rare5", "m_skipField:Skip", "m_honeycomb:Honeycomb", "m_feverChangeEff:ChangeEffect", "m_ProgressBar:" + GAUGE + "Progress/Bar",
+				"m_breakAnim:Break", "m_gaugeInTween:Frame", "m_gaugeLight:" + GAUGE + "FillLight", "m_gaugeBgFadeOff:Frame/Bg");
+			return gauge;
 		}
 
 		private static void BuildHuntResult()
@@ -51,7 +77,8 @@ namespace Player
 				PANEL + "BoltNum_Anchor/BoltNum_Tween/SellResult/Label_BoltNum:UILabel", PANEL + "Button_CardAutoSell_R",
 				PANEL + "Button_CardAutoSell_R_SP/Button_CardAutoSell_SP/Button_CardAutoSell_SP:Animator",
 				PANEL + "Popup_HuntResult/Text_NewGet", PANEL + "Popup_HuntResult/Goukei/Label_get:UILabel",
-				PANEL + "CardSample:UIPanel,UIDraggablePanel", PANEL + "CardSample/Grid", PANEL + "ScrollOK_L:UISprite", PANEL + "ScrollOK_R:UISprite");
+				PANEL + "CardSample:UIPanel,UIDraggablePanel", PANEL + "CardSample/Grid", PANEL + "ScrollOK_L:UISprite", PANEL + "ScrollOK_R:UISprite",
+				PANEL + "FeverGauge");
 			for (int i = 1; i <= 5; i++)
 			{
 				Placeholders.Build(ui, PANEL + "Popup_HuntResult/Star" + i + "/Label_get:UILabel", PANEL + "Popup_HuntResult/Star" + i + "/text_tan:UISprite");
@@ -64,6 +91,7 @@ namespace Player
 			SceneHuntResult sceneHuntResult = scene.AddComponent<SceneHuntResult>();
 			sceneHuntResult.INFO_BAR = Placeholders.Load("Scene/InfoBar");
 			sceneHuntResult.CARD = Placeholders.Load("HuntResult/Card");
+			Placeholders.Wire(sceneHuntResult, "m_FeverGauge", BuildFeverGauge(ui.transform.FindChild(PANEL + "FeverGauge").gameObject));
 			scene.SetActive(true);
 		}
 	}

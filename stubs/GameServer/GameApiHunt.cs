@@ -13,8 +13,10 @@ namespace GameServer
 	///   grounds        by hunt template id, the ground's RocHunt values (an event ground's period, its movie offer)
 	///   movies         by hunt template id, the URL of the movie its ground offers (hunt_movie_play)
 	///   lots           by hunt template id, the hunt's lot: "cards" (RocHuntCard values, HuntCardIndex = the place in
-	///                  the list), "charity" (the card given when nothing is killed; its index follows the cards) and
-	///                  "gimmick_count" (how many gimmick icons may appear)
+	///                  the list), "charity" (the card given when nothing is killed; its index follows the cards),
+	///                  "gimmick_count" (how many gimmick icons may appear), "drums" (the casino's drums, RocCasinoDrum values,
+	///                  one for each medal card in turn) and "fever_target" (the index of the card a fever hunt aims at)
+	///   fever_points   by Tm_card rarity, what a card won in a fever hunt adds to the player's fever gauge of the ground
 	/// and the table Tm_hunt_ticket, the price of a ground's courses bought with coins or an item (count coins, or count of
 	/// the item ticket_template_id), which hunt_start takes first (TakeHuntPrice).
 	/// hunt_start starts the ground's hunt with its lot; hunt_end gives the lot's cards whose indexes it sends (each once,
@@ -25,6 +27,10 @@ namespace GameServer
 	/// more, enable_hunt_present, tradable) won in the last hunt to one of the player's friends, once a card: a copy of it
 	/// goes to the friend's present box, and the friend's PresentHuntCount rises.
 	/// hunt_movie_play shows a ground's movie once: its URL, and the ground no longer offers it to that player.
+	/// A fever hunt is one on an upper course of a ground whose fever (its grounds values HuntfeverStartDatetime to
+	/// HuntfeverEndDatetime) runs: its hunt_start tells the place of the lot's fever_target (HuntfeverTargetCardCount, 1 the
+	/// first card), and its hunt_end adds the won cards' fever_points to the player's gauge of the ground (HuntfeverGauge of
+	/// its RocHunt), telling the gauge before and after (HuntfeverStatus Reached); other hunts tell no fever.
 	/// </summary>
 	public partial class GameApi
 	{
@@ -46,6 +52,8 @@ namespace GameServer
 		private const uint ERR_HUNT_INSUFFICIENT_FREE = 0x8039;
 		private const uint ERR_PLAYER_INSUFFICIENT_COIN_CONTINUE = 0x8099;
 		private const int PRESENT_SENDTYPE_FRIEND_HUNT = 21;
+		// RocHuntEnd.HuntfeverStatus of a fever hunt (GameDefine.HuntFeverStatusType.Reached: the result shows the gauge).
+		private const int HUNTFEVER_STATUS_REACHED = 2;
 
 		/// <summary>The lowest Tm_card rarity a hunt card may be presented to a friend with (★★★, the result's silver).</summary>
 		private const int PRESENT_RARITY_MIN = 2;
@@ -106,6 +114,7 @@ namespace GameServer
 				}
 			}
 			hunt["HuntId"] = huntId;
+			hunt["HuntfeverGauge"] = player.HuntFeverGauges.GetValueOrDefault(huntId);
 			if (player.HuntMoviesWatched.Contains(huntId))
 			{
 				hunt["IsSetMovie"] = 0;
@@ -278,6 +287,18 @@ namespace GameServer
 			values["CardList"] = cards;
 			values["EquipList"] = equips;
 			values["Course"] = Course(hunt.UseType);
+			if (IsFeverHunt(hunt))
+			{
+				int before = player.HuntFeverGauges.GetValueOrDefault(hunt.HuntId);
+				JsonElement section;
+				m_seed.TryGetSection("hunt", out section);
+				JsonElement points = section.GetProperty("fever_points");
+				int after = before + templateIds.Sum(id => points[GetInt("Tm_card", GetTableRow("Tm_card", "card_template_id", id), "rarity")].GetInt32());
+				player.HuntFeverGauges[hunt.HuntId] = after;
+				values["HuntfeverStatus"] = HUNTFEVER_STATUS_REACHED;
+				values["HuntfeverGaugeBefore"] = before;
+				values["HuntfeverGaugeAfter"] = after;
+			}
 			AddCompleteCards(player, hunt.HuntId, values);
 			ApiReply reply = Reply(player, "RocPlayerSync");
 			reply.Add("RocHuntEnd", m_seed.BuildRecord("RocHuntEnd", values));
@@ -327,8 +348,8 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// RocHuntStart of a lot: its cards (indexed by place), the charity card, the gimmick count, the won cards, and what
-		/// the start's price changed (used).
+		/// RocHuntStart of a lot: its cards (indexed by place), the charity card, the gimmick count, the casino's drums, the
+		/// won cards, what the start's price changed (used), and in a fever hunt the place of its target card.
 		/// </summary>
 		private List<object> BuildHuntStart(Player player, JsonElement lot, List<object> used)
 		{
@@ -348,6 +369,16 @@ namespace GameServer
 			values["CardCharity"] = cards.GetRange(cards.Count - 1, 1);
 			values["GimmickCount"] = lot.GetProperty("gimmick_count");
 			values["UseValue"] = used;
+			JsonElement entries;
+			if (lot.TryGetProperty("drums", out entries))
+			{
+				values["CasinoDrumList"] = entries.EnumerateArray()
+					.Select(drum => (object)m_seed.BuildRecord("RocCasinoDrum", drum.EnumerateObject().ToDictionary(value => value.Name, value => (object)value.Value))).ToList();
+			}
+			if (IsFeverHunt(player.Hunt) && lot.TryGetProperty("fever_target", out entries))
+			{
+				values["HuntfeverTargetCardCount"] = entries.GetInt32() + 1;
+			}
 			AddCompleteCards(player, player.Hunt.HuntId, values);
 			return m_seed.BuildRecord("RocHuntStart", values);
 		}
@@ -441,6 +472,18 @@ namespace GameServer
 			JsonElement section;
 			m_seed.TryGetSection("hunt", out section);
 			return hunt.StartTime + section.GetProperty("retry_seconds").GetInt64();
+		}
+
+		/// <summary>
+		/// Whether the hunt is a fever hunt: on an upper course of a ground whose fever (its grounds values) runs now.
+		/// </summary>
+		private bool IsFeverHunt(Player.PendingHunt hunt)
+		{
+			JsonElement ground;
+			JsonElement end;
+			long now = UnixNow();
+			return Course(hunt.UseType) == 1 && TryGetHuntSection("grounds", hunt.HuntId, out ground) && ground.TryGetProperty("HuntfeverEndDatetime", out end)
+				&& ground.GetProperty("HuntfeverStartDatetime").GetInt64() <= now && now <= end.GetInt64();
 		}
 
 		private static int Course(int useType)

@@ -1,5 +1,5 @@
 // Game server stand-in: a player's hunt state (the hunt started and not yet ended, the last one ended, the cards won in each
-// hunt, the grounds' movies watched).
+// hunt, the grounds' fever gauges and movies watched).
 using System.Collections.Generic;
 using System.Text.Json;
 
@@ -21,6 +21,9 @@ namespace GameServer
 		/// By hunt template id, the card template ids the player has won there (the hunt's completed cards).
 		/// </summary>
 		public Dictionary<int, SortedSet<int>> HuntWonCards { get; } = new Dictionary<int, SortedSet<int>>();
+
+		/// <summary>By hunt template id, the player's fever gauge of the ground (raised by its fever hunts).</summary>
+		public Dictionary<int, int> HuntFeverGauges { get; } = new Dictionary<int, int>();
 
 		/// <summary>The hunt template ids of the grounds whose movie the player has watched (hunt_movie_play).</summary>
 		public HashSet<int> HuntMoviesWatched { get; } = new HashSet<int>();

@@ -1,7 +1,8 @@
 // The hunt of 003: Home's hunt button leads to the hunting-ground selection, a ground's normal course starts the hunt on
 // the server, the hunt is played (shots at the enemy in the sight, the won card put away) until its time is up, the
 // server gives the cards (hunt_end) and the result shows them; a hunt left unfinished is offered again at the next start; an
-// event ground's movie is watched (hunt_movie_play) before its courses, whose ticket pays its hunt.
+// event ground's movie is watched (hunt_movie_play) before its courses, whose ticket pays its hunt; the casino ground's medal zombie
+// spins its slot, whose drum gives the bonus time.
 using System;
 using Player;
 using Tests.TestSupport;
@@ -29,8 +30,8 @@ namespace Tests.Scenes
 			using var game = new GameSession();
 			game.RegisterToHome("Hunter");
 			int before = ToCourse(game);
-			// The seed's two grounds: the one in the centre, and an event ground.
-			Assert.Equal(new[] { 1, 2 }, GameMng.Inst.HuntInfo.GetValidFieldInfo().ConvertAll(ground => ground.HuntID));
+			// The seed's grounds: the one in the centre, an event ground, and the grounds of the other stage gimmicks.
+			Assert.Equal(new[] { 1, 2, 3, 4, 5, 6, 7 }, GameMng.Inst.HuntInfo.GetValidFieldInfo().ConvertAll(ground => ground.HuntID));
 			Assert.True(GameMng.Inst.HuntInfo.FindHuntStageInfo(2).isLimited);
 			PlayerHost.Execute("send " + GameSession.DIALOG_YES_NO + " onYes");
 			game.RunUntil(() => Application.loadedLevelName == "Hunt");
@@ -52,17 +53,7 @@ namespace Tests.Scenes
 			// The ground's gimmick (the graveyard) has its scene loaded into the hunt and its screen made.
 			Assert.Contains("[Scene] Hunt_AssetGrave (additive)", game.Log.ToString());
 			Assert.NotNull(UnityEngine.Object.FindObjectOfType<UIGimmickGraveyard>());
-			// The first walker stands in front; one hit (its Hp) kills it, and the card shown is put away with a touch that ends.
-			game.RunUntil(() => UnityEngine.Object.FindObjectOfType<UITarget>().IsTarget && GameObject.Find(SHOOT) is GameObject shoot
-				&& shoot.GetComponent<UIImageButton>().enabled);
-			PlayerHost.Execute("press " + SHOOT);
-			UICardGet cardGet = SceneHunt.SharedInstance.UIManager.CardGet;
-			game.RunUntil(() => !cardGet.IsWait());
-			game.RunUntil(() =>
-			{
-				PlayerHost.Execute("swipe 480 320 480 320");
-				return cardGet.IsWait();
-			});
+			ShootTheFirstWalker(game);
 			int ended = game.Log.ToString().Length;
 			ArriveAt(game, "HuntResult");
 
@@ -166,8 +157,7 @@ namespace Tests.Scenes
 			game.RegisterToHome("Watcher");
 			ToSelector(game);
 			// The event ground is next to the centre one; turned to the centre, it opens its course window with the movie.
-			PlayerHost.Execute("press UIRevolverHuntField(Clone)/Revolver/_Center_n1");
-			game.RunUntil(() => UnityEngine.Object.FindObjectOfType<UIHuntFieldSelectModel>().GetInfoByFocus(0).HuntID == 2);
+			TurnTo(game, "_Center_n1", 2);
 			PlayerHost.Execute("press " + CENTRE);
 			game.RunUntil(() => GameObject.Find(MOVIE) is GameObject button && button.GetComponent<UIButton>().isEnabled);
 			PlayerHost.Execute("press " + MOVIE);
@@ -190,6 +180,31 @@ namespace Tests.Scenes
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}
 
+		[Fact]
+		public void TheCasinoGroundsMedalZombieSpinsTheSlotWhoseDrumGivesTheBonusTime()
+		{
+			using var game = new GameSession();
+			game.RegisterToHome("Gambler");
+			// The casino ground is the second one on from the centre.
+			ToCourse(game, "_Center_n2", 3);
+			PlayerHost.Execute("send " + GameSession.DIALOG_YES_NO + " onYes");
+			game.RunUntil(() => Application.loadedLevelName == "Hunt");
+			Begin(game);
+			// The casino's scene is loaded into the hunt and its slot made.
+			Assert.Contains("[Scene] Hunt_AssetCasino (additive)", game.Log.ToString());
+			UIGimmickCasino casino = UnityEngine.Object.FindObjectOfType<UIGimmickMng>().Casino;
+			Assert.NotNull(casino);
+
+			// The first walker carries the medal: once its card is put away the slot spins, and its drum (the lot's first, a
+			// bonus of 10 seconds) adds the time.
+			ShootTheFirstWalker(game);
+			game.RunUntil(() => casino.gameObject.activeSelf);
+			int rest = SceneHunt.SharedInstance.UIManager.Timer.GetHuntTime();
+			game.RunUntil(() => UnityEngine.Object.FindObjectOfType<UICasinoBonus>() != null);
+			Assert.True(SceneHunt.SharedInstance.UIManager.Timer.GetHuntTime() > rest);
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
 		/// <summary>From Home to the hunting-ground selector, open on the server's grounds.</summary>
 		private static void ToSelector(GameSession game)
 		{
@@ -205,10 +220,24 @@ namespace Tests.Scenes
 			});
 		}
 
-		/// <summary>From Home to the confirmation of the first ground's normal course; returns the log's length before it.</summary>
-		private static int ToCourse(GameSession game)
+		/// <summary>The revolver's button turn (e.g. "_Center_n1") brings the ground huntId to the centre.</summary>
+		private static void TurnTo(GameSession game, string turn, int huntId)
+		{
+			PlayerHost.Execute("press UIRevolverHuntField(Clone)/Revolver/" + turn);
+			game.RunUntil(() => UnityEngine.Object.FindObjectOfType<UIHuntFieldSelectModel>().GetInfoByFocus(0).HuntID == huntId);
+		}
+
+		/// <summary>
+		/// From Home to the confirmation of a ground's normal course (the first, or the ground huntId that the revolver's button
+		/// turn brings to the centre); returns the log's length before it.
+		/// </summary>
+		private static int ToCourse(GameSession game, string turn = null, int huntId = 1)
 		{
 			ToSelector(game);
+			if (turn != null)
+			{
+				TurnTo(game, turn, huntId);
+			}
 			PlayerHost.Execute("press " + CENTRE);
 			game.RunUntil(() => GameObject.Find(NORMAL).GetComponent<UIButton>().isEnabled);
 			PlayerHost.Execute("press " + NORMAL);
@@ -228,6 +257,23 @@ namespace Tests.Scenes
 			ToCourse(game);
 			PlayerHost.Execute("send " + GameSession.DIALOG_YES_NO + " onYes");
 			game.RunUntil(() => Application.loadedLevelName == "Hunt");
+		}
+
+		/// <summary>
+		/// The first walker stands in front; one hit (its Hp) kills it, and the card shown is put away with a touch that ends.
+		/// </summary>
+		private static void ShootTheFirstWalker(GameSession game)
+		{
+			game.RunUntil(() => UnityEngine.Object.FindObjectOfType<UITarget>().IsTarget && GameObject.Find(SHOOT) is GameObject shoot
+				&& shoot.GetComponent<UIImageButton>().enabled);
+			PlayerHost.Execute("press " + SHOOT);
+			UICardGet cardGet = SceneHunt.SharedInstance.UIManager.CardGet;
+			game.RunUntil(() => !cardGet.IsWait());
+			game.RunUntil(() =>
+			{
+				PlayerHost.Execute("swipe 480 320 480 320");
+				return cardGet.IsWait();
+			});
 		}
 
 		/// <summary>The touch that starts the hunt once its screen asks for it.</summary>
