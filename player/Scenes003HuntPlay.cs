@@ -1,6 +1,6 @@
-// Scene table of 003_ZALDENEX's hunt itself: "Hunt" (SceneHunt, its emitters and the UIMng screen), the graveyard gimmick's
-// additive scene, and the placeholder prefabs the hunt loads (the walk spawn point, the shot, the hit spark, the enemy model
-// "en00", the gimmick's flame thrower and screen).
+// Scene table of 003_ZALDENEX's hunt itself: "Hunt" (SceneHunt, its emitters and the UIMng screen), the stage gimmicks'
+// additive scenes, and the placeholder prefabs the hunt loads (the walk spawn point, the shot, the hit spark, the enemy model
+// "en00", the graveyard gimmick's flame thrower and screen, the fever's start effect; the other gimmicks' in Scenes003HuntGimmick).
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
@@ -8,15 +8,17 @@ namespace Player
 {
 	/// <summary>
 	/// "Hunt": the "Hunt" object (SceneHunt with its cameras, emitters and gimmick UI wired; the enemy emitter holds the HP
-	/// gauge and hit effect prefabs and the gauges' parent) holding the "First Person Controller" whose "Main Camera"
+	/// gauge and hit effect prefabs and the gauges' parent; the gimmick emitter's one place "Pos" lies ahead on the ground)
+	/// holding the "First Person Controller" whose "Main Camera"
 	/// (tagged MainCamera, "BulletShotPos" and "FlameShotPos" ahead of it) stands 1.5 above the ground of the hunt, which
 	/// lies at HuntDefine.ENEMY_EMMITER_POS_Y where the emitter sets its walkers; "MAP_BASE" at that ground, which the map
 	/// goes under; "UIHunt" (UIMng, its UI camera and panel with the parts UIMng.Init finds: bullets and the two shoot
 	/// buttons, timer, count, sight, marks, black and red panels, touch panel, tutorial, directions, card get) and
-	/// "UIEffect" (the card-get effects UICardGet finds). "Hunt_AssetGrave": the graveyard gimmick's scene, with no object
-	/// the code finds. Placeholder prefabs: the walk spawn point (tagged for the emitter), the shot, the hit spark, the
-	/// model "en00.prefab" of the model pack (its animation clips, the gauge and shadow points, its body mesh, and the body collider
-	/// tagged EnemyColi that the sight's ray meets), the flame thrower "eJungleFlame.prefab" and the graveyard's screen.
+	/// "UIEffect" (the card-get effects UICardGet finds). "Hunt_AssetGrave" ... "Hunt_AssetMetroEx": the stage gimmicks' scenes,
+	/// with no object the code finds. Placeholder prefabs: the walk spawn point (tagged for the emitter), the shot, the hit spark,
+	/// the model "en00.prefab" of the model pack (its animation clips, the gauge and shadow points, its body mesh, and the body
+	/// collider tagged EnemyColi that the sight's ray meets), the flame thrower "eJungleFlame.prefab", the graveyard's screen and
+	/// the fever's start effect "GetRare5" / "GetRare5_Eng".
 	/// </summary>
 	internal static class Scenes003HuntPlay
 	{

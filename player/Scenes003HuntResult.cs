@@ -1,5 +1,6 @@
 // Scene table of 003_ZALDENEX's hunt result: "HuntResult" (SceneHuntResult and the UI_HuntResult screen HRUIMng sets up)
-// and the placeholder prefabs it loads (a won card of the grid, the present window and its friend row, the back button's arrow).
+// and the placeholder prefabs it loads (a won card of the grid, the present window and its friend row, the back button's arrow, the
+// stars of the fever gauge).
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
@@ -9,10 +10,11 @@ namespace Player
 	/// "HuntResult": "UI_HuntResult" (UIRoot, its camera and panel with what HRUIMng and its parts find: the money and sale
 	/// labels and their tween, the auto-sell toggle pressed as "Button_CardAutoSell_R_SP/Button_CardAutoSell_SP" with
 	/// its Animator, the result popup's counts by rarity and its "new" mark, the card row "CardSample/Grid" with its
-	/// drag panel and the two scroll marks) and the SceneHuntResult object (INFO_BAR = the info bar placeholder, CARD =
-	/// the card prefab). Placeholder prefabs: "HuntResult/Card" (HRUICard with its card and new-mark sprites and the gear
+	/// drag panel, the two scroll marks and the fever gauge) and the SceneHuntResult object (INFO_BAR = the info bar
+	/// placeholder, CARD = the card prefab, m_FeverGauge = the fever gauge). Placeholder prefabs: "HuntResult/Card" (HRUICard with its card and new-mark sprites and the gear
 	/// parts), "HuntResult/UI_HuntPresent" and "HuntResult/List/FriendList" (the window that sends a rare card to a friend,
-	/// and one friend of its list) and "Tutorial/Icon_Triangle_Return" (the arrow at the back button); the scroll bar
+	/// and one friend of its list), "Tutorial/Icon_Triangle_Return" (the arrow at the back button) and "HuntResult/GaugeUpRare3"
+	/// and "4" (the stars that fly into the fever gauge); the scroll bar
 	/// "Merge/UIScrollbar" is the card menu's (Scenes003CardMenu).
 	/// </summary>
 	internal static class Scenes003HuntResult
@@ -50,7 +52,7 @@ namespace Player
 		/// The fever gauge of a fever hunt's result (HRUIFeverGauge): the ground's gauge ("Frame/Gauge", its bar, light, level
 		/// text, MAX mark and time, and the bar's end "Frame/Gauge/Progress/Bar"), the points the stars fly from, the honeycomb,
 		/// the level change effect, the break animation, the slide of "Frame" (whose end tells the gauge), the light's and the
-		/// background's fades, and the skip button "Skip", shown once the gauge starts.
+		/// background's fades, and the skip button "Skip".
 		/// </summary>
 		private static HRUIFeverGauge BuildFeverGauge(GameObject root)
 		{
@@ -61,7 +63,12 @@ namespace Player
 			Placeholders.WireAll(Placeholders.Find<UIProbabilityGaugeView>(root, "Frame/Gauge"), root, "_ProgressGage:" + GAUGE + "Progress",
 				"_sprGageFillLight:" + GAUGE + "FillLight", "_sprTxt_sprProbability:" + GAUGE + "Text", "_maxRoot:" + GAUGE + "Max", "_lblTimeLimit:" + GAUGE + "Time");
 			Placeholders.Find<TweenPosition>(root, "Frame").eventReceiver = root;
-			Placeholders.Button(root, "Skip", root, "SkipDirection").gameObject.SetActive(false);
+			// The skip button, the honeycomb, the level change effect and the break show once the gauge has started (or broken).
+			Placeholders.Button(root, "Skip", root, "SkipDirection");
+			foreach (string hidden in new[] { "Skip", "Honeycomb", "ChangeEffect", "Break" })
+			{
+				root.transform.FindChild(hidden).gameObject.SetActive(false);
+			}
 			HRUIFeverGauge gauge = root.AddComponent<HRUIFeverGauge>();
 			Placeholders.WireAll(gauge, root, "m_GaugeView:Frame/Gauge", "m_effectPointRare3:Points/Rare3", "m_effectPointRare4:Points/Rare4",
 				"m_effectPointRare5:Points/Rare5", "m_skipField:Skip", "m_honeycomb:Honeycomb", "m_feverChangeEff:ChangeEffect", "m_ProgressBar:" + GAUGE + "Progress/Bar",
