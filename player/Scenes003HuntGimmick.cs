@@ -22,9 +22,6 @@ namespace Player
 		/// <summary>The ball park's extra time is shown for these seconds (Tm_hunt_extension_effect: 5 a hit, up to 6 hits).</summary>
 		private static readonly int[] EXTRA_SECONDS = { 5, 10, 15, 20, 25, 30 };
 
-		/// <summary>Height of the sight above the hunt's ground (the camera's, Scenes003HuntPlay).</summary>
-		private const float EYE_HEIGHT = 1.5f;
-
 		[ModuleInitializer]
 		internal static void Register()
 		{
@@ -44,7 +41,8 @@ namespace Player
 				box.center = new Vector3(0f, 1.5f, 0f);
 				box.size = new Vector3(2f, 6f, 2f);
 			});
-			Placeholders.Register("Hunt/Gimmick/Carrier/Text_10SecUp", root => Placeholders.Clips(Placeholders.Child(root, "Text_10SecUp"), 1f, "Text_10SecUp"));
+			Placeholders.Register("Hunt/Gimmick/Carrier/Text_10SecUp",
+				root => Placeholders.Clips(Placeholders.Child(root, "Text_10SecUp"), 1f, "Text_10SecUp"));
 
 			Placeholders.Register("Hunt/Gimmick/BallPark/UI_EntryPitcher", BuildBallPark);
 			Placeholders.Register("Hunt/Gimmick/BallPark/TextBallPark", root =>
@@ -60,7 +58,8 @@ namespace Player
 			Placeholders.Register("eBallParkPitcher.prefab", root =>
 			{
 				Placeholders.Clips(root, 1f, "en17p_move07", "en17p_idle05", "en17p_attack03");
-				Placeholders.Child(root, "Root/tall/body/waist/chest/Rcolor/Rshoulder/Relbow/Rhand/Rweapon").transform.localPosition = new Vector3(0f, EYE_HEIGHT, 0f);
+				GameObject hand = Placeholders.Child(root, "Root/tall/body/waist/chest/Rcolor/Rshoulder/Relbow/Rhand/Rweapon");
+				hand.transform.localPosition = new Vector3(0f, Scenes003HuntPlay.EYE_HEIGHT, 0f);
 			});
 			Placeholders.Register("eBallParkBallIcon.prefab");
 			Placeholders.Register("Hunt004.prefab", "Camera:Camera");
@@ -79,7 +78,7 @@ namespace Player
 			{
 				root.transform.position = new Vector3(0f, HuntDefine.ENEMY_EMMITER_POS_Y, 6f);
 				BoxCollider box = root.AddComponent<BoxCollider>();
-				box.center = new Vector3(0f, EYE_HEIGHT, 0f);
+				box.center = new Vector3(0f, Scenes003HuntPlay.EYE_HEIGHT, 0f);
 				box.size = new Vector3(2f, 2f, 2f);
 			});
 			Placeholders.Register("ePrisonDogNl.prefab");
@@ -133,9 +132,10 @@ namespace Player
 				Placeholders.WireAll(board.GetComponent<UIBallParkDirExtraInning>(), board, "m_TextExtraInning:Text");
 				Placeholders.WireAll(direction.GetComponent<UIBallParkDirection>(), direction, "m_EntryPicher" + side + ":EntryPicher" + side,
 					"m_Anchor" + side + ":Anchor" + side, "m_ExtraInning" + side + ":ExtraInning" + side);
-				Placeholders.Build(pitching, "Anchor" + side + ":UIAnchor", "Tank" + side + ":UIBallParkTank", "Button" + side + ":UIBallParkButton,UIButtonMessage");
-				Placeholders.WireAll(pitching.GetComponent<UIBallParkPitching>(), pitching, "m_Anchor" + side + ":Anchor" + side, "m_Tank" + side + ":Tank" + side,
-					"m_Button" + side + ":Button" + side);
+				Placeholders.Build(pitching, "Anchor" + side + ":UIAnchor", "Tank" + side + ":UIBallParkTank",
+					"Button" + side + ":UIBallParkButton,UIButtonMessage");
+				Placeholders.WireAll(pitching.GetComponent<UIBallParkPitching>(), pitching, "m_Anchor" + side + ":Anchor" + side,
+					"m_Tank" + side + ":Tank" + side, "m_Button" + side + ":Button" + side);
 				foreach (int seconds in EXTRA_SECONDS)
 				{
 					Placeholders.Build(board, "Text_" + seconds + "sec:UISprite");

@@ -22,8 +22,8 @@ namespace Player
 	/// </summary>
 	internal static class Scenes003HuntPlay
 	{
-		/// <summary>Height of the camera above the hunt's ground.</summary>
-		private const float EYE_HEIGHT = 1.5f;
+		/// <summary>Height of the camera (and the sight) above the hunt's ground.</summary>
+		internal const float EYE_HEIGHT = 1.5f;
 
 		private const string PANEL = "UICamera/Anchor/Panel/";
 

@@ -8,14 +8,14 @@ namespace Player
 {
 	/// <summary>
 	/// "HuntResult": "UI_HuntResult" (UIRoot, its camera and panel with what HRUIMng and its parts find: the money and sale
-	/// labels and their tween, the auto-sell toggle pressed as "Button_CardAutoSell_R_SP/Button_CardAutoSell_SP" with
-	/// its Animator, the result popup's counts by rarity and its "new" mark, the card row "CardSample/Grid" with its
-	/// drag panel, the two scroll marks and the fever gauge) and the SceneHuntResult object (INFO_BAR = the info bar
-	/// placeholder, CARD = the card prefab, m_FeverGauge = the fever gauge). Placeholder prefabs: "HuntResult/Card" (HRUICard with its card and new-mark sprites and the gear
-	/// parts), "HuntResult/UI_HuntPresent" and "HuntResult/List/FriendList" (the window that sends a rare card to a friend,
-	/// and one friend of its list), "Tutorial/Icon_Triangle_Return" (the arrow at the back button) and "HuntResult/GaugeUpRare3"
-	/// and "4" (the stars that fly into the fever gauge); the scroll bar
-	/// "Merge/UIScrollbar" is the card menu's (Scenes003CardMenu).
+	/// labels and their tween, the auto-sell toggle pressed as "Button_CardAutoSell_R_SP/Button_CardAutoSell_SP" with its
+	/// Animator, the result popup's counts by rarity and its "new" mark, the card row "CardSample/Grid" with its drag panel, the
+	/// two scroll marks and the fever gauge) and the SceneHuntResult object (INFO_BAR = the info bar placeholder, CARD = the card
+	/// prefab, m_FeverGauge = the fever gauge). Placeholder prefabs: "HuntResult/Card" (HRUICard with its card and new-mark
+	/// sprites and the gear parts), "HuntResult/UI_HuntPresent" and "HuntResult/List/FriendList" (the window that sends a rare
+	/// card to a friend, and one friend of its list), "Tutorial/Icon_Triangle_Return" (the arrow at the back button) and
+	/// "HuntResult/GaugeUpRare3" and "4" (the stars that fly into the fever gauge); the scroll bar "Merge/UIScrollbar" is the
+	/// card menu's (Scenes003CardMenu).
 	/// </summary>
 	internal static class Scenes003HuntResult
 	{
@@ -61,7 +61,8 @@ namespace Player
 				GAUGE + "FillLight:UISprite,TweenAlpha", GAUGE + "Text:UISprite", GAUGE + "Max", GAUGE + "Time:UILabel", "Frame/Bg:TweenAlpha",
 				"Points/Rare3", "Points/Rare4", "Points/Rare5", "Honeycomb", "ChangeEffect", "Break:Animation");
 			Placeholders.WireAll(Placeholders.Find<UIProbabilityGaugeView>(root, "Frame/Gauge"), root, "_ProgressGage:" + GAUGE + "Progress",
-				"_sprGageFillLight:" + GAUGE + "FillLight", "_sprTxt_sprProbability:" + GAUGE + "Text", "_maxRoot:" + GAUGE + "Max", "_lblTimeLimit:" + GAUGE + "Time");
+				"_sprGageFillLight:" + GAUGE + "FillLight", "_sprTxt_sprProbability:" + GAUGE + "Text", "_maxRoot:" + GAUGE + "Max",
+				"_lblTimeLimit:" + GAUGE + "Time");
 			Placeholders.Find<TweenPosition>(root, "Frame").eventReceiver = root;
 			// The skip button, the honeycomb, the level change effect and the break show once the gauge has started (or broken).
 			Placeholders.Button(root, "Skip", root, "SkipDirection");
@@ -71,8 +72,8 @@ namespace Player
 			}
 			HRUIFeverGauge gauge = root.AddComponent<HRUIFeverGauge>();
 			Placeholders.WireAll(gauge, root, "m_GaugeView:Frame/Gauge", "m_effectPointRare3:Points/Rare3", "m_effectPointRare4:Points/Rare4",
-				"m_effectPointRare5:Points/Rare5", "m_skipField:Skip", "m_honeycomb:Honeycomb", "m_feverChangeEff:ChangeEffect", "m_ProgressBar:" + GAUGE + "Progress/Bar",
-				"m_breakAnim:Break", "m_gaugeInTween:Frame", "m_gaugeLight:" + GAUGE + "FillLight", "m_gaugeBgFadeOff:Frame/Bg");
+				"m_effectPointRare5:Points/Rare5", "m_skipField:Skip", "m_honeycomb:Honeycomb", "m_feverChangeEff:ChangeEffect",
+				"m_ProgressBar:" + GAUGE + "Progress/Bar", "m_breakAnim:Break", "m_gaugeInTween:Frame", "m_gaugeLight:" + GAUGE + "FillLight", "m_gaugeBgFadeOff:Frame/Bg");
 			return gauge;
 		}
 

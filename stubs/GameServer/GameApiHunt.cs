@@ -293,7 +293,8 @@ namespace GameServer
 				JsonElement section;
 				m_seed.TryGetSection("hunt", out section);
 				JsonElement points = section.GetProperty("fever_points");
-				int after = before + templateIds.Sum(id => points[GetInt("Tm_card", GetTableRow("Tm_card", "card_template_id", id), "rarity")].GetInt32());
+				int after = before
+					+ templateIds.Sum(id => points[GetInt("Tm_card", GetTableRow("Tm_card", "card_template_id", id), "rarity")].GetInt32());
 				player.HuntFeverGauges[hunt.HuntId] = after;
 				values["HuntfeverStatus"] = HUNTFEVER_STATUS_REACHED;
 				values["HuntfeverGaugeBefore"] = before;
@@ -372,8 +373,8 @@ namespace GameServer
 			JsonElement entries;
 			if (lot.TryGetProperty("drums", out entries))
 			{
-				values["CasinoDrumList"] = entries.EnumerateArray()
-					.Select(drum => (object)m_seed.BuildRecord("RocCasinoDrum", drum.EnumerateObject().ToDictionary(value => value.Name, value => (object)value.Value))).ToList();
+				values["CasinoDrumList"] = entries.EnumerateArray().Select(drum => (object)m_seed.BuildRecord("RocCasinoDrum",
+					drum.EnumerateObject().ToDictionary(value => value.Name, value => (object)value.Value))).ToList();
 			}
 			if (IsFeverHunt(player.Hunt) && lot.TryGetProperty("fever_target", out entries))
 			{
