@@ -1,6 +1,6 @@
-// Scene table of 003_ZALDENEX's hunt itself: "Hunt" (SceneHunt, its emitters and the UIMng screen), the graveyard gimmick's
-// additive scene, and the placeholder prefabs the hunt loads (the walk spawn point, the shot, the hit spark, the enemy model
-// "en00", the gimmick's flame thrower and screen).
+// Scene table of 003_ZALDENEX's hunt itself: "Hunt" (SceneHunt, its emitters and the UIMng screen), the stage gimmicks'
+// additive scenes, and the placeholder prefabs the hunt loads (the walk spawn point, the shot, the hit spark, the enemy model
+// "en00", the graveyard gimmick's flame thrower and screen, the fever's start effect; the other gimmicks' in Scenes003HuntGimmick).
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
@@ -8,20 +8,22 @@ namespace Player
 {
 	/// <summary>
 	/// "Hunt": the "Hunt" object (SceneHunt with its cameras, emitters and gimmick UI wired; the enemy emitter holds the HP
-	/// gauge and hit effect prefabs and the gauges' parent) holding the "First Person Controller" whose "Main Camera"
+	/// gauge and hit effect prefabs and the gauges' parent; the gimmick emitter's one place "Pos" lies ahead on the ground)
+	/// holding the "First Person Controller" whose "Main Camera"
 	/// (tagged MainCamera, "BulletShotPos" and "FlameShotPos" ahead of it) stands 1.5 above the ground of the hunt, which
 	/// lies at HuntDefine.ENEMY_EMMITER_POS_Y where the emitter sets its walkers; "MAP_BASE" at that ground, which the map
 	/// goes under; "UIHunt" (UIMng, its UI camera and panel with the parts UIMng.Init finds: bullets and the two shoot
 	/// buttons, timer, count, sight, marks, black and red panels, touch panel, tutorial, directions, card get) and
-	/// "UIEffect" (the card-get effects UICardGet finds). "Hunt_AssetGrave": the graveyard gimmick's scene, with no object
-	/// the code finds. Placeholder prefabs: the walk spawn point (tagged for the emitter), the shot, the hit spark, the
-	/// model "en00.prefab" of the model pack (its animation clips, the gauge and shadow points, its body mesh, and the body collider
-	/// tagged EnemyColi that the sight's ray meets), the flame thrower "eJungleFlame.prefab" and the graveyard's screen.
+	/// "UIEffect" (the card-get effects UICardGet finds). "Hunt_AssetGrave" ... "Hunt_AssetMetroEx": the stage gimmicks' scenes,
+	/// with no object the code finds. Placeholder prefabs: the walk spawn point (tagged for the emitter), the shot, the hit spark,
+	/// the model "en00.prefab" of the model pack (its animation clips, the gauge and shadow points, its body mesh, and the body
+	/// collider tagged EnemyColi that the sight's ray meets), the flame thrower "eJungleFlame.prefab", the graveyard's screen and
+	/// the fever's start effect "GetRare5" / "GetRare5_Eng".
 	/// </summary>
 	internal static class Scenes003HuntPlay
 	{
-		/// <summary>Height of the camera above the hunt's ground.</summary>
-		private const float EYE_HEIGHT = 1.5f;
+		/// <summary>Height of the camera (and the sight) above the hunt's ground.</summary>
+		internal const float EYE_HEIGHT = 1.5f;
 
 		private const string PANEL = "UICamera/Anchor/Panel/";
 
@@ -29,9 +31,12 @@ namespace Player
 		internal static void Register()
 		{
 			SceneTable.Register("Hunt", BuildHunt);
-			// The graveyard gimmick's scene, loaded into the hunt (UIGimmickMng): its parts come from Resources, so it
-			// brings no object the code looks up.
-			SceneTable.Register("Hunt_AssetGrave", () => { });
+			// The stage gimmicks' scenes (graveyard, casino, carrier, ball park, prison, metro), loaded into the hunt
+			// (UIGimmickMng): their parts come from Resources, so they bring no object the code looks up.
+			foreach (string gimmick in new[] { "Grave", "Casino", "Carrier", "BallPark", "Prison", "MetroEx" })
+			{
+				SceneTable.Register("Hunt_Asset" + gimmick, () => { });
+			}
 
 			Placeholders.Register("Hunt/Enemy/EnemyEmitWalkPos", root => root.tag = "EnemyEmitWalkPos");
 			Placeholders.Register("Hunt/Effect/ShotBullet", ":Rigidbody,CapsuleCollider,Bullet");
@@ -40,6 +45,9 @@ namespace Player
 			// The graveyard gimmick's flame thrower of the model pack (its particle system) and its screen.
 			Placeholders.Register("eJungleFlame.prefab", ":ParticleSystem");
 			Placeholders.Register("Hunt/Gimmick/Grave/UI_Graveyard", BuildGraveyard);
+			// The effect of a fever hunt's start (Japanese and English), which loops until its skip button is pressed.
+			Placeholders.Register("Hunt/Effect/GetRare5", BuildFeverEffect);
+			Placeholders.Register("Hunt/Effect/GetRare5_Eng", BuildFeverEffect);
 		}
 
 		/// <summary>
@@ -85,6 +93,23 @@ namespace Player
 			}
 		}
 
+		/// <summary>
+		/// The fever effect: "Effect" (HuntFeverEffect, the object it ends) with its animator and anchor, its loop (from 0.5 to 0.9
+		/// of its state) and the skip button "Effect/Button_Skip".
+		/// </summary>
+		private static void BuildFeverEffect(GameObject root)
+		{
+			Placeholders.Build(root, "Effect:Animator,UIAnchor");
+			GameObject effectGo = Placeholders.Child(root, "Effect");
+			HuntFeverEffect effect = effectGo.AddComponent<HuntFeverEffect>();
+			Placeholders.Wire(effect, "m_AllAnimator", new[] { effectGo.GetComponent<Animator>() });
+			Placeholders.Wire(effect, "m_Anchor", new[] { effectGo.GetComponent<UIAnchor>() });
+			Placeholders.Wire(effect, "m_LoopStart", 0.5f);
+			Placeholders.Wire(effect, "m_LoopEnd", 0.9f);
+			Placeholders.Wire(effect, "m_SoundTime", 0.3f);
+			Placeholders.Button(effectGo, "Button_Skip", effectGo, "SkipDirection");
+		}
+
 		private static void BuildHunt()
 		{
 			GameObject ground = SceneTable.Root("MAP_BASE");
@@ -104,6 +129,8 @@ namespace Player
 
 			UIMng uiMng = ui.GetComponent<UIMng>();
 			GimmickEmitter gimmickEmitter = Placeholders.Child(hunt, "GimmickEmitter").AddComponent<GimmickEmitter>();
+			// The place where a stage gimmick comes (relief goods land, the pitcher stands): on the ground ahead, in the sight.
+			Placeholders.Child(hunt, "GimmickEmitter/Pos").transform.position = new Vector3(0f, HuntDefine.ENEMY_EMMITER_POS_Y, 16f);
 			HEnemyEmitter enemyEmitter = Placeholders.Child(hunt, "EnemyEmitter").AddComponent<HEnemyEmitter>();
 			UIGimmickMng uiGimmickMng = Placeholders.Child(hunt, "UIGimmickMng").AddComponent<UIGimmickMng>();
 			Placeholders.Wire(enemyEmitter, "m_UIMng", uiMng);
