@@ -34,6 +34,9 @@ public class ScenePay : SceneBase
 
 	private static bool isRegistEvent = false;
 
+	/// <summary>The shop scene shown now: the receiver listener, added once per process, reaches it (not a scene left).</summary>
+	private static ScenePay s_Shown;
+
 	#region GoToScenePay
 
 	/// <summary>
@@ -200,7 +203,8 @@ public class ScenePay : SceneBase
 
 		// Each call adds another Purchase_Android component to the screen.
 		this.m_Screen.gameObject.AddComponent<Purchase_Android>().Init(m_Screen,purchaseSucceeded);
-		// Static, so the receiver listener is added once per process, not once per scene visit.
+		// Static, so the receiver listener is added once per process, not once per scene visit; it calls the scene shown now.
+		s_Shown = this;
 		if(isRegistEvent == false)
 		{
 			isRegistEvent = true;
@@ -208,9 +212,9 @@ public class ScenePay : SceneBase
 		}
 	}
 
-	private void addIABListener(IabPurchase pal)
+	private static void addIABListener(IabPurchase pal)
 	{
-		IABEventListener.SharedInstance.purchaseSucceededEvent += purchaseSucceeded;
+		IABEventListener.SharedInstance.purchaseSucceededEvent += s_Shown.purchaseSucceeded;
 	}
 
 	private void purchaseSucceeded()
