@@ -1,6 +1,7 @@
 // Game server stand-in: answers the /game/api/<api>.php calls of the boot, title and home jobs from the seed and the players' state.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.Json;
 
 namespace GameServer
@@ -219,19 +220,30 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The login campaign's present, once a game day while the seed has campaign days; a
-		/// success without a present otherwise.
+		/// The login campaign's present, once a game day while the seed has campaign days: it goes into the player's present box
+		/// (its contents, the seed present's Entries, given when it is received there); a success without a present otherwise.
 		/// </summary>
 		private ApiReply LoginCampaignGain(Player player)
 		{
-			ApiReply reply = Reply(player);
 			int days = m_seed.LoginCampaign.GetArrayLength();
+			Dictionary<string, object> present = null;
 			if (days > 0 && player.LoginCampaignDay != GameDay())
 			{
-				JsonElement present = m_seed.LoginCampaign[player.LoginCampaignCount % days];
+				JsonElement seed = m_seed.LoginCampaign[player.LoginCampaignCount % days];
+				present = FieldValues(seed);
+				JsonElement entries;
+				if (seed.TryGetProperty("Entries", out entries))
+				{
+					present["Entries"] = entries.EnumerateArray().Select(FieldValues).ToList();
+				}
 				player.LoginCampaignDay = GameDay();
 				player.LoginCampaignCount++;
-				reply.Add("RocPresentInfo", BuildPresent(present, player.LoginCampaignCount));
+				PutPresent(player, present);
+			}
+			ApiReply reply = Reply(player);
+			if (present != null)
+			{
+				reply.Add("RocPresentInfo", m_seed.BuildRecord("RocPresentInfo", present));
 			}
 			return reply;
 		}

@@ -217,13 +217,16 @@ namespace GameServer
 		#region presents
 
 		/// <summary>
-		/// The player's present box (RocPresent of each present in it), with its count.
+		/// One page (offset, count) of the player's present box, newest first as the client sorts it (RocPresent of each), with
+		/// the number of presents in the box.
 		/// </summary>
 		private ApiReply PresentGetList(Player player, ApiRequest request)
 		{
-			List<object> presents = player.Presents.Values.Select(present => (object)m_seed.BuildRecord("RocPresent", present)).ToList();
+			List<object> presents = player.Presents.Values.OrderByDescending(present => Convert.ToInt64(present["RegisterDate"]))
+				.ThenBy(present => (int)present["Index"]).Skip((int)request.GetLong("offset")).Take((int)request.GetLong("count"))
+				.Select(present => (object)m_seed.BuildRecord("RocPresent", present)).ToList();
 			ApiReply reply = Reply(player);
-			reply.Add("RocPresentList", m_seed.BuildRecord("RocPresentList", new Dictionary<string, object> { { "PresentList", presents }, { "PresentTotalCount", presents.Count } }));
+			reply.Add("RocPresentList", m_seed.BuildRecord("RocPresentList", new Dictionary<string, object> { { "PresentList", presents }, { "PresentTotalCount", player.Presents.Count } }));
 			return reply;
 		}
 

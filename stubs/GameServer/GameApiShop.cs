@@ -9,11 +9,14 @@ using System.Text.Json;
 namespace GameServer
 {
 	/// <summary>
-	/// The coin shop. coin_bonus_event answers that no bonus event runs, with the player's coins and this month's spending;
-	/// user_register_birth_datetime keeps the age bracket the client sends (RocLogin.BirthDatetime).
+	/// The coin shop. coin_bonus_event answers the bonus item event that runs (the seed's coin_bonus_item_event: its
+	/// template_id, a row of Tm_bonus_item_event, and end_datetime; none without the section), with the player's coins and
+	/// this month's spending; user_register_birth_datetime keeps the age bracket the client sends (RocLogin.BirthDatetime).
 	/// coin_purchase_googleplay checks a store receipt (its product a row of the seed's Tm_android_shop_list, the same
 	/// substring match as the client's, its signature the stand-in store's, its order not sent before) and credits the row's
-	/// coin_0 coins as purchased coins; the price paid adds to this month's spending (PurchaseMonth, Japan time).
+	/// coin_0 coins as purchased coins; the price paid adds to this month's spending (PurchaseMonth, Japan time). While the
+	/// bonus item event runs, each interval_coin coins bought give its next bonus (the Tm_bonus_item row of that bonus_index,
+	/// then its bonus_index 0 row each time) to the present box.
 	///
 	/// Recovery: item_use of a healing item (Tm_item type 0) takes one and raises the energy (NowHp, with the time
 	/// recovery since HealingHpDate as the client counts it: a point each 180 s up to MaxHp) by the item's value, up to
@@ -24,7 +27,7 @@ namespace GameServer
 	/// (RocMedalShop: the offer and how many times); medal_consume takes an offer's price in medals, gives its gain, and is
 	/// refused when the player has too few medals or a limited offer is used up.
 	///
-	/// A gain (coin shop row or medal offer) is an item (through the inventory's AddItem) or arena tickets.
+	/// A gain (coin shop row or medal offer) is an item (through the inventory's AddItem), arena tickets or a gear (AddEquip).
 	/// Replies carry the player's items (RocItemList) and values (RocPlayerSync, RocPlayerAsync) they change.
 	/// </summary>
 	public partial class GameApi
@@ -43,6 +46,9 @@ namespace GameServer
 		// ServerDefine.PRESENT_TYPE_*: what a shop row or medal offer gives.
 		private const int PRESENT_TYPE_ITEM = 2;
 		private const int PRESENT_TYPE_COLOSSEUM_TICKET = 6;
+		private const int PRESENT_TYPE_EQUIP = 12;
+		/// <summary>ServerDefine.PRESENT_SENDTYPE_COIN_BONUS_EVENT_ITEM: a present of the coin shop's bonus item event.</summary>
+		private const int PRESENT_SENDTYPE_COIN_BONUS_EVENT_ITEM = 0x22;
 
 		partial void RegisterShop()
 		{
@@ -58,7 +64,85 @@ namespace GameServer
 		private ApiReply CoinBonusEvent(Player player, ApiRequest request)
 		{
 			RefreshPurchaseMonth(player);
-			return Reply(player, "RocCoinBonusEvent", "RocPlayerAsync");
+			List<object> items = new List<object>();
+			JsonElement bonusEvent;
+			int interval;
+			if (TryGetBonusItemEvent(out bonusEvent, out interval))
+			{
+				JsonElement next;
+				long reached = player.BonusItemCoins / interval;
+				items.Add(m_seed.BuildRecord("RocCoinBonusEventItem", new Dictionary<string, object>
+				{
+					{ "BonusItemEventTemplateId", bonusEvent.GetProperty("template_id").GetInt32() },
+					{ "EndDatetime", bonusEvent.GetProperty("end_datetime").GetInt64() },
+					{ "NextIndex", TryGetBonusItem(bonusEvent, reached + 1, out next) ? reached + 1 : 0 },
+					{ "NextPurchase", interval - player.BonusItemCoins % interval }
+				}));
+			}
+			ApiReply reply = Reply(player, "RocPlayerAsync");
+			reply.Add("RocCoinBonusEvent", m_seed.BuildRecord("RocCoinBonusEvent", new Dictionary<string, object> { { "BonusEventItem", items } }));
+			return reply;
+		}
+
+		/// <summary>The bonus item event that runs (the seed's coin_bonus_item_event) and its interval_coin; false when none runs.</summary>
+		private bool TryGetBonusItemEvent(out JsonElement bonusEvent, out int interval)
+		{
+			JsonElement row;
+			interval = 0;
+			if (!m_seed.TryGetSection("coin_bonus_item_event", out bonusEvent)
+				|| !m_seed.TryGetRow("Tm_bonus_item_event", "bonus_item_event_template_id", bonusEvent.GetProperty("template_id").GetInt32(), out row))
+			{
+				return false;
+			}
+			interval = GetInt("Tm_bonus_item_event", row, "interval_coin");
+			return true;
+		}
+
+		/// <summary>The event's Tm_bonus_item row of a bonus_index; false when it has none.</summary>
+		private bool TryGetBonusItem(JsonElement bonusEvent, long bonusIndex, out JsonElement found)
+		{
+			const string TABLE = "Tm_bonus_item";
+			foreach (JsonElement row in TableRows(TABLE, "bonus_item_event_template_id", bonusEvent.GetProperty("template_id").GetInt32()))
+			{
+				if (GetInt(TABLE, row, "bonus_index") == bonusIndex)
+				{
+					found = row;
+					return true;
+				}
+			}
+			found = default(JsonElement);
+			return false;
+		}
+
+		/// <summary>
+		/// Counts coins bought toward the bonus item event that runs, and puts each bonus they reach in the present box.
+		/// </summary>
+		private void GiveBonusItems(Player player, long coins)
+		{
+			const string TABLE = "Tm_bonus_item";
+			JsonElement bonusEvent;
+			int interval;
+			if (!TryGetBonusItemEvent(out bonusEvent, out interval))
+			{
+				return;
+			}
+			for (long step = player.BonusItemCoins / interval + 1; step <= (player.BonusItemCoins + coins) / interval; step++)
+			{
+				JsonElement row;
+				if (TryGetBonusItem(bonusEvent, step, out row) || TryGetBonusItem(bonusEvent, 0, out row))
+				{
+					Dictionary<string, object> bonus = new Dictionary<string, object>
+					{
+						{ "Type", GetInt(TABLE, row, "present_type") }, { "TemplateId", GetInt(TABLE, row, "present_template_id") },
+						{ "Value", GetInt(TABLE, row, "present_value") }
+					};
+					PutPresent(player, new Dictionary<string, object>
+					{
+						{ "Type", PRESENT_SENDTYPE_COIN_BONUS_EVENT_ITEM }, { "Entries", new List<Dictionary<string, object>> { bonus } }
+					});
+				}
+			}
+			player.BonusItemCoins += coins;
 		}
 
 		private ApiReply UserRegisterBirthDatetime(Player player, ApiRequest request)
@@ -98,6 +182,7 @@ namespace GameServer
 			player.Values["Coin"] = Convert.ToInt64(player.Get("Coin")) + coins * quantity;
 			player.Values["CoinPurchased"] = Convert.ToInt64(player.Get("CoinPurchased")) + coins * quantity;
 			player.Values["PurchaseMonth"] = Convert.ToInt64(player.Get("PurchaseMonth")) + request.GetLong("unitprice") * quantity;
+			GiveBonusItems(player, coins * quantity);
 			return Reply(player, "RocPlayerAsync");
 		}
 
@@ -201,7 +286,7 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Gives a gain of a shop row or medal offer: value items of an item template, or value arena tickets.
+		/// Gives a gain of a shop row or medal offer: value items of an item template, value arena tickets, or a gear.
 		/// </summary>
 		private void Give(Player player, int type, int templateId, int value)
 		{
@@ -212,6 +297,9 @@ namespace GameServer
 					break;
 				case PRESENT_TYPE_COLOSSEUM_TICKET:
 					player.Values["ColosseumTicketCount"] = Convert.ToInt64(player.Get("ColosseumTicketCount")) + value;
+					break;
+				case PRESENT_TYPE_EQUIP:
+					AddEquip(player, templateId);
 					break;
 				default:
 					throw new InvalidOperationException("seed: a shop gain of present type " + type + " is not given here");

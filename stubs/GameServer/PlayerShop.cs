@@ -4,8 +4,8 @@ using System.Collections.Generic;
 namespace GameServer
 {
 	/// <summary>
-	/// The store orders the player's purchases came with, the month (Japan time, yyyymm) that Values' PurchaseMonth sums, and
-	/// the player's medal exchanges.
+	/// The store orders the player's purchases came with, the month (Japan time, yyyymm) that Values' PurchaseMonth sums, the
+	/// coins bought toward the bonus item event, and the player's medal exchanges.
 	/// </summary>
 	public partial class Player
 	{
@@ -14,6 +14,9 @@ namespace GameServer
 
 		/// <summary>The month PurchaseMonth is the spending of (0: none yet).</summary>
 		public int PurchaseMonthOf { get; set; }
+
+		/// <summary>The coins bought while the coin shop's bonus item event runs (each interval_coin of them gives a bonus).</summary>
+		public long BonusItemCoins { get; set; }
 
 		/// <summary>How many times the player has exchanged each medal offer (by its item_template_id).</summary>
 		public SortedDictionary<int, int> MedalExchanges { get; } = new SortedDictionary<int, int>();

@@ -27,7 +27,8 @@ namespace GameServer
 	///   login_bonus           the present of each login bonus day (RocPresentInfo field values), in turn
 	///   present_box           the presents every new player's present box starts with (RocPresentInfo field values)
 	///   messages              the mail every new player starts with (RocMessage field values)
-	///   login_campaign        the same for the login campaign; empty when no campaign runs
+	///   login_campaign        the present of each login campaign day, in turn (RocPresentInfo field values, its contents
+	///                         under Entries as RocPresentEntry values; it goes to the present box); empty when no campaign runs
 	/// A seed file may instead name another as its "base" (a path from its own folder): it is then that seed with this
 	/// file's sections put over it, an object section one value at a time (e.g. seed-tutorial.json's new_player values).
 	/// </summary>
