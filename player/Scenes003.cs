@@ -12,8 +12,9 @@ namespace Player
 	/// Screen02_Title and the registration view Screen03_User with the parts their fields name). "Home": "UI_Home" (its UI
 	/// camera, the panel HomeUIMng finds with "Cover" and "Video_Noizu", the header and mission-name anchors), "Home_3DMap"
 	/// (the "Map" the map prefab goes under, with "Building", and "MAP_BASE" with the map camera) and the SceneHome object.
-	/// Placeholder prefabs: the boot progress screen, the info bar, the start-mode selection, the login bonus
-	/// view, Home's shortcut panel, footer, channel anchor, header and mission marker, and the system dialogs (their message label).
+	/// Placeholder prefabs: the boot progress screen, the info bar, the start-mode selection, the login bonus and login
+	/// campaign views, Home's shortcut panel, footer, channel anchor, header and mission marker, and the system dialogs (their
+	/// message label).
 	/// </summary>
 	internal static class Scenes003
 	{
@@ -51,6 +52,12 @@ namespace Player
 				Placeholders.Build(root, ":TUILoginBonus", "Card/Label_Card:UILabel", "Bonus/Label_Day:UILabel");
 				Placeholders.Button(root, "Bonus/Button_OK", root, "Btn_OK");
 				Placeholders.Button(root, "Bonus/Button_Present", root, "Btn_Present");
+			});
+			// The login campaign's present (TUILoginCampaign): its title, message and first content, and the OK button.
+			Placeholders.Register("Title/TUI_LoginCampaign", root =>
+			{
+				Placeholders.Build(root, ":TUILoginCampaign", "Label_Title:UILabel", "Label_Message:UILabel", "Label_Item:UILabel");
+				Placeholders.Button(root, "Button_OK", root, "Btn_OK");
 			});
 			Placeholders.Register("Common/UI_ShortCutR", root =>
 			{

@@ -240,6 +240,11 @@ namespace Player
 					"Card_Dummy:UISprite", "Face_Card_BG_S:UISprite");
 				Placeholders.Buttons(root, root, ":onEnter");
 			});
+			// The page buttons of the mail and present lists (the list adds UIListMoveBtn: its 50-row back and next buttons, one
+			// shown, send it onEnter) and of the trade's card and item lists (the list adds NextBackButton, which takes the press).
+			Placeholders.Register(ACCESS + "Panel/List_BackNext_2line",
+				root => Placeholders.Buttons(root, root, "Button_Back50:onEnter", "Button_Next50:onEnter"));
+			Placeholders.Register(ACCESS + "Request/UIRequestPanel_NextBack25", new string[0]);
 			// A trade's window: the other player, the state line, the two lists of goods (listL, listR) with their titles, and
 			// the buttons (the window takes their messages): a new trade (offer it), an offer received (finish, ask back, turn
 			// down), one asked back (send it back; finish it or turn it down), one sent (call it off) and a trade done or called

@@ -9,8 +9,8 @@ namespace Player
 	/// where the info bar goes, the tween base, the league panel root, the cover, the ranking button and the character anchor
 	/// "Chara_Anchor/chara01" whose slide-in starts the information text) and the SceneColosseum object (with its atlas loader).
 	/// Placeholder prefabs: the arena background and face atlases, the title bar, the option panel (its rule button leads to
-	/// the medal exchange), the ranking window and its rows, the item icon atlas and the medal shop's offer row. "MedalExchange": see
-	/// BuildMedalExchange.
+	/// the medal exchange), the ranking window and its rows, the item icon atlas, the medal shop's offer row and gear details,
+	/// and the page buttons of the ranking and the medal shop. "MedalExchange": see BuildMedalExchange.
 	/// </summary>
 	internal static class Scenes003Colosseum
 	{
@@ -46,6 +46,25 @@ namespace Player
 				MEUIListPanel row = root.AddComponent<MEUIListPanel>();
 				Placeholders.WireAll(row, root, "m_SoldOut:SoldOut", "m_CardIcon:CardIcon", "m_ItemIcon:ItemIcon", "m_ItemIconScale:ItemIcon", "m_Ta:");
 				Placeholders.Wire(row, "m_ExChangeButton", exchange);
+			});
+			// The page buttons of the ranking and the medal shop (QUIListMove: its back and next buttons, one shown, send it onClick).
+			foreach (string move in new[] { "Colosseum/List_Ranking_Move", "Medal/List/MedalList_Move" })
+			{
+				Placeholders.Register(move, root =>
+				{
+					QUIListMove listMove = root.AddComponent<QUIListMove>();
+					Placeholders.Wire(listMove, "_BtnPrev", Placeholders.Button(root, "Button_Prev", root, "onClick"));
+					Placeholders.Wire(listMove, "_BtnNext", Placeholders.Button(root, "Button_Next", root, "onClick"));
+				});
+			}
+			// A gear offer's details (MEUIEquipDialog): name, level and text labels, the gear's icon, the opening scale object and
+			// the close button.
+			Placeholders.Register("Medal/List/Dialog_GearInfo", root =>
+			{
+				Placeholders.Build(root, "Root/scale/Label_GearName:UILabel", "Root/scale/Label_GearLevel:UILabel", "Root/scale/Label_GearInfo:UILabel",
+					"Root/scale/Icon_Gear:UISprite");
+				Placeholders.Buttons(root, root, "Root/scale/Button_Close:onClose");
+				root.AddComponent<MEUIEquipDialog>();
 			});
 			foreach (string language in new[] { "", "Eng/" })
 			{

@@ -9,7 +9,7 @@ namespace Player
 	/// screen QUIFront, the list QUIList with its tab buttons, lists and grids, the detail QUIDetail, the fame level-up
 	/// direction and the cover) and the SceneQuest object. "ZombieSelect": "UI_ZombieSelect" (ZombieSelectUIMng, its mode
 	/// buttons in ZombieMergeDefine.EMode order and Button_Back) and the SceneZombieSelect object. Placeholder prefabs: the
-	/// limited list "Quest/UIQuest_Limited".
+	/// limited list "Quest/UIQuest_Limited" and a random-reward quest's reward window.
 	/// </summary>
 	internal static class Scenes003Quest
 	{
@@ -67,6 +67,34 @@ namespace Player
 				{
 					Placeholders.Button(root, "Anchor/Panel/QuestDitail/scale/" + button, null, "");
 				}
+			});
+			// A random-reward quest's possible rewards (UIRewardInfo): the opening scale object with the caption, the grid of the
+			// lots and the close button; a lot (List_Reward): its name, lucky tag and three rewards (name, item and card icons).
+			Placeholders.Register("Quest/UIRewardInfo", root =>
+			{
+				Placeholders.Build(root, "scale/Label:UILabel", "scale/List/Grid:UIGrid");
+				Placeholders.Buttons(root, root, "scale/Button_Close:DidTapOk");
+				Placeholders.WireAll(root.AddComponent<UIRewardInfo>(), root, "m_ScaleTarget:scale", "m_UIGrid:scale/List/Grid", "m_UILabel:scale/Label");
+			});
+			Placeholders.Register("Quest/List_Reward", root =>
+			{
+				Placeholders.Build(root, "Label_PkgName:UILabel", "Tag:UISprite");
+				UILabel[] names = new UILabel[3];
+				UISprite[] items = new UISprite[3];
+				UISprite[] cards = new UISprite[3];
+				for (int i = 0; i < names.Length; i++)
+				{
+					string reward = "Reward" + i + "/";
+					Placeholders.Build(root, reward + "Label_ItemName:UILabel", reward + "Item_Dummy:UISprite", reward + "Card_Dummy:UISprite");
+					names[i] = Placeholders.Find<UILabel>(root, reward + "Label_ItemName");
+					items[i] = Placeholders.Find<UISprite>(root, reward + "Item_Dummy");
+					cards[i] = Placeholders.Find<UISprite>(root, reward + "Card_Dummy");
+				}
+				List_Reward lot = root.AddComponent<List_Reward>();
+				Placeholders.WireAll(lot, root, "m_UILabel_PkgName:Label_PkgName", "m_UISprite_Tag:Tag");
+				Placeholders.Wire(lot, "m_UILabel_ItemName", names);
+				Placeholders.Wire(lot, "m_UISprite_Item", items);
+				Placeholders.Wire(lot, "m_UISprite_Card", cards);
 			});
 			// The start direction in both languages (PrefabRoot.QuestLoc): its quest name label; no animations, so it ends at once.
 			Placeholders.Register("Quest/UIQuestStart", "Label_questname:UILabel");

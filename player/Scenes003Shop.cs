@@ -7,9 +7,10 @@ namespace Player
 {
 	/// <summary>
 	/// The coin shop, holding only what its scripts look up: "Root2D" (UIRoot, its UI camera, and "Screen_Pay" with the coin
-	/// count, the character's slide-in, the coin list grid, the balance panel it hides and the bonus event labels it shows
-	/// or hides) and the ScenePay object. Placeholder prefabs: a row of the coin list, the age popup and the attention popup
-	/// (the purchase confirmation of a player under twenty), and the header's recovery window (buy and use a medicine).
+	/// count, the character's slide-in, the coin list grid, the balance panel it hides and the bonus event labels and panel it
+	/// shows or hides) and the ScenePay object. Placeholder prefabs: a row of the coin list, the age popup, the attention popup
+	/// (the purchase confirmation of a player under twenty), the bonus item event's list and its rows, and the header's
+	/// recovery window (buy and use a medicine).
 	/// </summary>
 	internal static class Scenes003Shop
 	{
@@ -39,6 +40,26 @@ namespace Player
 				Placeholders.Button(root, "UIRoot/scale/Button_Use", root, "DidTapUse");
 				Placeholders.Button(root, "UIRoot/scale/Button_close", root, "DidTapClose");
 			});
+			// The bonus item event's list (UIPayItemEventList: the opening window, the event's title, the present box note, the
+			// rows' parent and the close button) and one bonus of it (UIPayItemEventListPanel: its number, name, count, icons and
+			// issued mark).
+			Placeholders.Register("Pay/UIPopUpCoinEventItem", root =>
+			{
+				const string WINDOW = "Root/PopUP_CoinItem/";
+				Placeholders.Build(root, WINDOW + "Label_Title:UILabel", WINDOW + "Label_PresentBox:UILabel", WINDOW + "List");
+				Placeholders.Buttons(root, root, WINDOW + "Button_Close:onClose");
+				UIPayItemEventList list = root.AddComponent<UIPayItemEventList>();
+				Placeholders.Wire(list, "m_dialogAction", root.AddComponent<Dialog_DispAction>());
+				Placeholders.WireAll(list, root, "m_ListRootObject:" + WINDOW + "List", "m_LabelEventTitle:" + WINDOW + "Label_Title",
+					"m_PresentBox:" + WINDOW + "Label_PresentBox");
+			});
+			Placeholders.Register("Pay/CoinItem_List", root =>
+			{
+				Placeholders.Build(root, "Issued", "Label_Number:UILabel", "Label_ItemNumber:UILabel", "Label_ItemName:UILabel",
+					"Item_Dummy:UISprite", "Card_Dummy:UISprite");
+				Placeholders.WireAll(root.AddComponent<UIPayItemEventListPanel>(), root, "m_issuedObject:Issued", "m_LabelNumber:Label_Number",
+					"m_LabelItemNumber:Label_ItemNumber", "m_LabelItemName:Label_ItemName", "Item_Dummy:Item_Dummy", "Card_Dummy:Card_Dummy");
+			});
 			Placeholders.Register("Pay/UIPopUpAttention", root =>
 			{
 				Placeholders.Child(root, "Root");
@@ -57,9 +78,18 @@ namespace Player
 				"Screen_Pay/CoinBonus/Label_CoinBonus:UILabel", "Screen_Pay/CoinBonus/Label_CoinBonusCount:UILabel",
 				"Screen_Pay/CoinBonus/Label_CoinBonusLeftTime:UILabel", "Screen_Pay/CoinBonus/OtokuTextBG", "Screen_Pay/CoinEvent");
 			GameObject screen = ui.transform.FindChild("Screen_Pay").gameObject;
+			// The bonus item event's panel: its next bonus (texts, name, count, icons), the issued mark, the time left and the
+			// info button that lists the bonuses.
+			GameObject coinEvent = Placeholders.Child(screen, "CoinEvent");
+			Placeholders.Build(coinEvent, "Issued", "TextBG1", "TextBG2", "Label_NextText:UILabel", "Label_NextCoinNum:UILabel", "Label_LeftTime:UILabel",
+				"Label_ItemName:UILabel", "Label_ItemNum:UILabel", "Item_Dummy:UISprite", "Card_Dummy:UISprite");
+			Placeholders.Buttons(coinEvent, coinEvent, "Button_Info:OnTapInfoButton");
+			Placeholders.WireAll(coinEvent.AddComponent<UIPayItemEvent>(), coinEvent, "m_IssuedItemObject:Issued", "m_textBG1:TextBG1",
+				"m_textBG2:TextBG2", "m_LabelNextText:Label_NextText", "m_LabelNextCoinNum:Label_NextCoinNum", "m_LabelLeftTime:Label_LeftTime",
+				"m_LabelItameName:Label_ItemName", "m_LabelItameNum:Label_ItemNum", "Item_Dummy:Item_Dummy", "Card_Dummy:Card_Dummy");
 			Placeholders.WireAll(screen.AddComponent<Screen_Pay>(), screen, "m_LabelCoinBonus:CoinBonus/Label_CoinBonus",
 				"m_LabelCoinBonusCount:CoinBonus/Label_CoinBonusCount", "m_LabelCoinBonusLeftTime:CoinBonus/Label_CoinBonusLeftTime",
-				"m_OtokuTextBG:CoinBonus/OtokuTextBG", "m_CoinEventObject:CoinEvent", "m_CharaAnchorObject:Chara_Anchor");
+				"m_OtokuTextBG:CoinBonus/OtokuTextBG", "m_CoinEventObject:CoinEvent", "m_CharaAnchorObject:Chara_Anchor", "m_UIPayItemEvent:CoinEvent");
 
 			GameObject scene = new GameObject("ScenePay");
 			scene.SetActive(false);

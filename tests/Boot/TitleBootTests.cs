@@ -38,17 +38,22 @@ namespace Tests.Boot
 			Assert.True(ZALDENEXApp.SharedInstance.LocalData.Login.IsCreatePlayer);
 			Assert.Contains("[API] player_create", m_game.Log.ToString());
 
-			// Second start on the same device: the saved account logs in during the boot, the day's login bonus is offered.
+			// Second start on the same device: the saved account logs in during the boot, the day's login bonus is offered, then
+			// the seed's login campaign shows its present, which goes to the present box (beside the seed's one).
 			StringWriter log = EngineTest.Start("Title");
 			m_game.RunUntil(() => ZALDENEXApp.SharedInstance != null && ZALDENEXApp.SharedInstance.IsStartEnd);
 			Assert.Equal("Tester", GameMng.Inst.PlayerInfo.Name);
 			EngineRuntime.RunFrames(30);
 			PlayerHost.Execute("press " + PANEL + "Screen02_Title/Button_GameStart");
-			m_game.RunUntil(() => GameObject.Find(PANEL + "TUI_LoginBonus(Clone)/Bonus/Button_OK") != null);
-			PlayerHost.Execute("press " + PANEL + "TUI_LoginBonus(Clone)/Bonus/Button_OK");
+			m_game.RunUntil(() => GameObject.Find(GameSession.LOGIN_BONUS_OK) != null);
+			PlayerHost.Execute("press " + GameSession.LOGIN_BONUS_OK);
+			m_game.RunUntil(() => GameObject.Find(GameSession.LOGIN_CAMPAIGN_OK) != null);
+			Assert.Equal("Medicine x2", GameObject.Find(PANEL + "TUI_LoginCampaign(Clone)/Label_Item").GetComponent<UILabel>().text);
+			PlayerHost.Execute("press " + GameSession.LOGIN_CAMPAIGN_OK);
 			m_game.RunUntil(() => Application.loadedLevelName == "Home");
 			Assert.DoesNotContain("[API] player_create", log.ToString());
 			Assert.Contains("[API] loginbonus_gain", log.ToString());
+			Assert.Equal(2, GameMng.Inst.PlayerInfo.Present.ItemNum);
 
 			// Home runs on its blank map (the server's map pack) with no error, tells the new player (no field deck) to make a
 			// deck, and then the footer's access button leads on.

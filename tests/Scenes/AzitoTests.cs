@@ -201,14 +201,15 @@ namespace Tests.Scenes
 			game.PressAndWait(CONV + "Button_ConvStart", () => GameObject.Find(GameSession.DIALOG_OK) != null);
 		}
 
-		/// <summary>A new device takes over the seed's Mika with her transfer password: past the notice and the login bonus to Home.</summary>
+		/// <summary>
+		/// A new device takes over the seed's Mika with her transfer password: past the notice, the login bonus and the login
+		/// campaign to Home.
+		/// </summary>
 		private static void TransferMika(GameSession game)
 		{
 			BootToTransfer(game, "Mika", "mika2026");
 			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
-			game.RunUntil(() => GameObject.Find(GameSession.TITLE_PANEL + "TUI_LoginBonus(Clone)/Bonus/Button_OK") != null);
-			EngineRuntime.RunFrames(30);
-			PlayerHost.Execute("press " + GameSession.TITLE_PANEL + "TUI_LoginBonus(Clone)/Bonus/Button_OK");
+			game.PassLoginViews();
 			game.RunUntil(() => Application.loadedLevelName == "Home");
 		}
 

@@ -109,6 +109,8 @@ namespace Tests.Scenes
 				Assert.Null(GameObject.Find("UIPopUpAttention(Clone)"));
 				Assert.DoesNotContain("[API] coin_purchase_googleplay", game.Log.ToString().Substring(before));
 				Assert.Equal(3000, GameMng.Inst.PlayerInfo.Value.Coin);
+				// The seed's bonus item event gives a bonus each 1000 coins bought: three more presents beside the seed's one.
+				Assert.Equal(4, GameMng.Inst.PlayerInfo.Present.ItemNum);
 				Assert.DoesNotContain("[Exception]", game.Log.ToString());
 			}
 			finally

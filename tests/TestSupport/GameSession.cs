@@ -18,6 +18,8 @@ namespace Tests.TestSupport
 		public const string TITLE_PANEL = "UI_Title/Camera/Anchor/Panel/";
 		public const string NAME_INPUT = TITLE_PANEL + "Screen03_User/NameInput/Input";
 		public const string NAME_NEXT = TITLE_PANEL + "Screen03_User/NameInput/Button_Next";
+		public const string LOGIN_BONUS_OK = TITLE_PANEL + "TUI_LoginBonus(Clone)/Bonus/Button_OK";
+		public const string LOGIN_CAMPAIGN_OK = TITLE_PANEL + "TUI_LoginCampaign(Clone)/Button_OK";
 		public const string DIALOG_OK = "Dialog_SystemOk(Clone)";
 		public const string DIALOG_YES_NO = "Dialog_SystemYesNo(Clone)";
 		public const string MISSION_BUTTONS = "UI_MissionVer2/Camera/Panel/UI_3DBtn/";
@@ -117,16 +119,27 @@ namespace Tests.TestSupport
 
 		/// <summary>
 		/// The player's next start on the same device and server: Title's boot and its start button, past the day's login bonus
-		/// if it is offered (game.Log logs from the new start).
+		/// and login campaign if they are offered (game.Log logs from the new start).
 		/// </summary>
 		public void Restart()
 		{
 			BootToTitle();
 			PlayerHost.Execute("press " + TITLE_PANEL + "Screen02_Title/Button_GameStart");
-			RunUntil(() => Application.loadedLevelName != "Title" || GameObject.Find(TITLE_PANEL + "TUI_LoginBonus(Clone)/Bonus/Button_OK") != null);
+			PassLoginViews();
+		}
+
+		/// <summary>Runs the title on past the day's login bonus and then login campaign views (OK pressed on each that shows).</summary>
+		public void PassLoginViews()
+		{
+			RunUntil(() => Application.loadedLevelName != "Title" || GameObject.Find(LOGIN_BONUS_OK) != null || GameObject.Find(LOGIN_CAMPAIGN_OK) != null);
+			if (GameObject.Find(LOGIN_BONUS_OK) != null)
+			{
+				PlayerHost.Execute("press " + LOGIN_BONUS_OK);
+				RunUntil(() => Application.loadedLevelName != "Title" || GameObject.Find(LOGIN_CAMPAIGN_OK) != null);
+			}
 			if (Application.loadedLevelName == "Title")
 			{
-				PlayerHost.Execute("press " + TITLE_PANEL + "TUI_LoginBonus(Clone)/Bonus/Button_OK");
+				PlayerHost.Execute("press " + LOGIN_CAMPAIGN_OK);
 			}
 		}
 
