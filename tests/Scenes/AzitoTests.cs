@@ -527,5 +527,24 @@ namespace Tests.Scenes
 			Assert.Equal(GameDefine.EConfigScope.eRare, saved.Config.Scope);
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}
+
+		[Fact]
+		public void AnInboxLongerThanAPageShowsTheServersNextPageAndComesBack()
+		{
+			using var game = new GameSession(seedFile: "seed-lists.json");
+			ToAzito(game);
+			OpenTab<UIAcPanelMailR>(game, "btn_mail");
+			// The lists seed's 21 mails: a page of 20 (message_get_list offset 0, count 20) and the next button.
+			const string GRID = "UIMailRecieve(Clone)/Mail_List/Grid/";
+			Assert.Equal(20, Object.FindObjectsOfType(typeof(UIAcPanelMailR)).Length);
+
+			// The next page (offset 20) holds the oldest mail alone, after the back button; back shows the first 20 again.
+			game.PressAndWait(GRID + "z_List_BackNext_2line(Clone)/Button_Next50", () => GameObject.Find(GRID + " List_BackNext_2line(Clone)") != null);
+			Assert.Equal("Mail 20.", Find<UIAcPanelMailR>().Info.Message);
+			Assert.Single(Object.FindObjectsOfType(typeof(UIAcPanelMailR)));
+			game.PressAndWait(GRID + " List_BackNext_2line(Clone)/Button_Back50", () => GameObject.Find(GRID + "z_List_BackNext_2line(Clone)") != null);
+			Assert.Equal(20, Object.FindObjectsOfType(typeof(UIAcPanelMailR)).Length);
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
 	}
 }
