@@ -215,14 +215,15 @@ namespace Tests.Scenes
 			game.PressAndWait(CONV + "Button_ConvStart", () => GameObject.Find(GameSession.DIALOG_OK) != null);
 		}
 
-		/// <summary>A new device takes over the seed's Mika with her transfer password: past the notice and the login bonus to Home.</summary>
+		/// <summary>
+		/// A new device takes over the seed's Mika with her transfer password: past the notice, the login bonus and the login
+		/// campaign to Home.
+		/// </summary>
 		private static void TransferMika(GameSession game)
 		{
 			BootToTransfer(game, "Mika", "mika2026");
 			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
-			game.RunUntil(() => GameObject.Find(GameSession.TITLE_PANEL + "TUI_LoginBonus(Clone)/Bonus/Button_OK") != null);
-			EngineRuntime.RunFrames(30);
-			PlayerHost.Execute("press " + GameSession.TITLE_PANEL + "TUI_LoginBonus(Clone)/Bonus/Button_OK");
+			game.PassLoginViews();
 			game.RunUntil(() => Application.loadedLevelName == "Home");
 		}
 
@@ -552,6 +553,25 @@ namespace Tests.Scenes
 			Assert.Contains("[API] friend_get_list", game.Log.ToString());
 			// The device is usable again: its present tab lists the present box.
 			OpenTab<AcPanelPresentR>(game, "btn_present");
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
+		[Fact]
+		public void AnInboxLongerThanAPageShowsTheServersNextPageAndComesBack()
+		{
+			using var game = new GameSession(seedFile: "seed-lists.json");
+			ToAzito(game);
+			OpenTab<UIAcPanelMailR>(game, "btn_mail");
+			// The lists seed's 21 mails: a page of 20 (message_get_list offset 0, count 20) and the next button.
+			const string GRID = "UIMailRecieve(Clone)/Mail_List/Grid/";
+			Assert.Equal(20, Object.FindObjectsOfType(typeof(UIAcPanelMailR)).Length);
+
+			// The next page (offset 20) holds the oldest mail alone, after the back button; back shows the first 20 again.
+			game.PressAndWait(GRID + "z_List_BackNext_2line(Clone)/Button_Next50", () => GameObject.Find(GRID + " List_BackNext_2line(Clone)") != null);
+			Assert.Equal("Mail 20.", Find<UIAcPanelMailR>().Info.Message);
+			Assert.Single(Object.FindObjectsOfType(typeof(UIAcPanelMailR)));
+			game.PressAndWait(GRID + " List_BackNext_2line(Clone)/Button_Back50", () => GameObject.Find(GRID + "z_List_BackNext_2line(Clone)") != null);
+			Assert.Equal(20, Object.FindObjectsOfType(typeof(UIAcPanelMailR)).Length);
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}
 	}
