@@ -16,9 +16,10 @@ namespace GameServer
 	/// event (mission_process, success 1) gives what it holds once; a failed pit or bomb, and a wrong shortcut taken, cost
 	/// TRAP_GP; a failed sensor fights the floor's battle of its value (Tm_mission_floor event_battle_id, Tm_mission_event_battle);
 	/// entering a room with an enemy fights the player's field deck against the enemy's cards (Tm_mission_enemy, BattleWriter)
-	/// and a win counts for the quest's clear enemies; a room without one is done once entered (a camp gives the energy back up
-	/// to its top, a byway leads to its skip); entering the last room clears the mission when the quest's clear enemies are
-	/// beaten (the quest is then cleared; its reward is received on the quest board, quest_gain_bonus in GameApiQuest.cs) and
+	/// and a win counts for the quest's clear enemies and gives what the room's hex holds, the first time; a room without one is
+	/// done once entered (a camp gives the energy back up to its top, a byway leads to its skip); entering the last room (its
+	/// enemy, a boss, fought first: a lost battle leaves the mission running) clears the mission when the quest's clear enemies
+	/// are beaten (the quest is then cleared; its reward is received on the quest board, quest_gain_bonus in GameApiQuest.cs) and
 	/// fails it otherwise. The exp given raises the player's level by Tm_player_levelup (AddPlayerExp); the replies carry the
 	/// player's RocPlayerSync. A quest whose time (LeastTime seconds from its start date) runs out is over time (eTimerOver) in
 	/// the next mission reply (quest_giveup then gives it up).
@@ -224,8 +225,9 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Enters the current hex's room (room_index): a room with an enemy is fought (RocBattle); the
-		/// last room clears the mission or, with the quest's clear enemies not all beaten, fails it.
+		/// Enters the current hex's room (room_index): a room with an enemy is fought (RocBattle), its first win giving what its
+		/// hex holds; the last room, its battle won if it has one, clears the mission or, with the quest's clear enemies not all
+		/// beaten, fails it.
 		/// </summary>
 		private ApiReply MissionEnter(Player player, ApiRequest request)
 		{
@@ -239,8 +241,28 @@ namespace GameServer
 			}
 			Dictionary<string, object> step = NewMissionStep(player);
 			List<object> battle = null;
+			bool won = false;
+			bool last = hex.GetProperty("event").GetInt32() == HEX_LAST_ROOM;
 			int enemyId = RoomEnemy(run, roomIndex);
-			if (hex.GetProperty("event").GetInt32() == HEX_LAST_ROOM)
+			if (enemyId != 0)
+			{
+				bool first = !run.WonRooms.Contains(roomIndex);
+				battle = FightMissionRoom(player, run, roomIndex, enemyId, out won);
+				if (won)
+				{
+					CountClearEnemy(player, run, enemyId);
+				}
+				if (won && first)
+				{
+					GiveHexReward(player, step, hex);
+				}
+			}
+			else if (!last)
+			{
+				EnterMissionRoom(player, run, hex, roomIndex);
+			}
+			// The last room ends the mission once entered (a boss room once its battle is won).
+			if (last && (enemyId == 0 || won))
 			{
 				if (IsMissionCleared(player, run))
 				{
@@ -252,19 +274,6 @@ namespace GameServer
 					UpdateMissionQuest(player, run.QuestId, fields => fields[QUEST_STATE] = MISSION_QUEST_FAILED);
 				}
 				player.Missions.Remove(run.ScenarioId);
-			}
-			else if (enemyId != 0)
-			{
-				bool won;
-				battle = FightMissionRoom(player, run, roomIndex, enemyId, out won);
-				if (won)
-				{
-					CountClearEnemy(player, run, enemyId);
-				}
-			}
-			else
-			{
-				EnterMissionRoom(player, run, hex, roomIndex);
 			}
 			ApiReply reply = MissionReply(player, run, EndMissionStep(player, step));
 			if (battle != null)
