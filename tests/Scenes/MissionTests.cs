@@ -1,8 +1,8 @@
 // The mission jobs of 003: a started mission quest is walked from Home's quest building (junction, treasure, battle room, exit),
 // the battle room's card battle is replayed and returns to the mission, the cleared quest's reward is received on the quest
 // board (to the present box), the junction's other way passes the floor's corridor events and rooms (and the player's level
-// rises), the title goes back into a mission left open, a
-// mission is left (retreat) and its quest given up, and a mission whose quest ran out of time gives it up itself.
+// rises), another quest's boss at its floor's exit is fought and its win raises the level, the title goes back into a mission
+// left open, a mission is left (retreat) and its quest given up, and a mission whose quest ran out of time gives it up itself.
 using System;
 using System.Linq;
 using Player;
@@ -22,6 +22,8 @@ namespace Tests.Scenes
 		/// <summary>The mission's message window's button.</summary>
 		private const string WINDOW = "MUIWnd(Clone)/Button";
 		private const int MISSION_QUEST = 2;
+		/// <summary>The mission quest whose floor ends at the bosses' exits.</summary>
+		private const int BOSS_QUEST = 4;
 		/// <summary>A present of a quest's reward (ServerDefine.PRESENT_SENDTYPE_QUEST).</summary>
 		private const int QUEST_PRESENT = 6;
 
@@ -29,15 +31,9 @@ namespace Tests.Scenes
 		public void TheQuestBuildingLeadsThroughTheMissionAndItsCardBattle()
 		{
 			using var game = new GameSession();
-			game.RegisterToHome("Walker");
-			StartMissionQuest(game);
-			game.MakeFieldDeck();
-			int atHome = game.Log.ToString().Length;
 
 			// The quest building's arrow enters the mission; a step leads to the junction, whose left way leads to the treasure.
-			EnterMission(game);
-			game.PressWhenShown(GameSession.MISSION_BUTTONS + "Btn_Walk");
-			game.PressWhenShown(GameSession.MISSION_BUTTONS + "Btn_JunctionL");
+			int atHome = TakeTheJunctionsLeftWay(game, "Walker", "No0002");
 			game.PressWhenShown("UIMDummyBtn(Clone)/Button");
 			game.RunUntil(() => GameObject.Find("UITextTreasure(Clone)") != null);
 			EngineRuntime.RunFrames(60);
@@ -158,6 +154,26 @@ namespace Tests.Scenes
 		}
 
 		[Fact]
+		public void TheExitsBossIsFoughtAndItsWinRaisesTheLevelAndClearsTheMission()
+		{
+			using var game = new GameSession();
+			int atHome = TakeTheJunctionsLeftWay(game, "Slayer", "No0003");
+
+			// The junction's left way ends at the boss's exit: the walk button enters it, the server fights its zombies, and the
+			// won battle's exp (its hex's) raises the level, shown after the battle's result.
+			game.FightTheMissionsRoom("Btn_Walk");
+			game.RunUntil(() => GameObject.Find("UILevelup(Clone)") != null);
+			Assert.Equal(2, GameMng.Inst.PlayerInfo.Level);
+
+			// Back in the mission, the won exit clears it: the quest is cleared and the player is back Home.
+			game.RunUntil(() => Application.loadedLevelName == "Home");
+			Assert.Equal(QuestDefine.EState.eClear, QuestInfoMng.Inst.GetQuestInfo(BOSS_QUEST).QuestState);
+			string log = game.Log.ToString().Substring(atHome);
+			AssertInOrder(log, "hex:2 type:eLastRoom value:1 ", "[API] mission_enter", "[Scene] CardBattle", "[Scene] Mission", "[Scene] Home");
+			GameSession.AssertRanClean(log);
+		}
+
+		[Fact]
 		public void TheTitleGoesBackIntoAMissionLeftOpen()
 		{
 			using var game = new GameSession();
@@ -233,19 +249,38 @@ namespace Tests.Scenes
 			GameSession.AssertRanClean(log);
 		}
 
-		/// <summary>Takes the seed's mission quest (No. 2) on the quest board and goes back Home, where its building shows the arrow.</summary>
-		private static void StartMissionQuest(GameSession game)
+		/// <summary>
+		/// Takes a mission quest of the seed (by its number on the board: No. 2, or No. 3 with the bosses' exits) on the quest board
+		/// and goes back Home, where its building shows the arrow.
+		/// </summary>
+		private static void StartMissionQuest(GameSession game, string number = "No0002")
 		{
 			ToQuestBoard(game);
-			game.PressWhenShown(QUEST_PANEL + "List/Quest_List_Quest/Quest_Grid/uncheck_No0002");
+			game.PressWhenShown(QUEST_PANEL + "List/Quest_List_Quest/Quest_Grid/uncheck_" + number);
 			game.PressWhenShown(QUEST_DETAIL + "Button_ReceiveOrder");
 			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_YES_NO) != null);
 			PlayerHost.Execute("send " + GameSession.DIALOG_YES_NO + " onYes");
-			game.RunUntil(() => GameObject.Find(QUEST_PANEL + "List/Quest_List_Quest/Quest_Grid/exec_No0002") != null);
+			game.RunUntil(() => GameObject.Find(QUEST_PANEL + "List/Quest_List_Quest/Quest_Grid/exec_" + number) != null);
 			game.PressWhenShown(QUEST_PANEL + "InfoBar(Clone)/Right_Anchor_Battery/Button_Back");
 			game.PressWhenShown(QUEST_PANEL + "InfoBar(Clone)/Right_Anchor_Battery/Button_Back");
 			game.RunUntil(() => Application.loadedLevelName == "Home" && GameObject.Find(ARROW) != null);
 			EngineRuntime.RunFrames(100);
+		}
+
+		/// <summary>
+		/// A new player (named name) with a field deck takes the mission quest of the number, enters its mission and takes the
+		/// junction's left way; the log's length at Home before the mission.
+		/// </summary>
+		private static int TakeTheJunctionsLeftWay(GameSession game, string name, string number)
+		{
+			game.RegisterToHome(name);
+			StartMissionQuest(game, number);
+			game.MakeFieldDeck();
+			int atHome = game.Log.ToString().Length;
+			EnterMission(game);
+			game.PressWhenShown(GameSession.MISSION_BUTTONS + "Btn_Walk");
+			game.PressWhenShown(GameSession.MISSION_BUTTONS + "Btn_JunctionL");
+			return atHome;
 		}
 
 		/// <summary>The footer's bar button to the quest board, and its quest list.</summary>

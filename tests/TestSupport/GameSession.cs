@@ -216,12 +216,12 @@ namespace Tests.TestSupport
 		}
 
 		/// <summary>
-		/// In a mission, the battle room's door: its zombie's talk read on into the card battle, played up to the result's next
-		/// button, which is pressed.
+		/// In a mission, the battle room's door (or the button that enters the room, e.g. Btn_Walk at a boss's exit): its
+		/// zombie's talk read on into the card battle, played up to the result's next button, which is pressed.
 		/// </summary>
-		public void FightTheMissionsRoom()
+		public void FightTheMissionsRoom(string door = "Btn_DoorR")
 		{
-			PressWhenShown(MISSION_BUTTONS + "Btn_DoorR");
+			PressWhenShown(MISSION_BUTTONS + door);
 			RunUntil(() => GameObject.Find("RoomScr/Mdl_Enemy") != null);
 			EngineRuntime.RunFrames(60);
 			PlayerHost.Execute("swipe 480 320 480 320");
