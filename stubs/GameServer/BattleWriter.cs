@@ -9,7 +9,7 @@ namespace GameServer
 	/// Fights two decks by the plain rules of BattleFight (the cards' stats and their Tm_ability abilities) and writes the
 	/// battle log lines the client's BattleLogAnalyzer reads. Fight gives the battle as the RocBattle record (for a mission
 	/// room, the arena or a practice battle: two decks in, the record out); CardFighter makes a deck's card from the seed's
-	/// card and ability tables.
+	/// card and ability tables (a player's card with its equip's effects).
 	/// </summary>
 	public static class BattleWriter
 	{
@@ -23,6 +23,13 @@ namespace GameServer
 
 		/// <summary>A card's stats as Tm_card and Tm_card_personality name them, in the order of CardFighter's gem points.</summary>
 		private static readonly string[] STATS = { "hp", "mp", "atk", "def", "spd", "int" };
+
+		/// <summary>An equip's effect slots (Tm_equip equip_eff_0..5).</summary>
+		private const int EQUIP_EFFECTS = 6;
+
+		/// <summary>The Tm_equip_effect types that add to a card's stat: an absolute value, a percent of it (ServerDefine).</summary>
+		private const int EQUIP_EFFECT_ABS = 100;
+		private const int EQUIP_EFFECT_RATIO = 101;
 
 		/// <summary>One card of a deck as it fights: its stats and abilities.</summary>
 		public class Fighter
@@ -156,11 +163,53 @@ namespace GameServer
 			return new Fighter(values[0], values[1], values[2], values[3], values[4], values[5], abilities);
 		}
 
-		/// <summary>A player's card as it fights (CardFighter with its gem points and its three ability slots).</summary>
-		public static Fighter CardFighter(Seed seed, PlayerCard card)
+		/// <summary>
+		/// A player's card as it fights (CardFighter with its gem points and its three ability slots), with what the player's
+		/// equip it wears adds to each stat (EquipStatus), as the client's CardInfo adds its equip.
+		/// </summary>
+		public static Fighter CardFighter(Seed seed, Player player, PlayerCard card)
 		{
-			return CardFighter(seed, card.TemplateId, card.Personality, card.Level, new[] { card.ExtHp, card.ExtMp, card.ExtAtk, card.ExtDef, card.ExtSpd, card.ExtInt },
+			Fighter fighter = CardFighter(seed, card.TemplateId, card.Personality, card.Level, new[] { card.ExtHp, card.ExtMp, card.ExtAtk, card.ExtDef, card.ExtSpd, card.ExtInt },
 				card.Ability0, card.Ability1, card.Ability2);
+			PlayerEquip equip;
+			if (!player.Equips.TryGetValue(card.EquipIndex, out equip))
+			{
+				return fighter;
+			}
+			int[] values = { fighter.Hp, fighter.Mp, fighter.Atk, fighter.Def, fighter.Spd, fighter.Int };
+			for (int i = 0; i < values.Length; i++)
+			{
+				values[i] += EquipStatus(seed, equip, i, values[i]);
+			}
+			return new Fighter(values[0], values[1], values[2], values[3], values[4], values[5], fighter.Abilities);
+		}
+
+		/// <summary>
+		/// The client's EquipEffect.GetEffectCardStatus: what an equip adds to the card's stat target (in STATS order) of value.
+		/// Each Tm_equip_effect row of its Tm_equip equip_eff_0..5 on that target gives (effect_0_init + (level - 1) *
+		/// effect_0_diff) / 100: the absolute ones (type 100) are added, the ratio ones (type 101) are percent of value; rounded down.
+		/// </summary>
+		private static int EquipStatus(Seed seed, PlayerEquip equip, int target, int value)
+		{
+			float abs = 0;
+			float ratio = 0;
+			JsonElement row;
+			JsonElement effect;
+			if (!seed.TryGetRow("Tm_equip", "equip_template_id", equip.TemplateId, out row))
+			{
+				return 0;
+			}
+			for (int slot = 0; slot < EQUIP_EFFECTS; slot++)
+			{
+				if (seed.TryGetRow("Tm_equip_effect", "equip_effect_template_id", row[seed.GetColumn("Tm_equip", "equip_eff_" + slot)].GetInt32(), out effect))
+				{
+					Func<string, int> column = name => effect[seed.GetColumn("Tm_equip_effect", name)].GetInt32();
+					float result = (column("effect_0_init") + (equip.Level - 1) * column("effect_0_diff")) / 100f;
+					abs += column("target") == target && column("type") == EQUIP_EFFECT_ABS ? result : 0;
+					ratio += column("target") == target && column("type") == EQUIP_EFFECT_RATIO ? result : 0;
+				}
+			}
+			return (int)Math.Floor(value * (ratio / 100) + abs);
 		}
 
 		/// <summary>The client's CardInfo.GetStatusVal: min at level 1 rising evenly to max at levelMax, times ratio percent, rounded down.</summary>

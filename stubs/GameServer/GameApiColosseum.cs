@@ -249,7 +249,7 @@ namespace GameServer
 			List<BattleWriter.Fighter> deck = new List<BattleWriter.Fighter>();
 			foreach (PlayerCard card in ColosseumDeckCards(player))
 			{
-				deck.Add(BattleWriter.CardFighter(m_seed, card));
+				deck.Add(BattleWriter.CardFighter(m_seed, player, card));
 			}
 			int winner;
 			List<object> battle = BattleWriter.Fight(m_seed, deck, RivalFighters(templateId, league.Index, league.Rivals[session]), out winner);

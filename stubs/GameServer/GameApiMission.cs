@@ -513,7 +513,7 @@ namespace GameServer
 			List<BattleWriter.Fighter> deck = new List<BattleWriter.Fighter>();
 			foreach (PlayerCard card in FieldDeckCards(player))
 			{
-				deck.Add(BattleWriter.CardFighter(m_seed, card));
+				deck.Add(BattleWriter.CardFighter(m_seed, player, card));
 			}
 			List<BattleWriter.Fighter> enemies = new List<BattleWriter.Fighter>();
 			JsonElement enemy;

@@ -186,6 +186,9 @@ namespace Tests.Scenes
 		public void ARivalsBattleIsReplayedAndTheSessionsResultGivesThePointsAndRank()
 		{
 			using GameSession game = PlayerWithDecks("Fighter", new[] { 0, 1, 2 });
+			// Digger wears gear 1 (ATK 10): the server fights it with the gear as the client counts it, so Roar's rise reads 10.
+			Assert.True(game.Request(GameMng.Inst.PlayerInfo.Equip.ReqEquipGetList));
+			Assert.True(game.Request(done => ZALDENEXNetManager.SharedInstance.NetAPI.Card.RequestCardEquip(3, 1, done)));
 			OpenArena(game);
 			JoinLeague(game, 0);
 			int atRivals = game.Log.ToString().Length;
