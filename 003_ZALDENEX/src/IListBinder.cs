@@ -26,13 +26,13 @@ public abstract class IListBinder<T>
 	public bool isPrev { get { return Index > 0; } }
 
 	/// <summary>
-	/// The entries of the page shown, or all loaded entries.
+	/// The entries of the page shown (none when it is past the loaded entries), or all loaded entries.
 	/// </summary>
 	public T[] GetList(bool isAll)
 	{
 		if (isAll) return m_List.ToArray();
 		int begin = Index * GetListParIndex();
-		if (begin >= m_List.Count) begin = Math.Max(0, m_List.Count - GetListParIndex());
+		if (begin >= m_List.Count) return new T[0];
 		int count = Math.Min(GetListParIndex(), m_List.Count - begin);
 		return m_List.GetRange(begin, count).ToArray();
 	}

@@ -572,6 +572,17 @@ namespace Tests.Scenes
 			Assert.Single(Object.FindObjectsOfType(typeof(UIAcPanelMailR)));
 			game.PressAndWait(GRID + " List_BackNext_2line(Clone)/Button_Back50", () => GameObject.Find(GRID + "z_List_BackNext_2line(Clone)") != null);
 			Assert.Equal(20, Object.FindObjectsOfType(typeof(UIAcPanelMailR)).Length);
+
+			// The 51 presents' second page holds one; received, its page is empty and the box goes back to page 1: 50 rows, no page buttons.
+			OpenTab<AcPanelPresentR>(game, "btn_present");
+			const string BOX = "UIPresentRecieve(Clone)/Present_List/Grid/";
+			game.PressAndWait(BOX + "z_List_BackNext_2line(Clone)/Button_Next50", () => GameObject.Find(BOX + " List_BackNext_2line(Clone)") != null);
+			game.PressAndWait(PathOf(Find<AcPanelPresentR>()), () => GameObject.Find("UIPresentWndR(Clone)/Button_Enter") != null);
+			game.PressAndWait("UIPresentWndR(Clone)/Button_Enter", () => GameObject.Find(GameSession.DIALOG_OK) != null);
+			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+			game.RunUntil(() => Object.FindObjectsOfType(typeof(AcPanelPresentR)).Length == 50);
+			Assert.Null(GameObject.Find(BOX + " List_BackNext_2line(Clone)"));
+			Assert.Null(GameObject.Find(BOX + "z_List_BackNext_2line(Clone)"));
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}
 	}
