@@ -1,6 +1,6 @@
 // The placeholder prefabs of 003_ZALDENEX's stage gimmicks in a hunt (UIGimmickMng): the casino's slot and its bonus, the
 // carrier's relief goods and their bonus, the ball park's pitcher, ball and hit, the prison's dog house and dog, and the map of the
-// ball park; the metro's screen is made by the code itself (PrefabView) when no prefab backs it.
+// ball park, and the metro's screen with its grenade button.
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
@@ -15,7 +15,7 @@ namespace Player
 	/// both sides, the hit effect, the extra-inning texts, the pitching machine's sight, tanks and buttons, and the home run),
 	/// the hit texts, the dust, the ball, the pitcher and ball icon models, and the map "Hunt004" with its inset camera. Prison:
 	/// "UI_Prison" (UIGimmickPrison with the dog effect's count and dog button), the dog house model standing in the sight, and
-	/// the dog.
+	/// the dog. Metro: "UI_MetroEx" (UIGimmickMetroEx with its grenade button, off until a card is taken).
 	/// </summary>
 	internal static class Scenes003HuntGimmick
 	{
@@ -82,6 +82,13 @@ namespace Player
 				box.size = new Vector3(2f, 2f, 2f);
 			});
 			Placeholders.Register("ePrisonDogNl.prefab");
+
+			// The grenade button is off until a card taken turns it on (SceneHunt), and off again while a hit stuns the hunter.
+			Placeholders.Register("Hunt/Gimmick/MetroEx/UI_MetroEx", root =>
+			{
+				root.AddComponent<UIGimmickMetroEx>();
+				Placeholders.Child(root, "Button_Grenade").SetActive(false);
+			});
 		}
 
 		/// <summary>

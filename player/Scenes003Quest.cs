@@ -9,7 +9,7 @@ namespace Player
 	/// screen QUIFront, the list QUIList with its tab buttons, lists and grids, the detail QUIDetail, the fame level-up
 	/// direction and the cover) and the SceneQuest object. "ZombieSelect": "UI_ZombieSelect" (ZombieSelectUIMng, its mode
 	/// buttons in ZombieMergeDefine.EMode order and Button_Back) and the SceneZombieSelect object. Placeholder prefabs: the
-	/// limited list "Quest/UIQuest_Limited" and a random-reward quest's reward window.
+	/// limited list "Quest/UIQuest_Limited", a random-reward quest's reward window and its drawn lot.
 	/// </summary>
 	internal static class Scenes003Quest
 	{
@@ -101,6 +101,10 @@ namespace Player
 			Placeholders.Register("Quest/Eng/UIQuestStart", "Label_questname:UILabel");
 			// The completion direction of a received reward: no animations, so it ends at once (a quest with no reward lot).
 			Placeholders.Register("Quest/UIQuestComplete");
+			// A random-reward quest's drawn lot (UIRewardGet, normal and lucky): its effect's animator and a root for one, two and
+			// three rewards (ItemRoot: the root, its reward icons, item and card, and its tween).
+			Placeholders.Register("Quest/UIRewardGet_Normal", BuildRewardGet);
+			Placeholders.Register("Quest/UIRewardGet_Special", BuildRewardGet);
 			Placeholders.Register("Quest/UIQuest_Limited", root =>
 			{
 				Placeholders.Build(root,
@@ -111,6 +115,30 @@ namespace Player
 					LIMITED + "Scroll Bar:UIScrollBar");
 				Placeholders.Wire(root.AddComponent<QUILimitList>(), "QuestTabButtons", new UIPSP2TabSwitch[0]);
 			});
+		}
+
+		/// <summary>The drawn lot's screen: UIRewardGet with its effect's animator and a root for each count of rewards (1 to 3).</summary>
+		private static void BuildRewardGet(GameObject root)
+		{
+			Placeholders.Build(root, "Effect:Animator");
+			UIRewardGet.ItemRoot[] roots = new UIRewardGet.ItemRoot[3];
+			for (int j = 0; j < roots.Length; j++)
+			{
+				GameObject item = Placeholders.Child(root, "Item" + (j + 1));
+				roots[j] = new UIRewardGet.ItemRoot();
+				roots[j].m_Root = item;
+				roots[j].m_Tween = item.AddComponent<TweenScale>();
+				roots[j].m_UISprite_Item = new UISprite[j + 1];
+				roots[j].m_UISprite_Card = new UISprite[j + 1];
+				for (int i = 0; i <= j; i++)
+				{
+					roots[j].m_UISprite_Item[i] = Placeholders.Child(item, "Reward" + i + "/Item").AddComponent<UISprite>();
+					roots[j].m_UISprite_Card[i] = Placeholders.Child(item, "Reward" + i + "/Card").AddComponent<UISprite>();
+				}
+			}
+			UIRewardGet get = root.AddComponent<UIRewardGet>();
+			Placeholders.Wire(get, "m_ItemRoot", roots);
+			Placeholders.WireAll(get, root, "m_effRootAnimator:Effect");
 		}
 
 		/// <summary>"Quest": "UI_Quest" with the root panel (QUIMng and its views) and the SceneQuest object.</summary>

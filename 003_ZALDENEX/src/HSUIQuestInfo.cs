@@ -23,7 +23,7 @@ public class HSUIQuestInfo : MCView
 	/// <summary>Reads the running (or cleared) hunt quest again.</summary>
 	public void UpdateQuestState()
 	{
-		m_Quest = QuestInfoMng.Inst.GetExecQuestByType( QuestDefine.EType.eHunt );
+		m_Quest = QuestInfoMng.Inst.GetQuest( QuestDefine.EType.eHunt, QuestDefine.EState.eExec, QuestDefine.EState.eClear );
 		UILabel label;
 		if( !Labels.TryGetValue( "Label_Quest", out label ) )
 		{

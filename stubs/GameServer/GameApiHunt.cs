@@ -239,8 +239,8 @@ namespace GameServer
 
 		/// <summary>
 		/// Ends the pending hunt of hunt_id: the cards of card_index_list_csv are won (RocHuntEnd), and the hunt is no
-		/// longer pending. No such hunt: a hunt request error; an index not in the lot, sent twice, or the charity card
-		/// with others: an invalid index.
+		/// longer pending; the kills count for the running campaign quest and the board's hunt quest. No such hunt: a hunt
+		/// request error; an index not in the lot, sent twice, or the charity card with others: an invalid index.
 		/// </summary>
 		private ApiReply HuntEnd(Player player, ApiRequest request)
 		{
@@ -282,6 +282,8 @@ namespace GameServer
 				hunt.Won[index] = given;
 			}
 			CountCampaignHunt(player, request, templateIds);
+			// The charity card (the lot's last, won only alone) is no kill.
+			CountQuestHunt(player, request, hunt.HuntId, won.Contains(hunt.Cards.Count - 1) ? new List<int>() : templateIds);
 
 			Dictionary<string, object> values = new Dictionary<string, object>();
 			values["CardList"] = cards;

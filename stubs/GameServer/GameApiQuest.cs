@@ -13,6 +13,8 @@ namespace GameServer
 	/// the quest's first completion, reward_1_* after it, as the board shows them), and a draw of its reward lot
 	/// (Tm_quest_reward_lot) if it has one, go to the present box as quest presents (the client takes them with
 	/// present_gain); its reward_exp_N is fame exp; the quest is complete (eComplete) and counts a completion (ArchiveCount).
+	/// A hunt quest under way counts the kills of hunt_end (CountQuestHunt) in its hunt progress and is cleared once its
+	/// Tm_quest_hunt row's counts are reached.
 	/// </summary>
 	public partial class GameApi
 	{
@@ -24,6 +26,10 @@ namespace GameServer
 		/// <summary>The reward pairs of a Tm_quest slot (reward_N_0, reward_N_1) and the goods of a reward lot (type_0 ... type_2).</summary>
 		private const int QUEST_REWARDS = 2;
 		private const int QUEST_LOT_GOODS = 3;
+		/// <summary>RocQuest's hunt progress field (RocHuntQuest list), Tm_quest's hunt type, and ServerClassCode.RocHuntQuest.</summary>
+		private const int QUEST_HUNT = 6;
+		private const int HUNT_QUEST_TYPE = 0;
+		private const int ROC_HUNT_QUEST = 56;
 
 		partial void RegisterQuest()
 		{
@@ -148,6 +154,77 @@ namespace GameServer
 				{ "DisposeList", new List<object>() }
 			}));
 			return reply;
+		}
+
+		/// <summary>
+		/// hunt_end of a hunt for the player's board quest under way (quest_template_id, of the hunt type) on its Tm_quest_hunt
+		/// row's ground (any ground when 0): each card won is a zombie killed and counts toward its card, rarity, attribute and
+		/// silhouettes where they are the row's; the gimmicks sent count too. Only the counts the row asks for rise, each up to
+		/// its row's count, into the quest's RocHuntQuest (class code, zombie, gimmick, silhouettes 0 to 2, card, rarity,
+		/// attribute); once all are reached the quest is cleared (its reward is received on the quest board).
+		/// </summary>
+		private void CountQuestHunt(Player player, ApiRequest request, int huntId, List<int> cardTemplateIds)
+		{
+			int questId = (int)request.GetLong("quest_template_id");
+			CheckMissionQuestTime(player, questId);
+			List<object> quest = FindMissionQuestFields(player, questId);
+			JsonElement row;
+			JsonElement hunt;
+			if (quest == null || MissionNumber(quest[QUEST_STATE]) != QUEST_EXEC || !m_seed.TryGetRow("Tm_quest", "quest_template_id", questId, out row)
+				|| GetInt("Tm_quest", row, "type") != HUNT_QUEST_TYPE
+				|| !m_seed.TryGetRow("Tm_quest_hunt", "hunt_seanario_id", GetInt("Tm_quest", row, "seanario_id"), out hunt))
+			{
+				return;
+			}
+			int ground = GetInt("Tm_quest_hunt", hunt, "hunt_template_id");
+			if (ground != 0 && ground != huntId)
+			{
+				return;
+			}
+			// Each RocHuntQuest count after the class code: its Tm_quest_hunt count, and the column naming what a won card must be
+			// to count ("" every card; null none, the gimmicks come with the request).
+			string[][] counts =
+			{
+				new[] { "count_zombie", "" }, new[] { "count_gimmick", null }, new[] { "count_silhouette_0", "silhouette_0" },
+				new[] { "count_silhouette_1", "silhouette_1" }, new[] { "count_silhouette_2", "silhouette_2" },
+				new[] { "count_card", "card_template_id" }, new[] { "count_rarity", "card_rarity" }, new[] { "count_attribute", "card_attribute" },
+			};
+			JsonElement stored = (JsonElement)quest[QUEST_HUNT];
+			long[] now = new long[counts.Length];
+			for (int i = 0; i < counts.Length; i++)
+			{
+				now[i] = stored.GetArrayLength() > 0 ? stored[0][i + 1].GetInt64() : 0;
+			}
+			now[1] += request.GetLong("count_gimmick");
+			foreach (int templateId in cardTemplateIds)
+			{
+				JsonElement card = GetTableRow("Tm_card", "card_template_id", templateId);
+				int silhouette = GetInt("Tm_card", card, "silhouette");
+				int[] told = { 0, 0, silhouette, silhouette, silhouette, templateId, GetInt("Tm_card", card, "rarity"), GetInt("Tm_card", card, "attribute") };
+				for (int i = 0; i < counts.Length; i++)
+				{
+					if (counts[i][1] == "" || (counts[i][1] != null && GetInt("Tm_quest_hunt", hunt, counts[i][1]) == told[i]))
+					{
+						now[i]++;
+					}
+				}
+			}
+			List<object> progress = new List<object> { ROC_HUNT_QUEST };
+			bool cleared = true;
+			for (int i = 0; i < counts.Length; i++)
+			{
+				int asked = GetInt("Tm_quest_hunt", hunt, counts[i][0]);
+				progress.Add(Math.Min(now[i], asked));
+				cleared &= now[i] >= asked;
+			}
+			UpdateMissionQuest(player, questId, fields =>
+			{
+				fields[QUEST_HUNT] = new List<object> { progress };
+				if (cleared)
+				{
+					fields[QUEST_STATE] = MISSION_QUEST_CLEAR;
+				}
+			});
 		}
 
 		/// <summary>Adds a reward of a table row (its type, template id and value columns) as a present entry; none for type 0.</summary>

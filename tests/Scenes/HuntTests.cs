@@ -1,8 +1,9 @@
 // The hunt of 003: Home's hunt button leads to the hunting-ground selection, a ground's normal course starts the hunt on
 // the server, the hunt is played (shots at the enemy in the sight, the won card put away) until its time is up, the
-// server gives the cards (hunt_end) and the result shows them; a hunt left unfinished is offered again at the next start; an
-// event ground's movie is watched (hunt_movie_play) before its courses, whose ticket pays its hunt; a course window shows the
-// ground's rare cards and its collection; the casino ground's medal zombie spins its slot, whose drum gives the bonus time.
+// server gives the cards (hunt_end, which counts the kill for the hunt quest taken) and the result shows them; a hunt left
+// unfinished is offered again at the next start; an event ground's movie is watched (hunt_movie_play) before its courses,
+// whose ticket pays its hunt; a course window shows the ground's rare cards and its collection; the casino ground's medal
+// zombie spins its slot, whose drum gives the bonus time.
 using System;
 using Player;
 using Tests.TestSupport;
@@ -46,6 +47,9 @@ namespace Tests.Scenes
 		{
 			using var game = new GameSession();
 			game.RegisterToHome("Shooter");
+			// The quest board's hunt quest ("Hunt 3 zombies") is taken first.
+			Assert.True(game.Request(done => ZALDENEXNetManager.SharedInstance.NetAPI.Quest.RequestQuestStart(1, (success, outOfDate) => done(success))));
+			Assert.True(game.Request(done => ZALDENEXNetManager.SharedInstance.NetAPI.Quest.RequestQuestGetList(done, true)));
 			StartHunt(game);
 			// The new player's free hunt paid for it.
 			Assert.Equal(0, GameMng.Inst.PlayerInfo.Value.FreeHuntTicket);
@@ -67,6 +71,9 @@ namespace Tests.Scenes
 			GameServer.Player hunter = game.Server.Api.FindPlayer(GameMng.Inst.PlayerInfo.PlayerID);
 			Assert.Null(hunter.Hunt);
 			Assert.Equal(4, hunter.Equips.Count);
+			// The kill counts for the hunt quest: the quest list read again shows 1 of its 3 zombies.
+			Assert.True(game.Request(done => ZALDENEXNetManager.SharedInstance.NetAPI.Quest.RequestQuestGetList(done, true)));
+			Assert.Equal(1, QuestInfoMng.Inst.GetQuestInfo(1).GetClearEnemyNowTotal_Hunt());
 
 			// The rare card (★★★) is offered to a friend: the talk is read, the friend of the list is chosen.
 			game.RunUntil(() =>
