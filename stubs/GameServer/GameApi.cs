@@ -262,10 +262,12 @@ namespace GameServer
 			return reply;
 		}
 
+		/// <summary>The login bonus's present of the player's index-th bonus day; Value0 is that day, as the title shows it.</summary>
 		private List<object> BuildPresent(JsonElement present, int index)
 		{
 			Dictionary<string, object> values = FieldValues(present);
 			values["Index"] = index;
+			values["Value0"] = index;
 			values["RegisterDate"] = UnixNow();
 			return m_seed.BuildRecord("RocPresentInfo", values);
 		}
