@@ -9,7 +9,7 @@ namespace Player
 	/// "MultiPlay": the SceneMultiCommon object with its SceneMultiCommonView (the UI hidden during the hunt, the scene's camera
 	/// and UI camera, the atlas loader). Placeholder prefabs: the map downloader, the campaign background and guide atlases,
 	/// the prepare scene (header, operation list, room list, matching room, operation window), its list rows, dialogs and
-	/// guide, the chat, reward and operation pull-down windows, and the Photon controller.
+	/// guide, the chat, reward and operation pull-down windows, the ammunition recovery window, and the Photon controller.
 	/// </summary>
 	internal static class Scenes003MultiPlay
 	{
@@ -121,6 +121,14 @@ namespace Player
 				Placeholders.WireAll(root.AddComponent<MultiHuntRewardWindow>(), root, "m_UIGridRewardWindow:List/Grid", "m_UIDraggablePanelRewardWindow:List");
 			});
 			Placeholders.Register(PREPARE + "Parts/List_Reward", BuildRewardBlock);
+			// The header's ammunition recovery: the packs held and the ammunition, the use and close buttons.
+			Placeholders.Register(PREPARE + "UIMH_VitalityRecoverShop", root =>
+			{
+				Placeholders.Build(root, "Label_PackNum:UILabel", "Label_Vitality:UILabel");
+				Placeholders.WireAll(root.AddComponent<UIMHVitalityRecoverShop>(), root, "m_LabelPackNum:Label_PackNum", "m_LabelVitality:Label_Vitality");
+				Placeholders.Button(root, "Button_Use", root, "onClickUse");
+				Placeholders.Button(root, "Button_Close", root, "onClickClose");
+			});
 			// One member slot of the matching room: name, face, leader/member text, sight colour (the fifth sprite), chat balloon.
 			Placeholders.Register(PREPARE + "Parts/List_member", root =>
 			{

@@ -18,9 +18,10 @@ namespace GameServer
 	///   crypt_key        the client's placeholder file key (Define.CRYPT_KEY) the map files are encrypted with
 	///   maps             by map file name ("{map_object_id}_{wave_index:00}"): the MHMapInfo fields the file holds
 	/// The ammunition (NowAmmunition, MaxAmmunition, HealingAmmunitionDate) starts from new_player; one point comes back
-	/// every 540 seconds up to the maximum, as the client counts it. A room is opened by its leader in two steps
-	/// (room_open_check reserves it with its conditions, room_open names its Photon room) and lives until room_close;
-	/// searches list the open rooms of other leaders that have not started and are not full.
+	/// every 540 seconds up to the maximum, as the client counts it; an ammunition pack (item_use) adds its value. A room
+	/// is opened by its leader in two steps (room_open_check reserves it with its conditions, room_open names its Photon
+	/// room) and lives until room_close; searches list the open rooms of other leaders that have not started and are not
+	/// full.
 	/// </summary>
 	public partial class GameApi
 	{
@@ -559,6 +560,19 @@ namespace GameServer
 			player.Values["NowAmmunition"] = now - cost;
 			player.Values["HealingAmmunitionDate"] = healDate;
 			return true;
+		}
+
+		/// <summary>
+		/// item_use of an ammunition pack: takes one and adds its value to the ammunition, counted first with the points
+		/// recovered up to now (as SpendAmmunition counts them). The sum may pass the maximum, as the client shows it (its
+		/// header's over icon); the client offers a pack only below the maximum.
+		/// </summary>
+		private ApiReply UseAmmunitionPack(Player player, int templateId, int value)
+		{
+			ConsumeItem(player, templateId, 1);
+			SpendAmmunition(player, 0);
+			player.Values["NowAmmunition"] = Convert.ToInt64(player.Get("NowAmmunition")) + value;
+			return ReplyWithItems(player, "RocPlayerAmmunition");
 		}
 
 		/// <summary>A column's value of the operation's Tm_multiplay_operation row.</summary>

@@ -20,8 +20,9 @@ namespace GameServer
 	///
 	/// Recovery: item_use of a healing item (Tm_item type 0) takes one and raises the energy (NowHp, with the time
 	/// recovery since HealingHpDate as the client counts it: a point each 180 s up to MaxHp) by the item's value, up to
-	/// MaxHp, and restarts the recovery clock. coin_consume sells the Tm_coin_shop_list row of item_template_id for its coin
-	/// price (free coins, CoinPresented, go first) and gives its gain; too few coins are refused.
+	/// MaxHp, and restarts the recovery clock; of an ammunition pack (type 11) it takes one and adds the item's value to the
+	/// co-op hunt's ammunition (UseAmmunitionPack). coin_consume sells the Tm_coin_shop_list row of item_template_id for its
+	/// coin price (free coins, CoinPresented, go first) and gives its gain; too few coins are refused.
 	///
 	/// Medal exchange: medal_get_medal_shop_list lists the player's exchanges of the seed's Tm_medal_shop_list offers
 	/// (RocMedalShop: the offer and how many times); medal_consume takes an offer's price in medals, gives its gain, and is
@@ -43,6 +44,8 @@ namespace GameServer
 		private const uint ERR_PLAYER_INSUFFICIENT_MEDAL = 0x8097;
 		// Tm_item type of healing items (ServerDefine.ITEM_TYPE_HEALING).
 		private const int ITEM_TYPE_HEALING = 0;
+		// Tm_item type of ammunition packs (ServerDefine.ITEM_TYPE_AMMUNITION_PACK).
+		private const int ITEM_TYPE_AMMUNITION_PACK = 0x0B;
 		// ServerDefine.PRESENT_TYPE_*: what a shop row or medal offer gives.
 		private const int PRESENT_TYPE_ITEM = 2;
 		private const int PRESENT_TYPE_COLOSSEUM_TICKET = 6;
@@ -194,7 +197,12 @@ namespace GameServer
 			{
 				return new ApiReply(ERR_ITEM_GET, player.PlayerId, player.SessionId);
 			}
-			if (GetInt("Tm_item", row, "type") != ITEM_TYPE_HEALING)
+			int type = GetInt("Tm_item", row, "type");
+			if (type == ITEM_TYPE_AMMUNITION_PACK)
+			{
+				return UseAmmunitionPack(player, item.TemplateId, GetInt("Tm_item", row, "value"));
+			}
+			if (type != ITEM_TYPE_HEALING)
 			{
 				return new ApiReply(ERR_ITEM_USE_TYPE, player.PlayerId, player.SessionId);
 			}

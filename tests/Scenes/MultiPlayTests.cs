@@ -1,7 +1,8 @@
 // The multiplay jobs of 003 (MultiPlay): Home's multi button leads to the co-op hunt's prepare scene (token, ammunition,
 // operations, map files); a room is opened on the server and in the Photon stand-in after Photon's custom authentication,
-// changed, kept alive and closed; rooms are searched; the hunt is started, its waves shot and its result rewarded; the
-// operation's rewards, the chat's phrases and the search's operation pull-down are shown.
+// changed, kept alive and closed; rooms are searched; the hunt is started, its waves shot and its result rewarded, and an
+// ammunition pack gives back the ammunition spent; the operation's rewards, the chat's phrases and the search's operation
+// pull-down are shown.
 using System.Collections.Generic;
 using System.IO;
 using GameServer;
@@ -19,6 +20,7 @@ namespace Tests.Scenes
 		private const string ROOM = PREPARE + "MatchingRoom/";
 		private const string SHOOT = "UIMH_Shooter(Clone)/R/Button_Shoot";
 		private const string RESULT_NEXT = "UI_MultiHuntResult/Common/Button_Next";
+		private const string RECOVER = "UIMH_VitalityRecoverShop(Clone)/";
 
 		/// <summary>
 		/// Home's multi button (token, ammunition, operations, map files) leads to MultiPlay; the guide shown the first time is
@@ -244,6 +246,17 @@ namespace Tests.Scenes
 			game.RunUntil(() => GameObject.Find(PREPARE + "SelectOperation/List/Grid/Operation0000") != null);
 			Assert.True(GameMng.Inst.MultiPlayInfo.OperationInfo[0].Cleared);
 			EngineRuntime.RunFrames(30);
+			// The header's recovery: the new player's ammunition pack (item_use) gives back the point the hunt spent.
+			game.PressAndWait(PREPARE + "Common/Button_Recover", () => GameObject.Find(RECOVER + "Button_Use") != null);
+			PlayerHost.Execute("press " + RECOVER + "Button_Use");
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_YES_NO) != null);
+			PlayerHost.Execute("send " + GameSession.DIALOG_YES_NO + " onYes");
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+			Assert.Equal("3/3", GameObject.Find(RECOVER + "Label_Vitality").GetComponent<UILabel>().text);
+			Assert.Equal(3, GameMng.Inst.MultiPlayInfo.AmmunitionNow);
+			Assert.Equal(0, GameMng.Inst.PlayerInfo.Value.Item.Ammunition.Item_Count);
+			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
+			game.RunUntil(() => GameObject.Find("UIMH_VitalityRecoverShop(Clone)") == null);
 			PlayerHost.Execute("press " + PREPARE + "Common/InfobarRoot/Infobar(Clone)/Right_Anchor_Battery/Button_Back");
 			game.RunUntil(() => Application.loadedLevelName == "Home");
 
