@@ -49,6 +49,8 @@ public class Localization : MonoBehaviour
 	{
 		s_Instance = this;
 		StartingLanguage = (Application.systemLanguage == SystemLanguage.Japanese) ? NCLanguage.Japanese : NCLanguage.English;
+		// The boot's first dialogs (app update, connection retry) come before BootLoad: the device's saved table serves them.
+		if (IsExistLocalStorage()) Parse(System.IO.File.ReadAllBytes(LocalFilePath));
 	}
 
 	void OnDestroy()
