@@ -14,6 +14,9 @@ public class HRQuestCheck : MonoBehaviour
 	/// <summary>The running hunt quest when the check was opened, or null.</summary>
 	public QuestInfo QuestInfo { get; private set; }
 
+	/// <summary>The quest was already cleared when the check was opened.</summary>
+	private bool m_WasClear;
+
 	/// <summary>A hunt quest runs with this hunt.</summary>
 	public bool isExec
 	{
@@ -37,12 +40,14 @@ public class HRQuestCheck : MonoBehaviour
 		s_Inst = obj.AddComponent<HRQuestCheck>();
 		QuestInfo campaign = GameMng.Inst.PlayerInfo.Campaign.GetActiveQuestByType( QuestDefine.EType.eHunt );
 		s_Inst.QuestInfo = ( campaign != null ) ? campaign : QuestInfoMng.Inst.GetExecQuestByType( QuestDefine.EType.eHunt );
+		s_Inst.m_WasClear = s_Inst.QuestInfo != null && s_Inst.QuestInfo.IsClear();
 		return s_Inst;
 	}
 
 	/// <summary>
-	/// After the hunt: when the quest is now cleared the player is told, then didEnd runs and the
-	/// check closes.
+	/// After the hunt: when this hunt cleared the quest (its target reached, eClear, or its reward
+	/// already taken, eComplete; hunt_end's reply brought its new state) the player is told, then
+	/// didEnd runs and the check closes.
 	/// </summary>
 	public void CompleteNotice( Action didEnd )
 	{
@@ -52,7 +57,7 @@ public class HRQuestCheck : MonoBehaviour
 		{
 			now = quest.IsCampaign ? GameMng.Inst.PlayerInfo.Campaign.GetQuestInfo( quest.ID ) : QuestInfoMng.Inst.GetQuestInfo( quest.ID );
 		}
-		if( now == null || now.QuestState != QuestDefine.EState.eComplete )
+		if( now == null || !now.IsClear() || m_WasClear )
 		{
 			Close( didEnd );
 			return;

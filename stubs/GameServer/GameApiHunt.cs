@@ -239,7 +239,8 @@ namespace GameServer
 
 		/// <summary>
 		/// Ends the pending hunt of hunt_id: the cards of card_index_list_csv are won (RocHuntEnd), and the hunt is no
-		/// longer pending; the kills count for the running campaign quest and the board's hunt quest. No such hunt: a hunt
+		/// longer pending; the kills count for the running campaign quest and the board's hunt quest, whose new states come
+		/// with the reply (RocQuestList, and the campaign quest sent) for the result's clear notice. No such hunt: a hunt
 		/// request error; an index not in the lot, sent twice, or the charity card with others: an invalid index.
 		/// </summary>
 		private ApiReply HuntEnd(Player player, ApiRequest request)
@@ -303,8 +304,13 @@ namespace GameServer
 				values["HuntfeverGaugeAfter"] = after;
 			}
 			AddCompleteCards(player, hunt.HuntId, values);
-			ApiReply reply = Reply(player, "RocPlayerSync");
+			ApiReply reply = Reply(player, "RocPlayerSync", "RocQuestList");
 			reply.Add("RocHuntEnd", m_seed.BuildRecord("RocHuntEnd", values));
+			PlayerCampaignQuest campaignQuest;
+			if (player.CampaignQuests.TryGetValue((int)request.GetLong("campaign_quest_id"), out campaignQuest))
+			{
+				reply.Add("RocCampaignQuest", BuildCampaignQuestRecord(player, campaignQuest));
+			}
 			return reply;
 		}
 

@@ -45,9 +45,9 @@ namespace Tests.Scenes
 		[Fact]
 		public void TheEnemyShotInTheSightIsWonAndTheResultShowsItAndSendsItToAFriend()
 		{
-			using var game = new GameSession();
+			// The quest board's hunt quest ("Hunt 3 zombies", here asking for one) is taken first.
+			using var game = new GameSession(seed => seed["tables"]["Tm_quest_hunt"]["rows"][0][12] = 1);
 			game.RegisterToHome("Shooter");
-			// The quest board's hunt quest ("Hunt 3 zombies") is taken first.
 			Assert.True(game.Request(done => ZALDENEXNetManager.SharedInstance.NetAPI.Quest.RequestQuestStart(1, (success, outOfDate) => done(success))));
 			Assert.True(game.Request(done => ZALDENEXNetManager.SharedInstance.NetAPI.Quest.RequestQuestGetList(done, true)));
 			StartHunt(game);
@@ -59,6 +59,10 @@ namespace Tests.Scenes
 			Assert.NotNull(UnityEngine.Object.FindObjectOfType<UIGimmickGraveyard>());
 			ShootTheFirstWalker(game);
 			int ended = game.Log.ToString().Length;
+			// The kill cleared it: the result says so before it goes on.
+			game.RunUntil(() => GameObject.Find(GameSession.DIALOG_OK) != null);
+			Assert.Equal("A quest was cleared.", GameObject.Find(GameSession.DIALOG_OK + "/Label_Message").GetComponent<UILabel>().text);
+			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
 			ArriveAt(game, "HuntResult");
 
 			// hunt_end gave the lot's first card (105) and its equip; the result counts one card.
@@ -71,7 +75,7 @@ namespace Tests.Scenes
 			GameServer.Player hunter = game.Server.Api.FindPlayer(GameMng.Inst.PlayerInfo.PlayerID);
 			Assert.Null(hunter.Hunt);
 			Assert.Equal(4, hunter.Equips.Count);
-			// The kill counts for the hunt quest: the quest list read again shows 1 of its 3 zombies.
+			// The kill counts for the hunt quest: the quest list read again shows its zombie.
 			Assert.True(game.Request(done => ZALDENEXNetManager.SharedInstance.NetAPI.Quest.RequestQuestGetList(done, true)));
 			Assert.Equal(1, QuestInfoMng.Inst.GetQuestInfo(1).GetClearEnemyNowTotal_Hunt());
 
