@@ -7,7 +7,6 @@ namespace ElbeRix.Unity.IO
 {
     public class MCFileWriter : IDisposable
     {
-        [ThreadStatic]
         public static int WriteSize = 8192;
 
         /// <summary>
