@@ -39,6 +39,9 @@ public class SyncLoader
   {
     this.error = null;
     this.isDone = false;
+    if(this.assetBundle != null) {
+      this.assetBundle.Unload(false);
+    }
     this.assetBundle = null;
   }
 };
