@@ -318,6 +318,8 @@ public class AJUICardScroll : MCView, IDisposable
 		cardSorter = new CardSort();
 		cardSorter.IgnoreSellCard(cardSorter.Card);
 
+		this.UpdateCardDisplayData(cardSorter.SeekCard(startId));
+
 		this.DispUpdate(true);
 	}
 
@@ -1365,6 +1367,10 @@ public class AJUICardScroll : MCView, IDisposable
 
 		public bool isScrollInLimitRange()
 		{
+			if( displayPosX.Length == 0 )
+			{
+				return true;
+			}
 			if( displayPosX[0] > 0)
 			{
 				return false;
