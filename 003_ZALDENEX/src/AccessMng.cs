@@ -14,8 +14,8 @@ public class AccessMng
     }
 
     /// <summary>
-    /// Player sync runs first, then cards, then items. didLoad(false) comes only from a failed
-    /// player sync.
+    /// Player sync runs first, then cards, then items. didLoad(false) comes from a failed
+    /// player sync or a declined card or item retry.
     /// </summary>
     public static void RequestSynchroPlayerData(System.Action<bool> didLoad)
     {
@@ -34,7 +34,7 @@ public class AccessMng
 
     /// <summary>
     /// Server error dialogs are suppressed for the whole card and item chain. The flag is cleared
-    /// only after a successful item sync.
+    /// after a successful item sync or a declined retry.
     /// </summary>
     public static void RequestSynchroAfterPresent(System.Action<bool> didLoad)
     {
@@ -53,12 +53,17 @@ public class AccessMng
             else
             {
                 // A failed card sync retries through ConnectRetryCheck. If the retry is declined,
-                // didLoad is never called and dialogs stay suppressed.
+                // dialogs are restored and didLoad(false) is called.
                 ZALDENEXApp.SharedInstance.ConnectRetryCheck(delegate(bool success2)
                 {
                     if (success2)
                     {
                         RequestCardSyncAfterPresent(didLoad);
+                    }
+                    else
+                    {
+                        ZALDENEXNetManager.SharedInstance.IsForceNoDispServerErrorDialog = false;
+                        didLoad(false);
                     }
                 });
 	        }
@@ -75,13 +80,18 @@ public class AccessMng
 	        }
             else
             {
-                // A declined retry has the same effect here: no callback is made and the
-                // suppression flag stays set.
+                // A declined retry has the same effect here: the suppression flag is cleared
+                // and didLoad(false) is called.
                 ZALDENEXApp.SharedInstance.ConnectRetryCheck(delegate(bool success2)
                 {
                     if (success2)
                     {
                         RequestItemSyncAfterPresent(didLoad);
+                    }
+                    else
+                    {
+                        ZALDENEXNetManager.SharedInstance.IsForceNoDispServerErrorDialog = false;
+                        didLoad(false);
                     }
                 });
 	        }
