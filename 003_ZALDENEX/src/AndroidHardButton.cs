@@ -132,10 +132,10 @@ public class AndroidHardButton : MonoBehaviour {
             // listeners or the quit prompt get a turn.
             if (!BackButtonEx())
             {
-                // With no linked object, QuitCheck runs here, and it can run again below if
-                // DidBack is skipped. The IsQuitDialog flag keeps the second call from opening
+                // With no linked object and no DidBack listener, QuitCheck runs here, and it runs
+                // again below. The IsQuitDialog flag keeps the second call from opening
                 // another dialog.
-                if (Back_LinkObject == null)
+                if (Back_LinkObject == null && DidBack == null)
                 {
                     QuitCheck();
                 }
@@ -1084,6 +1084,7 @@ public class InputMng : MonoBehaviour
     void Awake()
     {
         Scroll = new InputScroll();
+        Scroll.Init();
     }
    
     void Update()
