@@ -146,13 +146,21 @@ public abstract class ApiRetryMng {
 	}
 
 	protected virtual void ApiRetryCallBack(){
-		// If the player declines, nothing runs and _isSendNow stays true, so the queue will not
-		// send again.
+		// If the player declines, _isSendNow is released so the queue can send again, and the
+		// failure callback, if any, runs.
 		ZALDENEXApp.SharedInstance.ConnectRetryCheck((bool isRetry) => {
 			if (isRetry) {
 				// The no-retry list was cleared before this prompt, but the case method registers
 				// the codes again when it resends.
 				this.ApiCallCase(this._lastApiObject);
+			} else {
+				System.Action falseResult = this._DidApiFalseResult;
+				this._isSendNow = false;
+				this._DidApiTrueResult = null;
+				this._DidApiFalseResult = null;
+				if (falseResult != null) {
+					falseResult();
+				}
 			}
 		});
 	}
