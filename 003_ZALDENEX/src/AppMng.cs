@@ -366,12 +366,13 @@ public class AppMng : MonoBehaviour
 	/// <param name="scene"></param>
 	public void SetNextSceneHome( Define.EScene scene , float fadeOutTime = 0.3f , float fadeInWait = 0.1f , float fadeInTime = 0.3f )
 	{
-		// Unlike SetNextScene, this fetches no data and leaves m_NextInitEnd as it is.
+		// Unlike SetNextScene, this fetches no data before the transition.
 		if( !m_NextFlg )
 		{
 			//
 			m_NextScene			= scene;
 			m_NextFlg			= true;
+			m_NextInitEnd		= true;
 			//
 			m_FadeInWait		= fadeInWait;
 			m_FadeInTime		= fadeInTime;
