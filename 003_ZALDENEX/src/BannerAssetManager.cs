@@ -44,7 +44,7 @@ public class BannerAssetManager : ResourceManagerBase
 								bool bFileClear = true	)
 	{
 		// Every exit that finishes must release this lock again; the return in the catch below
-		// leaves it set and never calls didLoad.
+		// also releases it and reports failure through didLoad.
 		View_NowLoading.SharedInstance.IsVisibleLock = true;
 		
 		IsError = false;
@@ -103,6 +103,9 @@ public class BannerAssetManager : ResourceManagerBase
 		}
 		catch (System.Exception)
 		{
+			IsError = true;
+			didLoad(false);
+			View_NowLoading.SharedInstance.IsVisibleLock = false;
 			return;
 		}
 		
