@@ -28,9 +28,8 @@ public class BarrelExpEffect : MonoBehaviour {
 
 		ParticleSystem[] pc = gameObject.GetComponentsInChildren<ParticleSystem>();
 		for( int i = 0; i < pc.Length; ++i ){
-			// Compares against the full child duration but stores half, so a later child only wins
-			// if it is more than twice the current half.
-			if( m_Length < pc[i].duration ){
+			// Compares and stores half of each child duration, so the longest child sets the length.
+			if( m_Length < pc[i].duration / 2 ){
 				m_Length = pc[i].duration / 2;
 			}
 		}
