@@ -149,7 +149,7 @@ public class BattleEffect3D : MonoBehaviour
 		m_fTimer += Time.smoothDeltaTime;
 
 		// 分割再生なら分割再生の更新.
-		if(m_isSkip == true) this.UpdateSplit(Time.fixedDeltaTime);
+		if(m_isSkip == true) this.UpdateSplit(FPS);
 
 		//デバッグカウント更新.
 		UpdateDebugCount();
@@ -452,7 +452,7 @@ public class BattleEffect3D : MonoBehaviour
 		}
 
 		// Frame numbers are turned into seconds with the per-frame delta. For example, StartFrame
-		// 30 at 0.02 s per frame gives 0.6 s.
+		// 30 at the base 1/30 s per frame (FPS) gives 1 s.
 		float topAnim = m_Split.StartFrame * deltaTime;
 		float endAnim = m_Split.EndFrame * deltaTime;
 		bool isOver = false;
