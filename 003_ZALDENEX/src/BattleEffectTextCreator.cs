@@ -65,9 +65,9 @@ public class BattleEffectTextCreator : MonoBehaviour
     {
         m_EffectMng = effectMng;
         this.m_callAnimEndFunc = functionName;
-        // With this value a skipped effect gets a time rate of 1 / 0.5 = 2, so its tween durations
-        // and delays are multiplied by 2.
-        this.FastTimeRate = 0.5f;
+        // With this value a skipped effect gets a time rate of 1 / 2 = 0.5, so its tween durations
+        // and delays are multiplied by 0.5.
+        this.FastTimeRate = 2.0f;
     }
 
 		#region -- setup
@@ -120,8 +120,8 @@ public class BattleEffectTextCreator : MonoBehaviour
         effect.transform.localScale = Vector3.one;
         effect.Init(type, isLeft);
 
-        // For example, with FastTimeRate 0.5 and bSkip true, timeRate is 2, so a 0.4 s scale tween
-        // becomes 0.8 s. Without skip the rate is 1 and the prefab timings stay as they are.
+        // For example, with FastTimeRate 2 and bSkip true, timeRate is 0.5, so a 0.4 s scale tween
+        // becomes 0.2 s. Without skip the rate is 1 and the prefab timings stay as they are.
         var timeRate = bSkip ? 1f / FastTimeRate : 1f;
         var scaleAnim = effect.GetComponentInChildren<TweenScale>();
         var alphaAnim = effect.GetComponentInChildren<TweenAlpha>();
@@ -482,6 +482,8 @@ public class MultipleAnimeCtrl : MonoBehaviour
 		    }
         }
 
+		m_State = EState.Play;
+
 		// With the default endTime of -1 the difference is not positive, so no timer starts and
 		// the end is detected in Update when the animations stop. For example, start 0.5 and end 2
 		// gives a 1.5 s timer.
@@ -633,6 +635,7 @@ public abstract class ICBEffect2D : MonoBehaviour
     public System.Action DidEnd;
 
     private bool m_isStart;
+    private Coroutine m_AnimCoroutine;
 
     /// <summary>
     /// 表示アニメ.
@@ -698,8 +701,11 @@ public abstract class ICBEffect2D : MonoBehaviour
     public void Play(bool isSkip)
     {
         this.isAnim = true;
-        this.StopCoroutine("AnimSet");
-        this.StartCoroutine(this.AnimSet(isSkip));
+        if (m_AnimCoroutine != null)
+        {
+            this.StopCoroutine(m_AnimCoroutine);
+        }
+        m_AnimCoroutine = this.StartCoroutine(this.AnimSet(isSkip));
     }
 
     /// <summary>
