@@ -180,7 +180,7 @@ public class BattleLogAnalyzer
         }
 
         // Moves each save ability, together with a save result that directly follows it, one place
-        // later. For example, [A, R, X] becomes [X, A, R], and [A, X] becomes [X, A].
+        // later unless that place holds the end entry. For example, [A, R, X] becomes [X, A, R], and [A, X] becomes [X, A].
         var matchIndex = list.FindIndex(startIdx, (obj) =>
         {
             if (obj.BattleEvent != BattleDefine.EBattleEvent.eAbility)
@@ -213,7 +213,7 @@ public class BattleLogAnalyzer
             list.RemoveAt(matchIndex + 1);
         }
         list.RemoveAt(matchIndex);
-        matchIndex++;
+        if (list[matchIndex].BattleEvent != BattleDefine.EBattleEvent.eEnd) { matchIndex++; }
         if(resultLog != null)
         {
             // The result is inserted before the ability at the same index, so the ability ends up
