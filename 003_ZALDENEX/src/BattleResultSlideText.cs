@@ -219,9 +219,9 @@ public class BattleResultSlideText : MonoBehaviour
 			}
 		}
 
-		// Set to zero, then decremented to -1 by onEndItemAnim, so isChildEnd is false after a
+		// Set to one, then decremented to zero by onEndItemAnim, so isChildEnd is true after a
 		// forced end.
-		m_ChildCount = 0;	// 強制解除したので虚無に。
+		m_ChildCount = 1;	// 強制解除したので虚無に。
 		
 		onEndItemAnim();
 	}
