@@ -93,10 +93,10 @@ public class CBUIBack : MonoBehaviour
         Transform panel_tran = m_Right_panel.transform;
         // Official opponents get the official frame and mark; every other opponent gets the normal
         // enemy frame.
-        panel_tran.FindChild("Battle_FaceFlameBG_Enemy").gameObject.SetActive(!data.IsOfficial);
-        panel_tran.FindChild("Face/Battle_FaceFlame").gameObject.SetActive(!data.IsOfficial);
-        panel_tran.FindChild("Battle_FaceFlameBG_Official").gameObject.SetActive(data.IsOfficial);
-        panel_tran.FindChild("Name_Anchor_R/Mark_Official").gameObject.SetActive(data.IsOfficial);
+        panel_tran.FindChild("Battle_FaceFlameBG_Enemy").gameObject.SetActive(!(data != null && data.IsOfficial));
+        panel_tran.FindChild("Face/Battle_FaceFlame").gameObject.SetActive(!(data != null && data.IsOfficial));
+        panel_tran.FindChild("Battle_FaceFlameBG_Official").gameObject.SetActive(data != null && data.IsOfficial);
+        panel_tran.FindChild("Name_Anchor_R/Mark_Official").gameObject.SetActive(data != null && data.IsOfficial);
 
         UISprite sp = panel_tran.FindChild("Face/Battle_FaceFlameHide_Enemy").GetComponent<UISprite>();
         sp.spriteName = m_Battle_FaceFlameHide_Enemy_Sp_load_str;
