@@ -32,6 +32,7 @@ public class CRTotalPointCountUp : MonoBehaviour
 		if(skip)
 		{
 			m_Label.text = m_Max.ToString();
+			m_Play = false;
 			m_DidEnd();
 			return;
 		}
