@@ -34,6 +34,7 @@ public class CUIQuestProgressHunt
 		GetNormCnt(true, ref cnt, ref norm);
 		GetNormCnt(false, ref total, ref norm);
 		
+		if(total <= 0) return 0f;
 		float cntF = (float)cnt/(float)total;
 		return cntF;
 	}
