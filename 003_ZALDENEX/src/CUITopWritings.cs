@@ -180,8 +180,7 @@ public class CUITopWritings : MonoBehaviour
 
     private void HideButton()
     {
-        // Nothing here reactivates the button, so it stays hidden until something outside this
-        // class shows it again.
+        // The button stays hidden until SetButton shows it again.
         Button.gameObject.SetActive(false);
     }
 
@@ -196,6 +195,7 @@ public class CUITopWritings : MonoBehaviour
         localize.key = localizeKey;
         // Localize is called so the new key takes effect at once rather than on the next refresh.
         localize.Localize();
+        Button.gameObject.SetActive(true);
     }
 
     private void OnDestroy()
