@@ -793,7 +793,7 @@ public class CampaignQuestInfo : QuestInfo
 
             return Mathf.Max(
                    Mission_ClearEventNum,
-                    Mission_ClearEventNum
+                    Mission_ClearEnemyNum
                     );
         }
     }
@@ -971,7 +971,7 @@ public class CampaignQuestInfo : QuestInfo
     {
         if (enemyId == Mission_ClearEnemyID)
         {
-            return m_RocCampaignQuest.MissionEventCountTotal;
+            return m_RocCampaignQuest.MissionEnemyCountTotal;
         }
         return 0;
     }
