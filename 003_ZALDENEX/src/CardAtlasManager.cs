@@ -266,6 +266,7 @@ public class CardAtlasManager : ResourceManagerBase
 		// enumerated.
 		foreach(LoadInfo info in cache)
 		{
+			if(m_loadQueue.IndexOf(info) < m_InsertCnt) m_InsertCnt--;
 			m_loadQueue.Remove(info);
 		}
 	}
