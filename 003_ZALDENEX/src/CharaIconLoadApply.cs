@@ -17,6 +17,7 @@ public class CharaIconLoadApply : MonoBehaviour
     enum EState
     {
         eApplying,
+        eScaling,
         eApplied,
     }
 
@@ -46,6 +47,17 @@ public class CharaIconLoadApply : MonoBehaviour
     // Update is called once per frame
     private void Update()
     {
+        if (this.m_State == EState.eScaling)
+        {
+            UISprite loaded = this.gameObject.GetComponent<UISprite>();
+            if (loaded.atlas != null)
+            {
+                ToDefaultWidth(loaded);
+                this.m_State = EState.eApplied;
+            }
+            return;
+        }
+
         if (this.m_State == EState.eApplying &&
             ZALDENEXApp.SharedInstance.IsStartEnd)
         {
@@ -81,6 +93,12 @@ public class CharaIconLoadApply : MonoBehaviour
             {
                 string path = LocalizeName.QuestIcon(QUEST_HUNT, QUEST_CATEGORY);
                 ZALDENEXApp.SharedInstance.CharaAssets.LoadIcon(icon, path);
+            }
+
+            if (AUTO_SCALING && icon.atlas == null)
+            {
+                this.m_State = EState.eScaling;
+                return;
             }
 
             if (AUTO_SCALING)
