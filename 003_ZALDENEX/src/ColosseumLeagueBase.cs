@@ -87,10 +87,9 @@ public abstract class ColosseumLeagueBase
 		m_EventChain = 0;
 		m_LeastChain = 0;
 		m_UseLeastChain = 0;
-		// Reads through the virtual Index, so a subclass must return m_Index there (set on the
-		// line above) for these to equal the given index.
-		m_DisplayIndex = this.Index;
-		m_NameIndex = this.Index;
+		// Reads m_Index (set above) directly, so these equal the given index in every subclass.
+		m_DisplayIndex = m_Index;
+		m_NameIndex = m_Index;
 		m_CondMsg = string.Empty;
 		m_CondMsg2 = string.Empty;
 		// Placeholder shown until a real rate exists; server leagues format their own rate
