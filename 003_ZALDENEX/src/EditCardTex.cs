@@ -215,7 +215,7 @@ public class EditCardTex : MonoBehaviour
         GraphicsMng.Inst.IncrementLoadedCounter();
 
         //シーン遷移して破棄されたら措置をしない
-        if (gameObject == null)
+        if (this == null)
         {
             return;
         }
