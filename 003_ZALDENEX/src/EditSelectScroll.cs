@@ -700,6 +700,10 @@ class EditSelectScroll {
   /// <returns><c>true</c>, if scroll in limit range was ised, <c>false</c> otherwise.</returns>
   public bool isScrollInLimitRange()
   {
+    if (m_fObjPosX.Length == 0)
+    {
+      return true;
+    }
     // 左端でまだスクロール余裕があるか
     if (0 < m_fObjPosX[0])
     {
