@@ -89,6 +89,7 @@ public class EditTopChangeAnim : MonoBehaviour {
 		if (editMode == 0) {
 			_CardBase.SetActive(true);
 			_CardButton.SetActive(true);
+			_CardButtonCollider.enabled = true;
 			_EquipBase.SetActive(false);
 			_EquipButton.SetActive(false);
 		}
@@ -97,6 +98,7 @@ public class EditTopChangeAnim : MonoBehaviour {
 			_CardButton.SetActive(false);
 			_EquipBase.SetActive(true);
 			_EquipButton.SetActive(true);
+			_EquipButtonCollider.enabled = true;
 		}
 		this.SetButtonColor();
 	}
