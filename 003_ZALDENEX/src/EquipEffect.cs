@@ -82,6 +82,11 @@ public class EquipEffect
             return;
         }
 
+        if (m_EquipEffectInfo[idx].IsValid == false)
+        {
+            return;
+        }
+
         switch ((ZALDENEX.Net.ServerDefine)m_EquipEffectInfo[idx].Type)
         {
             case ZALDENEX.Net.ServerDefine.EQUIP_EFFECT_TYPE_CARD_PARAM_ABS:         /* 生存効果：カードステータス補正絶対値 */
