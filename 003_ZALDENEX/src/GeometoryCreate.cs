@@ -39,7 +39,7 @@ public class GeometoryCreate : MonoBehaviour
   {
     // The unit mesh spans 0..1 in x and z, so this scale gives a 200x134 card lying in the XZ
     // plane.
-    transform.localScale = new Vector3(200, 134, 1);
+    transform.localScale = new Vector3(200, 1, 134);
   }
 
   private void SetPlane(ref Mesh mesh)
