@@ -40,7 +40,7 @@ public class HEnemy05 : HEnemyBase
 	//----------------------------------------------------------------------
 	public override void HitCalc(Collider other, UnityEngine.Vector3 hitPos, bool breakPoint, int breakPointIdx, GameObject hitColi)
 	{
-		if(other.Equals("ShotBullet")){
+		if(other.tag == "ShotBullet"){
 			if(CheckHitCalc1(other, hitPos, breakPoint)){
 				return;
 			}
@@ -138,6 +138,7 @@ public class HEnemy05 : HEnemyBase
 		float	tgtDist = TgtDist();
 
 		if(tgtDist > BaseParam.AtkRange){			// 攻撃範囲外だったら
+			m_AttackMode = false;
 			MoveCalc();
 		}
 		else{										// 攻撃範囲内だったら
