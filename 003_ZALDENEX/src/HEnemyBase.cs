@@ -1622,9 +1622,9 @@ public class HEnemyBase : MonoBehaviour
             tgtCross.y = 0;
             tgtCross.Normalize();
             if (Random.value < BaseParam.AtkDirRatio)
-                tgtPos = tgtDir - tgtCross;
+                tgtPos += tgtDir - tgtCross;
             else
-                tgtPos = tgtDir + tgtCross;
+                tgtPos += tgtDir + tgtCross;
         }
         return tgtPos;
     }
