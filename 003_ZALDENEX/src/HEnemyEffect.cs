@@ -124,13 +124,14 @@ public class HEnemyEffect : MonoBehaviour
 		timeScale = Time.timeScale;
 		do
 		{
-			// Raises the scale by 0.8 over 0.8 s, from about 0.1 to about 0.9, and leaves it
-			// there.
+			// Raises the scale by 0.8 over 0.8 s, from about 0.1 to about 0.9, then it is set
+			// back to 1.
 			Time.timeScale = timeScale + 0.8f * (this.m_Time / 0.8f);
 			this.m_Time += AppMng.DeltaTime;
 			yield return null;
 		}
 		while (this.m_Time <= 0.8f);
+		Time.timeScale = 1f;
 		this.m_Anim.SetAnimSpeed(1f);
 		if (this.m_DidEnd != null)
 		{
