@@ -67,8 +67,8 @@ public class HRUICardGrid : MonoBehaviour
 		//スクロールフラグ外部参照
 		m_UISprite_Scroll_L = GameObject.Find( "ScrollOK_L" ).gameObject.GetComponent<UISprite>();
 		m_UISprite_Scroll_R = GameObject.Find( "ScrollOK_R" ).gameObject.GetComponent<UISprite>();
-		m_UISprite_Scroll_L.gameObject.SetActive(false);
-		m_UISprite_Scroll_R.gameObject.SetActive(false);
+		m_UISprite_Scroll_L.enabled = false;
+		m_UISprite_Scroll_R.enabled = false;
 
 		m_UICardAry				= new HRUICard[cardMax];
 		m_cardMax				= cardMax;
