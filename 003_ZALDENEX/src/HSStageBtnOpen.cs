@@ -10,6 +10,8 @@ public class HSStageBtnOpen : IUIHuntStageBtn
 
 	private SceneHuntSelect m_Scene;
 	private int m_Idx;
+	private bool m_BaseScaleSet;
+	private float m_BaseScaleX;
 
 	/// <summary>
 	/// シーン初期化
@@ -75,9 +77,12 @@ public class HSStageBtnOpen : IUIHuntStageBtn
 			}
 			else {
 				Vector3 slider = _Back.transform.localScale;
-				// The scale is multiplied, not set, so each SetDisp(true) call shrinks the bar
-				// again; 0.5 twice leaves a quarter width.
-				slider.x *= per;
+				// The width is the rate times the bar's original width, taken on the first call.
+				if (!m_BaseScaleSet) {
+					m_BaseScaleX = slider.x;
+					m_BaseScaleSet = true;
+				}
+				slider.x = m_BaseScaleX * per;
 				_Back.transform.localScale = slider;
 			}
 		}
