@@ -44,9 +44,9 @@ public class Home3DCameraMng : MonoBehaviour
 		int id = LayerMask.NameToLayer("UIBackArrow");
 		for( int i = 0; i < m_Camera.Length; i++ )
 		{
-			// A camera whose culling mask is not the raw "UIBackArrow" layer index counts as the
+			// A camera whose culling mask lacks the "UIBackArrow" layer bit counts as the
 			// 3D camera; with none found, the first child is returned.
-			if( m_Camera[i].cullingMask != id )
+			if( (m_Camera[i].cullingMask & (1 << id)) == 0 )
 			{
 				return m_Camera[i];
 			}
@@ -59,7 +59,7 @@ public class Home3DCameraMng : MonoBehaviour
 		int id = LayerMask.NameToLayer("UIBackArrow");
 		for( int i = 0; i < m_Camera.Length; i++ )
 		{
-			if( m_Camera[i].cullingMask == id )
+			if( (m_Camera[i].cullingMask & (1 << id)) != 0 )
 			{
 				return m_Camera[i];
 			}
