@@ -137,7 +137,10 @@ public class HomeUIMng
 	{
 		// m_BtnPresentBox is never assigned in this class, and m_InfoBar and m_Map3D exist only
 		// after eOpening1.
-		m_BtnPresentBox.SetActive(value: true);
+		if (m_BtnPresentBox != null)
+		{
+			m_BtnPresentBox.SetActive(value: true);
+		}
 		m_InfoBar.BtnDisable();
 		m_Map3D.Map.Lock(false);
 	}
