@@ -387,17 +387,29 @@ public class HomeUITutorial : MonoBehaviour
 	{
 		StartEvent( GameMng.Inst.TutorialMng.GetTutorialEventId( 0 ), () =>
 		                                                 {
-			TutorialMng.Inst.Colosseum.Load( (bool success ) =>
+			LoadColosseum();
+		});
+	}
+
+	private void LoadColosseum()
+	{
+		TutorialMng.Inst.Colosseum.Load( (bool success ) =>
+		{
+			// On a failed load the player is offered a retry, as in RequestHuntGetList.
+			if( success == true )
 			{
-				// On a failed load nothing retries, and m_IsEnd stays false.
-				if( success == true )
+				TutorialMng.Inst.Colosseum.SetPracticeBattle( true );
+				SoundMng.Inst.BGM.Stop( false );
+				AppMng.Inst.SetNextScene( Define.EScene.eCardBattle );
+				m_IsEnd = true;
+			}
+			else
+			{
+				ZALDENEXApp.SharedInstance.ConnectRetryCheck( (bool success2) =>
 				{
-					TutorialMng.Inst.Colosseum.SetPracticeBattle( true );
-					SoundMng.Inst.BGM.Stop( false );
-					AppMng.Inst.SetNextScene( Define.EScene.eCardBattle );
-					m_IsEnd = true;
-				}
-			});
+					if( success2 == true ) LoadColosseum();
+				});
+			}
 		});
 	}
 
