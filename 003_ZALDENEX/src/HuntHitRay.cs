@@ -120,8 +120,8 @@ public class HuntHitRay {
 		Physics.Raycast(_lastRay, out _raycastHit, _rayDistance);
 		if(_raycastHit.collider == null)
 		{
-			// Missing everything counts as leaving a target only if the previous hit was a target.
-			if(!string.IsNullOrEmpty(beforeTag) && IsMatchTargetTag(beforeTag))
+			// Missing everything counts as leaving a target only if a target was being aimed at.
+			if(isHit)
 			{
 				OnHit(false);
 			}
@@ -133,7 +133,7 @@ public class HuntHitRay {
 		bool hit = IsMatchTargetTag(hitObjectTag);
 		// Moving between two target tags, such as EnemyColi to GimmickColi, raises no callback
 		// because hit stays true.
-		if(hit != IsMatchTargetTag(beforeTag))
+		if(hit != isHit)
 		{
 			OnHit(hit);
 		}
