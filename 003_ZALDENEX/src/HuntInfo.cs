@@ -464,9 +464,9 @@ public class HuntInfo
         RocCasinoDrum drum = null;	
 
 		// A casino drum is consumed only for cards with Medaled equal to 1, so the casino index
-		// runs behind the card index; more medaled cards than drums would read past the drum
-		// array.
-		if( card.Medaled == 1 && this.m_RocHuntStart.CasinoDrumList.Length > 0 )
+		// runs behind the card index; once every drum has been handed out, a medaled card gets no
+		// drum.
+		if( card.Medaled == 1 && this.m_HuntCasinoIdx < this.m_RocHuntStart.CasinoDrumList.Length )
 		{
 			drum = this.m_RocHuntStart.CasinoDrumList[ this.m_HuntCasinoIdx++ ];
 		}
