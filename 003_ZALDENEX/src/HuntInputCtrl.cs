@@ -199,7 +199,7 @@ public class HuntInputCtrl
         Input.ResetInputAxes();
         // Seeds the smoothing state as (yaw, -pitch), the same layout ApplyToCamera writes back,
         // so the next frame starts from the new facing instead of snapping.
-        m_rotation = new Vector2(m_MainCamera.gameObject.transform.eulerAngles.y, -this.m_MainCamera.transform.eulerAngles.x);
+        m_rotation = new Vector2(m_MainCamera.gameObject.transform.eulerAngles.y, -Mathf.DeltaAngle(0f, this.m_MainCamera.transform.eulerAngles.x));
     }
 
 
