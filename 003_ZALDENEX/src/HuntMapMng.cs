@@ -55,7 +55,7 @@ public class HuntMapMng : MonoBehaviour
             // Map authors store fog data in transforms: position holds the fog color and
             // rotation.xyz holds the ambient color, both in 0..255.
             Vector3		fColor		= colorObj.gameObject.transform.localPosition;	//fog&環境光の色
-            Quaternion	fAmbColor	= colorObj.gameObject.transform.localRotation;
+            Vector3		fAmbColor	= colorObj.gameObject.transform.localEulerAngles;
 
 			this.SWITCH_FOG		= true;
 			// The fog mode is an integer in position.x and is cast straight to FogMode later.
