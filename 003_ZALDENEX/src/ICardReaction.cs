@@ -16,6 +16,7 @@ public abstract class ICardReaction : MonoBehaviour
     [SerializeField]
     protected EDir m_Dir;
     public System.Action DidEnd;
+    private Coroutine m_AnimCoroutine;
 
     //変更に伴いenabledで処理
     public bool isAnim
@@ -29,10 +30,13 @@ public abstract class ICardReaction : MonoBehaviour
     public void Play(bool isQuick, float delay = 0f, params object[] args)
     {
         isAnim = true;
-        // Stopping by name does not stop coroutines started from an IEnumerator, so a repeat Play
-        // may run two animations at once.
-        StopCoroutine("SetAnim");
-        StartCoroutine(SetAnim(isQuick, delay, args));
+        // The previous animation is stopped through its handle, so a repeat Play runs only one
+        // animation at a time.
+        if (m_AnimCoroutine != null)
+        {
+            StopCoroutine(m_AnimCoroutine);
+        }
+        m_AnimCoroutine = StartCoroutine(SetAnim(isQuick, delay, args));
     }
 
     protected virtual void Init()
