@@ -2,8 +2,8 @@ using UnityEngine;
 
 
 /// <summary>
-/// Splits the walk into four quarters. Since the base GetMoveRatio returns the ratio unchanged,
-/// GetSubRange gives range*(q + 0.25*ratio); at ratio 0.3 that is range*(0.25 + 0.075).
+/// Splits the walk into four quarters. The base GetMoveRatio maps the ratio into its quarter q,
+/// so GetSubRange gives range*(q + 0.25*(ratio - q)/0.25); at ratio 0.3 that is range*(0.25 + 0.05).
 /// </summary>
 public class DefaultWaker : IWalkRatio
 {
@@ -72,12 +72,12 @@ public abstract class IWalkRatio
 	
 	protected float GetMoveRatio( float ratio, float baseRatio, float progress )
 	{
-		return ratio;
+		return ( ratio - progress ) / baseRatio;
 	}
 	
 	protected float GetSubRange( float ratio, float baseRatio, float progress )
 	{
-		// Distance = range*progress + range*baseRatio*ratio. With base 1 and progress 0, a range
+		// Distance = range*progress + range*baseRatio*(ratio - progress)/baseRatio. With base 1 and progress 0, a range
 		// of 10 at ratio 0.5 gives 5.
 		return m_MoveRange * progress + m_MoveRange * baseRatio * GetMoveRatio( ratio, baseRatio, progress );
 	}
