@@ -475,7 +475,7 @@ public abstract class IMissionFieldCtrl: ParentChild
             return;
         }
 
-        if (m_BackType != MissionFieldDefine.EFieldType.eMax)
+        if (m_BackType == MissionFieldDefine.EFieldType.eMax)
         {
             return;
         }
