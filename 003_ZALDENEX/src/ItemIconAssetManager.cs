@@ -19,7 +19,7 @@ public class ItemIconAssetManager : AssetManagerBase
     /// True while any of the three managers still has a load running or queued, despite the name
     /// reading as a loaded state.
     /// </summary>
-    public bool IsLoading { get { return (this.Atlas.isLoad && this.EquipAtlas.isLoad && this.UIAssets.isLoad); } }
+    public bool IsLoading { get { return (this.Atlas.isLoad || this.EquipAtlas.isLoad || this.UIAssets.isLoad); } }
 
 
     /// <summary>
