@@ -87,6 +87,7 @@ public class ListWatcher : MonoBehaviour {
     // =================================================================
     public void Hide() {
         enabled = false;
+        CancelInvoke("UpdateProc");
         if (m_WidgetSyncWatcher) {
             // Hide only turns off the widget when m_WidgetSyncWatcher is set; m_Widget is null if
             // Start bailed out.
@@ -96,5 +97,8 @@ public class ListWatcher : MonoBehaviour {
 
     public void Visible() {
         enabled = true;
+        if (m_Widget != null && m_Panel != null && !IsInvoking("UpdateProc")) {
+            InvokeRepeating("UpdateProc", 0.1f, 0.1f);
+        }
     }
 }
