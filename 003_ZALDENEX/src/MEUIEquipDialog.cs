@@ -54,7 +54,7 @@ public class MEUIEquipDialog : MCView, IDisposable
 		m_isClose = true;
 		
 		// If the atlas has not loaded yet there is no dialog action, so the dialog is marked
-		// closed but the object stays.
+		// closed and the object is destroyed once the atlas loads.
 		if (m_DlgAction != null)
 		{
 			m_DlgAction.Close();
@@ -96,6 +96,7 @@ public class MEUIEquipDialog : MCView, IDisposable
 		m_Atlas.Init(
 			()=>{
 				// The dialog is built and opened only after the icon atlas is ready.
+				if (isClose) { Destroy(); return; }
 				m_Atlas.SetSprite( Sprites["Icon_Gear"], null, 12, equipTempleteID, CardResourceDefine.ESpriteType.eIcon );
 
 				m_DlgAction = gameObject.AddComponent<Dialog_DispAction>();
