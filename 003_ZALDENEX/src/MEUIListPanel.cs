@@ -299,7 +299,7 @@ public class MEUIListPanel : MCView
 	/// </summary>
 	private bool IsWarningExchangeHaveIcon()
 	{
-		if (GameMng.Inst.PlayerInfo.Icon.CheckUnLock(m_Info.TempleteID))
+		if (m_Info.IsIcon && GameMng.Inst.PlayerInfo.Icon.CheckUnLock(m_Info.TempleteID))
 		{
 			Dialog_SystemOk haveIconDialog = Dialog_SystemOk.Open("SYSTEMPOP_MEDAL_EXCHANGE_06", true, true, true);
 			haveIconDialog.DidOk += () =>
