@@ -97,6 +97,16 @@ public class MEnemyAnim2DMng : MonoBehaviour
 				// child must exist under this transform.
 				m_Model = transform.FindChild(M3DEnemyDefine.ENEMY_OBJ_NAME[(int)enemy]).gameObject;
 
+				// Remove any instance left from an earlier display before adding the new one.
+				for (int i = m_Model.transform.childCount - 1; i >= 0; i--)
+				{
+					Transform old = m_Model.transform.GetChild(i);
+					if (old.name != ENEMY_OBJ_NAME) { continue; }
+					old.gameObject.SetActive(false);
+					old.parent = null;
+					Destroy(old.gameObject);
+				}
+
 				GameObject obj			= Instantiate(prefabs) as GameObject;
 				obj.transform.parent	= m_Model.transform;
 				obj.transform.localScale = Vector3.one;
