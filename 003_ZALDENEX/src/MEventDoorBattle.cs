@@ -95,6 +95,7 @@ public class MEventDoorBattle : MEventBase {
 			// ラスト戦もしてない.
 			m_Step = EStep.eWait;
 			UIMng.Btn3DMng.SetBtnMode( MissionDefine.EMissionEvent.eDoor, isLeft ? MUI3DBtnMng.EDir.eL : MUI3DBtnMng.EDir.eR, GetBtnOptionFromFloor() );
+			m_isWeak = Floor.IsWeakRoom;
 			return;
 		}
         UIMng.SetEnableFooter( false, -1 );
