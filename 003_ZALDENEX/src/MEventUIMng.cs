@@ -521,9 +521,8 @@ public class MEventUIMng : MonoBehaviour
 	private void SetItemTweenPos(GameObject obj, bool isTreasure)
 	{
 		TweenPosition tp = obj.GetComponent<TweenPosition>();
-		// This adds another TweenAlpha on each call, while DispAppend resets the one it fetched
-		// before.
-		TweenAlpha ta = obj.AddComponent<TweenAlpha>();
+		// This uses the same TweenAlpha that DispAppend fetched before and resets afterwards.
+		TweenAlpha ta = obj.GetComponent<TweenAlpha>();
 		if( isTreasure)
 		{
 			ta.duration    = 0.125f;
