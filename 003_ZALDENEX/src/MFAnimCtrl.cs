@@ -120,10 +120,10 @@ public class MFAnimCtrl
 
     public bool Update(IMissionFieldCtrl.FieldObject[] objField)
     {
-        // The wait count is never decremented here, so only Cancel or a restart without wait
-        // clears it.
+        // The wait count is decremented once per frame; the step begins after it reaches zero.
         if( m_MoveCount>0 )
         {
+            m_MoveCount--;
             return isWalk;
         }
         if (m_bWalkInit==true)
