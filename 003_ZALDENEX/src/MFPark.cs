@@ -122,12 +122,13 @@ public class MFPark : IMissionFieldCtrl
 		SetActiveObject( false, obj.transform.FindChild( "d_stair_up" ).gameObject );		// 上階段オブジェクト
 		// d_passage
 		bool	isDoorSideLeft = false;
-		// Only eDoorL and eDoorL_Mk1 set the left flag. Every other door type, the Mk2 ones
-		// included, gets the right-door look.
+		// Only eDoorL, eDoorL_Mk1 and eDoorL_Mk2 set the left flag. Every other door type
+		// gets the right-door look.
 		switch( doorType )
 		{
 			case MissionFieldDefine.EFieldType.eDoorL:
 			case MissionFieldDefine.EFieldType.eDoorL_Mk1:
+			case MissionFieldDefine.EFieldType.eDoorL_Mk2:
 				isDoorSideLeft = true;
 				break;
 			case MissionFieldDefine.EFieldType.eDoorR:
