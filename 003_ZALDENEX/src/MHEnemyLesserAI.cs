@@ -228,28 +228,23 @@ public class MHEnemyLesserAI : MonoBehaviour
 		int firstPosX = firstPosInfo.PosIndexX;
 		int firstPosY = firstPosInfo.PosIndexY;
 
-		arrivePosX = (arriveInfo [ 0 ].PosIndexX - firstPosX);
-		arrivePosY = (arriveInfo [ 0 ].PosIndexY - firstPosY);
+		arrivePosX = Mathf.Abs (arriveInfo [ 0 ].PosIndexX - firstPosX);
+		arrivePosY = Mathf.Abs (arriveInfo [ 0 ].PosIndexY - firstPosY);
 
 		setArrivePosX = arriveInfo [ 0 ].PosIndexX;
 		setArrivePosY = arriveInfo [ 0 ].PosIndexY;
 
 		for ( int i = 1; i < arriveInfo.Count; ++i )
 		{
-			int nowPosX = (arriveInfo [ i ].PosIndexX - firstPosX);
-			int nowPosY = (arriveInfo [ i ].PosIndexY - firstPosY);
+			int nowPosX = Mathf.Abs (arriveInfo [ i ].PosIndexX - firstPosX);
+			int nowPosY = Mathf.Abs (arriveInfo [ i ].PosIndexY - firstPosY);
 			
-			if ( arrivePosX > Mathf.Abs ( nowPosX ) )
+			if ( arrivePosX + arrivePosY > nowPosX + nowPosY )
 			{
 				arrivePosX = nowPosX;
+				arrivePosY = nowPosY;
 				
 				setArrivePosX = arriveInfo [ i ].PosIndexX;
-			}
-			
-			if ( arrivePosY > Mathf.Abs ( nowPosY ) )
-			{
-				arrivePosY = nowPosY;
-
 				setArrivePosY = arriveInfo [ i ].PosIndexY;
 			}
 		}
