@@ -330,22 +330,22 @@ public class MHEnemyLesserBird : MHEnemyBase
 				{
 					if ( vec.x > 0 )
 					{
-						hitPosition = 1;
+						hitPosition = 0;
 					}
 					else
 					{
-						hitPosition = 2;
+						hitPosition = 1;
 					}
 				}
 				else
 				{
 					if ( vec.x > 0 )
 					{
-						hitPosition = 3;
+						hitPosition = 2;
 					}
 					else
 					{
-						hitPosition = 4;
+						hitPosition = 3;
 					}
 				}
 			}
