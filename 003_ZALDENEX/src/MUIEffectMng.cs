@@ -53,7 +53,7 @@ public class MUIEffectMng
 	public void SetExpAnim( int exp, bool isReward )
 	{
 		m_Exp    = exp;
-		m_Step   = EAnimStep.eStart;
+		if( m_Step != EAnimStep.eWait ){ m_Step = EAnimStep.eStart; }
 		isExpAnim    = true;
 		isAnim       = true;
 		m_isReward = isReward;
@@ -74,7 +74,7 @@ public class MUIEffectMng
 		m_Mony = money;
 		// If an exp window is already pending, the money joins it. Otherwise a money-only window
 		// starts with exp 0.
-		if( isExpAnim ){ return; }
+		if( isExpAnim || ( isReserveExp && isLvUpAnim ) ){ return; }
 		SetExpAnim( 0, isReward );
 	}
 
