@@ -17,6 +17,7 @@ public class MUIRoomBGMng : MonoBehaviour
 	
 	ELoad m_LoadStep = 0;	// 現在のテクスチャロード状況
 	int m_LoadId = -1;	// ロード中のリソースID
+	int m_AreaIdx = -1;
 	
 	public bool isDisp { get{ return m_Panel.enabled; } private set{ m_Panel.enabled = value; } }
 	
@@ -37,7 +38,7 @@ public class MUIRoomBGMng : MonoBehaviour
 	
 	public void SetArea( int areaIdx )
 	{
-		m_LoadId = areaIdx;
+		m_AreaIdx = areaIdx;
 	}
 	
 	/// <summary>
@@ -64,7 +65,7 @@ public class MUIRoomBGMng : MonoBehaviour
 	
 	public void DispArea()
 	{
-		Disp( m_LoadId );
+		Disp( m_AreaIdx );
 	}
 	
 	/// <summary>
