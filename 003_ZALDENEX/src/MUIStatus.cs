@@ -489,14 +489,14 @@ public class MUIStatus : MCView, IDisposable {
 		// Only one bar is visible. Level progress stays at 0 at max level, so a full bar never
 		// shows.
 		if (!card.Card.isRedeathAble) {
-			LevelProgressBar.gameObject.SetActive(true);
-			RedeathProgressBar.gameObject.SetActive(false);
+			if (null != LevelProgressBar) LevelProgressBar.gameObject.SetActive(true);
+			if (null != RedeathProgressBar) RedeathProgressBar.gameObject.SetActive(false);
 			if (null != LevelProgressBar && card.Level != card.LevelMax) {
 				LevelProgressBar.sliderValue = card.ExpRatio;
 			}
 		} else {
-			LevelProgressBar.gameObject.SetActive(false);
-			RedeathProgressBar.gameObject.SetActive(true);
+			if (null != LevelProgressBar) LevelProgressBar.gameObject.SetActive(false);
+			if (null != RedeathProgressBar) RedeathProgressBar.gameObject.SetActive(true);
 			if (null != RedeathProgressBar) {
 				RedeathProgressBar.sliderValue = card.ReincarnatePointRatio;
 			}
