@@ -55,8 +55,8 @@ public class MergeCardDeck
 
     public int FocusCardIndex {
         get { return this.m_FocusCardIndex; }
-        // The upper bound is m_CardMax itself, one past the last valid index.
-        set{ this.m_FocusCardIndex = Mathf.Clamp(value, 0, this.m_CardMax); }
+        // The upper bound is the last valid index, m_CardMax - 1.
+        set{ this.m_FocusCardIndex = Mathf.Clamp(value, 0, Mathf.Max(this.m_CardMax - 1, 0)); }
     }
 
 	/**
