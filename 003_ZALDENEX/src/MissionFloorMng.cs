@@ -253,9 +253,13 @@ public class MissionFloorMng
 		                                     {
 			if( success )
 			{
-				// On failure m_ConnectEnd is never set. While m_Connect stays true, no new step is
-				// sent and this method keeps returning false.
+				// On failure m_ConnectEnd is never set. m_Connect is cleared instead, so the next
+				// poll sends the step again.
 				m_ConnectEnd = true;
+			}
+			else
+			{
+				m_Connect = false;
 			}
 		} );
 	}
