@@ -392,7 +392,7 @@ public class MultiMapEditModel
     	case MultiMapEditModel.EditSetting.Pop:
 			int getIndex = info.PopIndex;
 			
-	    	if (!isExist)
+	    	if (!isExist || !info.IsPop)
 	    	{
 	    		getIndex = this.GetPopMinIndex();
 				this._SaveIndexList.Add(getIndex);
@@ -406,7 +406,9 @@ public class MultiMapEditModel
 			}
 			else
 			{
-				info.SetPop(true, getIndex, this._SillouetteList, int.Parse(height));
+				int popHeight;
+				int.TryParse(height, out popHeight);
+				info.SetPop(true, getIndex, this._SillouetteList, popHeight);
 			}
 			
     		break;
