@@ -86,9 +86,13 @@ public class MultiMapMenuCtrl : MonoBehaviour
 	
 	private void OnLoadFile(string path)
 	{
-		// FileLoad returns null when the read fails, and that null is still passed to the view and
-		// to the callback.
+		// FileLoad returns null when the read fails; then neither the view nor the callback is
+		// given anything.
 		MHMapInfo info = this._Model.FileLoad(path);
+		if (info == null)
+		{
+			return;
+		}
 		this._View.LoadShelterObject(info);
 
 		if (this._DidFileLoad != null)
