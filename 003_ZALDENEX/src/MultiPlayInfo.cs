@@ -208,6 +208,9 @@ public class MultiPlayInfo
     public void AmmunitionHealingActionTime()
     {
         int actionPointHealingNum = (int)(ZALDENEXNetManager.SharedInstance.ServerTime - AmmunitionHealingDate) / 540;
+        if (AmmunitionNow < AmmunitionMax) {
+            AmmunitionNow = AmmunitionPointWithRecovery;
+        }
         AmmunitionHealingDate += (ulong)(actionPointHealingNum * 540);
     }
 
