@@ -644,7 +644,9 @@ public class MultiPlayPrepareNetwork
 			_PhotonCtrl.DidJoinRoomFailed = () => {
 				// On a Photon join failure, the guest disconnects and the join loop moves to the
 				// next room.
+				int inRoomIndex = _inRoomIndex;
 				_DisconnectPhoton(true);
+				_inRoomIndex = inRoomIndex;
 				// 失敗時のAPIは呼べないのでサーバ側のAPIが成功するまでリトライ
 				_PhotonCtrl.DidJoinRoomFailed = _PhotonCtrl.DidJoinRoom = null;
 				_joinRoomAccessCount ++;
