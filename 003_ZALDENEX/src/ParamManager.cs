@@ -420,7 +420,7 @@ public class ParamManager : ParamManagerBase
     /// <summary>Tm_reincarnate_levelupテーブルを取得する</summary>
     public Tm_reincarnate_levelup_list GetTmReincarnateLevelupList(int iRarity, int iSpecial)
     {
-        Tm_reincarnate_levelup_list ret = Array.Find(GetParam<Tm_reincarnate_levelup>().items, i => (i.special == iSpecial));
+        Tm_reincarnate_levelup_list ret = Array.Find(GetParam<Tm_reincarnate_levelup>().items, i => (i.rarity == iRarity) && (i.special == iSpecial));
 
         return ret;
     }
