@@ -275,8 +275,8 @@ public class PlayerDeckInfo
 	{
 		for ( int i = 0; i < rocDeckList.DeckList.Length; i++ ) {
 			foreach ( DeckInfo deckInfo in m_Deck ) {
-				// Server decks whose index is beyond the local slots are skipped, but their field
-				// and arena flags below still move the slot indexes.
+				// Server decks whose index is beyond the local slots are skipped, and their field
+				// and arena flags below do not move the slot indexes.
 				if( rocDeckList.DeckList[ i ].Index >= m_maxDeckNum ) {
 					continue;
 				}
@@ -287,6 +287,9 @@ public class PlayerDeckInfo
 			}
 
 			// index
+			if( rocDeckList.DeckList[ i ].Index >= m_maxDeckNum ) {
+				continue;
+			}
 			if(rocDeckList.DeckList[ i ].DeckField 		> 0) m_deckIndexField = rocDeckList.DeckList[ i ].Index;
 			if(rocDeckList.DeckList[ i ].DeckColosseum 	> 0) m_deckIndexArena = rocDeckList.DeckList[ i ].Index;
 		}
