@@ -404,12 +404,14 @@ public class PlayerEquipInfo
 			( bool success ) =>
 			{
 				if ( !success ) {
-					// When the retry is declined didEnd is never called, unlike the list, dispose
+					// When the retry is declined didEnd reports failure, as in the list, dispose
 					// and level-up requests.
 					ZALDENEXApp.SharedInstance.ConnectRetryCheck( ( bool success2 ) =>
 						{
 							if ( success2 ) {
 								this.ReqReading( didEnd );
+							} else {
+								didEnd( false );
 							}
 						} );
 				} else {
@@ -444,6 +446,8 @@ public class PlayerEquipInfo
 								// The favourite list is rebuilt on retry, so changes made while
 								// waiting are included.
 								this.ReqFavorite( didEnd );
+							} else {
+								didEnd( false );
 							}
 						} );
 				} else {
