@@ -73,9 +73,9 @@ public class PresentCollection : IListBinder<PresentInfo> {
             return false;
         }
         m_List.RemoveAt(arrayIndex);
-        // After a removal, TotalCount is set to the loaded count rather than decremented, which
-        // drops any server-side remainder not yet loaded.
-        TotalCount = m_List.Count;
+        // After a removal, TotalCount is decremented so any server-side remainder not yet loaded
+        // is still counted.
+        --TotalCount;
         return true;
     }
 
