@@ -569,7 +569,7 @@ public class QuestInfo : IQuestInfo
                 // Only the kill that brings a group exactly to its target adds a newly cleared
                 // slot. A group already past its target was counted in e_sum. Example: target 3,
                 // stored 2 gives now 3, so e_sum rises by one.
-                if (norm == now) ++e_sum;
+                if (norm > 0 && norm == now) ++e_sum;
                 return (GetClearEnemySum() <= e_sum);
             }
             else if (bNormEvent)
@@ -579,7 +579,7 @@ public class QuestInfo : IQuestInfo
                 var norm = GetClearEventNum(floor.GetEventId());
                 var now = GetClearEventNum_Now(floor.GetEventId()) + floorClearCountForEvntfloorClearFlag;
                 if (norm > now) return false;
-                if (norm == now) ++a_sum;
+                if (norm > 0 && norm == now) ++a_sum;
                 return (GetClearEventSum() <= a_sum);
             }
             else
