@@ -237,11 +237,12 @@ public class QuestInfoMng : MonoBehaviour
 		return num;
 	}
 
-	/// <summary>
-	/// Unlike the other queries, this loop has no null check on the list.
-	/// </summary>
 	public QuestInfo GetClearQuest()
 	{
+		if( m_QuestInfo == null )
+		{
+			return null;
+		}
 		foreach( QuestInfo info in m_QuestInfo )
 		{
 			if( info.QuestState == QuestDefine.EState.eClear )
@@ -303,6 +304,10 @@ public class QuestInfoMng : MonoBehaviour
 	/// </summary>
 	public QuestInfo GetQuestFromMissionScene()
 	{
+		if( m_QuestInfo == null )
+		{
+			return null;
+		}
 		var questInfo = System.Array.Find( m_QuestInfo, ( i ) => {
 			return( i.QuestState == QuestDefine.EState.eExec || i.QuestState == QuestDefine.EState.eTimerOver ) &&
 				  i.Type == QuestDefine.EType.eMission;
@@ -329,6 +334,10 @@ public class QuestInfoMng : MonoBehaviour
 
 	public QuestInfo	GetActiveQuestByType( QuestDefine.EType type )
 	{
+		if( m_QuestInfo == null )
+		{
+			return null;
+		}
 		var questInfo = System.Array.Find( m_QuestInfo, ( i )=>{
 			return i.Type == type && i.isActive;
 		} ) as QuestInfo;
@@ -352,6 +361,10 @@ public class QuestInfoMng : MonoBehaviour
 	/// </summary>
 	public QuestInfo GetQuest( QuestDefine.EType type, params QuestDefine.EState[] stateList )
 	{
+		if( m_QuestInfo == null )
+		{
+			return null;
+		}
 		var q = System.Array.Find( m_QuestInfo, ( i ) => {	return System.Array.FindIndex( stateList, ( st )=>{ return st == i.QuestState; } ) != -1 && i.Type == type; } );
 		return q;
 	}
