@@ -237,7 +237,7 @@ public class RankingWnd : MCView, IDisposable
                 if (success == false)
                 {
                     // ページ送り失敗
-                    UpdateSprites(IsAllowBrowse() && isCurrentRanking, isCurrentRanking, displayTemplateId);
+                    UpdateSprites(IsAllowBrowse() || !isCurrentRanking, isCurrentRanking, displayTemplateId);
                     UpdateSelectedLaegueName(displayTemplateId, displayLeagueIndex);
                     ValidateButtons(true);
                     return;
@@ -501,9 +501,7 @@ public class RankingWnd : MCView, IDisposable
         window.HeaderVisible = false;
         window.DidTap = (league) =>
         {
-            displayLeagueIndex = (int)league;
-            displayPageIndex = 1;
-            DisplayUpdate(false);
+            DisplayUpdate(isCurrentRanking, (int)league, 1, false);
         };
     }
 
@@ -521,22 +519,18 @@ public class RankingWnd : MCView, IDisposable
 
     private void OnMyRankClick()
     {
-        displayLeagueIndex = -1;
         // Page 0 asks the server for the page that holds the player's own rank.
-        displayPageIndex = 0;
-        DisplayUpdate(true);
+        DisplayUpdate(isCurrentRanking, -1, 0, true);
     }
 
     private void OnNextClick()
     {
-        displayPageIndex++;
-        DisplayUpdate(false);
+        DisplayUpdate(isCurrentRanking, displayLeagueIndex, displayPageIndex + 1, false);
     }
 
     private void OnPrevClick()
     {
-        displayPageIndex--;
-        DisplayUpdate(false);
+        DisplayUpdate(isCurrentRanking, displayLeagueIndex, displayPageIndex - 1, false);
     }
 
     private void DispMyRank(bool disp)
