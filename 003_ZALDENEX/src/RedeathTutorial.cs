@@ -46,6 +46,7 @@ public class RedeathTutorial : MonoBehaviour {
                 if (IsEndTutorial) {
                     // DidEnd is called without a null check, so it must be assigned before the
                     // first Update.
+                    m_Step = EStep.eWait;
                     DidEnd();
                     return;
                 }
