@@ -72,9 +72,8 @@ public class RegistPlayerSController
 
             case ENewRegister.eCodeInput:
 
-                // Name input is set first; every later branch also ends in name input or eConnect,
-                // so eCodeInput lasts only a single frame.
-                m_sceneTitle.SubStep = (int)ENewRegister.eNameInput;
+                // Code input stays set until a later branch moves the flow to name input or eConnect.
+                m_sceneTitle.SubStep = (int)ENewRegister.eCodeInput;
 
                 //コードが存在する場合は、コード入力画面へ
                 m_sceneTitle.m_newRegisterView.checkDispPositionForCodeInput();
