@@ -2005,7 +2005,7 @@ public class SceneCardBattle : SceneBase
 		if (!oneShot)
 		{
 			// ウィンドウの表示までに遅延を入れる
-			if (m_EffectMng.isAlive || m_UIBattleLog.isScroll) { return; }
+			if ((m_EffectMng != null && m_EffectMng.isAlive) || m_UIBattleLog.isScroll) { return; }
 			if (m_TimeCounter < TXT_WAIT_TIME_RESULT)
 			{
 				m_TimeCounter += Time.deltaTime;
@@ -2270,7 +2270,7 @@ public class SceneCardBattle : SceneBase
 	/// </summary>
 	private void Release()
 	{
-		m_EffectMng.Dispose();
+		if (m_EffectMng != null) m_EffectMng.Dispose();
 		
 		m_MyDeck.Dispose();
 		m_EnemyDeck.Dispose();
