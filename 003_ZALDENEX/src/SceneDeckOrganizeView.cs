@@ -126,6 +126,10 @@ public class SceneDeckOrganizeView : MonoBehaviour {
             return;
         }
 
+        if (!isShow && m_Detail == null) {
+            return;
+        }
+
         if (!isShow && m_Detail != null) {
             m_Model.UpdateDeckView(SceneDeckOrganizeModel.EDeckView.eTop);
             _DeckTopCtrl.SetDisplay(true);
