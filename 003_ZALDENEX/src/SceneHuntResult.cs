@@ -198,8 +198,8 @@ public class SceneHuntResult : SceneBase
 		m_UIMng.SetBoltNum(m_SellCard.ToArray());
 
 		// 設置されている物からレアスライム情報入手
-		m_GoldSlimeAry = GetRareChick(GameMng.Inst.HuntInfo.GetGainHuntCardInfoList(), CardDefine.ERank.eRank4);
-		m_SilverSlimeAry = GetRareChick(GameMng.Inst.HuntInfo.GetGainHuntCardInfoList(), CardDefine.ERank.eRank3);
+		m_GoldSlimeAry = GetRareChick(GameMng.Inst.HuntInfo.GetGainHuntCardInfoList(), CardDefine.ERank.eRank4) ?? new ArrayList();
+		m_SilverSlimeAry = GetRareChick(GameMng.Inst.HuntInfo.GetGainHuntCardInfoList(), CardDefine.ERank.eRank3) ?? new ArrayList();
 
 		AndroidHardButton button = this.gameObject.AddComponent<AndroidHardButton>();
 		// The Android back key runs the same path as the on-screen return button.
@@ -405,14 +405,14 @@ public class SceneHuntResult : SceneBase
 	/// <param name="info">カード情報</param>
 	void SetGetCardList( CardInfo[] info )
 	{
-		if ( info == null )
+		if ( info == null || info.Length == 0 )
 		{
 			return;
 		}
 		
 		int ii = 0;
-		// do-while runs once before testing the count, so an empty non-null array throws on
-		// info[0].
+		// do-while runs once before testing the count, so an empty array is returned from above
+		// before reaching info[0].
 		do
 		{
 			switch( info[ii].BaseCard.Rank )
