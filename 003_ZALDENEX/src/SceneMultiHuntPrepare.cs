@@ -445,9 +445,10 @@ public class SceneMultiHuntPrepare : MultiCtrlBase
         UIMHVitalityRecoverShop recoverShop = UIMHVitalityRecoverShop.Open();
         if( recoverShop != null )
         {
-            // If the shop fails to open, DidClose is never set and the lock stays on.
+            // If the shop fails to open, DidClose is never set, so the lock is released below.
             recoverShop.DidClose = () => { changeTapLockFlag( false ); };
         }
+        else { changeTapLockFlag( false ); }
     }
 
     public void returnBtn ()
@@ -521,6 +522,7 @@ public class SceneMultiHuntPrepare : MultiCtrlBase
                 PlayerInfo __info = GameMng.Inst.PlayerInfo;
                 GameMng.Inst.MultiPlayInfo.RoomInfo.SetMultiPlayer(new MultiPlayMemberInfo(__info.Name, __info.PlayerIcon, __info.PlayerID, true, __info.IsDeathRank), 0);
                 goMatchingRoom();
+                changeTapLockFlag(false);
             }
             else
             {
@@ -777,6 +779,9 @@ public class SceneMultiHuntPrepare : MultiCtrlBase
                 {
                     // When Photon has closed, member info is cleared and the player returns to
                     // selection, with no dialog.
+                    if (_Model.Network.IsHost) { m_UIMHMatchingRoom.DelKeepAliveTimer(); }
+                    _Model.Rpc.QualityMng.Dispose();
+                    _Model.Network.ResetCallBack();
                     _Model.Network.DisconnectPhoton( () =>
                     {
                         _Model.deleteAllMemberInfo();
