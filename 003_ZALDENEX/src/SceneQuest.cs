@@ -319,7 +319,7 @@ public class SceneQuest : SceneBase {
     }
 
     public void ValidDispIconOrder() {
-        this.m_UIMng.DispIconQuest(true);
+        this.m_UIMng.DispIconOrder(true);
     }
 
     /// <summary>
