@@ -119,7 +119,7 @@ public class SceneZombieMergeEmpower : SceneBase
 			TutorialMng.Inst.Merge.Init();
 
 			if (m_AJUICardScroll.IsExistData() && (m_MergeCardDeck.Card.Length != 0)) {
-				m_UIMng.Init(m_MergeCardDeck.Card[3], m_Sort.Result.Length);
+				m_UIMng.Init(m_MergeCardDeck.Card[0], m_Sort.Result.Length);
 			}
 			else {
 				m_UIMng.Init(new MergeCardInfo(), m_Sort.Result.Length);
@@ -276,7 +276,7 @@ public class SceneZombieMergeEmpower : SceneBase
 
 		// In sell mode, and in merge mode past the return state, only the outline and status are
 		// refreshed; the merge action buttons below are for the base-card screen alone.
-		if ((this.m_Mode != ZombieMergeDefine.EMode.eMerge) &&
+		if ((this.m_Mode != ZombieMergeDefine.EMode.eMerge) ||
 			(this.m_SubMode != ZombieMergeDefine.ESubMode.eReturn)) {
 			return;
 		}
