@@ -140,8 +140,8 @@ public class SceneZombieSelect : SceneBase
 		}
 		m_UIMng.DisableBtn();
 
-		// Deck edit needs both the colosseum list and the equipment list; buttons come back only
-		// if the first request fails.
+		// Deck edit needs both the colosseum list and the equipment list; buttons come back if
+		// either request fails.
 		GameMng.Inst.ColosseumMng.RequestGetList(delegate(bool success) {
 			if( success ) 
 			{
@@ -149,6 +149,14 @@ public class SceneZombieSelect : SceneBase
 					if (success2)
 					{
 						AppMng.Inst.SetNextScene(Define.EScene.eDeckEdit, 0.3f, 0.1f, 0.3f);
+					}
+					else
+					{
+						if( !TutorialMng.Inst.IsExec() )
+						{
+							m_UIMng.EnableReturn();
+						}
+						m_UIMng.EnableBtn();
 					}
 				});
 			}
