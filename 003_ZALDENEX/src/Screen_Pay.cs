@@ -80,10 +80,12 @@ public class Screen_Pay : MCView
 	{
 		var listItemPrefab = MCSceneAssets.Load<GameObject> ("Pay/ListItem_Coin");
 		var list_obj = this.transform.FindChild ("CoinVendor/List_Coin/Grid").gameObject;
+		m_listItemPayCoinArray = new ListItem_PayCoin[productList.Count];
 		for (var i = 0; i < productList.Count; ++i ) {
 			GameObject obj = MCUIManager.CreateChild (list_obj, listItemPrefab);
 			var item = obj.GetComponent<ListItem_PayCoin> ();
 			item.Init(i, productList[i], requestPaymentStart, didCancelledDialog);
+			m_listItemPayCoinArray[i] = item;
 		}
 		list_obj.GetComponent<UIGrid>().sorted = true;
 		list_obj.GetComponent<UIGrid>().repositionNow = true;
