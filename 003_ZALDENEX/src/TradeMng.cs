@@ -412,9 +412,9 @@ public class TradeMng
 				if( info[i].isPersonal && info[i].Personal != atc.Personal ) { return false; }
 				if( info[i].isLevel && info[i].Level != atc.Level ) { return false; }
 				for( int j = 0; j < list.Count; j++ ) {
-					// Compares earlier send indexes against the request index i, not against the
-					// candidate send index.
-					if( list[j] == i ) { return false; }
+					// Skips an offered card whose send index was already assigned to an earlier
+					// request.
+					if( list[j] != -1 && sendList[list[j]] == atc ) { return false; }
 				}
                 
 				return true;
