@@ -50,8 +50,8 @@ public class TutorialBattleLogFile : MonoBehaviour
     }
 
     /// <summary>
-    /// didLoad fires only when both files parse, passing true, the index from Init and this
-    /// component. Otherwise isError is set.
+    /// didLoad gets true, the index from Init and this component once both files parse. Otherwise
+    /// isError is set and didLoad gets false.
     /// </summary>
     public void Load( Action<bool, int, TutorialBattleLogFile> didLoad )
     {
@@ -64,11 +64,13 @@ public class TutorialBattleLogFile : MonoBehaviour
 			if(m_LogData == null)
 			{
 				isError = true;
+				if( didLoad != null )
+					didLoad( false, m_Index, this );
 				return;
 			}
 			
 			// The deck is requested only after the log has parsed, so a bad log stops here without
-			// reading the deck or calling didLoad.
+			// reading the deck.
 			StartCoroutine(LoadFromLocal(LocalFileDeckPath, (byte[] data2) =>
 			{
 				m_DeckData = ParseDeck( data2, m_DeckType);
@@ -76,6 +78,8 @@ public class TutorialBattleLogFile : MonoBehaviour
 				if(m_DeckData == null)
 				{
 					isError = true;
+					if( didLoad != null )
+						didLoad( false, m_Index, this );
 					return;
 				}
 
@@ -107,9 +111,11 @@ public class TutorialBattleLogFile : MonoBehaviour
         data = www.bytes;
         www.Dispose();
 
+        // A missing or unreadable file passes null on, which the parse reports as an error.
         if( bError )
         {
-            yield break;
+            isError = true;
+            data = null;
         }
 
         if (didEnd != null)
