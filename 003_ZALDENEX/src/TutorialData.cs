@@ -35,9 +35,9 @@ public class TutorialData
 
 	public void DoneEvent()
 	{
-		// The counter is never raised in this class, so with SkipCount above 0 the event never
+		// Each call is counted; the first SkipCount calls are skipped before the event
 		// becomes done.
-		if( m_SkipCheckCounter < SkipCount ) { return; }
+		if( m_SkipCheckCounter++ < SkipCount ) { return; }
 		IsDone = true;
 	}
 
