@@ -598,7 +598,7 @@ public class UIAcFriend : IUIAcDeviceContents
         // friends, 38 are free.
         int freeFriendNum = GameMng.Inst.PlayerInfo.FriendMax - m_friendNum;
 
-        // Both labels are formatted with the key of the now-count label.
+        // Each label is formatted with its own localization key.
         UILocalize loc = Labels["Label_NowTradeNum"].GetComponent<UILocalize>();
 
         Labels["Label_NowTradeNum"].GetComponent<UILocalize>().enabled = false;
@@ -610,7 +610,7 @@ public class UIAcFriend : IUIAcDeviceContents
             );
 
         Labels["Label_CollTradeNum"].text = Localization.Localize(
-            loc.key,
+            Labels["Label_CollTradeNum"].GetComponent<UILocalize>().key,
             freeFriendNum
             );
     }
