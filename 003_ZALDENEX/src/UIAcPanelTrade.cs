@@ -115,6 +115,8 @@ public class UIAcPanelTrade : MCView
     /// </summary>
     private void Update()
     {
+        if (Info == null) return;
+
         switch (Info.State)
         {
             case TradeListInfo.EState.eCancel:
