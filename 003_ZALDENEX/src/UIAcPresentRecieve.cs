@@ -578,10 +578,15 @@ public class UIAcPresentRecieve : IUIAcDeviceContents
             GameMng.Inst.PlayerInfo.Present.RequestNextPresentList((success) =>
             {
                 // Device control comes back even on failure or after the screen is lost. The tabs
-                // are unlocked only on success.
+                // are unlocked here on success, or by the reload on failure.
                 SetAcDeviceCtrl(true);
 
-                if (!success || isLost) return;
+                if (isLost) return;
+                if (!success)
+                {
+                    ReloadList((isSuccess) => { if (!isSuccess) InitPSP2CursorInEmpty(); });
+                    return;
+                }
 
                 SetButton(true);
                 UpdateUIItem();
@@ -598,7 +603,12 @@ public class UIAcPresentRecieve : IUIAcDeviceContents
             {
                 SetAcDeviceCtrl(true);
 
-                if (!success || isLost) return;
+                if (isLost) return;
+                if (!success)
+                {
+                    ReloadList((isSuccess) => { if (!isSuccess) InitPSP2CursorInEmpty(); });
+                    return;
+                }
 
                 SetButton(true);
                 UpdateUIItem();
