@@ -697,9 +697,8 @@ public class UIAcProfileF : UIAcProfile
 		set
 		{ 
 			// The setter wraps value in a new closure, so the getter never returns the same
-			// delegate that was assigned. Assigning null stores a wrapper that throws when it is
-			// called.
-			m_didReturn = () => { value(); };
+			// delegate that was assigned. Assigning null stores null.
+			m_didReturn = (value == null) ? null : (System.Action)(() => { value(); });
 		}
 	}
 	public static UIAcProfileF Open(  )
@@ -725,8 +724,7 @@ public class UIAcProfileF : UIAcProfile
 	}
 	protected override void SelfDispose()
 	{
-		// Because of that wrapper, this leaves a non-null action, so Btn_Return still calls into
-		// the wrapped null.
+		// This clears the action, so Btn_Return does nothing afterwards.
 		DidReturn = null;
 		base.SelfDispose();
 	}
