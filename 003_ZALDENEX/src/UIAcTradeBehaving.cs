@@ -46,8 +46,8 @@ public class UIAcTradeBehaving : IUIAcDeviceContents
         int remain = 5 - num;
 
         Labels["Label_NowTradeNum"].text = Localization.Localize(tmp.key, num);
-        // Both labels use the key from the first label's localizer.
-        Labels["Label_CollTradeNum"].text = Localization.Localize(tmp.key, remain);
+        // Each label uses the key from its own localizer.
+        Labels["Label_CollTradeNum"].text = Localization.Localize(Labels["Label_CollTradeNum"].GetComponent<UILocalize>().key, remain);
         SetInfoText("RECENT_FIX_MESSAGE_022", true);
     }
 
