@@ -43,7 +43,7 @@ public class UIAcTradeWndSend : IUIAcTradeWnd
 	{
 		GameMng.Inst.TradeMng.RequestGetTradeInfo( ListInfo, success => 
 		{
-			if( success && IsChangeWindow() ){ return; }
+			if( success == false || IsChangeWindow() ){ return; }
 			// Unlike the receive window, a refresh here never rebuilds the lists once the atlas
 			// exists, so the contents are drawn only once.
 			if( m_Atlas.isInit ){ return; }
