@@ -190,9 +190,10 @@ public class UIAtlasManager : ResourceManagerBase
             }
             catch (Exception e)
             {
-                // If no prefab or UIAtlas is found, an exception is caught here and didLoad is not
-                // called. m_bLoading then stays true until StopLoad runs.
+                // If no prefab or UIAtlas is found, an exception is caught here and didLoad is
+                // called with null so the next request can start.
                 Debug.LogError(e.Message + "\n" + new System.Diagnostics.StackTrace());
+                didLoad(null);
             }
             finally
             {
