@@ -205,8 +205,8 @@ public class UIBallParkHitEffect : UIBallParkBase
 	}
 
 	/// <summary>
-	/// Unlike the other two sequences this one never calls Timer.Resume, so the timer stays stopped
-	/// after a home run.
+	/// Like the other two sequences this one calls Timer.Resume, so the timer runs again after a
+	/// home run.
 	/// </summary>
 	private IEnumerator HomeRunAnimation()
 	{
@@ -245,6 +245,7 @@ public class UIBallParkHitEffect : UIBallParkBase
 		} while(m_BallParkCamera.IsPlaying());
 		m_BallParkCamera.ResetCameraAngle();
 		m_UIMng.PanelTouch.Valid(false);
+		m_UIMng.Timer.Resume();
 		m_UIMng.Locked = false;
 		m_Gimmick.SetLockCreatePitcher(false);
 		m_IsPlayEffect = false;
