@@ -35,8 +35,8 @@ public class UICard2DEffectAnim : MonoBehaviour
 		// by this list, not strictly by child order.
 		Animation[] childsAnimation = parentObj.transform.GetComponentsInChildren<Animation>();
 		
-		m_ChildAnimCtrl = new NonTimeScaleAnim[childsAnimation.Length];
-		m_ChildAnimName = new string[childsAnimation.Length];
+		m_ChildAnimCtrl = new NonTimeScaleAnim[parentObj.transform.childCount];
+		m_ChildAnimName = new string[parentObj.transform.childCount];
 
 		m_ParentAnimCtrl = parentObj.gameObject.AddComponent<NonTimeScaleAnim>();
 		m_ParentAnimCtrl.Init(parentAnimation);
