@@ -284,8 +284,7 @@ public class UIColosseumTitleBar : MCView, IDisposable
 	/// </summary>
 	private void SetMiddle(bool disp, bool dateDisp = false, bool date = false, TimeLimitCounter hStart = null)
 	{
-		// Cleared first, so Update stops refreshing this countdown unless dateDisp turns it back
-		// on.
+		// Cleared first, so Update refreshes this countdown only while a real date is shown.
 		m_MiddleTimeDisp = false;
 
 		bool	isJapanese	= (Localization.instance.StartingLanguage == NCLanguage.Japanese);
@@ -295,7 +294,7 @@ public class UIColosseumTitleBar : MCView, IDisposable
 			Sprites["Text_CountDown_Middle"].enabled	= true;
 			if(dateDisp)
 			{
-				m_MiddleTimeDisp = true;
+				m_MiddleTimeDisp = date;
 
 				Labels["Label_Middle_Dey"].enabled		= true;
 				Labels["Label_Middle_TimeL"].enabled	= true;
