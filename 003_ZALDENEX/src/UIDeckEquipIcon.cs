@@ -81,7 +81,7 @@ public class UIDeckEquipIcon : MCView
 		if ( loadedAtlas != null )
 		{
 			Sprites["GearIcon"].atlas = loadedAtlas;
-			Sprites["GearIcon"].spriteName = ItemIconAtlas.GetEquipIconName( equipInfo.EquipIndex );
+			Sprites["GearIcon"].spriteName = ItemIconAtlas.GetEquipIconName( equipInfo.EquipTemplateID );
 		}
 		else
 		{
