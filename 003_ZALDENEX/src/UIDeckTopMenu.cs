@@ -225,6 +225,7 @@ public class UIDeckTopMenu : MonoBehaviour
 		// below moves on.
 		_DeckView._DidTutorialEnd = delegate
 		{
+			_DeckView._DidTutorialEnd = null;
 			_DeckView.ShowTutoralArrow( false );
 			m_IsEvent = false;
 		};
