@@ -77,8 +77,9 @@ public class UIEvCourseWndView : IUICourseWndView {
 		this._GaugeView.LayoutGauge();
 
 		// The gauge probability text is shown only when the fever is valid and at least two course
-		// buttons are active. Button activity comes from SetLayout, so this count reflects
-		// whatever state the buttons are in at this point.
+		// buttons are active. Button activity comes from SetLayout, so it runs first and this
+		// count reflects the buttons it has set.
+		SetLayout( info );
 		SetProbabilities( info.Fever.isValid && GetCourseButtonNum() > 1 );
 
 		LoadAtlas_FieldTitle((UIAtlas atlas) => {
@@ -101,6 +102,7 @@ public class UIEvCourseWndView : IUICourseWndView {
 	public void UpdateLayout()
 	{
 		SetLayout (m_Info);
+		SetProbabilities( m_Info.Fever.isValid && GetCourseButtonNum() > 1 );
 	}
 
 
