@@ -152,8 +152,8 @@ public class UIFProgressNorma : IUIFProgressText
 
 		if(isEnemyCount)
 		{
-			// Selects by row Index, not column, so this relies on the rows of each kind starting
-			// at index 0. Enemy rows do; event rows come after the enemy rows.
+			// Enemy rows select by row Index, which starts at 0 for them. Event rows come after
+			// the enemy rows, so they select by column.
 			switch(Index)
 			{
 			case 0: return QuestInfo.clear_enemy_count_0;
@@ -168,7 +168,7 @@ public class UIFProgressNorma : IUIFProgressText
 		}
 		else
 		{
-			switch(Index)
+			switch(m_Column)
 			{
 			case 0: return QuestInfo.clear_event_count_0;
 			case 1: return QuestInfo.clear_event_count_1;
