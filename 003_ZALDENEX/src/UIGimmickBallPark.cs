@@ -29,6 +29,7 @@ public class UIGimmickBallPark : MonoBehaviour
 	private Vector3 m_MainCamForward = new Vector3();
 	private bool m_Init = false;
 	private bool m_LockCreate = false;
+	private bool m_Loading = false;
 
 	private int m_Index = 0;
 
@@ -183,7 +184,7 @@ public class UIGimmickBallPark : MonoBehaviour
 		}
 
 		// Waits for the model to be gone. Because the load is asynchronous, m_PitcherModel stays
-		// null until its callback runs, so a second load can start in between.
+		// null until its callback runs, so CreatePitcher skips while a load is pending.
 		if (m_PitcherModel == null && m_PitcherArray.Count > 0) {
 			CreatePitcher();
 		}
@@ -264,9 +265,12 @@ public class UIGimmickBallPark : MonoBehaviour
 	private void CreatePitcher()
 	{
 		m_Direction.SetDispEntryPicher(false);
+		if (m_Loading) return;
+		m_Loading = true;
 		
 		string modelName = m_Stage.ToString()+ HuntAssetDefine.BALLPARK_OBJ_NAME[1];
 		ZALDENEXApp.SharedInstance.ModelAssets.LoadModelPrefab( 0, modelName, (int idx, GameObject modelObj) => {
+			m_Loading = false;
 			if( modelObj != null ){
 				// Reads the queue head only once the model arrives and removes it only on success.
 				// On a null model the card stays queued and a fatal error is set.
