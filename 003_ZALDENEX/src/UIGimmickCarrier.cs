@@ -61,7 +61,7 @@ public class UIGimmickCarrier : MonoBehaviour
 			if( obj != null )
 			{
 				GameObject cloneObj = (GameObject)GameObject.Instantiate( obj );
-				ParentChild.MakeParentChild( this.gameObject, obj );
+				ParentChild.MakeParentChild( this.gameObject, cloneObj );
 				
 				m_UIAirSupport = cloneObj.AddComponent<UICarrierAirSupport>();
 				m_UIAirSupport.Init();
