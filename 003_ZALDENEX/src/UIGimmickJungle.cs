@@ -107,11 +107,10 @@ public class UIGimmickJungle : MonoBehaviour
 
 				m_AnimNameFlame[idx] = anim.clip.name;
 
-				// Stores the child index, not the slot index, so the two only agree if every
-				// earlier child has an Animation.
+				// Stores the slot index of the whiteout clip in m_AnimFlame.
 				if ( anim.clip.name.Equals( WHITE_OUT ) )
 				{
-					m_Whiteout = i;
+					m_Whiteout = idx;
 				}
 				idx++;
 			}
@@ -346,7 +345,7 @@ public class UIGimmickJungle : MonoBehaviour
 			break;
 
 		case EStep.eEnd:
-			// Leaving the effect depends on the clip found as Whiteout; its index is a child
+			// Leaving the effect depends on the clip found as Whiteout; its index is a slot
 			// index.
 			if( !m_AnimFlame[m_Whiteout].IsPlaying() )
 			{
