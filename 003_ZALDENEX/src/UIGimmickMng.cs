@@ -151,21 +151,24 @@ public class UIGimmickMng : MonoBehaviour
 		case HuntDefine.EStage.eBallPark:
 			// Ballpark and prison are only hidden here. They are shown again by their own effect
 			// calls.
-			if( !disp )
+			if( !disp && m_UIGimmickBallPark != null )
 			{
 				m_UIGimmickBallPark.InVisible();
 			}
 			break;
 
 		case HuntDefine.EStage.ePrison:
-			if( !disp )
+			if( !disp && m_UIGimmickPrison != null )
 			{
 				m_UIGimmickPrison.InVisible();
 			}
 			break;
 
 		case HuntDefine.EStage.eMetroEx:
-			m_UIGimmickMetroEx.SetDisplay( disp );
+			if( m_UIGimmickMetroEx != null )
+			{
+				m_UIGimmickMetroEx.SetDisplay( disp );
+			}
 			break;
 
 		default:
@@ -277,7 +280,7 @@ public class UIGimmickMng : MonoBehaviour
 			return;
 		}
 
-		if( m_UIGimmickGraveyard.FlameMeter == null )
+		if( m_UIGimmickGraveyard == null || m_UIGimmickGraveyard.FlameMeter == null )
 		{
 			return;
 		}
