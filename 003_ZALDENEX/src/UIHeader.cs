@@ -164,7 +164,7 @@ public class UIHeader : MCView, IDisposable
 
 		set
 		{
-			m_isHpUpdate = true;
+			m_isHpUpdate = value;
 		}
 	}
 	
