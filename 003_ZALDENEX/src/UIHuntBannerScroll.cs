@@ -23,6 +23,7 @@ public class UIHuntBannerScroll: IRevolverAction
 	private Action<float, int> UpdateFunc;
 
 	private Timer m_Timer = new Timer();
+	private Coroutine m_ScrollRoutine;
 
 	private Vector3 m_Scale = Vector3.one;
 	private Vector3 m_Position = Vector3.one;
@@ -39,11 +40,14 @@ public class UIHuntBannerScroll: IRevolverAction
 
 	public override void MoveNext( float time, bool recusive = false )
 	{
-		// Stops the running slide by name and puts the colliders back first, so a new move does
+		// Stops the running slide and puts the colliders back first, so a new move does
 		// not start from a half-disabled state.
-		StopCoroutine("MoveScroll");
+		if( m_ScrollRoutine != null )
+		{
+			StopCoroutine( m_ScrollRoutine );
+		}
 		UndoCollider();
-		StartCoroutine( MoveScroll( time, 1 ) );
+		m_ScrollRoutine = StartCoroutine( MoveScroll( time, 1 ) );
 		// With recusive set, the move is passed along the whole chain of banners in that
 		// direction.
 		if( _next != null && recusive )
@@ -54,9 +58,12 @@ public class UIHuntBannerScroll: IRevolverAction
 
 	public override void MovePrev( float time, bool recusive = false )
 	{
-		StopCoroutine( "MoveScroll" );
+		if( m_ScrollRoutine != null )
+		{
+			StopCoroutine( m_ScrollRoutine );
+		}
 		UndoCollider();
-		StartCoroutine( MoveScroll( time, -1 ) );
+		m_ScrollRoutine = StartCoroutine( MoveScroll( time, -1 ) );
 		if( _prev != null && recusive )
 		{
 			_prev.MovePrev( time, recusive );
