@@ -357,15 +357,17 @@ public class UIHuntFieldButton : MonoBehaviour
 		{
 			foreach(var alp in _alpEffects)
 			{
-				alp.style = UITweener.Style.Once;
-				alp.duration = time;
-				alp.enabled = true;
-				// Each effect fades out from its own end value to zero. This overwrites the tween
-				// settings, so PlayFever will replay with these values.
-				alp.from = alp.to;
-				alp.to = 0f;
-				alp.Reset();
-				alp.Play(true);
+				alp.enabled = false;
+				var tmp = alp.gameObject.AddComponent<TweenAlpha>();
+				tmp.style = UITweener.Style.Once;
+				tmp.duration = time;
+				tmp.enabled = true;
+				// Each effect fades out from its own end value to zero on a separate tween, so the
+				// original tween settings stay as they are for PlayFever.
+				tmp.from = alp.to;
+				tmp.to = 0f;
+				tmp.Reset();
+				tmp.Play(true);
 			}
 		}
 
