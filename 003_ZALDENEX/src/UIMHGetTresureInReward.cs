@@ -3,6 +3,8 @@ using UnityEngine;
 
 public class UIMHGetTresureInReward : MonoBehaviour
 {
+	private GameObject m_root;
+
 	public static UIMHGetTresureInReward Open(Transform Parent)
 	{
 		GameObject obj = null;
@@ -10,6 +12,7 @@ public class UIMHGetTresureInReward : MonoBehaviour
 		// The controller may sit on a child of the loaded prefab, so it is looked up among the
 		// children.
 		UIMHGetTresureInReward parent = obj.GetComponentInChildren<UIMHGetTresureInReward>();
+		parent.m_root = obj;
 		parent.Init(Parent);
 		return parent;
 	}
@@ -29,5 +32,9 @@ public class UIMHGetTresureInReward : MonoBehaviour
 	
 	private void OnDestroy()
 	{
+		if (m_root != null && m_root != gameObject)
+		{
+			Destroy(m_root);
+		}
 	}
 }
