@@ -301,7 +301,7 @@ public class UIMHViewEffectCtrl : MonoBehaviour
     {
       timer += Time.deltaTime;
       yield return null;
-    } while (isAnimationEnd == false || timer <= WAIT_TIME_FOR_RESULT);
+    } while (isAnimationEnd == false && timer <= WAIT_TIME_FOR_RESULT);
 
     if (_DidEndWithAction != null)
     {
