@@ -77,12 +77,12 @@ public class UISupportSkillSelect : MCView, IDisposable {
                 comp.ATTR = (int)info.BaseCard.Attr;
 
                 icon = Buttons[btnHeadName + i].gameObject.transform.FindChild("CardIcon").gameObject;
-                sprite = icon.GetComponent<UISprite>();
+                UISprite cardSprite = icon.GetComponent<UISprite>();
                 var castSprite = icon.AddComponent<EditCardTex>();
                 // The sprite name is set in the load callback, because the atlas has to finish
                 // loading first.
-                castSprite.LoadToSetAtlas(CardResourceDefine.ESpriteType.eIcon, CardResources.GetPrefabPath(info.BaseCardID), ref sprite, () => 
-                    castSprite.SetSpriteTarget(ref sprite, CardResources.GetResourceData(info.BaseCardID).GetSlicedName(CardResourceDefine.ESpriteType.eIcon))
+                castSprite.LoadToSetAtlas(CardResourceDefine.ESpriteType.eIcon, CardResources.GetPrefabPath(info.BaseCardID), ref cardSprite, () => 
+                    castSprite.SetSpriteTarget(ref cardSprite, CardResources.GetResourceData(info.BaseCardID).GetSlicedName(CardResourceDefine.ESpriteType.eIcon))
                 );
 
                 Buttons[btnHeadName + i].gameObject.transform.FindChild("Label_Card").GetComponent<UILabel>().text = info.BaseCard.Name;
