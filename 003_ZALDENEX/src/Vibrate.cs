@@ -69,5 +69,6 @@ public class Vibrate
 
         // 弱まり割合計算
         m_Ratio *= m_WeekRatio;
+        if (Mathf.Abs(m_Ratio) <= float.Epsilon) m_Ratio = 0.0f;
     }
 }
