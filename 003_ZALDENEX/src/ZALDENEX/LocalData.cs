@@ -51,6 +51,7 @@ namespace ZALDENEX
             if (!IO.Directory.Exists(ClientDefine.SaveDataDirectoryPath))
             {
                 IO.Directory.CreateDirectory(ClientDefine.SaveDataDirectoryPath);
+                Quest.FileReaded = true;
 
                 WriteToLoginFile();
                 WriteToConfigFile();
