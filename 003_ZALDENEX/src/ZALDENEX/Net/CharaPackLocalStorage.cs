@@ -249,10 +249,11 @@ namespace ZALDENEX.Net
                 if (m_dataInfoDB.Get(info.ID) != null)
                     continue;
                 this.DownloadPackData(info, this.BaseURL, progressData);
-                // Only the successful write path clears this flag; if a download fails, it stays
-                // set and the loop keeps waiting.
+                // The flag is cleared when the pack is written or when its download or write fails.
                 while (m_isNowDownloading)
                     yield return null;
+                if (this.m_bError)
+                    yield break;
                 // One extra frame between packs.
                 yield return null;
             }
@@ -276,6 +277,7 @@ namespace ZALDENEX.Net
                 {
                     if (con.IsError)
                     {
+                        m_isNowDownloading = false;
                         MCNetManager.StopForTag(NET_TAG);
                         EndProc(false);
                         return;
@@ -305,8 +307,9 @@ namespace ZALDENEX.Net
             }
             catch (Exception e)
             {
-                // Only the app error is set; m_isNowDownloading stays true.
+                // Only the app error is set; the coroutine stops on m_bError.
                 this.m_bError = true;
+                m_isNowDownloading = false;
                 ZALDENEXApp.SharedInstance.SetError(e.GetType() == typeof(System.IO.IOException) ? ZALDENEXApp.ErrorStateType.LackOfLocalStorage : ZALDENEXApp.ErrorStateType.Exception);
                 return;
             }
