@@ -134,15 +134,20 @@ namespace ZALDENEX.Net {
             m_dataInfoDB.ReadFrom();
 
             int num = 0;
-            foreach (MapPackInfo info in m_infoList.Items) {
-                // Split parts are checked on their own, so one changed part is downloaded again
-                // without the others.
+            bool[] changed = new bool[m_infoList.Items.Count];
+            for (int i = 0; i < m_infoList.Items.Count; ++i) {
+                changed[i] = IsPackChanged(m_infoList.Items[i]);
+            }
+            for (int i = 0; i < m_infoList.Items.Count; ++i) {
+                MapPackInfo info = m_infoList.Items[i];
+                // When any split part of a pack has changed, every part of that pack is
+                // downloaded again so the parts can be joined together.
                 MapPackDataInfo dataInfo = m_dataInfoDB.Get(info.ID, info.SplitID);
                 if (dataInfo == null) {
                     ++num;
                     continue;
                 }
-                if (info.Version != dataInfo.Version) {
+                if (changed[i]) {
                     m_dataInfoDB.Remove(info.ID, info.SplitID);
                     dataInfo.DeletePackData(LocalPathOfInfo, LocalPathOfMap);
                     ++num;
@@ -152,6 +157,19 @@ namespace ZALDENEX.Net {
 
             progressData.AddNeedDownlaodNum(num);
             IsNeedDownload = num > 0;
+        }
+
+        private bool IsPackChanged(MapPackInfo info) {
+            foreach (MapPackInfo other in m_infoList.Items) {
+                if (!other.ID.Equals(info.ID)) {
+                    continue;
+                }
+                MapPackDataInfo otherData = m_dataInfoDB.Get(other.ID, other.SplitID);
+                if (otherData != null && other.Version != otherData.Version) {
+                    return true;
+                }
+            }
+            return false;
         }
 
         public void BootLoad(DownloadingProgessData progressData, Action<bool> didEnd) {
@@ -198,9 +216,9 @@ namespace ZALDENEX.Net {
                 }
 
                 DownloadPackData(info, BaseURL, progressData);
-                // Downloads run one at a time: m_isNowDownloading is cleared only when
-                // DidDownloadProc succeeds. On an error it stays true, and the loop keeps yielding
-                // until the object is destroyed.
+                // Downloads run one at a time: m_isNowDownloading is cleared when DidDownloadProc
+                // succeeds or the download fails (EndProc then stops the loop). On a full storage
+                // it stays true, and the loop keeps yielding until the object is destroyed.
                 while (m_isNowDownloading) {
                     yield return null;
                 }
@@ -221,6 +239,7 @@ namespace ZALDENEX.Net {
             ++m_downloadCount;
             ElbeRix.Unity.Net.MCNetManager.SharedInstance.StartConnectGet(NET_TAG, ElbeRix.Unity.Net.MCDownloadDataType.ItemIconPack.GetNetPriority(), baseURL + info.ID.ToString() + "_" + info.SplitID.ToString() + ".dat", ElbeRix.Unity.Net.MCDownloadDataType.ItemIconPack.ToString(), (con) => {
                 if (con.IsError) {
+                    m_isNowDownloading = false;
                     ElbeRix.Unity.Net.MCNetManager.StopForTag(NET_TAG);
                     EndProc(false);
                     return;
@@ -252,6 +271,7 @@ namespace ZALDENEX.Net {
                 if (error.GetType() == typeof(IOException)) {
                     ZALDENEXApp.SharedInstance.SetError(ZALDENEXApp.ErrorStateType.LackOfLocalStorage);
                 } else {
+                    m_isNowDownloading = false;
                     EndProc (false);
                 }
                 yield break;
