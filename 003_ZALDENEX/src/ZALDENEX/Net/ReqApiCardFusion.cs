@@ -68,7 +68,8 @@ namespace ZALDENEX.Net
 
             base_card_index = System.Convert.ToInt32( obj[count++] );
             sacrifice_card_index_csv = System.Text.Encoding.UTF8.GetString( obj[count++] as byte[] );
-            ability_index_csv = System.Text.Encoding.UTF8.GetString( obj[count++] as byte[] );
+            byte[] ability_bytes = obj[count++] as byte[];
+            ability_index_csv = ability_bytes != null ? System.Text.Encoding.UTF8.GetString( ability_bytes ) : null;
         }
     }
 }
