@@ -83,13 +83,21 @@ namespace ZALDENEX.Net
 
 			// With an empty base, the body is "target_player_id_csv=1,2&title=...&text=...".
 			if ( sb.Length > 0 ) { sb.Append( "&" ); }
-			// The values go into the body as they are, so text containing "&" or "=" becomes part
-			// of the form string.
+			// The title and text are percent-encoded, so "&", "=" and "+" stay inside their own
+			// field.
 			sb.Append( "target_player_id_csv=" + target_player_id_csv );
-			sb.Append( "&title=" + title );
-			sb.Append( "&text=" + text );
+			sb.Append( "&title=" + EscapeValue( title ) );
+			sb.Append( "&text=" + EscapeValue( text ) );
 
 			return sb.ToString();
+		}
+
+		/// <summary>
+		/// Percent-encodes a form value; null becomes an empty string.
+		/// </summary>
+		private static string EscapeValue( string value )
+		{
+			return value == null ? "" : System.Uri.EscapeDataString( value );
 		}
 
 		/// <summary>
