@@ -61,9 +61,8 @@ namespace ZALDENEX.Net
             postData.Append(base.ToPostData());
             if (postData.Length > 0) { postData.Append("&"); }
             postData.Append("target_player_id=" + this.target_player_id);
-            // The text is appended as it stands, so any "&" or "=" in it becomes part of the form
-            // body.
-            postData.Append("&text=" + this.text);
+            // The text is escaped, so any "&" or "=" in it stays part of the text value.
+            postData.Append("&text=" + Uri.EscapeDataString(this.text));
             return postData.ToString();
         }
 
