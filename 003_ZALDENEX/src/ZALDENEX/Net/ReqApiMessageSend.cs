@@ -79,8 +79,8 @@ namespace ZALDENEX.Net
 			}
 			// The fields are joined in recipient, title, body order, as in Pack.
 			sb.Append( "target_player_id=" + target_player_id );
-			sb.Append( "&title=" + title );
-			sb.Append( "&text=" + text );
+			sb.Append( "&title=" + System.Uri.EscapeDataString( title ?? "" ) );
+			sb.Append( "&text=" + System.Uri.EscapeDataString( text ?? "" ) );
 			return sb.ToString();
 		}
 		/// <summary>
