@@ -79,10 +79,16 @@ namespace ZALDENEX.Net
 		public override void Unpack( object[] obj, ref int count )
 		{
 			base.Unpack( obj, ref count );
-			player_name = Encoding.UTF8.GetString( obj[count++] as Byte[] );
-			invite_code = Encoding.UTF8.GetString( obj[count++] as Byte[] );
-			player_name_base = Encoding.UTF8.GetString( obj[count++] as Byte[] );
-			psn_ticket = Encoding.UTF8.GetString( obj[count++] as Byte[] );
+			player_name = BytesToString( obj[count++] );
+			invite_code = BytesToString( obj[count++] );
+			player_name_base = BytesToString( obj[count++] );
+			psn_ticket = BytesToString( obj[count++] );
+		}
+
+		private static string BytesToString( object value )
+		{
+			Byte[] bytes = value as Byte[];
+			return( bytes == null ? null : Encoding.UTF8.GetString( bytes ) );
 		}
 	}
 }
