@@ -98,7 +98,8 @@ namespace ZALDENEX.Net
 		{
 			base.Unpack( obj, ref count );
 			target_player_id = Convert.ToInt32( obj[count++] );
-			message = Encoding.UTF8.GetString( obj[count++] as Byte[] );
+			Byte[] messageBytes = obj[count++] as Byte[];
+			message = messageBytes != null ? Encoding.UTF8.GetString( messageBytes ) : null;
 			send_type_list_csv = Encoding.UTF8.GetString( obj[count++] as Byte[] );
 			send_index_list_csv = Encoding.UTF8.GetString( obj[count++] as Byte[] );
 			send_value_list_csv = Encoding.UTF8.GetString( obj[count++] as Byte[] );
