@@ -189,7 +189,7 @@ namespace ZALDENEX.Net
             }
             // A null string concatenates as empty, so an unset field still sends its key with no
             // value, e.g. "message=".
-            buf.Append("message=" + message);
+            buf.Append("message=" + Uri.EscapeDataString(message ?? ""));
             buf.Append("&submit_feed=" + submit_feed);
             buf.Append("&submit_logout=" + submit_logout);
             return buf.ToString();
@@ -708,7 +708,7 @@ namespace ZALDENEX.Net
             if (buf.Length > 0) {
                 buf.Append("&");
             }
-            buf.Append("password=" + password);
+            buf.Append("password=" + Uri.EscapeDataString(password ?? ""));
             buf.Append("&submit_register=" + submit_register);
             return buf.ToString();
         }
