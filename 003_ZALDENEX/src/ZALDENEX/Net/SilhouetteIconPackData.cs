@@ -69,10 +69,14 @@ namespace ZALDENEX.Net
 		/// </summary>
 		public SilhouetteIconPackDataInfo  LoadFrom(string rootDir, int id)
 		{
-			LoadFrom(ZALDENEX.IO.File.ReadAllBytes(GetLocalPath(rootDir, id.ToString())) );
+			LoadFromEx(ZALDENEX.IO.File.ReadAllBytes(GetLocalPath(rootDir, id.ToString())) );
 			return this;
 		}	
 		public virtual void LoadFrom(byte[] data)
+		{
+			LoadFromEx(data);
+		}
+		private void LoadFromEx(byte[] data)
 		{
 			// The on-disk info file is zlib-compressed.
 			data = ZlibStream.UncompressBuffer(data);
