@@ -295,7 +295,7 @@ public class NetRequestQueue : MonoBehaviour
     {
         get
         {
-            return ((m_bLoading && m_connectQueue.Count == 1) || m_connectQueue.Count <= 0);
+            return (m_connectQueue.Count <= 0);
         }
     }
 
@@ -318,7 +318,7 @@ public class NetRequestQueue : MonoBehaviour
     {
         foreach (var cTmp in m_connectQueue)
         {
-            if (cTmp.API.session_id == request.API.session_id)
+            if (cTmp.API.session_id == request.API.session_id && cTmp.API.ApiName == request.API.ApiName)
             {
                 return (true);
             }
