@@ -122,7 +122,7 @@ namespace ZALDENEX
       ArrayList list = new ArrayList();
       // Layout: three header values, then for each deck its index followed by all of its card
       // numbers. Unpack reads this back as exactly 5 decks of 10 cards.
-      list.Add(IsValid);
+      list.Add(IsValid && m_DeckArray != null);
       list.Add(FieldDeckIndex);
       list.Add(ArinaDeckIndex);
 
