@@ -807,13 +807,13 @@ public class MergeCardInfo {
 	{
 		// バックアップ
 		Level		= m_Card.Level;
-		// Exp is restored as the raw stored value, not converted like in the constructor. NextExp
-		// is set after it, so ExpRatio is computed with the previous NextExp.
-		Exp			= m_Card.Exp;
+		// Exp is converted like in the constructor. NextExp is set before it, so ExpRatio is
+		// computed with the restored NextExp.
 
 		// 次の経験値を入れてください
 		LvupDefine.CardLevelState state	= LvupDefine.GetCardLevelState(m_Card.Level, m_Card.LevelMax);
         NextExp				= state.NextExp;
+		Exp			= Level == 1 ? m_Card.Exp : state.NextExp - (state.NextTotalExp - m_Card.Exp);
 		// StatusUp acts only if Level differs from m_BaseLevel.
 		StatusUp();
 	}
