@@ -14,6 +14,7 @@ public class ZMEUIAbilityReset : MCView, IDisposable {
 	const int AR_SHOP_ITEM_ID = 9;
 	AbilityInfoBtn[] m_AbilitySelectButton;
 	bool[] is_abilitySelected;
+	bool[] is_abilityUsable;
 	int m_abilitySelectedNum;
 
 	MergeCardInfo m_card = null;
@@ -144,6 +145,7 @@ public class ZMEUIAbilityReset : MCView, IDisposable {
 
 		this.m_abilitySelectedNum = 0;
 		m_AbilityId.Clear();
+		is_abilityUsable = new bool[m_AbilitySelectButton.Length];
 		m_AbilityId.Add(m_card.Card.BaseCard.Ability);
 		m_AbilityId.Add(m_card.Card.BaseCard.Ability0);
 		m_AbilityId.Add(m_card.Card.BaseCard.Ability1);
@@ -172,6 +174,7 @@ public class ZMEUIAbilityReset : MCView, IDisposable {
 		   // requirement. For example, a requirement of 30 at level 29 shows "-----" and disables
 		   // the detail button.
 		   if (0 < m_AbilityId[i] && abilityOpencond[i] <= m_card.Level) {
+				is_abilityUsable[i] = true;
 				// Preselects the slots whose ability the card already holds, up to three, in slot
 				// order.
 				if(m_abilitySelectedNum < 3) {
@@ -221,7 +224,7 @@ public class ZMEUIAbilityReset : MCView, IDisposable {
 	/// </summary>
 	void pushAbirityBtn(int no){
 		if(is_abilitySelected[no] == false) {
-			if(m_abilitySelectedNum >= 3) {
+			if(m_abilitySelectedNum >= 3 || !is_abilityUsable[no]) {
 				return;
 			} else {
 				is_abilitySelected[no] = true;
