@@ -94,6 +94,9 @@ public class ZMEUIAbilityResetConfirmWnd : MCView, IDisposable {
     }
 
     void onOk() {
+        foreach (UIButtonMessage btn in Buttons.Values) {
+            UIButtonExtension.SetEnable(btn, false);
+        }
         if (m_DidResetGo != null) {
             // The reset request starts before the close callback and the closing animation.
             m_DidResetGo();
