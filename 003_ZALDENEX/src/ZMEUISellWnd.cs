@@ -69,7 +69,7 @@ public class ZMEUISellWnd : MCView, IDisposable
         if (list == null)
         {
             Labels["Label_Sum"].text = string.Format(Labels["Label_Sum"].text, 0);
-            return;
+            list = new MergeCardInfo[0];
         }
 
         // Payout is the plain sum of SellRankMoney, e.g. cards worth 100, 250 and 50 show 400; an
