@@ -91,12 +91,11 @@ public class ZMRAbilityList {					// ZMR用カードアビリティリスト
 
 		bool newFlg = false;		//新しく発見したか
 
-		// Only an exact threshold match unlocks; a jump straight from level 3 to 7 past a
-		// threshold of 5 misses it unless each level is passed in turn.
+		// Every threshold above the last checked level and up to this level unlocks, so a jump
+		// straight from level 3 to 7 still unlocks a threshold of 5.
 		for (int i = 0; i < m_LevelList.Length; i++) {
-			if (level == m_LevelList[i]) {
-				newFlg = SetNewAbility(m_BaseAbilityList[i]);
-				break;
+			if (m_LevelList[i] > m_CheckLevel && m_LevelList[i] <= level) {
+				newFlg |= SetNewAbility(m_BaseAbilityList[i]);
 			}
 		}
 		// Advanced even when no threshold matched, so lower levels are rejected from now on.
