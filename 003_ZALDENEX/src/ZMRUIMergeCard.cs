@@ -182,6 +182,7 @@ public class ZMRUIMergeCard : ZMRUICardBase {					// 贄カード
         // Once output has started, the end action is called at once.
         if ( m_Mode >= EAnim.eOutput ) { 
 			onSkipFinishedPositioning();
+			m_bEnd = true;
 		}
 
 		foreach (ParticleSystem ps in m_Ps) {
