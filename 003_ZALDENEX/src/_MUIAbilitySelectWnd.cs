@@ -118,7 +118,7 @@ public class MUIAbilitySelect : MCView, System.IDisposable
 			m_cardAbility[i] = newAbility.GetAbility(cnt);
 			btn = this.Buttons[ this.btnHeadName + (i + 1).ToString() ].gameObject.AddComponent<ZMRUIAbilitySelectBtn>();
 			btn.Init(i, newAbility.GetAbility(cnt++));
-			m_Idx.SetAbilityList(i, newAbility.GetAbility(i).TemplateID);
+			m_Idx.SetAbilityList(i, newAbility.GetAbility(cnt - 1).TemplateID);
 			this.SetDelegate(btn);
 		}
 		
