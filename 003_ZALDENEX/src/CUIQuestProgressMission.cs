@@ -39,6 +39,7 @@ public class CUIQuestProgressMission
 		GetNormCnt(true, ref cnt, ref norm);
 		GetNormCnt(false, ref total, ref norm);
 		
+		if(total <= 0) return 0f;
 		float cntF = (float)cnt/(float)total;
 		return cntF;
 	}
