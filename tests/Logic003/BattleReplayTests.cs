@@ -116,6 +116,22 @@ namespace Tests.Logic003
 		}
 
 		[Fact]
+		public void Replay_PlaysASaveAbilityThatIsTheLastLineBeforeTheEnd()
+		{
+			BattleConductor conductor = Replay(Battle(1,
+				Line(1, ServerDefine.BATTLE_EVENT_ABILITY, 1, SAVE_ABILITY, 500, 500, 40, 40),
+				Line(1, ServerDefine.BATTLE_EVENT_RESULT_SAVE, 1, 1),
+				Line(1, ServerDefine.BATTLE_EVENT_NONE)));
+
+			Assert.Equal(BattleDefine.EBattleEvent.eAbility, conductor.GetBattleEvent());
+			Assert.Equal(SAVE_ABILITY, conductor.GetAbilityInfo().AbilityID);
+			Assert.True(conductor.SetNextLog());
+			Assert.True(conductor.GetEventResultInfo<BattleLogData>().IsSave());
+			Assert.True(conductor.SetNextLog());
+			Assert.Equal(BattleDefine.EBattleEvent.eEnd, conductor.GetBattleEvent());
+		}
+
+		[Fact]
 		public void Replay_ReadsDrainDeathMpDamageMegaMagicAndReraiseWhereTheirLinesHoldThem()
 		{
 			BattleConductor conductor = Replay(Battle(0,
