@@ -237,6 +237,21 @@ namespace Tests.Scenes
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}
 
+		[Fact]
+		public void ACasinoLotWithMoreMedalZombiesThanDrumsIsHuntedToItsResult()
+		{
+			// Both walkers of the casino's lot carry a medal, but the lot has one drum: the second gets none.
+			using var game = new GameSession(seed => seed["hunt"]["lots"]["3"]["cards"][1]["Medaled"] = 1);
+			game.RegisterToHome("Gambler");
+			ToCourse(game, "_Center_n2", 3);
+			PlayerHost.Execute("send " + GameSession.DIALOG_YES_NO + " onYes");
+			game.RunUntil(() => Application.loadedLevelName == "Hunt");
+			Begin(game);
+			ShootTheFirstWalker(game);
+			ArriveAt(game, "HuntResult");
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
+		}
+
 		/// <summary>From Home to the hunting-ground selector, open on the server's grounds.</summary>
 		private static void ToSelector(GameSession game)
 		{
