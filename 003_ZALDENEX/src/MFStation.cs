@@ -118,11 +118,12 @@ public class MFStation : IMissionFieldCtrl
 		SetActiveObject( false, obj.transform.FindChild( "d_stair_up" ).gameObject );		// 上階段オブジェクト
 		// d_passage
 		bool	isDoorSideLeft = false;
-		// Station sections have only door and mark1 parts. eDoorL shows door_L alone, and
-		// eDoorL_Mk1 shows door_L together with door_L_mark1. The right-side cases mirror this.
+		// Station sections have only door and mark1 parts. eDoorL (and eDoorL_Mk2) shows door_L alone,
+		// and eDoorL_Mk1 shows door_L together with door_L_mark1. The right-side cases mirror this.
 		switch( doorType )
 		{
 			case MissionFieldDefine.EFieldType.eDoorL:
+			case MissionFieldDefine.EFieldType.eDoorL_Mk2:
 				isDoorSideLeft = true;
 				SetActiveObject( false, obj.transform.FindChild( "d_passage/door_R" ).gameObject );	// ドア右オブジェクト
 				SetActiveObject( false, obj.transform.FindChild( "d_passage/door_L_mark1" ).gameObject );	// ドア左装飾１オブジェクト
@@ -142,8 +143,8 @@ public class MFStation : IMissionFieldCtrl
 				SetActiveObject( false, obj.transform.FindChild( "d_passage/door_L" ).gameObject );	// ドア左オブジェクト
 				SetActiveObject( false, obj.transform.FindChild( "d_passage/door_L_mark1" ).gameObject );	// ドア左装飾１オブジェクト
 				break;
-			// eDoorL_Mk2 and eDoorR_Mk2 land here. No door part is hidden and the flag stays
-			// false, so they get the right-door variation.
+			// eDoorR_Mk2 lands here. No door part is hidden and the flag stays
+			// false, so it gets the right-door variation.
 			default:
 				break;
 		}
