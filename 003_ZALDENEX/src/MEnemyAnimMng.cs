@@ -178,6 +178,15 @@ public class MEnemyAnimMng : MonoBehaviour
 
 				GameObject obj			= Instantiate(prefabs) as GameObject;
 				m_Model					= transform.FindChild(M3DEnemyDefine.ENEMY_OBJ_NAME[(int)enemy]).gameObject;
+				// Remove any instance left from an earlier appearance before adding the new one.
+				for (int i = m_Model.transform.childCount - 1; i >= 0; i--)
+				{
+					Transform old = m_Model.transform.GetChild(i);
+					if (old.name != obj.name) { continue; }
+					old.gameObject.SetActive(false);
+					old.parent = null;
+					Destroy(old.gameObject);
+				}
 				obj.transform.parent	= m_Model.transform;
 				obj.transform.localScale = Vector3.one;
 				obj.transform.localPosition = new Vector3(0, 0, -0.0625f);
