@@ -38,6 +38,17 @@ namespace Tests.Scenes
 		}
 
 		[Fact]
+		public void MapEditorLoadingAFileThatIsNotThereLeavesTheMapAsItIs()
+		{
+			var log = EngineTest.Start("MultiMapEditor");
+			using (var folder = new TempFolder())
+			{
+				PlayerHost.Execute("send " + MENU.TrimEnd('/') + " OnLoadFile " + folder.File("missing.mbytes"));
+				Assert.DoesNotContain("[Exception]", log.ToString());
+			}
+		}
+
+		[Fact]
 		public void HuntTestPlacesModelsInRowsAndSwitchesBackgrounds()
 		{
 			var log = EngineTest.Start("HuntTest");
