@@ -36,7 +36,7 @@ namespace Tests.Logic003
 		}
 
 		[Fact]
-		public void UpdateFrom_KeepsOneEntryPerGift_AndRemoveCountsWhatIsLoaded()
+		public void UpdateFrom_KeepsOneEntryPerGift_AndRemoveTakesOneOffTheServerTotal()
 		{
 			PresentCollection box = new PresentCollection();
 			box.UpdateFrom(List(3, 10));
@@ -46,7 +46,7 @@ namespace Tests.Logic003
 
 			Assert.True(box.Remove(2));
 			Assert.False(box.Remove(2));
-			Assert.Equal(3, box.TotalCount);
+			Assert.Equal(9, box.TotalCount);
 		}
 	}
 }
