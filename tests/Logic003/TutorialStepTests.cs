@@ -102,5 +102,21 @@ namespace Tests.Logic003
 			Assert.Equal(new[] { 1, 0 }, battles.PracBattleLog.items[1].Values);
 			Assert.Equal(102, battles.BattleDeck[1].items[0].card_id);
 		}
+
+		[Fact]
+		public void ABattleWhoseFilesAreMissingAnswersItsLoadWithAFailure()
+		{
+			EngineTest.Reset();
+			TutorialBattleMng battles = new TutorialBattleMng();
+			battles.Init();
+			bool? answer = null;
+			// No battle files are shipped for deck group 9.
+			battles.Load(0, 9, success => answer = success);
+			for (int frame = 0; frame < 100 && answer == null; frame++)
+			{
+				EngineRuntime.RunFrame();
+			}
+			Assert.False(answer);
+		}
 	}
 }
