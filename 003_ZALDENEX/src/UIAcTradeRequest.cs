@@ -180,7 +180,7 @@ public class UIAcTradeRequest : IUIAcDeviceContents
 		int maximumTradeCnt = 5 - nowTradeCnt;
 
 		Labels["Label_NowTradeNum"].text = Localization.Localize(tradeNum.key, nowTradeCnt);
-		Labels["Label_CollTradeNum"].text = Localization.Localize(tradeNum.key, maximumTradeCnt);
+		Labels["Label_CollTradeNum"].text = Localization.Localize(Labels["Label_CollTradeNum"].GetComponent<UILocalize>().key, maximumTradeCnt);
 	}
 
 	// 「戻る」タッチ
