@@ -34,8 +34,9 @@ public class UIAcTradeWndReReceive : IUIAcTradeWnd
 	protected override void CreateList()
 	{
 		GameMng.Inst.TradeMng.RequestGetTradeInfo(ListInfo, (success) => {
-			// On success, a change in state opens a new window, so this one stops here.
-			if (success && IsChangeWindow())
+			// On failure this one stops here; on success, a change in state opens a new window, so
+			// this one stops too.
+			if (success == false || IsChangeWindow())
 			{
 				return;
 			}
