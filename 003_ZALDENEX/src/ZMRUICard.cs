@@ -173,6 +173,7 @@ public class ZMRUICard : MonoBehaviour {
             // 洞窟から排出が完了して浮かせているカードを中央にもってくるアニメーション中に割り込まれた時は
             // スキップイベントを直接呼んで浮かせをやめる
             onSkipFinishedPositioning();
+            m_bEnd = true;
         }
 
         // パーティクルアニメーションのClear
