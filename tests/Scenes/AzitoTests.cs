@@ -466,15 +466,15 @@ namespace Tests.Scenes
 			OpenTab<UIAcPanelMailR>(game, "btn_mail");
 			game.PressAndWait("UIMailRecieve(Clone)/Button_New", () => Find<AcPanelMailF>() != null);
 			game.PressAndWait(PathOf(Find<AcPanelMailF>()), () => GameObject.Find("UIMail_WndF(Clone)") != null);
-			PlayerHost.Execute("send UIMail_WndF(Clone)/Input Submit See you at the bar");
+			PlayerHost.Execute("send UIMail_WndF(Clone)/Input Submit See you at the bar & grill=2+2");
 			game.PressAndWait("UIMail_WndF(Clone)/Button_Send", () => GameObject.Find(GameSession.DIALOG_YES_NO) != null);
 			game.AnswerYes();
 			PlayerHost.Execute("send " + GameSession.DIALOG_OK + " onOk");
 			game.RunUntil(() => Find<UIAcMailSend>() != null);
 
-			// message_send: Mika's inbox holds the new mail from the player.
+			// message_send: Mika's inbox holds the new mail from the player, its & = + kept.
 			Dictionary<string, object> sent = game.Server.Api.FindPlayer(1001).Mail[0];
-			Assert.Equal("See you at the bar", sent["Text"]);
+			Assert.Equal("See you at the bar & grill=2+2", sent["Text"]);
 			Assert.Equal(GameMng.Inst.PlayerInfo.PlayerID, sent["TargetPlayerId"]);
 			Assert.Contains("[API] message_send", game.Log.ToString());
 			Assert.DoesNotContain("[Exception]", game.Log.ToString());
