@@ -70,6 +70,20 @@ namespace Tests.Net003
 		}
 
 		[Fact]
+		public void OnAFirstStartWithoutASaveFolder_TheQuestFileIsWrittenLikeTheOthers()
+		{
+			using (GameClient client = new GameClient())
+			{
+				Directory.Delete(ClientDefine.SaveDataDirectoryPath, true);
+
+				LocalData data = ReadLocalData();
+
+				Assert.True(data.Quest.FileReaded);
+				Assert.True(File.Exists(ClientDefine.SaveDataDirectoryPath + "/0004.dat"));
+			}
+		}
+
+		[Fact]
 		public void MsgPackFileRW_ReadsBackTheMapItWrote()
 		{
 			EngineTest.Reset();
