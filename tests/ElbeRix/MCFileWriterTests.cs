@@ -17,7 +17,7 @@ namespace Tests.ElbeRix
 				{
 					data[i] = (byte)i;
 				}
-				// WriteSize is per thread; the coroutine's thread sets the chunk size.
+				// WriteSize sets the chunk size.
 				MCFileWriter.WriteSize = 8192;
 				bool? result = null;
 				var writer = new MCFileWriter(path);
