@@ -341,14 +341,14 @@ public sealed class ColosseumDataMng
 		switch (m_BattleRivalInfo.UserType) {
 		case ColosseumDefine.EUserType.TemplateUser:
 			ZALDENEX.Net.Tm_colosseum_rival_card_list[] masterParamList = ZALDENEXApp.SharedInstance.ParamManager.GetTmColosseumRivalCardList (m_HoldJoinLeagueInfo.ColosseumID, m_HoldJoinLeagueInfo.Index, m_BattleRivalInfo.PlayerID);
-			cardAry = new CardInfo[ (int)masterParamList.Length ];
+			cardAry = new CardInfo[ masterParamList.Length ];
 			for (int i = 0; i < cardAry.Length; ++i) {
 				cardAry [i] = new CardInfo(masterParamList[i]);
 			}
 			break;
 		case ColosseumDefine.EUserType.User:
 		case ColosseumDefine.EUserType.NPCUser:
-			cardAry = new CardInfo[ (int)m_RocColosseumBattle.RivalCardList.Length ];
+			cardAry = new CardInfo[ m_RocColosseumBattle.RivalCardList.Length ];
 			for (int i = 0; i < cardAry.Length; ++i) {
 				cardAry [i] = new CardInfo (i, m_RocColosseumBattle.RivalCardList[i]);
 			}

@@ -72,11 +72,11 @@ public class EditExecTop : IEditExecute
 		// 本モードが使用するカードUIを取得し、カードインスタンスとの関連付けを行う
 
 		// 関連付けリストを初期化
-		m_cardUIList = new Dictionary< uint, EditTopCard >( (int)DeckInfo.Capacity );
+		m_cardUIList = new Dictionary< uint, EditTopCard >( DeckInfo.Capacity );
 
 		GameObject cardObj	  = null;
 		EditTopCard editCardUI = null;
-		for( int cnt = 0; cnt < (int)DeckInfo.Capacity; cnt++ )
+		for( int cnt = 0; cnt < DeckInfo.Capacity; cnt++ )
 		{
 			// Card UI objects must exist as children named Card0 to Card(Capacity-1). FindChild
 			// returns null for a missing slot, and .gameObject then throws.
@@ -653,7 +653,7 @@ public class EditExecTop : IEditExecute
 		GameObject cardObj;
 		// Every slot up to Capacity is refreshed, so slots past the filled count are cleared
 		// through InvalidId.
-		for( int cnt = 0; cnt < (int)DeckInfo.Capacity; cnt++ )
+		for( int cnt = 0; cnt < DeckInfo.Capacity; cnt++ )
 		{
 			cardObj = ModeObject.transform.FindChild( GetCardObjName(cnt) ).gameObject;
 			SetDeckCardParam( deck.CardIdx[ cnt ], cardObj );
@@ -681,7 +681,7 @@ public class EditExecTop : IEditExecute
 	private void SetTexture( DeckInfo deck )
 	{
 		GameObject texObj = null;
-		for( int i = 0; i < (int)DeckInfo.Capacity; i++ )
+		for( int i = 0; i < DeckInfo.Capacity; i++ )
 		{
 			texObj = ModeObject.transform.FindChild( GetCardObjName(i) + "/card_btn" ).gameObject;
 		
@@ -807,7 +807,7 @@ public class EditExecTop : IEditExecute
 	{
 		GameObject obj;
 
-		for( int cnt = 0; cnt < (int)DeckInfo.Capacity; cnt++ )
+		for( int cnt = 0; cnt < DeckInfo.Capacity; cnt++ )
 		{
 			obj = ModeObject.transform.FindChild( GetCardObjName(cnt) ).gameObject;
 			SwitchBoxCollider( obj.transform.FindChild("Button").gameObject, bEnable );

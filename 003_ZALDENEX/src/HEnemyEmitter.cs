@@ -150,7 +150,7 @@ public class HEnemyEmitter : MonoBehaviour
 
 		for (int ii = 0; ii < enemyModelList.Length; ii++)
 		{
-			ZALDENEXApp.SharedInstance.ModelAssets.LoadModelPrefab((int)ii, enemyModelList[ii], (modelId, modelObj) =>
+			ZALDENEXApp.SharedInstance.ModelAssets.LoadModelPrefab(ii, enemyModelList[ii], (modelId, modelObj) =>
 			{
 				m_InitCount ++;
 				// Counts callbacks, not successes, so a null model still completes the count
@@ -175,7 +175,7 @@ public class HEnemyEmitter : MonoBehaviour
 		for (int ii = 0; ii < gimmickObjCount; ii++)
 		{
 			string modelName = GetGimmickModelName(ii);
-			ZALDENEXApp.SharedInstance.ModelAssets.LoadModelPrefab((int)ii, modelName, (index, modelObj) =>
+			ZALDENEXApp.SharedInstance.ModelAssets.LoadModelPrefab(ii, modelName, (index, modelObj) =>
 			{
 				m_InitGimmickCount ++;
 				m_InitGimmick = m_InitGimmickCount == gimmickObjCount ? true : false;

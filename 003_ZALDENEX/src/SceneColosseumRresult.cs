@@ -176,7 +176,7 @@ public class SceneColosseumRresult : SceneBase
 		for (int i = 0; i < (int)EPanelIdx.eIdx_Max; i++) {
 			// InitTween left every TweenPosition configured but it must not autoplay.
 			// StepNextPanel starts each one in list order.
-			m_ResultObjs[(int)i].GetComponent<TweenPosition>().enabled = false;
+			m_ResultObjs[i].GetComponent<TweenPosition>().enabled = false;
 		}
 
 

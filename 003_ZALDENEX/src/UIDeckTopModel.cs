@@ -227,7 +227,7 @@ public class UIDeckTopModel
 	/// </summary>
 	public int GetTutorialEventID()
 	{
-		return GameMng.Inst.TutorialMng.GetTutorialEventId((uint)0);
+		return GameMng.Inst.TutorialMng.GetTutorialEventId(0);
 	}
 
 	private void Init(int focusIndex, List<DeckInfo> deckList)
