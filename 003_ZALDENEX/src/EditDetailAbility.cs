@@ -122,7 +122,7 @@ public class EditDetailAbility : MonoBehaviour {
 	/// </summary>
 	private void SetText(GameObject parent, string childObjName, string text)
 	{
-		UILabel ChildLabel = (UILabel)parent.transform.FindChild(childObjName).GetComponent<UILabel>();
+		UILabel ChildLabel = parent.transform.FindChild(childObjName).GetComponent<UILabel>();
 		ChildLabel.SetLavelWithScaling( text );
 	}
 

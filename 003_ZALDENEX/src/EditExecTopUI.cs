@@ -79,8 +79,8 @@ public class EditExecTopUI : MonoBehaviour {
         m_deckLabelChildColosseum = (GameObject)m_deckLabel.transform.FindChild("colosseum").gameObject;
 		m_AverageAP_A = (GameObject)transform.FindChild("AverageAP_A").gameObject;
 		m_AverageAP_F = (GameObject)transform.FindChild("AverageAP_F").gameObject;
-		m_LabelAverageAP_A = (UILabel)m_AverageAP_A.transform.FindChild("Label_HeikinAP").GetComponent<UILabel>();
-		m_LabelAverageAP_F = (UILabel)m_AverageAP_F.transform.FindChild("Label_HeikinAP").GetComponent<UILabel>();
+		m_LabelAverageAP_A = m_AverageAP_A.transform.FindChild("Label_HeikinAP").GetComponent<UILabel>();
+		m_LabelAverageAP_F = m_AverageAP_F.transform.FindChild("Label_HeikinAP").GetComponent<UILabel>();
 		// Both averages show 0 until SetAttackAverage is called.
 		m_LabelAverageAP_A.text = "0";
 		m_LabelAverageAP_F.text = "0";
