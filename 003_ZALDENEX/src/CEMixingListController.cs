@@ -62,7 +62,7 @@ public class CEMixingListController : MonoBehaviour
 	/// </summary>
 	public void Dispose()
 	{
-		Object.Destroy( (Object)this.gameObject );
+		Object.Destroy( this.gameObject );
 	}
 
 	

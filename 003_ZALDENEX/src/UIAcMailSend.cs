@@ -114,8 +114,8 @@ public class UIAcMailSend : IUIAcDeviceContents
 
 	private void RootSwitch(EState state)
 	{
-		((Component)Drags["SendFriend_List"].transform.parent).gameObject.SetActive(state == EState.eFriend);
-		((Component)Drags["SearchFriend_List"].transform.parent).gameObject.SetActive(state == EState.eOther);
+		Drags["SendFriend_List"].transform.parent.gameObject.SetActive(state == EState.eFriend);
+		Drags["SearchFriend_List"].transform.parent.gameObject.SetActive(state == EState.eOther);
 	}
 
 	private void onFriendList()

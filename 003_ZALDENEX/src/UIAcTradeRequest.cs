@@ -159,8 +159,8 @@ public class UIAcTradeRequest : IUIAcDeviceContents
 
 	private void SetListRoot(EState state)
 	{
-		((Transform)Drags["listFriend"].transform.parent).gameObject.SetActive(state == EState.eFriend);
-		((Transform)Drags["listSearch"].transform.parent).gameObject.SetActive(state == EState.eOther);
+		Drags["listFriend"].transform.parent.gameObject.SetActive(state == EState.eFriend);
+		Drags["listSearch"].transform.parent.gameObject.SetActive(state == EState.eOther);
 	}
 
 	private void SetTradeCount()
