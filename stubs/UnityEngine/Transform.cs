@@ -213,8 +213,7 @@ namespace UnityEngine
 		/// <summary>A point from this transform's local space into world space.</summary>
 		public Vector3 TransformPoint(Vector3 p)
 		{
-			Vector3 world = position + rotation * Vector3.Scale(lossyScale, p);
-			return world;
+			return position + rotation * Vector3.Scale(lossyScale, p);
 		}
 
 		/// <summary>A point from world space into this transform's local space.</summary>
