@@ -16,8 +16,7 @@ public class MUIEffectBurn : MonoBehaviour
 
 	public static MUIEffectBurn Open()
 	{
-		MUIEffectBurn result = PrefabView.Open<MUIEffectBurn>( "Mission/Effect/EffectBurn" );
-		return result;
+		return PrefabView.Open<MUIEffectBurn>( "Mission/Effect/EffectBurn" );
 	}
 
 	private void Update()
