@@ -188,7 +188,7 @@ public class UICourseWndEventVer2 : UICourseWndBase
 		ZALDENEX.Net.Tm_hunt_ticket_list[] tmHuntTicketLists = ZALDENEXApp.SharedInstance.ParamManager.GetTmHuntTicketLists(m_huntid);
 		for (int i = 0; i < tmHuntTicketLists.Length; i++)
 		{
-			if (tmHuntTicketLists[i].use_type == 5)
+			if (tmHuntTicketLists[i].use_type == (int)ZALDENEX.Net.ServerDefine.HUNT_USETYPE_EVENTTICKET)
 			{
 				num = GameMng.Inst.PlayerInfo.Value.Item.GetCnt(tmHuntTicketLists[i].ticket_template_id);
 				break;
@@ -206,7 +206,7 @@ public class UICourseWndEventVer2 : UICourseWndBase
 		ZALDENEX.Net.Tm_hunt_ticket_list[] tmHuntTicketLists = ZALDENEXApp.SharedInstance.ParamManager.GetTmHuntTicketLists(m_huntid);
 		for (int i = 0; i < tmHuntTicketLists.Length; i++)
 		{
-			if (tmHuntTicketLists[i].use_type == 7)
+			if (tmHuntTicketLists[i].use_type == (int)ZALDENEX.Net.ServerDefine.HUNT_USETYPE_EVENTSPECIALTICKET)
 			{
 				num = GameMng.Inst.PlayerInfo.Value.Item.GetCnt(tmHuntTicketLists[i].ticket_template_id);
 				break;
@@ -237,7 +237,7 @@ public class UICourseWndEventVer2 : UICourseWndBase
 		m_evmode = 0;
 		for (; i < tmHuntTicketLists.Length; i++)
 		{
-			if (tmHuntTicketLists[i].use_type == 7)
+			if (tmHuntTicketLists[i].use_type == (int)ZALDENEX.Net.ServerDefine.HUNT_USETYPE_EVENTSPECIALTICKET)
 			{
 				m_evmode |= 1;
 				if (num3 < tmHuntTicketLists[i].priority)
@@ -253,7 +253,7 @@ public class UICourseWndEventVer2 : UICourseWndBase
 					}
 				}
 			}
-			else if (tmHuntTicketLists[i].use_type == 8)
+			else if (tmHuntTicketLists[i].use_type == (int)ZALDENEX.Net.ServerDefine.HUNT_USETYPE_EVENTCOIN)
 			{
 				m_evmode |= 2;
 				num4 = tmHuntTicketLists[i].priority;
