@@ -228,11 +228,11 @@ public class UICourseWndEventVer2 : UICourseWndBase
 	private HuntDefine.EHuntType CheckSpecialHuntType()
 	{
 		int i = 0;
-		int num = 0;
-		int num2 = 0;
-		int num3 = -1;
-		int num4 = 0;
-		int num5 = 0;
+		int ticketHeld = 0;
+		int ticketNeed = 0;
+		int ticketPriority = -1;
+		int coinPriority = 0;
+		int coinTemplateId = 0;
 		ZALDENEX.Net.Tm_hunt_ticket_list[] tmHuntTicketLists = ZALDENEXApp.SharedInstance.ParamManager.GetTmHuntTicketLists(m_huntid);
 		m_evmode = 0;
 		for (; i < tmHuntTicketLists.Length; i++)
@@ -240,15 +240,15 @@ public class UICourseWndEventVer2 : UICourseWndBase
 			if (tmHuntTicketLists[i].use_type == (int)ZALDENEX.Net.ServerDefine.HUNT_USETYPE_EVENTSPECIALTICKET)
 			{
 				m_evmode |= 1;
-				if (num3 < tmHuntTicketLists[i].priority)
+				if (ticketPriority < tmHuntTicketLists[i].priority)
 				{
 					int cnt = GameMng.Inst.PlayerInfo.Value.Item.GetCnt(tmHuntTicketLists[i].ticket_template_id);
 					int count = tmHuntTicketLists[i].count;
 					if (0 < cnt && count <= cnt)
 					{
-						num3 = tmHuntTicketLists[i].priority;
-						num = cnt;
-						num2 = tmHuntTicketLists[i].count;
+						ticketPriority = tmHuntTicketLists[i].priority;
+						ticketHeld = cnt;
+						ticketNeed = tmHuntTicketLists[i].count;
 						m_evspttid = tmHuntTicketLists[i].ticket_template_id;
 					}
 				}
@@ -256,23 +256,23 @@ public class UICourseWndEventVer2 : UICourseWndBase
 			else if (tmHuntTicketLists[i].use_type == (int)ZALDENEX.Net.ServerDefine.HUNT_USETYPE_EVENTCOIN)
 			{
 				m_evmode |= 2;
-				num4 = tmHuntTicketLists[i].priority;
-				num5 = tmHuntTicketLists[i].ticket_template_id;
+				coinPriority = tmHuntTicketLists[i].priority;
+				coinTemplateId = tmHuntTicketLists[i].ticket_template_id;
 			}
 		}
 		m_huntype = HuntDefine.EHuntType.eEventSpCoin;
-		// A usable ticket at equal or higher priority than coin wins. With no coin entry num4
+		// A usable ticket at equal or higher priority than coin wins. With no coin entry coinPriority
 		// stays 0, so any usable ticket wins.
-		if (num4 <= num3)
+		if (coinPriority <= ticketPriority)
 		{
 			m_huntype = HuntDefine.EHuntType.eEventSpTicket;
 		}
 		else
 		{
-			int coin = ZALDENEXApp.SharedInstance.ParamManager.GetTmCoinShopList(num5).coin;
+			int coin = ZALDENEXApp.SharedInstance.ParamManager.GetTmCoinShopList(coinTemplateId).coin;
 			// Coin has the higher priority but the player cannot afford it, so a usable ticket is
 			// used instead. Otherwise coin is kept even when it can't be afforded.
-			if (GameMng.Inst.PlayerInfo.Value.Coin < coin && 0 < num && num2 <= num)
+			if (GameMng.Inst.PlayerInfo.Value.Coin < coin && 0 < ticketHeld && ticketNeed <= ticketHeld)
 			{
 				m_huntype = HuntDefine.EHuntType.eEventSpTicket;
 			}
