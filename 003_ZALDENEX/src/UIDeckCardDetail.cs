@@ -72,7 +72,7 @@ public class UIDeckCardDetail : MonoBehaviour
 		// are ignored until then and just one skill window is open at a time.
 		m_isWindow = true;
 		
-		AbilityInfoWnd wnd = AbilityInfoWnd.Open(m_CardInfo.CardAbility.GetAbility((int)abilityIndex));
+		AbilityInfoWnd wnd = AbilityInfoWnd.Open(m_CardInfo.CardAbility.GetAbility(abilityIndex));
 		wnd.DidClose += () => 
 		{
 			m_isWindow = false;
