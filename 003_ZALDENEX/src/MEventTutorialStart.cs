@@ -78,8 +78,8 @@ public class MEventTutorialStart : MEventBase
 
     private void TutorialEvent()
     {
-        // The close callback is added to EventStage.DidClose and never removed, so it also fires
-        // for later events closed on the same stage.
+        // The close callback is added to EventStage.DidClose, which the stage empties when it runs
+        // its handlers, so it fires for this event's close only.
         StartEvent(GameMng.Inst.TutorialMng.GetTutorialEventId(0),
         () =>
         {
