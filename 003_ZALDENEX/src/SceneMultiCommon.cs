@@ -135,9 +135,17 @@ public class SceneMultiCommon : SceneBase {
 
 		// ダウンロード
 		loader.DownloadData();
-		// The handler is set after DownloadData starts; each callback checks again and recurses
-		// until isDownloadFinished is true.
+		// The handler is set after DownloadData starts; each successful callback checks again and
+		// recurses until isDownloadFinished is true, and a failed one ends with didEnd(false).
 		loader.DidDownloadDelegate = ((isDownload) => {
+			if (!isDownload){
+				// ダウンロード失敗
+				loader.Dispose();
+				if(didEnd != null) {
+					didEnd(false, null);
+				}
+				return;
+			}
 			DownloadMapFile(loader, didEnd);
 		});
 	}

@@ -1,5 +1,5 @@
 // The multiplay jobs of 003 (MultiPlay): Home's multi button leads to the co-op hunt's prepare scene (token, ammunition,
-// operations, map files); a room is opened on the server and in the Photon stand-in after Photon's custom authentication,
+// operations, map files; a map file that cannot be read ends it at Home); a room is opened on the server and in the Photon stand-in after Photon's custom authentication,
 // changed, kept alive and closed; rooms are searched; the hunt is started, its waves shot and its result rewarded, and an
 // ammunition pack gives back the ammunition spent; the operation's rewards, the chat's phrases and the search's operation
 // pull-down are shown.
@@ -91,6 +91,20 @@ namespace Tests.Scenes
 			Assert.Contains("[API] multiplay_player_get_sync", log);
 			Assert.Contains("[API] multiplay_mainmenu", log);
 			Assert.DoesNotContain("[Exception]", log);
+		}
+
+		[Fact]
+		public void AMapFileThatCannotBeReadEndsTheMultiButtonsDownloadAndHomeStays()
+		{
+			// The second wave's map file holds no map: the download stops there and Home stays.
+			using var game = new GameSession(seed => seed["multiplay"]["maps"]["1_01"] = null);
+			game.RegisterToHome("Eve");
+			PlayerHost.Execute("press UIFooter(Clone)/Anchor/Offset/Button_multi");
+			game.RunUntil(() => GameObject.Find("MultiDownLoader(Clone)") != null);
+			game.RunUntil(() => GameObject.Find("MultiDownLoader(Clone)") == null);
+			EngineRuntime.RunFrames(300);
+			Assert.Equal("Home", Application.loadedLevelName);
+			Assert.DoesNotContain("[Exception]", game.Log.ToString());
 		}
 
 		[Fact]
