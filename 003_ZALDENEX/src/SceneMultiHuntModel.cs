@@ -635,8 +635,8 @@ public class SceneMultiHuntModel
 			return;
 		}
 
-		// targetID is not part of the payload. Every other player receives the cause.
-		object[] obj = new object[] {errorCause, (byte)0};
+		// Every other player receives the cause and the target IDs.
+		object[] obj = new object[] {errorCause, targetID};
 		_RPCCtrl.SendRPC("RPCForceDisconnect", obj, PhotonTargets.Others);
 	}
 
