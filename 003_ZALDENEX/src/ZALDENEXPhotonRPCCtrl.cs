@@ -324,7 +324,7 @@ public class ZALDENEXPhotonRPCCtrl : Photon.MonoBehaviour
 				{
 					return false;
 				}
-				m_DidForceDisconnect(Convert.ToInt32(args[0]), null);
+				m_DidForceDisconnect(Convert.ToInt32(args[0]), args[1] as int[]);
 				return true;
 		}
 		if (receiver != null)
