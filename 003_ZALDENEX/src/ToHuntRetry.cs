@@ -40,9 +40,7 @@ public class ToHuntRetry : SceneHomeBase
                     // The retry data is cleared after its template ID has been used, so the retry
                     // is not offered again.
                     GameMng.Inst.PlayerInfo.HuntRetryClear();
-                    // The next scene is set again after the atlas chain finishes loading.
-                    AppMng.Inst.SetNextScene(Define.EScene.eHunt);
-
+                    // The next scene is set after the atlas chain finishes loading.
                     SaveAtlasLoader(PrefabRoot.UIHuntScoop, () =>
                     {
                         SaveAtlasLoader(PrefabRoot.UIHuntGimmickScoop, () =>
