@@ -129,7 +129,8 @@ public class VersionManager
 	/// <returns>The current data.</returns>
 	public Tm_version_list_list GetCurrentData()
 	{
-		var data = LocalVersions.GetData();
+		var List = LocalVersions != null ? LocalVersions : RemoteVersions;
+		var data = List.GetData();
 
 		return data;
 	}
@@ -137,7 +138,7 @@ public class VersionManager
 
 	public uint GetCurrentVersion(VersionType type)
 	{
-		return (uint)GetVersion(LocalVersions, type);
+		return (uint)GetVersion(LocalVersions != null ? LocalVersions : RemoteVersions, type);
 	}
 
 	private static int GetVersion(Tm_version_list list, VersionType type)

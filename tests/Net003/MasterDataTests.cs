@@ -48,6 +48,25 @@ namespace Tests.Net003
 		}
 
 		[Fact]
+		public void OnAFirstStartWithoutASavedVersion_TheCurrentVersionIsTheServedOne()
+		{
+			using (GameClient client = new GameClient(seed => seed["version_list"]["rows"] = new JsonArray(
+				VersionRow(10000100, "", 3))))
+			{
+				VersionManager versions = client.App.VersionManager;
+				bool? error = null;
+
+				versions.BootLoad(e => error = e);
+				client.RunUntil(() => error.HasValue);
+
+				Assert.False(error.Value);
+				Assert.Null(versions.GetLocalData());
+				Assert.Equal(10000100, versions.GetCurrentData().app);
+				Assert.Equal(3u, versions.GetCurrentVersion(VersionType.param_game));
+			}
+		}
+
+		[Fact]
 		public void AVersionListWithoutThisClient_AsksForTheAppUpdate_AtTheStoreOfTheNewerRow()
 		{
 			using (GameClient client = new GameClient(seed => seed["version_list"]["rows"] = new JsonArray(
