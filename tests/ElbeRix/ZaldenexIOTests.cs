@@ -22,13 +22,26 @@ namespace Tests.ElbeRix
 				File.WriteAllBytes(new[] { dir + "/a", dir + "/b" }, new[] { new byte[] { 1 }, new byte[] { 2 } });
 				Assert.Equal(new byte[] { 2 }, File.ReadAllBytes(dir + "/b"));
 
+				Directory.Delete(dir + "/sub", false);
+				Assert.False(Directory.Exists(dir + "/sub"));
+
 				Directory.Delete(dir, true);
 				Assert.False(File.Exists(dir + "/a"));
 				Assert.False(File.Exists(dir + "/b"));
-				Assert.True(Directory.Exists(dir + "/sub"));
+			}
+		}
 
-				Directory.Delete(dir + "/sub", false);
-				Assert.False(Directory.Exists(dir + "/sub"));
+		[Fact]
+		public void ARecursiveDeleteRemovesTheSubfoldersAndTheFolder()
+		{
+			using (var folder = new TempFolder())
+			{
+				string dir = folder.File("slot");
+				Directory.CreateDirectory(dir + "/sub");
+				File.WriteAllBytes(new[] { dir + "/a", dir + "/sub/b" }, new[] { new byte[] { 1 }, new byte[] { 2 } });
+
+				Directory.Delete(dir, true);
+				Assert.False(Directory.Exists(dir));
 			}
 		}
 

@@ -43,8 +43,8 @@ namespace ZALDENEX.IO
 			}
 			else
 			{
-				// When recursive is true, only the files directly in path are deleted.
-				// Subdirectories and the directory itself are left in place.
+				// When recursive is true, the files directly in path are deleted, then each
+				// subdirectory the same way, then the directory itself.
 				var di = new System.IO.DirectoryInfo(path);
 				var fis	= di.GetFiles("*.*");
 				
@@ -56,6 +56,11 @@ namespace ZALDENEX.IO
 				{
 					ZALDENEX.IO.File.Delete(path + fi.Name);
 				}
+				foreach (var sub in di.GetDirectories())
+				{
+					Delete(path + sub.Name, true, bDeleteSlot);
+				}
+				System.IO.Directory.Delete(path);
 			}
 		}
 	}
