@@ -77,6 +77,7 @@ public class DeckAutoEditor {
 		IDeckCreator create = null;
 		switch ( type ) {
 		case EDeckType.eField:
+		default:
 			// Each builder gets its own array in the sorted order, so taking cards from the top
 			// picks the strongest first.
 			create = new FieldDeckCreator( this.m_List.ToArray() );

@@ -84,6 +84,19 @@ namespace Tests.Logic003
 		}
 
 		[Fact]
+		public void AutoEdit_AnotherDeckIsBuiltAsTheFieldDeck()
+		{
+			Boot(
+				Records.Card(1, FIRE, 3, 10, 0),
+				Records.Card(2, WATER, 5, 10, 0));
+
+			DeckAutoEditor editor = new DeckAutoEditor(GameMng.Inst.PlayerInfo.Card.GetCardAry());
+			DeckInfo deck = editor.GetDeck(DeckAutoEditor.EDeckType.eOther0);
+
+			Assert.Equal(new[] { 2, 1 }, deck.GetCardIDAry());
+		}
+
+		[Fact]
 		public void AutoEdit_TutorialDeckLeavesOutOneCardPerStartupEntryOffTheFieldDeck()
 		{
 			Boot(
