@@ -73,7 +73,7 @@ public class CardCocktailLimit
 		}
 		
 		// The result is cached by num; asking again with the same num skips the table lookups.
-		if ( m_Num == num )
+		if ( m_Num == num && num != -1 )
 		{
 			return m_Limit;
 		}

@@ -41,7 +41,8 @@ namespace Tests.Logic003
 				(ParamName.Tm_card_personality, new[]
 				{
 					MasterData.Row<Tm_card_personality_list>(("personality", 0), ("ratio_hp", 100), ("ratio_mp", 100), ("ratio_atk", 100), ("ratio_def", 100), ("ratio_spd", 100), ("ratio_int", 100)),
-				}));
+				}),
+				(ParamName.Tm_item, new[] { MasterData.Row<Tm_item_list>(("item_template_id", 60), ("type", (int)ServerDefine.ITEM_TYPE_GEM_HP), ("value", 30), ("count_max", 99)) }));
 			Records.SetPlayerCards(
 				Records.Card(1, 100, 1, 10, 0),
 				Records.Card(2, 200, 1, 10, 0),
@@ -90,6 +91,17 @@ namespace Tests.Logic003
 			// HP 100..1000 over 10 levels: 20% of 1000; reincarnated, level 15 of the same curve: 20% of 1500.
 			Assert.Equal(200, new MergeCardInfo(GameMng.Inst.PlayerInfo.Card.GetCardByID(4)).ExtHP);
 			Assert.Equal(300, new MergeCardInfo(GameMng.Inst.PlayerInfo.Card.GetCardByID(5)).ExtHP);
+		}
+
+		[Fact]
+		public void CocktailBoost_AFreshLimitOnACardWithRoomIsNotAtItsLimit()
+		{
+			Boot();
+
+			// Card 1 has no HP boost yet, so the HP gem has all 200 left.
+			CardCocktailLimit limit = new CardCocktailLimit(GameMng.Inst.PlayerInfo.Card.GetCardByID(1), new CocktailInfo(60));
+			Assert.False(limit.isLimit);
+			Assert.Equal(200, limit.GetRest(0));
 		}
 	
 		[Fact]
