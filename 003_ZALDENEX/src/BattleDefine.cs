@@ -340,9 +340,9 @@ public class BattleDefine
                 case EBattleEnhanceTextId.eDEF: return Localization.Localize("COMMON_CARD_STATUS_DEF");
                 case EBattleEnhanceTextId.eSPD: return Localization.Localize("COMMON_CARD_STATUS_SPD");
                 case EBattleEnhanceTextId.eINT: return Localization.Localize("COMMON_CARD_STATUS_INT");
-                case EBattleEnhanceTextId.eALL:
+                case EBattleEnhanceTextId.eALL: return Localization.Localize("COMMON_ABILITY_TARGET_06");
                 case EBattleEnhanceTextId.eNone:
-                // eALL and eNone show a single space rather than a label.
+                // eNone shows a single space rather than a label.
                 default: return " ";
                 }
             }
