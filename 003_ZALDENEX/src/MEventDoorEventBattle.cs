@@ -355,9 +355,9 @@ public class MEventDoorEventBattle : MEventBase {
 				isLeft = true;
 				break;
 			}
-			// This branch is the reverse of the battle room: when the event is not clear the room
-			// ends as success, and when it is clear the door is offered again.
-			if ( IsEventClear () == false ) {
+			// As in the battle room: when the event is clear the room ends as success, and when it
+			// is not clear the door is offered again so the room can be tried again.
+			if ( IsEventClear () ) {
 				isSuccess = true;
 				EventMng.SetReturnedBattle();
                 UIMng.SetEnableFooter( false, -1 );
