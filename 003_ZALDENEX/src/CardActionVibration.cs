@@ -74,13 +74,12 @@ public class CardActionVibration : ICardAction
 		
 		
 		Vector3 vec = new Vector3( m_fMove * Mathf.Sin(ang2)*m_ActionRate, m_fMove * Mathf.Sin(ang1)*m_ActionRate, 0f );
-		vec += BasePos;
-		// The x mirroring is applied after adding BasePos, so the base x is flipped as well.
+		// Only the shake is mirrored for the right side; the base position is added after it.
 		if( isLeft == false )
 		{
 			vec.x *= -1f;
 		}
-		Target.localPosition	= vec;
+		Target.localPosition	= BasePos + vec;
 
 		if( isLimit )
 		{

@@ -1,4 +1,5 @@
 using Tests.TestSupport;
+using UnityEngine;
 using Xunit;
 using ZALDENEX.Net;
 
@@ -168,6 +169,20 @@ namespace Tests.Logic003
 			Assert.True(conductor.SetNextLog());
 			Assert.Equal(BattleLogInfoResult.EType.Reraise, conductor.GetEventResultType());
 			Assert.False(conductor.GetEventResultInfo<BattleLogData>().isSuccess);
+		}
+
+		[Fact]
+		public void Vibration_ShakesARightSideCardAroundItsOwnPlace()
+		{
+			EngineTest.Reset();
+			Transform card = new GameObject("Action").transform;
+			card.localPosition = new Vector3(120f, 0f, 0f);
+			CardActionVibration shake = new CardActionVibration(false, false, card, 1f, 12.5f);
+
+			shake.UpdateTransform();
+
+			// The shake's reach is 12.5 * 0.2325, about 3.
+			Assert.InRange(card.localPosition.x, 117f, 123f);
 		}
 	}
 }
