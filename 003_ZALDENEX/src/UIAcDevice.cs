@@ -23,12 +23,12 @@ public class UIAcDevice : MCView
 	List<IUIAcDeviceContents> m_Suspend 	= new List<IUIAcDeviceContents>();
 
 	/// <summary>
-	/// This is inverted: the blocking collider is enabled when control is off, so the getter
-	/// returns the opposite of what was set.
+	/// The blocking collider is enabled when control is off, so both the getter and the setter
+	/// negate it.
 	/// </summary>
 	public bool isCtrl
 	{
-		get{ return m_Col.enabled; }
+		get{ return !m_Col.enabled; }
 		set
 		{
 			m_Col.enabled = !value;
