@@ -315,6 +315,9 @@ public class HEnemyBirdFly : MonoBehaviour
         {
             m_Time = 0f;
             tmpPos.y = m_NowHigh;
+            // The dive ends at the height it started from, which becomes the base: the bird's own
+            // timer ends 0.5 s before the arc and takes its height mid-arc.
+            m_BaseHigh = m_NowHigh;
             m_EnemyBase.gameObject.transform.position = tmpPos;
             m_FlyType = EFlyType.eIdle;
         }
