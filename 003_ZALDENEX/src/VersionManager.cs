@@ -129,8 +129,7 @@ public class VersionManager
 	/// <returns>The current data.</returns>
 	public Tm_version_list_list GetCurrentData()
 	{
-		var List = LocalVersions != null ? LocalVersions : RemoteVersions;
-		var data = List.GetData();
+		var data = (LocalVersions != null ? LocalVersions : RemoteVersions).GetData();
 
 		return data;
 	}
